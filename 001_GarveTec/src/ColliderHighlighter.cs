@@ -1,0 +1,49 @@
+using System.Runtime.CompilerServices;
+using Obi;
+using UnityEngine;
+
+[RequireComponent(typeof(ObiSolver))]
+public class ColliderHighlighter : MonoBehaviour
+{
+	private ObiSolver solver;
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	private void Awake()
+	{
+		solver = GetComponent<ObiSolver>();
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	private void OnEnable()
+	{
+		// Paired with OnDisable so a disabled highlighter stops reacting and re-enabling never
+		// subscribes twice.
+		solver.OnCollision += Solver_OnCollision;
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	private void OnDisable()
+	{
+		solver.OnCollision -= Solver_OnCollision;
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	private void Solver_OnCollision(object sender, ObiSolver.ObiCollisionEventArgs e)
+	{
+		Oni.Contact[] contacts = e.contacts;
+		for (int num = 0; num < contacts.Length; num++)
+		{
+			Oni.Contact value = contacts[num];
+			// Only contacts closer than 0.01 count as touches; farther ones are skipped.
+			if (value.distance < 0.01f)
+			{
+				Collider collider = ObiColliderBase.idToCollider[value.other] as Collider;
+				Blinker blinker = ((Component)collider).GetComponent<Blinker>();
+				if (blinker)
+				{
+					blinker.Blink();
+				}
+			}
+		}
+	}
+}

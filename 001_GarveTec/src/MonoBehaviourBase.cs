@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public abstract class MonoBehaviourBase : MonoBehaviour {
+    public I GetInterfaceComponent<I>( Component mb = null ) where I : class {
+        mb = ( mb == null ? this : mb ) as Component ;
+        return mb.GetComponent( typeof( I ) ) as I ;
+    }
+}

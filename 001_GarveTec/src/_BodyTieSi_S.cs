@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Lab3D;
+using DG.Tweening;
+using Valve.VR;
+using Lab3D.TCBox;
+
+public class _BodyTieSi_S : MonoBehaviour {
+	public _BodyTieSi_S () {
+	}
+	void Start () {
+		// Calls Update once at start; Update is empty, so this has no effect.
+		Update();
+	}
+	void Update () {
+	}
+}
