@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The engine stand-in keeps one scene graph for the process, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Runs the program's behaviours as the Player does and records what they log.</summary>
+public sealed class TestHost : System.IDisposable
+{
+    public readonly List<string> Log = new List<string>();
+
+    public TestHost()
+    {
+        // A fresh scene: every object left by an earlier test is cleared, as a scene load does.
+        SceneManager.LoadScene("Test");
+        Scheduler.RunFrame();
+        Debug.logged += OnLog;
+    }
+
+    void OnLog(string text, LogType type) { Log.Add(text); }
+
+    public static T Spawn<T>(string name = null) where T : MonoBehaviour
+    {
+        return new GameObject(name ?? typeof(T).Name, typeof(T)).GetComponent<T>();
+    }
+
+    public void Frames(int count)
+    {
+        for (int i = 0; i < count; i++) Scheduler.RunFrame();
+    }
+
+    public void Dispose() { Debug.logged -= OnLog; }
+}
