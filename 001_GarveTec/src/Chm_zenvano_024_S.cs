@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 
 public class chm_zenvano_024_S : MonoBehaviour {

@@ -1,17 +1,10 @@
 using UnityEngine;
 using System.Runtime.Serialization.Formatters.Binary;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 using System;
 using UnityEngine.UI;
-using OPS.AntiCheat.Field;
 using UnityEngine.Events;
-using HighlightingSystem;
-using OPS.AntiCheat.Cloner;
 using UnityEngine.EventSystems;
-using Leap;
-using Mono.CSharp;
 using static Lab3D;
 
 public class _BoLiBangC_S : MonoBehaviour

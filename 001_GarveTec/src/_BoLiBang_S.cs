@@ -1,9 +1,8 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Lab3D;
+using static Lab3D;
 using DG.Tweening;
-using Valve.VR;
 using Lab3D.TCBox;
 
 public class _BoLiBang_S : MonoBehaviour {

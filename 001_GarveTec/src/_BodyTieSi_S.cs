@@ -1,8 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Lab3D;
+using static Lab3D;
 using DG.Tweening;
-using Valve.VR;
 using Lab3D.TCBox;
 
 public class _BodyTieSi_S : MonoBehaviour {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityEngine.Networking;
 using DG.Tweening;
 using System.Runtime.CompilerServices;
 

@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Valve.VR;
-using Valve.VR.InteractionSystem;
 
 
 public partial class _FenYeLouDouQiu_S : MonoBehaviour {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Networking;
 public class _Group_PaiShuiFaJiQi_S : MonoBehaviour {
 
     // Use this for initialization

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Valve.VR;
 
 /// <summary>
 /// Registers this object with Lab3D, clamps it to the desk area, and keeps its link points on its

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Valve.VR;
 
 public class _NieZi_Child : MonoBehaviour
 {

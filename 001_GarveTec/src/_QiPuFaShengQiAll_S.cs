@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Networking;
 
 
 //<scripts_des>启停器物</scripts_des>

@@ -1,7 +1,5 @@
-using PLXML;
 using System.Collections.Generic;
 using UnityEngine;
-using ZhiShiKa3D;
 
 public class _RS_TongSi_S : MonoBehaviour
 {

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.SceneManagement;
 
-using Valve.VR;
 using DG.Tweening;
 
 public partial class _RongLiangPing_S : MonoBehaviour

@@ -1,10 +1,8 @@
 using System.Runtime.CompilerServices;
 
-using Valve.VR;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using UnityEngine.Networking;
 
 public partial class chm_018_mianHua_S : MonoBehaviour
 {

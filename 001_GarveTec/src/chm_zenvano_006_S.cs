@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using UnityEngine.Networking;
 using UnityEngine.Events;
 
 public class chm_zenvano_006_S : MonoBehaviour

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using UnityEngine.Networking;
 
 public class chm_zenvano_008_S : MonoBehaviour
 {

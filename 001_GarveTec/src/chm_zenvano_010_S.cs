@@ -3,7 +3,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using DG.Tweening;
 
-using Valtevia;
 using System.Runtime.CompilerServices;
 
 public class chm_zenvano_010_S : MonoBehaviour

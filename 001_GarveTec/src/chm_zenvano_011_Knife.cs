@@ -1,6 +1,4 @@
 using UnityEngine;
-using Valve.VR;
-using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 

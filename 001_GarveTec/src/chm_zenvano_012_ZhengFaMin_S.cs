@@ -2,9 +2,7 @@ using UnityEngine;
 using System.Runtime;
 
 using UnityEngine.UI;
-using Valve.VR;
 using UnityEngine.SceneManagement;
-using UnityEngine.Networking;
 public class chm_zenvano_012_ZhengFaMin_S : MonoBehaviour {
     GameObject gmeObjMain;
     LabObjectChem labObj = null;

@@ -2,7 +2,6 @@ using System.IO.Ports;
 
 using UnityEngine;
 using UnityEngine.UI;
-using VRTK;
 using DG.Tweening;
 using JLSGUbWRWlHBPFk832;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.Networking;
 /// <summary>
 /// Scene controller for this lab: configures the camera and restart button, and seeds the
 /// wide-mouth bottle with 20 ml of CuSO4CONSO4 solution.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Sytazo.Simulation.Vr;
 
 /// <summary>
 /// Lab bench tube: registers with Lab3D in Awake, configures its container profile in Start, then

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Valve.VR.InteractionSystem;
-using Valve.VR;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using DG.Tweening;

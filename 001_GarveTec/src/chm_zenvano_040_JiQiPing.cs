@@ -26,7 +26,7 @@ public class chm_zenvano_040_JiQiPing : MonoBehaviour
     /// <summary>
     /// 溶于溶剂小立方物体脚本对象
     /// </summary>
-    private chm_zenvano_040_BoLiPianInJiQiPing script_BoLiPianInJiQiPing_S;
+    private BoLiPianInJiQiPing_S script_BoLiPianInJiQiPing_S;
 
     /// <summary>
     /// Fe3O4物体对象列表
@@ -174,7 +174,7 @@ public class chm_zenvano_040_JiQiPing : MonoBehaviour
         }
 
         gmeCubeBoLiPian = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Plumbing");
-        script_BoLiPianInJiQiPing_S = gmeCubeBoLiPian.GetComponent<chm_zenvano_040_BoLiPianInJiQiPing>();
+        script_BoLiPianInJiQiPing_S = gmeCubeBoLiPian.GetComponent<BoLiPianInJiQiPing_S>();
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LiquidMesh");
         gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "GasMesh");
         // Both scales are the body's X scale relative to 0.95. Example: a body scale of 0.95 gives

@@ -1,4 +1,3 @@
-using labscene.labplugins;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;

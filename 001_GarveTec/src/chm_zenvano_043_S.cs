@@ -4,10 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 using UnityEngine.EventSystems;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Scene controller for one bench scene. Awake sets the gas environment, Start fills the containers

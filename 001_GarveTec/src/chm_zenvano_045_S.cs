@@ -4,7 +4,6 @@ using System;
 using System.Linq;
 using System.Runtime;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using UnityEngine.Rendering;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using Uitls;
 using System.Runtime.CompilerServices;
 
 /// <summary>

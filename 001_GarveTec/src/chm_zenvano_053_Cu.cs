@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using DG.Tweening;
-using SteamVR_Samples;
 using UnityEngine;
 using UnityEngine.UI;
 

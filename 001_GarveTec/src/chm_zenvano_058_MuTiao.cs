@@ -1,4 +1,3 @@
-using BRARENEX.Manage;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Assets.Scripts.Apparatus.Chemistry;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Valve.VR.InteractionSystem;
-using QH20A;
 using DG.Tweening;
 
 /// <summary>

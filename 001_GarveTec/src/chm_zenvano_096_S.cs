@@ -1,7 +1,6 @@
 using DG.Tweening;
 using System.Runtime.CompilerServices;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 
 public partial class chm_zenvano_096_S : MonoBehaviour

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using USingleton;
-using Lean.Pool;
 using JLSGUbWRWlHBPFk832;
 using UnityEngine.SceneManagement;
 

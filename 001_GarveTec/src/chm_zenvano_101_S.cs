@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Valve.VR;
 
 public class chm_zenvano_101_S : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using UnityEngine.ParticleSystemJobs;
 
 public class chm_zenvano_111_S : MonoBehaviour
 {

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using Valve.VR;
-using Valve.VR.InteractionSystem;
 /// <summary>
 /// Sets up one exam-review scene: it places the camera, fills the bottles with their starting
 /// reagents and shows a one-time hint.

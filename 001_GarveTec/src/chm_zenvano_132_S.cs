@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using Valve.VR;
-using Valve.VR.InteractionSystem;
 /// <summary>
 /// Watches the four test tubes. It prompts once when every tube holds liquid and all four reagents
 /// have shown up, and once more when gas first appears.
