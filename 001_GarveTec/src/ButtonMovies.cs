@@ -105,7 +105,7 @@ public class ButtonMovies : MonoBehaviour
                 canvasTongbu.gme_CanvasMain.GetComponent<Canvas>().worldCamera = b.GetComponent<Camera>();
             }
 
-            if (CameraMain_S.IsVr)
+            if (CameraMain_S.IsVR)
             {
                 canvasTongbu.gme_CanvasMain = GameObject.Find("CanvasMain");
                 GameObject.Find("Main Camera").GetComponent<CameraMain_S>().gme_CanvasMain = canvasTongbu.gme_CanvasMain;

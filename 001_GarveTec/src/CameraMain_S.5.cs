@@ -287,4 +287,33 @@ public partial class CameraMain_S : MonoBehaviour
             IsVR = true;
         }
     }
+
+    /// <summary>
+    /// Shows the room model named modelName (ButtonMovies passes gme_LabRoom for the lab and
+    /// gme_new for the other rooms): the one in the scene, or else a copy of the prefab of that
+    /// name. The room shown before is hidden, and the new one is kept in gmeLabRoom. Callers
+    /// pass 0 for the second argument, which picks nothing else.
+    /// </summary>
+    public void JudgeShowModel(string modelName, int index)
+    {
+        GameObject model = GameObject.Find(modelName);
+        if (model == null)
+        {
+            Object prefab = Resources.Load(modelName);
+            if (prefab != null)
+            {
+                model = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
+                model.name = modelName;
+            }
+        }
+        if (gmeLabRoom != null && gmeLabRoom != model)
+        {
+            gmeLabRoom.SetActive(false);
+        }
+        gmeLabRoom = model;
+        if (model != null)
+        {
+            model.SetActive(true);
+        }
+    }
 }

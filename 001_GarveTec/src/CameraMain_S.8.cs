@@ -17,14 +17,14 @@ public partial class CameraMain_S : MonoBehaviour
 
     public static event ChangeFrame OnFrameChanged
     {
-        add { kp += value; }
-        remove { kp -= value; }
+        add { changeFrameHandler += value; }
+        remove { changeFrameHandler -= value; }
     }
 
     public static event ChangeQuality OnQualityChanged
     {
-        add { kq += value; }
-        remove { kq -= value; }
+        add { changeQualityHandler += value; }
+        remove { changeQualityHandler -= value; }
     }
 
     #region 隐藏正常面板
@@ -128,9 +128,9 @@ public partial class CameraMain_S : MonoBehaviour
             this.fps = (float)((double)this.frames / ((double)Time.realtimeSinceStartup - this.lastInterval));
             this.frames = 0;
             this.lastInterval = (double)Time.realtimeSinceStartup;
-            if (kp != null)
+            if (changeFrameHandler != null)
             {
-                kp(this.fps);
+                changeFrameHandler(this.fps);
             }
             if (this.isCheck_Frame)
             {
@@ -171,8 +171,8 @@ public partial class CameraMain_S : MonoBehaviour
         this.curState_Frame = 1;
         QualitySettings.SetQualityLevel(2);
         QualitySettings.antiAliasing = 2;
-        if (kq != null)
-          kq(this.curState_Frame);
+        if (changeQualityHandler != null)
+          changeQualityHandler(this.curState_Frame);
         base.StartCoroutine(this.WaitForSeconds(5f, new CameraMain_S.Fun(this.ResumeCheck_Frame)));
       }
     }
@@ -184,8 +184,8 @@ public partial class CameraMain_S : MonoBehaviour
       {
         this.isCheck_Frame = false;
         this.curState_Frame = 2;
-        if (kq != null)
-          kq(this.curState_Frame);
+        if (changeQualityHandler != null)
+          changeQualityHandler(this.curState_Frame);
       }
     }
   }

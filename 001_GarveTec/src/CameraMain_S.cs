@@ -54,7 +54,7 @@ public partial class CameraMain_S : MonoBehaviour
 
 	private GameObject gmeCanvas;
 
-	private GameObject gme_CanvasMain;
+	public GameObject gme_CanvasMain;
 
 	private GameObject gme_CanvasNotes;
 
@@ -197,6 +197,8 @@ public partial class CameraMain_S : MonoBehaviour
 	private float tmpOldMouseX;
 
 	private float tmpOldMouseY;
+
+	private Vector3 hitoffset, tmpPopMenuPosition, RayCastPoint, RayCastPointToPosition, oldPositionUsedByMove, LefeLow;
 
 	private Vector2 lastTouchPos1;
 

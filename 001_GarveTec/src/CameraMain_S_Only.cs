@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using SWS;
-using UnityEngine.VR;
 using UnityEngine.UI;
 
     public partial class CameraMain_S : MonoBehaviour

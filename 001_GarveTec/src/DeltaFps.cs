@@ -34,6 +34,6 @@ public class DeltaFps
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void OnGui(Text text)
 	{
-		text.text = _FPS.ToString(Strings.GetString(128778));
+		text.text = _FPS.ToString(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(128778));
 	}
 }

@@ -3,7 +3,6 @@ using UnityEngine.SceneManagement;
 using DG.Tweening;
 using HighlightingSystem;
 using UnityEngine.UI;
-using FPUIFramework;
 
 ///<summary>
 ///元素周期表-元素点击部分-主要用于测试

@@ -28,6 +28,9 @@ public class _CanvasMain_S : MonoBehaviour {
     private CameraMain_S scriptCameraMain;
     public GameObject gmeTextS;
     public GameObject gmeTextFN;
+    public GameObject gmeNotesBox, ButtonsMenu;
+    public static bool islinkedfromqck;
+    public static int qcknum;
 
 
 

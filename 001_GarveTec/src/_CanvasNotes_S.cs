@@ -29,6 +29,8 @@ public partial class _CanvasNotes_S : MonoBehaviour
 
 	private RectTransform rTTextExperimentName;
 
+	private Vector3 scale0, initPositionTop, initPosition0;
+
 	private float width0;
 
 	private float height0;

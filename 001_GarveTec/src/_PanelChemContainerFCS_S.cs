@@ -27,17 +27,17 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
 
     void Awake()
     {
-        gmePanelTable = Lab3D.GetChildGameObjectStartsWith(gameObject, LanguageTrans.GetString(25980));
+        gmePanelTable = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25980));
         RTPanelTable = gmePanelTable.GetComponent<RectTransform>();
 
-        RTPanelForControlTable = Lab3D.GetChildGameObjectStartsWith(gameObject, LanguageTrans.GetString(26012)).GetComponent<RectTransform>();
-        RTPanelForControlScroll = Lab3D.GetChildGameObjectStartsWith(gameObject, LanguageTrans.GetString(26056)).GetComponent<RectTransform>();
-        RTTableContent = Lab3D.GetChildGameObjectStartsWith(gameObject, LanguageTrans.GetString(23462)).GetComponent<RectTransform>();
-        RTScrollViewTableBody = Lab3D.GetChildGameObjectStartsWith(gameObject, LanguageTrans.GetString(26102)).GetComponent<RectTransform>();
+        RTPanelForControlTable = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26012)).GetComponent<RectTransform>();
+        RTPanelForControlScroll = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26056)).GetComponent<RectTransform>();
+        RTTableContent = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23462)).GetComponent<RectTransform>();
+        RTScrollViewTableBody = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26102)).GetComponent<RectTransform>();
 
-        titleText = Lab3D.GetChildGameObjectStartsWith(gameObject, LanguageTrans.GetString(26144)).GetComponent<Text>();
+        titleText = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26144)).GetComponent<Text>();
 
-        gmeTableContent = Lab3D.GetChildGameObjectStartsWith(gameObject, LanguageTrans.GetString(23462));
+        gmeTableContent = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23462));
 
         // Destroy is deferred to the end of the frame, so child indices stay stable while this
         // loop runs.
@@ -56,7 +56,7 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
             chemContainer = new ChemContainer();
         }
 
-        JianTou = Resources.Load(LanguageTrans.GetString(26166), typeof(Sprite)) as Sprite;
+        JianTou = Resources.Load(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26166), typeof(Sprite)) as Sprite;
 
     }
 
@@ -92,7 +92,7 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
                 }
             }
 
-            titleText.text = labObj.showName + LanguageTrans.GetString(26252);
+            titleText.text = labObj.showName + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26252);
 
             // Only reactions with canBeShow get a row.
             int showCount = chemContainer.fcs.Count;
@@ -122,11 +122,11 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
                 GameObject gmeNewOne;
                 for (int i = 0; i < showCount - FCSCount; i++)
                 {
-                    gmeNewOne = Instantiate(Resources.Load(LanguageTrans.GetString(26262)), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+                    gmeNewOne = Instantiate(Resources.Load(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26262)), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
                     gmeNewOne.transform.SetParent(gmeTableContent.transform);
                     gmeNewOne.transform.localScale = new Vector3(1f, 1f, 1f);
 
-                    if (Lab3D.showModel == LanguageTrans.GetString(14072) || Lab3D.showModel == LanguageTrans.GetString(7380))
+                    if (Lab3D.showModel == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(14072) || Lab3D.showModel == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(7380))
                     {
                         gmeNewOne.transform.localPosition = new Vector3(gmeNewOne.transform.localPosition.x, gmeNewOne.transform.localPosition.y, 0f);
                     }
@@ -141,8 +141,8 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
             if (chemContainer.fcs.Count == 0)
             {
                 GameObject gmeFirst = gmeTableContent.transform.GetChild(0).gameObject;
-                Lab3D.GetChildGameObjectStartsWith(gmeFirst, LanguageTrans.GetString(24044)).GetComponent<Text>().text = LanguageTrans.GetString(26410);
-                Lab3D.GetChildGameObjectStartsWith(gmeFirst, LanguageTrans.GetString(26416)).SetActive(false);
+                Lab3D.GetChildGameObjectStartsWith(gmeFirst, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(24044)).GetComponent<Text>().text = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26410);
+                Lab3D.GetChildGameObjectStartsWith(gmeFirst, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26416)).SetActive(false);
             }
             else
             {
@@ -163,16 +163,16 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
                     gmeTemp.name = fcs.name;
                     row++;
 
-                    Text textEquation = Lab3D.GetChildGameObjectStartsWith(gmeTemp, LanguageTrans.GetString(24044)).GetComponent<Text>();
-                    Text textCondition = Lab3D.GetChildGameObjectStartsWith(gmeTemp, LanguageTrans.GetString(24058)).GetComponent<Text>();
-                    UnityEngine.UI.Image image = Lab3D.GetChildGameObjectStartsWith(gmeTemp, LanguageTrans.GetString(26416)).GetComponent<UnityEngine.UI.Image>();
+                    Text textEquation = Lab3D.GetChildGameObjectStartsWith(gmeTemp, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(24044)).GetComponent<Text>();
+                    Text textCondition = Lab3D.GetChildGameObjectStartsWith(gmeTemp, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(24058)).GetComponent<Text>();
+                    UnityEngine.UI.Image image = Lab3D.GetChildGameObjectStartsWith(gmeTemp, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26416)).GetComponent<UnityEngine.UI.Image>();
 
                     // Cleared so that no text from a previous frame is left in the condition.
                     textCondition.text = null;
 
                     bool bDark = false;
                     // A row whose arrow object is inactive always gets the dark style.
-                    if (Lab3D.GetChildGameObjectStartsWith(gmeTemp, LanguageTrans.GetString(26416)).activeSelf)
+                    if (Lab3D.GetChildGameObjectStartsWith(gmeTemp, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26416)).activeSelf)
                     {
                         if (ChemCommon.FcsStyle == 2) { image.sprite = JianTou; }
 
@@ -187,7 +187,7 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
                             image.color = Color.white;
                             image.GetComponent<Shadow>().enabled = true;
                         }
-                        else if (Lab3D.currentSceneName != LanguageTrans.GetString(7590))
+                        else if (Lab3D.currentSceneName != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(7590))
                         {
                             textEquation.color = Color.gray;
                             textEquation.GetComponent<Shadow>().enabled = false;
@@ -225,11 +225,11 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
                     for (int j = 0; j < fcs.reactantCount; j++)
                     {
                         string reactant = fcs.strReactant[j];
-                        if (reactant.EndsWith(LanguageTrans.GetString(25702)))
+                        if (reactant.EndsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25702)))
                         {
                             bReactantMark = true;
                         }
-                        if (reactant.EndsWith(LanguageTrans.GetString(25714)) || reactant.EndsWith(LanguageTrans.GetString(25726)))
+                        if (reactant.EndsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25714)) || reactant.EndsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25726)))
                         {
                             bReactantState = true;
                         }
@@ -243,24 +243,24 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
                         // The suffix after the last separator is cut off. A name without the
                         // separator makes LastIndexOf return -1 and Substring throw.
                         strEquation = strEquation + ChemCommon.NormalSymbol_To_UpDownSymbol(
-                            reactant.Substring(0, reactant.LastIndexOf(LanguageTrans.GetString(23700))));
+                            reactant.Substring(0, reactant.LastIndexOf(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23700))));
 
-                        if (reactant == LanguageTrans.GetString(26430))
+                        if (reactant == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26430))
                         {
-                            strEquation = strEquation + LanguageTrans.GetString(26448);
+                            strEquation = strEquation + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26448);
                         }
-                        strEquation = strEquation + LanguageTrans.GetString(6844);
+                        strEquation = strEquation + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(6844);
 
                         // The separator goes between terms, never after the last one.
                         if (j < fcs.reactantCount - 1)
                         {
-                            strEquation = strEquation + LanguageTrans.GetString(25742);
+                            strEquation = strEquation + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25742);
                         }
                     }
 
                     // Reactants and products are joined by the arrow placeholder, which is found
                     // again below to place the condition and the arrow image.
-                    strEquation = strEquation + LanguageTrans.GetString(25750);
+                    strEquation = strEquation + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25750);
 
                     for (int j = 0; j < fcs.productCount; j++)
                     {
@@ -271,21 +271,21 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
                             strEquation = strEquation + fcs.iProduct[j];
                         }
                         strEquation = strEquation + ChemCommon.NormalSymbol_To_UpDownSymbol(
-                            product.Substring(0, product.LastIndexOf(LanguageTrans.GetString(23700))));
+                            product.Substring(0, product.LastIndexOf(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23700))));
 
-                        if (!bReactantMark && product.EndsWith(LanguageTrans.GetString(25702)))
+                        if (!bReactantMark && product.EndsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25702)))
                         {
-                            strEquation = strEquation + LanguageTrans.GetString(9052);
+                            strEquation = strEquation + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(9052);
                         }
-                        if (!bReactantState && (product.EndsWith(LanguageTrans.GetString(25714)) || product.EndsWith(LanguageTrans.GetString(25726))))
+                        if (!bReactantState && (product.EndsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25714)) || product.EndsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25726))))
                         {
-                            strEquation = strEquation + LanguageTrans.GetString(8960);
+                            strEquation = strEquation + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(8960);
                         }
-                        strEquation = strEquation + LanguageTrans.GetString(6844);
+                        strEquation = strEquation + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(6844);
 
                         if (j < fcs.productCount - 1)
                         {
-                            strEquation = strEquation + LanguageTrans.GetString(25742);
+                            strEquation = strEquation + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25742);
                         }
                     }
 
@@ -293,10 +293,10 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
 
                     //文本框宽度一半
                     float equationWidth = textEquation.preferredWidth;
-                    int arrowIndex = textEquation.text.IndexOf(LanguageTrans.GetString(26458));
+                    int arrowIndex = textEquation.text.IndexOf(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26458));
                     // The condition text is filled only temporarily, with the text left of the
                     // arrow plus a fixed tail, to measure at font size 12 where the arrow sits.
-                    textCondition.text = textEquation.text.Substring(0, arrowIndex) + LanguageTrans.GetString(26466);
+                    textCondition.text = textEquation.text.Substring(0, arrowIndex) + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26466);
                     textCondition.fontSize = 12;
                     float offsetText = textCondition.preferredWidth;
                     // Equation width 200 and prefix width 80 give 100 - 80 = 20, so the condition
@@ -315,23 +315,23 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
                     if (fcs.strCondition.Length >= 1)
                     {
                         string strCondition = fcs.strCondition;
-                        strCondition = strCondition.Replace(LanguageTrans.GetString(26472), LanguageTrans.GetString(26492));
-                        strCondition = strCondition.Replace(LanguageTrans.GetString(25760), LanguageTrans.GetString(25774));
-                        strCondition = strCondition.Replace(LanguageTrans.GetString(25782), LanguageTrans.GetString(25794));
-                        strCondition = strCondition.Replace(LanguageTrans.GetString(25806), LanguageTrans.GetString(25816));
-                        strCondition = strCondition.Replace(LanguageTrans.GetString(25826), string.Empty);
-                        strCondition = strCondition.Replace(LanguageTrans.GetString(25846), LanguageTrans.GetString(26492));
-                        strCondition = strCondition.Replace(LanguageTrans.GetString(25862), LanguageTrans.GetString(25870));
-                        strCondition = strCondition.Replace(LanguageTrans.GetString(25878), LanguageTrans.GetString(25886));
-                        strCondition = strCondition.Replace(LanguageTrans.GetString(25894), LanguageTrans.GetString(25902));
-                        strCondition = strCondition.Replace(LanguageTrans.GetString(25910), LanguageTrans.GetString(25918));
-                        strCondition = strCondition.Replace(LanguageTrans.GetString(25926), LanguageTrans.GetString(25934));
-                        strCondition = strCondition.Replace(LanguageTrans.GetString(25942), LanguageTrans.GetString(25950));
-                        strCondition = strCondition.Replace(LanguageTrans.GetString(23874), LanguageTrans.GetString(24144));
-                        strCondition = strCondition.Replace(LanguageTrans.GetString(26498), LanguageTrans.GetString(26522));
-                        strCondition = strCondition.Replace(LanguageTrans.GetString(26534), LanguageTrans.GetString(26560));
-                        strCondition = strCondition.Replace(LanguageTrans.GetString(26574), string.Empty);
-                        strCondition = strCondition.Replace(LanguageTrans.GetString(26592), string.Empty);
+                        strCondition = strCondition.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26472), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26492));
+                        strCondition = strCondition.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25760), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25774));
+                        strCondition = strCondition.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25782), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25794));
+                        strCondition = strCondition.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25806), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25816));
+                        strCondition = strCondition.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25826), string.Empty);
+                        strCondition = strCondition.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25846), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26492));
+                        strCondition = strCondition.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25862), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25870));
+                        strCondition = strCondition.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25878), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25886));
+                        strCondition = strCondition.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25894), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25902));
+                        strCondition = strCondition.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25910), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25918));
+                        strCondition = strCondition.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25926), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25934));
+                        strCondition = strCondition.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25942), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25950));
+                        strCondition = strCondition.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23874), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(24144));
+                        strCondition = strCondition.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26498), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26522));
+                        strCondition = strCondition.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26534), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26560));
+                        strCondition = strCondition.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26574), string.Empty);
+                        strCondition = strCondition.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26592), string.Empty);
 
                         // More than 8 characters gets font size 5, a longer arrow and the arrow
                         // image doubled in width. 6 to 8 characters gets a 1.5x image. Shorter
@@ -339,14 +339,14 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
                         if (strCondition.Length > 8)
                         {
                             textCondition.fontSize = 5;
-                            strEquation = strEquation.Replace(LanguageTrans.GetString(26458), LanguageTrans.GetString(26630));
+                            strEquation = strEquation.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26458), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26630));
                             textEquation.text = strEquation;
                             image.transform.localScale = new Vector3(2f, 1f, 1f);
                         }
                         else if (strCondition.Length >= 6)
                         {
                             textCondition.fontSize = 6;
-                            strEquation = strEquation.Replace(LanguageTrans.GetString(26458), LanguageTrans.GetString(26602));
+                            strEquation = strEquation.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26458), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26602));
                             textEquation.text = strEquation;
                             image.transform.localScale = new Vector3(1.5f, 1f, 1f);
                         }
@@ -360,7 +360,7 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
 
                     // Replaces any placeholder left when no long-condition branch ran. Rows that
                     // took those branches are unchanged here.
-                    strEquation = strEquation.Replace(LanguageTrans.GetString(26458), LanguageTrans.GetString(8866));
+                    strEquation = strEquation.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26458), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(8866));
                     textEquation.text = strEquation;
 
                     RectTransform rtJiantou = image.GetComponent<RectTransform>();

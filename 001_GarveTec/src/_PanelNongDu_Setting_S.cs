@@ -48,8 +48,8 @@ public class _PanelNongDu_Setting_S : MonoBehaviour
 	{
 		if (CameraMain_S.IsVR)
 		{
-			Canvas_VR_1 = GameObject.Find(JLSGUtbqTySelPuiOdhOo.kBpKaV8nqs1PK0PPkyj(74026));
-			Canvas_VR_2 = GameObject.Find(JLSGUtbqTySelPuiOdhOo.kBpKaV8nqs1PK0PPkyj(74052));
+			Canvas_VR_1 = GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(74026));
+			Canvas_VR_2 = GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(74052));
 		}
 		int num3 = ChemCommon.allyp_symbol_to_index(chemName);
 		RongJieDu = ChemCommon.all_yp[num3].d_rongjiedu;
@@ -62,7 +62,7 @@ public class _PanelNongDu_Setting_S : MonoBehaviour
 		gmeSlider.value = 0.01f;
 		if (chemName == ChemCommon.Glu)
 		{
-			if (ShowName.StartsWith(JLSGUtbqTySelPuiOdhOo.kBpKaV8nqs1PK0PPkyj(74110)))
+			if (ShowName.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(74110)))
 			{
 				maxNongDu = 0.2f;
 			}
@@ -73,7 +73,7 @@ public class _PanelNongDu_Setting_S : MonoBehaviour
 		}
 		else if (chemName == ChemCommon.Non)
 		{
-			if (ShowName.StartsWith(JLSGUtbqTySelPuiOdhOo.kBpKaV8nqs1PK0PPkyj(74110)))
+			if (ShowName.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(74110)))
 			{
 				maxNongDu = 0.68f;
 			}
@@ -90,7 +90,7 @@ public class _PanelNongDu_Setting_S : MonoBehaviour
 		}
 		else if (chemName == ChemCommon.H2O)
 		{
-			if (ShowName.StartsWith(JLSGUtbqTySelPuiOdhOo.kBpKaV8nqs1PK0PPkyj(74110)))
+			if (ShowName.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(74110)))
 			{
 				maxNongDu = 0.7f;
 			}
@@ -113,8 +113,8 @@ public class _PanelNongDu_Setting_S : MonoBehaviour
 		// The 3D branch below reads L_UI and L_E, so they are looked up before they are used.
 		if (CameraMain_S.Is3D && L_E == null)
 		{
-			L_UI = GameObject.Find(JLSGUtbqTySelPuiOdhOo.kBpKaV8nqs1PK0PPkyj(29760)).gameObject;
-			L_E = GameObject.Find(JLSGUtbqTySelPuiOdhOo.kBpKaV8nqs1PK0PPkyj(29828)).gameObject;
+			L_UI = GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29760)).gameObject;
+			L_E = GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29828)).gameObject;
 		}
 		if (gmeRelative != null && !CameraMain_S.Is3D && !CameraMain_S.IsVR)
 		{
@@ -148,15 +148,15 @@ public class _PanelNongDu_Setting_S : MonoBehaviour
 		// Maps slider 0..1 linearly onto the percent range; with min 0 and max 0.21, a value of
 		// 0.5 gives 10.5.
 		float slider = gmeSlider.value * 100f * (maxNongDu - minNongDu) + minNongDu * 100f;
-		gmeTextZhiLiang.text = slider.ToString(JLSGUtbqTySelPuiOdhOo.kBpKaV8nqs1PK0PPkyj(74762));
+		gmeTextZhiLiang.text = slider.ToString(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(74762));
 		// Percent * 10 / molar mass; values below 0.01 switch to the second format string.
 		if (slider * 10f / FenZiLiang >= 0.01f)
 		{
-			gmeTextMol.text = (slider * 10f / FenZiLiang).ToString(JLSGUtbqTySelPuiOdhOo.kBpKaV8nqs1PK0PPkyj(74762));
+			gmeTextMol.text = (slider * 10f / FenZiLiang).ToString(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(74762));
 		}
 		else
 		{
-			gmeTextMol.text = (slider * 10f / FenZiLiang).ToString(JLSGUtbqTySelPuiOdhOo.kBpKaV8nqs1PK0PPkyj(74774));
+			gmeTextMol.text = (slider * 10f / FenZiLiang).ToString(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(74774));
 		}
 	}
 
@@ -168,7 +168,7 @@ public class _PanelNongDu_Setting_S : MonoBehaviour
 		if (!float.TryParse(gmeTextZhiLiang.text, out num3))
 		{
 			TiShi.SetActive(value: true);
-			Invoke(JLSGUtbqTySelPuiOdhOo.kBpKaV8nqs1PK0PPkyj(72810), 1f);
+			Invoke(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72810), 1f);
 		}
 		else if (num3 >= minNongDu * 100f && num3 <= maxNongDu * 100f)
 		{
@@ -203,7 +203,7 @@ public class _PanelNongDu_Setting_S : MonoBehaviour
 		if (!float.TryParse(gmeTextMol.text, out num3))
 		{
 			TiShi.SetActive(value: true);
-			Invoke(JLSGUtbqTySelPuiOdhOo.kBpKaV8nqs1PK0PPkyj(72810), 1f);
+			Invoke(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72810), 1f);
 		}
 		else if (num3 >= minNongDu * 1000f / FenZiLiang && num3 <= maxNongDu * 1000f / FenZiLiang)
 		{

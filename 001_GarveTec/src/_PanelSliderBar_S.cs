@@ -1,5 +1,4 @@
 using DG.Tweening;
-using DG.Tweening.Core;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -29,11 +28,11 @@ public class _PanelSliderBar_S : MonoBehaviour
         }
         // strType is compared against the localized text, so the match depends on the current
         // language's string for 982 or 1026; any other value leaves the slider untouched.
-        if (this.strType == _DataHelper_S.GetLocalization(982))
+        if (this.strType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(982))
         {
             this.gmeSlider.GetComponent<Slider>().value = this.labObject.fSwitch1;
         }
-        else if (this.strType == _DataHelper_S.GetLocalization(1026))
+        else if (this.strType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(1026))
         {
             this.gmeSlider.GetComponent<Slider>().value = this.labObject.fSwitch2;
         }
@@ -67,11 +66,11 @@ public class _PanelSliderBar_S : MonoBehaviour
         }
         // Uses the same localized test as Start, so a strType that Start ignores is also never
         // written back.
-        if (this.strType == _DataHelper_S.GetLocalization(982))
+        if (this.strType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(982))
         {
             this.labObject.fSwitch1 = this.gmeSlider.GetComponent<Slider>().value;
         }
-        else if (this.strType == _DataHelper_S.GetLocalization(1026))
+        else if (this.strType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(1026))
         {
             this.labObject.fSwitch2 = this.gmeSlider.GetComponent<Slider>().value;
         }

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using DG.Tweening.Core;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -64,8 +63,8 @@ public class _Switch_S : MonoBehaviour
         }
         this.switchState = false;
         Image component2 = base.gameObject.GetComponent<Image>();
-        Color color = new Color(0.8f, 0.8f, 0.8f);
-        component2.color = color;
+        Color color2 = new Color(0.8f, 0.8f, 0.8f);
+        component2.color = color2;
     }
 
     /// <summary>

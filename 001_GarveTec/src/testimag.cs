@@ -10,6 +10,7 @@ public partial class testimag : MonoBehaviour
 	private float _3DCanvasY;
 	private GameObject Camera1;
 	private GameObject Camera2;
+	private Vector3 oldCanvas;
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public testimag ()
 	{

@@ -87,4 +87,25 @@ namespace UnityEngine
         public static void DeleteAll() { values.Clear(); }
         public static void Save() { }
     }
+
+    // The displays attached: one, the screen; Activate only marks it active.
+    public class Display
+    {
+        public static Display[] displays { get; } = { new Display() };
+        public static Display main { get { return displays[0]; } }
+        public bool active { get; private set; }
+        public int renderingWidth { get { return Screen.width; } }
+        public int renderingHeight { get { return Screen.height; } }
+        public void Activate() { active = true; }
+    }
+
+    // The text editor behind a text field; Copy puts its text on the clipboard.
+    public class TextEditor
+    {
+        public string text { get; set; } = "";
+        public static string clipboard { get; set; } = "";
+        public void OnFocus() { }
+        public void SelectAll() { }
+        public void Copy() { clipboard = text; }
+    }
 }

@@ -30,7 +30,8 @@ namespace UnityEngine
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
         public int pixelWidth { get { return targetTexture != null ? targetTexture.width : (int)(Screen.width * rect.width); } }
         public int pixelHeight { get { return targetTexture != null ? targetTexture.height : (int)(Screen.height * rect.height); } }
-        public float aspect { get { return pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight; } }
+        float? m_Aspect;
+        public float aspect { get { return m_Aspect ?? (pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight); } set { m_Aspect = value; } }
         public void Render() { }
 
         float TanHalf { get { return (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
@@ -68,5 +69,16 @@ namespace UnityEngine
             return new Vector3(local.x / (local.z * TanHalf * aspect) * 0.5f + 0.5f, local.y / (local.z * TanHalf) * 0.5f + 0.5f, local.z);
         }
         public Vector3 WorldToScreenPoint(Vector3 world) { return ViewportToScreenPoint(WorldToViewportPoint(world)); }
+    }
+}
+
+namespace UnityEngine.XR
+{
+    // The XR device settings: no headset is attached, so loading a device only records its name.
+    public static class XRSettings
+    {
+        public static bool enabled { get; set; }
+        public static string loadedDeviceName { get; private set; } = "";
+        public static void LoadDeviceByName(string deviceName) { loadedDeviceName = deviceName ?? ""; }
     }
 }

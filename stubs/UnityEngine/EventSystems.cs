@@ -50,6 +50,10 @@ namespace UnityEngine.EventSystems
         public GameObject rawPointerPress { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
         public RaycastResult pointerPressRaycast { get; set; }
+        public Camera pressEventCamera { get; set; }
+        public bool eligibleForClick { get; set; }
+        public List<GameObject> hovered { get; set; } = new List<GameObject>();
+        public Vector2 scrollDelta { get; set; }
     }
 
     public struct RaycastResult
@@ -144,5 +148,22 @@ namespace UnityEngine.EventSystems
             if (handler != null) Execute(handler, eventData, callbackFunction);
             return handler;
         }
+        public static EventFunction<IInitializePotentialDragHandler> initializePotentialDrag { get { return (h, d) => h.OnInitializePotentialDrag((PointerEventData)d); } }
+        public static EventFunction<IDropHandler> dropHandler { get { return (h, d) => h.OnDrop((PointerEventData)d); } }
+        public static EventFunction<IScrollHandler> scrollHandler { get { return (h, d) => h.OnScroll((PointerEventData)d); } }
+        public static EventFunction<ISelectHandler> selectHandler { get { return (h, d) => h.OnSelect(d); } }
+        public static EventFunction<IDeselectHandler> deselectHandler { get { return (h, d) => h.OnDeselect(d); } }
+    }
+
+    public interface IInitializePotentialDragHandler : IEventSystemHandler { void OnInitializePotentialDrag(PointerEventData eventData); }
+    public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
+    public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
+    public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
+    public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
+
+    // The desktop input module: with no mouse or keyboard attached it has nothing to process.
+    public class StandaloneInputModule : BaseInputModule
+    {
+        public override void Process() { }
     }
 }

@@ -57,4 +57,51 @@ namespace UnityEngine
             return rect.rect.Contains((Vector2)rect.InverseTransformPoint(new Vector3(screenPoint.x, screenPoint.y, 0f)));
         }
     }
+
+    public struct UIVertex
+    {
+        public Vector3 position;
+        public Color32 color;
+        public Vector4 uv0;
+    }
+
+    public struct TextGenerationSettings
+    {
+        public Font font;
+        public int fontSize;
+        public FontStyle fontStyle;
+        public float lineSpacing;
+        public TextAnchor textAnchor;
+        public Vector2 generationExtents;
+    }
+
+    // Lays text out as one quad (four vertices) per character on a fixed grid: each character is
+    // 0.6 of the font size wide and each line 1.15 of the font size high; no glyph is rasterised.
+    public class TextGenerator
+    {
+        readonly System.Collections.Generic.List<UIVertex> m_Verts;
+        public TextGenerator(int initialCapacity) { m_Verts = new System.Collections.Generic.List<UIVertex>(initialCapacity * 4); }
+        public System.Collections.Generic.IList<UIVertex> verts { get { return m_Verts; } }
+        public int vertexCount { get { return m_Verts.Count; } }
+        public bool Populate(string str, TextGenerationSettings settings)
+        {
+            m_Verts.Clear();
+            float w = settings.fontSize * 0.6f, h = settings.fontSize * 1.15f * (settings.lineSpacing == 0f ? 1f : settings.lineSpacing);
+            int line = 0, col = 0;
+            foreach (char ch in str ?? "")
+            {
+                if (ch == '\n') { line++; col = 0; continue; }
+                float x = col * w, y = -line * h;
+                m_Verts.Add(new UIVertex { position = new Vector3(x, y, 0f) });
+                m_Verts.Add(new UIVertex { position = new Vector3(x + w, y, 0f) });
+                m_Verts.Add(new UIVertex { position = new Vector3(x + w, y - h, 0f) });
+                m_Verts.Add(new UIVertex { position = new Vector3(x, y - h, 0f) });
+                col++;
+            }
+            return true;
+        }
+    }
+
+    // Holds what a UI element would draw; nothing is rendered.
+    public class CanvasRenderer : Component { }
 }

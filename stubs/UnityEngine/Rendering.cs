@@ -49,6 +49,8 @@ namespace UnityEngine
         public bool HasProperty(string name) { return properties.ContainsKey(name); }
         public void EnableKeyword(string keyword) { properties["#" + keyword] = true; }
         public void DisableKeyword(string keyword) { properties.Remove("#" + keyword); }
+        public void SetTextureOffset(string name, Vector2 value) { properties[name + "_ST_Offset"] = value; }
+        public void SetTextureScale(string name, Vector2 value) { properties[name + "_ST_Scale"] = value; }
     }
 
     public class Renderer : Component
@@ -120,6 +122,7 @@ namespace UnityEngine
         public byte[] EncodeToPNG() { return new byte[0]; }
         public byte[] EncodeToJPG() { return new byte[0]; }
         public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
+        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
     }
     public class RenderTexture : Texture
     {

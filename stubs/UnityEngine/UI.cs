@@ -70,6 +70,10 @@ namespace UnityEngine.UI
             }
         }
         public virtual float preferredHeight { get { return m_Text.Split('\n').Length * fontSize * 1.15f * lineSpacing; } }
+        public TextGenerationSettings GetGenerationSettings(Vector2 extents)
+        {
+            return new TextGenerationSettings { font = font, fontSize = fontSize, fontStyle = fontStyle, lineSpacing = lineSpacing, textAnchor = alignment, generationExtents = extents };
+        }
     }
 
     [Serializable]
@@ -254,7 +258,7 @@ namespace UnityEngine.UI
     {
         public bool showMaskGraphic { get; set; } = true;
     }
-    public abstract class LayoutGroup : UIBehaviour { }
+    public abstract class LayoutGroup : UIBehaviour {  public virtual float preferredHeight { get { float h = 0f; foreach (Transform c in transform) { RectTransform r = c as RectTransform; if (c.gameObject.activeSelf && r != null) h += r.rect.height; } return h; } } }
     public class GridLayoutGroup : LayoutGroup
     {
         public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
