@@ -129,12 +129,12 @@ namespace SylaTra
                 AreaLeft = (int)fInitX + 8;
                 if (AreaLeft < 0) AreaLeft = 0;
                 AreaRight = (int)(fInitX + fInitW) - 7;
-                if (AreaRight > this.Width) AreaRight = (int)this.Width;
+                if (AreaRight > this.ActualWidth) AreaRight = (int)this.ActualWidth;
 
                 AreaTop = (int)fInitY;
                 if (AreaTop < 0) AreaTop = 0;
                 AreaBottom = (int)(fInitY + fInitH) - 7;
-                if (AreaBottom > this.Height) AreaBottom = (int)this.Height;
+                if (AreaBottom > this.ActualHeight) AreaBottom = (int)this.ActualHeight;
             }
             else
             {
@@ -221,7 +221,7 @@ namespace SylaTra
 
             Canvas.SetLeft(RectRight, AreaRight);
             Canvas.SetTop(RectRight, AreaTop);
-            RectRight.Width = this.ActualWidth - AreaLeft;
+            RectRight.Width = this.ActualWidth - AreaRight;
             RectRight.Height = AreaBottom - AreaTop;
 
             /* CoordPane */

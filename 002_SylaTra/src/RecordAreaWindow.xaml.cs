@@ -51,9 +51,9 @@ namespace SylaTra
             if (GetCursorPos(out mousePoint))
             {
                 // GetCursorPos gives physical pixels while Left and Top are in WPF units, so both
-                // are scaled by 1.25 before subtraction and the result divided back; with the
-                // cursor at X 500 and Left 200 the margin is (500 - 250) / 1.25 = 200.
-                image.Margin = new Thickness((mousePoint.X-this.Left*1.25)/1.25, (mousePoint.Y - this.Top * 1.25) / 1.25, 0, 0);
+                // are scaled by the screen scale before subtraction and the result divided back;
+                // at scale 1.25, cursor X 500 and Left 200 the margin is (500 - 250) / 1.25 = 200.
+                image.Margin = new Thickness((mousePoint.X-this.Left*NorteVex.MainWindow.fScreenScaleX)/NorteVex.MainWindow.fScreenScaleX, (mousePoint.Y - this.Top * NorteVex.MainWindow.fScreenScaleY) / NorteVex.MainWindow.fScreenScaleY, 0, 0);
             }
 
         }

@@ -125,6 +125,7 @@ namespace SylaTra
                     return;
                 System.Diagnostics.ProcessStartInfo info = new
                 System.Diagnostics.ProcessStartInfo(path);
+                info.UseShellExecute = true;
                 System.Diagnostics.Process proc = System.Diagnostics.Process.Start(info);
             }
             catch (Exception)
