@@ -51,11 +51,11 @@ public class chm_zenvano_015_S : MonoBehaviour
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0.01f, 0.22f, 0f);
         Lab3D.labScene.initfieldOfView1 = 60f;
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1f);
-        Lab3D.labScene.initCamrea(GameObject.Find(StringTable.Instance.Get(238)).GetComponent<Camera>(), 1);
-        Lab3D.currentSceneName = StringTable.Instance.Get(60878);
-        Lab3D.currentSceneTitleName = StringTable.Instance.Get(112928);
-        Lab3D.currentSceneNotesName = StringTable.Instance.Get(112948);
-        Lab3D.titleNamePY = StringTable.Instance.Get(113034);
+        Lab3D.labScene.initCamrea(GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(238)).GetComponent<Camera>(), 1);
+        Lab3D.currentSceneName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(60878);
+        Lab3D.currentSceneTitleName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(112928);
+        Lab3D.currentSceneNotesName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(112948);
+        Lab3D.titleNamePY = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(113034);
         buttonCXSY.GetComponent<RectTransform>().anchoredPosition = new Vector2(-46.6f, 0f);
 
         foreach (LabObject labObj in Lab3D.labObjs)
@@ -63,28 +63,28 @@ public class chm_zenvano_015_S : MonoBehaviour
             if (labObj.gmeObj == gmeShiGuan)
             {
                 labShiGuan = labObj as LabObjectChem;
-                labShiGuan.chemContainer.AddYP(StringTable.Instance.Get(45688), 0.4f);
+                labShiGuan.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(45688), 0.4f);
                 labShiGuan.intDates[0] = -95;
                 labShiGuan.chemContainer.isAutoFanYing = false;
-                labShiGuan.chemContainer.fcs.Add(ChemCommon.all_fcs[ChemCommon.NameToIndexALLFCS(StringTable.Instance.Get(113054))]);
-                labShiGuan.chemContainer.fcs.Add(ChemCommon.all_fcs[ChemCommon.NameToIndexALLFCS(StringTable.Instance.Get(110376))]);
+                labShiGuan.chemContainer.fcs.Add(ChemCommon.all_fcs[ChemCommon.NameToIndexALLFCS(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(113054))]);
+                labShiGuan.chemContainer.fcs.Add(ChemCommon.all_fcs[ChemCommon.NameToIndexALLFCS(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(110376))]);
                 labShiGuan.chemContainer.fcs[1].canBeShow = false;
-                labShiGuan.chemContainer.AddYP(StringTable.Instance.Get(29556), 1f);
-                canBeFired_S = Lab3D.GetChildGameObjectByName(gmeShiGuan, StringTable.Instance.Get(810)).GetComponent<CanBeFired_S>();
-                gmeShiGuan_Break = Lab3D.GetChildGameObjectByName(gmeShiGuan, StringTable.Instance.Get(113082));
-                gmeShiGuanShape = Lab3D.GetChildGameObjectByName(gmeShiGuan, StringTable.Instance.Get(47154));
+                labShiGuan.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 1f);
+                canBeFired_S = Lab3D.GetChildGameObjectByName(gmeShiGuan, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(810)).GetComponent<CanBeFired_S>();
+                gmeShiGuan_Break = Lab3D.GetChildGameObjectByName(gmeShiGuan, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(113082));
+                gmeShiGuanShape = Lab3D.GetChildGameObjectByName(gmeShiGuan, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47154));
             }
             else if (labObj.gmeObj == gmeFeiZaoShui)
             {
                 labFeiZaoShui = labObj as LabObjectChem;
-                labFeiZaoShui.chemContainer.AddYP(StringTable.Instance.Get(29556), 2f);
-                labFeiZaoShui.chemContainer.AddYP(StringTable.Instance.Get(88522), 0.01f);
+                labFeiZaoShui.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 2f);
+                labFeiZaoShui.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(88522), 0.01f);
             }
-            else if (labObj.name.StartsWith(StringTable.Instance.Get(17582)))
+            else if (labObj.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(17582)))
             {
                 labObj.intDates[2] = 0;
             }
-            else if (labObj.name.StartsWith(StringTable.Instance.Get(82814)))
+            else if (labObj.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(82814)))
             {
                 labZhengFaMin = labObj as LabObjectChem;
                 labZhengFaMin.chemContainer.isDissolving = false;
@@ -99,14 +99,14 @@ public class chm_zenvano_015_S : MonoBehaviour
             }
         }
 
-        ps_FeiZaoPao = Lab3D.GetChildGameObjectByName(labZhengFaMin.gmeObj, StringTable.Instance.Get(113112)).GetComponent<ParticleSystem>();
+        ps_FeiZaoPao = Lab3D.GetChildGameObjectByName(labZhengFaMin.gmeObj, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(113112)).GetComponent<ParticleSystem>();
         ps_FeiZaoPao.Stop();
         ps_FireH2.Stop();
         audio = ps_FeiZaoPao.gameObject.GetComponent<AudioSource>();
         muTiao = gmeMuTiao.transform.parent.GetComponent<MuTiao_S>();
         jiuJingDeng_S = gmeJiuJingDeng.GetComponent<_JiuJingDeng_S>();
         Lab3D.mouseState = 0;
-        _MessageTiShi_S._instance.ShowMessage(StringTable.Instance.Get(107238), StringTable.Instance.Get(113140));
+        _MessageTiShi_S._instance.ShowMessage(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(107238), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(113140));
     }
 
     private void Update()
@@ -117,7 +117,7 @@ public class chm_zenvano_015_S : MonoBehaviour
         // The tube breaks when it still holds liquid and gets too hot
         if (index_H2OYT == -1)
         {
-            index_H2OYT = labShiGuan.chemContainer.GetYPIndex(StringTable.Instance.Get(29556));
+            index_H2OYT = labShiGuan.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556));
         }
         else if (labShiGuan.chemContainer.yp_tiji[index_H2OYT] > 0.5f && labShiGuan.chemContainer.wendu > 50f)
         {
@@ -133,7 +133,7 @@ public class chm_zenvano_015_S : MonoBehaviour
 
         if (isTween)
         {
-            gmeJiuJingDeng.layer = LayerMask.NameToLayer(StringTable.Instance.Get(540));
+            gmeJiuJingDeng.layer = LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(540));
             if (ShowLine.UseObj == gmeJiuJingDeng)
             {
                 ShowLine.IsResUse = true;
@@ -160,12 +160,12 @@ public class chm_zenvano_015_S : MonoBehaviour
 
         if (index_H2 == -1)
         {
-            index_H2 = labZhengFaMin.chemContainer.GetYPIndex(StringTable.Instance.Get(92652));
+            index_H2 = labZhengFaMin.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(92652));
         }
         if (index_H2 != -1 && labZhengFaMin.chemContainer.yp_mol[index_H2] > 0f
-            && _MessageTiShi_S._instance.buZhou.text != StringTable.Instance.Get(107308))
+            && _MessageTiShi_S._instance.buZhou.text != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(107308))
         {
-            _MessageTiShi_S._instance.ShowMessage(StringTable.Instance.Get(107308), StringTable.Instance.Get(113224));
+            _MessageTiShi_S._instance.ShowMessage(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(107308), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(113224));
         }
 
         if (labShiGuan.chemContainer.wendu > 100f && fmol_H2Oqt > 0f)
@@ -173,7 +173,7 @@ public class chm_zenvano_015_S : MonoBehaviour
             // Moves gas into the tube at 0.002 per second once it is above 100 degrees. For
             // example, 10 s adds 0.02 and takes the same amount out of fmol_H2Oqt, so gas stops
             // when that store reaches zero.
-            labShiGuan.chemContainer.AddYP(StringTable.Instance.Get(26430), Time.deltaTime * 0.002f);
+            labShiGuan.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26430), Time.deltaTime * 0.002f);
             fmol_H2Oqt -= Time.deltaTime * 0.002f;
         }
 
@@ -197,7 +197,7 @@ public class chm_zenvano_015_S : MonoBehaviour
                     Vector3 targetPos = Vector3.zero;
                     if (daoGuan.daoGuan1.gmeObj != null)
                     {
-                        Vector3 mouthPos = daoGuan.daoGuan1.gmeObj.transform.Find(StringTable.Instance.Get(20242) + daoGuan.daoGuan1LinkNO).position;
+                        Vector3 mouthPos = daoGuan.daoGuan1.gmeObj.transform.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(20242) + daoGuan.daoGuan1LinkNO).position;
                         // The emitter sits under the tube mouth in x, at the liquid surface of the
                         // dish (cut plane plus dish height), with z fixed at 0.
                         targetPos = new Vector3(mouthPos.x, labZhengFaMin.labRongQi.cutPlanePosition.y + labZhengFaMin.gmeObj.transform.position.y, 0f);
@@ -220,7 +220,7 @@ public class chm_zenvano_015_S : MonoBehaviour
                     Vector3 targetPos = Vector3.zero;
                     if (daoGuan.daoGuan2.gmeObj != null)
                     {
-                        Vector3 mouthPos = daoGuan.daoGuan2.gmeObj.transform.Find(StringTable.Instance.Get(20242) + daoGuan.daoGuan2LinkNO).position;
+                        Vector3 mouthPos = daoGuan.daoGuan2.gmeObj.transform.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(20242) + daoGuan.daoGuan2LinkNO).position;
                         targetPos = new Vector3(mouthPos.x, labZhengFaMin.labRongQi.cutPlanePosition.y + labZhengFaMin.gmeObj.transform.position.y, 0f);
                     }
                     if (isFirstSetPos)
@@ -263,7 +263,7 @@ public class chm_zenvano_015_S : MonoBehaviour
         // The sound flag is also cleared once the tube gas ratio passes 0.75 while no bubbles are
         // showing.
         if (isFirstPu
-            && labShiGuan.chemContainer.GetYPIndex(StringTable.Instance.Get(92652)) / labShiGuan.chemContainer.all_qiti_tiji > 0.75f
+            && labShiGuan.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(92652)) / labShiGuan.chemContainer.all_qiti_tiji > 0.75f
             && !ps_FeiZaoPao.isPlaying)
         {
             isFirstPu = false;
@@ -400,7 +400,7 @@ public class chm_zenvano_015_S : MonoBehaviour
 
             // The first ignition, or a tube gas ratio under 0.75, uses clip1. Otherwise clip2
             // plays.
-            if (labShiGuan.chemContainer.GetYPIndex(StringTable.Instance.Get(92652)) / labShiGuan.chemContainer.all_qiti_tiji < 0.75f || isFirstPu)
+            if (labShiGuan.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(92652)) / labShiGuan.chemContainer.all_qiti_tiji < 0.75f || isFirstPu)
             {
                 audio.clip = clip1;
                 if (isFirstPu)

@@ -33,54 +33,54 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
 
     private void Awake()
     {
-        gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, Secrets.T(47154));
-        gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, Secrets.T(29574));
-        gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, Secrets.T(29614));
-        gmePSFennerelDianTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, Secrets.T(29654));
-        gmePSFennerelDianTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, Secrets.T(29700));
-        linkToCenter = Lab3D.GetChildGameObjectStartsWith(gameObject, Secrets.T(20242));
-        linkByCenterShiGuanKou = Lab3D.GetChildGameObjectStartsWith(gameObject, Secrets.T(47182));
-        hitPoint = Lab3D.GetChildGameObjectStartsWith(gameObject, Secrets.T(47230));
+        gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47154));
+        gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29574));
+        gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29614));
+        gmePSFennerelDianTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29654));
+        gmePSFennerelDianTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29700));
+        linkToCenter = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(20242));
+        linkByCenterShiGuanKou = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47182));
+        hitPoint = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47230));
 
-        if (gameObject.name.StartsWith(Secrets.T(47252)))
+        if (gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47252)))
         {
-            mlType = Secrets.T(47282);
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47282);
             fml = 6.28f;
-            gameObject.name = Secrets.T(47296) + Lab3D.ObjNameNO++;
+            gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47296) + Lab3D.ObjNameNO++;
         }
-        else if (gameObject.name.StartsWith(Secrets.T(47326)))
+        else if (gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47326)))
         {
-            mlType = Secrets.T(47356);
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47356);
             fml = 10.85f;
-            gameObject.name = Secrets.T(47370) + Lab3D.ObjNameNO++;
+            gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47370) + Lab3D.ObjNameNO++;
         }
-        else if (gameObject.name.StartsWith(Secrets.T(47400)))
+        else if (gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47400)))
         {
-            mlType = Secrets.T(47432);
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47432);
             fml = 21.2f;
-            gameObject.name = Secrets.T(47448) + Lab3D.ObjNameNO++;
+            gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47448) + Lab3D.ObjNameNO++;
         }
-        else if (gameObject.name.StartsWith(Secrets.T(47480)))
+        else if (gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47480)))
         {
-            mlType = Secrets.T(47512);
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47512);
             fml = 36.6f;
-            gameObject.name = Secrets.T(47528) + Lab3D.ObjNameNO++;
+            gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47528) + Lab3D.ObjNameNO++;
         }
-        else if (gameObject.name.StartsWith(Secrets.T(47560)))
+        else if (gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47560)))
         {
-            mlType = Secrets.T(47592);
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47592);
             fml = 50.24f;
-            gameObject.name = Secrets.T(47608) + Lab3D.ObjNameNO++;
+            gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47608) + Lab3D.ObjNameNO++;
         }
-        else if (gameObject.name.StartsWith(Secrets.T(47640)))
+        else if (gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47640)))
         {
-            mlType = Secrets.T(47672);
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47672);
             fml = 98.125f;
-            gameObject.name = Secrets.T(47688) + Lab3D.ObjNameNO++;
+            gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47688) + Lab3D.ObjNameNO++;
         }
 
-        gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, Secrets.T(29774));
-        gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, Secrets.T(29798));
+        gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29774));
+        gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29798));
         // Mesh scale factors are measured against a body of local scale 0.0240 by 0.02146, which
         // gives 1 for both. Every height in Start is multiplied by initMeshScaleY and every width
         // by initMeshScaleX, so the geometry tables follow the model's real size.
@@ -90,60 +90,60 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
         // the 98-unit graduation marks below shrink to about 6.27 for that tube. If no name prefix
         // matched, fml is 0 and every volume entry becomes 0.
         initmlScale = fml / 98.125f;
-        gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, Secrets.T(29816));
-        gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gameObject, Secrets.T(29838));
+        gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29816));
+        gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29838));
         gmeSolidMeshKeLi = new GameObject[10];
         for (int i = 0; i < 10; i++)
         {
-            gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gameObject, Secrets.T(29870) + i);
+            gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29870) + i);
         }
 
         labObj = new LabObjectChem();
         labObj.gmeObj = gameObject;
         labObj.name = gameObject.name;
-        labObj.showName = Secrets.T(47720) + (Lab3D.ObjNameNO - 1);
+        labObj.showName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47720) + (Lab3D.ObjNameNO - 1);
         labObj.parentName = string.Empty;
         labObj.chemContainer.labObj = labObj;
 
-        if (mlType == Secrets.T(47282))
+        if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47282))
         {
-            labObj.prefabName = Secrets.T(47728);
-            labObj.type = Secrets.T(22348);
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47728);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(22348);
             halfR = 0.03f;
         }
-        else if (mlType == Secrets.T(47356))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47356))
         {
-            labObj.prefabName = Secrets.T(47808);
-            labObj.type = Secrets.T(22376);
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47808);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(22376);
             halfR = 0.03f;
         }
-        else if (mlType == Secrets.T(47432))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47432))
         {
-            labObj.prefabName = Secrets.T(47888);
-            labObj.type = Secrets.T(18636);
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47888);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18636);
             halfR = 0.03f;
         }
-        else if (mlType == Secrets.T(47512))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47512))
         {
-            labObj.prefabName = Secrets.T(47970);
-            labObj.type = Secrets.T(18606);
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47970);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18606);
             halfR = 0.03f;
         }
-        else if (mlType == Secrets.T(47592))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47592))
         {
-            labObj.prefabName = Secrets.T(48052);
-            labObj.type = Secrets.T(18576);
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48052);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18576);
             halfR = 0.03f;
         }
-        else if (mlType == Secrets.T(47672))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47672))
         {
-            labObj.prefabName = Secrets.T(48134);
-            labObj.type = Secrets.T(18546);
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48134);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18546);
             halfR = 0.03f;
         }
         else
         {
-            Debug.LogError(Secrets.T(48216));
+            Debug.LogError(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48216));
         }
 
         labObj.position0 = transform.position;
@@ -188,16 +188,16 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
         labObj.limitMinAngleVelocity = Vector3.zero;
 
         Lab3D.LinkByProperty linkBy1 = new Lab3D.LinkByProperty();
-        linkBy1.linkType = Secrets.T(18522);
-        linkBy1.linkNameSW = Secrets.T(47182);
+        linkBy1.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18522);
+        linkBy1.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47182);
         linkBy1.maxLinkCount = 1;
         linkBy1.rangeMin = new Vector3(-0.02f, -0.05f, -0.02f);
         linkBy1.rangeMax = new Vector3(0.02f, 0.03f, 0.02f);
         labObj.linkByPropertys.Add(linkBy1);
 
         Lab3D.LinkByProperty linkBy2 = new Lab3D.LinkByProperty();
-        linkBy2.linkType = Secrets.T(48238);
-        linkBy2.linkNameSW = Secrets.T(47182);
+        linkBy2.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48238);
+        linkBy2.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47182);
         linkBy2.maxLinkCount = 1;
         linkBy2.rangeMin = new Vector3(-0.02f, -0.05f, -0.02f);
         linkBy2.rangeMax = new Vector3(0.02f, 0.03f, 0.02f);
@@ -206,34 +206,34 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
         // Vertical snap range grows with tube size, from 0.04 to 0.1. With no match it stays 0 and
         // the default range is kept.
         float linkRangeY = 0f;
-        if (mlType == Secrets.T(47282))
+        if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47282))
         {
             linkRangeY = 0.04f;
         }
-        else if (mlType == Secrets.T(47356))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47356))
         {
             linkRangeY = 0.048f;
         }
-        else if (mlType == Secrets.T(47432))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47432))
         {
             linkRangeY = 0.06f;
         }
-        else if (mlType == Secrets.T(47512))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47512))
         {
             linkRangeY = 0.072f;
         }
-        else if (mlType == Secrets.T(47592))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47592))
         {
             linkRangeY = 0.08f;
         }
-        else if (mlType == Secrets.T(47672))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47672))
         {
             linkRangeY = 0.1f;
         }
 
         Lab3D.LinkToProperty linkTo0 = new Lab3D.LinkToProperty();
-        linkTo0.linkType = Secrets.T(19124);
-        linkTo0.linkNameSW = Secrets.T(20242);
+        linkTo0.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19124);
+        linkTo0.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(20242);
         linkTo0.position = gameObject.transform.position;
         linkTo0.yRevType = 2;
         if (linkRangeY > 0f)
@@ -249,8 +249,8 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
         labObj.linkToPropertys.Add(linkTo0);
 
         Lab3D.LinkToProperty linkTo1 = new Lab3D.LinkToProperty();
-        linkTo1.linkType = Secrets.T(19748);
-        linkTo1.linkNameSW = Secrets.T(20242);
+        linkTo1.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19748);
+        linkTo1.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(20242);
         linkTo1.position = gameObject.transform.position;
         linkTo1.yRevType = 2;
         if (linkRangeY > 0f)
@@ -266,8 +266,8 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
         labObj.linkToPropertys.Add(linkTo1);
 
         Lab3D.LinkToProperty linkTo2 = new Lab3D.LinkToProperty();
-        linkTo2.linkType = Secrets.T(30800);
-        linkTo2.linkNameSW = Secrets.T(19838);
+        linkTo2.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30800);
+        linkTo2.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19838);
         linkTo2.position = gameObject.transform.position;
         linkTo2.xRevType = 1;
         linkTo2.yRevType = 1;
@@ -277,8 +277,8 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
         labObj.linkToPropertys.Add(linkTo2);
 
         Lab3D.LinkToProperty linkTo3 = new Lab3D.LinkToProperty();
-        linkTo3.linkType = Secrets.T(48280);
-        linkTo3.linkNameSW = Secrets.T(19838);
+        linkTo3.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48280);
+        linkTo3.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19838);
         linkTo3.position = gameObject.transform.position;
         linkTo3.xRevType = 1;
         linkTo3.yRevType = 1;
@@ -287,7 +287,7 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
         linkTo3.isCheckByColliderTrigger = true;
         labObj.linkToPropertys.Add(linkTo3);
 
-        Lab3D.AddTCBoxA(labObj, Secrets.T(19838));
+        Lab3D.AddTCBoxA(labObj, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19838));
 
         // intDates[0] is the preset angle. It starts at 0, meaning upright.
         labObj.intDates.Add(0);
@@ -299,28 +299,28 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
         labMenu.iCount = 10;
         labMenu.strMenu = new string[10];
         labMenu.iMenuState = new int[10];
-        labMenu.strMenu[0] = Secrets.T(30014);
+        labMenu.strMenu[0] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30014);
         labMenu.iMenuState[0] = 1;
-        labMenu.strMenu[1] = Secrets.T(30122);
+        labMenu.strMenu[1] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30122);
         labMenu.iMenuState[1] = 1;
-        labMenu.strMenu[2] = Secrets.T(48304);
+        labMenu.strMenu[2] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48304);
         labMenu.iMenuState[2] = 1;
-        labMenu.strMenu[3] = Secrets.T(37656);
+        labMenu.strMenu[3] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(37656);
         labMenu.iMenuState[3] = 1;
-        labMenu.strMenu[4] = Secrets.T(30336);
+        labMenu.strMenu[4] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30336);
         // Entries 4 to 9 start at -1. The checks in Update skip any entry already at -1.
         labMenu.iMenuState[4] = -1;
-        labMenu.strMenu[5] = Secrets.T(48414);
+        labMenu.strMenu[5] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48414);
         labMenu.iMenuState[5] = -1;
-        labMenu.strMenu[6] = Secrets.T(48530);
+        labMenu.strMenu[6] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48530);
         labMenu.iMenuState[6] = -1;
-        labMenu.strMenu[7] = Secrets.T(48648);
+        labMenu.strMenu[7] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48648);
         labMenu.iMenuState[7] = -1;
-        labMenu.strMenu[8] = Secrets.T(48766);
+        labMenu.strMenu[8] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48766);
         labMenu.iMenuState[8] = -1;
-        labMenu.strMenu[9] = Secrets.T(19292);
+        labMenu.strMenu[9] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19292);
         labMenu.iMenuState[9] = -1;
-        labObj.settingDialogName = Secrets.T(30550);
+        labObj.settingDialogName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30550);
 
         Lab3D.labObjs.Add(labObj);
     }
@@ -482,20 +482,20 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
     {
         // While this object is on the named layer and the mouse state is 1, links do not move it.
         // Dragging has priority.
-        if (gameObject.layer == LayerMask.NameToLayer(Secrets.T(482)) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) && Lab3D.mouseState == 1)
         {
             return;
         }
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
-            if (linkedTo.linkType != Secrets.T(648))
+            if (linkedTo.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
             {
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-                if (linkedTo.linkType == Secrets.T(30800))
+                if (linkedTo.linkType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30800))
                 {
                     labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 }
-                else if (linkedTo.linkType == Secrets.T(48280))
+                else if (linkedTo.linkType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48280))
                 {
                     labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition - gameObject.transform.TransformVector(hitPoint.transform.localPosition);
                     Vector3 targetEulerAngles = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj.transform.eulerAngles;
@@ -515,7 +515,7 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
             {
                 // For this link type, the z alignment is applied only when on the named layer or
                 // when this is the only link.
-                if (labObj.gmeObj.layer != LayerMask.NameToLayer(Secrets.T(482)) && labObj.linkedTos.Count != 1) continue;
+                if (labObj.gmeObj.layer != LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) && labObj.linkedTos.Count != 1) continue;
                 if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
                 {
                     GameObject gmeLinkOjb = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
@@ -528,49 +528,49 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.layer == LayerMask.NameToLayer(Secrets.T(778)))
+        if (other.gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(778)))
         {
             // Colliders on the named layer are gathered as link candidates and removed again in
             // OnTriggerExit.
             labObj.gmeLinkByColliders.Add(other.gameObject);
         }
-        if (other.name == Secrets.T(35926))
+        if (other.name == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(35926))
         {
             // With fewer than two links the first warning is shown. Otherwise the linked-into
             // object is checked before the fill level.
             if (labObj.linkedTos.Count >= 2)
             {
-                if (labObj.linkedBys.Count > 0 && labObj.linkedBys[0].linkByNameSW == Secrets.T(20354))
+                if (labObj.linkedBys.Count > 0 && labObj.linkedBys[0].linkByNameSW == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(20354))
                 {
-                    WaringMessage._instance.ShowWarningMesssage(Secrets.T(118132), 0, 2f);
+                    WaringMessage._instance.ShowWarningMesssage(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(118132), 0, 2f);
                 }
                 else if (labObj.chemContainer.all_yeti_tiji / (labObj.chemContainer.fMaxV * 1e6) > 2.0 / 3.0)
                 {
-                    WaringMessage._instance.ShowWarningMesssage(Secrets.T(118150), 1, 4f);
+                    WaringMessage._instance.ShowWarningMesssage(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(118150), 1, 4f);
                 }
             }
             else
             {
-                WaringMessage._instance.ShowWarningMesssage(Secrets.T(118104), 1, 2f);
+                WaringMessage._instance.ShowWarningMesssage(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(118104), 1, 2f);
             }
         }
     }
 
     private void OnTriggerStay(Collider other)
     {
-        if (other.name == Secrets.T(35926))
+        if (other.name == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(35926))
         {
-            if (labObj.chemContainer.GetYPIndex(Secrets.T(117742)) != -1)
+            if (labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(117742)) != -1)
             {
-                if (labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex(Secrets.T(117742))] > 0)
+                if (labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(117742))] > 0)
                 {
                     if (labObj.linkedBys.Count < 1)
                     {
                         // While the named substance is present and nothing is linked into the
                         // tube, it is taken away at 1 per second of stay time, scaled by frame
                         // time.
-                        labObj.chemContainer.AddYP(Secrets.T(117742), -1.0f * Time.deltaTime);
-                        WaringMessage._instance.ShowMessageTiShi(Secrets.T(118170));
+                        labObj.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(117742), -1.0f * Time.deltaTime);
+                        WaringMessage._instance.ShowMessageTiShi(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(118170));
                     }
                 }
             }
@@ -579,7 +579,7 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        if (other.gameObject.layer == LayerMask.NameToLayer(Secrets.T(778)))
+        if (other.gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(778)))
         {
             // Only the first matching entry is removed. An object that entered twice leaves one
             // entry behind.
@@ -615,7 +615,7 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
         {
             labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + halfR, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + halfR);
         }
-        if (labObj.gmeObj.layer == LayerMask.NameToLayer(Secrets.T(482)))
+        if (labObj.gmeObj.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)))
         {
             labObj.gmeObj.transform.parent = null;
         }
@@ -624,7 +624,7 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
         for (int i = 0; i < labObj.linkedBys.Count; i++)
         {
             LabObject labObject = Lab3D.FindLabObjectByGuid(labObj.linkedBys[i].linkByGuid);
-            if (labObject.name.StartsWith(Secrets.T(18452)) && labObject.linkedBys.Count > 0)
+            if (labObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18452)) && labObject.linkedBys.Count > 0)
             {
                 if (Vector3.Distance(linkByCenterShiGuanKou.transform.position, labObject.gmeObj.transform.position) < 0.001f)
                 {
@@ -632,7 +632,7 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
                 }
                 break;
             }
-            if (labObject.name.StartsWith(Secrets.T(20354)))
+            if (labObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(20354)))
             {
                 labObj.chemContainer.isMiFeng = true;
             }
@@ -669,7 +669,7 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
                 {
                     labObj.labMenu.iMenuState[0] = 0;
                 }
-                if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != Secrets.T(648))
+                if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
                 {
                     labObj.labMenu.iMenuState[0] = 0;
                 }
@@ -698,7 +698,7 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
                 {
                     labObj.labMenu.iMenuState[3] = 0;
                 }
-                if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != Secrets.T(648))
+                if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
                 {
                     labObj.labMenu.iMenuState[3] = 0;
                 }
@@ -720,7 +720,7 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
                 {
                     labObj.labMenu.iMenuState[2] = 0;
                 }
-                if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != Secrets.T(648))
+                if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
                 {
                     labObj.labMenu.iMenuState[2] = 0;
                 }
@@ -769,7 +769,7 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
         {
             for (int k = 0; k < labObj.chemContainer.yp.Count; k++)
             {
-                if (labObj.chemContainer.yp[k].wutai.StartsWith(Secrets.T(24120)))
+                if (labObj.chemContainer.yp[k].wutai.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(24120)))
                 {
                     labObj.chemContainer.yp_zhiliang[k] = 0;
                     labObj.chemContainer.yp_tiji[k] = 0;
@@ -783,10 +783,10 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
                 }
                 if (!labObj.chemContainer.isMiFeng && !labObj.labRongQi.isDaoZhiAndInWater)
                 {
-                    if (labObj.chemContainer.yp[k].wutai.StartsWith(Secrets.T(23882))
-                        || labObj.chemContainer.yp[k].wutai.StartsWith(Secrets.T(23890))
-                        || labObj.chemContainer.yp[k].wutai.StartsWith(Secrets.T(23898))
-                        || labObj.chemContainer.yp[k].wutai.StartsWith(Secrets.T(23858)))
+                    if (labObj.chemContainer.yp[k].wutai.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23882))
+                        || labObj.chemContainer.yp[k].wutai.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23890))
+                        || labObj.chemContainer.yp[k].wutai.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23898))
+                        || labObj.chemContainer.yp[k].wutai.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23858)))
                     {
                         labObj.chemContainer.yp_zhiliang[k] = 0;
                         labObj.chemContainer.yp_tiji[k] = 0;
@@ -803,7 +803,7 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
             // Only links of the one named type stay active while upside down.
             foreach (Lab3D.LinkToProperty ltp in labObj.linkToPropertys)
             {
-                if (ltp.linkType != Secrets.T(648))
+                if (ltp.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
                 {
                     ltp.isEnable = false;
                 }
@@ -843,7 +843,7 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
         // While held, gravity is off and the body is put to sleep at zero speed. Otherwise the
         // stored flags come back and sideways speed is zeroed, while the vertical speed is kept
         // for falling.
-        if (gameObject.layer == LayerMask.NameToLayer(Secrets.T(482)) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) && Lab3D.mouseState == 1)
         {
             if (rigidbody != null)
             {
@@ -865,7 +865,7 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
         {
             gmeBody.GetComponent<Renderer>().shadowCastingMode = ShadowCastingMode.On;
         }
-        else if (gameObject.layer == LayerMask.NameToLayer(Secrets.T(482)))
+        else if (gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)))
         {
             gmeBody.GetComponent<Renderer>().shadowCastingMode = ShadowCastingMode.On;
         }
@@ -880,7 +880,7 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
             // only the one link of the type compared below. Otherwise the request is dropped and
             // isZhenDang is cleared.
             if (labObj.linkedBys.Count == 0
-                && (labObj.linkedTos.Count == 0 || (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType == Secrets.T(648))))
+                && (labObj.linkedTos.Count == 0 || (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))))
             {
                 // Pose saved here is restored exactly when the shake ends.
                 backupPosition = gameObject.transform.position;
@@ -889,7 +889,7 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
                 // "10" would lift it by 0.075. float.Parse throws if those characters are not
                 // numeric, or if mlType is null because no size matched in Awake.
                 Vector3 shakePosition = gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0);
-                gmeShake = Instantiate(Resources.Load(Secrets.T(48886)), shakePosition, Quaternion.identity) as GameObject;
+                gmeShake = Instantiate(Resources.Load(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48886)), shakePosition, Quaternion.identity) as GameObject;
                 gameObject.transform.parent = gmeShake.transform;
                 isShaking = true;
                 startTimeZD = Time.time;
@@ -898,9 +898,9 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
             {
                 labObj.labRongQi.isZhenDang = false;
                 isShaking = false;
-                if (labObj.linkedBys.Count > 0 && labObj.linkedBys[0].linkByNameSW == Secrets.T(20354))
+                if (labObj.linkedBys.Count > 0 && labObj.linkedBys[0].linkByNameSW == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(20354))
                 {
-                    WaringMessage._instance.ShowMessageTiShi(Secrets.T(118188));
+                    WaringMessage._instance.ShowMessageTiShi(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(118188));
                 }
             }
         }
@@ -966,7 +966,7 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
             }
             foreach (Lab3D.LinkToProperty ltp in labObj.linkToPropertys)
             {
-                if (ltp.linkType != Secrets.T(648))
+                if (ltp.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
                 {
                     ltp.isEnable = false;
                 }

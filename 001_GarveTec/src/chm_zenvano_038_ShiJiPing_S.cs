@@ -67,54 +67,54 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
         gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, "Particle_qiPao_1");
         //沉淀
         gmePSFennerelDianTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "Particle_fennerelDian_0");
-        gmePSFennerelDianTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, DataHashSystem.GetString(29700));
+        gmePSFennerelDianTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29700));
         //联动中心
         linkByCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LinkByCenter");
         //游戏物体名字
-        if (gmeObjMain.name.StartsWith(DataHashSystem.GetString(49282)))
+        if (gmeObjMain.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49282)))
         {
-            mlType = DataHashSystem.GetString(49316);
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49316);
             // Each match renames the object with a running number, and the post-increment means
             // the number used is ObjNameNO before it goes up.
-            gmeObjMain.name = DataHashSystem.GetString(49326) + (Lab3D.ObjNameNO++);
+            gmeObjMain.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49326) + (Lab3D.ObjNameNO++);
         }
-        else if (gmeObjMain.name.StartsWith(DataHashSystem.GetString(49360)))
+        else if (gmeObjMain.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49360)))
         {
-            mlType = DataHashSystem.GetString(49394);
-            gmeObjMain.name = DataHashSystem.GetString(49404) + (Lab3D.ObjNameNO++);
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49394);
+            gmeObjMain.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49404) + (Lab3D.ObjNameNO++);
         }
         // This chain starts with a plain if, not else if, so it is checked even after one of the
         // two branches above has matched and renamed the object; the rename also changes the name
         // being tested.
-        if (gmeObjMain.name.StartsWith(DataHashSystem.GetString(49438)))
+        if (gmeObjMain.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49438)))
         {
-            mlType = DataHashSystem.GetString(49472);
-            gmeObjMain.name = DataHashSystem.GetString(49482) + (Lab3D.ObjNameNO++);
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49472);
+            gmeObjMain.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49482) + (Lab3D.ObjNameNO++);
         }
-        else if (gmeObjMain.name.StartsWith(DataHashSystem.GetString(49516)))
+        else if (gmeObjMain.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49516)))
         {
-            mlType = DataHashSystem.GetString(49550);
-            gmeObjMain.name = DataHashSystem.GetString(49560) + (Lab3D.ObjNameNO++);
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49550);
+            gmeObjMain.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49560) + (Lab3D.ObjNameNO++);
         }
-        else if (gmeObjMain.name.StartsWith(DataHashSystem.GetString(49594)))
+        else if (gmeObjMain.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49594)))
         {
-            mlType = DataHashSystem.GetString(49630);
-            gmeObjMain.name = DataHashSystem.GetString(49642) + (Lab3D.ObjNameNO++);
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49630);
+            gmeObjMain.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49642) + (Lab3D.ObjNameNO++);
         }
-        else if (gmeObjMain.name.StartsWith(DataHashSystem.GetString(49678)))
+        else if (gmeObjMain.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49678)))
         {
-            mlType = DataHashSystem.GetString(49714);
-            gmeObjMain.name = DataHashSystem.GetString(49726) + (Lab3D.ObjNameNO++);
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49714);
+            gmeObjMain.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49726) + (Lab3D.ObjNameNO++);
         }
-        else if (gmeObjMain.name.StartsWith(DataHashSystem.GetString(49762)))
+        else if (gmeObjMain.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49762)))
         {
-            mlType = DataHashSystem.GetString(49798);
-            gmeObjMain.name = DataHashSystem.GetString(49810) + (Lab3D.ObjNameNO++);
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49798);
+            gmeObjMain.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49810) + (Lab3D.ObjNameNO++);
         }
-        else if (gmeObjMain.name.StartsWith(DataHashSystem.GetString(49846)))
+        else if (gmeObjMain.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49846)))
         {
-            mlType = DataHashSystem.GetString(49882);
-            gmeObjMain.name = DataHashSystem.GetString(49894) + (Lab3D.ObjNameNO++);
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49882);
+            gmeObjMain.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49894) + (Lab3D.ObjNameNO++);
         }
         //液体面
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Solid_liquid");
@@ -152,59 +152,59 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
         labObj.chemContainer.labObj = labObj;
         // halfR is the glass thickness and is kept in from each side of the desktop when the
         // position limits are set below.
-        if (mlType == DataHashSystem.GetString(49316))
+        if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49316))
         {
-            labObj.prefabName = DataHashSystem.GetString(49940);
-            labObj.type = DataHashSystem.GetString(28796);
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49940);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28796);
             halfR = 0.02f;
         }
-        else if (mlType == DataHashSystem.GetString(49394))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49394))
         {
-            labObj.prefabName = DataHashSystem.GetString(50024);
-            labObj.type = DataHashSystem.GetString(28828);
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50024);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28828);
             halfR = 0.02f;
         }
-        else if (mlType == DataHashSystem.GetString(49472))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49472))
         {
-            labObj.prefabName = DataHashSystem.GetString(50108);
-            labObj.type = DataHashSystem.GetString(50192);
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50108);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50192);
             halfR = 0.02f;
         }
-        else if (mlType == DataHashSystem.GetString(49550))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49550))
         {
-            labObj.prefabName = DataHashSystem.GetString(50224);
-            labObj.type = DataHashSystem.GetString(50308);
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50224);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50308);
             halfR = 0.02f;
         }
-        else if (mlType == DataHashSystem.GetString(49630))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49630))
         {
-            labObj.prefabName = DataHashSystem.GetString(50340);
-            labObj.type = DataHashSystem.GetString(50426);
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50340);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50426);
             halfR = 0.03f;
         }
-        else if (mlType == DataHashSystem.GetString(49714))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49714))
         {
-            labObj.prefabName = DataHashSystem.GetString(50460);
-            labObj.type = DataHashSystem.GetString(50546);
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50460);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50546);
             halfR = 0.03f;
         }
-        else if (mlType == DataHashSystem.GetString(49798))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49798))
         {
-            labObj.prefabName = DataHashSystem.GetString(50580);
-            labObj.type = DataHashSystem.GetString(50666);
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50580);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50666);
             halfR = 0.04f;
         }
-        else if (mlType == DataHashSystem.GetString(49882))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49882))
         {
-            labObj.prefabName = DataHashSystem.GetString(50700);
-            labObj.type = DataHashSystem.GetString(50786);
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50700);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50786);
             halfR = 0.04f;
         }
         else
         {
             // With an unmatched type only an error is logged; halfR stays 0 and prefabName and
             // type are not set.
-            Debug.LogError(DataHashSystem.GetString(50820));
+            Debug.LogError(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50820));
         }
         //设置实验对象初始位置信息
         labObj.position0 = transform.position;
@@ -234,9 +234,9 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
             lbp.maxLinkCount = 1;
             // The range is a box around LinkByCenter; it reaches further down than up, so -0.08
             // below and 0.02 above.
-            if (mlType == DataHashSystem.GetString(49316))
+            if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49316))
             {
-                lbp.linkType = DataHashSystem.GetString(50844);
+                lbp.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50844);
                 lbp.rangeMax.x = 0.02f;
                 lbp.rangeMax.y = 0.02f;
                 lbp.rangeMax.z = 0.02f;
@@ -244,9 +244,9 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
                 lbp.rangeMin.y = -0.08f;
                 lbp.rangeMin.z = -0.02f;
             }
-            else if (mlType == DataHashSystem.GetString(49394))
+            else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49394))
             {
-                lbp.linkType = DataHashSystem.GetString(50844);
+                lbp.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50844);
                 lbp.rangeMax.x = 0.02f;
                 lbp.rangeMax.y = 0.02f;
                 lbp.rangeMax.z = 0.02f;
@@ -254,9 +254,9 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
                 lbp.rangeMin.y = -0.08f;
                 lbp.rangeMin.z = -0.02f;
             }
-            else if (mlType == DataHashSystem.GetString(49472))
+            else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49472))
             {
-                lbp.linkType = DataHashSystem.GetString(50870);
+                lbp.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50870);
                 lbp.rangeMax.x = 0.02f;
                 lbp.rangeMax.y = 0.02f;
                 lbp.rangeMax.z = 0.02f;
@@ -264,9 +264,9 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
                 lbp.rangeMin.y = -0.08f;
                 lbp.rangeMin.z = -0.02f;
             }
-            else if (mlType == DataHashSystem.GetString(49550))
+            else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49550))
             {
-                lbp.linkType = DataHashSystem.GetString(50870);
+                lbp.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50870);
                 lbp.rangeMax.x = 0.02f;
                 lbp.rangeMax.y = 0.02f;
                 lbp.rangeMax.z = 0.02f;
@@ -274,9 +274,9 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
                 lbp.rangeMin.y = -0.08f;
                 lbp.rangeMin.z = -0.02f;
             }
-            else if (mlType == DataHashSystem.GetString(49630))
+            else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49630))
             {
-                lbp.linkType = DataHashSystem.GetString(50896);
+                lbp.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50896);
                 lbp.rangeMax.x = 0.03f;
                 lbp.rangeMax.y = 0.03f;
                 lbp.rangeMax.z = 0.03f;
@@ -284,9 +284,9 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
                 lbp.rangeMin.y = -0.1f;
                 lbp.rangeMin.z = -0.03f;
             }
-            else if (mlType == DataHashSystem.GetString(49714))
+            else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49714))
             {
-                lbp.linkType = DataHashSystem.GetString(50896);
+                lbp.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50896);
                 lbp.rangeMax.x = 0.03f;
                 lbp.rangeMax.y = 0.03f;
                 lbp.rangeMax.z = 0.03f;
@@ -294,9 +294,9 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
                 lbp.rangeMin.y = -0.1f;
                 lbp.rangeMin.z = -0.03f;
             }
-            else if (mlType == DataHashSystem.GetString(49798))
+            else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49798))
             {
-                lbp.linkType = DataHashSystem.GetString(50924);
+                lbp.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50924);
                 lbp.rangeMax.x = 0.04f;
                 lbp.rangeMax.y = 0.03f;
                 lbp.rangeMax.z = 0.04f;
@@ -304,9 +304,9 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
                 lbp.rangeMin.y = -0.12f;
                 lbp.rangeMin.z = -0.04f;
             }
-            else if (mlType == DataHashSystem.GetString(49882))
+            else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(49882))
             {
-                lbp.linkType = DataHashSystem.GetString(50924);
+                lbp.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(50924);
                 lbp.rangeMax.x = 0.04f;
                 lbp.rangeMax.y = 0.03f;
                 lbp.rangeMax.z = 0.04f;
@@ -321,7 +321,7 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
 
         {//连出1
             Lab3D.LinkToProperty ltp = new Lab3D.LinkToProperty();
-            ltp.linkType = DataHashSystem.GetString(17620);
+            ltp.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(17620);
             ltp.linkNameSW = "Common_s";
             ltp.position = new Vector3(0, 0, 0);
             ltp.xRevType = 1;
@@ -335,7 +335,7 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
 
         {//连出2
             Lab3D.LinkToProperty ltp = new Lab3D.LinkToProperty();
-            ltp.linkType = DataHashSystem.GetString(16974);
+            ltp.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(16974);
             ltp.linkNameSW = "Common_s";
             ltp.position = new Vector3(0, 0, 0);
             ltp.yRevType = 1;
@@ -347,7 +347,7 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
 
         {//连出3
             Lab3D.LinkToProperty ltp = new Lab3D.LinkToProperty();
-            ltp.linkType = DataHashSystem.GetString(17582);
+            ltp.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(17582);
             ltp.linkNameSW = "Common_s";
             ltp.position = new Vector3(0, 0, 0);
             ltp.yRevType = 1;
@@ -357,7 +357,7 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
 
         {//连出4
             Lab3D.LinkToProperty ltp = new Lab3D.LinkToProperty();
-            ltp.linkType = DataHashSystem.GetString(17604);
+            ltp.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(17604);
             ltp.linkNameSW = "Common_s";
             ltp.position = new Vector3(0, 0, 0);
             ltp.yRevType = 1;
@@ -613,11 +613,11 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
         }
         // Only the change in this reagent's volume since the last frame is sent to the layer
         // shape, and vFenCeng keeps the amount already sent, so each amount is added only once.
-        if (labObj.chemContainer.GetYPIndex(DataHashSystem.GetString(108540)) != -1
-            && vFenCeng != labObj.chemContainer.yp_tiji[labObj.chemContainer.GetYPIndex(DataHashSystem.GetString(108540))])
+        if (labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(108540)) != -1
+            && vFenCeng != labObj.chemContainer.yp_tiji[labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(108540))])
         {
-            labFenCengShape.chemContainer.AddYP_By_ml(DataHashSystem.GetString(108540), labObj.chemContainer.yp_tiji[labObj.chemContainer.GetYPIndex(DataHashSystem.GetString(108540))] - vFenCeng);
-            vFenCeng = labObj.chemContainer.yp_tiji[labObj.chemContainer.GetYPIndex(DataHashSystem.GetString(108540))];
+            labFenCengShape.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(108540), labObj.chemContainer.yp_tiji[labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(108540))] - vFenCeng);
+            vFenCeng = labObj.chemContainer.yp_tiji[labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(108540))];
         }
         // The bottle counts as sealed whenever anything is linked onto it, and this is worked out
         // again every frame.
@@ -696,7 +696,7 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
             LabObject linkedByObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // A linked object being dragged is left out of the mass.
             if (Lab3D.mouseState == 1
-                && linkedByObj.gmeObj.layer == LayerMask.NameToLayer(DataHashSystem.GetString(482)))
+                && linkedByObj.gmeObj.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)))
             {
                 continue;
             }
@@ -709,7 +709,7 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
         }
         // While the bottle is dragged or pouring, gravity is off and velocity is zeroed, so
         // physics does not work against the hand or the pour.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer(DataHashSystem.GetString(482)) && Lab3D.mouseState == 1)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) && Lab3D.mouseState == 1)
             || labObj.labRongQi.isQingDao)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -738,7 +738,7 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
         }
         //烧杯模型赋值阴影
         if (Lab3D.isAlwaysShowShadow
-            || gmeObjMain.layer == LayerMask.NameToLayer(DataHashSystem.GetString(482))
+            || gmeObjMain.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482))
             )
         {
             gmeBody.GetComponent<Renderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
@@ -758,7 +758,7 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
             }
             foreach (Lab3D.LinkToProperty ltp in labObj.linkToPropertys)
             {
-                if (ltp.linkType != DataHashSystem.GetString(648))
+                if (ltp.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
                 {
                     ltp.isEnable = false;
                 }
@@ -810,7 +810,7 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
     {
         {
             // Link snapping is skipped while the bottle itself is being dragged.
-            if (gmeObjMain.layer == LayerMask.NameToLayer(DataHashSystem.GetString(482))
+            if (gmeObjMain.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482))
                 && Lab3D.mouseState == 1
                 )
             {
@@ -820,7 +820,7 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
         //联动名单
         foreach (Lab3D.LinkedTo lt in labObj.linkedTos)
         {
-            if (lt.linkType != DataHashSystem.GetString(648))
+            if (lt.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
             {
                 // Links of other types make the bottle kinematic and place it at the partner's
                 // anchor plus the stored offset.
@@ -830,7 +830,7 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
             }
             // For the exempt type, only z follows the partner, and only while the bottle is
             // dragged or has exactly one link.
-            if (labObj.gmeObj.layer != LayerMask.NameToLayer(DataHashSystem.GetString(482))
+            if (labObj.gmeObj.layer != LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482))
                 && labObj.linkedTos.Count != 1)
             {
                 continue;

@@ -8,64 +8,64 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
     {
         // Every child lookup below matches by name prefix, so the prefab's child names must keep
         // these prefixes or the fields stay unresolved.
-        this.gmeBody = Lab3D.GetChildGameObjectStartsWith(base.gameObject, PelviZaStringEncrypt.Decrypt(47154));
-        this.gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, PelviZaStringEncrypt.Decrypt(29574));
-        this.gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(base.gameObject, PelviZaStringEncrypt.Decrypt(29614));
-        this.gmePSFennerelDianTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, PelviZaStringEncrypt.Decrypt(29654));
-        this.gmePSFennerelDianTypeB = Lab3D.GetChildGameObjectStartsWith(base.gameObject, PelviZaStringEncrypt.Decrypt(29700));
-        this.linkToCenter = Lab3D.GetChildGameObjectStartsWith(base.gameObject, PelviZaStringEncrypt.Decrypt(20242));
-        this.linkByCenterShiGuanKou = Lab3D.GetChildGameObjectStartsWith(base.gameObject, PelviZaStringEncrypt.Decrypt(47182));
+        this.gmeBody = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47154));
+        this.gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29574));
+        this.gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29614));
+        this.gmePSFennerelDianTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29654));
+        this.gmePSFennerelDianTypeB = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29700));
+        this.linkToCenter = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(20242));
+        this.linkByCenterShiGuanKou = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47182));
         // The incoming name picks one of six size variants. Each branch sets the size key and the
         // capacity figure, then renames the object with the global counter so that every instance
         // gets a unique name.
-        if (base.gameObject.name.StartsWith(PelviZaStringEncrypt.Decrypt(47252)))
+        if (base.gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47252)))
         {
-            this.mlType = PelviZaStringEncrypt.Decrypt(47282);
+            this.mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47282);
             // fml is the size's capacity figure. Divided by 98.125 in initmlScale, it scales every
             // volume table in Start.
             this.fml = 6.28f;
             // The post-increment uses the counter, then advances it. That is why showName below
             // reads ObjNameNO - 1 to recover the same number.
-            base.gameObject.name = PelviZaStringEncrypt.Decrypt(47296) + Lab3D.ObjNameNO++;
+            base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47296) + Lab3D.ObjNameNO++;
         }
-        else if (base.gameObject.name.StartsWith(PelviZaStringEncrypt.Decrypt(47326)))
+        else if (base.gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47326)))
         {
-            this.mlType = PelviZaStringEncrypt.Decrypt(47356);
+            this.mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47356);
             this.fml = 10.85f;
-            base.gameObject.name = PelviZaStringEncrypt.Decrypt(47370) + Lab3D.ObjNameNO++;
+            base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47370) + Lab3D.ObjNameNO++;
         }
-        else if (base.gameObject.name.StartsWith(PelviZaStringEncrypt.Decrypt(47400)))
+        else if (base.gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47400)))
         {
-            this.mlType = PelviZaStringEncrypt.Decrypt(47432);
+            this.mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47432);
             this.fml = 21.2f;
-            base.gameObject.name = PelviZaStringEncrypt.Decrypt(47448) + Lab3D.ObjNameNO++;
+            base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47448) + Lab3D.ObjNameNO++;
         }
-        else if (base.gameObject.name.StartsWith(PelviZaStringEncrypt.Decrypt(47480)))
+        else if (base.gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47480)))
         {
-            this.mlType = PelviZaStringEncrypt.Decrypt(47512);
+            this.mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47512);
             this.fml = 36.6f;
-            base.gameObject.name = PelviZaStringEncrypt.Decrypt(47528) + Lab3D.ObjNameNO++;
+            base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47528) + Lab3D.ObjNameNO++;
         }
-        else if (base.gameObject.name.StartsWith(PelviZaStringEncrypt.Decrypt(47560)))
+        else if (base.gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47560)))
         {
-            this.mlType = PelviZaStringEncrypt.Decrypt(47592);
+            this.mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47592);
             this.fml = 50.24f;
-            base.gameObject.name = PelviZaStringEncrypt.Decrypt(47608) + Lab3D.ObjNameNO++;
+            base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47608) + Lab3D.ObjNameNO++;
         }
-        else if (base.gameObject.name.StartsWith(PelviZaStringEncrypt.Decrypt(47640)))
+        else if (base.gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47640)))
         {
-            this.mlType = PelviZaStringEncrypt.Decrypt(47672);
+            this.mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47672);
             this.fml = 98.125f;
-            base.gameObject.name = PelviZaStringEncrypt.Decrypt(47688) + Lab3D.ObjNameNO++;
+            base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47688) + Lab3D.ObjNameNO++;
         }
         // Keep the liquid mesh lookup after the size branch. The scale factors computed just below
         // depend on the body's size.
-        this.gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, PelviZaStringEncrypt.Decrypt(29774));
+        this.gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29774));
         this.mesh = this.gmeLiquidMesh.GetComponent<MeshFilter>();
         // Reading .material gives this renderer its own material instance, so the colour changes
         // in LateUpdate tint only this tube.
         this.liquidMaterial = this.gmeLiquidMesh.GetComponent<MeshRenderer>().material;
-        this.gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, PelviZaStringEncrypt.Decrypt(29798));
+        this.gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29798));
         // These ratios express the body's scale relative to the reference size 0.024 x 0.02146. A
         // body at exactly that scale gives 1, and every geometry table in Start is multiplied by
         // them.
@@ -73,66 +73,66 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
         this.initMeshScaleY = this.gmeBody.transform.localScale.y / 0.02146f;
         // Example: the smallest size gives 6.28 / 98.125 = 0.064, and the largest gives 1.
         this.initmlScale = this.fml / 98.125f;
-        this.gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, PelviZaStringEncrypt.Decrypt(29816));
-        this.gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(base.gameObject, PelviZaStringEncrypt.Decrypt(29838));
+        this.gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29816));
+        this.gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29838));
         // Exactly ten granule children are expected, matching the fixed array length of
         // gmeSolidMeshKeLi.
         for (int i = 0; i < 10; i++)
         {
-            this.gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(base.gameObject, PelviZaStringEncrypt.Decrypt(29870) + i);
+            this.gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29870) + i);
         }
         this.labObj = new LabObjectChem();
         this.labObj.gmeObj = base.gameObject;
         this.labObj.name = base.gameObject.name;
         // This reuses the number just consumed by the rename, so the displayed name and the object
         // name share one index.
-        this.labObj.showName = PelviZaStringEncrypt.Decrypt(47720) + (Lab3D.ObjNameNO - 1);
+        this.labObj.showName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47720) + (Lab3D.ObjNameNO - 1);
         this.labObj.parentName = string.Empty;
         // The container points back at its owner so container logic can reach the object.
         this.labObj.chemContainer.labObj = this.labObj;
-        if (this.mlType == PelviZaStringEncrypt.Decrypt(47282))
+        if (this.mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47282))
         {
-            this.labObj.prefabName = PelviZaStringEncrypt.Decrypt(47728);
-            this.labObj.type = PelviZaStringEncrypt.Decrypt(22348);
+            this.labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47728);
+            this.labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(22348);
             // halfR is the same for every size. It insets the x/z desktop limits below so the tube
             // is not placed past the table edge.
             this.halfR = 0.03f;
         }
-        else if (this.mlType == PelviZaStringEncrypt.Decrypt(47356))
+        else if (this.mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47356))
         {
-            this.labObj.prefabName = PelviZaStringEncrypt.Decrypt(47808);
-            this.labObj.type = PelviZaStringEncrypt.Decrypt(22376);
+            this.labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47808);
+            this.labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(22376);
             this.halfR = 0.03f;
         }
-        else if (this.mlType == PelviZaStringEncrypt.Decrypt(47432))
+        else if (this.mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47432))
         {
-            this.labObj.prefabName = PelviZaStringEncrypt.Decrypt(47888);
-            this.labObj.type = PelviZaStringEncrypt.Decrypt(18636);
+            this.labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47888);
+            this.labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18636);
             this.halfR = 0.03f;
         }
-        else if (this.mlType == PelviZaStringEncrypt.Decrypt(47512))
+        else if (this.mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47512))
         {
-            this.labObj.prefabName = PelviZaStringEncrypt.Decrypt(47970);
-            this.labObj.type = PelviZaStringEncrypt.Decrypt(18606);
+            this.labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47970);
+            this.labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18606);
             this.halfR = 0.03f;
         }
-        else if (this.mlType == PelviZaStringEncrypt.Decrypt(47592))
+        else if (this.mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47592))
         {
-            this.labObj.prefabName = PelviZaStringEncrypt.Decrypt(48052);
-            this.labObj.type = PelviZaStringEncrypt.Decrypt(18576);
+            this.labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48052);
+            this.labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18576);
             this.halfR = 0.03f;
         }
-        else if (this.mlType == PelviZaStringEncrypt.Decrypt(47672))
+        else if (this.mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47672))
         {
-            this.labObj.prefabName = PelviZaStringEncrypt.Decrypt(48134);
-            this.labObj.type = PelviZaStringEncrypt.Decrypt(18546);
+            this.labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48134);
+            this.labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18546);
             this.halfR = 0.03f;
         }
         else
         {
             // An unrecognised size leaves prefabName, type and halfR unset. halfR then stays 0 and
             // the limits are not inset.
-            Debug.LogError(PelviZaStringEncrypt.Decrypt(48216));
+            Debug.LogError(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48216));
         }
         this.labObj.position0 = base.transform.position;
         this.labObj.eulerAngles0 = base.transform.eulerAngles;
@@ -176,8 +176,8 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
         // box of -0.02..0.02 in x and z and -0.05..0.03 in y. Slot order matters:
         // UpdateLinkByPropertys writes indices 0 and 1.
         Lab3D.LinkByProperty linkByProperty = new Lab3D.LinkByProperty();
-        linkByProperty.linkType = PelviZaStringEncrypt.Decrypt(18522);
-        linkByProperty.linkNameSW = PelviZaStringEncrypt.Decrypt(47182);
+        linkByProperty.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18522);
+        linkByProperty.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47182);
         linkByProperty.maxLinkCount = 1;
         linkByProperty.rangeMin.x = -0.02f;
         linkByProperty.rangeMax.x = 0.02f;
@@ -188,8 +188,8 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
         this.labObj.linkByPropertys.Add(linkByProperty);
 
         linkByProperty = new Lab3D.LinkByProperty();
-        linkByProperty.linkType = PelviZaStringEncrypt.Decrypt(48238);
-        linkByProperty.linkNameSW = PelviZaStringEncrypt.Decrypt(47182);
+        linkByProperty.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48238);
+        linkByProperty.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47182);
         linkByProperty.maxLinkCount = 1;
         linkByProperty.rangeMin.x = -0.02f;
         linkByProperty.rangeMax.x = 0.02f;
@@ -202,35 +202,35 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
         // This is the vertical capture half-range for linking into a holder. It grows with tube
         // size. It stays -1 for an unknown size, and then the y range is left at its defaults.
         float linkRangeY = -1f;
-        if (this.mlType == PelviZaStringEncrypt.Decrypt(47282))
+        if (this.mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47282))
         {
             linkRangeY = 0.04f;
         }
-        else if (this.mlType == PelviZaStringEncrypt.Decrypt(47356))
+        else if (this.mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47356))
         {
             linkRangeY = 0.048f;
         }
-        else if (this.mlType == PelviZaStringEncrypt.Decrypt(47432))
+        else if (this.mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47432))
         {
             linkRangeY = 0.06f;
         }
-        else if (this.mlType == PelviZaStringEncrypt.Decrypt(47512))
+        else if (this.mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47512))
         {
             linkRangeY = 0.072f;
         }
-        else if (this.mlType == PelviZaStringEncrypt.Decrypt(47592))
+        else if (this.mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47592))
         {
             linkRangeY = 0.08f;
         }
-        else if (this.mlType == PelviZaStringEncrypt.Decrypt(47672))
+        else if (this.mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47672))
         {
             linkRangeY = 0.1f;
         }
 
         // Index 0 is the link-to slot that Update disables whenever the tilt is neither 0 nor 180.
         Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();
-        linkToProperty.linkType = PelviZaStringEncrypt.Decrypt(19124);
-        linkToProperty.linkNameSW = PelviZaStringEncrypt.Decrypt(20242);
+        linkToProperty.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19124);
+        linkToProperty.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(20242);
         linkToProperty.position = base.gameObject.transform.position;
         linkToProperty.yRevType = 2;
         // The same value goes into both the range pair and the underscored pair, so the vertical
@@ -248,8 +248,8 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
         this.labObj.linkToPropertys.Add(linkToProperty);
 
         linkToProperty = new Lab3D.LinkToProperty();
-        linkToProperty.linkType = PelviZaStringEncrypt.Decrypt(19748);
-        linkToProperty.linkNameSW = PelviZaStringEncrypt.Decrypt(20242);
+        linkToProperty.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19748);
+        linkToProperty.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(20242);
         linkToProperty.position = base.gameObject.transform.position;
         linkToProperty.yRevType = 2;
         if (linkRangeY > 0f)
@@ -268,8 +268,8 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
         // UpdateLinkToPropertys keeps that distinction, and UpdateTransFormForLink places this
         // type without the centre offset.
         linkToProperty = new Lab3D.LinkToProperty();
-        linkToProperty.linkType = PelviZaStringEncrypt.Decrypt(30800);
-        linkToProperty.linkNameSW = PelviZaStringEncrypt.Decrypt(19838);
+        linkToProperty.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30800);
+        linkToProperty.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19838);
         linkToProperty.position = base.gameObject.transform.position;
         linkToProperty.xRevType = 1;
         linkToProperty.yRevType = 1;
@@ -280,7 +280,7 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
 
         // This step must run after the three Adds above. UpdateLinkToPropertys writes
         // linkToPropertys[3], so this call is expected to supply the fourth entry.
-        Lab3D.AddTCBoxA(this.labObj, PelviZaStringEncrypt.Decrypt(20242));
+        Lab3D.AddTCBoxA(this.labObj, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(20242));
         // intDates[0] holds the requested tilt in degrees. Update recognises 0, -45, -95 and 180.
         this.labObj.intDates.Add(0);
         this.labObj.isMenuEnable = true;
@@ -290,29 +290,29 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
         this.labObj.labMenu.iCount = 10;
         this.labObj.labMenu.strMenu = new string[10];
         this.labObj.labMenu.iMenuState = new int[10];
-        this.labObj.labMenu.strMenu[0] = PelviZaStringEncrypt.Decrypt(30014);
+        this.labObj.labMenu.strMenu[0] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30014);
         // -1 marks an entry that the auto-control in Update never touches. Only entries not at -1
         // are recomputed each frame.
         this.labObj.labMenu.iMenuState[0] = -1;
-        this.labObj.labMenu.strMenu[1] = PelviZaStringEncrypt.Decrypt(30122);
+        this.labObj.labMenu.strMenu[1] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30122);
         this.labObj.labMenu.iMenuState[1] = -1;
-        this.labObj.labMenu.strMenu[2] = PelviZaStringEncrypt.Decrypt(48304);
+        this.labObj.labMenu.strMenu[2] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48304);
         this.labObj.labMenu.iMenuState[2] = 1;
-        this.labObj.labMenu.strMenu[3] = PelviZaStringEncrypt.Decrypt(30232);
+        this.labObj.labMenu.strMenu[3] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30232);
         this.labObj.labMenu.iMenuState[3] = -1;
-        this.labObj.labMenu.strMenu[4] = PelviZaStringEncrypt.Decrypt(30336);
+        this.labObj.labMenu.strMenu[4] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30336);
         this.labObj.labMenu.iMenuState[4] = -1;
-        this.labObj.labMenu.strMenu[5] = PelviZaStringEncrypt.Decrypt(48414);
+        this.labObj.labMenu.strMenu[5] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48414);
         this.labObj.labMenu.iMenuState[5] = -1;
-        this.labObj.labMenu.strMenu[6] = PelviZaStringEncrypt.Decrypt(48530);
+        this.labObj.labMenu.strMenu[6] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48530);
         this.labObj.labMenu.iMenuState[6] = -1;
-        this.labObj.labMenu.strMenu[7] = PelviZaStringEncrypt.Decrypt(48648);
+        this.labObj.labMenu.strMenu[7] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48648);
         this.labObj.labMenu.iMenuState[7] = -1;
-        this.labObj.labMenu.strMenu[8] = PelviZaStringEncrypt.Decrypt(48766);
+        this.labObj.labMenu.strMenu[8] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48766);
         this.labObj.labMenu.iMenuState[8] = -1;
-        this.labObj.labMenu.strMenu[9] = PelviZaStringEncrypt.Decrypt(19292);
+        this.labObj.labMenu.strMenu[9] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19292);
         this.labObj.labMenu.iMenuState[9] = -1;
-        this.labObj.settingDialogName = PelviZaStringEncrypt.Decrypt(30550);
+        this.labObj.settingDialogName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30550);
         Lab3D.labObjs.Add(this.labObj);
     }
 
@@ -328,7 +328,7 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
                 this.labFenCengShape = labObject as LabObjectChem;
                 // This reads the layer shape's own material instance so the two layers can be
                 // tinted independently.
-                this.fenCengMaterial = Lab3D.GetChildGameObjectStartsWith(this.gmeFenCengShape, PelviZaStringEncrypt.Decrypt(29774)).GetComponent<MeshRenderer>().material;
+                this.fenCengMaterial = Lab3D.GetChildGameObjectStartsWith(this.gmeFenCengShape, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29774)).GetComponent<MeshRenderer>().material;
             }
         }
         this.psParticleSteam.Stop();
@@ -475,20 +475,20 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
         // Liquid volume added since the last frame is mirrored into the layer shape as the
         // difference only. vFenCeng remembers the last synced volume, so each change is applied
         // once.
-        if (this.labObj.chemContainer.GetYPIndex(PelviZaStringEncrypt.Decrypt(29556)) != -1
-            && this.vFenCeng != this.labObj.chemContainer.yp_tiji[this.labObj.chemContainer.GetYPIndex(PelviZaStringEncrypt.Decrypt(29556))])
+        if (this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556)) != -1
+            && this.vFenCeng != this.labObj.chemContainer.yp_tiji[this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556))])
         {
-            this.labFenCengShape.chemContainer.AddYP_By_ml(PelviZaStringEncrypt.Decrypt(29556), this.labObj.chemContainer.yp_tiji[this.labObj.chemContainer.GetYPIndex(PelviZaStringEncrypt.Decrypt(29556))] - this.vFenCeng);
+            this.labFenCengShape.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), this.labObj.chemContainer.yp_tiji[this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556))] - this.vFenCeng);
             // The two dissolved substances are forwarded as their full mole amounts.
-            if (this.labObj.chemContainer.GetYPIndex(PelviZaStringEncrypt.Decrypt(120786)) != -1)
+            if (this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(120786)) != -1)
             {
-                this.labFenCengShape.chemContainer.AddYP(PelviZaStringEncrypt.Decrypt(120786), this.labObj.chemContainer.yp_mol[this.labObj.chemContainer.GetYPIndex(PelviZaStringEncrypt.Decrypt(120786))]);
+                this.labFenCengShape.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(120786), this.labObj.chemContainer.yp_mol[this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(120786))]);
             }
-            if (this.labObj.chemContainer.GetYPIndex(PelviZaStringEncrypt.Decrypt(108814)) != -1)
+            if (this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(108814)) != -1)
             {
-                this.labFenCengShape.chemContainer.AddYP(PelviZaStringEncrypt.Decrypt(108814), this.labObj.chemContainer.yp_mol[this.labObj.chemContainer.GetYPIndex(PelviZaStringEncrypt.Decrypt(108814))]);
+                this.labFenCengShape.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(108814), this.labObj.chemContainer.yp_mol[this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(108814))]);
             }
-            this.vFenCeng = this.labObj.chemContainer.yp_tiji[this.labObj.chemContainer.GetYPIndex(PelviZaStringEncrypt.Decrypt(29556))];
+            this.vFenCeng = this.labObj.chemContainer.yp_tiji[this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556))];
         }
         // The sealed flag is recomputed from scratch every frame. It is true only when a matching
         // linked object is itself linked and sits within 1 mm of the mouth point.
@@ -496,7 +496,7 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
         for (int i = 0; i < this.labObj.linkedBys.Count; i++)
         {
             LabObject linkedByObject = Lab3D.FindLabObjectByGuid(this.labObj.linkedBys[i].linkByGuid);
-            if (linkedByObject.name.StartsWith(PelviZaStringEncrypt.Decrypt(18452)) && linkedByObject.linkedBys.Count > 0)
+            if (linkedByObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18452)) && linkedByObject.linkedBys.Count > 0)
             {
                 if (Vector3.Distance(this.linkByCenterShiGuanKou.transform.position, linkedByObject.gmeObj.transform.position) < 0.001f)
                 {
@@ -540,7 +540,7 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
                 {
                     this.labObj.labMenu.iMenuState[0] = 0;
                 }
-                if (this.labObj.linkedTos.Count == 1 && this.labObj.linkedTos[0].linkType != PelviZaStringEncrypt.Decrypt(648))
+                if (this.labObj.linkedTos.Count == 1 && this.labObj.linkedTos[0].linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
                 {
                     this.labObj.labMenu.iMenuState[0] = 0;
                 }
@@ -559,7 +559,7 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
                 {
                     this.labObj.labMenu.iMenuState[5] = 0;
                 }
-                if (this.labObj.linkedTos.Count == 2 && this.labObj.linkedTos[0].linkType != PelviZaStringEncrypt.Decrypt(648))
+                if (this.labObj.linkedTos.Count == 2 && this.labObj.linkedTos[0].linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
                 {
                     this.labObj.labMenu.iMenuState[5] = 0;
                 }
@@ -575,7 +575,7 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
                 {
                     this.labObj.labMenu.iMenuState[6] = 0;
                 }
-                if (this.labObj.linkedTos.Count == 2 && this.labObj.linkedTos[0].linkType != PelviZaStringEncrypt.Decrypt(648))
+                if (this.labObj.linkedTos.Count == 2 && this.labObj.linkedTos[0].linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
                 {
                     this.labObj.labMenu.iMenuState[6] = 0;
                 }
@@ -596,7 +596,7 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
                 {
                     this.labObj.labMenu.iMenuState[2] = 0;
                 }
-                if (this.labObj.linkedTos.Count == 1 && this.labObj.linkedTos[0].linkType != PelviZaStringEncrypt.Decrypt(648))
+                if (this.labObj.linkedTos.Count == 1 && this.labObj.linkedTos[0].linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
                 {
                     this.labObj.labMenu.iMenuState[2] = 0;
                 }
@@ -660,7 +660,7 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
         // While this object sits on the layer checked here and the mouth state is 1, it floats
         // with zero velocity. Otherwise physics flags are restored and horizontal velocity is
         // cancelled.
-        if (base.gameObject.layer == LayerMask.NameToLayer(PelviZaStringEncrypt.Decrypt(482)) && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) && Lab3D.mouseState == 1)
         {
             if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -681,7 +681,7 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
         {
             this.gmeBody.GetComponent<Renderer>().shadowCastingMode = ShadowCastingMode.On;
         }
-        else if (base.gameObject.layer == LayerMask.NameToLayer(PelviZaStringEncrypt.Decrypt(482)))
+        else if (base.gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)))
         {
             this.gmeBody.GetComponent<Renderer>().shadowCastingMode = ShadowCastingMode.On;
         }
@@ -695,14 +695,14 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
         {
             if (this.labObj.linkedBys.Count == 0
                 && (this.labObj.linkedTos.Count == 0
-                    || (this.labObj.linkedTos.Count == 1 && this.labObj.linkedTos[0].linkType == PelviZaStringEncrypt.Decrypt(648))))
+                    || (this.labObj.linkedTos.Count == 1 && this.labObj.linkedTos[0].linkType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))))
             {
                 this.backupPosition = base.gameObject.transform.position;
                 this.backupeulerAngles = base.gameObject.transform.eulerAngles;
                 // The first two characters of mlType must parse as a number. The shake rig is
                 // raised by that number x 0.0075, so 20 gives 0.15.
                 Vector3 shakePosition = base.gameObject.transform.position + new Vector3(0f, float.Parse(this.mlType.Substring(0, 2)) * 0.0075f, 0f);
-                this.gmeShake = Object.Instantiate(Resources.Load(PelviZaStringEncrypt.Decrypt(48886)), shakePosition, Quaternion.identity) as GameObject;
+                this.gmeShake = Object.Instantiate(Resources.Load(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48886)), shakePosition, Quaternion.identity) as GameObject;
                 // The tube is re-parented to the rig only during the rotation step, then detached
                 // again each frame.
                 base.gameObject.transform.parent = this.gmeShake.transform;
@@ -771,7 +771,7 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
             }
             foreach (Lab3D.LinkToProperty linkToProperty in this.labObj.linkToPropertys)
             {
-                if (linkToProperty.linkType != PelviZaStringEncrypt.Decrypt(648))
+                if (linkToProperty.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
                 {
                     linkToProperty.isEnable = false;
                 }
@@ -803,7 +803,7 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.layer == LayerMask.NameToLayer(PelviZaStringEncrypt.Decrypt(778)))
+        if (other.gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(778)))
         {
             // Colliders on the linking layer are collected as candidates. On exit only the first
             // matching entry is removed, so duplicates need one exit each.
@@ -814,7 +814,7 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnTriggerExit(Collider other)
     {
-        if (other.gameObject.layer == LayerMask.NameToLayer(PelviZaStringEncrypt.Decrypt(778)))
+        if (other.gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(778)))
         {
             for (int i = 0; i < this.labObj.gmeLinkByColliders.Count; i++)
             {
@@ -833,9 +833,9 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
         // The colour rules depend on which substances are present. The lerp factor is elapsed
         // shake time over lifeTimeZD. Color.Lerp clamps it to 1, so once the shake has ended the
         // colour snaps to the target.
-        if (this.labObj.chemContainer.GetYPIndex(PelviZaStringEncrypt.Decrypt(126134)) != -1)
+        if (this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(126134)) != -1)
         {
-            if (this.labObj.chemContainer.GetYPIndex(PelviZaStringEncrypt.Decrypt(108814)) != -1)
+            if (this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(108814)) != -1)
             {
                 if (this.labObj.labRongQi.isZhenDang)
                 {
@@ -845,7 +845,7 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
                 // substance is missing.
                 if (this.isShaked)
                 {
-                    if (this.labObj.chemContainer.GetYPIndex(PelviZaStringEncrypt.Decrypt(120786)) != -1)
+                    if (this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(120786)) != -1)
                     {
                         // Both lerps start from the current liquid colour, so the layer colour is
                         // computed before the liquid colour changes this frame.
@@ -865,7 +865,7 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
                     this.fenCengMaterial.color = new Color(0.6392157f, 0.1254902f, 0.6392157f, 0.49411765f);
                 }
             }
-            else if (this.labObj.chemContainer.GetYPIndex(PelviZaStringEncrypt.Decrypt(120786)) != -1)
+            else if (this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(120786)) != -1)
             {
                 if (this.labObj.labRongQi.isZhenDang)
                 {
@@ -873,7 +873,7 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
                 }
                 if (this.isShaked)
                 {
-                    if (this.labObj.chemContainer.GetYPIndex(PelviZaStringEncrypt.Decrypt(108814)) != -1)
+                    if (this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(108814)) != -1)
                     {
                         this.fenCengMaterial.color = Color.Lerp(this.liquidMaterial.color, new Color(0.6392157f, 0.1254902f, 0.6392157f, 0.49411765f), (Time.time - this.startTimeZD) / this.labObj.labRongQi.lifeTimeZD);
                     }
@@ -890,9 +890,9 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
                 }
             }
         }
-        else if (this.labObj.chemContainer.GetYPIndex(PelviZaStringEncrypt.Decrypt(126274)) != -1)
+        else if (this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(126274)) != -1)
         {
-            if (this.labObj.chemContainer.GetYPIndex(PelviZaStringEncrypt.Decrypt(108814)) != -1)
+            if (this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(108814)) != -1)
             {
                 if (this.labObj.labRongQi.isZhenDang)
                 {
@@ -948,18 +948,18 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While held with the mouth state 1, link placement is skipped.
-        if (base.gameObject.layer == LayerMask.NameToLayer(PelviZaStringEncrypt.Decrypt(482)) && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) && Lab3D.mouseState == 1)
         {
             return;
         }
         foreach (Lab3D.LinkedTo linkedTo in this.labObj.linkedTos)
         {
-            if (linkedTo.linkType != PelviZaStringEncrypt.Decrypt(648))
+            if (linkedTo.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
             {
                 // Any link other than the excepted type makes the body kinematic and snaps it to
                 // the partner. Only the origin-anchored type skips subtracting the centre offset.
                 this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-                if (linkedTo.linkType == PelviZaStringEncrypt.Decrypt(30800))
+                if (linkedTo.linkType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30800))
                 {
                     this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 }
@@ -968,7 +968,7 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
                     this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition - base.gameObject.transform.TransformVector(this.linkToCenter.transform.localPosition);
                 }
             }
-            else if (this.labObj.gmeObj.layer == LayerMask.NameToLayer(PelviZaStringEncrypt.Decrypt(482)) || this.labObj.linkedTos.Count == 1)
+            else if (this.labObj.gmeObj.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) || this.labObj.linkedTos.Count == 1)
             {
                 // For the excepted type, only z is aligned to the parent, and only when this is
                 // the sole link or the object is on the checked layer.

@@ -13,12 +13,12 @@ public class chm_zenvano_056_JiPi : MonoBehaviour
     void Awake()
     {
         jiPiMaterial = gameObject.GetComponentInChildren<MeshRenderer>().material;
-        this.gameObject.name = Lab3D.Localization.GetText(127606);
+        this.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(127606);
         labObj = new LabObjectChem();
         labObj.gmeObj = this.gameObject;
         labObj.name = this.gameObject.name;
         // The display name gets a number suffix taken from the current ObjNameNO minus one.
-        labObj.showName = Lab3D.Localization.GetText(127618) + (Lab3D.ObjNameNO - 1);
+        labObj.showName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(127618) + (Lab3D.ObjNameNO - 1);
         labObj.parentName = "";
         labObj.chemContainer.labObj = labObj;
         labObj.position0 = this.transform.position;
@@ -64,7 +64,7 @@ public class chm_zenvano_056_JiPi : MonoBehaviour
         labObj.limitMinAngleVelocity = Vector3.zero;
         Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();
         linkToProperty.linkType = "boolean";
-        linkToProperty.linkNameSW = Lab3D.Localization.GetText(127606);
+        linkToProperty.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(127606);
         linkToProperty.position = new Vector3(0, 0, 0);
         linkToProperty.xRevType = 1;
         // The link point accepts a tiny negative x offset of -0.001 and zero on y and z.
@@ -75,7 +75,7 @@ public class chm_zenvano_056_JiPi : MonoBehaviour
         linkToProperty.rangeMin.z = 0;
 
         labObj.linkToPropertys.Add(linkToProperty);
-        Lab3D.AddTCBoxA(labObj, Lab3D.Localization.GetText(127606));
+        Lab3D.AddTCBoxA(labObj, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(127606));
         Lab3D.labObjs.Add(labObj);
     }
 
@@ -195,7 +195,7 @@ public class chm_zenvano_056_JiPi : MonoBehaviour
         {
             // With several links, the colour changes only if the container holds the named
             // substance.
-            if (labObj.chemContainer.GetYPIndex(Lab3D.Localization.GetText(127626)) == -1)
+            if (labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(127626)) == -1)
                 return;
             if (!changeColor)
                 return;
@@ -210,7 +210,7 @@ public class chm_zenvano_056_JiPi : MonoBehaviour
                 return;
             iTween.ColorTo(gameObject, new Color(30f / 255, 30f / 255, 30f / 255), 5);
             // With one link or none, the colour turns dark and a warning shows for 4 seconds.
-            WaringMessage._instance.ShowWarningMesssage(Lab3D.Localization.GetText(127646), 0, 4f);
+            WaringMessage._instance.ShowWarningMesssage(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(127646), 0, 4f);
             changeColor = false;
         }
 
