@@ -81,6 +81,7 @@ namespace UnityEngine
         public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { nameHash = StringToHash(state) }; }
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) { return new AnimatorClipInfo[0]; }
+        public void Update(float deltaTime) { }
     }
 
     public class AudioClip : Object

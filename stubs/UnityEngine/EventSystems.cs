@@ -17,6 +17,11 @@ namespace UnityEngine.EventSystems
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+    public interface IInitializePotentialDragHandler : IEventSystemHandler { void OnInitializePotentialDrag(PointerEventData eventData); }
+    public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
+    public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
+    public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
+    public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
 
     public abstract class UIBehaviour : MonoBehaviour
     {
@@ -50,6 +55,10 @@ namespace UnityEngine.EventSystems
         public GameObject rawPointerPress { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
         public RaycastResult pointerPressRaycast { get; set; }
+        public bool eligibleForClick { get; set; }
+        public List<GameObject> hovered { get; set; } = new List<GameObject>();
+        public Camera pressEventCamera { get { return pointerPressRaycast.module != null ? pointerPressRaycast.module.eventCamera : null; } }
+        public Vector2 scrollDelta { get; set; }
     }
 
     public struct RaycastResult
@@ -62,6 +71,8 @@ namespace UnityEngine.EventSystems
         public Vector3 worldPosition { get; set; }
         public Vector3 worldNormal { get; set; }
         public Vector2 screenPosition { get; set; }
+        public int sortingLayer { get; set; }
+        public int sortingOrder { get; set; }
         public bool isValid { get { return gameObject != null; } }
         public void Clear() { this = default(RaycastResult); }
     }
@@ -101,6 +112,12 @@ namespace UnityEngine.EventSystems
         }
     }
 
+    /// <summary>The desktop input module: no pointer or key device is attached, so it has nothing to process.</summary>
+    public class StandaloneInputModule : BaseInputModule
+    {
+        public override void Process() { }
+    }
+
     public class EventTrigger : MonoBehaviour
     {
         public class TriggerEvent : Events.UnityEvent<BaseEventData> { }
@@ -123,6 +140,11 @@ namespace UnityEngine.EventSystems
         public static EventFunction<IBeginDragHandler> beginDragHandler { get { return (h, d) => h.OnBeginDrag((PointerEventData)d); } }
         public static EventFunction<IDragHandler> dragHandler { get { return (h, d) => h.OnDrag((PointerEventData)d); } }
         public static EventFunction<IEndDragHandler> endDragHandler { get { return (h, d) => h.OnEndDrag((PointerEventData)d); } }
+        public static EventFunction<IInitializePotentialDragHandler> initializePotentialDrag { get { return (h, d) => h.OnInitializePotentialDrag((PointerEventData)d); } }
+        public static EventFunction<IDropHandler> dropHandler { get { return (h, d) => h.OnDrop((PointerEventData)d); } }
+        public static EventFunction<IScrollHandler> scrollHandler { get { return (h, d) => h.OnScroll((PointerEventData)d); } }
+        public static EventFunction<ISelectHandler> selectHandler { get { return (h, d) => h.OnSelect(d); } }
+        public static EventFunction<IDeselectHandler> deselectHandler { get { return (h, d) => h.OnDeselect(d); } }
 
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {

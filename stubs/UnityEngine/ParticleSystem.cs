@@ -7,6 +7,8 @@ namespace UnityEngine
 {
     public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
     public enum ParticleSystemSimulationSpace { Local, World, Custom }
+    public enum ParticleSystemEmissionType { Time, Distance }
+    public enum ParticleSystemCullingMode { Automatic, PauseAndCatchup, Pause, AlwaysSimulate }
 
     public class ParticleSystem : Component
     {
@@ -65,6 +67,12 @@ namespace UnityEngine
         public VelocityOverLifetimeModule velocityOverLifetime { get { return new VelocityOverLifetimeModule(this); } }
         internal float shapeRadius = 1f;
         internal MinMaxCurve velocityX, velocityY, velocityZ;
+        internal bool velocityEnabled;
+        internal float shapeLength = 5f;
+        internal Mesh shapeMesh;
+        internal Vector3 shapeScale = Vector3.one;
+        internal ParticleSystemEmissionType emissionType;
+        internal ParticleSystemCullingMode cullingMode;
 
         public struct MinMaxCurve
         {
@@ -94,6 +102,7 @@ namespace UnityEngine
             public bool loop { get { return ps.loop; } set { ps.loop = value; } }
             public float simulationSpeed { get { return ps.playbackSpeed; } set { ps.playbackSpeed = value; } }
             public ParticleSystemSimulationSpace simulationSpace { get; set; }
+            public ParticleSystemCullingMode cullingMode { get { return ps.cullingMode; } set { ps.cullingMode = value; } }
         }
         public struct EmissionModule
         {
@@ -102,12 +111,16 @@ namespace UnityEngine
             public bool enabled { get { return ps.enableEmission; } set { ps.enableEmission = value; } }
             public MinMaxCurve rate { get { return ps.emissionRate; } set { ps.emissionRate = value.constant; } }
             public MinMaxCurve rateOverTime { get { return ps.emissionRate; } set { ps.emissionRate = value.constant; } }
+            public ParticleSystemEmissionType type { get { return ps.emissionType; } set { ps.emissionType = value; } }
         }
         public struct ShapeModule
         {
             readonly ParticleSystem ps;
             internal ShapeModule(ParticleSystem ps) { this.ps = ps; }
             public float radius { get { return ps.shapeRadius; } set { ps.shapeRadius = value; } }
+            public float length { get { return ps.shapeLength; } set { ps.shapeLength = value; } }
+            public Mesh mesh { get { return ps.shapeMesh; } set { ps.shapeMesh = value; } }
+            public Vector3 scale { get { return ps.shapeScale; } set { ps.shapeScale = value; } }
         }
         public struct VelocityOverLifetimeModule
         {
@@ -116,11 +129,13 @@ namespace UnityEngine
             public MinMaxCurve x { get { return ps.velocityX; } set { ps.velocityX = value; } }
             public MinMaxCurve y { get { return ps.velocityY; } set { ps.velocityY = value; } }
             public MinMaxCurve z { get { return ps.velocityZ; } set { ps.velocityZ = value; } }
+            public bool enabled { get { return ps.velocityEnabled; } set { ps.velocityEnabled = value; } }
         }
         public struct EmitParams
         {
             public Vector3 position { get; set; }
             public Vector3 velocity { get; set; }
+            public Color32 startColor { get; set; }
         }
         public struct Particle
         {
@@ -131,6 +146,7 @@ namespace UnityEngine
             public float remainingLifetime { get; set; }
             public Color32 startColor { get; set; }
             public float rotation { get; set; }
+            public float GetCurrentSize(ParticleSystem system) { return startSize; }
         }
     }
 
@@ -149,5 +165,6 @@ namespace UnityEngine
             collisionEvents.Clear();
             return 0;
         }
+        public static int GetCollisionEvents(this ParticleSystem ps, GameObject go, ParticleCollisionEvent[] collisionEvents) { return 0; }
     }
 }

@@ -65,6 +65,12 @@ namespace UnityEngine
             float m = mode == ForceMode.Force || mode == ForceMode.Impulse ? mass : 1f;
             velocity += force * (dt / m);
         }
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
+        {
+            Vector3 d = transform.position - explosionPosition;
+            float falloff = explosionRadius > 0f ? Mathf.Clamp01(1f - d.magnitude / explosionRadius) : 1f;
+            AddForce((d.normalized + Vector3.up * upwardsModifier).normalized * explosionForce * falloff, mode);
+        }
         public void MovePosition(Vector3 position) { transform.position = position; }
         public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
     }

@@ -6,6 +6,8 @@ using UnityEngine.Rendering;
 namespace UnityEngine.Rendering
 {
     public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+    public enum LightProbeUsage { Off, BlendProbes, UseProxyVolume = 4, CustomProvided = 8 }
+    public enum ReflectionProbeUsage { Off, BlendProbes, BlendProbesAndSkybox, Simple }
 }
 
 namespace UnityEngine
@@ -47,6 +49,8 @@ namespace UnityEngine
         public Texture GetTexture(string name) { return properties.TryGetValue(name, out object v) ? v as Texture : null; }
         public void SetVector(string name, Vector4 value) { properties[name] = value; }
         public bool HasProperty(string name) { return properties.ContainsKey(name); }
+        public void SetTextureOffset(string name, Vector2 value) { properties[name + "_ST.offset"] = value; }
+        public void SetTextureScale(string name, Vector2 value) { properties[name + "_ST.scale"] = value; }
         public void EnableKeyword(string keyword) { properties["#" + keyword] = true; }
         public void DisableKeyword(string keyword) { properties.Remove("#" + keyword); }
     }
@@ -59,6 +63,8 @@ namespace UnityEngine
         public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
         public bool receiveShadows { get; set; } = true;
         public int sortingOrder { get; set; }
+        public LightProbeUsage lightProbeUsage { get; set; } = LightProbeUsage.BlendProbes;
+        public ReflectionProbeUsage reflectionProbeUsage { get; set; } = ReflectionProbeUsage.BlendProbes;
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
         public Material sharedMaterial { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { m_Materials = new[] { value }; } }
         public Material[] sharedMaterials { get { return m_Materials; } set { m_Materials = value ?? new Material[0]; } }
@@ -117,6 +123,7 @@ namespace UnityEngine
         public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length)); }
         public void Apply() { }
         public void ReadPixels(Rect source, int destX, int destY) { }
+        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
         public byte[] EncodeToPNG() { return new byte[0]; }
         public byte[] EncodeToJPG() { return new byte[0]; }
         public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
@@ -178,6 +185,31 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public int fontSize { get; set; }
         public float characterSize { get; set; } = 1f;
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+    }
+
+    public class ParticleSystemRenderer : Renderer
+    {
+        public float lengthScale { get; set; } = 2f;
+    }
+
+    public sealed class CanvasRenderer : Component { }
+
+    public class AudioListener : Behaviour
+    {
+        public static bool pause { get; set; }
+    }
+
+    public class AssetBundle : Object
+    {
+        /// <summary>The bundles are not shipped and their format is the engine's: no file loads.</summary>
+        public static AssetBundle LoadFromFile(string path) { Debug.LogError("Unable to open archive file: " + path); return null; }
+        public Object[] LoadAllAssets() { return new Object[0]; }
     }
 
     public class Light : Behaviour

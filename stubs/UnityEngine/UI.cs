@@ -12,6 +12,52 @@ namespace UnityEngine
     public enum HorizontalWrapMode { Wrap, Overflow }
     public enum VerticalWrapMode { Truncate, Overflow }
     public class Font : Object { }
+
+    public struct TextGenerationSettings
+    {
+        public int fontSize;
+        public float lineSpacing;
+        public Vector2 generationExtents;
+    }
+
+    public struct UIVertex
+    {
+        public Vector3 position;
+    }
+
+    /// <summary>Lays text out in fixed-width cells: four vertices a character, line by line.</summary>
+    public class TextGenerator
+    {
+        readonly System.Collections.Generic.List<UIVertex> m_Verts;
+        public TextGenerator(int initialCapacity) { m_Verts = new System.Collections.Generic.List<UIVertex>(initialCapacity * 4); }
+        public System.Collections.Generic.IList<UIVertex> verts { get { return m_Verts; } }
+        public int vertexCount { get { return m_Verts.Count; } }
+        public bool Populate(string str, TextGenerationSettings settings)
+        {
+            m_Verts.Clear();
+            float w = settings.fontSize * 0.6f, h = settings.fontSize * 1.15f * (settings.lineSpacing == 0f ? 1f : settings.lineSpacing);
+            float x = -settings.generationExtents.x / 2f, y = settings.generationExtents.y / 2f;
+            foreach (char c in str)
+            {
+                if (c == '\n') { x = -settings.generationExtents.x / 2f; y -= h; continue; }
+                m_Verts.Add(new UIVertex { position = new Vector3(x, y, 0f) });
+                m_Verts.Add(new UIVertex { position = new Vector3(x + w, y, 0f) });
+                m_Verts.Add(new UIVertex { position = new Vector3(x + w, y - h, 0f) });
+                m_Verts.Add(new UIVertex { position = new Vector3(x, y - h, 0f) });
+                x += w;
+            }
+            return true;
+        }
+    }
+
+    /// <summary>The text editor the program uses to put text on the clipboard.</summary>
+    public class TextEditor
+    {
+        public static string clipboard { get; private set; } = "";
+        public string text { get; set; } = "";
+        public void SelectAll() { }
+        public void Copy() { clipboard = text; }
+    }
 }
 
 namespace UnityEngine.UI
@@ -25,6 +71,9 @@ namespace UnityEngine.UI
         public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { Color c = color; c.a = alpha; color = c; }
         public virtual void SetAllDirty() { }
+        /// <summary>The order the canvas drew this graphic in; nothing is drawn here, so -1.</summary>
+        public int depth { get { return -1; } }
+        public virtual bool Raycast(Vector2 sp, Camera eventCamera) { return isActiveAndEnabled; }
     }
     public abstract class MaskableGraphic : Graphic { }
 
@@ -70,6 +119,10 @@ namespace UnityEngine.UI
             }
         }
         public virtual float preferredHeight { get { return m_Text.Split('\n').Length * fontSize * 1.15f * lineSpacing; } }
+        public TextGenerationSettings GetGenerationSettings(Vector2 extents)
+        {
+            return new TextGenerationSettings { fontSize = fontSize, lineSpacing = lineSpacing, generationExtents = extents };
+        }
     }
 
     [Serializable]
