@@ -70,19 +70,8 @@ namespace UnityEngine
         public static void FromJsonOverwrite(string json, object objectToOverwrite) { JsonConvert.PopulateObject(json, objectToOverwrite, settings); }
     }
 
-    // An asset bundle read from a file: the engine's bundle format is not read here, so a bundle
-    // that exists holds no assets, and a missing file gives null as on the engine.
-    public class AssetBundle : Object
-    {
-        public static AssetBundle LoadFromFile(string path)
-        {
-            return System.IO.File.Exists(path) ? new AssetBundle { name = System.IO.Path.GetFileName(path) } : null;
-        }
-        public Object[] LoadAllAssets() { return new Object[0]; }
-    }
-
     // A download by URL (file:// read from disk, http(s):// over HttpClient), finished when made.
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction, System.IDisposable
     {
         readonly byte[] m_Bytes;
         public WWW(string url)
@@ -90,11 +79,11 @@ namespace UnityEngine
             this.url = url;
             try
             {
-                Uri uri = new Uri(url);
+                System.Uri uri = new System.Uri(url);
                 if (uri.IsFile) m_Bytes = System.IO.File.ReadAllBytes(uri.LocalPath);
                 else using (var client = new System.Net.Http.HttpClient()) m_Bytes = client.GetByteArrayAsync(uri).GetAwaiter().GetResult();
             }
-            catch (Exception e) { error = e.Message; }
+            catch (System.Exception e) { error = e.Message; }
         }
         public string url { get; private set; }
         public string error { get; private set; }
