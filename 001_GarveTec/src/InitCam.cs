@@ -12,7 +12,7 @@ public class InitCam : MonoBehaviour {
         Lab3D.labScene.initfieldOfView1 = Lab3D.labScene.initFieldOfView1Value;
         Lab3D.labScene.backGroundColor1 = new Color(80f / 255, 80f / 255, 80f / 255, 255f / 255);
         // Must run after the fields are assigned, since iniTCamrea reads them.
-        Lab3D.labScene.iniTCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(),1);
+        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(),1);
     }
     public static void SetSj()
     {
@@ -20,7 +20,7 @@ public class InitCam : MonoBehaviour {
         Lab3D.labScene.initCameraPosition1 = new Vector3(1f, 0.2f, 0f);
         Lab3D.labScene.initfieldOfView1 = 24f;
         Lab3D.labScene.backGroundColor1 = new Color(80f / 255, 80f / 255, 80f / 255, 255f / 255);
-        Lab3D.labScene.iniTCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(),1);
+        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(),1);
     }
     public static void Set3DShiJiao()
     {
@@ -30,6 +30,6 @@ public class InitCam : MonoBehaviour {
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.35f, 0.04f, 0f);
         Lab3D.labScene.initfieldOfView1 = 60f;
         Lab3D.labScene.backGroundColor1 = new Color(80f / 255, 80f / 255, 80f / 255, 255f / 255);
-        Lab3D.labScene.iniTCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(),1);
+        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(),1);
     }
 }

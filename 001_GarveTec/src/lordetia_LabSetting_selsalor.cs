@@ -24,7 +24,7 @@ public class lordetia_LabSetting_selsalor : MonoBehaviour {
                 {
                     // Scenes in this group take their camera from the object named "CameraRight";
                     // that object must exist in the scene or this line throws.
-                    Lab3D.labScene.iniTCamrea(GameObject.Find("CameraRight").GetComponent<Camera>(), 1);
+                    Lab3D.labScene.initCamrea(GameObject.Find("CameraRight").GetComponent<Camera>(), 1);
                     break;
                 }
             // Left empty on purpose in effect: these floors keep whatever camera position the lab
