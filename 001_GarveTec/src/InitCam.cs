@@ -11,7 +11,7 @@ public class InitCam : MonoBehaviour {
         Lab3D.labScene.initCameraPosition1 = new Vector3(1.4f, 0.9f, 0f);
         Lab3D.labScene.initfieldOfView1 = Lab3D.labScene.initFieldOfView1Value;
         Lab3D.labScene.backGroundColor1 = new Color(80f / 255, 80f / 255, 80f / 255, 255f / 255);
-        // Must run after the fields are assigned, since iniTCamrea reads them.
+        // Must run after the fields are assigned, since initCamrea reads them.
         Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(),1);
     }
     public static void SetSj()

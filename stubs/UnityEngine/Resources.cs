@@ -1,5 +1,5 @@
 // Stand-in for the engine's asset loading: the program's assets are not shipped, so Resources.Load
-// finds none; JsonUtility serialises the public and [SerializeField] fields through Newtonsoft.Json.
+// finds only what a host has provided; JsonUtility serialises the public and [SerializeField] fields through Newtonsoft.Json.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +15,7 @@ namespace UnityEngine
         public TextAsset(string text) { this.text = text; }
         public string text { get; private set; }
         public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
+        public override string ToString() { return text; }
     }
 
     public sealed class ResourceRequest : AsyncOperation
@@ -24,12 +25,33 @@ namespace UnityEngine
 
     public static class Resources
     {
-        public static Object Load(string path) { return null; }
-        public static Object Load(string path, Type systemTypeInstance) { return null; }
-        public static T Load<T>(string path) where T : Object { return null; }
+        public static Object Load(string path) { return Provided(path, typeof(Object)); }
+        public static Object Load(string path, Type systemTypeInstance) { return Provided(path, systemTypeInstance); }
+        public static T Load<T>(string path) where T : Object { return Provided(path, typeof(T)) as T; }
         public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
         public static ResourceRequest LoadAsync(string path) { return new ResourceRequest { isDone = true }; }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
+
+        static readonly Dictionary<string, Object> provided = new Dictionary<string, Object>();
+
+        /// <summary>
+        /// The program's assets are not shipped. A host that makes one (a test building a prefab or
+        /// a notes text) hands it over here under its Resources path, and Load then answers with it
+        /// as the engine answers with a shipped asset. A GameObject handed over leaves the scene, as
+        /// a prefab is not in it: Find does not see it, its behaviours do not run, and a scene load
+        /// keeps it.
+        /// </summary>
+        public static void Provide(string path, Object asset)
+        {
+            if (asset is GameObject go)
+                foreach (Transform t in go.GetComponentsInChildren<Transform>(true)) GameObject.All.Remove(t.gameObject);
+            provided[path] = asset;
+        }
+
+        static Object Provided(string path, Type type)
+        {
+            return path != null && provided.TryGetValue(path, out Object asset) && type.IsInstanceOfType(asset) ? asset : null;
+        }
     }
 
     public static class JsonUtility
