@@ -28,6 +28,11 @@ namespace UnityEngine
             fourCornersArray[2] = TransformPoint(new Vector3(r.xMax, r.yMax, 0f));
             fourCornersArray[3] = TransformPoint(new Vector3(r.xMax, r.yMin, 0f));
         }
+        // A copy (Instantiate) keeps the layout: size, anchors, pivot and offsets.
+        internal void CopyLayoutTo(RectTransform t)
+        {
+            t.sizeDelta = sizeDelta; t.anchorMin = anchorMin; t.anchorMax = anchorMax; t.pivot = pivot; t.offsetMin = offsetMin; t.offsetMax = offsetMax;
+        }
     }
 
     public class Canvas : Behaviour

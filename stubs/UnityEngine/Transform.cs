@@ -22,6 +22,7 @@ namespace UnityEngine
         internal void CopyTo(Transform t)
         {
             t.m_LocalPosition = m_LocalPosition; t.m_LocalRotation = m_LocalRotation; t.m_LocalScale = m_LocalScale;
+            if (this is RectTransform from && t is RectTransform to) from.CopyLayoutTo(to);
         }
 
         public bool hasChanged { get; set; }
