@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine.EventSystems;
-using Lab3D;
+using static Lab3D;
 using System;
 using System.Runtime.CompilerServices;
 
@@ -25,6 +25,10 @@ public partial class LabObject
     public string guid = System.Guid.NewGuid().ToString();
     //物体属性
     public bool isFreeObject = false;					//是否为自由物体
+    //变换（Save写入当前位置）
+    public Vector3 position0;							//位置
+    public Vector3 eulerAngles0;						//转角
+    public Vector3 scale0 = Vector3.one;				//缩放
     //渲染属性
     public bool isCastShadows = true;					//是否投射阴影
     //碰撞
@@ -36,6 +40,7 @@ public partial class LabObject
     public bool isUseGravity = false;					//是否受重力影响
     public bool isKinematic = false;					//是否为运动学控制的物体
     public float mass = 0.02f;							//质量
+    public Vector3 centerOfMass;						//质心
     //高级属性
     public bool isDetectCollisions = true;				//是否检测碰撞
     /// <summary>
@@ -64,6 +69,14 @@ public partial class LabObject
     public int limitAVXType = 0;						//X轴角速度的输出范围类型，0=0-1,1=-1-1,2=手动输入
     public int limitAVYType = 0;						//Y轴角速度的输出范围类型，0=0-1,1=-1-1,2=手动输入
     public int limitAVZType = 0;						//Z轴角速度的输出范围类型，0=0-1,1=-1-1,2=手动输入
+    public Vector3 limitMinPosition;					//移动限制的最小值
+    public Vector3 limitMaxPosition;					//移动限制的最大值
+    public Vector3 limitMinEulerAngles;					//转动限制的最小值
+    public Vector3 limitMaxEulerAngles;					//转动限制的最大值
+    public Vector3 limitMinVelocity;					//速度输出范围的最小值
+    public Vector3 limitMaxVelocity;					//速度输出范围的最大值
+    public Vector3 limitMinAngleVelocity;				//角速度输出范围的最小值
+    public Vector3 limitMaxAngleVelocity;				//角速度输出范围的最大值
 
     /// <summary>
     /// The list order is kept by Save, Load and Copy.
@@ -83,6 +96,7 @@ public partial class LabObject
     public float fSwitch2 = 1;
     public float fSwitch3 = 1;
     public string textString = "";
+    public Vector3 textPosition;
     public Color textColor = Color.white;
     public float textSize = 0.1f;
     public bool isTextActive = true;
@@ -94,6 +108,7 @@ public partial class LabObject
     public List<int> intDates = new List<int>();
     public List<float> floatDates = new List<float>();
     public List<string> strDates = new List<string>();
+    public List<Vector3> vector3Dates = new List<Vector3>();
     public bool isMenuEnable = false;
     public bool isMenuAutoControl = false;
     public LabMenu labMenu = null;

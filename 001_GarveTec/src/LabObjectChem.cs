@@ -8,6 +8,10 @@ public class LabObjectChem:LabObject
     public GameObject gmeLiuShui;
     public LabRongQi labRongQi;
     public ChemContainer chemContainer;
+    public Vector3 oldPosition;        //上次检查时的位置，移动后要重画
+    public Vector3 oldEulerAngles;     //上次检查时的转角
+    public const string gmeType_TieGuanJia = "TieGuanJia";      //铁管夹的物体名开头
+    public const string gmeType_JieGuanDang = "JieGuanDang";    //接管挡的物体名开头
 
     /// <summary>
     /// Writes the container's chemicals first, then the vessel state; SubLoad must read in this

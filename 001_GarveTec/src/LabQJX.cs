@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using Lab3D;
+using static Lab3D;
 using System.IO;
 
 public class LabQJX//快捷键

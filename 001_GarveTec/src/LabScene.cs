@@ -11,6 +11,15 @@ public partial class LabScene
     public int index;
     //初始化视点,参观者只能呆他那，也就说，初始化视点和默认视点一样
     public float initFieldOfView1Value;//视野百分比，0%-100%；
+    public Vector3 initCameraPosition1;//第一模式下相机的初始位置
+    public Vector3 initCameraPosition2;//第二模式下相机的初始位置
+    public Vector3 initLookAtPosition1;//第一模式下相机看向的点
+    public Vector3 initLookAtPosition2;//第二模式下相机看向的点
+    public Vector3 lookAtPositionNow1;//相机当前看向的点
+    public Vector3 focusCameraPosition1;//聚焦时相机的位置
+    public Vector3 focusLookAtPosition1;//聚焦时相机看向的点
+    public Vector3 minCameraPosition1;//平移镜头的范围
+    public Vector3 maxCameraPosition1;
     public string cameraType1;//视域范围控制方式，这里是：全方向模式。全方向模式下为全360度的全景照片方式；非全方向，即局部模式下，初始化视点和默认视点是一样的，都是广角初始画面。
     public string cameraType2;
     //初始化视点与最近点的距离
@@ -47,6 +56,10 @@ public partial class LabScene
     public float focusfieldOfView1;
     //材质名
     public string desktopName = null;
+    public Vector3 desktopPosition;//桌面的位置
+    public Vector3 desktopScale;//桌面的缩放
+    public Vector3 desktopMin;//桌面可放置物体的范围
+    public Vector3 desktopMax;
     //联机状态变量
     public bool isTCBoxA;
     public Vector2 initSmallBlackBoardPosition;

@@ -5,6 +5,13 @@ public partial class TCControler : MonoBehaviour {
 	public int tcType;
 	public bool isLocal;
 	public bool isCheckMinMax;
+	public Vector3 lineBegin;
+	public Vector3 lineEnd;
+	public Vector3 max;
+	public Vector3 min;
+	public Vector3 tcRotate;
+	public Vector3 tcPosition;
+	Vector3 localPosition;
 
 	void Awake(){
 		Lab3D.TranslateControl tc = new Lab3D.TranslateControl ();
