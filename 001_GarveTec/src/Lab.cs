@@ -2,10 +2,7 @@ using DG.Tweening;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Networking;
 using UnityEngine.EventSystems;
-using Valve.VR;
-using Valve.VR.InteractionSystem;
 
 public class PMBXiMie_S : MonoBehaviour
 {

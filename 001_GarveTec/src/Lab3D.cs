@@ -103,6 +103,202 @@ public static partial class Lab3D
     // ---- link types, layer names and other names ----
     public static string[] ObjectTypes = { "LabObject", "LabObjectChem", "LabObjectText", "LabObjectImage", "LabObjectLine", "LabObjectGroup", "LabObjectCurve", "LabObjectTable" };
 
+    public const string TCBoxNameA = "TCBoxA";                     //桌面Z框的连接名
+    public const string GLinkNameSW_End = "GLinkEnd";               //末端连接点的名称开头
+    public const string link_type_TC_SW = "TC";
+    public const string link_type_TC_SJB_SW = "TC_SJB";
+    public const string link_type_TC_CP_SW = "TC_CP";
+    public const string link_type_TC_BIG_OBJ_SW = "TC_BIG_OBJ";
+    public const string linkType11_ShiGuanZhiJia = "ShiGuanZhiJia";  //试管支架
+    public const string type11_ShiGuanZhiJia = "ShiGuanZhiJia";
+    public const string linkType20_CeCaiDan = "CeCaiDan";            //侧菜单
+    public const string LINK_TYPE_TEXT = "Text";
+    public const string LINK_TYPE_LINK = "Link";
+    public const string LINK_TYPE_BIND = "Bind";
+    public const string LINK_TO_PROP = "LinkToProp";
+    public const string LINK_NONE = "None";
+    public const string Link_Property = "Property";
+    public const string lsLTStnd = "Stand";
+    public const string TYPE_LINK_TO_POSITION = "Position";
+    public const string POSITION = "Position";
+    public const string iLABOBJ_CHEM_ZENVANO = "Zenvano";
+    public const string iNODENAME_fen_mo_4dong = "fen_mo_4dong";
+    public const int LIMITPOS_FREEMOVE = 2;                         //0：低于标准线1：高于标准线2：自由移动
+    // layer names
+    public const string layerName_LabObject = "LabObject";
+    public const string DragLayerName = "DragLayer";
+    public const string LinkColliderLayerStr = "LinkCollider";
+    public const string twinkleLayerName = "Twinkle";
+    public const string HAND_IGNORE_COLLISION = "HandIgnoreCollision";
+    public const string LAYKINEM = "Kinematic";
+    public const string LAYER_NAME_GRAB = "Grab";
+    public const string chemName = "Chem";
+    // scene objects, resources and material properties
+    public const string OBJ_ITEM_UI_CONTROL = "ItemUIControl";
+    public const string STR_MainCamera = "Main Camera";
+    public const string STR_COMMONLIGHT = "CommonLight";
+    public const string STR_HJLIGHTS = "HJLights";                  //环境灯
+    public const string STR_SYLIGHT = "SYLight";                    //自由灯
+    public const string STR_SPOTLIGHT = "Spotlight";
+    public const string STR_SPOTLIGHT1 = "Spotlight1";
+    public const string STR_SPOTLIGHT2 = "Spotlight2";
+    public const string STR_SPOTLIGHT3 = "Spotlight3";
+    public const string STR_SPOTLIGHT4 = "Spotlight4";
+    public const string STR_DIRECTIONLIGHT = "Directional Light";
+    public const string STR_METALLIC = "_Metallic";
+    public const string STR_SMOOTHNESS = "_Glossiness";
+    public const string STR_RNATRIUMGLASSMATERIAL = "Materials/NatriumGlass";
+    public const string STR_RuKou = "RuKou";                        //入口
+    public const string STR_Top = "Top";
+    public const string STR_chm_chu_016 = "chm_chu_016";
+    public const string SCENE1 = "Scene1";
+    public const string STR_ChemicalNamePY = "ChemicalNamePY";
+    public const string SceneTitleNameDCZ = "SceneTitleNameDCZ";
+    public const string TitleNoteJieSeCaoZuo = "TitleNoteJieSeCaoZuo";
+    public const string CONST_NAMESPACE = "Lab3D";
+    public const string resPathJK = "LabObjPrefabs/";
+    public const string messageTitle = "提示";
+    public const string FontBig = "<size=60>";
+    public const string FontEnd = "</size>";
+    // chemicals (symbols of the chemistry kernel)
+    public const string STR_H2 = "H2";
+    public const string STR_O2 = "O2";
+    public const string STR_CH4 = "CH4";
+    public static string chem = "chem";
+    public static string chem3 = "chem3";
+    public static string chem6 = "chem6";
+    public static string chem8 = "chem8";
+    public static string chem9 = "chem9";
+    public static string chem10 = "chem10";
+    public static string chem11 = "chem11";
+    public static string chem12 = "chem12";
+    public const int ConstRongJi = 2;                               //溶剂
+    // kinds of container (蒸馏烧瓶 experiment)
+    public const string mtShaoPing = "ShaoPing";
+    public const string mtHuangTongKuai = "HuangTongKuai";
+    public const string mtSuLiaoBei = "SuLiaoBei";
+    public const string mtSolidINone = "SolidINone";
+    public const string mtQiYou = "QiYou";
+    public static Dictionary<string, string> namess = new Dictionary<string, string> { { "room/ce-caidan", linkType20_CeCaiDan } };
+    public static List<LanguageEx> strLanguageEx = new List<LanguageEx>();
+    public static Language language = new Language();
+    public static XiuGai curXiuGai = new XiuGai();
+    public static UIViewControl labView = new UIViewControl();
+
+    /// <summary>A table of random numbers in [0, 1) (fixed seed), read in turn by the mesh builders.</summary>
+    public static float[] randomValue = RandomTable(10000);
+
+    static float[] RandomTable(int n)
+    {
+        System.Random random = new System.Random(1);
+        float[] table = new float[n];
+        for (int i = 0; i < n; i++) table[i] = (float)random.NextDouble();
+        return table;
+    }
+
+    // ---- mouse states (values of mouseState) ----
+    public const int mouseStateNone = 0;
+    public const int MouseState_DRAG = 1;
+    public const int DragingObject = 1;
+    public const int mouseStateSpinDesktop = 4;
+
+    /// <summary>Values of mouseState: 0 nothing, 1 left button held (dragging), 2 button pressed, 3 released.</summary>
+    public static class MouseState
+    {
+        public const int NONE_STATE = 0;
+        public const int MouseUp = 0;
+        public const int Drag = 1;
+        public const int DragObject = 1;
+        public const int LEFT_MOUSE = 1;
+        public const int LeftMouseDown = 1;
+        public const int POINTER = 1;
+        public const int HOLD = 1;
+        public const int MOVE = 1;
+        public const int move = 1;
+        public const int MovingGo = 1;
+        public const int Penetration = 1;
+        public const int eDragIn = 1;
+        public const int Fitting = 1;
+        public const int 点击 = 1;
+        public const int MOUSE_UP = 3;
+    }
+
+    public static class MouseAction { public const int Drag = 1; }
+    public static class mouseStates { public const int Off = 0; public const int On = 1; }
+    public static class States { public const int WaterMode = 1; }
+
+    /// <summary>Values of the limit types of LabObject (see FixPosition).</summary>
+    public static class limitState { public const int IgnoreLimit = 0; public const int Fixed = 1; public const int CanMove = 2; }
+    public static class PosotionLimitType { public const int Disable = 0; public const int RelativeParent = 2; }
+    public static class PosotionReverseType { public const int Free = 0; public const int Fixed = 1; public const int Reverse = 2; }
+
+    /// <summary>Link types by direction (as numbers, written into linkType as text) and by kind.</summary>
+    public static class LinkType
+    {
+        public const int Up = 0;
+        public const int Down = 1;
+        public const int Left = 2;
+        public const int Right = 3;
+        public const int Head = 4;
+        public const string Bang = "Bang";
+        public const string FenShi = "FenShi";
+    }
+
+    public static class DingYi
+    {
+        public const string Sphere = "Sphere";
+        public const string Cylinder4 = "Cylinder4";
+        public const string Cylinder4_Rotating = "Cylinder4_Rotating";
+        public const string MoveCtrlWithNoVelocity = "MoveCtrlWithNoVelocity";
+        public const string 添加化学物质容器 = "添加化学物质容器";
+    }
+
+    public enum LabType { guandao }
+    public enum YPName { 盐, 氧气 }
+
+    public class LanguageEx
+    {
+        public int id;
+        public string cnText = "";
+        public string enText = "";
+    }
+
+    public class Language
+    {
+        public string Cube = "Cube";
+        public string cube = "Cube";
+        public string Ball = "Ball";
+        public string WenDuJi = "_WenDuJi";
+        public string CalibrateScale = "CalibrateScale";
+        public string IsSimpleHook = "IsSimpleHook";
+    }
+
+    /// <summary>参数修改: the texts a lesson sets (titles, notes, names) pass through here unchanged.</summary>
+    public class XiuGai
+    {
+        public string CSXG(string str)
+        {
+            return str;
+        }
+    }
+
+    /// <summary>The layout of the knowledge-point tags.</summary>
+    public class UIViewControl
+    {
+        public float initScale = 1f;
+        public float Tag_Scale = 1f;
+        public float Tag_Scale1 = 1f;
+        public int Tag_Layout = 0;
+    }
+
+    public static class Localization
+    {
+        public static string GetText(int key)
+        {
+            return JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(key);
+        }
+    }
+
     // ---- lookups ----
     public static LabObject FindLabObjectByGuid(string guid)
     {
@@ -567,6 +763,31 @@ public static partial class Lab3D
         if (menuLabObject == labObj) menuLabObject = null;
     }
 
+    /// <summary>Shows a message box (title, message; type 0 tip, 1 warning) tied to an input field.</summary>
+    public static void ShowMessageBox(string title, string message, int type, UnityEngine.UI.InputField inputField = null)
+    {
+        Debug.Log(title + ": " + message);
+    }
+
+    /// <summary>Shows a warning.</summary>
+    public static void ShowWaringPanel(string message)
+    {
+        Debug.LogWarning(message);
+    }
+
+    public static void FixRotationFor_HuaXueFanYingQi_TransforRotationZis0(LabObject labObj)
+    {
+        Vector3 e = labObj.gmeObj.transform.eulerAngles;
+        labObj.gmeObj.transform.eulerAngles = new Vector3(e.x, e.y, 0f);
+    }
+
+    /// <summary>Puts the camera at the scene's initial view and turns its link button off.</summary>
+    public static void initCamreraLinkedButton(Camera camera, int n)
+    {
+        labScene.initCamrea(camera, n);
+        isCameraLocked = false;
+    }
+
     public static void RemoveAllLinkeds()
     {
         foreach (LabObject labObj in labObjs)
@@ -576,8 +797,44 @@ public static partial class Lab3D
         }
     }
 
+    /// <summary>
+    /// Resets the lab before a scene is (re)loaded: no lab objects, drives, players or links, the
+    /// name counter back to 0, the mouse and the dialogs idle. The lesson names stay.
+    /// </summary>
     public static void Init1()
     {
+        labObjs.Clear();
+        tranCtrls.Clear();
+        Players.Clear();
+        PlayerControllers.Clear();
+        psWorlds.Clear();
+        labQJX.buttons.Clear();
+        menuLabObject = null;
+        gmePanelControlDown = null;
+        ObjNameNO = 0;
+        QJXBtnNO = 0;
+        lastSelectedGmeObjName = "";
+        mouseState = 0;
+        isMouseSelected = false;
+        isMouseCtrlButton = false;
+        isPanelControlDown = false;
+        isShowingDialog = false;
+        iShowModalLevel = 0;
+        isLoading = false;
+        isFreeze = false;
+        isCreating_Group = false;
+        iEditStation = 0;
+        iPlayStation = 0;
+        fTimeWhenStart = Time.time;
+    }
+
+    /// <summary>Starts a new lab: a fresh scene, settings and shortcut bar, then Init1.</summary>
+    public static void Init()
+    {
+        labScene = new LabScene();
+        labSetting = new LabSetting();
+        labQJX = new LabQJX();
+        Init1();
     }
 
     /// <summary>A point of a lab object that can be linked to another object's LinkByProperty.</summary>
