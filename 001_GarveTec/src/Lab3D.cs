@@ -583,6 +583,7 @@ public static partial class Lab3D
         linkedBy.linkByNameSW = linkToProperty.linkNameSW;
         linkedBy.linkByProperty = linkByProperty;
         linkedBy.linkToProperty = linkToProperty;
+        linkedBy.relativePosition = linkedTo.relativePosition;
         other.linkedBys.Add(linkedBy);
     }
 
@@ -904,6 +905,7 @@ public static partial class Lab3D
         public Vector3 rangeMin;                //可以连接的范围（相对连接点）
         public Vector3 rangeMax;
         public int maxLinkCount = 1;            //最多连接数
+        public Vector3 eulerAngles;             //连接点的转角
         public bool isEnable = true;
 
         public void Save(BinaryWriter bw)
@@ -963,6 +965,7 @@ public static partial class Lab3D
         public string linkType = "";
         public string linkNameSW = "";          //自己被连接点的名称
         public string linkByNameSW = "";        //对方连接点的名称
+        public Vector3 relativePosition;        //对方连接点相对自己连接点的位置（同LinkedTo）
         public LinkByProperty linkByProperty;
         public LinkToProperty linkToProperty;
 

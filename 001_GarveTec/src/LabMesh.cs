@@ -539,6 +539,39 @@ public static partial class LabMesh
 		return newVertex;
 	}
 
+	/// <summary>
+	/// Keeps one vertex of a solid heap (mesh units of 0.02, y up from the container's bottom,
+	/// the heap's axis xPianYi off the container's) inside the container: at the vertex's height
+	/// its distance from the container's axis may not pass the container's radius there, read
+	/// from the height-radius table HRStep (heights from HRStep[0,0]). True when the vertex was
+	/// inside, false when it had to be pulled in.
+	/// </summary>
+	static bool LimitSolidMeshByHR(ref Vector3 vertex,int HRCount,float[,] HRStep,float fInitHeight,float fHeight,float randomWide,float fixedWide,float n,float xPianYi,bool isQingDao,float b2,int iType)
+	{
+		float unit = 0.02f;
+		float h = HRStep[0,0] + vertex.y * unit;
+		float r = HRStep[HRCount - 1,1];
+		for(int i = 0; i < HRCount - 1; i++)
+		{
+			if(h <= HRStep[i + 1,0])
+			{
+				float dh = HRStep[i + 1,0] - HRStep[i,0];
+				float t = dh > 0f ? Mathf.Clamp01((h - HRStep[i,0]) / dh) : 0f;
+				r = Mathf.Lerp(HRStep[i,1], HRStep[i + 1,1], t);
+				break;
+			}
+		}
+		float x = vertex.x * unit + xPianYi;
+		float z = vertex.z * unit;
+		float d = Mathf.Sqrt(x * x + z * z);
+		if(d <= r)
+			return true;
+		float k = r / d;
+		vertex.x = (x * k - xPianYi) / unit;
+		vertex.z = z * k / unit;
+		return false;
+	}
+
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public static void UpdateSolidMesh(ref float bottomR,ref Mesh mesh,Mesh initMesh,int HRCount,float[,] HRStep,float fInitHeight,float fHeight,float degStep,float randomWide,float UVSize,float fixedWide,bool isAroud,bool isTop,bool isBottom,float xPianYi,bool isQingDao,float b2,int iType)
 	{
