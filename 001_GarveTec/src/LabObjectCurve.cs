@@ -218,7 +218,7 @@ public class LabObjectCurve : LabObject
 
     public Vector2 anchoredPosition;
 
-    public List<LabObjectCurve.Curve> curves;
+    public List<LabObjectCurve.Curve> curves = new List<LabObjectCurve.Curve>();
 
     public class Curve
     {
@@ -236,7 +236,7 @@ public class LabObjectCurve : LabObject
 
         public bool isShow;
 
-        public List<LabObjectCurve.Curve.CurveData> curveDatas;
+        public List<LabObjectCurve.Curve.CurveData> curveDatas = new List<LabObjectCurve.Curve.CurveData>();
 
         public class CurveData
         {

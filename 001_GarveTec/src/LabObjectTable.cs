@@ -25,13 +25,13 @@ public class LabObjectTable : LabObject
     public Color ColXuHaoFont;
     public bool isDrawLine;
     public Vector2 anchoredPosition;
-    public List<Column> columns;
-    public List<int> intDates;
-    public List<float> floatDates;
-    public List<string> strDates;
-    public List<bool> boolDates;
-    public List<Vector3> vector3Dates;
-    public List<Color> colorDates;
+    public List<Column> columns = new List<Column>();
+    public List<int> intDates = new List<int>();
+    public List<float> floatDates = new List<float>();
+    public List<string> strDates = new List<string>();
+    public List<bool> boolDates = new List<bool>();
+    public List<Vector3> vector3Dates = new List<Vector3>();
+    public List<Color> colorDates = new List<Color>();
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override void SubCopy(LabObject from)
     {
@@ -365,7 +365,7 @@ public class LabObjectTable : LabObject
         public string strBLName;
         public Color ColBG;
         public Color ColFont;
-        public List<RecordData> recordDatas;
+        public List<RecordData> recordDatas = new List<RecordData>();
 
         /// <summary>
         /// One recorded cell: the value, the format string stored with it, and a flag saved and

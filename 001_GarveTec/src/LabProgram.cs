@@ -43,6 +43,12 @@ public static class LabProgram
         public int count;
         public int cccount;
         public caltree[] mycaltree;
+        public allcaltree()     //每个节点预先建好，表达式最长1000个字符
+        {
+            mycaltree = new caltree[1000];
+            for (int i = 0; i < mycaltree.Length; i++)
+                mycaltree[i] = new caltree();
+        }
     }
 
     static int errortype = 0;//判断错误原因  0-没错误信息 1-try cache错误 30-区间长度有误
