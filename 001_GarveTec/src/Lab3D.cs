@@ -735,6 +735,15 @@ public static partial class Lab3D
     public static void LateFixedPositionForLink(LabObject labObj)
     {
         if (labObj == null || labObj.isUpdatedLinkTosPosition) return;
+        // What labObj hangs on is placed first (and places labObj with it), whatever the order of labObjs.
+        foreach (LinkedTo linkedTo in labObj.linkedTos)
+        {
+            LabObject to = FindLabObjectByGuid(linkedTo.guid);
+            if (to == null || to.isUpdatedLinkTosPosition || !lateVisiting.Add(to)) continue;
+            LateFixedPositionForLink(to);
+            lateVisiting.Remove(to);
+            if (labObj.isUpdatedLinkTosPosition) return;
+        }
         if (IsDragged(labObj))
         {
             labObj.isUpdatedLinkTosPosition = true;
@@ -747,6 +756,8 @@ public static partial class Lab3D
         }
         FixLinkTosPosition(labObj);
     }
+
+    static HashSet<LabObject> lateVisiting = new HashSet<LabObject>();
 
     /// <summary>Removes the lab object of this name: its links both ways, its GameObject and its entry.</summary>
     public static void DeleteLabObject(string name)

@@ -67,11 +67,12 @@ public class CoreTests
             Lab3D.Init();
             LabObject rack = Make(new LabObject(), "ShiGuanJia1", Vector3.zero);
             Lab3D.LinkByProperty rackSlot = LinkBy(rack, "ShiGuan", "Kou1", new Vector3(0, 0.05f, 0), 0.02f, 1);
+            // The stopper comes before the tube in labObjs; it still follows the tube in the same frame.
+            LabObject stopper = Make(new LabObject(), "ShiGuanSai3", new Vector3(0.015f, 0.165f, 0));
+            LinkTo(stopper, "xiangpiSai", "Assemble");
             LabObject tube = Make(new LabObject(), "ShiGuan2", new Vector3(0.01f, 0.06f, 0));
             Lab3D.LinkToProperty tubeBottom = LinkTo(tube, "ShiGuan", "Di");
             Lab3D.LinkByProperty tubeMouth = LinkBy(tube, "xiangpiSai", "ShiGuanKou", new Vector3(0, 0.1f, 0), 0.01f, 1);
-            LabObject stopper = Make(new LabObject(), "ShiGuanSai3", new Vector3(0.015f, 0.165f, 0));
-            LinkTo(stopper, "xiangpiSai", "Assemble");
 
             Lab3D.UpdateLinkTos(tube);
             Lab3D.UpdateLinkTos(stopper);
