@@ -1,6 +1,9 @@
 using UnityEngine;
 public class LabSetting
 {
+    public const string SURROUNDING_LABROOM = "LabRoom";        //环境：实验室
+    public const string SURROUNDING_HALFSPHERE = "HalfSphere";  //环境：半球
+    public const string SURROUNDING_PURECOLOR = "PureColor";    //环境：纯色
     public string strSurrounding;//环境文件
     public Color colGB;//环境高度
     public float fHJLight;//环境亮度
