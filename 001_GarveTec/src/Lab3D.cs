@@ -101,7 +101,8 @@ public static partial class Lab3D
     public static Color colorOrangeButton = new Color(1f, 0.55f, 0.1f, 1f);
 
     // ---- link types, layer names and other names ----
-    public static string[] ObjectTypes = { "LabObject", "LabObjectChem", "LabObjectText", "LabObjectImage", "LabObjectLine", "LabObjectGroup", "LabObjectCurve", "LabObjectTable" };
+    /// <summary>Kinds of lab object; 7 and 8 are the horizontal and the vertical table.</summary>
+    public static string[] ObjectTypes = { "LabObject", "LabObjectChem", "LabObjectText", "LabObjectImage", "LabObjectLine", "LabObjectGroup", "LabObjectCurve", "LabObjectTable_H", "LabObjectTable_V" };
 
     public const string TCBoxNameA = "TCBoxA";                     //桌面Z框的连接名
     public const string GLinkNameSW_End = "GLinkEnd";               //末端连接点的名称开头
