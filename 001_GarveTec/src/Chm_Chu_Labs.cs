@@ -717,4 +717,22 @@ public static class Chm_Chu_Labs
 
         return string.Empty;
     }
+
+    // Topic and note-type names that _CanvasHomeTongBu_S matches: no key names them, so each holds
+    // its own name.
+    public static readonly string ljj_kaiTou = "ljj_kaiTou";
+    public static readonly string liXue = "liXue";
+    public static readonly string nengLiang = "nengLiang";
+    public static readonly string guangXue = "guangXue";
+    public static readonly string dianXue = "dianXue";
+    public static readonly string shengXianXiang = "shengXianXiang";
+    public static readonly string youJiHuaXueJiChu = "youJiHuaXueJiChu";
+    public static readonly string huaXueYuJiShu = "huaXueYuJiShu";
+    public static readonly string shengHuo = "shengHuo";
+    public static readonly string jianJie = "jianJie";
+    public static readonly string muDi = "muDi";
+    public static readonly string qiCai = "qiCai";
+    public static readonly string buZhou = "buZhou";
+    public static readonly string jieLun = "jieLun";
+    public static readonly string yuanLi = "yuanLi";
 }

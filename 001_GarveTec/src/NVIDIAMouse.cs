@@ -1,5 +1,4 @@
 using UnityEngine;
-using Valve.VR.InteractionSystem;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Valve.VR;

@@ -129,6 +129,8 @@ public partial class WorldCanvasRaycast : BaseRaycaster
 
     private Vector2 m_lastPosition;
 
+    private List<TGraphicRaycastResult> m_RaycastResults = new List<TGraphicRaycastResult>();
+
     [SerializeField]
     protected LayerMask m_BlockingMask = (LayerMask)(-5);
 

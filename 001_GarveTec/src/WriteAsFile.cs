@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using UnityEngine.UI;
-using Valve.VR.InteractionSystem;
 
 //将文字内容保存为文件
 public class WriteAsFile : MonoBehaviour

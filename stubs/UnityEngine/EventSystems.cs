@@ -50,6 +50,7 @@ namespace UnityEngine.EventSystems
         public GameObject rawPointerPress { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
         public RaycastResult pointerPressRaycast { get; set; }
+        public List<GameObject> hovered = new List<GameObject>();
     }
 
     public struct RaycastResult
@@ -64,6 +65,8 @@ namespace UnityEngine.EventSystems
         public Vector2 screenPosition { get; set; }
         public bool isValid { get { return gameObject != null; } }
         public void Clear() { this = default(RaycastResult); }
+        public int sortingLayer { get; set; }
+        public int sortingOrder { get; set; }
     }
 
     public abstract class BaseRaycaster : UIBehaviour

@@ -36,6 +36,7 @@ namespace UnityEngine
         public Camera worldCamera { get; set; }
         public int sortingOrder { get; set; }
         public float scaleFactor { get; set; } = 1f;
+        public int sortingLayerID { get; set; }
     }
 
     public class CanvasGroup : Component

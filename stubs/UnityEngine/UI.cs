@@ -25,6 +25,9 @@ namespace UnityEngine.UI
         public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { Color c = color; c.a = alpha; color = c; }
         public virtual void SetAllDirty() { }
+        /// <summary>Drawing order on the canvas; -1, as nothing is drawn.</summary>
+        public int depth { get { return -1; } }
+        public virtual bool Raycast(Vector2 sp, Camera eventCamera) { return isActiveAndEnabled; }
     }
     public abstract class MaskableGraphic : Graphic { }
 
@@ -266,5 +269,17 @@ namespace UnityEngine.UI
     public class GraphicRaycaster : BaseRaycaster
     {
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList) { }
+    }
+
+    /// <summary>The graphics each canvas holds: the active ones under it whose nearest canvas it is.</summary>
+    public static class GraphicRegistry
+    {
+        public static IList<Graphic> GetGraphicsForCanvas(Canvas canvas)
+        {
+            var list = new List<Graphic>();
+            foreach (Graphic g in canvas.GetComponentsInChildren<Graphic>())
+                if (g.canvas == canvas) list.Add(g);
+            return list;
+        }
     }
 }
