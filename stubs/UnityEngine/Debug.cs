@@ -29,4 +29,27 @@ namespace UnityEngine
         public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
+
+    /// <summary>As the engine does, an exception that escapes a thread a script started is logged and
+    /// ends only that thread; the player goes on.</summary>
+    static class ThreadExceptions
+    {
+        static int mainThread;
+
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Install()
+        {
+            mainThread = Environment.CurrentManagedThreadId;
+            try
+            {
+                System.Runtime.ExceptionServices.ExceptionHandling.SetUnhandledExceptionHandler(ex =>
+                {
+                    if (Environment.CurrentManagedThreadId == mainThread) return false;
+                    Debug.LogException(ex);
+                    return true;
+                });
+            }
+            catch (InvalidOperationException) { }
+        }
+    }
 }

@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using GarveTec;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Web requests, encryption, the licence server connection and VR mode.</summary>
+public class NetVrTests
+{
+    /// <summary>Carries the program's coroutines, as the behaviour that starts them would.</summary>
+    public sealed class CoroutineCarrier : MonoBehaviour { }
+
+    /// <summary>A local HTTP server on 127.0.0.1: /syid answers a SyID model (with the request's
+    /// Authorization echoed in its userID), /echo answers the body, method and content type it was
+    /// sent, /file answers 64 KiB of bytes, anything else 404.</summary>
+    sealed class LocalHttp : IDisposable
+    {
+        readonly HttpListener listener = new HttpListener();
+        public readonly string Root;
+        public static readonly byte[] File = Enumerable.Range(0, 65536).Select(i => (byte)(i * 7)).ToArray();
+
+        public LocalHttp()
+        {
+            int port = FreePort();
+            Root = "http://127.0.0.1:" + port + "/";
+            listener.Prefixes.Add(Root);
+            listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        void Serve()
+        {
+            while (listener.IsListening)
+            {
+                HttpListenerContext c;
+                try { c = listener.GetContext(); } catch (Exception) { return; }
+                string body = new System.IO.StreamReader(c.Request.InputStream).ReadToEnd();
+                byte[] reply;
+                switch (c.Request.Url.AbsolutePath)
+                {
+                    case "/syid": reply = Encoding.UTF8.GetBytes("{\"userID\":" + c.Request.Headers["Authorization"] + ",\"syID\":42}"); break;
+                    case "/echo": reply = Encoding.UTF8.GetBytes(c.Request.HttpMethod + "|" + c.Request.ContentType + "|" + body); break;
+                    case "/file": reply = File; break;
+                    default: c.Response.StatusCode = 404; reply = Encoding.UTF8.GetBytes("missing"); break;
+                }
+                c.Response.ContentLength64 = reply.Length;
+                c.Response.OutputStream.Write(reply, 0, reply.Length);
+                c.Response.Close();
+            }
+        }
+
+        public void Dispose() { listener.Stop(); }
+    }
+
+    static int FreePort()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
+    }
+
+    /// <summary>Runs frames until the condition holds (the reply comes in on another thread).</summary>
+    static void FramesUntil(TestHost host, Func<bool> done, int seconds = 10)
+    {
+        DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+        while (!done() && DateTime.UtcNow < end)
+        {
+            host.Frames(1);
+            Thread.Sleep(10);
+        }
+        Assert.True(done(), "timed out");
+    }
+
+    [Fact]
+    public void HttpToolGetsPostsAndDownloadsFromLocalServer()
+    {
+        using (var host = new TestHost())
+        using (var server = new LocalHttp())
+        {
+            var carrier = TestHost.Spawn<CoroutineCarrier>();
+            var http = new HttpTool();
+
+            string got = null, posted = null, fileText = null;
+            byte[] fileBytes = null; string bytesResult = null;
+            var progress = new List<float>();
+            carrier.StartCoroutine(http.GetWebData(server.Root + "syid", "7", r => got = r));
+            carrier.StartCoroutine(http.PostWebData(server.Root + "echo", "7", "{\"syID\":1}", r => posted = r));
+            carrier.StartCoroutine(http.GetWebFile_Str(server.Root + "echo", r => fileText = r, p => progress.Add(p)));
+            carrier.StartCoroutine(http.GetWebFile_Bytes(server.Root + "file", (b, r) => { fileBytes = b; bytesResult = r; }));
+            FramesUntil(host, () => got != null && posted != null && fileText != null && bytesResult != null);
+
+            // The reply is read into the program's model through JsonUtility.
+            SyID model = SyID.CreateModelFromJSON(got);
+            Assert.Equal(7, model.userID);
+            Assert.Equal(42, model.syID);
+            Assert.Equal("POST|application/json;charset=utf-8|{\"syID\":1}", posted);
+            Assert.Equal("GET||", fileText);
+            Assert.Equal(1f, progress.Last());
+            Assert.Equal("", bytesResult);
+            Assert.Equal(LocalHttp.File, fileBytes);
+        }
+    }
+
+    [Fact]
+    public void HttpToolReportsFailureOn404()
+    {
+        using (var host = new TestHost())
+        using (var server = new LocalHttp())
+        {
+            var carrier = TestHost.Spawn<CoroutineCarrier>();
+            var http = new HttpTool();
+            string got = null, fileText = null, bytesResult = null;
+            byte[] fileBytes = new byte[1];
+            var progress = new List<float>();
+            carrier.StartCoroutine(http.GetWebData(server.Root + "nothing", "7", r => got = r));
+            carrier.StartCoroutine(http.GetWebFile_Str(server.Root + "nothing", r => fileText = r, p => progress.Add(p)));
+            carrier.StartCoroutine(http.GetWebFile_Bytes(server.Root + "nothing", (b, r) => { fileBytes = b; bytesResult = r; }));
+            FramesUntil(host, () => got != null && fileText != null && bytesResult != null);
+
+            // A failed request looks like an empty reply; the bytes download passes the error.
+            Assert.Equal("", got);
+            Assert.Equal("", fileText);
+            Assert.DoesNotContain(1f, progress);
+            Assert.Null(fileBytes);
+            Assert.Equal("HTTP/1.1 404 Not Found", bytesResult);
+            Assert.Contains("网络请求异常", host.Log);
+        }
+    }
+
+    [Fact]
+    public void EncryptHelperRoundTripsAndRejectsWrongKey()
+    {
+        string key = Convert.ToBase64String(Encoding.ASCII.GetBytes("k3y-for-des-0123"));
+        string wrongKey = Convert.ToBase64String(Encoding.ASCII.GetBytes("other-key-456789"));
+        string secret = "氯化钠 NaCl 0.9%";
+
+        string des = EncryptHelper.DESEncrypt(secret, key);
+        Assert.NotEqual(secret, des);
+        Assert.Equal(secret, EncryptHelper.DESDecrypt(des, key));
+        // A wrong key breaks the padding, and the decrypt hands back its input unchanged.
+        Assert.Equal(des, EncryptHelper.DESDecrypt(des, wrongKey));
+        // A key that is not Base64 makes the encrypt give null.
+        Assert.Null(EncryptHelper.DESEncrypt(secret, "not base64!"));
+
+        string aesKey = "0123456789abcdef";
+        string aes = EncryptHelper.AESEncrypt(secret, aesKey);
+        Assert.Equal(secret, EncryptHelper.AESDecrypt(aes, aesKey));
+        Assert.ThrowsAny<System.Security.Cryptography.CryptographicException>(() => EncryptHelper.AESDecrypt(aes, "fedcba9876543210"));
+
+        Assert.Equal("900150983cd24fb0d6963f7d28e17f72", EncryptHelper.MD5("abc"));
+    }
+}
