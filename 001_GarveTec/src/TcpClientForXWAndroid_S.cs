@@ -12,9 +12,9 @@ public class TcpClientForXWAndroid_S : MonoBehaviour
     IPEndPoint ipEnd;
     string recvStr;
     string sendStr;
-    byte[] recvData;
+    byte[] recvData = new byte[1024];
     byte[] sendData;
-    string strPW;
+    string strPW = "YOUR_PASSWORD";
     int recvLen;
     Thread connectThread;
 
@@ -166,7 +166,7 @@ public class TcpClientForXWAndroid_S : MonoBehaviour
 
     bool isModuleOpened;
     bool isCloseQJX;
-    float fSource;
+    float fSource = 38.0f;
     // Use this for initialization
     void Start()
     {

@@ -122,10 +122,10 @@ public class TcpClient_S : MonoBehaviour
             {
                 iState = 3;
                 Lab3D.isUnlocked = true;
-                string strRecv = recvStr.Substring(recvStr.LastIndexOf("0dfs") + 1, recvStr.Length - recvStr.LastIndexOf("0dfs") - 1);
+                string strRecv = recvStr.Substring(recvStr.LastIndexOf("0dfs") + 4, recvStr.Length - recvStr.LastIndexOf("0dfs") - 4);
                 float fValue = 0f;
                 string strTime = DateTime.Now.ToString("HH-mm-ss");
-                string time = strTime.Substring(7, 2);
+                string time = strTime.Substring(6, 2);
                 float fTime = 0f;
                 if (!float.TryParse(time, out fTime) || !float.TryParse(strRecv, out fValue))
                 {

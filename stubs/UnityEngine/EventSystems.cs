@@ -110,6 +110,13 @@ namespace UnityEngine.EventSystems
             raycastResults.Clear();
             foreach (BaseRaycaster r in FindObjectsOfType<BaseRaycaster>()) r.Raycast(eventData, raycastResults);
         }
+        /// <summary>Once a frame, as the engine does, the current event system lets its input module
+        /// process the pointers.</summary>
+        protected virtual void Update()
+        {
+            BaseInputModule module = currentInputModule;
+            if (current == this && module != null && module.ShouldActivateModule()) { module.UpdateModule(); module.Process(); }
+        }
     }
 
     /// <summary>The desktop input module: no pointer or key device is attached, so it has nothing to process.</summary>
