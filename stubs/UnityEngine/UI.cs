@@ -320,4 +320,16 @@ namespace UnityEngine.UI
     {
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList) { }
     }
+
+    /// <summary>The graphics each canvas holds: the active ones under it whose nearest canvas it is.</summary>
+    public static class GraphicRegistry
+    {
+        public static IList<Graphic> GetGraphicsForCanvas(Canvas canvas)
+        {
+            var list = new List<Graphic>();
+            foreach (Graphic g in canvas.GetComponentsInChildren<Graphic>())
+                if (g.canvas == canvas) list.Add(g);
+            return list;
+        }
+    }
 }
