@@ -65,6 +65,30 @@ public class ChemContainer
 	public bool isShowWDAndQY;
 
 	public bool isCanBeSendYaoPin;
+
+	/// <summary>
+	/// A new container is empty: the per-substance arrays hold the 300 slots that ClearYP and the
+	/// Add methods index, and the substance and reaction lists start empty.
+	/// </summary>
+	public ChemContainer()
+	{
+		yp = new List<ChemYP>();
+		fcs = new List<ChemFCS>();
+		yp_zhiliang = new float[300];
+		yp_tiji = new float[300];
+		yp_mol = new float[300];
+		yp_zhiliang_bl = new string[300];
+		yp_mol_bl = new string[300];
+		iType = new int[300];
+		bUpdated = new bool[300];
+		chendian_mol = new float[300];
+		chendian_mol_add = new float[300];
+		chendian_mol_reduce = new float[300];
+		smoke_mol = new float[300];
+		smoke_mol_add = new float[300];
+		smoke_mol_reduce = new float[300];
+		strBL = new string[300];
+	}
 	
 	/// <summary>
 	/// Volumes are in ml, so the ×0.001 turns them into litres. Example: 0.001 mol H+ in 100 ml
@@ -82,10 +106,10 @@ public class ChemContainer
 			// wins.
 			for(int i=0;i<yp.Count;i++)
 			{
-				if (yp[i].wutai==ChemYP.LIQUID_TI || yp[i].wutai==ChemYP.LIQUID_AQ || yp[i].wutai==ChemYP.LIQUID_RONGZHI || yp[i].wutai==ChemYP.LIQUID_RONGJI)
+				if (yp[i].wutai==JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23882) || yp[i].wutai==JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23890) || yp[i].wutai==JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23898) || yp[i].wutai==JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23858))
 				{
-					if (yp[i].symbol==ChemCNCommon.H) mola=yp_mol[i];//c(H+) 
-					if (yp[i].symbol==ChemCNCommon.OH) molb=yp_mol[i];//c(OH-)  
+					if (yp[i].symbol==JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62040)) mola=yp_mol[i];//c(H+) 
+					if (yp[i].symbol==JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62056)) molb=yp_mol[i];//c(OH-)  
 				}
 			}
 			//c(H+) or c(OH-)  的计算，
@@ -156,7 +180,7 @@ public class ChemContainer
 	{
 		for (int i = 0; i< yp.Count; i++)
 		{
-			if (yp[i].wutai == ChemYP.LIQUID_TI || yp[i].wutai == ChemYP.LIQUID_AQ || yp[i].wutai == ChemYP.LIQUID_RONGZHI || yp[i].wutai == ChemYP.LIQUID_RONGJI)
+			if (yp[i].wutai == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23882) || yp[i].wutai == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23890) || yp[i].wutai == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23898) || yp[i].wutai == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23858))
 			{
 				yp_zhiliang[i] = 0f;
 				yp_tiji[i] = 0f;
@@ -180,7 +204,7 @@ public class ChemContainer
 	{
 		for (int i = 0; i< yp.Count; i++)
 		{
-			if (yp[i].wutai==ChemYP.GUTI_SOLID || yp[i].wutai==ChemYP.GUTI_CHENDIAN)
+			if (yp[i].wutai==JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(24120) || yp[i].wutai==JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(24100))
 			{
 				chendian_mol[i] = 0f;
 				chendian_mol_add[i] = 0f;
@@ -223,7 +247,7 @@ public class ChemContainer
 	/// Matches on the symbol minus its last character, so an entry that differs from newYP only in
 	/// that character takes the moles. The first such entry in list order wins.
 	/// </summary>
-	public void AddYP_Ignore_SubWuTai(ChemYP newYP,float mol)
+	public void AddYP_Ignore_SubWuTai(ChemYP newYP,float mol=0f)
 	{
 		int i=0;
 		for(;i<yp.Count;i++)
@@ -400,7 +424,7 @@ public class ChemContainer
 		yp_mol[i] += mol;
 	}
 	
-	public void AddYP(ChemYP newYP,float mol)
+	public void AddYP(ChemYP newYP,float mol=0f)
 	{
 		int i=0;
 		for(;i<yp.Count;i++)

@@ -1,9 +1,8 @@
 using System.IO;
 
 /// <summary>
-/// A reaction record with per-reactant and per-product arrays sized by reactantCount and
-/// productCount; no method here allocates those arrays, so they must exist and be long enough
-/// before Load or Copy.
+/// A reaction record with per-reactant and per-product arrays, of which the first reactantCount
+/// and productCount entries are used; the constructor gives each array ten slots.
 /// </summary>
 public class ChemFCS {
 	public int type;
@@ -85,6 +84,25 @@ public class ChemFCS {
 	public string strData2;
 
 	public string strData3;
+
+	/// <summary>
+	/// A reaction has at most ten reactants and ten products (the kernel's per-reaction buffers
+	/// hold ten), so each per-reactant and per-product array gets ten slots.
+	/// </summary>
+	public ChemFCS() {
+		strReactant = new string[10];
+		strProduct = new string[10];
+		iReactant = new int[10];
+		iProduct = new int[10];
+		fReactantSpeed_ND_A = new float[10];
+		fReactantSpeed_ND_B = new float[10];
+		fReactantSpeed_ND_Min = new float[10];
+		fReactantSpeed_ND_Max = new float[10];
+		fProductSpeed_ND_A = new float[10];
+		fProductSpeed_ND_B = new float[10];
+		fProductSpeed_ND_Min = new float[10];
+		fProductSpeed_ND_Max = new float[10];
+	}
 
 	/// <summary>
 	/// Writes the two counts before the arrays so Load knows how many entries follow; each reactant

@@ -41,7 +41,7 @@ public static partial class ChemKernel
             string state = yp_biao_shi(fcs.strReactant[i]);
             // Reactant states outside the listed checks leave fyw_nd[i] untouched, so it keeps
             // whatever the caller put there.
-            if (state == EncryptedStrings.Get(62654) || state == EncryptedStrings.Get(62772) || state == EncryptedStrings.Get(62784))
+            if (state == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62654) || state == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62772) || state == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62784))
             {
                 // A phase volume below 1e-20 counts as empty: the concentration is set to zero and
                 // the result reports failure.
@@ -55,7 +55,7 @@ public static partial class ChemKernel
                     fyw_nd[i] = chemContainer.yp_mol[index] / liquidVolume * 1000f;
                 }
             }
-            else if (state == EncryptedStrings.Get(25702))
+            else if (state == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25702))
             {
                 if (gasVolume < 1e-20f)
                 {
@@ -82,7 +82,7 @@ public static partial class ChemKernel
                     fyw_nd[i] = fyw_nd[i] * chemContainer.parentLabObj.chemContainer.fPa / Lab3D.standardAP * Lab3D.environmentT / chemContainer.parentLabObj.chemContainer.wenduK;
                 }
             }
-            else if (state == EncryptedStrings.Get(25714))
+            else if (state == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25714))
             {
                 if (solidVolume < 1e-20f)
                 {
@@ -116,7 +116,7 @@ public static partial class ChemKernel
             {
                 string state = yp_biao_shi(fcs.strProduct[i]);
                 // Products accept one more liquid-phase state than reactants do.
-                if (state == EncryptedStrings.Get(62654) || state == EncryptedStrings.Get(62796) || state == EncryptedStrings.Get(62772) || state == EncryptedStrings.Get(62784))
+                if (state == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62654) || state == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62796) || state == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62772) || state == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62784))
                 {
                     if (liquidVolume < 1e-20f)
                     {
@@ -128,7 +128,7 @@ public static partial class ChemKernel
                         scw_nd[i] = chemContainer.yp_mol[index] / liquidVolume * 1000f;
                     }
                 }
-                else if (state == EncryptedStrings.Get(25702))
+                else if (state == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25702))
                 {
                     if (gasVolume < 1e-20f)
                     {
@@ -149,7 +149,7 @@ public static partial class ChemKernel
                         scw_nd[i] = scw_nd[i] * chemContainer.parentLabObj.chemContainer.fPa / Lab3D.standardAP * Lab3D.environmentT / chemContainer.parentLabObj.chemContainer.wenduK;
                     }
                 }
-                else if (state == EncryptedStrings.Get(25714))
+                else if (state == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25714))
                 {
                     if (solidVolume < 1e-20f)
                     {

@@ -13,13 +13,13 @@ public static partial class ChemKernel
 
         for (int i2 = 0; i2 < Lab3D.labObjs.Count; i2++)
         {
-            if (!Lab3D.labObjs[i2].name.StartsWith(SecurityManager.GetString(0x7CBC)))
+            if (!Lab3D.labObjs[i2].name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(0x7CBC)))
             {
                 continue;
             }
 
             // Reset the flag on every object whose name starts with the prefix from
-            // SecurityManager.GetString(0x7CBC); the next loop skips any whose flag is 1 by the
+            // hidden string 0x7CBC; the next loop skips any whose flag is 1 by the
             // time it is reached, so each object starts a link at most once per pass.
             Lab3D.labObjs[i2].intDates[0] = 0;
         }
@@ -28,7 +28,7 @@ public static partial class ChemKernel
 
         for (int j2 = 0; j2 < Lab3D.labObjs.Count; j2++)
         {
-            if (!Lab3D.labObjs[j2].name.StartsWith(SecurityManager.GetString(0x7CBC))) continue;
+            if (!Lab3D.labObjs[j2].name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(0x7CBC))) continue;
 
             LabObject labObjE = Lab3D.labObjs[j2];
 

@@ -4,7 +4,7 @@ using UnityEngine;
 public partial class LabRongQi : MonoBehaviour
 {
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public static void UpdateChemContainer(ChemContainer chemContainer, float fStepTime)
+    public static void UpdateChemContainer(ChemContainer chemContainer, float fStepTime = 0f)
     {
         chemContainer.all_yeti_tiji = 0f;
         chemContainer.all_guti_tiji = 0f;
@@ -56,7 +56,7 @@ public partial class LabRongQi : MonoBehaviour
                 chemContainer.yp_tiji[i] = chemContainer.yp_mol[i] * Lab3D.standardV * 1000f;
                 chemContainer.all_qiti_tiji += chemContainer.yp_tiji[i];
             }
-            if (chemContainer.yp[i].symbol == EncryptedStrings.Get(29556))
+            if (chemContainer.yp[i].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556))
             {
                 num2 += chemContainer.yp_zhiliang[i];
             }
@@ -128,15 +128,15 @@ public partial class LabRongQi : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void FreeObjGsaDX(ChemContainer chemContainer)
     {
-        if (Lab3D.environmentQiTi == EncryptedStrings.Get(62276))
+        if (Lab3D.environmentQiTi == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62276))
         {
             // Moles of gas that fill fMaxV at the current temperature: fMaxV / molar volume,
             // scaled by standardT / T. If standardV is 22.4 (L), then 0.001 m³ at standardT gives
             // 1 / 22.4 ≈ 0.0446 mol.
             float num = chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
-            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(EncryptedStrings.Get(54832))], num);
+            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54832))], num);
         }
-        else if (Lab3D.environmentQiTi == EncryptedStrings.Get(13794))
+        else if (Lab3D.environmentQiTi == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(13794))
         {
             float num8 = chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
             // The mix fractions 0.78 / 0.21 / 0.0094 / 0.00031 / 0.00029 add up to 1.0006, so the
@@ -146,11 +146,11 @@ public partial class LabRongQi : MonoBehaviour
             float val4 = num8 * 0.0094f;
             float val5 = num8 * 0.00031f;
             float val6 = num8 * 0.00029f;
-            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(EncryptedStrings.Get(62294))], val2);
-            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(EncryptedStrings.Get(36002))], val3);
-            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(EncryptedStrings.Get(54832))], val4);
-            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(EncryptedStrings.Get(71504))], val5);
-            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(EncryptedStrings.Get(62310))], val6);
+            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62294))], val2);
+            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(36002))], val3);
+            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54832))], val4);
+            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71504))], val5);
+            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62310))], val6);
         }
     }
 
@@ -164,12 +164,12 @@ public partial class LabRongQi : MonoBehaviour
         {
             return;
         }
-        if (Lab3D.environmentQiTi == EncryptedStrings.Get(62276))
+        if (Lab3D.environmentQiTi == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62276))
         {
             float num2 = chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
-            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(EncryptedStrings.Get(54832))], num2);
+            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54832))], num2);
         }
-        else if (Lab3D.environmentQiTi == EncryptedStrings.Get(13794))
+        else if (Lab3D.environmentQiTi == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(13794))
         {
             float num = chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
             float value = num * 0.78f;
@@ -177,11 +177,11 @@ public partial class LabRongQi : MonoBehaviour
             float value3 = num * 0.0094f;
             float value4 = num * 0.00031f;
             float value6 = num * 0.00029f;
-            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(EncryptedStrings.Get(62294))], value);
-            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(EncryptedStrings.Get(36002))], value2);
-            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(EncryptedStrings.Get(54832))], value3);
-            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(EncryptedStrings.Get(71504))], value4);
-            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(EncryptedStrings.Get(62310))], value6);
+            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62294))], value);
+            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(36002))], value2);
+            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54832))], value3);
+            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71504))], value4);
+            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62310))], value6);
         }
         // Totals and fPa are recomputed so they take in the gas that was just added.
         UpdateChemContainer(chemContainer, 0f);
@@ -202,7 +202,7 @@ public partial class LabRongQi : MonoBehaviour
             // The excess moles are turned into a volume at standard T and P, scaled by 1E+06,
             // before being handed to SendYaoPin.
             float num3 = num14 * Lab3D.standardR * Lab3D.standardT / Lab3D.standardAP * 1000000f;
-            SendYaoPin(EncryptedStrings.Get(62266), chemContainer, null, num3);
+            SendYaoPin(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62266), chemContainer, null, num3);
         }
         else if (chemContainer.fPa < Lab3D.standardAP)
         {
@@ -215,22 +215,22 @@ public partial class LabRongQi : MonoBehaviour
             {
                 float num13 = num11 - num12;
                 float value4 = num13 / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
-                if (Lab3D.environmentQiTi == EncryptedStrings.Get(62276))
+                if (Lab3D.environmentQiTi == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62276))
                 {
-                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(EncryptedStrings.Get(54832))], value4);
+                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54832))], value4);
                 }
-                else if (Lab3D.environmentQiTi == EncryptedStrings.Get(13794))
+                else if (Lab3D.environmentQiTi == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(13794))
                 {
                     float val5 = value4 * 0.78f;
                     float val4 = value4 * 0.21f;
                     float val6 = value4 * 0.0094f;
                     float val7 = value4 * 0.00031f;
                     float val9 = value4 * 0.00029f;
-                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(EncryptedStrings.Get(62294))], val5);
-                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(EncryptedStrings.Get(36002))], val4);
-                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(EncryptedStrings.Get(54832))], val6);
-                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(EncryptedStrings.Get(71504))], val7);
-                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(EncryptedStrings.Get(62310))], val9);
+                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62294))], val5);
+                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(36002))], val4);
+                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54832))], val6);
+                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71504))], val7);
+                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62310))], val9);
                 }
             }
         }

@@ -13,7 +13,7 @@ public partial class LabRongQi : UnityEngine.MonoBehaviour {
 			if (lObjChem == null)
 				continue;
 
-			if (lObjChem.name.IndexOf(LZString.GetString(28606)) != -1)
+			if (lObjChem.name.IndexOf(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28606)) != -1)
 				continue;
 
  			vp = lObjChem.gmeObj.transform.InverseTransformPoint (dotPosition);
@@ -61,7 +61,7 @@ public partial class LabRongQi : UnityEngine.MonoBehaviour {
 			if (lObjChem == null)
 				continue;
 
-			if (lObjChem.name.IndexOf(LZString.GetString(28606)) != -1)
+			if (lObjChem.name.IndexOf(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28606)) != -1)
 				continue;
 
  			vp = lObjChem.gmeObj.transform.InverseTransformPoint (dotPosition);
@@ -97,7 +97,7 @@ public partial class LabRongQi : UnityEngine.MonoBehaviour {
 			if (lObjChem == null)
 				continue;
 			
-			if (lObjChem.name.IndexOf(LZString.GetString(28606)) != -1)
+			if (lObjChem.name.IndexOf(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28606)) != -1)
 				continue;
 			
  			vp = lObjChem.gmeObj.transform.InverseTransformPoint (dotPosition);

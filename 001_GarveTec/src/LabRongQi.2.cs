@@ -331,4 +331,37 @@ public partial class LabRongQi : MonoBehaviour
         a = allMol > 0f ? 0.23f * allV / allMol : 0f;
         gasColor = new Color(r, g, b, a);
     }
+
+    /// <summary>
+    /// Sets liquidColor (and the container's YeTi_Color) from the liquid entries, in the way
+    /// MixQiTi does for gases: each coloured liquid tints by its share of the coloured volume,
+    /// while colourless ones (saturation 0, like water) count only toward the whole volume and
+    /// so thin the tint. With no coloured liquid the liquid takes water's colour.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void MixYeTi(ChemContainer chemContainer)
+    {
+        float allV = 0f;
+        float colourV = 0f;
+        float r = 0f, g = 0f, b = 0f;
+        for (int j = 0; j < chemContainer.yp.Count; j++)
+        {
+            if (chemContainer.yp[j].i_wutai != ChemCommon.WUTAI_YETI)
+                continue;
+            allV += chemContainer.yp_tiji[j];
+            float h, sat, l;
+            RGB2HSL(new Color(chemContainer.yp[j].color_R, chemContainer.yp[j].color_G, chemContainer.yp[j].color_B), out h, out sat, out l);
+            if (sat == 0f)
+                continue;
+            r += chemContainer.yp[j].color_R * chemContainer.yp_tiji[j];
+            g += chemContainer.yp[j].color_G * chemContainer.yp_tiji[j];
+            b += chemContainer.yp[j].color_B * chemContainer.yp_tiji[j];
+            colourV += chemContainer.yp_tiji[j];
+        }
+        if (colourV > 0f)
+            liquidColor = new Color(r / colourV, g / colourV, b / colourV, 0.3f + 0.7f * colourV / allV);
+        else
+            liquidColor = new Color(ChemCommon.water_color_r, ChemCommon.water_color_g, ChemCommon.water_color_b, 0.3f);
+        chemContainer.YeTi_Color = liquidColor;
+    }
 }

@@ -17,9 +17,9 @@ public partial class LabRongQi : MonoBehaviour
         float tempPsH = 0f, tempPsS = 0f, tempPsV = 0f, sumPsV = 0f;
         for (int i = 0; i < chemContainer.yp.Count; i++)
         {
-            // Only entries whose state text starts with config text 24120 are mixed; the prefix
+            // Only entries whose state text starts with hidden string 24120 are mixed; the prefix
             // match also takes longer state strings, unlike the exact match in MixGuTi.
-            if (chemContainer.yp[i].wutai.StartsWith(Config.Instance.GetText(24120)))
+            if (chemContainer.yp[i].wutai.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(24120)))
             {
                 fR[numYouSe] = chemContainer.yp[i].color_R;
                 fG[numYouSe] = chemContainer.yp[i].color_G;
@@ -61,7 +61,7 @@ public partial class LabRongQi : MonoBehaviour
         bool isSelected;
         for (int i = 0; i < chemContainer.yp.Count; i++)
         {
-            if (chemContainer.yp[i].wutai == Config.Instance.GetText(24120))
+            if (chemContainer.yp[i].wutai == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(24120))
             {
                 fR[numYouSe] = chemContainer.yp[i].color_R;
                 fG[numYouSe] = chemContainer.yp[i].color_G;
@@ -74,7 +74,7 @@ public partial class LabRongQi : MonoBehaviour
         numYouSe = 0;
         for (int i = 0; i < chemContainer.yp.Count; i++)
         {
-            if (chemContainer.yp[i].wutai == Config.Instance.GetText(24120))
+            if (chemContainer.yp[i].wutai == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(24120))
             {
                 // Plain volume-weighted average; when there is no powder sumSolidMix is 0 and each
                 // term is NaN, but the loop body then never runs.
@@ -90,7 +90,7 @@ public partial class LabRongQi : MonoBehaviour
         solidFMTiJi = sumSolidMix * 2;
 
         for (int i = 0; i < chemContainer.yp.Count; i++)
-            if (chemContainer.yp[i].wutai == Config.Instance.GetText(24100))
+            if (chemContainer.yp[i].wutai == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(24100))
                 numSolid++;
         solidKLCount = 0;
         // Selection pass: each round picks the largest granule not yet chosen; a round that finds
@@ -101,7 +101,7 @@ public partial class LabRongQi : MonoBehaviour
             isSolidKLNewAdd = false;
             for (int i = 0; i < chemContainer.yp.Count; i++)
             {
-                if (chemContainer.yp[i].wutai == Config.Instance.GetText(24100))
+                if (chemContainer.yp[i].wutai == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(24100))
                 {
                     isSelected = false;
                     for (int j = 0; j < solidKLCount; j++)
@@ -262,7 +262,7 @@ public partial class LabRongQi : MonoBehaviour
             }
             else
             {
-                newMaterial = (Material)Resources.Load(Config.Instance.GetText(70952) + chemContainer.yp[solidKLIndex[i]].material);
+                newMaterial = (Material)Resources.Load(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(70952) + chemContainer.yp[solidKLIndex[i]].material);
                 gmeSolidKL[i].GetComponent<MeshRenderer>().material = newMaterial;
                 gmeSolidKL[i].transform.localPosition = new Vector3(xPianYi, HRStep[0, 0] - (fInitHeight - Dh), 0f);
                 meshSolidKL = gmeSolidKL[i].GetComponent<MeshFilter>().mesh;

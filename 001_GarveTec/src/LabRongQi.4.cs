@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 
 public partial class LabRongQi : MonoBehaviour {
     
@@ -59,12 +58,12 @@ public partial class LabRongQi : MonoBehaviour {
                 // Symbols matching these six string-table entries go to the type B system, and all
                 // others go to type A. The same list decides dissolving below, so the two lists
                 // must stay identical.
-                if (labObj.chemContainer.yp[i].symbol == StringTable.Get(71202)
-                    || labObj.chemContainer.yp[i].symbol == StringTable.Get(71224)
-                    || labObj.chemContainer.yp[i].symbol == StringTable.Get(71244)
-                    || labObj.chemContainer.yp[i].symbol == StringTable.Get(71266)
-                    || labObj.chemContainer.yp[i].symbol == StringTable.Get(71282)
-                    || labObj.chemContainer.yp[i].symbol == StringTable.Get(71302)) {
+                if (labObj.chemContainer.yp[i].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71202)
+                    || labObj.chemContainer.yp[i].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71224)
+                    || labObj.chemContainer.yp[i].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71244)
+                    || labObj.chemContainer.yp[i].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71266)
+                    || labObj.chemContainer.yp[i].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71282)
+                    || labObj.chemContainer.yp[i].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71302)) {
                     ccCount = 2;
                 }
                 else {
@@ -117,12 +116,12 @@ public partial class LabRongQi : MonoBehaviour {
             }
 
             if (labObj.chemContainer.chendian_mol_reduce[i] > 1e-5f) {
-                if (labObj.chemContainer.yp[i].symbol == StringTable.Get(71202)
-                    || labObj.chemContainer.yp[i].symbol == StringTable.Get(71224)
-                    || labObj.chemContainer.yp[i].symbol == StringTable.Get(71244)
-                    || labObj.chemContainer.yp[i].symbol == StringTable.Get(71266)
-                    || labObj.chemContainer.yp[i].symbol == StringTable.Get(71282)
-                    || labObj.chemContainer.yp[i].symbol == StringTable.Get(71302)) {
+                if (labObj.chemContainer.yp[i].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71202)
+                    || labObj.chemContainer.yp[i].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71224)
+                    || labObj.chemContainer.yp[i].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71244)
+                    || labObj.chemContainer.yp[i].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71266)
+                    || labObj.chemContainer.yp[i].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71282)
+                    || labObj.chemContainer.yp[i].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71302)) {
                     reduceType = 2;
                 }
                 else {

@@ -1,5 +1,4 @@
 using System;
-using SonicUtility;
 using UnityEngine;
 using UnityEngine.UI;
 

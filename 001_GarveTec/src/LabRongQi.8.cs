@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Runtime.CompilerServices;
-using UnityEngine.Networking;
-using DG.Tweening;
 
 public partial class LabRongQi : MonoBehaviour
 {
@@ -77,7 +75,7 @@ public partial class LabRongQi : MonoBehaviour
                 h7 = 0;
         }
 
-        if (labObj.name.StartsWith(ObjKeyCode.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(39540)))
+        if (labObj.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(39540)))
             k_PA = 9800 * h7 + Lab3D.standardAP;
         else
             k_PA = 9800 * h7 + labObj.chemContainer.fPa;
@@ -89,7 +87,7 @@ public partial class LabRongQi : MonoBehaviour
             if (iType == 0)
                 return 1;
 
-            SendYaoPin(ObjKeyCode.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29132), labObj.chemContainer, objChem_he.chemContainer, Time.deltaTime * labObj.labRongQi.speedXiShuQD);
+            SendYaoPin(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29132), labObj.chemContainer, objChem_he.chemContainer, Time.deltaTime * labObj.labRongQi.speedXiShuQD);
             // Once the source is almost empty the stream stops and the receiver is flagged to
             // rebuild its solid contents.
             if (labObj.labRongQi.liquidV < 0.001)
@@ -160,7 +158,7 @@ public partial class LabRongQi : MonoBehaviour
             xj = maxXj;
         if (xj < 0)
             xj = 0;
-        SendYaoPin(ObjKeyCode.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29132), objChem_he.chemContainer, labObj.chemContainer, xj);
+        SendYaoPin(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29132), objChem_he.chemContainer, labObj.chemContainer, xj);
         labObj.gmeLiuShui.SetActive(false);
         return -1;
     }

@@ -12,10 +12,10 @@ public partial class LabRongQi : MonoBehaviour
         // found under the pour point.
         if (labObj.gmeLiuShui == null)
         {
-            labObj.gmeLiuShui = Instantiate(Resources.Load(EVVARELUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71328)), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+            labObj.gmeLiuShui = Instantiate(Resources.Load(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71328)), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
             labObj.gmeLiuShui.SetActive(false);
         }
-        if (labObj.name.StartsWith(EVVARELUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30968)))
+        if (labObj.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30968)))
         {
             labObj.intDates[0] = 0;
         }
@@ -23,7 +23,7 @@ public partial class LabRongQi : MonoBehaviour
         // Pouring runs only while the source is marked isQingDao and not sealed, or when a
         // name-matched object carries a positive intDates[0].
         bool isLiuShui = (Lab3D.iPlayStation == 1 && labObj.labRongQi.isQingDao && !labObj.chemContainer.isMiFeng)
-            || (labObj.name.StartsWith(EVVARELUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19838)) && labObj.intDates[0] > 0);
+            || (labObj.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19838)) && labObj.intDates[0] > 0);
         bool isStop = !isLiuShui;
 
         if (isLiuShui)
@@ -38,7 +38,7 @@ public partial class LabRongQi : MonoBehaviour
                 // ray falls about 4.6 units for each unit it moves left.
                 ray = new Ray(qdPoint, new Vector3(-1, -Mathf.Tan(1.3603096f)));
             }
-            int layerMask = 1 << LayerMask.NameToLayer(EVVARELUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(2272));
+            int layerMask = 1 << LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(2272));
             RaycastHit hit;
             // The ray reaches only 0.5 units, so targets further below stop the pour.
             if (!Physics.Raycast(ray, out hit, 0.5f, layerMask))
@@ -62,12 +62,12 @@ public partial class LabRongQi : MonoBehaviour
                     if (labObjTar == null)
                         return;
 
-                    if (labObjTar.name.StartsWith(EVVARELUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30968)) || labObjTar.name.StartsWith(EVVARELUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71398)))
+                    if (labObjTar.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30968)) || labObjTar.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71398)))
                     {
                         _BoLiBangYL_S labBoliYL = null;
                         chm_zenvano_006_BoLiBang liD = null;
                         _BoLiBangC_S labBoliC = null;
-                        if (labObjTar.name.StartsWith(EVVARELUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30968)))
+                        if (labObjTar.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30968)))
                         {
                             labBoliYL = labObjTar.gmeObj.GetComponent<_BoLiBangYL_S>();
                         }
@@ -101,14 +101,14 @@ public partial class LabRongQi : MonoBehaviour
                             // only 0.1 is sent.
                             if (labObj.chemContainer.all_yeti_tiji - fLQ >= fLeftLiquid)
                             {
-                                SendYaoPin(EVVARELUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29132), labObj.chemContainer, labObjTar.chemContainer, fLQ);
+                                SendYaoPin(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29132), labObj.chemContainer, labObjTar.chemContainer, fLQ);
                             }
                             else
                             {
                                 fLQ = labObj.chemContainer.all_yeti_tiji - fLeftLiquid;
                                 if (fLQ > 0)
                                 {
-                                    SendYaoPin(EVVARELUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29132), labObj.chemContainer, labObjTar.chemContainer, fLQ);
+                                    SendYaoPin(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29132), labObj.chemContainer, labObjTar.chemContainer, fLQ);
                                 }
                             }
 
@@ -118,7 +118,7 @@ public partial class LabRongQi : MonoBehaviour
                             if (fV < 0.0501)
                             {
                                 labObj.gmeLiuShui.SetActive(false);
-                                SendYaoPin(EVVARELUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(39554), labObj.chemContainer, labObjTar.chemContainer, 0.1f * Time.deltaTime * labObj.labRongQi.speedXiShuQD);
+                                SendYaoPin(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(39554), labObj.chemContainer, labObjTar.chemContainer, 0.1f * Time.deltaTime * labObj.labRongQi.speedXiShuQD);
                                 labObjTar.labRongQi.isNeedInitSolid = true;
                                 if (labBoliYL != null)
                                 {
@@ -194,11 +194,11 @@ public partial class LabRongQi : MonoBehaviour
                             }
                             else
                             {
-                                if (labObj.name.StartsWith(EVVARELUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30968)) || labObjTar.name.StartsWith(EVVARELUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71398)))
+                                if (labObj.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30968)) || labObjTar.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71398)))
                                 {
                                     labObj.intDates[0] = 1;
                                 }
-                                else if (gmeTarget.name.StartsWith(EVVARELUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19838))
+                                else if (gmeTarget.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19838))
                                     && labObjTar.linkedTos.Count <= 1
                                     && labObjTar.chemContainer.parentLabObj == null
                                     && !isQingDaoYeTi)
@@ -213,7 +213,7 @@ public partial class LabRongQi : MonoBehaviour
                                     labQingDaoToObj = labObjTar;
                                     labObjTar.labRongQi.isBeingQD = true;
                                     isQingDaoYeTi = true;
-                                    if (gmeTarget.name.StartsWith(EVVARELUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19838)))
+                                    if (gmeTarget.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19838)))
                                     {
                                         labObjTar.intDates[0] = -10;
                                     }
@@ -234,13 +234,13 @@ public partial class LabRongQi : MonoBehaviour
                                 if (isSend)
                                 {
                                     LabObjectChem him = null;
-                                    if (labObjTar.name.StartsWith(EVVARELUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28738)) && labObjTar.linkedBys.Count > 0)
+                                    if (labObjTar.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28738)) && labObjTar.linkedBys.Count > 0)
                                     {
                                         // Only the first link is examined, because the loop breaks
                                         // on its first pass whether or not the name matches.
                                         foreach (Lab3D.LinkedBy link in labObjTar.linkedBys)
                                         {
-                                            if (link.linkByNameSW == EVVARELUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(39540))
+                                            if (link.linkByNameSW == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(39540))
                                             {
                                                 him = Lab3D.FindLabObjectByGuid(link.linkByGuid) as LabObjectChem;
                                             }
@@ -251,18 +251,18 @@ public partial class LabRongQi : MonoBehaviour
                                     // object instead of the hit target.
                                     if (him != null)
                                     {
-                                        SendYaoPin(EVVARELUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29132), labObj.chemContainer, him.chemContainer, fLQ);
+                                        SendYaoPin(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29132), labObj.chemContainer, him.chemContainer, fLQ);
                                     }
                                     else
                                     {
-                                        SendYaoPin(EVVARELUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29132), labObj.chemContainer, labObjTar.chemContainer, fLQ);
+                                        SendYaoPin(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29132), labObj.chemContainer, labObjTar.chemContainer, fLQ);
                                     }
                                 }
 
                                 if (fV < 0.0501)
                                 {
                                     labObj.gmeLiuShui.SetActive(false);
-                                    SendYaoPin(EVVARELUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(39554), labObj.chemContainer, labObjTar.chemContainer, 0.05f * Time.deltaTime * labObj.labRongQi.speedXiShuQD);
+                                    SendYaoPin(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(39554), labObj.chemContainer, labObjTar.chemContainer, 0.05f * Time.deltaTime * labObj.labRongQi.speedXiShuQD);
                                     labObjTar.labRongQi.isNeedInitSolid = true;
                                 }
                                 else

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 using System.Runtime.CompilerServices;
 
 public partial class LabRongQi : MonoBehaviour
@@ -22,6 +21,17 @@ public partial class LabRongQi : MonoBehaviour
     public float[,] QDSolidStep;
     public int QDSolidCount;
     public float daoGuanAxisR;
+    // Vessel-local points set by each apparatus: the pipe-end axis range, the liquid cut plane
+    // (and its empty-vessel default), the pour pivot and the particle emitter positions.
+    public Vector3 daoGuanAxisMin;
+    public Vector3 daoGuanAxisMax;
+    public Vector3 cutPlanePosition;
+    public Vector3 initCutPlanePosition;
+    public Vector3 qingDaoPoint;
+    public Vector3 psSolidQiPaoPosition;
+    public Vector3 psLiquidQiPaoPosition;
+    public Vector3 psFennerelDianTypeAPosition;
+    public Vector3 psFennerelDianTypeBPosition;
 
     //for DrawLiquid()
     public float liquidV;

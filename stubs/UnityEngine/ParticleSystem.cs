@@ -94,6 +94,7 @@ namespace UnityEngine
             public bool loop { get { return ps.loop; } set { ps.loop = value; } }
             public float simulationSpeed { get { return ps.playbackSpeed; } set { ps.playbackSpeed = value; } }
             public ParticleSystemSimulationSpace simulationSpace { get; set; }
+            public ParticleSystemCullingMode cullingMode { get { return ps.cullingMode; } set { ps.cullingMode = value; } }
         }
         public struct EmissionModule
         {
@@ -108,6 +109,7 @@ namespace UnityEngine
             readonly ParticleSystem ps;
             internal ShapeModule(ParticleSystem ps) { this.ps = ps; }
             public float radius { get { return ps.shapeRadius; } set { ps.shapeRadius = value; } }
+            public float length { get { return ps.shapeLength; } set { ps.shapeLength = value; } }
         }
         public struct VelocityOverLifetimeModule
         {
@@ -121,6 +123,7 @@ namespace UnityEngine
         {
             public Vector3 position { get; set; }
             public Vector3 velocity { get; set; }
+            public Color32 startColor { get; set; }
         }
         public struct Particle
         {
@@ -131,7 +134,10 @@ namespace UnityEngine
             public float remainingLifetime { get; set; }
             public Color32 startColor { get; set; }
             public float rotation { get; set; }
+            public float GetCurrentSize(ParticleSystem system) { return startSize; }
         }
+        internal ParticleSystemCullingMode cullingMode;
+        internal float shapeLength;
     }
 
     public struct ParticleCollisionEvent
@@ -150,4 +156,5 @@ namespace UnityEngine
             return 0;
         }
     }
+    public enum ParticleSystemCullingMode { Automatic, PauseAndCatchup, Pause, AlwaysSimulate }
 }
