@@ -87,9 +87,11 @@ public class ChemFCS {
 
 	/// <summary>
 	/// A reaction has at most ten reactants and ten products (the kernel's per-reaction buffers
-	/// hold ten), so each per-reactant and per-product array gets ten slots.
+	/// hold ten), so each per-reactant and per-product array gets ten slots. A new record starts
+	/// enabled: run_fcs skips a disabled one, and Copy leaves isEnabled as it is.
 	/// </summary>
 	public ChemFCS() {
+		isEnabled = true;
 		strReactant = new string[10];
 		strProduct = new string[10];
 		iReactant = new int[10];

@@ -130,8 +130,8 @@ public class RongQiTest : MonoBehaviour
         labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];
         labObj.labRongQi.HVStep[0, 0] = 0.001f * initMeshScaleY;
         labObj.labRongQi.HVStep[1, 0] = 0.198f * initMeshScaleY;
-        labObj.labRongQi.HVStep[0, 1] = 98f * initmlScale;
-        labObj.labRongQi.HVStep[1, 1] = 0f;
+        labObj.labRongQi.HVStep[0, 1] = 0f;
+        labObj.labRongQi.HVStep[1, 1] = 98f * initmlScale;
         // fMaxV is derived from the last row's volume column, scaled by 1e-6.
         labObj.chemContainer.fMaxV = labObj.labRongQi.HVStep[labObj.labRongQi.HVCount - 1, 1] * 1e-6f;
 
