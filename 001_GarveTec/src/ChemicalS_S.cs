@@ -30,13 +30,14 @@ public class ChemicalS_S : MonoBehaviour
         labObj.isUseGravity = false;
 
 
-        labObj.limitPXType = LabObject.Const_LimitType_WorldWidthHeight;
-        labObj.limitPYType = LabObject.Const_LimitType_WorldWidthHeight;
-        labObj.limitPZType = LabObject.Const_LimitType_WorldWidthHeight;
+        // Limit types as LabObject numbers them: 2 is worked out from the desktop, 3 is a given value.
+        labObj.limitPXType = 2;
+        labObj.limitPYType = 2;
+        labObj.limitPZType = 2;
 
-        labObj.limitEXType = LabObject.Const_LimitType_Custom;
-        labObj.limitEYType = LabObject.Const_LimitType_Custom;
-        labObj.limitEZType = LabObject.Const_LimitType_Custom;
+        labObj.limitEXType = 3;
+        labObj.limitEYType = 3;
+        labObj.limitEZType = 3;
 
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z);
         // The raised minimum Y keeps the burner resting on the desktop instead of sinking into it.
