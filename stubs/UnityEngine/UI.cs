@@ -57,6 +57,7 @@ namespace UnityEngine
         public string text { get; set; } = "";
         public void SelectAll() { }
         public void Copy() { clipboard = text; }
+        public void OnFocus() { }
     }
 }
 
@@ -307,7 +308,7 @@ namespace UnityEngine.UI
     {
         public bool showMaskGraphic { get; set; } = true;
     }
-    public abstract class LayoutGroup : UIBehaviour { }
+    public abstract class LayoutGroup : UIBehaviour {  public virtual float preferredHeight { get { float h = 0f; foreach (Transform c in transform) { RectTransform r = c as RectTransform; if (c.gameObject.activeSelf && r != null) h += r.rect.height; } return h; } } }
     public class GridLayoutGroup : LayoutGroup
     {
         public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
