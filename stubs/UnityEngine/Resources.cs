@@ -91,37 +91,4 @@ namespace UnityEngine
         }
         public static void FromJsonOverwrite(string json, object objectToOverwrite) { JsonConvert.PopulateObject(json, objectToOverwrite, settings); }
     }
-
-    // A download by URL (file:// read from disk, http(s):// over HttpClient), finished when made.
-    public class WWW : CustomYieldInstruction, System.IDisposable
-    {
-        readonly byte[] m_Bytes;
-        public WWW(string url)
-        {
-            this.url = url;
-            try
-            {
-                System.Uri uri = new System.Uri(url);
-                if (uri.IsFile) m_Bytes = System.IO.File.ReadAllBytes(uri.LocalPath);
-                else using (var client = new System.Net.Http.HttpClient()) m_Bytes = client.GetByteArrayAsync(uri).GetAwaiter().GetResult();
-            }
-            catch (System.Exception e) { error = e.Message; }
-        }
-        public string url { get; private set; }
-        public string error { get; private set; }
-        public bool isDone { get { return true; } }
-        public override bool keepWaiting { get { return false; } }
-        public byte[] bytes { get { return m_Bytes; } }
-        public string text { get { return m_Bytes == null ? "" : System.Text.Encoding.UTF8.GetString(m_Bytes); } }
-        public Texture2D texture
-        {
-            get
-            {
-                Texture2D t = new Texture2D(2, 2);
-                t.LoadImage(m_Bytes);
-                return t;
-            }
-        }
-        public void Dispose() { }
-    }
 }
