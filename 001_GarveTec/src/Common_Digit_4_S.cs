@@ -1,6 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.PlayerLoop;
 
 public class Common_Digit_4_S : MonoBehaviour
 {

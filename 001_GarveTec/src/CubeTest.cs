@@ -22,7 +22,7 @@ public class CubeTest : MonoBehaviour
     /// </summary>
     private void OnTriggerStay(Collider other)
     {
-        if (other.name.StartsWith(EncryptedStrings.Get(105044)))
+        if (other.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(105044)))
         {
             isShoot = true;
             getObj = other.gameObject;

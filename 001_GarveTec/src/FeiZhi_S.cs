@@ -5,6 +5,7 @@ using UnityEngine.UI;
 
 public partial class FeiZhi_S : MonoBehaviour
 {
+	Vector3 OldPos, backupPosition, backupeulerAngles;
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Awake()
 	{

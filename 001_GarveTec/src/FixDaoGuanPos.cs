@@ -1,4 +1,3 @@
-using Com.Talletia.Lab3D;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -20,8 +19,8 @@ public class FixDaoGuanPos : MonoBehaviour
         // Looks the object up by its own name, so if several scene objects share that name, the
         // first match is used.
         gmeObjMain = GameObject.Find(name);
-        linkToCenter1 = gmeObjMain.GetChildGameObjectStartsWith("LinkToCenter1");
-        linkToCenter2 = gmeObjMain.GetChildGameObjectStartsWith("LinkToCenter2");
+        linkToCenter1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LinkToCenter1");
+        linkToCenter2 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LinkToCenter2");
         // Requires a direct child named exactly "LinkToCenter2", or Start throws.
         pos = transform.Find("LinkToCenter2").gameObject;
     }

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 
 public partial class Gmeformove : MonoBehaviour {
+	static Vector3 jjgai, jjxin, jjdt, youmapos, biaochipos, panleftpos, panrightpos, panjialeftpos, panjiarightpos, hengliangpos, fendupanpos, zhizhenpos, dizuopos, luomuleftpos, luomurightpos;
+	static List<Vector3> bujianpos = new List<Vector3>();
 
 	public static List<Transform> ChildTransform = new List<Transform>();
 	public static bool s;

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class HuangTong_052 : MonoBehaviour
 {
+	Vector3 oldPos, newPos, lastNewPos;
 	private LabObject labObj;
 	
 	// 入场景前指定材质为body

@@ -4,6 +4,7 @@ using UnityEngine.UI;
 [RequireComponent(typeof(LineRenderer))]
 public partial class InverseKinetic : MonoBehaviour
 {
+    Vector3 mousPosition, offSet;
     /// <summary>
     /// Chain links, built lazily on the first Update when null, then reused every frame.
     /// </summary>
@@ -25,7 +26,7 @@ public partial class InverseKinetic : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Target for the free end; offSet and mousPosition are declared outside this file.
+        // Target for the free end.
         mousPosition = transform.position + offSet;
         if (segments == null)
         {

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
+	Vector3 orgPosLink1, orgEulerLink1, orgPosLink2, orgEulerLink2;
 	private GameObject  linkToCenter1;
 	private GameObject  linkToCenter2;
 	private GameObject  shapesH;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using UnityEngine.Networking;
 
 
 
@@ -62,9 +61,9 @@ public class JinShuChaCao_S :  MonoBehaviour {
         labObj.eulerAngles0 = this.transform.eulerAngles;
         labObj.scale0 = this.transform.localScale;
 
-        labObj.limitPXType = (int)LabObject.PType.fix;
-        labObj.limitPYType = (int)LabObject.PType.fix;
-        labObj.limitPZType = (int)LabObject.PType.fix;
+        labObj.limitPXType = 2;
+        labObj.limitPYType = 2;
+        labObj.limitPZType = 2;
 
         // The margins keep the whole body inside the desktop: 0.05 in X and 0.04 in Z from each
         // edge.
@@ -80,9 +79,9 @@ public class JinShuChaCao_S :  MonoBehaviour {
         labObj.limitMinVelocity = new Vector3(0.0f, -10.0f, 0.0f);
         labObj.limitMaxVelocity = new Vector3(0.0f, 0.0f, 0.0f);
 
-        labObj.limitEXType = (int)LabObject.RType.free;
-        labObj.limitEYType = (int)LabObject.RType.free;
-        labObj.limitEZType = (int)LabObject.RType.fix;
+        labObj.limitEXType = 1;
+        labObj.limitEYType = 1;
+        labObj.limitEZType = 0;
 
         labObj.limitMinEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
         labObj.limitMaxEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
@@ -181,14 +180,14 @@ public class JinShuChaCao_S :  MonoBehaviour {
 
     void LateUpdate () {
 
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Grab") && Lab3D.mouseState == (int)LabObject.MouseState.drag)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Grab") && Lab3D.mouseState == 1)
         {
             // While dragging, the only link searched for is of type "TongGuan", not "TongGuanBig",
             // so the Z-follow branch runs only when such a link exists.
             Lab3D.LinkedTo lto = Lab3D.FindLinkedToByType(labObj, "TongGuan");
             if (lto != null)
             {
-                labObj.limitPZType = (int)LabObject.PType.free;
+                labObj.limitPZType = 1;
 
                 // FindLabObjectByGuid is dereferenced without a null check here, unlike the loop
                 // in UpdateTransFormForLink.
@@ -204,7 +203,7 @@ public class JinShuChaCao_S :  MonoBehaviour {
             {
                 // With no link, Z is locked again and the minimum is back to the desk edge plus
                 // 0.04, as set in Awake. X now keeps a 0.15 margin instead of the 0.05 from Awake.
-                labObj.limitPZType = (int)LabObject.PType.fix;
+                labObj.limitPZType = 2;
                 labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.15f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.04f);
             }
 
@@ -231,7 +230,7 @@ public class JinShuChaCao_S :  MonoBehaviour {
     // Update is called once per frame
     void Update () {
 
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Grab") && Lab3D.mouseState == (int)LabObject.MouseState.drag)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Grab") && Lab3D.mouseState == 1)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -297,7 +296,7 @@ public class JinShuChaCao_S :  MonoBehaviour {
     public void UpdateTransFormForLink()
     {
         // While dragging, the mouse controls the position, and snapping would fight it.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Grab") && Lab3D.mouseState == (int)LabObject.MouseState.drag)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Grab") && Lab3D.mouseState == 1)
         {
             return;
         }

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 
 public partial class JuZhiShiGuan : MonoBehaviour {
+	Vector3 backupPosition, backupeulerAngles;
 
 	void Awake ()
 	{

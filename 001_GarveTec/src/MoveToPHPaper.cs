@@ -1,5 +1,4 @@
 using UnityEngine;
-using QH20A;
 
 /// <summary>
 /// Snaps a pH strip held as a tool onto a sample whose registered name starts with "PH0003", 0.03

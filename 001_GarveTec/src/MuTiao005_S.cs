@@ -3,6 +3,7 @@ using SimpleJSON;
 
 public partial class MuTiao005_S : MonoBehaviour
 {
+	Vector3 OldPos, backupPosition, backupeulerAngles;
 	public Material Huox;
 	public GameObject gmeHuoXin;
 	public GameObject gmeBodyCube;

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class MuTiao029_S : MonoBehaviour
 {
+    Vector3 OldPos, backupPosition, backupeulerAngles;
     public Material Huox ;
 
     public GameObject gmeHuoXin  , gmeBodyCube , gmeFire , gmeHuoChai;

@@ -5,6 +5,7 @@ using DG.Tweening;
 
 public partial class MuTiaoTC : MonoBehaviour
 {
+	Vector3 _offset;
 	public GameObject BoLiPian;
 	GameObject Fire;
 	GameObject GmeHuoXin;

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class MuTiaoTCControl : MonoBehaviour
 {
+    Vector3 _offset;
     public GameObject BoLiPian;
     public GameObject BoLiPian2;
     private GameObject Fire;

@@ -3,6 +3,7 @@ using UnityEngine;
 
 public partial class MuTiao_S : MonoBehaviour
 {
+    Vector3 OldPos, backupPosition, backupeulerAngles;
 
     public Material Huox;
     public GameObject gmeHuoXin;
@@ -405,6 +406,24 @@ public partial class MuTiao_S : MonoBehaviour
     float startTimeZD;
     bool isShaking = false;
 
+
+    /// <summary>
+    /// Lights the splint at once, without the match: the flame starts and the splint goes straight
+    /// to the burning state, as when it is heated past 230 degrees.
+    /// </summary>
+    public void DianRanImmediately()
+    {
+        gmeFire.SetActive(true);
+        gmeHuoXin.GetComponent<MeshRenderer>().material = Huox;
+        if (!gmeFire.GetComponent<ParticleSystem>().isPlaying)
+        {
+            gmeFire.GetComponent<ParticleSystem>().Play();
+        }
+        _KongQiStartSize = 0.03f;
+        gmeFire.GetComponent<ParticleSystem>().startSize = _KongQiStartSize;
+        iDianRanState = 2;
+        OldPos = gmeFire.transform.position;
+    }
 
     public void UpdateTransFormForLink()
     {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Tilt buttons for a test tube: each stores an angle in intDates[0] and forces a redraw.

@@ -4,6 +4,7 @@ using UnityEngine.UI;
 
 public partial class QuGTKLYaoPin : MonoBehaviour
 {
+	Vector3 Yp_rotate;
 	private void Awake()
 	{
 		if (base.gameObject.name == "yp")

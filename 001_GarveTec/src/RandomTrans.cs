@@ -4,6 +4,7 @@ using DG.Tweening;
 
 public partial class RandomTrans : MonoBehaviour
 {
+    Vector3 startPos;
     // Start is called before the first frame update
     void Start()
     {

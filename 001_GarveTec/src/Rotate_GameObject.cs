@@ -5,6 +5,7 @@ using UnityEngine.UI;
 
 public partial class Rotate_GameObject : MonoBehaviour
 {
+    Vector3 LocalLinkToCenter1, LocalLinkToCenter2;
     public GameObject Dot;
     public GameObject linkToCenter1;
     public GameObject linkToCenter2;

@@ -6,6 +6,23 @@ public partial class Segment
     public Vector2 a, b;
     public float len;
     public float angle;
+
+    /// <summary>The first link: starts at (x, y) and points along angle (radians).</summary>
+    public Segment(float x, float y, float len_, float angle_)
+    {
+        a = new Vector2(x, y);
+        len = len_;
+        angle = angle_;
+        CaculateB();
+    }
+    /// <summary>A link that starts where the parent link ends.</summary>
+    public Segment(Segment parent, float len_, float angle_)
+    {
+        a = parent.b;
+        len = len_;
+        angle = angle_;
+        CaculateB();
+    }
   
     public void SetA(Vector2 a_)
     {

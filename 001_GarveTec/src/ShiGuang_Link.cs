@@ -3,6 +3,7 @@ using UnityEngine.Rendering;
 using System.Runtime.CompilerServices;
 public partial class ShiGuang_Link : MonoBehaviour
 {
+    Vector3 backupPosition, backupeulerAngles;
     private GameObject gmeBody;
     private GameObject linkToCenter;
     private GameObject linkByCenterShiGuanKou;

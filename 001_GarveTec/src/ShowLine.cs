@@ -3,6 +3,7 @@ using UnityEngine.UI;
 
 public partial class ShowLine : MonoBehaviour
 {
+    public static Vector3 VRcontroller_pos;
     public static int ProModel;
     public static int HandState;
     public static int MoveState;

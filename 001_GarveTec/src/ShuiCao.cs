@@ -1,13 +1,13 @@
-using Lab3D;
+using static Lab3D;
 using System.Collections.Generic;
 using UnityEngine;
 using JLSGUbWRWlHBPFk832;
-using Replay;
 using DG.Tweening;
 
 
 public partial class ShuiCao : MonoBehaviour
 {
+	Vector3 _ShaoBeiA, _ShaoBeiB;
 	public GameObject ShaoBeiA;
 	public GameObject ShaoBeiB;
 	public GameObject DiGuanA;

@@ -85,7 +85,7 @@ public class TongChem_052 : MonoBehaviour
     void Update()
     {
         Rigidbody rb = labObj.gmeObj.GetComponent<Rigidbody>();
-        if (gameObject.layer == LayerMask.NameToLayer("CloneObj") && Lab3D.mouseState == LabMouseState.Drag)
+        if (gameObject.layer == LayerMask.NameToLayer("CloneObj") && Lab3D.mouseState == 1)
         {
             gmeGanGuoQian.SetActive(true);
 
@@ -125,7 +125,7 @@ public class TongChem_052 : MonoBehaviour
             LabObject tmpObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // A clone being dragged does not add its mass, so a dragged copy is not counted as
             // resting on this object.
-            if (Lab3D.mouseState == LabMouseState.Drag && tmpObj.gmeObj.layer == LayerMask.NameToLayer("CloneObj"))
+            if (Lab3D.mouseState == 1 && tmpObj.gmeObj.layer == LayerMask.NameToLayer("CloneObj"))
             {
                 continue;
             }
@@ -176,7 +176,7 @@ public class TongChem_052 : MonoBehaviour
 
     public void UpdateTransFormForLink()
     {
-        if (gameObject.layer == LayerMask.NameToLayer("CloneObj") && Lab3D.mouseState == LabMouseState.Drag)
+        if (gameObject.layer == LayerMask.NameToLayer("CloneObj") && Lab3D.mouseState == 1)
         {
             // 如果是克隆体，有别的物体要参考克隆体的位置，但是克隆体本身的位置不应该受别人控制
             return;

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class Tong_052 : MonoBehaviour
 {
+	Vector3 oldPos, newPos, lastNewPos;
 	private LabObject labObj;						
 	public Material MatBody;
 	public GameObject gmeBodyCube;

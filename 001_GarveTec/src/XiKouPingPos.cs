@@ -3,6 +3,7 @@ using UnityEngine;
 
 public partial class XiKouPingPos : MonoBehaviour
 {
+	Vector3 _my;
 	public GameObject JiQiPing1;
 
 	public GameObject JiQiPing2;

@@ -6,6 +6,7 @@ using UnityEngine;
 
 public partial class chm_zenvano_003_ShuiDi : MonoBehaviour      
 {   
+    public Vector3 startPos, endPos;
     void Start()
     {
         this.transform.localScale = new Vector3(0.002f, 0.003f, 0.002f);

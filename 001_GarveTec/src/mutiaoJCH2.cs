@@ -3,6 +3,7 @@ using UnityEngine;
 
 public partial class mutiaoJCH2 : MonoBehaviour
 {
+    Vector3 OldPos;
     public Material Huox;
     public GameObject gmeHuoXin;
     public GameObject gmeBodyCube;

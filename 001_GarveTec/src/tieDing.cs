@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class tieDing : MonoBehaviour
 {
+    Vector3[] vertices;
     private Mesh mesh;
     public GameObject gmeIn;
     public GameObject gmeShapeTieSi;
@@ -30,9 +31,9 @@ public partial class tieDing : MonoBehaviour
         labObj.isRigidbody = false;
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
-        labObj.limitPXType = ConstLimitXWType.OnlyMinNum;          // 仅能设置X, W的最小值。
-        labObj.limitPYType = ConstLimitXWType.OnlyMinNum;          // 仅能设置X, W的最小值。
-        labObj.limitPZType = ConstLimitXWType.OnlyMinNum;          // 仅能设置X, W的最小值。
+        labObj.limitPXType = 2;          // 仅能设置X, W的最小值。
+        labObj.limitPYType = 2;          // 仅能设置X, W的最小值。
+        labObj.limitPZType = 2;          // 仅能设置X, W的最小值。
         // The minimum Y sits 0.005 above the desktop so the nail rests just on the surface.
         labObj.limitMinPosition = new Vector3(
                             Lab3D.labScene.desktopMin.x,
@@ -42,9 +43,9 @@ public partial class tieDing : MonoBehaviour
                             Lab3D.labScene.desktopMax.x,
                             Lab3D.labScene.desktopMax.y,
                             Lab3D.labScene.desktopMax.z);
-        labObj.limitEXType = ConstLimitXWType.NoLimit;
-        labObj.limitEYType = ConstLimitXWType.NoLimit;
-        labObj.limitEZType = ConstLimitXWType.NoLimit;
+        labObj.limitEXType = 0;
+        labObj.limitEYType = 0;
+        labObj.limitEZType = 0;
         labObj.limitMinEulerAngles = transform.localEulerAngles;
         Lab3D.AddTCBoxA(labObj, OLUIJJOJHDRNIHLKHYP.ILUINP("LDRBDMOCRB"));
         labObj.isMenuEnable = true;
@@ -55,11 +56,11 @@ public partial class tieDing : MonoBehaviour
         labObj.labMenu.iMenuState = new int[3];
         labObj.labMenu.isShowing = false;
         labObj.labMenu.strMenu[0] = OLUIJJOJHDRNIHLKHYP.ILUINP("TCSD");
-        labObj.labMenu.iMenuState[0] = MenuItemState.editable;
+        labObj.labMenu.iMenuState[0] = 1;
         labObj.labMenu.strMenu[1] = OLUIJJOJHDRNIHLKHYP.ILUINP("AHBELQ");
-        labObj.labMenu.iMenuState[1] = MenuItemState.editable;
+        labObj.labMenu.iMenuState[1] = 1;
         labObj.labMenu.strMenu[2] = OLUIJJOJHDRNIHLKHYP.ILUINP("TCNT");
-        labObj.labMenu.iMenuState[2] = MenuItemState.editable;
+        labObj.labMenu.iMenuState[2] = 1;
         labObj.settingDialogName = OLUIJJOJHDRNIHLKHYP.ILUINP("FAMLFUEYKXYKXURNDJTCCYXOSE");
         labObj.chemContainer.isShowWDAndQY = false;
 

@@ -131,6 +131,7 @@ namespace UnityEngine
             public float remainingLifetime { get; set; }
             public Color32 startColor { get; set; }
             public float rotation { get; set; }
+            public float GetCurrentSize(ParticleSystem system) { return startSize; }
         }
     }
 
@@ -149,5 +150,14 @@ namespace UnityEngine
             collisionEvents.Clear();
             return 0;
         }
+        public static int GetCollisionEvents(this ParticleSystem ps, GameObject go, ParticleCollisionEvent[] collisionEvents)
+        {
+            return 0;
+        }
+    }
+
+    public class ParticleSystemRenderer : Renderer
+    {
+        public float lengthScale { get; set; } = 2f;
     }
 }

@@ -49,6 +49,8 @@ namespace UnityEngine
         public bool HasProperty(string name) { return properties.ContainsKey(name); }
         public void EnableKeyword(string keyword) { properties["#" + keyword] = true; }
         public void DisableKeyword(string keyword) { properties.Remove("#" + keyword); }
+        public void SetTextureScale(string name, Vector2 value) { properties[name + "_ST.scale"] = value; if (name == "_MainTex") mainTextureScale = value; }
+        public void SetTextureOffset(string name, Vector2 value) { properties[name + "_ST.offset"] = value; if (name == "_MainTex") mainTextureOffset = value; }
     }
 
     public class Renderer : Component

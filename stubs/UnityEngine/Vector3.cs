@@ -98,5 +98,18 @@ namespace UnityEngine
         public override int GetHashCode() { return HashCode.Combine(x, y, z); }
         public override string ToString() { return string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z); }
         public string ToString(string format) { return "(" + x.ToString(format) + ", " + y.ToString(format) + ", " + z.ToString(format) + ")"; }
+        public static Vector3 RotateTowards(Vector3 current, Vector3 target, float maxRadiansDelta, float maxMagnitudeDelta)
+        {
+            float fromLength = current.magnitude, toLength = target.magnitude;
+            float length = Mathf.MoveTowards(fromLength, toLength, maxMagnitudeDelta);
+            if (fromLength < 1e-6f || toLength < 1e-6f) return MoveTowards(current, target, maxMagnitudeDelta);
+            Vector3 from = current / fromLength, to = target / toLength;
+            float angle = Mathf.Acos(Mathf.Clamp(Dot(from, to), -1f, 1f));
+            if (angle < 1e-6f) return from * length;
+            float t = Mathf.Min(1f, maxRadiansDelta / angle);
+            float s = Mathf.Sin(angle);
+            Vector3 dir = from * (Mathf.Sin((1f - t) * angle) / s) + to * (Mathf.Sin(t * angle) / s);
+            return dir.normalized * length;
+        }
     }
 }
