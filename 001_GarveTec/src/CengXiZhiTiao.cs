@@ -214,7 +214,7 @@ public class CengXiZhiTiao : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Position is not overridden while the strip is being dragged on the no-collider layer.
-        if (gameObject.layer == LayerMask.NameToLayer("LabCanNotCollider") && Lab3D.mouseState == Lab3D.MouseState.move) return;
+        if (gameObject.layer == LayerMask.NameToLayer("LabCanNotCollider") && Lab3D.mouseState == 1) return;
 
         foreach (Lab3D.LinkedTo link in labObj.linkedTos)
         {

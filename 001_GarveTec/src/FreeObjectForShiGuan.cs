@@ -78,7 +78,7 @@ public class FreeObjectForShiGuan : MonoBehaviour
         labObj.labRongQi.HRStep[num, 1] = 0.0095f * initMeshScale;
         // Built after the radius profile and before the volume profile is filled in, so the mesh
         // uses HRStep.
-        labObj.labRongQi.CreatInitMesh(altVF: true, altLF: true, altGF: true);
+        labObj.labRongQi.CreatInitMesh(true, true, true);
         labObj.labRongQi.HVCount = 2;
         labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];
         num = 0;

@@ -203,7 +203,7 @@ public class JinShuChaCao_120_S : MonoBehaviour
     {
         // Being on the Wall layer while the mouse is in MOVE state is treated as "being dragged";
         // Update and UpdateTransFormForLink test the same condition.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Wall") && Lab3D.mouseState == Lab3D.MouseState.MOVE)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Wall") && Lab3D.mouseState == 1)
         {
             Lab3D.LinkedTo LD = Lab3D.FindLinkedToByType(labObj, "JinChaTieSuo");
 
@@ -248,7 +248,7 @@ public class JinShuChaCao_120_S : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Wall") && Lab3D.mouseState == Lab3D.MouseState.MOVE)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Wall") && Lab3D.mouseState == 1)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -305,7 +305,7 @@ public class JinShuChaCao_120_S : MonoBehaviour
     }
     public void UpdateTransFormForLink()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Wall") && Lab3D.mouseState == Lab3D.MouseState.MOVE)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Wall") && Lab3D.mouseState == 1)
         {
             return;
         }

@@ -70,9 +70,9 @@ public class JinShuChaCao_S :  MonoBehaviour {
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.05f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.04f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.05f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.04f);
 
-        labObj.limitVXType = (int)LabObject.VType.free;
-        labObj.limitVYType = (int)LabObject.VType.fix;
-        labObj.limitVZType = (int)LabObject.VType.free;
+        labObj.limitVXType = 1;
+        labObj.limitVYType = 0;
+        labObj.limitVZType = 1;
 
         // Only Y velocity is limited, from -10 to 0, so the piece can fall but never rise. X and Z
         // speed are otherwise zeroed in LateUpdate.

@@ -106,7 +106,7 @@ public class NiSanJiao_S : MonoBehaviour {
 
 		// While the part is held on the Default layer, gravity and velocity are cleared so it
 		// stays under the cursor instead of falling.
-		if (gmeObjMain.layer == LayerMask.NameToLayer ("Default") && Lab3D.mouseState == Lab3D.MouseState.HOLD) {
+		if (gmeObjMain.layer == LayerMask.NameToLayer ("Default") && Lab3D.mouseState == 1) {
 			if (labObj.gmeObj.GetComponent<Rigidbody> () != null) {
 				labObj.gmeObj.GetComponent<Rigidbody> ().useGravity = false;
 				labObj.gmeObj.GetComponent<Rigidbody> ().isKinematic = false;
@@ -154,7 +154,7 @@ public class NiSanJiao_S : MonoBehaviour {
 	}
 	public void UpdateTransFormForLink(){
 		if (gmeObjMain.layer == LayerMask.NameToLayer ("Default")) {
-			if (Lab3D.mouseState == Lab3D.MouseState.HOLD) {
+			if (Lab3D.mouseState == 1) {
 				return;
 			}
 		}

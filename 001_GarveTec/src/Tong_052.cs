@@ -86,7 +86,7 @@ public partial class Tong_052 : MonoBehaviour
 
 	private void Update()
 	{
-		if ((gameObject.layer == LayerMask.NameToLayer(Lab3D.HAND_IGNORE_COLLISION)) && (Lab3D.mouseState == 1))
+		if ((gameObject.layer == LayerMask.NameToLayer("Ignore Raycast")) && (Lab3D.mouseState == 1))
 		{
 			labObj.gmeObj.transform.rotation = Quaternion.Euler(45, 90, 90);
 			gmeBody.GetComponent<Collider>().isTrigger = true;
@@ -136,7 +136,7 @@ public partial class Tong_052 : MonoBehaviour
 		foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
 		{
 			LabObject linkedByObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-			if ((Lab3D.mouseState != 1) || (linkedByObj.gmeObj.layer != LayerMask.NameToLayer(Lab3D.HAND_IGNORE_COLLISION)))
+			if ((Lab3D.mouseState != 1) || (linkedByObj.gmeObj.layer != LayerMask.NameToLayer("Ignore Raycast")))
 			{
 				labObj.mass += linkedByObj.mass;
 			}
@@ -172,7 +172,7 @@ public partial class Tong_052 : MonoBehaviour
 
 		// Only a held tong primes lastNewPos; otherwise it keeps its prior value and the stay
 		// check compares against that.
-		if (gameObject.layer != LayerMask.NameToLayer(Lab3D.HAND_IGNORE_COLLISION)) return;
+		if (gameObject.layer != LayerMask.NameToLayer("Ignore Raycast")) return;
 		if (Lab3D.mouseState == 1)
 		{
 			lastNewPos = oldPos;
@@ -230,14 +230,14 @@ public partial class Tong_052 : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{			
 		// A held tong is never snapped to what it rests on.
-		if ((gameObject.layer == LayerMask.NameToLayer(Lab3D.HAND_IGNORE_COLLISION)) && (Lab3D.mouseState == 1)) return;
+		if ((gameObject.layer == LayerMask.NameToLayer("Ignore Raycast")) && (Lab3D.mouseState == 1)) return;
 		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{
 			if (linkedTo.linkType == "bottom")
 			{
 				// A bottom link aligns z with the supporting object only when held or when it is
 				// the single link.
-				if ((labObj.gmeObj.layer == LayerMask.NameToLayer(Lab3D.HAND_IGNORE_COLLISION)) || (labObj.linkedTos.Count == 1))
+				if ((labObj.gmeObj.layer == LayerMask.NameToLayer("Ignore Raycast")) || (labObj.linkedTos.Count == 1))
 				{
 					if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
 					{

@@ -81,7 +81,7 @@ public partial class tieDing : MonoBehaviour
         labObj.mass = 0.01f;
         {
             labObj.chemContainer.AddYP(OLUIJJOJHDRNIHLKHYP.ILUINP("CJS"), 0.01f);
-            labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex(OLUIJJOJHDRNIHLKHYP.ILUINP("CJS"))] = Lab3D.ConstRongJi;
+            labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex(OLUIJJOJHDRNIHLKHYP.ILUINP("CJS"))] = 1;
         }
     }
 
@@ -182,7 +182,7 @@ public partial class tieDing : MonoBehaviour
         // not fight the drag.
         if (gameObject.layer == LayerMask.NameToLayer("interactable"))
         {
-            if (Lab3D.mouseState == Lab3D.DragingObject)
+            if (Lab3D.mouseState == 1)
             {
                 return;
             }
