@@ -29,11 +29,4 @@ namespace UnityEngine
         public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
-
-    /// <summary>Editor gizmos: nothing is drawn.</summary>
-    public static class Gizmos
-    {
-        public static void DrawLine(Vector3 from, Vector3 to) { }
-        public static void DrawSphere(Vector3 center, float radius) { }
-    }
 }
