@@ -1,7 +1,4 @@
 using UnityEngine;
-using HTC.UnityPlugin;
-using Vectrosity;
-using UnityEngine.Networking;
 public class _SanJiaoJia_S : MonoBehaviour
 {
     GameObject gmeObjMain;

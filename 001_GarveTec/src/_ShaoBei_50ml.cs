@@ -44,52 +44,52 @@ public class _ShaoBei_50ml : MonoBehaviour
         // when it was placed.
         gmeObjMain = GameObject.Find(this.name);
         //
-        gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, StringDecoder.Get(28966));
-        gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, StringDecoder.Get(46164));
+        gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28966));
+        gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46164));
 
-        gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(this.gameObject, StringDecoder.Get(29574));
-        gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(this.gameObject, StringDecoder.Get(29614));
+        gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(this.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29574));
+        gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(this.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29614));
         //
-        gmePSFennerelDianTypeA = Lab3D.GetChildGameObjectStartsWith(this.gameObject, StringDecoder.Get(29654));
-        gmePSFennerelDianTypeB = Lab3D.GetChildGameObjectStartsWith(this.gameObject, StringDecoder.Get(29700));
+        gmePSFennerelDianTypeA = Lab3D.GetChildGameObjectStartsWith(this.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29654));
+        gmePSFennerelDianTypeB = Lab3D.GetChildGameObjectStartsWith(this.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29700));
 
-        gmePointText = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, StringDecoder.Get(33318));
+        gmePointText = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(33318));
 
         // The name prefix alone picks the size. If no prefix matches, mlType stays null, which
         // makes float.Parse in Start throw, and no halfR or prefab is set.
-        if (gmeObjMain.name.StartsWith(StringDecoder.Get(87954)))
+        if (gmeObjMain.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(87954)))
         {
-            mlType = StringDecoder.Get(38222);
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(38222);
             // The counter is incremented after its value is appended, so the new name carries the
             // old count. Line 107 uses ObjNameNO - 1 so the display name gets the same number. For
             // example, with a counter of 5, the name ends in 5, the counter becomes 6, and the
             // show name also ends in 5.
-            gmeObjMain.name = StringDecoder.Get(87982) + Lab3D.ObjNameNO++;
+            gmeObjMain.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(87982) + Lab3D.ObjNameNO++;
         }
-        else if (gmeObjMain.name.StartsWith(StringDecoder.Get(46196)))
+        else if (gmeObjMain.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46196)))
         {
-            mlType = StringDecoder.Get(38296);
-            gmeObjMain.name = StringDecoder.Get(46226) + Lab3D.ObjNameNO++;
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(38296);
+            gmeObjMain.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46226) + Lab3D.ObjNameNO++;
         }
-        else if (gmeObjMain.name.StartsWith(StringDecoder.Get(46256)))
+        else if (gmeObjMain.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46256)))
         {
-            mlType = StringDecoder.Get(46286);
-            gmeObjMain.name = StringDecoder.Get(46296) + Lab3D.ObjNameNO++;
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46286);
+            gmeObjMain.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46296) + Lab3D.ObjNameNO++;
         }
-        else if (gmeObjMain.name.StartsWith(StringDecoder.Get(46326)))
+        else if (gmeObjMain.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46326)))
         {
-            mlType = StringDecoder.Get(46356);
-            gmeObjMain.name = StringDecoder.Get(46366) + Lab3D.ObjNameNO++;
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46356);
+            gmeObjMain.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46366) + Lab3D.ObjNameNO++;
         }
-        else if (gmeObjMain.name.StartsWith(StringDecoder.Get(46396)))
+        else if (gmeObjMain.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46396)))
         {
-            mlType = StringDecoder.Get(33100);
-            gmeObjMain.name = StringDecoder.Get(46426) + Lab3D.ObjNameNO++;
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(33100);
+            gmeObjMain.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46426) + Lab3D.ObjNameNO++;
         }
-        else if (gmeObjMain.name.StartsWith(StringDecoder.Get(46456)))
+        else if (gmeObjMain.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46456)))
         {
-            mlType = StringDecoder.Get(33646);
-            gmeObjMain.name = StringDecoder.Get(46486) + Lab3D.ObjNameNO++;
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(33646);
+            gmeObjMain.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46486) + Lab3D.ObjNameNO++;
         }
 
         // This is the body's scale relative to a reference scale of 0.3. A body scale of 0.3 gives
@@ -99,66 +99,66 @@ public class _ShaoBei_50ml : MonoBehaviour
         // top-rim heights. A body scale of 0.513 gives 1.
         initOtherScale = gmeBody.transform.localScale.x / 0.513f;
 
-        gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, StringDecoder.Get(29774));
-        gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, StringDecoder.Get(29798));
-        gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, StringDecoder.Get(29816));
-        gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, StringDecoder.Get(29838));
+        gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29774));
+        gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29798));
+        gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29816));
+        gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29838));
         // The ten granule meshes are found by a shared prefix plus an index from 0 to 9. DrawAll
         // receives this array by ref.
         gmeSolidMeshKeLi = new GameObject[10];
         for (int i = 0; i < 10; i++)
         {
-            gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, StringDecoder.Get(29870) + i);
+            gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29870) + i);
         }
 
         labObj = new LabObjectChem();
         labObj.gmeObj = gmeObjMain;
         labObj.name = gmeObjMain.name;
-        labObj.showName = StringDecoder.Get(46516) + (Lab3D.ObjNameNO - 1);
+        labObj.showName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46516) + (Lab3D.ObjNameNO - 1);
         labObj.parentName = string.Empty;
         labObj.chemContainer.labObj = labObj;
 
-        if (mlType == StringDecoder.Get(38222))
+        if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(38222))
         {
-            labObj.prefabName = StringDecoder.Get(88010);
-            labObj.type = StringDecoder.Get(88088);
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(88010);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(88088);
             // halfR is the footprint radius of the current size. It shrinks the desktop limits in
             // X and Z so the beaker cannot be placed with its body hanging over the edge.
             halfR = 0.02f;
         }
-        else if (mlType == StringDecoder.Get(38296))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(38296))
         {
-            labObj.prefabName = StringDecoder.Get(46524);
-            labObj.type = StringDecoder.Get(46604);
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46524);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46604);
             halfR = 0.025f;
         }
-        else if (mlType == StringDecoder.Get(46286))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46286))
         {
-            labObj.prefabName = StringDecoder.Get(46632);
-            labObj.type = StringDecoder.Get(46712);
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46632);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46712);
             halfR = 0.03f;
         }
-        else if (mlType == StringDecoder.Get(46356))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46356))
         {
-            labObj.prefabName = StringDecoder.Get(46740);
-            labObj.type = StringDecoder.Get(46820);
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46740);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46820);
             halfR = 0.0325f;
         }
-        else if (mlType == StringDecoder.Get(33100))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(33100))
         {
-            labObj.prefabName = StringDecoder.Get(46848);
-            labObj.type = StringDecoder.Get(46928);
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46848);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46928);
             halfR = 0.035f;
         }
-        else if (mlType == StringDecoder.Get(33646))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(33646))
         {
-            labObj.prefabName = StringDecoder.Get(46956);
-            labObj.type = StringDecoder.Get(47036);
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46956);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47036);
             halfR = 0.0425f;
         }
         else
         {
-            Debug.LogError(StringDecoder.Get(47064));
+            Debug.LogError(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47064));
         }
         //
         labObj.position0 = this.transform.position;
@@ -208,8 +208,8 @@ public class _ShaoBei_50ml : MonoBehaviour
         Lab3D.LinkToProperty linkToProperty;
         {
             linkToProperty = new Lab3D.LinkToProperty();
-            linkToProperty.linkType = StringDecoder.Get(17620);
-            linkToProperty.linkNameSW = StringDecoder.Get(28966);
+            linkToProperty.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(17620);
+            linkToProperty.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28966);
             linkToProperty.position = new Vector3(0, 0, 0);
             linkToProperty.xRevType = 1;
             linkToProperty.rangeMin.x = 0;
@@ -221,14 +221,14 @@ public class _ShaoBei_50ml : MonoBehaviour
         }
         {
             linkToProperty = new Lab3D.LinkToProperty();
-            linkToProperty.linkType = StringDecoder.Get(16974);
-            linkToProperty.linkNameSW = StringDecoder.Get(28966);
+            linkToProperty.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(16974);
+            linkToProperty.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28966);
             linkToProperty.position = new Vector3(0, 0, 0);
             linkToProperty.yRevType = 1;
             linkToProperty.ryRevType = 1;
             linkToProperty.rangeMin.y = 0;
             // Only this one size gets the larger ry offset, 0.02 instead of 0.01.
-            if (mlType == StringDecoder.Get(38296))
+            if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(38296))
             {
                 linkToProperty.ry = 0.02f;
             }
@@ -240,8 +240,8 @@ public class _ShaoBei_50ml : MonoBehaviour
         }
         {
             linkToProperty = new Lab3D.LinkToProperty();
-            linkToProperty.linkType = StringDecoder.Get(17582);
-            linkToProperty.linkNameSW = StringDecoder.Get(28966);
+            linkToProperty.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(17582);
+            linkToProperty.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28966);
             linkToProperty.position = new Vector3(0, 0, 0);
             linkToProperty.yRevType = 1;
             linkToProperty.rangeMin.y = 0;
@@ -249,8 +249,8 @@ public class _ShaoBei_50ml : MonoBehaviour
         }
         {
             linkToProperty = new Lab3D.LinkToProperty();
-            linkToProperty.linkType = StringDecoder.Get(17604);
-            linkToProperty.linkNameSW = StringDecoder.Get(28966);
+            linkToProperty.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(17604);
+            linkToProperty.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28966);
             linkToProperty.position = new Vector3(0, 0, 0);
             linkToProperty.yRevType = 1;
             linkToProperty.rangeMin.y = 0;
@@ -260,8 +260,8 @@ public class _ShaoBei_50ml : MonoBehaviour
             // This link has no position set here. UpdateLinkToPropertys overwrites the position of
             // every link with the object position anyway.
             linkToProperty = new Lab3D.LinkToProperty();
-            linkToProperty.linkType = StringDecoder.Get(88114);
-            linkToProperty.linkNameSW = StringDecoder.Get(28966);
+            linkToProperty.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(88114);
+            linkToProperty.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28966);
             linkToProperty.xRevType = 1;
             linkToProperty.rangeMin.x = 0;
             linkToProperty.yRevType = 1;
@@ -270,7 +270,7 @@ public class _ShaoBei_50ml : MonoBehaviour
             linkToProperty.rangeMin.z = 0;
             labObj.linkToPropertys.Add(linkToProperty);
         }
-        Lab3D.AddTCBoxA(labObj, StringDecoder.Get(28966));
+        Lab3D.AddTCBoxA(labObj, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28966));
         //
         labObj.isMenuEnable = true;
         labObj.labMenu = new LabMenu();
@@ -280,21 +280,21 @@ public class _ShaoBei_50ml : MonoBehaviour
         labObj.labMenu.iCount = 7;
         labObj.labMenu.strMenu = new string[7];
         labObj.labMenu.iMenuState = new int[7];
-        labObj.labMenu.strMenu[0] = StringDecoder.Get(30014);
+        labObj.labMenu.strMenu[0] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30014);
         // A state of 1 or 0 is recalculated every frame in Update while auto control is on.
         // Entries set to -1 are skipped by that logic.
         labObj.labMenu.iMenuState[0] = 1;
-        labObj.labMenu.strMenu[1] = StringDecoder.Get(30122);
+        labObj.labMenu.strMenu[1] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30122);
         labObj.labMenu.iMenuState[1] = 1;
-        labObj.labMenu.strMenu[2] = StringDecoder.Get(30232);
+        labObj.labMenu.strMenu[2] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30232);
         labObj.labMenu.iMenuState[2] = -1;
-        labObj.labMenu.strMenu[3] = StringDecoder.Get(30336);
+        labObj.labMenu.strMenu[3] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30336);
         labObj.labMenu.iMenuState[3] = -1;
-        labObj.labMenu.strMenu[4] = StringDecoder.Get(30442);
+        labObj.labMenu.strMenu[4] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30442);
         labObj.labMenu.iMenuState[4] = -1;
-        labObj.labMenu.strMenu[5] = StringDecoder.Get(19292);
+        labObj.labMenu.strMenu[5] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19292);
         labObj.labMenu.iMenuState[5] = -1;
-        labObj.settingDialogName = StringDecoder.Get(30550);
+        labObj.settingDialogName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30550);
         //
         Lab3D.labObjs.Add(labObj);
 
@@ -397,7 +397,7 @@ public class _ShaoBei_50ml : MonoBehaviour
         // HVStep maps a liquid height to a volume in ml. Row 0 is the scaled bottom at volume 0,
         // and the heights must rise with the volume. Only the largest size has seven rows; the
         // others have four.
-        if (mlType == StringDecoder.Get(33646))
+        if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(33646))
         {
             labObj.labRongQi.HVCount = 7;
             labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];
@@ -438,7 +438,7 @@ public class _ShaoBei_50ml : MonoBehaviour
                 }
             }
         }
-        else if (mlType == StringDecoder.Get(33100))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(33100))
         {
             labObj.labRongQi.HVCount = 4;
             labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];
@@ -467,7 +467,7 @@ public class _ShaoBei_50ml : MonoBehaviour
                 }
             }
         }
-        else if (mlType == StringDecoder.Get(46356))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46356))
         {
             labObj.labRongQi.HVCount = 4;
             labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];
@@ -494,7 +494,7 @@ public class _ShaoBei_50ml : MonoBehaviour
                 }
             }
         }
-        else if (mlType == StringDecoder.Get(46286))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46286))
         {
             labObj.labRongQi.HVCount = 4;
             labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];
@@ -521,7 +521,7 @@ public class _ShaoBei_50ml : MonoBehaviour
                 }
             }
         }
-        else if (mlType == StringDecoder.Get(38296))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(38296))
         {
             labObj.labRongQi.HVCount = 4;
             labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];
@@ -548,7 +548,7 @@ public class _ShaoBei_50ml : MonoBehaviour
                 }
             }
         }
-        else if (mlType == StringDecoder.Get(38222))
+        else if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(38222))
         {
             labObj.labRongQi.HVCount = 4;
             labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];
@@ -577,7 +577,7 @@ public class _ShaoBei_50ml : MonoBehaviour
         }
         else
         {
-            Debug.LogError(StringDecoder.Get(47086));
+            Debug.LogError(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47086));
         }
 
         // QDStep lists tilt angles from 90 down to 15 with the volume that still stays in the
@@ -694,7 +694,7 @@ public class _ShaoBei_50ml : MonoBehaviour
         if (isMoving)
         {
             // While the snap tween runs, the object is moved to this layer every frame.
-            this.gameObject.layer = LayerMask.NameToLayer(StringDecoder.Get(540));
+            this.gameObject.layer = LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(540));
             if (CameraMain_S.IsVR)
             {
                 ShowLine.UseObj = null;
@@ -710,7 +710,7 @@ public class _ShaoBei_50ml : MonoBehaviour
             boLiBangYL = null;
             for (int i = 0; i < colliders.Length; i++)
             {
-                if (colliders[i].gameObject.name == StringDecoder.Get(47124))
+                if (colliders[i].gameObject.name == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47124))
                 {
                     boLiBangYL = colliders[i].gameObject;
                     break;
@@ -752,12 +752,12 @@ public class _ShaoBei_50ml : MonoBehaviour
                 {
                     GameObject gmeRoot = Lab3D.GetRootGameObjectFormChild(hit.collider.gameObject, 1);
                     LabObjectChem labObjHit = Lab3D.FindLabObjectByGameObject(gmeRoot) as LabObjectChem;
-                    if (labObjHit != null && labObjHit.name.StartsWith(StringDecoder.Get(28738)) && labObjHit.linkedBys.Count > 0)
+                    if (labObjHit != null && labObjHit.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28738)) && labObjHit.linkedBys.Count > 0)
                     {
                         LabObjectChem labObjLinked = null;
                         foreach (Lab3D.LinkedBy linkedBy in labObjHit.linkedBys)
                         {
-                            if (linkedBy.linkByNameSW == StringDecoder.Get(39540))
+                            if (linkedBy.linkByNameSW == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(39540))
                             {
                                 labObjLinked = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid) as LabObjectChem;
                             }
@@ -773,13 +773,13 @@ public class _ShaoBei_50ml : MonoBehaviour
                             {
                                 // The message object is reused if it exists and is created from
                                 // Resources only once.
-                                GameObject gmeMessage = Lab3D.GetChildGameObjectByName(GameObject.Find(StringDecoder.Get(28412)), StringDecoder.Get(28428));
+                                GameObject gmeMessage = Lab3D.GetChildGameObjectByName(GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28412)), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28428));
                                 if (gmeMessage == null)
                                 {
-                                    gmeMessage = Instantiate(Resources.Load(StringDecoder.Get(28532))) as GameObject;
-                                    gmeMessage.transform.SetParent(GameObject.Find(StringDecoder.Get(28412)).transform);
+                                    gmeMessage = Instantiate(Resources.Load(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28532))) as GameObject;
+                                    gmeMessage.transform.SetParent(GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28412)).transform);
                                 }
-                                gmeMessage.GetComponent<_Message_S>().ShowMessage(StringDecoder.Get(88134), 0);
+                                gmeMessage.GetComponent<_Message_S>().ShowMessage(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(88134), 0);
                             }
                         }
                     }
@@ -909,7 +909,7 @@ public class _ShaoBei_50ml : MonoBehaviour
             }
             foreach (Lab3D.LinkToProperty linkTo in labObj.linkToPropertys)
             {
-                if (linkTo.linkType == StringDecoder.Get(648))
+                if (linkTo.linkType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
                 {
                     continue;
                 }
@@ -972,7 +972,7 @@ public class _ShaoBei_50ml : MonoBehaviour
         {
             // Links other than type 648 pin the beaker to the linked point plus the stored offset
             // and make it kinematic. This is skipped while pouring.
-            if (linkedTo.linkType != StringDecoder.Get(648) && !labObj.labRongQi.isQingDao)
+            if (linkedTo.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648) && !labObj.labRongQi.isQingDao)
             {
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using DG.Tweening;
 
 public partial class _ShiGuan_L : MonoBehaviour {
     GameObject gmeBody;
@@ -26,42 +25,42 @@ public partial class _ShiGuan_L : MonoBehaviour {
     LabObjectChem labObj;
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void Awake() {
-        gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, ObfuscatorHelper.GetString(47154));
-        gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, ObfuscatorHelper.GetString(29574));
-        gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, ObfuscatorHelper.GetString(29614));
-        gmePSFennerelDianTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, ObfuscatorHelper.GetString(29654));
-        gmePSFennerelDianTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, ObfuscatorHelper.GetString(29700));
-        if (gameObject.name.StartsWith(ObfuscatorHelper.GetString(47252))) {
-            mlType = ObfuscatorHelper.GetString(47282);
+        gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47154));
+        gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29574));
+        gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29614));
+        gmePSFennerelDianTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29654));
+        gmePSFennerelDianTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29700));
+        if (gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47252))) {
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47282);
             fml = 6.28f;
-            gameObject.name = ObfuscatorHelper.GetString(47296) + (Lab3D.ObjNameNO++);
-        } else if (gameObject.name.StartsWith(ObfuscatorHelper.GetString(47326))) {
-            mlType = ObfuscatorHelper.GetString(47356);
+            gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47296) + (Lab3D.ObjNameNO++);
+        } else if (gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47326))) {
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47356);
             fml = 10.85f;
-            gameObject.name = ObfuscatorHelper.GetString(47370) + (Lab3D.ObjNameNO++);
-        } else if (gameObject.name.StartsWith(ObfuscatorHelper.GetString(47400))) {
-            mlType = ObfuscatorHelper.GetString(47432);
+            gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47370) + (Lab3D.ObjNameNO++);
+        } else if (gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47400))) {
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47432);
             fml = 21.2f;
-            gameObject.name = ObfuscatorHelper.GetString(47448) + (Lab3D.ObjNameNO++);
-        } else if (gameObject.name.StartsWith(ObfuscatorHelper.GetString(47480))) {
-            mlType = ObfuscatorHelper.GetString(47512);
+            gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47448) + (Lab3D.ObjNameNO++);
+        } else if (gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47480))) {
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47512);
             fml = 36.6f;
-            gameObject.name = ObfuscatorHelper.GetString(47528) + (Lab3D.ObjNameNO++);
-        } else if (gameObject.name.StartsWith(ObfuscatorHelper.GetString(105422))) {
-            mlType = ObfuscatorHelper.GetString(47512);
+            gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47528) + (Lab3D.ObjNameNO++);
+        } else if (gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(105422))) {
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47512);
             fml = 50.24f;
-            gameObject.name = ObfuscatorHelper.GetString(105454) + (Lab3D.ObjNameNO++);
-        } else if (gameObject.name.StartsWith(ObfuscatorHelper.GetString(47560))) {
-            mlType = ObfuscatorHelper.GetString(47592);
+            gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(105454) + (Lab3D.ObjNameNO++);
+        } else if (gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47560))) {
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47592);
             fml = 50.24f;
-            gameObject.name = ObfuscatorHelper.GetString(47608) + (Lab3D.ObjNameNO++);
-        } else if (gameObject.name.StartsWith(ObfuscatorHelper.GetString(47640))) {
-            mlType = ObfuscatorHelper.GetString(47672);
+            gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47608) + (Lab3D.ObjNameNO++);
+        } else if (gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47640))) {
+            mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47672);
             fml = 98.125f;
-            gameObject.name = ObfuscatorHelper.GetString(47688) + (Lab3D.ObjNameNO++);
+            gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47688) + (Lab3D.ObjNameNO++);
         }
-        gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, ObfuscatorHelper.GetString(29774));
-        gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, ObfuscatorHelper.GetString(29798));
+        gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29774));
+        gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29798));
         // Ratio of the body's X scale to the 0.024 reference, e.g. 0.048 gives 2. Every
         // radius-like value set in Start is multiplied by this.
         initMeshScaleX = gmeBody.transform.localScale.x / 0.024f;
@@ -71,48 +70,48 @@ public partial class _ShiGuan_L : MonoBehaviour {
         // fml must be set by the name branches above before this line. A tube with fml 98.125 gets
         // 1, and one with fml 50.24 gets about 0.512. All volumes set in Start are scaled by this.
         initmlScale = fml / 98.125f;
-        gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, ObfuscatorHelper.GetString(29816));
-        gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gameObject, ObfuscatorHelper.GetString(29838));
+        gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29816));
+        gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29838));
         for (int i = 0; i < 10; i++) {
-            gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gameObject, ObfuscatorHelper.GetString(29870) + i);
+            gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29870) + i);
         }
         labObj = new LabObjectChem();
         labObj.gmeObj = gameObject;
         labObj.name = gameObject.name;
         // ObjNameNO was already incremented in the name branch, so subtracting 1 makes the shown
         // number match the suffix just added to gameObject.name.
-        labObj.showName = ObfuscatorHelper.GetString(47720) + (Lab3D.ObjNameNO - 1);
+        labObj.showName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47720) + (Lab3D.ObjNameNO - 1);
         labObj.parentName = string.Empty;
         labObj.chemContainer.labObj = labObj;
-        if (ObfuscatorHelper.GetString(47282) == mlType) {
-            labObj.prefabName = ObfuscatorHelper.GetString(47728);
-            labObj.type = ObfuscatorHelper.GetString(22348);
+        if (JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47282) == mlType) {
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47728);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(22348);
             // halfR must be set before the limit boxes below are built. It shrinks the allowed X
             // and Z range on both sides so the tube stays inside the desktop bounds. Y is not
             // shrunk.
             halfR = 0.03f;
-        } else if (ObfuscatorHelper.GetString(47356) == mlType) {
-            labObj.prefabName = ObfuscatorHelper.GetString(47808);
-            labObj.type = ObfuscatorHelper.GetString(22376);
+        } else if (JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47356) == mlType) {
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47808);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(22376);
             halfR = 0.03f;
-        } else if (ObfuscatorHelper.GetString(47432) == mlType) {
-            labObj.prefabName = ObfuscatorHelper.GetString(47888);
-            labObj.type = ObfuscatorHelper.GetString(18636);
+        } else if (JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47432) == mlType) {
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47888);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18636);
             halfR = 0.03f;
-        } else if (ObfuscatorHelper.GetString(47512) == mlType) {
-            labObj.prefabName = ObfuscatorHelper.GetString(47970);
-            labObj.type = ObfuscatorHelper.GetString(18606);
+        } else if (JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47512) == mlType) {
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47970);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18606);
             halfR = 0.03f;
-        } else if (ObfuscatorHelper.GetString(47592) == mlType) {
-            labObj.prefabName = ObfuscatorHelper.GetString(48052);
-            labObj.type = ObfuscatorHelper.GetString(18576);
+        } else if (JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47592) == mlType) {
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48052);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18576);
             halfR = 0.03f;
-        } else if (ObfuscatorHelper.GetString(47672) == mlType) {
-            labObj.prefabName = ObfuscatorHelper.GetString(48134);
-            labObj.type = ObfuscatorHelper.GetString(18546);
+        } else if (JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47672) == mlType) {
+            labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48134);
+            labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18546);
             halfR = 0.03f;
         } else {
-            Debug.LogError(ObfuscatorHelper.GetString(48216));
+            Debug.LogError(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48216));
         }
         labObj.position0 = this.transform.position;
         labObj.eulerAngles0 = this.transform.eulerAngles;
@@ -297,8 +296,8 @@ public partial class _ShiGuan_L : MonoBehaviour {
             LabObjectChem to = Lab3D.FindLabObjectByGameObject(root) as LabObjectChem;
             // All remaining liquid volume moves to the container only when this tube is tipped and
             // its root object matches the name prefix and has liquid in it.
-            if (to != null && to.name.StartsWith(ObfuscatorHelper.GetString(19838)) && to.labRongQi.isQingDao && labObj.chemContainer.all_yeti_tiji > 0) {
-                LabRongQi.SendYaoPin(ObfuscatorHelper.GetString(29132), labObj.chemContainer, to.chemContainer, labObj.chemContainer.all_yeti_tiji);
+            if (to != null && to.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19838)) && to.labRongQi.isQingDao && labObj.chemContainer.all_yeti_tiji > 0) {
+                LabRongQi.SendYaoPin(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29132), labObj.chemContainer, to.chemContainer, labObj.chemContainer.all_yeti_tiji);
             }
         }
         //==
@@ -324,7 +323,7 @@ public partial class _ShiGuan_L : MonoBehaviour {
                 }
                 // A single link is allowed only if it is of the one type compared here. Any other
                 // link type blocks the entry.
-                if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != ObfuscatorHelper.GetString(648)) {
+                if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648)) {
                     labObj.labMenu.iMenuState[0] = 0;
                 }
             }
@@ -340,7 +339,7 @@ public partial class _ShiGuan_L : MonoBehaviour {
                 if (labObj.linkedTos.Count > 1) {
                     labObj.labMenu.iMenuState[2] = 0;
                 }
-                if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != ObfuscatorHelper.GetString(648)) {
+                if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648)) {
                     labObj.labMenu.iMenuState[2] = 0;
                 }
             }
@@ -393,7 +392,7 @@ public partial class _ShiGuan_L : MonoBehaviour {
         }
         labObj.labRongQi.DealYiChu(labObj);
         //==
-        if (gameObject.layer == LayerMask.NameToLayer(ObfuscatorHelper.GetString(482))) {
+        if (gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482))) {
             gmeBody.GetComponent<Renderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
         } else {
             gmeBody.GetComponent<Renderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
@@ -406,7 +405,7 @@ public partial class _ShiGuan_L : MonoBehaviour {
             // Shaking starts only when nothing is linked into the tube and it has at most one
             // outgoing link of the allowed type. Otherwise the request is cancelled in this same
             // frame.
-            if (labObj.linkedBys.Count == 0 && (labObj.linkedTos.Count == 0 || (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType == ObfuscatorHelper.GetString(648)))) {
+            if (labObj.linkedBys.Count == 0 && (labObj.linkedTos.Count == 0 || (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648)))) {
                 // The pose is saved so it can be restored exactly when the shake ends.
                 backupPosition = this.gameObject.transform.position;
                 backupeulerAngles = this.gameObject.transform.eulerAngles;
@@ -414,7 +413,7 @@ public partial class _ShiGuan_L : MonoBehaviour {
                 // throws. The pivot is raised by that number times 0.0075, so 20 gives 0.15.
                 Vector3 posAdd = new Vector3(0, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0);
                 Vector3 pos = this.gameObject.transform.position + posAdd;
-                gmeShake = Instantiate(Resources.Load(ObfuscatorHelper.GetString(48886)), pos, Quaternion.identity) as GameObject;
+                gmeShake = Instantiate(Resources.Load(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(48886)), pos, Quaternion.identity) as GameObject;
                 // Parenting under the spawned pivot makes the pivot's Z rotation swing the tube
                 // around that raised point.
                 this.gameObject.transform.parent = gmeShake.transform;
@@ -478,7 +477,7 @@ public partial class _ShiGuan_L : MonoBehaviour {
                 st.isEnable = false;
             }
             foreach(var st in labObj.linkToPropertys) {
-                if (st.linkType != ObfuscatorHelper.GetString(648)) {
+                if (st.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648)) {
                     st.isEnable = false;
                 }
             }

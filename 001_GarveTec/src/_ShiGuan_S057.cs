@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using DG.Tweening;
 using UnityEngine.UI;
 
 //简易试管

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 
 //石蕊试纸
 //测试PH值
@@ -33,20 +32,20 @@ public class _ShiRuiRedTestPaper_S : MonoBehaviour
     {
         labObj = new LabObjectChem();
         labObj.gmeObj = gameObject;
-        gameObject.name = LocalLanguage.GetLocal(51920) + Lab3D.ObjNameNO++;
+        gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(51920) + Lab3D.ObjNameNO++;
 
-        labObj.showName = LocalLanguage.GetLocal(51962) + (Lab3D.ObjNameNO - 1);
+        labObj.showName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(51962) + (Lab3D.ObjNameNO - 1);
         labObj.parentName = string.Empty;
-        labObj.prefabName = LocalLanguage.GetLocal(51978);
-        labObj.settingDialogName = LocalLanguage.GetLocal(30550);
+        labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(51978);
+        labObj.settingDialogName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30550);
 
         labObj.isMenuEnable = true;
         labObj.labMenu = new LabMenu();
         labObj.labMenu.iCount = 3;
         labObj.labMenu.strMenu = new string[labObj.labMenu.iCount];
-        labObj.labMenu.strMenu[0] = LocalLanguage.GetLocal(17342);
-        labObj.labMenu.strMenu[1] = LocalLanguage.GetLocal(30336);
-        labObj.labMenu.strMenu[2] = LocalLanguage.GetLocal(19292);
+        labObj.labMenu.strMenu[0] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(17342);
+        labObj.labMenu.strMenu[1] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30336);
+        labObj.labMenu.strMenu[2] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19292);
         labObj.labMenu.iMenuState = new int[labObj.labMenu.iCount];
         labObj.labMenu.iMenuState[0] = 2;
         labObj.labMenu.iMenuState[1] = 2;
@@ -85,14 +84,14 @@ public class _ShiRuiRedTestPaper_S : MonoBehaviour
         labObj.limitEZType = 0;
 
         Lab3D.LinkToProperty lp = new Lab3D.LinkToProperty();
-        lp.linkType = LocalLanguage.GetLocal(29988);
-        lp.linkNameSW = LocalLanguage.GetLocal(52070);
+        lp.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29988);
+        lp.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(52070);
         lp.position = new Vector3(0, 0, 0);
         lp.yRevType = 1;
         lp.rangeMin.y = 0;
         labObj.linkToPropertys.Add(lp);
 
-        Lab3D.AddTCBoxA(labObj, LocalLanguage.GetLocal(52070));
+        Lab3D.AddTCBoxA(labObj, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(52070));
         // Entry 0 is the reaction flag. The reaction side sets it to 1, and Update consumes it.
         labObj.intDates.Add(0);//0=是否已经开始反应
 
@@ -169,7 +168,7 @@ public class _ShiRuiRedTestPaper_S : MonoBehaviour
         gmeTestPaper.GetComponent<BoxCollider>().isTrigger = false;
         for (i = 0; i < labObj.linkedTos.Count; i++)
         {
-            if (labObj.linkedTos[i].linkType == LocalLanguage.GetLocal(29988))
+            if (labObj.linkedTos[i].linkType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29988))
             {
                 gmeTestPaper.GetComponent<BoxCollider>().isTrigger = true;
                 break;
@@ -221,7 +220,7 @@ public class _ShiRuiRedTestPaper_S : MonoBehaviour
         // Black is left only when no band matched, for instance when the pH is NaN.
         if (col == Color.black)
         {
-            UnityEngine.Debug.Log(LocalLanguage.GetLocal(32436));
+            UnityEngine.Debug.Log(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(32436));
         }
 
         // The flag is cleared at once, so each new reaction restarts the top spot only once. The
@@ -267,8 +266,8 @@ public class _ShiRuiRedTestPaper_S : MonoBehaviour
             // texture centred, because centring needs an offset of 0.5 minus half the scale.
             h32 = baseScaleTop * 8;
             dotMaterialTop.color = new Color(col.r * 0.9f, col.g * 0.9f, col.b * 0.9f, col_aTop);
-            dotMaterialTop.SetTextureScale(LocalLanguage.GetLocal(32466), new Vector2(sPH, h32));
-            dotMaterialTop.SetTextureOffset(LocalLanguage.GetLocal(32466), new Vector2(-sPH / 2.0f + 0.5f, -h32 / 2.0f + 0.5f));
+            dotMaterialTop.SetTextureScale(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(32466), new Vector2(sPH, h32));
+            dotMaterialTop.SetTextureOffset(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(32466), new Vector2(-sPH / 2.0f + 0.5f, -h32 / 2.0f + 0.5f));
 
             // Once the floor is reached the scale is set to 0, which stops this block until the
             // next reaction sets it back to 1.
@@ -303,14 +302,14 @@ public class _ShiRuiRedTestPaper_S : MonoBehaviour
             colorBottom = new Color(colorBottom.r + r / 2.0f * Time.deltaTime, colorBottom.g + g / 2.0f * Time.deltaTime, colorBottom.b + b / 2.0f * Time.deltaTime);
 
             dotMaterialBottom.color = new Color(colorBottom.r * 0.9f, colorBottom.g * 0.9f, colorBottom.b * 0.9f, col_aBottom);
-            dotMaterialBottom.SetTextureScale(LocalLanguage.GetLocal(32466), new Vector2(w, h));
-            dotMaterialBottom.SetTextureOffset(LocalLanguage.GetLocal(32466), new Vector2(-w / 2.0f + 0.5f, -h / 2.0f + 0.5f));
+            dotMaterialBottom.SetTextureScale(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(32466), new Vector2(w, h));
+            dotMaterialBottom.SetTextureOffset(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(32466), new Vector2(-w / 2.0f + 0.5f, -h / 2.0f + 0.5f));
         }
 
         // While this object is on the named layer and the mouse state is 1, physics is held still:
         // no gravity and zero velocity. Otherwise the stored physics flags come back, and only
         // vertical speed is kept so the paper does not drift sideways.
-        if (gameObject.layer == LayerMask.NameToLayer(LocalLanguage.GetLocal(482)) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) && Lab3D.mouseState == 1)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -363,7 +362,7 @@ public class _ShiRuiRedTestPaper_S : MonoBehaviour
     {
         // Linked positions are ignored during the same held state, so they do not override the
         // object being moved.
-        if (Lab3D.mouseState == 1 && gameObject.layer == LayerMask.NameToLayer(LocalLanguage.GetLocal(482)))
+        if (Lab3D.mouseState == 1 && gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)))
         {
             return;
         }
@@ -372,7 +371,7 @@ public class _ShiRuiRedTestPaper_S : MonoBehaviour
         {
             // For any link other than this type, the paper becomes kinematic and sits at a fixed
             // offset from the object it is linked to.
-            if (lk.linkType != LocalLanguage.GetLocal(648))
+            if (lk.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
             {
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = lk.linkByProperty.position + lk.relativePosition;
@@ -382,7 +381,7 @@ public class _ShiRuiRedTestPaper_S : MonoBehaviour
             GameObject gme;
             // For this link type only depth is aligned to the linked object, and only when held or
             // when there is a single link.
-            if (labObj.gmeObj.layer == LayerMask.NameToLayer(LocalLanguage.GetLocal(482)) || labObj.linkedTos.Count == 1)
+            if (labObj.gmeObj.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) || labObj.linkedTos.Count == 1)
             {
                 gme = Lab3D.FindLabObjectByGuid(lk.guid).gmeObj;
                 labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gme.transform.position.z);

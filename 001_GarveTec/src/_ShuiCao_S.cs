@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Registers a trough with Lab3D on Awake and each frame keeps its rigidbody, limits and links in

@@ -1,5 +1,3 @@
-using DG.Tweening;
-using SimpleJSON;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 

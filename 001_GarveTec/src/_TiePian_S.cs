@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 

@@ -29,39 +29,39 @@ public class _YanBo_S : MonoBehaviour
         // had when it was spawned.
         gmeObjMain = GameObject.Find(name);
 
-        gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, ObfuscatedStrings.Get(30992));
-        gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, ObfuscatedStrings.Get(29574));
-        gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, ObfuscatedStrings.Get(29614));
-        gmePSFennerelDianTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, ObfuscatedStrings.Get(29654));
-        gmePSFennerelDianTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, ObfuscatedStrings.Get(29700));
+        gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30992));
+        gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29574));
+        gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29614));
+        gmePSFennerelDianTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29654));
+        gmePSFennerelDianTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29700));
 
         // The rename happens only after the body and effect children are found. The post-increment
         // makes each vessel's suffix unique.
-        gmeObjMain.name = ObfuscatedStrings.Get(54204) + Lab3D.ObjNameNO++;
+        gmeObjMain.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54204) + Lab3D.ObjNameNO++;
 
-        gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, ObfuscatedStrings.Get(29774));
-        gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, ObfuscatedStrings.Get(29798));
+        gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29774));
+        gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29798));
 
         initMeshScale = 1f;
-        mlType = ObfuscatedStrings.Get(33100);
+        mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(33100);
 
-        gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, ObfuscatedStrings.Get(29816));
-        gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, ObfuscatedStrings.Get(29838));
+        gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29816));
+        gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29838));
         // Ten granule meshes are looked up, one for each suffix 0 to 9. Their order here is the
         // order in which DrawAll receives them.
         gmeSolidMeshKeLi = new GameObject[10];
         for (int i = 0; i < 10; i++)
-            gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, ObfuscatedStrings.Get(29870) + i);
+            gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29870) + i);
 
         labObj = new LabObjectChem();
         labObj.gmeObj = gmeObjMain;
         labObj.name = gmeObjMain.name;
         // ObjNameNO was already incremented when the object was renamed, so subtracting 1 gives
         // the display name the same number as the object name.
-        labObj.showName = ObfuscatedStrings.Get(54220) + (Lab3D.ObjNameNO - 1);
+        labObj.showName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54220) + (Lab3D.ObjNameNO - 1);
         labObj.parentName = string.Empty;
-        labObj.prefabName = ObfuscatedStrings.Get(54228);
-        labObj.type = ObfuscatedStrings.Get(54294);
+        labObj.prefabName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54228);
+        labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54294);
 
         #region 记录
         labObj.position0 = transform.position;
@@ -91,8 +91,8 @@ public class _YanBo_S : MonoBehaviour
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
         Lab3D.LinkToProperty lTPP1 = new Lab3D.LinkToProperty();
-        lTPP1.linkNameSW = ObfuscatedStrings.Get(54294);
-        lTPP1.linkType = ObfuscatedStrings.Get(17620);
+        lTPP1.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54294);
+        lTPP1.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(17620);
         lTPP1.rangeMin.x = 0.0f;
         lTPP1.rangeMin.y = 0.0f;
         lTPP1.rangeMin.z = 0.0f;
@@ -103,8 +103,8 @@ public class _YanBo_S : MonoBehaviour
         labObj.linkToPropertys.Add(lTPP1);
 
         Lab3D.LinkToProperty lTPP2 = new Lab3D.LinkToProperty();
-        lTPP2.linkNameSW = ObfuscatedStrings.Get(54294);
-        lTPP2.linkType = ObfuscatedStrings.Get(16974);
+        lTPP2.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54294);
+        lTPP2.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(16974);
         lTPP2.rangeMin.y = 0.0f;
         lTPP2.position = new Vector3(0, 0, 0);
         lTPP2.yRevType = 1;
@@ -113,16 +113,16 @@ public class _YanBo_S : MonoBehaviour
         labObj.linkToPropertys.Add(lTPP2);
 
         Lab3D.LinkToProperty lTPP3 = new Lab3D.LinkToProperty();
-        lTPP3.linkNameSW = ObfuscatedStrings.Get(54294);
-        lTPP3.linkType = ObfuscatedStrings.Get(17582);
+        lTPP3.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54294);
+        lTPP3.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(17582);
         lTPP3.rangeMin.y = 0.0f;
         lTPP3.position = new Vector3(0, 0, 0);
         lTPP3.yRevType = 1;
         labObj.linkToPropertys.Add(lTPP3);
 
         Lab3D.LinkToProperty lTPP4 = new Lab3D.LinkToProperty();
-        lTPP4.linkNameSW = ObfuscatedStrings.Get(54294);
-        lTPP4.linkType = ObfuscatedStrings.Get(18784);
+        lTPP4.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54294);
+        lTPP4.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18784);
         lTPP4.rangeMin.x = 0.0f;
         lTPP4.rangeMin.y = -0.0018f;
         lTPP4.rangeMin.z = 0.0f;
@@ -133,8 +133,8 @@ public class _YanBo_S : MonoBehaviour
         labObj.linkToPropertys.Add(lTPP4);
 
         Lab3D.LinkToProperty lTPP5 = new Lab3D.LinkToProperty();
-        lTPP5.linkNameSW = ObfuscatedStrings.Get(54294);
-        lTPP5.linkType = ObfuscatedStrings.Get(18816);
+        lTPP5.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54294);
+        lTPP5.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18816);
         lTPP5.rangeMin.x = 0.0f;
         lTPP5.rangeMin.y = -0.007f;
         lTPP5.rangeMin.z = 0.0f;
@@ -145,8 +145,8 @@ public class _YanBo_S : MonoBehaviour
         labObj.linkToPropertys.Add(lTPP5);
 
         Lab3D.LinkToProperty lTPP6 = new Lab3D.LinkToProperty();
-        lTPP6.linkNameSW = ObfuscatedStrings.Get(54294);
-        lTPP6.linkType = ObfuscatedStrings.Get(18178);
+        lTPP6.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54294);
+        lTPP6.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18178);
         lTPP6.rangeMin.x = 0.0f;
         lTPP6.rangeMin.y = -0.013f;
         lTPP6.rangeMin.z = 0.0f;
@@ -157,14 +157,14 @@ public class _YanBo_S : MonoBehaviour
         labObj.linkToPropertys.Add(lTPP6);
 
         Lab3D.LinkToProperty lTPP7 = new Lab3D.LinkToProperty();
-        lTPP7.linkNameSW = ObfuscatedStrings.Get(54294);
-        lTPP7.linkType = ObfuscatedStrings.Get(17604);
+        lTPP7.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54294);
+        lTPP7.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(17604);
         lTPP7.rangeMin.y = 0.0f;
         lTPP7.position = new Vector3(0, 0, 0);
         lTPP7.yRevType = 1;
         labObj.linkToPropertys.Add(lTPP7);
 
-        Lab3D.AddTCBoxA(labObj, ObfuscatedStrings.Get(28860));
+        Lab3D.AddTCBoxA(labObj, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28860));
 
         labObj.isMenuEnable = true;
         labObj.labMenu = new LabMenu();
@@ -173,12 +173,12 @@ public class _YanBo_S : MonoBehaviour
         labObj.labMenu.menuPosition = new Vector3(30 * initMeshScale, 30 * initMeshScale, 0);
         labObj.labMenu.iCount = 6;
         labObj.labMenu.strMenu = new string[6];
-        labObj.labMenu.strMenu[0] = ObfuscatedStrings.Get(30014);
-        labObj.labMenu.strMenu[1] = ObfuscatedStrings.Get(30122);
-        labObj.labMenu.strMenu[2] = ObfuscatedStrings.Get(30232);
-        labObj.labMenu.strMenu[3] = ObfuscatedStrings.Get(30336);
-        labObj.labMenu.strMenu[4] = ObfuscatedStrings.Get(19292);
-        labObj.labMenu.strMenu[5] = ObfuscatedStrings.Get(17342);
+        labObj.labMenu.strMenu[0] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30014);
+        labObj.labMenu.strMenu[1] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30122);
+        labObj.labMenu.strMenu[2] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30232);
+        labObj.labMenu.strMenu[3] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30336);
+        labObj.labMenu.strMenu[4] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19292);
+        labObj.labMenu.strMenu[5] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(17342);
         // iMenuState must have one entry per strMenu entry, six here, because Update indexes both
         // by position.
         labObj.labMenu.iMenuState = new int[6];
@@ -189,7 +189,7 @@ public class _YanBo_S : MonoBehaviour
         labObj.labMenu.iMenuState[4] = 2;
         labObj.labMenu.iMenuState[5] = 2;
 
-        labObj.settingDialogName = ObfuscatedStrings.Get(30550);
+        labObj.settingDialogName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30550);
 
         // Registration comes last, so other code only sees the object once all its fields are set.
         Lab3D.labObjs.Add(labObj);
@@ -365,7 +365,7 @@ public class _YanBo_S : MonoBehaviour
                     labObj.labMenu.iMenuState[0] = 0;
                 // Item 0 is disabled while the vessel hangs on exactly one link whose type differs
                 // from the compared one.
-                if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != ObfuscatedStrings.Get(648))
+                if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
                     labObj.labMenu.iMenuState[0] = 0;
             }
 
@@ -386,7 +386,7 @@ public class _YanBo_S : MonoBehaviour
 
         // While dragged with the mouse, or while pouring, gravity is switched off and velocity is
         // cleared, so the vessel holds the pose it is given instead of falling or drifting.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer(ObfuscatedStrings.Get(482)) && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -407,7 +407,7 @@ public class _YanBo_S : MonoBehaviour
             labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0, v.y, 0);
         }
 
-        if (Lab3D.isAlwaysShowShadow || gmeObjMain.layer == LayerMask.NameToLayer(ObfuscatedStrings.Get(482)))
+        if (Lab3D.isAlwaysShowShadow || gmeObjMain.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)))
             gmeBody.GetComponent<Renderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
         else
             gmeBody.GetComponent<Renderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
@@ -446,12 +446,12 @@ public class _YanBo_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the user drags the vessel, links are not allowed to move it.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(ObfuscatedStrings.Get(482)) && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) && Lab3D.mouseState == 1)
             return;
 
         foreach (Lab3D.LinkedTo LT in labObj.linkedTos)
         {
-            if (LT.linkType != ObfuscatedStrings.Get(648))
+            if (LT.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
             {
                 // For any other link type, the vessel becomes kinematic and is placed at its
                 // parent's link point plus the stored offset. That link alone decides the
@@ -463,7 +463,7 @@ public class _YanBo_S : MonoBehaviour
 
             // For the compared link type, the z position is aligned only while dragging or when
             // this is the vessel's only link.
-            if (labObj.gmeObj.layer != LayerMask.NameToLayer(ObfuscatedStrings.Get(482)) && labObj.linkedTos.Count != 1)
+            if (labObj.gmeObj.layer != LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) && labObj.linkedTos.Count != 1)
                 continue;
 
             // The linked object may have been removed. In that case the link is skipped rather

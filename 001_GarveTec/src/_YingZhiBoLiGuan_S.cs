@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using UnityEngine;
-using DG.Tweening;
 
 
 public class _YingZhiBoLiGuan_S : MonoBehaviour

@@ -1,4 +1,3 @@
-using DG.Tweening;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 

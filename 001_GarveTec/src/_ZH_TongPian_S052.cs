@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 
 
 public class _ZH_TongPian_S052 : MonoBehaviour

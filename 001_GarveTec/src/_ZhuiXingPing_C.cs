@@ -1,11 +1,8 @@
-using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.UI;
 using UnityEngine.Rendering;
 using UnityEngine.SceneManagement;
-using UnityEngine.XR;
 
 public class _ZhuiXingPing_C : MonoBehaviour
 {

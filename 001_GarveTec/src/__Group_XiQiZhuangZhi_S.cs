@@ -1,5 +1,4 @@
 using UnityEngine;
-using Valve.VR;
 
 public class __Group_XiQiZhuangZhi_S : MonoBehaviour {
 
