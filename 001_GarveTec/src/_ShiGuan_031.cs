@@ -38,6 +38,7 @@ public partial class _ShiGuan_031 : MonoBehaviour
 	float startTimeZD = 0;
 
 	bool isShaking = false; //是否正在震荡
+	Vector3 backupPosition, backupeulerAngles; // pose kept while shaking
 
 	void Awake()
 	{

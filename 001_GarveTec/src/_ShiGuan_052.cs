@@ -34,6 +34,7 @@ public partial class _ShiGuan_052 : MonoBehaviour
     private float startTimeZD;
 
     bool isShaking = false;
+    Vector3 backupPosition, backupeulerAngles; // pose kept while shaking
 
     /// <summary>
     /// Awake maps the name prefix ShiGuanA to ShiGuanF onto a size type and a volume in mL, renames

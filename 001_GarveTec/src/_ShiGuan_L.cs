@@ -289,6 +289,7 @@ public partial class _ShiGuan_L : MonoBehaviour {
     //========================================================================
     float startTimeZD;
     bool isShaking;
+    Vector3 backupPosition, backupeulerAngles; // pose kept while shaking
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void Update() {
         GameObject root = Lab3D.GetRootGameObjectFormChild(gameObject, 1);

@@ -41,6 +41,7 @@ public partial class _ShiGuan_S055 : MonoBehaviour
     private float halfR;
     private float startTimeZD;
     private bool isShaking;
+    Vector3 backupPosition, backupeulerAngles; // pose kept while shaking
 
     public bool isNeedLayer;
 

@@ -35,6 +35,7 @@ public partial class _ShiGuan_S057 : MonoBehaviour
     private float startTimeZD;   //摆动开始计时
     
     private bool isShaking = false;
+    Vector3 backupPosition, backupeulerAngles; // pose kept while shaking
     
     public bool isNeedLayer;
     public bool isRuHua;

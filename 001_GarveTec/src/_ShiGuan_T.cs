@@ -44,6 +44,7 @@ public partial class _ShiGuan_T : MonoBehaviour
     float startTimeZD;
 
     bool isShaking = false;
+    Vector3 backupPosition, backupeulerAngles; // pose kept while shaking
 
     /// <summary>
     /// Registers this tube as a lab object. Runs in Awake so the object is already in Lab3D.labObjs

@@ -135,6 +135,9 @@ public partial class _ShiGuan_TC : MonoBehaviour {
 		}
 	}
 	Vector3 _old,_oldMousePosition,_chaMousePosition,_cha;
+	// Slot positions read from the stand, the remembered slot and the (unused) hit point.
+	System.Collections.Generic.List<Vector3> LinkByCenter = new System.Collections.Generic.List<Vector3>();
+	Vector3 _my, _hit;
 	void Angle(Vector3 hit ,Vector3 ShiGuan,Vector3 MousePosition){
 		if (GameObject.Find (transform.name + "_text") == null) {
 			_Text = Instantiate (Resources.Load ("NumberControllerSG"), Vector3.zero, Quaternion.identity) as GameObject;

@@ -4,6 +4,9 @@ public partial class _ShuiDi_S : MonoBehaviour
 {
     public LabObjectChem from;
     public LabObjectChem to;
+    // Where the drop starts and the level below which it lands (set by the dropper that made it).
+    public Vector3 startPosition;
+    public Vector3 endPosition;
     // Use this for initialization
     void Start()
     {

@@ -32,6 +32,7 @@ public partial class _ZhuiXingPing_S : MonoBehaviour
     private GameObject gmeShake;
     private float startTimeZD;
     private bool isShaking;
+    Vector3 backupPosition, backupeulerAngles; // pose kept while shaking
 
     void Awake()
     {
