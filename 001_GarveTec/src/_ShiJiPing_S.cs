@@ -473,10 +473,10 @@ public class _ShiJiPing_S : MonoBehaviour {
 
 	void LateUpdate(){
 		// Moves each particle system to follow the bottle's tilt every frame, after Update has
-		// moved the bottle. Only the precipitate system passes true.
-		LabRongQi.PSXiuZheng (labObj.labRongQi.psSolidQiPao,labObj,gmePSQiPaoTypeA.transform.localPosition, false);
-		LabRongQi.PSXiuZheng (labObj.labRongQi.psLiquidQiPao,labObj,gmePSQiPaoTypeB.transform.localPosition, false);
-		LabRongQi.PSXiuZheng (labObj.labRongQi.psFennerelDianTypeA,labObj,gmePSFennerelDianTypeA.transform.localPosition, true);
+		// moved the bottle. Only the precipitate system passes type 1.
+		LabRongQi.PSXiuZheng (labObj.labRongQi.psSolidQiPao,labObj,gmePSQiPaoTypeA.transform.localPosition, 0);
+		LabRongQi.PSXiuZheng (labObj.labRongQi.psLiquidQiPao,labObj,gmePSQiPaoTypeB.transform.localPosition, 0);
+		LabRongQi.PSXiuZheng (labObj.labRongQi.psFennerelDianTypeA,labObj,gmePSFennerelDianTypeA.transform.localPosition, 1);
 	}
 
 	void Update(){

@@ -150,7 +150,7 @@ public class _ShuiDianJieFanYingGuan_S : MonoBehaviour
 		labObj.labRongQi.HRStep[11, 0] = 0.3223f * initMeshScale;
 		labObj.labRongQi.HRStep[11, 1] = 0.0024f * initMeshScale;
 		// The mesh is built from the HRStep table, so HRStep must be filled before this call.
-		labObj.labRongQi.CreatInitMesh(M: true, Q: true, S: true);
+		labObj.labRongQi.CreatInitMesh(true, true, true);
 		labObj.labRongQi.HVCount = 9;
 		// Height to volume, ascending: a level of 0.0832 maps to 10, and 0.1492 maps to 20.
 		labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];

@@ -414,6 +414,10 @@ public partial class _TiePian_S : MonoBehaviour
         LabRongQi.PSXiuZheng(labObj.labRongQi.psFennerelDianTypeB, labObj, gmePSFennerelDianTypeB.transform.localPosition, 2);
     }
 
+    public void UpdateLinkByPropertys()
+    {
+    }
+
     public void UpdateLinkToPropertys()
     {
         foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
