@@ -72,6 +72,7 @@ public partial class _ShiGuan_L : MonoBehaviour {
         initmlScale = fml / 98.125f;
         gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29816));
         gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29838));
+        gmeSolidMeshKeLi = new GameObject[10];
         for (int i = 0; i < 10; i++) {
             gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29870) + i);
         }

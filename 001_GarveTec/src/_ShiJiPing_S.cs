@@ -109,6 +109,7 @@ public class _ShiJiPing_S : MonoBehaviour {
 		initOtherScale = gmeBody.transform.localScale.x / 1.3f;
 		gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, "Xp_SJP_Solid");
 		gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, "Xp_SJP_SolidFenMo");
+		gmeSolidMeshKeLi = new GameObject[10];
 		for (int i = 0; i < 10; i++) {
 			gmeSolidMeshKeLi [i] = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, "XpSJP_Solid_Keli"+i);
 		}

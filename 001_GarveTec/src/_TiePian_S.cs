@@ -40,6 +40,7 @@ public partial class _TiePian_S : MonoBehaviour
         initMeshScale = 0.8f;
         gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "SolidMesh");
         gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "SolidMeshFenMo");
+        gmeSolidMeshKeLi = new GameObject[10];
         for (int i = 0; i < 10; i++)
         {
             gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "SolidMeshKeLi" + i);

@@ -79,6 +79,7 @@ public class _XiLvPing_S : MonoBehaviour
         gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "SolidMeshFenMo");
         // Fills ten slots named SolidMeshKeLi_0 to SolidMeshKeLi_9, so the array must hold at
         // least ten entries before this loop runs.
+        gmeSolidMeshKeLi = new GameObject[10];
         for(int i = 0; i < 10; i++)
         {
             gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "SolidMeshKeLi_" + i);

@@ -27,8 +27,8 @@ public class __Group_PaiShuiShouJiQiTi_S : MonoBehaviour
         (Lab3D.FindLabObjectByGameObject(gmeJiQiPing) as LabObjectChem).labRongQi.isDaoZhi = true;
         // The trough is made kinematic so it does not move from physics while the parts follow it.
         gmeShuiCao.GetComponent<Rigidbody>().isKinematic = true;
-        // pYToShuiCao must have three entries before this runs. Offsets are taken before the
-        // children are detached.
+        // Three offsets, taken before the children are detached.
+        pYToShuiCao = new Vector3[3];
         pYToShuiCao[0] = gmeJiQiPing.transform.position - gmeShuiCao.transform.position;
         pYToShuiCao[1] = gmeDaoGuan_1.transform.position - gmeShuiCao.transform.position;
         pYToShuiCao[2] = gmeDaoGuan_2.transform.position - gmeShuiCao.transform.position;
