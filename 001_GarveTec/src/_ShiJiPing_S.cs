@@ -109,6 +109,7 @@ public class _ShiJiPing_S : MonoBehaviour {
 		initOtherScale = gmeBody.transform.localScale.x / 1.3f;
 		gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, "Xp_SJP_Solid");
 		gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, "Xp_SJP_SolidFenMo");
+		gmeSolidMeshKeLi = new GameObject[10];
 		for (int i = 0; i < 10; i++) {
 			gmeSolidMeshKeLi [i] = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, "XpSJP_Solid_Keli"+i);
 		}
@@ -473,10 +474,10 @@ public class _ShiJiPing_S : MonoBehaviour {
 
 	void LateUpdate(){
 		// Moves each particle system to follow the bottle's tilt every frame, after Update has
-		// moved the bottle. Only the precipitate system passes true.
-		LabRongQi.PSXiuZheng (labObj.labRongQi.psSolidQiPao,labObj,gmePSQiPaoTypeA.transform.localPosition, false);
-		LabRongQi.PSXiuZheng (labObj.labRongQi.psLiquidQiPao,labObj,gmePSQiPaoTypeB.transform.localPosition, false);
-		LabRongQi.PSXiuZheng (labObj.labRongQi.psFennerelDianTypeA,labObj,gmePSFennerelDianTypeA.transform.localPosition, true);
+		// moved the bottle. Only the precipitate system passes type 1.
+		LabRongQi.PSXiuZheng (labObj.labRongQi.psSolidQiPao,labObj,gmePSQiPaoTypeA.transform.localPosition, 0);
+		LabRongQi.PSXiuZheng (labObj.labRongQi.psLiquidQiPao,labObj,gmePSQiPaoTypeB.transform.localPosition, 0);
+		LabRongQi.PSXiuZheng (labObj.labRongQi.psFennerelDianTypeA,labObj,gmePSFennerelDianTypeA.transform.localPosition, 1);
 	}
 
 	void Update(){

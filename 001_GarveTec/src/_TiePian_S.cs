@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
@@ -41,6 +40,7 @@ public partial class _TiePian_S : MonoBehaviour
         initMeshScale = 0.8f;
         gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "SolidMesh");
         gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "SolidMeshFenMo");
+        gmeSolidMeshKeLi = new GameObject[10];
         for (int i = 0; i < 10; i++)
         {
             gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "SolidMeshKeLi" + i);
@@ -413,6 +413,10 @@ public partial class _TiePian_S : MonoBehaviour
         LabRongQi.PSXiuZheng(labObj.labRongQi.psLiquidQiPao, labObj, gmePSQiPaoTypeB.transform.localPosition, 0);
         LabRongQi.PSXiuZheng(labObj.labRongQi.psFennerelDianTypeA, labObj, gmePSFennerelDianTypeA.transform.localPosition, 1);
         LabRongQi.PSXiuZheng(labObj.labRongQi.psFennerelDianTypeB, labObj, gmePSFennerelDianTypeB.transform.localPosition, 2);
+    }
+
+    public void UpdateLinkByPropertys()
+    {
     }
 
     public void UpdateLinkToPropertys()
