@@ -11,6 +11,7 @@ public partial class chm_chu_001_S : MonoBehaviour {
 	public LabObject labTieJiaTaiV;
 	public GameObject gmeJiuJingDengGai;							//酒精灯盖子
     private List<GameObject> allgameobject=new List<GameObject>();//相机位置改变：定义变量记录初始位置
+	private List<Vector3> _V3 = new List<Vector3>();
 	private List<Quaternion> _Quaternion=new List<Quaternion>();  //记录物体初始旋转
 	int i;									//需要记录位置的模型的个数
 	private GameObject gmeCanvas;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 
 /// <summary>
 /// Registers one glass slide with Lab3D in Awake, then keeps its rigidbody settled and its position

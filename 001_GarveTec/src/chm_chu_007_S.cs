@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
 
 public class chm_chu_007_S : MonoBehaviour
 {

@@ -1,10 +1,10 @@
 using System;
 using UnityEngine;
-using DG.Tweening;
 using UnityEngine.UI;
 
 public partial class chm_chu_008_YP : MonoBehaviour
 {
+    Vector3 Yp_rotate;
     public GameObject gmeShiGuan;
     public GameObject gmeGuanKouPin;
     public GameObject gmePinGai;

@@ -1,8 +1,6 @@
-using DG.Tweening;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using velbevex.ModularLABNamespace;
 using System;
 using UnityEngine.SceneManagement;
 

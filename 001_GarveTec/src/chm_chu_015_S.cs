@@ -1,8 +1,6 @@
 using UnityEngine.SceneManagement;
 using UnityEngine;
-using UnityEngine.Networking;
 using System.Net.Sockets;
-using Valve.VR;
 using UnityEngine.UI;
 using System.Collections.Concurrent;
 

@@ -2,9 +2,6 @@ using System.Runtime.CompilerServices;
 
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
-using UnityEngine.Networking;
-using Valve.VR;
 
 public class chm_chu_018_S : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
 public class chm_chu_020_S : MonoBehaviour
 {
     // Start is called before the first frame update
@@ -80,6 +79,7 @@ public partial class _MianHua_s : MonoBehaviour
     public GameObject ShiGuan;
     GameObject _mianhua;
     LabObjectChem labObjShiGuan;
+    Vector3 startPosition;
     void Start()
     {
         _mianhua = ShiGuan.transform.Find("_mianhua").gameObject;

@@ -5,6 +5,7 @@ using UnityEngine.UI;
 
 public partial class chm_chu_021_S : MonoBehaviour
 {
+    Vector3 ys, mukuai_position;
     public GameObject gmeShiGuan;
     public GameObject gmeTieJiaTaiV;
     public GameObject gmeJiQiPing1;

@@ -34,11 +34,11 @@ public class chm_chu_023_S : MonoBehaviour
 
         // Initial reagent amounts for each container; the flask also gets NH4Cl so its ammonia
         // water starts weaker.
-        LabSHaobeiA.chemContainer.AddYP(ChemCommon.yp_name_XiMeng, 1.1f);
-        LabShiJiPingNH3H2O.chemContainer.AddYP(ChemCommon.yp_name_XiMeng, 3);
-        LabFenTai.chemContainer.AddYP(ChemCommon.yp_name_XiMeng, 1.5f);
-        LabShiJiPingNH3H2O.chemContainer.AddYP(ChemCommon.yp_name_NH4ClSoild, 1f);//减少浓度
-        LabFenTai.chemContainer.AddYP(ChemCommon.yp_name_NH3H2O, 1.5f);
+        LabSHaobeiA.chemContainer.AddYP(ChemConst.yp_name_XiMeng, 1.1f);
+        LabShiJiPingNH3H2O.chemContainer.AddYP(ChemConst.yp_name_XiMeng, 3);
+        LabFenTai.chemContainer.AddYP(ChemConst.yp_name_XiMeng, 1.5f);
+        LabShiJiPingNH3H2O.chemContainer.AddYP(ChemConst.yp_name_NH4ClSoild, 1f);//减少浓度
+        LabFenTai.chemContainer.AddYP(ChemConst.yp_name_NH3H2O, 1.5f);
         LabSHaobeiA.labRongQi.speedXiShuQD = 1f;//减少液体
         // These containers are marked as holding hydrogen ions, which the chemistry container uses
         // when working out reactions.
@@ -186,7 +186,7 @@ public class chm_chu_023_S : MonoBehaviour
         // Each call moves a small amount between containers, and calls repeat every frame while
         // the NH4+ condition holds.
         LabRongQi.SendYaoPin("NaOH", LabShaobeiB.chemContainer, null, 0.001f);
-        LabSHaobeiA.chemContainer.AddYP(ChemCommon.yp_name_NH4ClSoild, 0.0001f);
+        LabSHaobeiA.chemContainer.AddYP(ChemConst.yp_name_NH4ClSoild, 0.0001f);
         
     }
     //达到溶解最高点
@@ -318,7 +318,7 @@ public class chm_chu_023_S : MonoBehaviour
         {
             // A container counts as basic for the indicator only if it holds a positive amount of
             // NH3·H2O and GetPH is above 7.5.
-            if (chemContainer.yp[i].symbol == ChemCommon.yp_name_NH3H2O && chemContainer.yp_mol[i] > 0)
+            if (chemContainer.yp[i].symbol == ChemConst.yp_name_NH3H2O && chemContainer.yp_mol[i] > 0)
             {
                 if (GetPH(chemContainer) > 7.5f)
                     isYiQi = true;
@@ -333,7 +333,7 @@ public class chm_chu_023_S : MonoBehaviour
         bool flah;
         // The tween starts only while the colour differs from the target pink, so it is not
         // restarted on every frame once it has finished.
-        if (_LiquidMesh.GetComponent<MeshRenderer>().material.GetColor(_LabChemicalsNorm.ColorPlan) != new Color32(208, 89, 141, 95))
+        if (_LiquidMesh.GetComponent<MeshRenderer>().material.GetColor(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(6670)) != new Color32(208, 89, 141, 95))
         {
            flah = false;
         }

@@ -1,4 +1,3 @@
-using DG.Tweening;
 using System.Runtime.CompilerServices;
 using System.Runtime.ConstrainedExecution;
 using UnityEngine;

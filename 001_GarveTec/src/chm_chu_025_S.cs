@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
 
 /// <summary>
 /// Scene script for the hard/soft water test; it sets up the camera and tube menus in Start and

@@ -1,11 +1,11 @@
 using System;
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public partial class chm_chu_031_S : MonoBehaviour
 {
+	public Vector3 overPos;
 	public GameObject gmeShaoBei100;
 
 	public GameObject gmeShiGuan;

@@ -1,8 +1,8 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
 
 public partial class chm_chu_033_S : MonoBehaviour {
+    Vector3 backupPosition, backupeulerAngles;
     public GameObject gmeZhuiXinPing;
     public GameObject gmeDiPing;
     public GameObject gmeLvZhi;

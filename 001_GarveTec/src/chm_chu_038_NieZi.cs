@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class chm_chu_038_NieZi : MonoBehaviour
 {
+    Vector3 lastObjPos;
     GameObject gmeObjMain;
     LabObject labObj;
 

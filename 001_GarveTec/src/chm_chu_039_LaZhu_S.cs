@@ -1,13 +1,12 @@
-using DG.Tweening;
 using System;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.Networking;
 
 public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 {
+	Vector3 oldHuoChai;
 	public GameObject gmeHuoChai; //火柴
 
 	public GameObject gmeFire; //火焰特效

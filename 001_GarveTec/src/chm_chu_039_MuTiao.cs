@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// Lab splint that a match lights; its flame then tracks the gas around the flame tip and its body

@@ -1,9 +1,9 @@
 using UnityEngine;
 using System;
-using DG.Tweening;
 
 public partial class chm_chu_039_ShiGuan : MonoBehaviour
 {
+    Vector3 backupPosition, backupeulerAngles;
     private GameObject gmeBody;
     private GameObject linkToCenter;
     private GameObject linkByCenterShiGuanKou;

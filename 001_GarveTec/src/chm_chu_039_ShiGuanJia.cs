@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using DG.Tweening;
 
 /// <summary>
 /// Clamp that links to one container; while that container's temperature is rising (or sits at 500)

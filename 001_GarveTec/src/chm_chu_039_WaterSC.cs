@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// Tracks whether this object overlaps a collider named "Water" or "WaterLie".

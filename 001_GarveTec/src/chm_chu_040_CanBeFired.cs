@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using DG.Tweening;
-using Valve.VR.InteractionSystem;
 using static Lab3D;
 
 public class chm_chu_040_canbefired : MonoBehaviour

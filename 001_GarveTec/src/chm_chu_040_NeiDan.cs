@@ -1,8 +1,8 @@
 using UnityEngine;
 using UnityEngine.Rendering;
-using DG.Tweening;
 
 public partial class chm_chu_040_NeiDan : MonoBehaviour {
+    Vector3 backupPosition, backupeulerAngles;
     /// <summary>
     /// Fields holding child objects are looked up once by name prefix in Awake and read every frame
     /// afterwards.

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class chm_chu_040_QiNang : MonoBehaviour
 {
+    Vector3 SwitchPos;
     public GameObject gmeNeiDan;
     GameObject GmeSwitch;
     LabObjectChem LabNeiDan;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Valve.VR;//只是Vive需要，所以可能要清理
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using System.Runtime.CompilerServices;

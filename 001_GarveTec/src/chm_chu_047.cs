@@ -1,4 +1,3 @@
-using DG.Tweening;
 using UnityEngine;
 //有2个烧杯1个铜片
 public class chm_chu_047 : MonoBehaviour

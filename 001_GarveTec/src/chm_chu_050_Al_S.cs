@@ -3,6 +3,7 @@ using System;
 
 public partial class chm_chu_050_Al_S : MonoBehaviour
 {
+	Vector3[] vertices, VerticesStart;
 	GameObject gmeBody;
 	public GameObject gmeIn;
 	LabObjectChem labObj;

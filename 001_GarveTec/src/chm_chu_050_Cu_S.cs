@@ -1,11 +1,11 @@
 using UnityEngine;
-using DG.Tweening;
 
 
 /// <summary>
 /// S流量控制器
 /// </summary>
 public partial class chm_chu_050_Cu_S : MonoBehaviour {
+    Vector3[] vertices, VerticesStart;
 
     //body小上游物体
     GameObject gmeBody;

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class chm_chu_050_ShiGuan : MonoBehaviour
 {
+    Vector3 backupPosition, backupeulerAngles;
     //初始设置
     GameObject gmeBody;
     GameObject linkToCenter;

@@ -47,11 +47,11 @@ public class chm_chu_051_DingZi : MonoBehaviour
 	{
 		// The rust material's values are cached once as the targets the tweens move toward.
 		_ColorMain = MXiu.color;
-		_Metallic = MXiu.GetFloat(StringTable.Get(23226));
-		_Smoothness = MXiu.GetFloat(StringTable.Get(23248));
-		_Emission = MXiu.GetColor(StringTable.Get(99168));
-		_Albedotexture = MXiu.GetTexture(StringTable.Get(32466));
-		_NormalMap = MXiu.GetTexture(StringTable.Get(99200));
+		_Metallic = MXiu.GetFloat(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23226));
+		_Smoothness = MXiu.GetFloat(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23248));
+		_Emission = MXiu.GetColor(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99168));
+		_Albedotexture = MXiu.GetTexture(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(32466));
+		_NormalMap = MXiu.GetTexture(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99200));
 		Hstate = 0;
 	}
 
@@ -60,11 +60,11 @@ public class chm_chu_051_DingZi : MonoBehaviour
 		// The object is looked up before it is renamed. The name then gets a running counter so
 		// each nail's name is unique.
 		gmeObjMain = GameObject.Find(base.name);
-		base.gameObject.name = StringTable.Get(99220) + Lab3D.ObjNameNO++;
+		base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99220) + Lab3D.ObjNameNO++;
 		labObj = new LabObject();
 		labObj.gmeObj = gmeObjMain;
 		labObj.name = gmeObjMain.name;
-		labObj.type = StringTable.Get(99238);
+		labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99238);
 		labObj.position0 = base.transform.position;
 		labObj.eulerAngles0 = base.transform.eulerAngles;
 		labObj.scale0 = base.transform.localScale;
@@ -85,8 +85,8 @@ public class chm_chu_051_DingZi : MonoBehaviour
 		// The angle limit types are 0, so these values are not applied here.
 		labObj.limitMinEulerAngles = new Vector3(0f, 135f, -90f);
 		Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();
-		linkToProperty.linkType = StringTable.Get(19838);
-		linkToProperty.linkNameSW = StringTable.Get(99238);
+		linkToProperty.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19838);
+		linkToProperty.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99238);
 		linkToProperty.position = gmeObjMain.transform.position;
 		linkToProperty.xRevType = 1;
 		linkToProperty.yRevType = 1;
@@ -97,27 +97,27 @@ public class chm_chu_051_DingZi : MonoBehaviour
 		linkToProperty.rangeMin.z = -0.197f;
 		linkToProperty.isStrong = true;
 		labObj.linkToPropertys.Add(linkToProperty);
-		Lab3D.AddTCBoxA(labObj, StringTable.Get(99238));
+		Lab3D.AddTCBoxA(labObj, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99238));
 		Lab3D.labObjs.Add(labObj);
-		HuaHeng1 = Lab3D.GetChildGameObjectStartsWith(base.gameObject, StringTable.Get(99254));
-		HuaHeng2 = Lab3D.GetChildGameObjectStartsWith(base.gameObject, StringTable.Get(99276));
-		Dot1 = Lab3D.GetChildGameObjectStartsWith(base.gameObject, StringTable.Get(99302));
-		Dot2 = Lab3D.GetChildGameObjectStartsWith(base.gameObject, StringTable.Get(99314));
-		Dot3 = Lab3D.GetChildGameObjectStartsWith(base.gameObject, StringTable.Get(99326));
-		gmeDingMao = Lab3D.GetChildGameObjectStartsWith(base.gameObject, StringTable.Get(99338));
-		gmeDingDi = Lab3D.GetChildGameObjectStartsWith(base.gameObject, StringTable.Get(99356));
+		HuaHeng1 = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99254));
+		HuaHeng2 = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99276));
+		Dot1 = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99302));
+		Dot2 = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99314));
+		Dot3 = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99326));
+		gmeDingMao = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99338));
+		gmeDingDi = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99356));
 	}
 
 	private void Update()
 	{
 		// While the nail is on this layer and the mouse is held, it is kept upright.
-		if (base.gameObject.layer == LayerMask.NameToLayer(StringTable.Get(482)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) && Lab3D.mouseState == 1)
 		{
 			labObj.gmeObj.transform.eulerAngles = new Vector3(270f, 0f, 0f);
 		}
 		foreach (Lab3D.LinkedTo current in labObj.linkedTos)
 		{
-			if (current.linkType == StringTable.Get(648))
+			if (current.linkType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
 			{
 				continue;
 			}
@@ -125,7 +125,7 @@ public class chm_chu_051_DingZi : MonoBehaviour
 			{
 				continue;
 			}
-			if (!Lab3D.FindLabObjectByGuid(current.guid).gmeObj.name.StartsWith(StringTable.Get(19838)))
+			if (!Lab3D.FindLabObjectByGuid(current.guid).gmeObj.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19838)))
 			{
 				continue;
 			}
@@ -195,15 +195,15 @@ public class chm_chu_051_DingZi : MonoBehaviour
 			}
 			else if (Hstate == 2 && HuaHeng1.GetComponent<MeshRenderer>().material.color == new Color(0.40784314f, 0.2f, 0.1254902f, 1f))
 			{
-				HuaHeng1.GetComponent<MeshRenderer>().material.SetTexture(StringTable.Get(32466), _Albedotexture);
+				HuaHeng1.GetComponent<MeshRenderer>().material.SetTexture(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(32466), _Albedotexture);
 				HuaHeng1.GetComponent<MeshRenderer>().material.color = new Color(0.5882353f, 0.5882353f, 0.5882353f, 1f);
-				gmeDingDi.GetComponent<MeshRenderer>().material.SetTexture(StringTable.Get(32466), _Albedotexture);
+				gmeDingDi.GetComponent<MeshRenderer>().material.SetTexture(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(32466), _Albedotexture);
 				gmeDingDi.GetComponent<MeshRenderer>().material.color = new Color(0.5882353f, 0.5882353f, 0.5882353f, 1f);
 				// This uses a looser 0.01 margin than the 0.001 used when the tweens started. A
 				// nail dipped between the two gets the head texture without the head tweens.
 				if (Dot2.transform.position.y - Dot3.transform.position.y > -0.01f)
 				{
-					gmeDingMao.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetTexture(StringTable.Get(32466), _Albedotexture);
+					gmeDingMao.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetTexture(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(32466), _Albedotexture);
 					gmeDingMao.transform.GetChild(0).GetComponent<MeshRenderer>().material.color = new Color(0.5882353f, 0.5882353f, 0.5882353f, 1f);
 				}
 				Hstate = 3;
@@ -253,22 +253,22 @@ public class chm_chu_051_DingZi : MonoBehaviour
 	{
 		// Every tween runs 3 seconds and feeds a callback below on this object. Shaft and tip
 		// always change; the head only when isTrue.
-		iTween.ValueTo(base.gameObject, iTween.Hash(StringTable.Get(72568), HuaHeng1.GetComponent<MeshRenderer>().material.color, StringTable.Get(72580), new Color(0.40784314f, 0.2f, 0.1254902f, 1f), StringTable.Get(72302), 3, StringTable.Get(72548), StringTable.Get(97918)));
-		iTween.ValueTo(base.gameObject, iTween.Hash(StringTable.Get(72568), HuaHeng1.GetComponent<MeshRenderer>().material.GetFloat(StringTable.Get(23226)), StringTable.Get(72580), _Metallic, StringTable.Get(72302), 3, StringTable.Get(72548), StringTable.Get(99372)));
-		iTween.ValueTo(base.gameObject, iTween.Hash(StringTable.Get(72568), HuaHeng1.GetComponent<MeshRenderer>().material.GetFloat(StringTable.Get(23248)), StringTable.Get(72580), _Smoothness, StringTable.Get(72302), 3, StringTable.Get(72548), StringTable.Get(99398)));
-		iTween.ValueTo(base.gameObject, iTween.Hash(StringTable.Get(72568), HuaHeng1.GetComponent<MeshRenderer>().material.GetColor(StringTable.Get(99168)), StringTable.Get(72580), _Emission, StringTable.Get(72302), 3, StringTable.Get(72548), StringTable.Get(99428)));
-		iTween.ValueTo(base.gameObject, iTween.Hash(StringTable.Get(72568), gmeDingDi.GetComponent<MeshRenderer>().material.color, StringTable.Get(72580), new Color(0.40784314f, 0.2f, 0.1254902f, 1f), StringTable.Get(72302), 3, StringTable.Get(72548), StringTable.Get(99464)));
-		iTween.ValueTo(base.gameObject, iTween.Hash(StringTable.Get(72568), gmeDingDi.GetComponent<MeshRenderer>().material.GetFloat(StringTable.Get(23226)), StringTable.Get(72580), _Metallic, StringTable.Get(72302), 3, StringTable.Get(72548), StringTable.Get(99486)));
-		iTween.ValueTo(base.gameObject, iTween.Hash(StringTable.Get(72568), gmeDingDi.GetComponent<MeshRenderer>().material.GetFloat(StringTable.Get(23248)), StringTable.Get(72580), _Smoothness, StringTable.Get(72302), 3, StringTable.Get(72548), StringTable.Get(99526)));
-		iTween.ValueTo(base.gameObject, iTween.Hash(StringTable.Get(72568), gmeDingDi.GetComponent<MeshRenderer>().material.GetColor(StringTable.Get(99168)), StringTable.Get(72580), _Emission, StringTable.Get(72302), 3, StringTable.Get(72548), StringTable.Get(99570)));
+		iTween.ValueTo(base.gameObject, iTween.Hash(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72568), HuaHeng1.GetComponent<MeshRenderer>().material.color, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72580), new Color(0.40784314f, 0.2f, 0.1254902f, 1f), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72302), 3, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72548), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(97918)));
+		iTween.ValueTo(base.gameObject, iTween.Hash(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72568), HuaHeng1.GetComponent<MeshRenderer>().material.GetFloat(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23226)), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72580), _Metallic, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72302), 3, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72548), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99372)));
+		iTween.ValueTo(base.gameObject, iTween.Hash(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72568), HuaHeng1.GetComponent<MeshRenderer>().material.GetFloat(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23248)), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72580), _Smoothness, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72302), 3, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72548), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99398)));
+		iTween.ValueTo(base.gameObject, iTween.Hash(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72568), HuaHeng1.GetComponent<MeshRenderer>().material.GetColor(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99168)), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72580), _Emission, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72302), 3, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72548), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99428)));
+		iTween.ValueTo(base.gameObject, iTween.Hash(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72568), gmeDingDi.GetComponent<MeshRenderer>().material.color, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72580), new Color(0.40784314f, 0.2f, 0.1254902f, 1f), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72302), 3, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72548), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99464)));
+		iTween.ValueTo(base.gameObject, iTween.Hash(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72568), gmeDingDi.GetComponent<MeshRenderer>().material.GetFloat(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23226)), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72580), _Metallic, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72302), 3, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72548), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99486)));
+		iTween.ValueTo(base.gameObject, iTween.Hash(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72568), gmeDingDi.GetComponent<MeshRenderer>().material.GetFloat(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23248)), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72580), _Smoothness, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72302), 3, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72548), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99526)));
+		iTween.ValueTo(base.gameObject, iTween.Hash(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72568), gmeDingDi.GetComponent<MeshRenderer>().material.GetColor(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99168)), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72580), _Emission, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72302), 3, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72548), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99570)));
 		if (!isTrue)
 		{
 			return;
 		}
-		iTween.ValueTo(base.gameObject, iTween.Hash(StringTable.Get(72568), gmeDingMao.transform.GetChild(0).GetComponent<MeshRenderer>().material.color, StringTable.Get(72580), new Color(0.40784314f, 0.2f, 0.1254902f, 1f), StringTable.Get(72302), 3, StringTable.Get(72548), StringTable.Get(99620)));
-		iTween.ValueTo(base.gameObject, iTween.Hash(StringTable.Get(72568), gmeDingMao.transform.GetChild(0).GetComponent<MeshRenderer>().material.GetFloat(StringTable.Get(23226)), StringTable.Get(72580), _Metallic, StringTable.Get(72302), 3, StringTable.Get(72548), StringTable.Get(99644)));
-		iTween.ValueTo(base.gameObject, iTween.Hash(StringTable.Get(72568), gmeDingMao.transform.GetChild(0).GetComponent<MeshRenderer>().material.GetFloat(StringTable.Get(23248)), StringTable.Get(72580), _Smoothness, StringTable.Get(72302), 3, StringTable.Get(72548), StringTable.Get(99686)));
-		iTween.ValueTo(base.gameObject, iTween.Hash(StringTable.Get(72568), gmeDingMao.transform.GetChild(0).GetComponent<MeshRenderer>().material.GetColor(StringTable.Get(99168)), StringTable.Get(72580), _Emission, StringTable.Get(72302), 3, StringTable.Get(72548), StringTable.Get(99732)));
+		iTween.ValueTo(base.gameObject, iTween.Hash(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72568), gmeDingMao.transform.GetChild(0).GetComponent<MeshRenderer>().material.color, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72580), new Color(0.40784314f, 0.2f, 0.1254902f, 1f), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72302), 3, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72548), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99620)));
+		iTween.ValueTo(base.gameObject, iTween.Hash(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72568), gmeDingMao.transform.GetChild(0).GetComponent<MeshRenderer>().material.GetFloat(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23226)), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72580), _Metallic, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72302), 3, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72548), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99644)));
+		iTween.ValueTo(base.gameObject, iTween.Hash(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72568), gmeDingMao.transform.GetChild(0).GetComponent<MeshRenderer>().material.GetFloat(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23248)), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72580), _Smoothness, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72302), 3, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72548), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99686)));
+		iTween.ValueTo(base.gameObject, iTween.Hash(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72568), gmeDingMao.transform.GetChild(0).GetComponent<MeshRenderer>().material.GetColor(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99168)), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72580), _Emission, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72302), 3, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72548), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99732)));
 	}
 
 	/// <summary>
@@ -281,17 +281,17 @@ public class chm_chu_051_DingZi : MonoBehaviour
 
 	private void funMetallic(float value)
 	{
-		HuaHeng1.GetComponent<MeshRenderer>().material.SetFloat(StringTable.Get(23226), value);
+		HuaHeng1.GetComponent<MeshRenderer>().material.SetFloat(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23226), value);
 	}
 
 	private void funGlossiness(float value)
 	{
-		HuaHeng1.GetComponent<MeshRenderer>().material.SetFloat(StringTable.Get(23248), value);
+		HuaHeng1.GetComponent<MeshRenderer>().material.SetFloat(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23248), value);
 	}
 
 	private void funEmissionColor(Color value)
 	{
-		HuaHeng1.GetComponent<MeshRenderer>().material.SetColor(StringTable.Get(99168), value);
+		HuaHeng1.GetComponent<MeshRenderer>().material.SetColor(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99168), value);
 	}
 
 	private void funDingMao(Color value)
@@ -301,17 +301,17 @@ public class chm_chu_051_DingZi : MonoBehaviour
 
 	private void funDingMao_Metallic(float value)
 	{
-		gmeDingMao.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetFloat(StringTable.Get(23226), value);
+		gmeDingMao.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetFloat(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23226), value);
 	}
 
 	private void funDingMao_Glossiness(float value)
 	{
-		gmeDingMao.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetFloat(StringTable.Get(23248), value);
+		gmeDingMao.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetFloat(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23248), value);
 	}
 
 	private void funDingMao_EmissionColor(Color value)
 	{
-		gmeDingMao.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetColor(StringTable.Get(99168), value);
+		gmeDingMao.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetColor(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99168), value);
 	}
 
 	private void funDingZi(Color value)
@@ -321,17 +321,17 @@ public class chm_chu_051_DingZi : MonoBehaviour
 
 	private void funDingZi_Metallic(float value)
 	{
-		gmeDingDi.GetComponent<MeshRenderer>().material.SetFloat(StringTable.Get(23226), value);
+		gmeDingDi.GetComponent<MeshRenderer>().material.SetFloat(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23226), value);
 	}
 
 	private void funDingZi_Glossiness(float value)
 	{
-		gmeDingDi.GetComponent<MeshRenderer>().material.SetFloat(StringTable.Get(23248), value);
+		gmeDingDi.GetComponent<MeshRenderer>().material.SetFloat(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23248), value);
 	}
 
 	private void funDingZi_EmissionColor(Color value)
 	{
-		gmeDingDi.GetComponent<MeshRenderer>().material.SetColor(StringTable.Get(99168), value);
+		gmeDingDi.GetComponent<MeshRenderer>().material.SetColor(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99168), value);
 	}
 
 	public void UpdateLinkByPropertys()
@@ -352,13 +352,13 @@ public class chm_chu_051_DingZi : MonoBehaviour
 	/// </summary>
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer(StringTable.Get(482)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) && Lab3D.mouseState == 1)
 		{
 			return;
 		}
 		foreach (Lab3D.LinkedTo current in labObj.linkedTos)
 		{
-			if (current.linkType != StringTable.Get(648))
+			if (current.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
 			{
 				// While attached, the nail is kinematic, takes a fixed pose offset from its
 				// holder, and has its collider off so it cannot push against it.
@@ -371,7 +371,7 @@ public class chm_chu_051_DingZi : MonoBehaviour
 			}
 			// A plain contact only aligns z with the other object, and only on the drag layer or
 			// when it is the nail's single link.
-			if (labObj.gmeObj.layer != LayerMask.NameToLayer(StringTable.Get(482)) && labObj.linkedTos.Count != 1)
+			if (labObj.gmeObj.layer != LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) && labObj.linkedTos.Count != 1)
 			{
 				continue;
 			}

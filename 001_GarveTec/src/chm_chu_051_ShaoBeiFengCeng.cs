@@ -525,6 +525,8 @@ public partial class chm_chu_051_ShaoBeiFengCeng : MonoBehaviour {
 		LabRongQi.PSXiuZheng(labObj.labRongQi.psFennerelDianTypeB, labObj, gmePSFennerelDianTypeB.transform.localPosition, 2);
 	}
 	//==========================
+	// The beaker offers no link-by points of its own, so there is nothing to refresh here.
+	public void UpdateLinkByPropertys() { }
 	public void UpdateLinkToPropertys()
 	{
 		// Every link property takes the current world position. Each local offset is ignored.

@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 
 public partial class chm_chu_051_ShiGuan : MonoBehaviour
 {
+	Vector3 backupPosition, backupeulerAngles;
 
 	private GameObject gmeBody;
 	private GameObject linkToCenter;

@@ -41,16 +41,16 @@ public class chm_chu_052_S : MonoBehaviour
 
     void Start()
     {
-        Lab3D.currentSceneName = EncryptedStrings.Get(104868);
-        Lab3D.currentSceneTitleName = EncryptedStrings.Get(104894);
-        Lab3D.currentSceneNotesName = EncryptedStrings.Get(104926);
-        Lab3D.titleNamePY = EncryptedStrings.Get(105012);
+        Lab3D.currentSceneName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(104868);
+        Lab3D.currentSceneTitleName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(104894);
+        Lab3D.currentSceneNotesName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(104926);
+        Lab3D.titleNamePY = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(105012);
 
         Lab3D.labScene.backGroundColor1 = new Color(80 / 255f, 80 / 255f, 80 / 255f, 255 / 255f);
         Lab3D.labScene.initfieldOfView1 = 60;
         Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.13f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.1f, 0);
-        Lab3D.labScene.initCamrea(GameObject.Find(EncryptedStrings.Get(238)).GetComponent<Camera>());
+        Lab3D.labScene.initCamrea(GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(238)).GetComponent<Camera>());
 
         // Each vessel is matched by its GameObject, and its starting reagents are added once here.
         foreach (LabObject a in Lab3D.labObjs)
@@ -58,31 +58,31 @@ public class chm_chu_052_S : MonoBehaviour
             if (a.gmeObj == gmeShiGuan4)
             {
                 labShiGuan4 = a as LabObjectChem;
-                labShiGuan4.chemContainer.AddYP(EncryptedStrings.Get(92610), 0.1f);
+                labShiGuan4.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(92610), 0.1f);
             }
             if (a.gmeObj == gmeShiGuan5)
             {
                 labShiGuan5 = a as LabObjectChem;
-                labShiGuan5.chemContainer.AddYP_By_g(EncryptedStrings.Get(45688), 3);
+                labShiGuan5.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(45688), 3);
             }
             if (a.gmeObj == gmeXiKouPing)
             {
                 labXiKouPing = a as LabObjectChem;
-                labXiKouPing.chemContainer.AddYP_By_g(EncryptedStrings.Get(82378), 20);
-                labXiKouPing.chemContainer.AddYP_By_g(EncryptedStrings.Get(29556), 100);
+                labXiKouPing.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(82378), 20);
+                labXiKouPing.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 100);
                 labXiKouPing.labRongQi.speedXiShuQD = 0.7f;
             }
             if (a.gmeObj == gmeXiKouPing1)
             {
                 labXiKouPing1 = a as LabObjectChem;
-                labXiKouPing1.chemContainer.AddYP(EncryptedStrings.Get(84184), 0.53f);
-                labXiKouPing1.chemContainer.AddYP(EncryptedStrings.Get(29556), 5);
+                labXiKouPing1.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(84184), 0.53f);
+                labXiKouPing1.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 5);
             }
             if (a.gmeObj == gmeXiKouPing2)
             {
                 labXiKouPing2 = a as LabObjectChem;
-                labXiKouPing2.chemContainer.AddYP(EncryptedStrings.Get(98780), 0.53f);
-                labXiKouPing2.chemContainer.AddYP(EncryptedStrings.Get(29556), 5);
+                labXiKouPing2.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(98780), 0.53f);
+                labXiKouPing2.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 5);
             }
             if (a.gmeObj == gmeShaoBeiDiGuan)
             {
@@ -96,8 +96,8 @@ public class chm_chu_052_S : MonoBehaviour
         }
 
         // Both lights are looked up under qiCai_1, and both start off until a connection is seen.
-        pointLight_1 = Lab3D.GetChildGameObjectByName(qiCai_1, EncryptedStrings.Get(94972)).GetComponent<Light>();
-        pointLight_2 = Lab3D.GetChildGameObjectByName(qiCai_1, EncryptedStrings.Get(94996)).GetComponent<Light>();
+        pointLight_1 = Lab3D.GetChildGameObjectByName(qiCai_1, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(94972)).GetComponent<Light>();
+        pointLight_2 = Lab3D.GetChildGameObjectByName(qiCai_1, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(94996)).GetComponent<Light>();
         pointLight_1.enabled = false;
         pointLight_2.enabled = false;
     }
@@ -173,6 +173,6 @@ public class chm_chu_052_S : MonoBehaviour
     {
         Lab3D.Init1();
         Lab3D.RemoveAllLinkeds();
-        SceneManager.LoadScene(EncryptedStrings.Get(104868));
+        SceneManager.LoadScene(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(104868));
     }
 }

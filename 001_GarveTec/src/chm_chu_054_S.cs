@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
 
 public class chm_chu_054_S : MonoBehaviour {
     public GameObject gmeShiGuanZhiJia;

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
-using DG.Tweening.Core.Easing;
 
 public class chm_chu_059_YaoShao : MonoBehaviour {
 	private GameObject gmeObjMain;

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class chm_chu_059_YouMa_S : MonoBehaviour
 {
+	Vector3 ys;
 
 	//Picture.
 	public GameObject imag;

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
-using UnityEngine.Networking;
-using DG.Tweening;
 
 /// <summary>
 /// Sets up one lab scene: camera, background, scene titles and the starting chemicals, dissolving
@@ -36,11 +34,11 @@ public class chm_chu_060_S : MonoBehaviour
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0f, 0.1f, 0f);
         Lab3D.labScene.initfieldOfView1 = 60f;
         Lab3D.labScene.backGroundColor1 = new Color(80f / 255f, 80f / 255f, 80f / 255f, 1f);
-        Lab3D.labScene.initCamrea(GameObject.Find(StringTable.Get(238)).GetComponent<Camera>(), 1);
-        Lab3D.currentSceneName = StringTable.Get(100606);
-        Lab3D.currentSceneTitleName = StringTable.Get(100632);
-        Lab3D.currentSceneNotesName = StringTable.Get(100650);
-        Lab3D.titleNamePY = StringTable.Get(100736);
+        Lab3D.labScene.initCamrea(GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(238)).GetComponent<Camera>(), 1);
+        Lab3D.currentSceneName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100606);
+        Lab3D.currentSceneTitleName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100632);
+        Lab3D.currentSceneNotesName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100650);
+        Lab3D.titleNamePY = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100736);
 
         // Each inspector field is matched against the registered lab objects by reference, so a
         // field that matches none leaves its Lab reference null.
@@ -50,7 +48,7 @@ public class chm_chu_060_S : MonoBehaviour
             {
                 LabShaoBei = (current as LabObjectChem);
                 // The beaker starts with 120 g of the chemical named by string 29556.
-                LabShaoBei.chemContainer.AddYP_By_g(StringTable.Get(29556), 120f);
+                LabShaoBei.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 120f);
                 LabShaoBei.labRongQi.speedXiShuQD = 3f;
             }
             if (current.gmeObj == gmeLianTong)
@@ -84,21 +82,21 @@ public class chm_chu_060_S : MonoBehaviour
                 LabLvZhiA.chemContainer.rongJieSpeed = 0.001f;
                 // The three papers hold 0.1 g, 0.5 g and 2 g of the same chemical, giving three
                 // amounts to compare.
-                LabLvZhiA.chemContainer.AddYP_By_g(StringTable.Get(22718), 0.1f);
+                LabLvZhiA.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(22718), 0.1f);
             }
             if (current.gmeObj == gmeLvZhiB)
             {
                 LabLvZhiB = (current as LabObjectChem);
                 LabLvZhiB.chemContainer.isDissolving = true;
                 LabLvZhiB.chemContainer.rongJieSpeed = 0.001f;
-                LabLvZhiB.chemContainer.AddYP_By_g(StringTable.Get(22718), 0.5f);
+                LabLvZhiB.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(22718), 0.5f);
             }
             if (current.gmeObj == gmeLvZhiC)
             {
                 LabLvZhiC = (current as LabObjectChem);
                 LabLvZhiC.chemContainer.isDissolving = true;
                 LabLvZhiC.chemContainer.rongJieSpeed = 0.001f;
-                LabLvZhiC.chemContainer.AddYP_By_g(StringTable.Get(22718), 2f);
+                LabLvZhiC.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(22718), 2f);
             }
             // Runs for every lab object, matched or not, and switches off every menu entry from
             // index 2 upward, so only the first two stay usable.
@@ -122,6 +120,6 @@ public class chm_chu_060_S : MonoBehaviour
     {
         Lab3D.RemoveAllLinkeds();
         Lab3D.Init1();
-        SceneManager.LoadScene(StringTable.Get(100606));
+        SceneManager.LoadScene(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100606));
     }
 }

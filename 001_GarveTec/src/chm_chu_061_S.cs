@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
-using UnityEngine.Networking;
-using DG.Tweening;
 
 /// <summary>
 /// Sets up the salt-dissolving scene and can pour salt into a beaker a little each frame while
@@ -36,11 +34,11 @@ public class chm_chu_061_S : MonoBehaviour
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0f, 0.1f, 0f);
         Lab3D.labScene.initfieldOfView1 = 60f;
         Lab3D.labScene.backGroundColor1 = new Color(80f / 255f, 80f / 255f, 80f / 255f, 1f);
-        Lab3D.labScene.initCamrea(GameObject.Find(StringTable.Get(238)).GetComponent<Camera>(), 1);
-        Lab3D.currentSceneName = StringTable.Get(100754);
-        Lab3D.currentSceneTitleName = StringTable.Get(100780);
-        Lab3D.currentSceneNotesName = StringTable.Get(100816);
-        Lab3D.titleNamePY = StringTable.Get(100902);
+        Lab3D.labScene.initCamrea(GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(238)).GetComponent<Camera>(), 1);
+        Lab3D.currentSceneName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100754);
+        Lab3D.currentSceneTitleName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100780);
+        Lab3D.currentSceneNotesName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100816);
+        Lab3D.titleNamePY = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100902);
 
         foreach (LabObject current in Lab3D.labObjs)
         {
@@ -48,7 +46,7 @@ public class chm_chu_061_S : MonoBehaviour
             {
                 LabShaoBei = (current as LabObjectChem);
                 // The beaker starts with 220 g, and its speedXiShuQD is 4 here instead of 3.
-                LabShaoBei.chemContainer.AddYP_By_g(StringTable.Get(29556), 220f);
+                LabShaoBei.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 220f);
                 LabShaoBei.labRongQi.speedXiShuQD = 4f;
             }
             if (current.gmeObj == gmeShaoBeiA)
@@ -74,7 +72,7 @@ public class chm_chu_061_S : MonoBehaviour
             if (current.gmeObj == gmeGuanKouPing)
             {
                 LabGuanKouPing = (current as LabObjectChem);
-                LabGuanKouPing.chemContainer.AddYP_By_g(StringTable.Get(93002), 60f);
+                LabGuanKouPing.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(93002), 60f);
                 // The bottle's menu is switched off, so it skips the menu trimming below.
                 LabGuanKouPing.isMenuEnable = false;
             }
@@ -115,7 +113,7 @@ public class chm_chu_061_S : MonoBehaviour
             num2 = 5f - fAdded10g;
             isAddingA = false;
         }
-        ShaoBei.chemContainer.AddYP_By_g(StringTable.Get(93002), num2);
+        ShaoBei.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(93002), num2);
         // The counter moves by the full step, not the cut one, so it can end above 5. This only
         // matters after adding has stopped.
         fAdded10g += 5f * Time.deltaTime;
@@ -124,13 +122,13 @@ public class chm_chu_061_S : MonoBehaviour
             // The heap shrinks in step with the salt added: after 2 g its scale is (5 - 2) / 5 =
             // 0.6.
             float scaleY = (5f - fAdded10g) / 5f;
-            GameObject gameObject2 = Lab3D.GetChildGameObjectByName(gmeShaoB, StringTable.Get(100956));
+            GameObject gameObject2 = Lab3D.GetChildGameObjectByName(gmeShaoB, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100956));
             gameObject2.transform.localScale = new Vector3(scaleY, scaleY, scaleY);
         }
         else
         {
             // Once all 5 g are in, the heap object is hidden instead of being scaled to zero.
-            GameObject gameObject = Lab3D.GetChildGameObjectByName(gmeShaoB, StringTable.Get(100938));
+            GameObject gameObject = Lab3D.GetChildGameObjectByName(gmeShaoB, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100938));
             gameObject.SetActive(false);
         }
     }
@@ -150,17 +148,17 @@ public class chm_chu_061_S : MonoBehaviour
             num2 = 5f - fAdded20g;
             isAddingB = false;
         }
-        ShaoBei.chemContainer.AddYP_By_g(StringTable.Get(93002), num2);
+        ShaoBei.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(93002), num2);
         fAdded20g += 5f * Time.deltaTime;
         if (isAddingB)
         {
             float scaleY2 = (5f - fAdded20g) / 5f;
-            GameObject gameObject2 = Lab3D.GetChildGameObjectByName(gmeShaoB, StringTable.Get(100956));
+            GameObject gameObject2 = Lab3D.GetChildGameObjectByName(gmeShaoB, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100956));
             gameObject2.transform.localScale = new Vector3(scaleY2, scaleY2, scaleY2);
         }
         else
         {
-            GameObject gameObject = Lab3D.GetChildGameObjectByName(gmeShaoB, StringTable.Get(100938));
+            GameObject gameObject = Lab3D.GetChildGameObjectByName(gmeShaoB, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100938));
             gameObject.SetActive(false);
         }
     }
@@ -172,6 +170,6 @@ public class chm_chu_061_S : MonoBehaviour
     public void CXSY()
     {
         Lab3D.Init1();
-        SceneManager.LoadScene(StringTable.Get(100754));
+        SceneManager.LoadScene(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100754));
     }
 }

@@ -1,10 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 
 
 public partial class chm_chu_062_S : MonoBehaviour
 {
+    Vector3 _ShaoBeiH2O, _ShaoBeiB;
     public GameObject gmeShaoBeiA;
     public GameObject gmeShaoBeiB;
     public GameObject gmeShaoBeiH2O;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 
 /// <summary>
 /// Grinding component for two mortars: while inside one mortar's trigger and dragging, its

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
 
 public partial class chm_chu_065_S : MonoBehaviour
 {
+    Vector3 distance;
     public GameObject gmeHCl;
     public GameObject gmeH2SO4;
     private LabObjectChem labHCl;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.UI;
 
 public class chm_chu_066_BoLiBang : MonoBehaviour

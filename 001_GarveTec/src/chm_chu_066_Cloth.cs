@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 using System.Runtime.CompilerServices;
 
 public class chm_chu_066_Cloth : MonoBehaviour

@@ -652,6 +652,8 @@ public partial class chm_chu_067_FenCeng : MonoBehaviour {
 
         labObj.labMenu.screen2DCenterPosition = gmeScreen2DCenter.transform.position;
     }
+    // The vessel offers no link-by points of its own, so there is nothing to refresh here.
+    public void UpdateLinkByPropertys() { }
     public void UpdateLinkToPropertys()
     {
         foreach (Lab3D.LinkToProperty l in labObj.linkToPropertys)

@@ -1,10 +1,8 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System;
-using DG.Tweening;
 using JLSGUbWRWlHBPFk832;
 using UnityEngine.Rendering;
-using static UnityEngine.Mesh;
 
 public class chm_chu_068_S : MonoBehaviour
 {

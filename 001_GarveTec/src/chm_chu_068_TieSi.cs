@@ -2,6 +2,7 @@ using UnityEngine;
 
 
     public partial class chm_chu_068_TieSi : MonoBehaviour {
+        Vector3[] vertices;
         private Mesh mesh;
 
     public GameObject gmeIn;

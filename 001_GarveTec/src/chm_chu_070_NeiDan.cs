@@ -3,6 +3,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public partial class chm_chu_070_NeiDan : MonoBehaviour {
+    Vector3 backupPosition, backupeulerAngles;
 
     /// <summary>
     /// Body whose local scale sets initMeshScaleX and initMeshScaleY, so every mesh step in Start

@@ -1,10 +1,10 @@
 using UnityEngine;
-using DG.Tweening;
 using Random = UnityEngine.Random;
 using System;
 
 public partial class chm_chu_070_QiNang : MonoBehaviour
 {
+    Vector3 SwitchPos;
     /// <summary>
     /// Inner container paired with this bag. Start() matches it to a registered LabObjectChem by
     /// GameObject, and Update() dereferences the match every frame, so it must be registered by

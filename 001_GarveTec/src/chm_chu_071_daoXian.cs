@@ -1,5 +1,4 @@
 using System;
-using DG.Tweening;
 using UnityEngine;
 
 public class chm_chu_071_daoXian : MonoBehaviour

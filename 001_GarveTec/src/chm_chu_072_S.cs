@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
 
 /// <summary>
 /// Scene setup for this lab step. Start overwrites the shared Lab3D scene text and camera, then

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 using UnityEngine.SceneManagement;
 
 public class chm_chu_075_S : MonoBehaviour {

@@ -4,6 +4,8 @@ using UnityEngine.SceneManagement;
 
 public partial class chm_chu_076_TieDing : MonoBehaviour
 {
+	Vector3[] vertices;
+	Vector3 direct;
 	private Mesh mesh;
 
 	public GameObject gmeIn;

@@ -3,6 +3,7 @@ using UnityEngine.UI;
 
 public partial class chm_chu_081_YanBoBang_S : MonoBehaviour
 {
+	Vector3 oldPos, newPos;
 
 	private GameObject gmeBody;
 	//rong qi xin xi

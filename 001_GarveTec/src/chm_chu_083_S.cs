@@ -20,6 +20,7 @@ public partial class chm_chu_083_S : MonoBehaviour
 
 	private bool isHaveQiPao;
 	private List<GameObject> allgameobject = new List<GameObject>(10);
+	private List<Vector3> _V3 = new List<Vector3>();
 	private List<Quaternion> _Quaternion = new List<Quaternion>();
 	private int i;
 

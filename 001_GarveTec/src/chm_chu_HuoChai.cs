@@ -1,6 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
-using BNG;
 
 public class chm_chu_HuoChai : MonoBehaviour
 {

@@ -1,8 +1,9 @@
 using UnityEngine;
-using DG.Tweening;
 using UnityEngine.SceneManagement;
 
 public partial class chm_chu_MuTiao : MonoBehaviour {
+    Vector3 backupPosition, backupeulerAngles;
+    Vector3 OldPos;
     public Material Huox;
     public GameObject gmeHuoXin;
     public GameObject gmeBodyCube;

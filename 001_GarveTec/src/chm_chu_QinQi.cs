@@ -1,4 +1,3 @@
-using DaVikingCode.AssetBundles;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;

@@ -506,7 +506,10 @@ public partial class chm_chu_SGTC : MonoBehaviour
 
 	private int _Xstate;
 
-	private float[] _Distance;
+	private System.Collections.Generic.List<Vector3> LinkByCenter = new System.Collections.Generic.List<Vector3>();
+	private Vector3 _my, _oldMousePosition, _chaMousePosition, _old, _cha, _hit;
+	private Vector3[] _LinkByCenter = new Vector3[6];
+	private float[] _Distance = new float[6];
 
 	public int minRotation;
 

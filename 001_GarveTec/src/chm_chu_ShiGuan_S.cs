@@ -1,8 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 
 public partial class chm_chu_ShiGuan_S : MonoBehaviour {//模型
+    Vector3 backupPosition, backupeulerAngles;
     GameObject gmeBody;
     GameObject linkToCenter;
     GameObject linkByCenterShiGuanKou;

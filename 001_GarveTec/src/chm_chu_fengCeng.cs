@@ -1,9 +1,10 @@
-using Lab3D;
+using static Lab3D;
 using UnityEngine;
 using UnityEngine.Rendering;
 
 public partial class chm_chu_fengCeng : MonoBehaviour
 {
+	Vector3 backupPosition, backupeulerAngles;
 	private GameObject gmeBody;
 
 	private GameObject linkToCenter;
@@ -67,52 +68,52 @@ public partial class chm_chu_fengCeng : MonoBehaviour
 	/// </summary>
 	private void Awake()
 	{
-		gmeBody = Lab3D.Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47154));
-		gmePSQiPaoTypeA = Lab3D.Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29574));
-		gmePSQiPaoTypeB = Lab3D.Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29614));
-		gmePSFennerelDianTypeA = Lab3D.Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29654));
-		gmePSFennerelDianTypeB = Lab3D.Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29700));
-		linkToCenter = Lab3D.Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(20242));
-		linkByCenterShiGuanKou = Lab3D.Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47182));
-		gmeRongQi = Lab3D.Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(92170));
+		gmeBody = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47154));
+		gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29574));
+		gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29614));
+		gmePSFennerelDianTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29654));
+		gmePSFennerelDianTypeB = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29700));
+		linkToCenter = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(20242));
+		linkByCenterShiGuanKou = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47182));
+		gmeRongQi = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(92170));
 		if (base.gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47252)))
 		{
 			mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47282);
 			fml = 6.28f;
-			base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47296) + Lab3D.Lab3D.ObjNameNO++;
+			base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47296) + Lab3D.ObjNameNO++;
 		}
 		else if (base.gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47326)))
 		{
 			mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47356);
 			fml = 10.85f;
-			base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47370) + Lab3D.Lab3D.ObjNameNO++;
+			base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47370) + Lab3D.ObjNameNO++;
 		}
 		else if (base.gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47400)))
 		{
 			mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47432);
 			fml = 21.2f;
-			base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47448) + Lab3D.Lab3D.ObjNameNO++;
+			base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47448) + Lab3D.ObjNameNO++;
 		}
 		else if (base.gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47480)))
 		{
 			mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47512);
 			fml = 36.6f;
-			base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47528) + Lab3D.Lab3D.ObjNameNO++;
+			base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47528) + Lab3D.ObjNameNO++;
 		}
 		else if (base.gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47560)))
 		{
 			mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47592);
 			fml = 50.24f;
-			base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47608) + Lab3D.Lab3D.ObjNameNO++;
+			base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47608) + Lab3D.ObjNameNO++;
 		}
 		else if (base.gameObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47640)))
 		{
 			mlType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47672);
 			fml = 98.125f;
-			base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47688) + Lab3D.Lab3D.ObjNameNO++;
+			base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47688) + Lab3D.ObjNameNO++;
 		}
-		gmeLiquidMesh = Lab3D.Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29774));
-		gmeGasMesh = Lab3D.Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29798));
+		gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29774));
+		gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29798));
 		Vector3 localScale = gmeBody.transform.localScale;
 		// These scale factors are measured against the largest model, whose body is 0.024 by
 		// 0.02146. A body of that size gives 1.
@@ -121,19 +122,19 @@ public partial class chm_chu_fengCeng : MonoBehaviour
 		initMeshScaleY = localScale2.y / 0.02146f;
 		// Volume scale is relative to the 98.125 ml size. Example: the 6.28 ml size gives 0.064.
 		initmlScale = fml / 98.125f;
-		gmeSolidMesh = Lab3D.Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29816));
-		gmeSolidMeshFenMo = Lab3D.Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29838));
+		gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29816));
+		gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29838));
 		gmeSolidMeshKeLi = new GameObject[10];
 		for (int i = 0; i < 10; i++)
 		{
-			gmeSolidMeshKeLi[i] = Lab3D.Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29870) + i);
+			gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29870) + i);
 		}
 		labObj = new LabObjectChem();
 		labObj.gmeObj = base.gameObject;
 		labObj.name = base.gameObject.name;
 		// ObjNameNO was advanced once by the rename above, so subtracting 1 recovers the number
 		// just given out.
-		labObj.showName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47720) + (Lab3D.Lab3D.ObjNameNO - 1);
+		labObj.showName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47720) + (Lab3D.ObjNameNO - 1);
 		labObj.parentName = string.Empty;
 		labObj.chemContainer.labObj = labObj;
 		if (mlType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47282))
@@ -195,8 +196,8 @@ public partial class chm_chu_fengCeng : MonoBehaviour
 		labObj.limitPXType = 2;
 		labObj.limitPYType = 2;
 		labObj.limitPZType = 2;
-		labObj.limitMinPosition = new Vector3(Lab3D.Lab3D.labScene.desktopMin.x + halfR, Lab3D.Lab3D.labScene.desktopMin.y, Lab3D.Lab3D.labScene.desktopMin.z + halfR);
-		labObj.limitMaxPosition = new Vector3(Lab3D.Lab3D.labScene.desktopMax.x - halfR, Lab3D.Lab3D.labScene.desktopMax.y, Lab3D.Lab3D.labScene.desktopMax.z - halfR);
+		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + halfR, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + halfR);
+		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - halfR, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - halfR);
 		labObj.limitEXType = 1;
 		labObj.limitEYType = 1;
 		labObj.limitEZType = 0;
@@ -211,7 +212,7 @@ public partial class chm_chu_fengCeng : MonoBehaviour
 		labObj.limitMinAngleVelocity = Vector3.zero;
 		LinkByProperty linkByProperty = new LinkByProperty();
 		labObj.linkByPropertys.Add(linkByProperty);
-		Lab3D.Lab3D.AddTCBoxA(labObj, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(20242));
+		Lab3D.AddTCBoxA(labObj, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(20242));
 		// intDates[0] holds the preset tilt angle that Update applies. It starts at 0, which is
 		// upright.
 		labObj.intDates.Add(0);
@@ -240,13 +241,13 @@ public partial class chm_chu_fengCeng : MonoBehaviour
 		labObj.labMenu.strMenu[8] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19292);
 		labObj.labMenu.iMenuState[8] = 2;
 		labObj.settingDialogName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30550);
-		Lab3D.Lab3D.labObjs.Add(labObj);
+		Lab3D.labObjs.Add(labObj);
 	}
 
 	private void Start()
 	{
 		psParticleSteam.Stop();
-		labotherShiGuan = Lab3D.Lab3D.FindLabObjectByGameObject(gmeshiguan) as LabObjectChem;
+		labotherShiGuan = Lab3D.FindLabObjectByGameObject(gmeshiguan) as LabObjectChem;
 		labObj.labRongQi.HRCount = 10;
 		labObj.labRongQi.degStep = 3f;
 		labObj.labRongQi.HRStep = new float[labObj.labRongQi.HRCount, 2];
@@ -385,7 +386,7 @@ public partial class chm_chu_fengCeng : MonoBehaviour
 					// While resting on that linked object the capacity is fixed at 1.5E-05 m³,
 					// which is 15 ml after the 1E-06 scale used in Start.
 					labObj.chemContainer.fMaxV = 1.5E-05f;
-					LabObject labObject = Lab3D.Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
+					LabObject labObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 					if (labObject != null)
 					{
 						// 0.00349 lifts the layer just above the linked object; the tube's bottom
@@ -459,7 +460,7 @@ public partial class chm_chu_fengCeng : MonoBehaviour
 		labObj.chemContainer.isMiFeng = false;
 		for (int s = 0; s < labObj.linkedBys.Count; s++)
 		{
-			LabObject linkedObject = Lab3D.Lab3D.FindLabObjectByGuid(labObj.linkedBys[s].linkByGuid);
+			LabObject linkedObject = Lab3D.FindLabObjectByGuid(labObj.linkedBys[s].linkByGuid);
 			if (linkedObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18452)) && linkedObject.linkedBys.Count > 0)
 			{
 				if (Vector3.Distance(linkByCenterShiGuanKou.transform.position, linkedObject.gmeObj.transform.position) < 0.001f)
@@ -578,7 +579,7 @@ public partial class chm_chu_fengCeng : MonoBehaviour
 		// While layer 482 is active and the mouse state is 1, physics is held: no gravity, asleep,
 		// velocity zeroed. In every other frame horizontal velocity is cleared and only the fall
 		// speed is kept.
-		if (base.gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) && Lab3D.Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) && Lab3D.mouseState == 1)
 		{
 			if ((Object)labObj.gmeObj.GetComponent<Rigidbody>() != (Object)null)
 			{
@@ -596,7 +597,7 @@ public partial class chm_chu_fengCeng : MonoBehaviour
 			Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
 			rigidbody.velocity = new Vector3(0f, rigidbody.velocity.y, 0f);
 		}
-		if (Lab3D.Lab3D.isAlwaysShowShadow || base.gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)))
+		if (Lab3D.isAlwaysShowShadow || base.gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)))
 		{
 			gmeBody.GetComponent<Renderer>().shadowCastingMode = ShadowCastingMode.On;
 		}

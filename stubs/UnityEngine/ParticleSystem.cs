@@ -102,12 +102,14 @@ namespace UnityEngine
             public bool enabled { get { return ps.enableEmission; } set { ps.enableEmission = value; } }
             public MinMaxCurve rate { get { return ps.emissionRate; } set { ps.emissionRate = value.constant; } }
             public MinMaxCurve rateOverTime { get { return ps.emissionRate; } set { ps.emissionRate = value.constant; } }
+            public ParticleSystemEmissionType type { get { return ps.emissionType; } set { ps.emissionType = value; } }
         }
         public struct ShapeModule
         {
             readonly ParticleSystem ps;
             internal ShapeModule(ParticleSystem ps) { this.ps = ps; }
             public float radius { get { return ps.shapeRadius; } set { ps.shapeRadius = value; } }
+            public Mesh mesh { get { return ps.shapeMesh; } set { ps.shapeMesh = value; } }
         }
         public struct VelocityOverLifetimeModule
         {
@@ -131,7 +133,10 @@ namespace UnityEngine
             public float remainingLifetime { get; set; }
             public Color32 startColor { get; set; }
             public float rotation { get; set; }
+            public float GetCurrentSize(ParticleSystem system) { return startSize; }
         }
+        internal ParticleSystemEmissionType emissionType;
+        internal Mesh shapeMesh;
     }
 
     public struct ParticleCollisionEvent
@@ -150,4 +155,6 @@ namespace UnityEngine
             return 0;
         }
     }
+
+    public enum ParticleSystemEmissionType { Time, Distance }
 }

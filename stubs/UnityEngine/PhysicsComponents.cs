@@ -2,7 +2,7 @@
 // no simulation runs.
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse = 1, VelocityChange = 2 }
+    public enum ForceMode { Force, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
     public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126 }
     public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic, ContinuousSpeculative }
 
@@ -67,6 +67,15 @@ namespace UnityEngine
         }
         public void MovePosition(Vector3 position) { transform.position = position; }
         public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
+        {
+            // Pushes away from a centre lowered by upwardsModifier; the push fades to nothing at the radius.
+            Vector3 away = transform.position - (explosionPosition - Vector3.up * upwardsModifier);
+            float distance = Vector3.Distance(transform.position, explosionPosition);
+            if (explosionRadius > 0f && distance > explosionRadius) return;
+            float falloff = explosionRadius > 0f ? 1f - distance / explosionRadius : 1f;
+            AddForce(away.normalized * explosionForce * falloff, mode);
+        }
     }
 
     public struct ContactPoint

@@ -49,6 +49,8 @@ namespace UnityEngine
         public bool HasProperty(string name) { return properties.ContainsKey(name); }
         public void EnableKeyword(string keyword) { properties["#" + keyword] = true; }
         public void DisableKeyword(string keyword) { properties.Remove("#" + keyword); }
+        public void SetTextureScale(string name, Vector2 value) { properties[name + "_ST.scale"] = value; }
+        public void SetTextureOffset(string name, Vector2 value) { properties[name + "_ST.offset"] = value; }
     }
 
     public class Renderer : Component
@@ -188,4 +190,6 @@ namespace UnityEngine
         public LightType type { get; set; } = LightType.Point;
         public LightShadows shadows { get; set; }
     }
+
+    public class SpriteRenderer : Renderer { }
 }
