@@ -65,17 +65,14 @@ namespace UnityEngine
             float m = mode == ForceMode.Force || mode == ForceMode.Impulse ? mass : 1f;
             velocity += force * (dt / m);
         }
-        public void MovePosition(Vector3 position) { transform.position = position; }
-        public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
         {
-            // Pushes away from a centre lowered by upwardsModifier; the push fades to nothing at the radius.
-            Vector3 away = transform.position - (explosionPosition - Vector3.up * upwardsModifier);
-            float distance = Vector3.Distance(transform.position, explosionPosition);
-            if (explosionRadius > 0f && distance > explosionRadius) return;
-            float falloff = explosionRadius > 0f ? 1f - distance / explosionRadius : 1f;
-            AddForce(away.normalized * explosionForce * falloff, mode);
+            Vector3 d = transform.position - explosionPosition;
+            float falloff = explosionRadius > 0f ? Mathf.Clamp01(1f - d.magnitude / explosionRadius) : 1f;
+            AddForce((d.normalized + Vector3.up * upwardsModifier).normalized * explosionForce * falloff, mode);
         }
+        public void MovePosition(Vector3 position) { transform.position = position; }
+        public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
     }
 
     public struct ContactPoint
