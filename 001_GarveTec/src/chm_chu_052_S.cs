@@ -50,7 +50,7 @@ public class chm_chu_052_S : MonoBehaviour
         Lab3D.labScene.initfieldOfView1 = 60;
         Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.13f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.1f, 0);
-        Lab3D.labScene.initCamrea(GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(238)).GetComponent<Camera>());
+        Lab3D.labScene.initCamrea(GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(238)).GetComponent<Camera>(), 1);
 
         // Each vessel is matched by its GameObject, and its starting reagents are added once here.
         foreach (LabObject a in Lab3D.labObjs)

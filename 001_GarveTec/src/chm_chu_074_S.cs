@@ -1,5 +1,4 @@
 using JLSGUbWRWlHBPFk832;
-using LabMassiveData;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -56,7 +56,7 @@ public class chm_chu_lazhu_006 : MonoBehaviour {
 
         atb = new Lab3D.LinkToProperty();
         atb.linkType = "ZhuXing";
-        atb.linkNameSW = true;
+        atb.linkNameSW = "";
         atb.position = new Vector3(0, 0, 0);
         atb.xRevType = 1;
         atb.rangeMin.x = 0.0f;
@@ -69,7 +69,7 @@ public class chm_chu_lazhu_006 : MonoBehaviour {
 
         atb = new Lab3D.LinkToProperty();
         atb.linkType = "ShuiCao";
-        atb.linkNameSW = true;
+        atb.linkNameSW = "";
         atb.position = new Vector3(0, 0, 0);
         atb.yRevType = 1;
         atb.ryRevType = 1;
