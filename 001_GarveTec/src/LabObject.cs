@@ -591,4 +591,9 @@ public partial class LabObject
 
         SubLoad(br);
     }
+    // The label's kind, colour and shape, as chm_chu_BiaoQian sets them; held for the label view.
+    public enum Type { Chemical }
+    public enum Shape { Box }
+    public Color color = Color.white;
+    public Shape shape;
 }

@@ -236,4 +236,26 @@ public partial class LabScene
 
     }
 
+    // Settings the chm_chu scenes give the view; they are held here for the camera code to read.
+    public Vector3 initLookAtPosition1Value;//第一模式下相机默认看向的点
+    public bool isInit;//场景已初始化
+    public int sceneValue;//场景编号
+    public int tiShi;//提示方式
+    public bool lockView1;//锁定视角
+    public bool onEndLockView1;//复位和解锁之后再锁定
+    public float initlockfieldOfView1;//锁定视角时的视野大小
+    public int cameraMotionX, cameraMotionY;//相机移动方式
+    public Vector4 cameraMotionRange;//相机可移动范围 (xMin, yMin, xMax, yMax)
+    public float jianliang;//档位调节
+    public bool isdefaultBrightness;//亮度恢复默认
+    public void setTiShi(int n)
+    {
+        tiShi = n;
+    }
+    public void SetCameraMotion(int x, int y, Vector4 range)
+    {
+        cameraMotionX = x;
+        cameraMotionY = y;
+        cameraMotionRange = range;
+    }
 }

@@ -22,7 +22,7 @@ public class chm_chu_BiaoQian : MonoBehaviour
         LabObject labObj = new LabObject();
         labObj.gmeObj = gameObject;
 
-        labObj.type = LabObject.Type.Chemical;
+        labObj.type = LabObject.Type.Chemical.ToString();
         labObj.name = gameObject.name;
 
         labObj.color = Color.white;
