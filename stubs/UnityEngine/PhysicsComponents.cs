@@ -2,7 +2,7 @@
 // no simulation runs.
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse = 1, VelocityChange = 2 }
+    public enum ForceMode { Force, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
     public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126 }
     public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic, ContinuousSpeculative }
 
