@@ -38,6 +38,8 @@ public partial class chm_zenvano_004_S : MonoBehaviour
 
 	private LabObjectChem labShaoBeiFC;
 
+	private Vector3 startPos;
+
 	private float pos;
 
 	public GameObject buttonCXSY;

@@ -197,7 +197,7 @@ public class chm_zenvano_006_S : MonoBehaviour
 
         _message = GameObject.Find("AlertKuang");
 
-        _message.GetComponent<_Message_S>().ShowMessage(null);
+        _message.GetComponent<_Message_S>().ShowMessage(null, 0);
 
         buttonDD = GameObject.Find("button_DD");
 
@@ -241,13 +241,13 @@ public class chm_zenvano_006_S : MonoBehaviour
         // also requires the stopper to be on.
         if (labRLP.labRongQi.liquidV <= 98f)
         {
-            _message.GetComponent<_Message_S>().ShowMessage("kai_shi_mo_sh_3");
+            _message.GetComponent<_Message_S>().ShowMessage("kai_shi_mo_sh_3", 0);
             return;
         }
 
         if (!labRLP.chemContainer.isMiFeng)
         {
-            _message.GetComponent<_Message_S>().ShowMessage("kai_shi_mo_sh_2");
+            _message.GetComponent<_Message_S>().ShowMessage("kai_shi_mo_sh_2", 0);
             return;
         }
 
@@ -321,7 +321,7 @@ public class chm_zenvano_006_S : MonoBehaviour
         // return skips all the later steps, including the inversion and shake animations.
         if (labRLP.labRongQi.liquidV > 102f)
         {
-            _message.GetComponent<_Message_S>().ShowMessage("di_hua_xue_09_2");
+            _message.GetComponent<_Message_S>().ShowMessage("di_hua_xue_09_2", 0);
 
             return;
         }
@@ -349,7 +349,7 @@ public class chm_zenvano_006_S : MonoBehaviour
             }
             else if (labShaoBei.labRongQi.isQingDao && labShaoBei.labRongQi.solidV > 0f)
             {
-                _message.GetComponent<_Message_S>().ShowMessage("di_hua_xue_09_3");
+                _message.GetComponent<_Message_S>().ShowMessage("di_hua_xue_09_3", 0);
             }
         }
 
@@ -398,11 +398,11 @@ public class chm_zenvano_006_S : MonoBehaviour
 
             if (h < 5.5f)
             {
-                _message.GetComponent<_Message_S>().ShowMessage("kai_shi_mo_sh_4");
+                _message.GetComponent<_Message_S>().ShowMessage("kai_shi_mo_sh_4", 0);
             }
             else if (h > 6.1f)
             {
-                _message.GetComponent<_Message_S>().ShowMessage("kai_shi_mo_sh_1");
+                _message.GetComponent<_Message_S>().ShowMessage("kai_shi_mo_sh_1", 0);
             }
         }
 
@@ -567,7 +567,7 @@ public class chm_zenvano_006_S : MonoBehaviour
 
                     if (gmeHit == gmeRongLiangPing && gmeBoLiBang.transform.GetChild(1).localEulerAngles.x <= 271f)
                     {
-                        _message.GetComponent<_Message_S>().ShowMessage("kai_shi_mo_sh_5");
+                        _message.GetComponent<_Message_S>().ShowMessage("kai_shi_mo_sh_5", 0);
                     }
                 }
             }
@@ -586,7 +586,7 @@ public class chm_zenvano_006_S : MonoBehaviour
 
                     if (gmeHit2 == gmeRongLiangPing && gmeBoLiBang.transform.GetChild(1).localEulerAngles.x <= 271f)
                     {
-                        _message.GetComponent<_Message_S>().ShowMessage("kai_shi_mo_sh_5");
+                        _message.GetComponent<_Message_S>().ShowMessage("kai_shi_mo_sh_5", 0);
                     }
                 }
             }

@@ -4,6 +4,14 @@ public partial class chm_zenvano_014_Na : MonoBehaviour
 {
 	private LabObject labObj;
 
+	private Vector3 scale;
+
+	private Vector3 newPosition;
+
+	private Vector3 lastPosition;
+
+	private Vector3 direction;
+
 	public float scaleTime;
 
 	private float moveOneTime;

@@ -16,11 +16,11 @@ public class chm_zenvano_014_NieZi : MonoBehaviour
 
     void Awake()
     {
-        gameObject.name = ((int)g.s.Global._00005098054).Str() + Lab3D.ObjNameNO++;
+        gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(98054) + Lab3D.ObjNameNO++;
         labObj = new LabObject();
         labObj.gmeObj = gameObject;
         labObj.name = gameObject.name;
-        labObj.showName = ((int)g.s.Global._00005111642).Str() + (Lab3D.ObjNameNO - 1);
+        labObj.showName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(111642) + (Lab3D.ObjNameNO - 1);
         labObj.parentName = string.Empty;
         labObj.prefabName = string.Empty;
         labObj.position0 = transform.position;
@@ -49,7 +49,7 @@ public class chm_zenvano_014_NieZi : MonoBehaviour
         labObj.limitVZType = 1;
         labObj.limitMinVelocity = Vector3.zero;
 
-        Lab3D.AddTCBoxA(labObj, ((int)g.s.Global._010097521).Str());
+        Lab3D.AddTCBoxA(labObj, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(16590));
 
         labObj.isMenuEnable = true;
         labObj.labMenu = new LabMenu();
@@ -57,7 +57,7 @@ public class chm_zenvano_014_NieZi : MonoBehaviour
         labObj.labMenu.iCount = 1;
         labObj.labMenu.strMenu = new string[1];
         labObj.labMenu.iMenuState = new int[1];
-        labObj.labMenu.strMenu[0] = ((int)g.s.Global._00005017342).Str();
+        labObj.labMenu.strMenu[0] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(17342);
         labObj.labMenu.iMenuState[0] = 0;
         labObj.settingDialogName = string.Empty;
 
@@ -116,11 +116,11 @@ public class chm_zenvano_014_NieZi : MonoBehaviour
             // dragging below (mouseState 1) is active.
             if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 0)
             {
-                if (rootObject.name.StartsWith(((int)g.s.Global._00005028966).Str()) && isHaveNa)
+                if (rootObject.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28966)) && isHaveNa)
                 {
                     isMove = true;
                     ShowLine.IsResUse = true;
-                    gameObject.tag = ((int)g.s.Global._00005038753).Str();
+                    gameObject.tag = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(38753);
                     Lab3D.UpdatePlayerAndPlayerControl();
                     NaParent = rootObject;
 
@@ -191,7 +191,7 @@ public class chm_zenvano_014_NieZi : MonoBehaviour
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
-            if (linkedTo.linkType != ((int)g.s.Global._00005011010).Str())
+            if (linkedTo.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
             {
                 // Non-matching links pin the tweezers rigidly at the linked property's position
                 // plus the stored offset.
@@ -221,15 +221,15 @@ public class chm_zenvano_014_NieZi : MonoBehaviour
             // The 0.012 drop places the sodium just below the tweezers' origin, in their tip.
             other.transform.position = this.transform.position + new Vector3(0, -0.012f, 0);
             Na = other.gameObject;
-            Na.tag = ((int)g.s.Global._00005038753).Str();
+            Na.tag = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(38753);
             isHaveNa = true;
             bigNieZi.SetActive(false);
             smallNieZi.SetActive(true);
             return;
         }
 
-        bool isWater = other.name.StartsWith(((int)g.s.Global._00005028966).Str());
-        if (!isWater && !other.name.StartsWith(((int)g.s.Global.Na).Str()))
+        bool isWater = other.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28966));
+        if (!isWater && !other.name.StartsWith("Na"))
         {
             return;
         }
@@ -243,7 +243,7 @@ public class chm_zenvano_014_NieZi : MonoBehaviour
 
         isMove = true;
         ShowLine.IsResUse = true;
-        gameObject.tag = ((int)g.s.Global._00005038753).Str();
+        gameObject.tag = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(38753);
         Lab3D.UpdatePlayerAndPlayerControl();
 
         if (isWater)

@@ -115,8 +115,8 @@ public class chm_zenvano_016_S : MonoBehaviour
             // 添加初始的菜单状态 初始化胶头香不可选
             for (int i = 0; i < tmpLabObj.labMenu.iCount; i++)
             {
-                // Every object starts with the Huojiao menu entry disabled (-1).
-                if (i == (int)ContainerCtrlChem.ContainerCtrlChemState.Huojiao)
+                // Every object starts with menu entry 2 (the dropper) disabled (-1).
+                if (i == 2)
                 {
                     tmpLabObj.labMenu.iMenuState[i] = -1;
                 }

@@ -4,6 +4,8 @@ using UnityEngine;
 
 public partial class chm_zenvano_017_MuTiao_S : MonoBehaviour
 {
+    Vector3 backupPosition, backupeulerAngles;
+    Vector3 OldPos;
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Awake()
 	{

@@ -36,7 +36,7 @@ public class chm_zenvano_018_S : MonoBehaviour
     void Awake()
     {
         // This is set in Awake so the gas environment is in place before any Start runs.
-        Lab3D.environmentQiTi = EnvironmentQiTi.QiTi_1;
+        Lab3D.environmentQiTi = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62276);
     }
     // Use this for initialization
     void Start()

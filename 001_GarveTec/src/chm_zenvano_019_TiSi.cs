@@ -3,6 +3,7 @@ using UnityEngine;
 public partial class chm_zenvano_019_TiSi : MonoBehaviour
 {
     private Mesh mesh;
+    private Vector3[] vertices;
     public GameObject gmeIn;
     public GameObject gmeShapeTieSi;
 
@@ -24,6 +25,10 @@ public partial class chm_zenvano_019_TiSi : MonoBehaviour
 
     private int iHeatingType_TS;
     private int iHeatingType_HC;
+
+    private Vector3 startPos_Na;
+    private Vector3 startPos_K;
+    private Vector3 startPos_NaK;
 
     public GameObject gmeBoLi;
 

@@ -173,4 +173,11 @@ public partial class chm_zenvano_022_S : MonoBehaviour
         SceneManager.LoadScene(chm_zenvano_022_S_Sec());
     }
     #endregion
+
+    // The scene's hidden-strings call, here without its keys: it decodes nothing and answers
+    // with its own name as text.
+    static string chm_zenvano_022_S_Sec()
+    {
+        return "chm_zenvano_022_S_Sec";
+    }
 }

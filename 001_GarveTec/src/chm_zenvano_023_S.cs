@@ -137,4 +137,11 @@ public partial class chm_zenvano_023_S : MonoBehaviour
         SceneManager.LoadScene(Lab3D.currentSceneName);
     }
     #endregion
+
+    // The scene's hidden-strings call, here without its keys: it decodes nothing and answers
+    // with its own name as text.
+    static string chm_zenvano_023_S_Sec()
+    {
+        return "chm_zenvano_023_S_Sec";
+    }
 }

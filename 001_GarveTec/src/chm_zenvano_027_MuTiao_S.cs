@@ -1,6 +1,8 @@
 using UnityEngine;
 
 public partial class chm_zenvano_027_MuTiao_S : MonoBehaviour {
+    Vector3 backupPosition, backupeulerAngles;
+    Vector3 OldPos;
 	
 
 	public Material	Huox;
@@ -342,7 +344,7 @@ public partial class chm_zenvano_027_MuTiao_S : MonoBehaviour {
 			gmeShiCube.transform.localScale = Vector3.zero;
 			ShiCubeY = 0;
 			if (changeColorTime2 < ganZaoTime + 1) {
-				WaringMessage._instance.ShowWarningMesssage (number + "号命题蛋碎了！点燃的" + rongYe + "流了出来", WaringMessage.WaringType.错误, 2);
+				WaringMessage._instance.ShowWarningMesssage (number + "号命题蛋碎了！点燃的" + rongYe + "流了出来", 1, 2);
 			} else {
 				gmeShiCube.SetActive (false);
 			}
@@ -350,7 +352,7 @@ public partial class chm_zenvano_027_MuTiao_S : MonoBehaviour {
 
 		// Shows the same warning during the second second spent in liquid.
 		if (changeColorTime1 > 1 && changeColorTime1 < 2) {
-			WaringMessage._instance.ShowWarningMesssage (number + "号命题蛋碎了！点燃的" + rongYe + "流了出来", WaringMessage.WaringType.错误, 2);
+			WaringMessage._instance.ShowWarningMesssage (number + "号命题蛋碎了！点燃的" + rongYe + "流了出来", 1, 2);
 		}
 
 		// While this splint holds zll_yp_003 it can never be lit, even after drying.

@@ -4,6 +4,7 @@ using UnityEngine.Rendering;
 
 public partial class chm_zenvano_033_ShiGuan_S : MonoBehaviour
 {
+    Vector3 backupPosition, backupeulerAngles;
     GameObject gmeBody;
     GameObject linkToCenter;
 
@@ -579,7 +580,7 @@ public partial class chm_zenvano_033_ShiGuan_S : MonoBehaviour
         for (i = 0; i < labObj.linkedBys.Count; i++)
         {
             o = Lab3D.FindLabObjectByGuid(labObj.linkedBys[i].linkByGuid);
-            if (o.name.StartsWith(ShowDesktopField.daoguanNamePrefix) && o.linkedBys.Count > 0)
+            if (o.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18452)) && o.linkedBys.Count > 0)
             {
                 // The mouth counts as sealed only when a delivery tube that itself has a link sits
                 // within 1 mm of the mouth anchor; the loop stops at the first delivery tube
@@ -591,7 +592,7 @@ public partial class chm_zenvano_033_ShiGuan_S : MonoBehaviour
                 break;
             }
 
-            if (o.name.StartsWith(LanguageManager._instance.GetTextValue(UIConstStr.MouthCovered)))
+            if (o.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(20354)))
             {
                 labObj.chemContainer.isMiFeng = true;
             }
@@ -622,7 +623,7 @@ public partial class chm_zenvano_033_ShiGuan_S : MonoBehaviour
                     labObj.labMenu.iMenuState[3] = 0;
                 if (labObj.linkedTos.Count > 1)
                     labObj.labMenu.iMenuState[3] = 0;
-                if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != LanguageManager._instance.GetTextValue(UIConstStr.Link))
+                if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
                     labObj.labMenu.iMenuState[3] = 0;
             }
 
@@ -653,7 +654,7 @@ public partial class chm_zenvano_033_ShiGuan_S : MonoBehaviour
                 labObj.labMenu.iMenuState[2] = 1;
                 if (labObj.linkedTos.Count > 1)
                     labObj.labMenu.iMenuState[2] = 0;
-                if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != LanguageManager._instance.GetTextValue(UIConstStr.Link))
+                if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
                     labObj.labMenu.iMenuState[2] = 0;
             }
         }
@@ -723,7 +724,7 @@ public partial class chm_zenvano_033_ShiGuan_S : MonoBehaviour
 
             foreach (Lab3D.LinkToProperty item in labObj.linkToPropertys)
             {
-                if (item.linkType != LanguageManager._instance.GetTextValue(UIConstStr.Link))
+                if (item.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
                     item.isEnable = false;
             }
         }
@@ -803,7 +804,7 @@ public partial class chm_zenvano_033_ShiGuan_S : MonoBehaviour
         {
             if (labObj.linkedBys.Count == 0
                 && (labObj.linkedTos.Count == 0
-                    || (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType == LanguageManager._instance.GetTextValue(UIConstStr.Link))))
+                    || (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))))
             {
                 backupPosition = gameObject.transform.position;
                 backupeulerAngles = gameObject.transform.eulerAngles;
@@ -826,7 +827,7 @@ public partial class chm_zenvano_033_ShiGuan_S : MonoBehaviour
                 labObj.labRongQi.isZhenDang = false;
                 isShaking = false;
 
-                if (labObj.linkedBys.Count > 0 && labObj.linkedBys[0].linkByNameSW == LanguageManager._instance.GetTextValue(UIConstStr.MouthCovered))
+                if (labObj.linkedBys.Count > 0 && labObj.linkedBys[0].linkByNameSW == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(20354))
                 {
                     WaringMessage._instance.ShowMessageTiShi(Str(118188));
                 }
@@ -902,7 +903,7 @@ public partial class chm_zenvano_033_ShiGuan_S : MonoBehaviour
 
             foreach (Lab3D.LinkToProperty item in labObj.linkToPropertys)
             {
-                if (item.linkType != LanguageManager._instance.GetTextValue(UIConstStr.Link))
+                if (item.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
                     item.isEnable = false;
             }
         }
@@ -972,7 +973,7 @@ public partial class chm_zenvano_033_ShiGuan_S : MonoBehaviour
 
         foreach (Lab3D.LinkedTo item in this.labObj.linkedTos)
         {
-            if (item.linkType != LanguageManager._instance.GetTextValue(UIConstStr.Link))
+            if (item.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
             {
                 // Any non-plain link makes the body kinematic, so physics cannot pull it off the
                 // part it is attached to.

@@ -123,7 +123,7 @@ public class chm_zenvano_036_S : MonoBehaviour
 				}
 			}
 		}
-		Lab3D.mouseState = MouseState.NONE_STATE;
+		Lab3D.mouseState = 0;
 		_MessageTiShi_S._instance.ShowMessage(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(107238), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(119726));
 	}
 

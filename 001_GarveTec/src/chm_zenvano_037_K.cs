@@ -34,6 +34,9 @@ public partial class chm_zenvano_037_K : MonoBehaviour
     private ParticleSystem fireType1;
     private ParticleSystem fireType4;
     private ParticleSystem fireType5;
+    private Vector3 startScale;
+
+    public string gmeObj_Name;
 
     [HideInInspector]
     public bool isCaShi;

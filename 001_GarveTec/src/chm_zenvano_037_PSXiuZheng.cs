@@ -27,7 +27,7 @@ public class chm_zenvano_037_PSXiuZheng : MonoBehaviour {
             // Half the size is used so the particle's edge, not its centre, stays inside the wall.
             float size = particles[i].GetCurrentSize(ps) / 2;
 
-            LabObjectChem oc = LabRongQi.WorldPositionInWitchRongQiByHRStep(null, particles[i].position);
+            LabObjectChem oc = LabRongQi.WorldPositionInWitchRongQiByHRStep(null, particles[i].position, out float fWaterDistance);
             if (oc == null)
             {
                 // Zero lifetime removes particles that are not in any container.
@@ -44,7 +44,7 @@ public class chm_zenvano_037_PSXiuZheng : MonoBehaviour {
 
             if (y > oc.labRongQi.HRStep[oc.labRongQi.HRCount - 1, 0])
             {
-                if (r > oc.labRongQi.maxXZRadius + size)
+                if (r > oc.labRongQi.HRStep[oc.labRongQi.HRCount - 1, 1] + size)
                 {
                     float rad = Math3D.XYToRad(x, z);
 

@@ -27,7 +27,7 @@ public class chm_zenvano_038_S : MonoBehaviour
         Lab3D.labScene.initfieldOfView1 = 60;
         // Components are 0–1 fractions: 80/255 is about 0.31 grey, with full alpha (255/255 = 1).
         Lab3D.labScene.backGroundColor1 = new Color(80f /255f, 80f / 255f, 80f / 255f, 255f / 255f); ;
-        Lab3D.mouseState = (int)MouseState.Fitting;
+        Lab3D.mouseState = 0;
         // Matches each registered lab object to the scene fields by GameObject reference; objects
         // matching none of them are left unchanged, and a field whose object is absent stays null,
         // which Update then dereferences.

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class chm_zenvano_038_ShiGuanFenCeng_S : MonoBehaviour
 {
+    Vector3 backupPosition, backupeulerAngles;
     GameObject gmeBody;
     GameObject linkToCenter;
     GameObject linkByCenterShiGuanKou;

@@ -3,6 +3,7 @@ using UnityEngine;
 
 public partial class chm_zenvano_038_ShiGuan_S: MonoBehaviour
 {
+    Vector3 backupPosition, backupeulerAngles;
     private GameObject gmeBody;
     private GameObject linkToCenter;
     private GameObject linkByCenterShiGuanKou;

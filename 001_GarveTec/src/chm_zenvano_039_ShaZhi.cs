@@ -127,7 +127,7 @@ public class chm_zenvano_039_ShaZhi : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the object is being dragged on the UnInsertObject layer, links do not move it.
-		if (base.gameObject.layer == LayerMask.NameToLayer("UnInsertObject") && Lab3D.mouseState == MouseState.DragObject)
+		if (base.gameObject.layer == LayerMask.NameToLayer("UnInsertObject") && Lab3D.mouseState == 1)
 		{
 			return;
 		}

@@ -46,7 +46,7 @@ public class chm_zenvano_043_S : MonoBehaviour
         {
             _instance = this;
         }
-        Lab3D.environmentQiTi =  (int)GlobalEnvironmentQiTi.KQ;
+        Lab3D.environmentQiTi =  JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62276);
     }
 
     

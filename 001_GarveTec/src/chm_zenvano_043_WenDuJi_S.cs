@@ -264,7 +264,7 @@ public class chm_zenvano_043_WenDuJi_S : MonoBehaviour
 				{
 					// The data table opens by itself only the first time a reading is written,
 					// while the text is still empty. This keeps it from toggling every frame.
-					if (chm_zenvano_043_S._instance.tableState == chm_zenvano_043_S.TableState.Hide && textHCl.GetComponent<Text>().text == string.Empty)
+					if (chm_zenvano_043_S._instance.tableState == chm_zenvano_043_S.TableState.up && textHCl.GetComponent<Text>().text == string.Empty)
 					{
 						chm_zenvano_043_S._instance.Click_TableMove();
 					}
@@ -280,7 +280,7 @@ public class chm_zenvano_043_WenDuJi_S : MonoBehaviour
 					&& tmpLabObj.chemContainer.GetYPIndex("unreadable_81728") != -1
 					&& (tmpLabObj.name.StartsWith("unreadable_28966") || tmpLabObj.name.StartsWith("unreadable_28918")))
 				{
-					if (chm_zenvano_043_S._instance.tableState == chm_zenvano_043_S.TableState.Hide && textNaOH.GetComponent<Text>().text == string.Empty)
+					if (chm_zenvano_043_S._instance.tableState == chm_zenvano_043_S.TableState.up && textNaOH.GetComponent<Text>().text == string.Empty)
 					{
 						chm_zenvano_043_S._instance.Click_TableMove();
 					}
@@ -329,7 +329,7 @@ public class chm_zenvano_043_WenDuJi_S : MonoBehaviour
 						{
 							zhongHeWenDu = fWenDu;
 						}
-						if (chm_zenvano_043_S._instance.tableState == chm_zenvano_043_S.TableState.Hide && textZhongHe.GetComponent<Text>().text == string.Empty)
+						if (chm_zenvano_043_S._instance.tableState == chm_zenvano_043_S.TableState.up && textZhongHe.GetComponent<Text>().text == string.Empty)
 						{
 							chm_zenvano_043_S._instance.Click_TableMove();
 						}

@@ -227,7 +227,7 @@ public class chm_zenvano_044_JinShuPian : MonoBehaviour
     {
         // No link-driven movement while the object is being grabbed on that layer.
         if (gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482))
-            && Lab3D.mouseState == Lab3D.MouseOPState.grab)
+            && Lab3D.mouseState == 1)
             return;
 
         foreach (Lab3D.LinkedTo lt in labObj.linkedTos)
@@ -258,7 +258,7 @@ public class chm_zenvano_044_JinShuPian : MonoBehaviour
             return;
         if (gameObject.layer != LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)))
             return;
-        if (Lab3D.mouseState != default(Lab3D.MouseOPState))
+        if (Lab3D.mouseState != 0)
             return;
 
         // The piece jumps 0.15 above the target, then tweens down to 0.0025 above it. Parenting it

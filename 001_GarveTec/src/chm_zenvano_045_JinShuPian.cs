@@ -202,7 +202,7 @@ public class chm_zenvano_045_JinShuPian : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the sheet is being dragged, links do not override its position.
-		if (base.gameObject.layer == LayerMask.NameToLayer("ChouQu") && Lab3D.mouseState == ButtonState.DOWN)
+		if (base.gameObject.layer == LayerMask.NameToLayer("ChouQu") && Lab3D.mouseState == 1)
 		{
 			return;
 		}
@@ -243,7 +243,7 @@ public class chm_zenvano_045_JinShuPian : MonoBehaviour
 		{
 			return;
 		}
-		if (Lab3D.mouseState == ButtonState.UP)
+		if (Lab3D.mouseState == 0)
 		{
 			// Places the sheet 0.15 above the cylinder, then tweens it down to 0.0025 above it
 			// over 0.5 s. Parenting makes it follow the cylinder afterwards.

@@ -30,17 +30,17 @@ public class chm_zenvano_048_JianDao : MonoBehaviour
         labObj.isRigidbody = false;
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
-        labObj.limitPXType = LabObject.LIMIT_MINMAX;
-        labObj.limitPYType = LabObject.LIMIT_MINMAX;
-        labObj.limitPZType = LabObject.LIMIT_MINMAX;
+        labObj.limitPXType = 2;
+        labObj.limitPYType = 2;
+        labObj.limitPZType = 2;
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.005f);
         // The extra 1000 on x and y leaves room for the scissors to be parked at (1000, 1000, 0)
         // after a cut without being clamped back.
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f + 1000f, Lab3D.labScene.desktopMax.y + 1000f, Lab3D.labScene.desktopMax.z - 0.005f);
-        labObj.limitEXType = LabObject.LIMIT_NO;
-        labObj.limitEYType = LabObject.LIMIT_NO;
-        labObj.limitEZType = LabObject.LIMIT_NO;
-        // Only stored here; rotation limits stay off (LIMIT_NO) until the first pick-up.
+        labObj.limitEXType = 0;
+        labObj.limitEYType = 0;
+        labObj.limitEZType = 0;
+        // Only stored here; rotation limits stay off (0) until the first pick-up.
         labObj.limitMinEulerAngles = new Vector3(70f, 90f, 0f);
         Lab3D.AddTCBoxA(labObj, "jd_046_jdB1");
         Lab3D.labObjs.Add(labObj);
@@ -71,14 +71,14 @@ public class chm_zenvano_048_JianDao : MonoBehaviour
     void Update()
     {
         // limitEXType doubles as a one-time flag: the first pick-up while on LabMove with
-        // mouseState 1 sets it to LIMIT_MOVE, so this block runs only once.
-        if (labObj.limitEXType == LabObject.LIMIT_NO)
+        // mouseState 1 sets it to 1, so this block runs only once.
+        if (labObj.limitEXType == 0)
         {
             if (gameObject.layer == LayerMask.NameToLayer("LabMove"))
             {
                 if (Lab3D.mouseState == 1)
                 {
-                    labObj.limitEXType = LabObject.LIMIT_MOVE;
+                    labObj.limitEXType = 1;
                     // Raises the lower y limit by 0.05 so the held tool floats above the bench.
                     labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y + 0.05f, Lab3D.labScene.desktopMin.z + 0.005f);
                     gameObject.transform.localEulerAngles = new Vector3(70f, 180f, 90f);
@@ -119,9 +119,9 @@ public class chm_zenvano_048_JianDao : MonoBehaviour
         }
         foreach (Lab3D.LinkedTo lded in labObj.linkedTos)
         {
-            if (lded.linkType != LabLink.CONNECT_SPRING)
+            if (lded.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
             {
-                // Needs a Rigidbody on this object; a non-spring link snaps the scissors to the
+                // Needs a Rigidbody on this object; a link of another type snaps the scissors to the
                 // linked position plus its offset.
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = lded.linkByProperty.position + lded.relativePosition;
@@ -140,7 +140,7 @@ public class chm_zenvano_048_JianDao : MonoBehaviour
         if (other.name.StartsWith("aid_"))
         {
             // Only cuts after the first pick-up has put the scissors into cutting mode.
-            if (labObj.limitEXType == LabObject.LIMIT_MOVE)
+            if (labObj.limitEXType == 1)
             {
                 if (ShowLine.UseObj == gameObject)
                 {

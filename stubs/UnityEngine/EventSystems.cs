@@ -146,3 +146,12 @@ namespace UnityEngine.EventSystems
         }
     }
 }
+
+namespace UnityEngine.EventSystems
+{
+    // The standalone (mouse and keyboard) input module: with no input device it has nothing to process.
+    public class StandaloneInputModule : BaseInputModule
+    {
+        public override void Process() { }
+    }
+}

@@ -131,6 +131,8 @@ namespace UnityEngine
             public float remainingLifetime { get; set; }
             public Color32 startColor { get; set; }
             public float rotation { get; set; }
+            // No size-over-lifetime curve is run: the current size is the start size.
+            public float GetCurrentSize(ParticleSystem system) { return startSize; }
         }
     }
 
