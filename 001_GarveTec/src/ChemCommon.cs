@@ -678,4 +678,9 @@ public static class ChemCommon
         result = strSymbol;
         return result;
     }
+
+    // Surrounding gases that scenes set as Lab3D.environmentQiTi; no file names a hidden-strings key
+    // for them, so each is its own name.
+    public const string QiTi_chm_zenvano_056_S = nameof(QiTi_chm_zenvano_056_S);
+    public const string QT_Vacuum = nameof(QT_Vacuum);
 }

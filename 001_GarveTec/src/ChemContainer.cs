@@ -617,4 +617,6 @@ public class ChemContainer
 		// This overrides the copied flag so the copy always recomputes its reactions.
 		isAutoFanYingNeedUpdate=true;
 	}
+
+	public float biRe_C;	// heat capacity of the container itself (specific heat of the vessel times its mass)
 }

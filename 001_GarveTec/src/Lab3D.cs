@@ -855,6 +855,7 @@ public static partial class Lab3D
     {
         public string linkType = "";            //连接类型，与LinkByProperty的linkType相同才能连接
         public string linkNameSW = "";          //连接点的名称（开头）
+        public int type;                        // kind of link point (0 temperature, 2 warm radius), read by _RS_MuTan_S
         public Vector3 position;                //连接点的世界坐标
         public Vector3 rangeMin;                //连接后相对位置的范围
         public Vector3 rangeMax;

@@ -606,8 +606,8 @@ public partial class LabObject
 
         SubLoad(br);
     }
-    // The label's kind, colour and shape, as chm_chu_BiaoQian sets them; held for the label view.
-    public enum Type { Chemical }
+    // The kind written into type (chm_chu_BiaoQian, _LiangTong_S), the label's colour and shape; held for the label view.
+    public enum Type { Chemical, LabRongQi }
     public enum Shape { Box }
     public Color color = Color.white;
     public Shape shape;

@@ -168,4 +168,22 @@ public partial class LabRongQi : UnityEngine.MonoBehaviour {
 		bw.Write(maxHeightQD);
 		bw.Write(speedXiShuQD);
     }
+
+    // The lamp settings that chm_zenvano_102_S gives its test tubes (on, and four parameters); no
+    // file reads them back or describes them further, so they are held as given.
+    public bool isDeng;
+    public float[] fDeng = new float[4];
+
+    public void SetDeng(bool isOn, float f0, float f1, float f2, float f3)
+    {
+        isDeng = isOn;
+        fDeng[0] = f0; fDeng[1] = f1; fDeng[2] = f2; fDeng[3] = f3;
+    }
+
+    // Brings a solution's container to the standard state after ToStandardAPGasDX has done its gas:
+    // the totals and pressure are recomputed from what it holds.
+    public static void ToStandardAPSolution(ChemContainer chemContainer)
+    {
+        UpdateChemContainer(chemContainer, 0f);
+    }
 }

@@ -271,4 +271,9 @@ public partial class LabScene
         cameraMotionY = y;
         cameraMotionRange = range;
     }
+
+    // Link names that the pH meter scene uses; no file names a hidden-strings key for them, so each
+    // is its own name.
+    public const string LINKTYPE_BUBBLE = nameof(LINKTYPE_BUBBLE);
+    public const string PREFIX_CHM_088 = nameof(PREFIX_CHM_088);
 }

@@ -254,7 +254,7 @@ public class _BiaoMianMin_S : MonoBehaviour
 		labObj.labRongQi.HRStep[16, 1] = 0.049048f * initMeshScale;
 		labObj.labRongQi.HRStep[17, 0] = 0.007185f * initMeshScale;
 		labObj.labRongQi.HRStep[17, 1] = 0.050341f * initMeshScale;
-		labObj.labRongQi.CreatInitMesh(isSigleQD: true, isSolid: true, isSigleSolid: true);
+		labObj.labRongQi.CreatInitMesh(true, true, true);
 		// The pour point is the rim of the last HRStep row: its radius 0.050341 negated on X, and
 		// its height 0.007185.
 		labObj.labRongQi.qingDaoPoint = new Vector3(-0.050341f * initMeshScale, 0.007185f * initMeshScale, 0f);

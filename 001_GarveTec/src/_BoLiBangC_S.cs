@@ -9,6 +9,7 @@ using static Lab3D;
 
 public class _BoLiBangC_S : MonoBehaviour
 {
+    Vector3 yinLiuPos;
     LabObjectChem labObj;
     GameObject gmeBody;
     GameObject gmeQDBottom;

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using static Lab3D;
 using DG.Tweening;
-using Lab3D.TCBox;
+using static Lab3D;
 
 public class _BoLiBang_S : MonoBehaviour {
   private	LabObjectChem labObj ;

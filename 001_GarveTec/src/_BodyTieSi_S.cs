@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using static Lab3D;
 using DG.Tweening;
-using Lab3D.TCBox;
+using static Lab3D;
 
 public class _BodyTieSi_S : MonoBehaviour {
 	public _BodyTieSi_S () {

@@ -5,6 +5,7 @@ using System;
 using System.Runtime.CompilerServices;
 
 public partial class _Bottle_S : MonoBehaviour {
+    Vector3 backupPosition, backupeulerAngles;
 
 	GameObject gmeObjMain;					
 	GameObject gmeBody;						

@@ -3,6 +3,7 @@ using UnityEngine.UI;
 
 public partial class _DianDiBan : MonoBehaviour
 {
+    Vector3 distance;
     GameObject gmeObjMain;
 
     GameObject linkToCenter;

@@ -6,6 +6,7 @@ using UnityEngine.UI;
 
 
 public partial class _FenYeLouDouQiu_S : MonoBehaviour {
+    Vector3 v3GaiZiInitLocalPosition;
 	
 	private GameObject gmeObjMain;	//实验器材（对象）Main
 	private GameObject gmeBody;

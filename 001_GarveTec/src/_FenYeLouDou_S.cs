@@ -3,6 +3,7 @@ using UnityEngine;
 
 public partial class _FenYeLouDou_S : MonoBehaviour
 {
+    Vector3 v3GaiZiInitLocalPosition;
 private GameObject gmeObjMain;//本实体物体
 private GameObject gmeBody;
 private GameObject gmeGaiZi;

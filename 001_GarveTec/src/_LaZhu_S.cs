@@ -3,6 +3,7 @@ using UnityEngine;
 
 public partial class _LaZhu_S : MonoBehaviour
 {
+    Vector3 oldHuoChai;
     public GameObject gmeHuoChai;
     public GameObject gmeFire;
     public GameObject gmeSmoke;

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using static Lab3D;
 using UnityEngine.UI;
 
 public class _PHBiSeKa_S : MonoBehaviour

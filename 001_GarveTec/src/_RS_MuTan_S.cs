@@ -3,6 +3,7 @@ using UnityEngine;
 public partial class _RS_MuTan_S : MonoBehaviour
 
 {
+    Vector3 initGmeFlareLocalPosition;
     public GameObject gmeFlare;
     public GameObject gmeSparks;
     public GameObject gmeCubeMuTan1;

@@ -3,6 +3,9 @@ using UnityEngine;
 
 public partial class _RS_TieSi_HC_S : MonoBehaviour
 {
+    // The menu texts, name, prefab and link name of the wire; no file names them, so each is its own name.
+    static readonly string[] LTStrings = { "LTStrings0", "LTStrings1", "LTStrings2", "LTStrings3", "LTStrings4", "LTStrings5" };
+    Vector3[] vertices;
 	Mesh mesh;
 
 	public GameObject gmeIn;

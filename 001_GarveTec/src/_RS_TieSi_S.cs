@@ -4,6 +4,7 @@ using DG.Tweening;
 
 public partial class _RS_TieSi_S : MonoBehaviour
 {
+    Vector3[] vertices;
     Mesh mesh;
     public GameObject gmeIn;
     public GameObject gmeShapeTieSi;

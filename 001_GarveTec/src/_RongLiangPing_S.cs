@@ -9,6 +9,7 @@ using DG.Tweening;
 
 public partial class _RongLiangPing_S : MonoBehaviour
 {
+    Vector3 v3GaiZiInitLocalPosition;
     GameObject gmeObjMain;
 
     GameObject gmeBody;

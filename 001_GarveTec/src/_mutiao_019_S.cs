@@ -3,6 +3,7 @@ using System.Runtime.CompilerServices;
 
 public partial class _mutiao_019_S : MonoBehaviour
 {
+    Vector3 backupPosition, backupeulerAngles, OldPos;
 	public GameObject gmeHuoXin;//火心
 	public GameObject gmeBodyCube;
 	public GameObject gmeFire;//火焰

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class bly_Chu_mainstep : MonoBehaviour
 {
+    Vector3 yl;
     public GameObject btn_up;
 
     public GameObject btn_down;

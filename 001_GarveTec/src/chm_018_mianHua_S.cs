@@ -6,6 +6,7 @@ using DG.Tweening;
 
 public partial class chm_018_mianHua_S : MonoBehaviour
 {
+    Vector3 startPosition;
     public GameObject ShiGuan;
 
     private GameObject _mianhua;

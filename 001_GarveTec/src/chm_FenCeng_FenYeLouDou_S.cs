@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class chm_FenCeng_FenYeLouDou_S : MonoBehaviour
 {
+    Vector3 v3GaiZiInitLocalPosition;
 	private GameObject gmeObjMain;
 	private GameObject gmeBody;
 	private GameObject gmeGaiZi;

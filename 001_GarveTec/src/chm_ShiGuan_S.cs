@@ -4,6 +4,7 @@ using UnityEngine.Rendering;
 
 public partial class chm_ShiGuan_S : MonoBehaviour
 {
+    Vector3 backupPosition, backupeulerAngles;
     private GameObject gmeBody;
 
     private GameObject linkToCenter;

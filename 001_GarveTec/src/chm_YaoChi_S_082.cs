@@ -159,7 +159,7 @@ public class chm_YaoChi_S_082 : MonoBehaviour {
         labObj.labRongQi.HRStep[4, 1] = 0.0135f;
 
         //
-        labObj.labRongQi.CreatInitMesh(creatRongQi: true, creatYeti: true, creatGas: true);
+        labObj.labRongQi.CreatInitMesh(true, true, true);
 
         // Height to volume table, in rows of {height, volume}. The last row sets the capacity: 6.5
         // * 0.000001 = 6.5e-6 for fMaxV.

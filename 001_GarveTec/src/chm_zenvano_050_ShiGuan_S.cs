@@ -3,6 +3,7 @@ using UnityEngine;
 
 public partial class chm_zenvano_050_ShiGuan_S : MonoBehaviour
 {
+    Vector3 backupPosition, backupeulerAngles;
     GameObject gmeBody;
     GameObject linkToCenter;
     GameObject linkByCenterShiGuanKou;

@@ -8,6 +8,7 @@ using V = Lab3D;
 
 public partial class chm_zenvano_051_ShiGuanFenCeng_S : MonoBehaviour
 {
+    Vector3 backupPosition, backupeulerAngles;
     GameObject gmeBody, linkToCenter, linkByCenterShiGuanKou;
     GameObject gmeShake;
     GameObject gmeLiquidMesh;

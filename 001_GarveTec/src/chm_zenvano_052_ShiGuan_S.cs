@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class chm_zenvano_052_ShiGuan_S : MonoBehaviour 
 {
+    Vector3 backupPosition, backupeulerAngles;
 	GameObject gmeBody;
 	GameObject linkToCenter;
 	GameObject linkByCenterShiGuanKou;

@@ -3,6 +3,7 @@ using UnityEngine.Rendering;
 
 public partial class chm_zenvano_057_ShiGuan_S : MonoBehaviour
 {
+    Vector3 backupPosition, backupeulerAngles, offset;
     private GameObject gmeBody;
     private GameObject linkToCenter;
     private GameObject linkByCenterShiGuanKou;

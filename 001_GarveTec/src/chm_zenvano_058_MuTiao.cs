@@ -3,6 +3,7 @@ using UnityEngine;
 
 public partial class chm_zenvano_058_MuTiao : MonoBehaviour
 {
+    Vector3 backupPosition, backupeulerAngles, OldPos;
     public Material Huox;
 
     public GameObject gmeHuoXin;

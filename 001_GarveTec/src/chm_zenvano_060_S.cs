@@ -6,6 +6,7 @@ using System.Runtime.CompilerServices;
 
 public partial class chm_zenvano_060_S : MonoBehaviour
 {
+    Vector3[] vertices;
     /// <summary>
     /// Scene objects assigned in the Inspector; Start matches each against Lab3D.labObjs to find
     /// its LabObjectChem wrapper.

@@ -3,6 +3,7 @@ using UnityEngine;
 
 public partial class chm_zenvano_060_ShiGuan_S : MonoBehaviour
 {
+    Vector3 backupPosition, backupeulerAngles, offset;
     private GameObject gmeBody;
     private GameObject linkToCenter;    //Link连接中心点
     private GameObject linkByCenterShiGuanKou;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Lab3D;
 using UnityEngine.SceneManagement;
 using Random = UnityEngine.Random;
 

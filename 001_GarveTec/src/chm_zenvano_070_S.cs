@@ -4,6 +4,7 @@ using UnityEngine.SceneManagement;
 
 public partial class chm_zenvano_070_S : MonoBehaviour
 {
+    Vector3 currentPos, currentRotation, startAngle;
     public static chm_zenvano_070_S _instance;
     public GameObject gmeShaoBei;
     LabObjectChem labShaoBei;

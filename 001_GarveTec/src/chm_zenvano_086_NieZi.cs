@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using static Lab3D;
 using DG.Tweening;
 
 public class chm_zenvano_086_NieZi : MonoBehaviour

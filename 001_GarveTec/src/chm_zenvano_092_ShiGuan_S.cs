@@ -4,6 +4,7 @@ using UnityEngine.SceneManagement;
 
 
 public partial class chm_zenvano_092_ShiGuan_S : MonoBehaviour { 
+    Vector3 backupPosition, backupeulerAngles;
 	GameObject			gmeBody;				
 	GameObject			linkToCenter;			
 	GameObject			linkByCenterShiGuanKou;	

@@ -4,6 +4,7 @@ using UnityEngine;
 
 public partial class chm_zenvano_093_ShiGuan_S : MonoBehaviour
 {
+    Vector3 backupPosition, backupeulerAngles;
 	private GameObject gmeBody;
 
 	private GameObject linkToCenter;

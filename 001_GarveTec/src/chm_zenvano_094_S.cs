@@ -3,6 +3,7 @@ using UnityEngine.SceneManagement;
 
 public partial class chm_zenvano_094_S : MonoBehaviour
 {
+    Vector3 startAngle;
     public GameObject gmeCYing;
     public GameObject gmeCYang;
     public GameObject gmeDianYuan;
@@ -168,5 +169,12 @@ public partial class chm_zenvano_094_S : MonoBehaviour
         Lab3D.RemoveAllLinkeds();
         Lab3D.Init1();
         SceneManager.LoadScene(Lab3D.currentSceneName);
+    }
+
+    // Started once by Start; no file holds its steps (the supply, timers and colours are run by
+    // Update), so it ends at once.
+    System.Collections.IEnumerator KeShiTanJiao()
+    {
+        yield break;
     }
 }

@@ -5,6 +5,7 @@ using UnityEngine.SceneManagement;
 
 public partial class chm_zenvano_096_S : MonoBehaviour
 {
+    Vector3[] vertices;
 	public GameObject gmeShaoBei;
 
 	public GameObject gmeFe;

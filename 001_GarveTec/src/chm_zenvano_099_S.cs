@@ -43,10 +43,10 @@ public class chm_zenvano_099_S : MonoBehaviour
         Lab3D.labScene.initfieldOfView1 = 60;
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1);
         Lab3D.labScene.initCamrea(GameObject.Find("TopCamera").GetComponent<Camera>(), 1);
-        Lab3D.currentSceneName = ch_03_m_M.CG_SH(69890);
-        Lab3D.currentSceneTitleName = ch_03_m_M.CG_SH(141166);
-        Lab3D.currentSceneNotesName = ch_03_m_M.CG_SH(141194);
-        Lab3D.titleNamePY = ch_03_m_M.CG_SH(141280);
+        Lab3D.currentSceneName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(69890);
+        Lab3D.currentSceneTitleName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(141166);
+        Lab3D.currentSceneNotesName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(141194);
+        Lab3D.titleNamePY = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(141280);
 
         foreach (LabObject lab in Lab3D.labObjs)
         {
@@ -57,10 +57,10 @@ public class chm_zenvano_099_S : MonoBehaviour
                     lab.labMenu.iMenuState[i] = -1;
                 }
                 labYanBo = lab as LabObjectChem;
-                gmeSuiYe = Lab3D.GetChildGameObjectByName(gmeYanBo, ch_03_m_M.CG_SH(141308));
-                gmeYanMoJB = Lab3D.GetChildGameObjectByName(gmeYanBo, ch_03_m_M.CG_SH(123134));
-                gmeYanMoYe = Lab3D.GetChildGameObjectByName(gmeYanBo, ch_03_m_M.CG_SH(141120));
-                gmeCanLiuYe = Lab3D.GetChildGameObjectByName(gmeYanBo, ch_03_m_M.CG_SH(141322));
+                gmeSuiYe = Lab3D.GetChildGameObjectByName(gmeYanBo, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(141308));
+                gmeYanMoJB = Lab3D.GetChildGameObjectByName(gmeYanBo, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(123134));
+                gmeYanMoYe = Lab3D.GetChildGameObjectByName(gmeYanBo, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(141120));
+                gmeCanLiuYe = Lab3D.GetChildGameObjectByName(gmeYanBo, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(141322));
                 materialCanLiuYe = gmeCanLiuYe.GetComponent<MeshRenderer>().material;
                 startColor = materialCanLiuYe.color;
             }
@@ -92,13 +92,13 @@ public class chm_zenvano_099_S : MonoBehaviour
                     lab.labMenu.iMenuState[i] = -1;
                 }
                 labShiJiPing1 = lab as LabObjectChem;
-                labShiJiPing1.chemContainer.AddYP_By_ml(ch_03_m_M.CG_SH(93414), 60);
+                labShiJiPing1.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(93414), 60);
                 labShiJiPing1.labRongQi.speedXiShuQD = 3;
             }
             else if (lab.gmeObj == gmeShiJiPingDiGuan1)
             {
                 labShiJiPingDiGuan1 = lab as LabObjectChem;
-                labShiJiPingDiGuan1.chemContainer.AddYP_By_ml(ch_03_m_M.CG_SH(93414), 2);
+                labShiJiPingDiGuan1.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(93414), 2);
             }
             else if (lab.gmeObj == gmeTianPing)
             {
@@ -106,7 +106,7 @@ public class chm_zenvano_099_S : MonoBehaviour
             }
         }
         gmeTimePanel.SetActive(false);
-        _MessageTiShi_S._instance.ShowMessage(ch_03_m_M.CG_SH(107238), ch_03_m_M.CG_SH(141342));
+        _MessageTiShi_S._instance.ShowMessage(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(107238), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(141342));
         Lab3D.mouseState = 0;
     }
     void Update()
@@ -115,7 +115,7 @@ public class chm_zenvano_099_S : MonoBehaviour
         {
             if (gmeSuiYe.activeSelf)
             {
-                _MessageTiShi_S._instance.ShowMessage(ch_03_m_M.CG_SH(107308), ch_03_m_M.CG_SH(141386));
+                _MessageTiShi_S._instance.ShowMessage(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(107308), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(141386));
                 state = 1;
             }
         }
@@ -123,17 +123,17 @@ public class chm_zenvano_099_S : MonoBehaviour
         {
             if (gmeYanMoYe.activeSelf)
             {
-                _MessageTiShi_S._instance.ShowMessage(ch_03_m_M.CG_SH(107412), ch_03_m_M.CG_SH(141440));
+                _MessageTiShi_S._instance.ShowMessage(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(107412), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(141440));
                 state = 2;
             }
         }
         else if (state == 2)
         {
-            if (labShaoBei.chemContainer.GetYPIndex(ch_03_m_M.CG_SH(141484)) != -1)
+            if (labShaoBei.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(141484)) != -1)
             {
                 if (gmeYanMoYe == null)
                 {
-                    _MessageTiShi_S._instance.ShowMessage(ch_03_m_M.CG_SH(107452), ch_03_m_M.CG_SH(141502));
+                    _MessageTiShi_S._instance.ShowMessage(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(107452), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(141502));
                     state = 3;
                 }
             }
@@ -157,10 +157,10 @@ public class chm_zenvano_099_S : MonoBehaviour
         }
         else if (timer > 0)
         {
-            labYanBo.chemContainer.AddYP_By_ml(ch_03_m_M.CG_SH(141484), 1 * Time.deltaTime);
+            labYanBo.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(141484), 1 * Time.deltaTime);
         }
 
-        if (labShaoBei.chemContainer.GetYPIndex(ch_03_m_M.CG_SH(141484)) != -1)
+        if (labShaoBei.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(141484)) != -1)
         {
             if (labFenBi.linkedTos.Count > 1)
             {
@@ -185,7 +185,7 @@ public class chm_zenvano_099_S : MonoBehaviour
                     {
                         offsetY = 1;
                     }
-                    material.SetTextureOffset(ch_03_m_M.CG_SH(32466), new Vector2(0, offsetY));
+                    material.SetTextureOffset(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(32466), new Vector2(0, offsetY));
                 }
             }
         }
@@ -195,7 +195,7 @@ public class chm_zenvano_099_S : MonoBehaviour
 
     void CheckYanBo(LabObjectChem lab)
     {
-        int index = lab.chemContainer.GetYPIndex(ch_03_m_M.CG_SH(93414));
+        int index = lab.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(93414));
         if (gmeSuiYe.activeSelf)
         {
             if (index != -1)
@@ -220,7 +220,7 @@ public class chm_zenvano_099_S : MonoBehaviour
             return;
         }
 
-        if (Lab3D.mouseState == 1 && gmeYanBo.layer == LayerMask.NameToLayer(ch_03_m_M.CG_SH(482)))
+        if (Lab3D.mouseState == 1 && gmeYanBo.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)))
         {
             return;
         }
@@ -237,7 +237,7 @@ public class chm_zenvano_099_S : MonoBehaviour
             }
         }
 
-        if (Lab3D.mouseState != 1 || gmeFenBi.layer != LayerMask.NameToLayer(ch_03_m_M.CG_SH(482)))
+        if (Lab3D.mouseState != 1 || gmeFenBi.layer != LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)))
         {
             Vector3 posFenBi = gmeFenBi.transform.position;
             if (Mathf.Abs(posFenBi.x - gmeYanBo.transform.position.x) < 0.1f)
@@ -252,7 +252,7 @@ public class chm_zenvano_099_S : MonoBehaviour
         Vector3 rot = gmeYanChu.transform.localEulerAngles;
         if (rot.x > 0)
         {
-            if (Lab3D.mouseState == 1 && gmeYanChu.layer == LayerMask.NameToLayer(ch_03_m_M.CG_SH(482)))
+            if (Lab3D.mouseState == 1 && gmeYanChu.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)))
             {
                 return;
             }

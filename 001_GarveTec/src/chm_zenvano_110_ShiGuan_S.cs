@@ -3,6 +3,7 @@ using UnityEngine.Rendering;
 
 public partial class chm_zenvano_110_ShiGuan_S : MonoBehaviour
 {
+    Vector3 backupPosition, backupeulerAngles;
     #region 冶具初始参数
     GameObject gmeBody;//体
     GameObject linkToCenter;//相对底部中心

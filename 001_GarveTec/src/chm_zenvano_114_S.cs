@@ -99,7 +99,7 @@ public class chm_zenvano_114_S : MonoBehaviour
     void Awake()
     {
         //用于建立环境气体
-        Lab3D.environmentQiTi = Q.instance.getMilliliter(62276);
+        Lab3D.environmentQiTi = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62276);
     }
 
     // Use this for initialization
@@ -113,15 +113,15 @@ public class chm_zenvano_114_S : MonoBehaviour
         //背景色
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1f);
         //添加进入场景中需要选择的摄像机
-        Lab3D.labScene.initCamrea(GameObject.Find(Q.instance.getMilliliter(238)).GetComponent<Camera>(), 1);
+        Lab3D.labScene.initCamrea(GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(238)).GetComponent<Camera>(), 1);
         //当前场景名称
-        Lab3D.currentSceneName = Q.instance.getMilliliter(85848);
+        Lab3D.currentSceneName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(85848);
         //当前场景标题名称
-        Lab3D.currentSceneTitleName = Q.instance.getMilliliter(145748);
+        Lab3D.currentSceneTitleName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(145748);
         //当前场景实验注意事项
-        Lab3D.currentSceneNotesName = Q.instance.getMilliliter(145770);
+        Lab3D.currentSceneNotesName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(145770);
         //名称标题
-        Lab3D.titleNamePY = Q.instance.getMilliliter(145856);
+        Lab3D.titleNamePY = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(145856);
 
         //添加需要选择的实验内容到列表里面
         foreach (LabObject labObj in Lab3D.labObjs)
@@ -182,7 +182,7 @@ public class chm_zenvano_114_S : MonoBehaviour
                 }
                 labShaoBei = labObj as LabObjectChem;
                 //烧杯中添加70ml实验试剂
-                labShaoBei.chemContainer.AddYP_By_ml(Q.instance.getMilliliter(29556), 70);
+                labShaoBei.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 70);
             }
             //广口瓶
             else if (labObj.gmeObj == gmeGuangKouPing)
@@ -193,7 +193,7 @@ public class chm_zenvano_114_S : MonoBehaviour
                 }
                 labGuangKouPing = labObj as LabObjectChem;
                 //广口瓶添加试剂
-                labGuangKouPing.chemContainer.AddYP_By_ml(Q.instance.getMilliliter(92400), 20);
+                labGuangKouPing.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(92400), 20);
             }
             //量筒
             else if (labObj.gmeObj == gmeLiangTong)
@@ -207,8 +207,8 @@ public class chm_zenvano_114_S : MonoBehaviour
             else if (labObj.gmeObj == gmeShiJiPing1)
             {
                 labShiJiPing1 = labObj as LabObjectChem;
-                labShiJiPing1.chemContainer.AddYP_By_g(Q.instance.getMilliliter(98780), 1);
-                labShiJiPing1.chemContainer.AddYP_By_ml(Q.instance.getMilliliter(29556), 50);
+                labShiJiPing1.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(98780), 1);
+                labShiJiPing1.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 50);
                 labShiJiPing1.labRongQi.speedXiShuQD = 2;
             }
             //试剂瓶1底部管
@@ -218,84 +218,84 @@ public class chm_zenvano_114_S : MonoBehaviour
                 // Each bottom tube holds the same solute as its bottle, but 2 ml of liquid instead
                 // of 50 ml. Bottle 1 has 1 g in 50 ml and its tube has 0.04 g in 2 ml, the same
                 // ratio.
-                labShiJiPingDiGuan1.chemContainer.AddYP_By_g(Q.instance.getMilliliter(98780), 0.04f);
-                labShiJiPingDiGuan1.chemContainer.AddYP_By_ml(Q.instance.getMilliliter(29556), 2);
+                labShiJiPingDiGuan1.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(98780), 0.04f);
+                labShiJiPingDiGuan1.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 2);
             }
             //试剂瓶2
             else if (labObj.gmeObj == gmeShiJiPing2)
             {
                 labShiJiPing2 = labObj as LabObjectChem;
-                labShiJiPing2.chemContainer.AddYP_By_g(Q.instance.getMilliliter(130346), 1);
-                labShiJiPing2.chemContainer.AddYP_By_ml(Q.instance.getMilliliter(29556), 50);
+                labShiJiPing2.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(130346), 1);
+                labShiJiPing2.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 50);
                 labShiJiPing2.labRongQi.speedXiShuQD = 2;
             }
             //试剂瓶2底部管
             else if (labObj.gmeObj == gmeShiJiPingDiGuan2)
             {
                 labShiJiPingDiGuan2 = labObj as LabObjectChem;
-                labShiJiPingDiGuan2.chemContainer.AddYP_By_g(Q.instance.getMilliliter(130346), 0.04f);
-                labShiJiPingDiGuan2.chemContainer.AddYP_By_ml(Q.instance.getMilliliter(29556), 2);
+                labShiJiPingDiGuan2.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(130346), 0.04f);
+                labShiJiPingDiGuan2.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 2);
             }
             //试剂瓶3
             else if (labObj.gmeObj == gmeShiJiPing3)
             {
                 labShiJiPing3 = labObj as LabObjectChem;
-                labShiJiPing3.chemContainer.AddYP_By_ml(Q.instance.getMilliliter(29556), 50);
+                labShiJiPing3.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 50);
                 labShiJiPing3.labRongQi.speedXiShuQD = 2;
             }
             //试剂瓶3底部管
             else if (labObj.gmeObj == gmeShiJiPingDiGuan3)
             {
                 labShiJiPingDiGuan3 = labObj as LabObjectChem;
-                labShiJiPingDiGuan3.chemContainer.AddYP_By_ml(Q.instance.getMilliliter(29556), 2);
+                labShiJiPingDiGuan3.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 2);
             }
             //试剂瓶4
             else if (labObj.gmeObj == gmeShiJiPing4)
             {
                 labShiJiPing4 = labObj as LabObjectChem;
-                labShiJiPing4.chemContainer.AddYP(Q.instance.getMilliliter(71010), 0.1f);
-                labShiJiPing4.chemContainer.AddYP_By_ml(Q.instance.getMilliliter(29556), 50);
+                labShiJiPing4.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71010), 0.1f);
+                labShiJiPing4.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 50);
                 labShiJiPing4.labRongQi.speedXiShuQD = 2;
             }
             //试剂瓶4底部管
             else if (labObj.gmeObj == gmeShiJiPingDiGuan4)
             {
                 labShiJiPingDiGuan4 = labObj as LabObjectChem;
-                labShiJiPingDiGuan4.chemContainer.AddYP_By_ml(Q.instance.getMilliliter(29556), 2);
+                labShiJiPingDiGuan4.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 2);
                 // Bottles 4 and 6 use AddYP rather than the gram or millilitre form. The
                 // bottle-to-tube amounts are 0.1 to 0.004 and 5 to 0.4.
-                labShiJiPingDiGuan4.chemContainer.AddYP(Q.instance.getMilliliter(71010), 0.004f);
+                labShiJiPingDiGuan4.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71010), 0.004f);
             }
             //试剂瓶5
             else if (labObj.gmeObj == gmeShiJiPing5)
             {
                 labShiJiPing5 = labObj as LabObjectChem;
-                labShiJiPing5.chemContainer.AddYP_By_g(Q.instance.getMilliliter(92630), 5);
-                labShiJiPing5.chemContainer.AddYP_By_ml(Q.instance.getMilliliter(29556), 45);
+                labShiJiPing5.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(92630), 5);
+                labShiJiPing5.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 45);
                 labShiJiPing5.labRongQi.speedXiShuQD = 2;
             }
             //试剂瓶5底部管
             else if (labObj.gmeObj == gmeShiJiPingDiGuan5)
             {
                 labShiJiPingDiGuan5 = labObj as LabObjectChem;
-                labShiJiPingDiGuan5.chemContainer.AddYP_By_ml(Q.instance.getMilliliter(29556), 2);
+                labShiJiPingDiGuan5.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 2);
                 // For bottle 5, 0.222 g in 2 ml is close to the 5 g in 45 ml ratio of the bottle.
-                labShiJiPingDiGuan5.chemContainer.AddYP_By_g(Q.instance.getMilliliter(92630), 0.222f);
+                labShiJiPingDiGuan5.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(92630), 0.222f);
             }
             //试剂瓶6
             else if (labObj.gmeObj == gmeShiJiPing6)
             {
                 labShiJiPing6 = labObj as LabObjectChem;
-                labShiJiPing6.chemContainer.AddYP(Q.instance.getMilliliter(81728), 5);
-                labShiJiPing6.chemContainer.AddYP_By_ml(Q.instance.getMilliliter(29556), 50);
+                labShiJiPing6.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81728), 5);
+                labShiJiPing6.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 50);
                 labShiJiPing6.labRongQi.speedXiShuQD = 2;
             }
             //试剂瓶6底部管
             else if (labObj.gmeObj == gmeShiJiPingDiGuan6)
             {
                 labShiJiPingDiGuan6 = labObj as LabObjectChem;
-                labShiJiPingDiGuan6.chemContainer.AddYP_By_ml(Q.instance.getMilliliter(29556), 2);
-                labShiJiPingDiGuan6.chemContainer.AddYP(Q.instance.getMilliliter(81728), 0.4f);
+                labShiJiPingDiGuan6.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 2);
+                labShiJiPingDiGuan6.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81728), 0.4f);
             }
             //酒精灯
             else if (labObj.gmeObj == gmePHTest)
@@ -307,7 +307,7 @@ public class chm_zenvano_114_S : MonoBehaviour
             }
         }
 
-        _MessageTiShi_S._instance.ShowMessage(Q.instance.getMilliliter(107238), Q.instance.getMilliliter(145878));
+        _MessageTiShi_S._instance.ShowMessage(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(107238), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(145878));
         // 0 leaves the mouse disabled until something else sets mouseState.
         Lab3D.mouseState = 0;		//默认false 鼠标是否可用
     }
@@ -333,40 +333,40 @@ public class chm_zenvano_114_S : MonoBehaviour
     //试管实验数据
     private void CheckShiGuan(LabObjectChem labShiGuan)
     {
-        int indexLong = labShiGuan.chemContainer.GetYPIndex(Q.instance.getMilliliter(92400));
-        int indexMhong = labShiGuan.chemContainer.GetYPIndex(Q.instance.getMilliliter(129890));
-        int indexLong1 = labShiGuan.chemContainer.GetYPIndex(Q.instance.getMilliliter(92630));
+        int indexLong = labShiGuan.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(92400));
+        int indexMhong = labShiGuan.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(129890));
+        int indexLong1 = labShiGuan.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(92630));
         if (indexLong != -1)
         {
             if (indexMhong == -1)
             {
                 // Adds a zero amount so that the product index exists. The reaction branch can
                 // then run from the next frame on.
-                labShiGuan.chemContainer.AddYP(Q.instance.getMilliliter(129890), 0f);
+                labShiGuan.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(129890), 0f);
             }
             else if (labShiGuan.chemContainer.yp_zhiliang[indexMhong] / labShiGuan.chemContainer.all_yeti_tiji < 0.05f
                 && labShiGuan.chemContainer.wendu > 70f
                 && labShiGuan.chemContainer.yp_zhiliang[indexLong] > 0f)
             {
                 //加热中进行反应
-                labShiGuan.chemContainer.AddYP_By_g(Q.instance.getMilliliter(129890), 0.2f * Time.deltaTime);
+                labShiGuan.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(129890), 0.2f * Time.deltaTime);
                 // Moves 0.2 g per second from reactant to product, scaled by frame time. At 60 fps
                 // that is about 0.0033 g per frame.
-                labShiGuan.chemContainer.AddYP_By_g(Q.instance.getMilliliter(92400), -0.2f * Time.deltaTime);
+                labShiGuan.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(92400), -0.2f * Time.deltaTime);
                 // state is one field shared by all four tubes. The first tube to react shows the
                 // message once, and only if it holds no 92630 entry.
                 if (state == 0 && indexLong1 == -1)
                 {
-                    _MessageTiShi_S._instance.ShowMessage(Q.instance.getMilliliter(107308), Q.instance.getMilliliter(145930));
+                    _MessageTiShi_S._instance.ShowMessage(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(107308), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(145930));
                     state = 1;
                 }
             }
         }
 
         //反应结束情况
-        if (state == 1 && labShiGuan.chemContainer.GetYPIndex(Q.instance.getMilliliter(71088)) != -1)
+        if (state == 1 && labShiGuan.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71088)) != -1)
         {
-            _MessageTiShi_S._instance.ShowMessage(Q.instance.getMilliliter(107412), Q.instance.getMilliliter(146106));
+            _MessageTiShi_S._instance.ShowMessage(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(107412), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(146106));
             state = 2;
         }
     }
@@ -449,9 +449,9 @@ public class chm_zenvano_114_S : MonoBehaviour
         Mesh mesh = gmeObj.GetComponent<MeshFilter>().mesh;
         //泡泡
         ParticleSystem particleSystem = Lab3D.GetChildGameObjectByName(labShiGuan.gmeObj, "Kuazhaoqi").GetComponent<ParticleSystem>();
-        int indexHong = labShiGuan.chemContainer.GetYPIndex(Q.instance.getMilliliter(128522));
-        int indexLong = labShiGuan.chemContainer.GetYPIndex(Q.instance.getMilliliter(130530));
-        int indexLong1 = labShiGuan.chemContainer.GetYPIndex(Q.instance.getMilliliter(130510));
+        int indexHong = labShiGuan.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(128522));
+        int indexLong = labShiGuan.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(130530));
+        int indexLong1 = labShiGuan.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(130510));
         // Nothing is shown unless the 128522 entry exists and the temperature is above 70. Exactly
         // 70 does not count.
         if (indexHong == -1 || labShiGuan.chemContainer.wendu <= 70f)
@@ -478,7 +478,7 @@ public class chm_zenvano_114_S : MonoBehaviour
             gmeObj.SetActive(true);
             // Target alpha is mass / 0.1, so 0.05 g gives alpha 0.5.
             float num3 = labShiGuan.chemContainer.yp_zhiliang[indexHong] / 0.1f;
-            int indexLong2 = labShiGuan.chemContainer.GetYPIndex(Q.instance.getMilliliter(130346));
+            int indexLong2 = labShiGuan.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(130346));
             if (indexLong2 != -1 && labShiGuan.chemContainer.yp_zhiliang[indexLong2] > 0.1f)
             {
                 // When more than 0.1 of the 130346 entry is present, the target alpha is fixed at

@@ -6,6 +6,7 @@ using UnityEngine.SceneManagement;
 
 public partial class chm_zenvano_115_S : MonoBehaviour
 {
+    Vector3 tempPos;
     public GameObject gmeShiGuan1;
     public GameObject gmeShaoBei;
     public GameObject gmeLiangTong;

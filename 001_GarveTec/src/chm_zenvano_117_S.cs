@@ -46,7 +46,7 @@ public class chm_zenvano_117_S : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void Awake()
     {
-        Lab3D.environmentQiTi = Config.GetString(62276);
+        Lab3D.environmentQiTi = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62276);
         _instance = this;
     }
 
@@ -58,12 +58,12 @@ public class chm_zenvano_117_S : MonoBehaviour
         Lab3D.labScene.initfieldOfView1 = 60f;
         Lab3D.labScene.backGroundColor1 = new Color(80 / 255.0f, 80 / 255.0f, 80 / 255.0f, 1);
 
-        Lab3D.labScene.initCamrea(GameObject.Find(Config.GetString(238)).GetComponent<Camera>(), 1);
+        Lab3D.labScene.initCamrea(GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(238)).GetComponent<Camera>(), 1);
 
-        Lab3D.currentSceneName = Config.GetString(70640);
-        Lab3D.currentSceneNotesName = Config.GetString(147032);
-        Lab3D.currentSceneTitleName = Config.GetString(147018);
-        Lab3D.titleNamePY = Config.GetString(147118);
+        Lab3D.currentSceneName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(70640);
+        Lab3D.currentSceneNotesName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(147032);
+        Lab3D.currentSceneTitleName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(147018);
+        Lab3D.titleNamePY = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(147118);
 
         foreach (var obj in Lab3D.labObjs)
         {
@@ -97,17 +97,17 @@ public class chm_zenvano_117_S : MonoBehaviour
                 for (i = 0; i < obj.labMenu.iCount; i++)
                     obj.labMenu.iMenuState[i] = -1;
                 labShaoBei = obj as LabObjectChem;
-                labShaoBei.chemContainer.AddYP_By_ml(Config.GetString(29556), 70f);
+                labShaoBei.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 70f);
             }
             else if (obj.gmeObj == gmeZhuiXingPing)
             {
                 for (i = 3; i < obj.labMenu.iCount; i++)
                     obj.labMenu.iMenuState[i] = -1;
                 labZhuiXingPing = obj as LabObjectChem;
-                labZhuiXingPing.chemContainer.AddYP_By_ml(Config.GetString(29556), 50f);
+                labZhuiXingPing.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 50f);
                 labZhuiXingPing.chemContainer.isDissolving = true;
-                liq_ZXP = Lab3D.GetChildGameObjectByName(gmeZhuiXingPing, Config.GetString(29774)).GetComponent<MeshRenderer>().material;
-                gmeMiaoBiao = Lab3D.GetChildGameObjectByName(gmeZhuiXingPing, Config.GetString(134572));
+                liq_ZXP = Lab3D.GetChildGameObjectByName(gmeZhuiXingPing, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29774)).GetComponent<MeshRenderer>().material;
+                gmeMiaoBiao = Lab3D.GetChildGameObjectByName(gmeZhuiXingPing, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(134572));
                 // speed is copied at this point, so a later change to speed does not reach the
                 // stopwatch.
                 gmeMiaoBiao.GetComponent<chm_zenvano_MiaoBiao_S>().speed = speed;
@@ -124,37 +124,37 @@ public class chm_zenvano_117_S : MonoBehaviour
                 for (i = 0; i < obj.labMenu.iCount; i++)
                     obj.labMenu.iMenuState[i] = -1;
                 labGuangKouPing = obj as LabObjectChem;
-                labGuangKouPing.chemContainer.AddYP_By_ml(Config.GetString(146326), 20f);
+                labGuangKouPing.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(146326), 20f);
             }
             else if (obj.gmeObj == gmeShiJiPing2)
             {
                 labShiJiPing2 = obj as LabObjectChem;
-                labShiJiPing2.chemContainer.AddYP_By_g(Config.GetString(71054), 2f);
-                labShiJiPing2.chemContainer.AddYP_By_ml(Config.GetString(29556), 50f);
+                labShiJiPing2.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71054), 2f);
+                labShiJiPing2.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 50f);
                 labShiJiPing2.labRongQi.speedXiShuQD = 2f;
             }
             else if (obj.gmeObj == gmeShiJiPingDiGuan2)
             {
                 labShiJiPingDiGuan2 = obj as LabObjectChem;
-                labShiJiPingDiGuan2.chemContainer.AddYP_By_g(Config.GetString(71054), 0.08f);
-                labShiJiPingDiGuan2.chemContainer.AddYP_By_ml(Config.GetString(29556), 2f);
+                labShiJiPingDiGuan2.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71054), 0.08f);
+                labShiJiPingDiGuan2.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 2f);
             }
             else if (obj.gmeObj == gmeShiJiPing3)
             {
                 labShiJiPing3 = obj as LabObjectChem;
-                labShiJiPing3.chemContainer.AddYP_By_ml(Config.GetString(29556), 35f);
-                labShiJiPing3.chemContainer.AddYP_By_g(Config.GetString(81728), 15f);
+                labShiJiPing3.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 35f);
+                labShiJiPing3.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81728), 15f);
                 labShiJiPing3.labRongQi.speedXiShuQD = 2f;
             }
             else if (obj.gmeObj == gmeShiJiPingDiGuan3)
             {
                 labShiJiPingDiGuan3 = obj as LabObjectChem;
-                labShiJiPingDiGuan3.chemContainer.AddYP_By_ml(Config.GetString(29556), 2f);
-                labShiJiPingDiGuan3.chemContainer.AddYP_By_g(Config.GetString(81728), 0.857f);
+                labShiJiPingDiGuan3.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 2f);
+                labShiJiPingDiGuan3.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81728), 0.857f);
             }
         }
 
-        _MessageTiShi_S._instance.ShowMessage(Config.GetString(107238), Config.GetString(147132));
+        _MessageTiShi_S._instance.ShowMessage(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(107238), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(147132));
         Lab3D.mouseState = 0;
     }
 
@@ -180,9 +180,9 @@ public class chm_zenvano_117_S : MonoBehaviour
     {
         // Indices are looked up every frame because reagents can be poured in or out at any time;
         // -1 means that reagent is absent.
-        indexC6H5OH = labZhuiXingPing.chemContainer.GetYPIndex(Config.GetString(147260));
-        indexJJL = labZhuiXingPing.chemContainer.GetYPIndex(Config.GetString(71054));
-        indexNaOH = labZhuiXingPing.chemContainer.GetYPIndex(Config.GetString(81728));
+        indexC6H5OH = labZhuiXingPing.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(147260));
+        indexJJL = labZhuiXingPing.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71054));
+        indexNaOH = labZhuiXingPing.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81728));
 
         if (indexC6H5OH != -1 && indexJJL != -1)
         {
@@ -201,7 +201,7 @@ public class chm_zenvano_117_S : MonoBehaviour
                     if (state == 0)
                     {
                         state = 1;
-                        _MessageTiShi_S._instance.ShowMessage(Config.GetString(107308), Config.GetString(147284));
+                        _MessageTiShi_S._instance.ShowMessage(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(107308), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(147284));
                     }
 
                     liq_ZXP.color = color;
@@ -211,7 +211,7 @@ public class chm_zenvano_117_S : MonoBehaviour
                     if (state == 0)
                     {
                         state = 1;
-                        _MessageTiShi_S._instance.ShowMessage(Config.GetString(107308), Config.GetString(147284));
+                        _MessageTiShi_S._instance.ShowMessage(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(107308), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(147284));
                     }
 
                     // A new colour tween starts only when none is running on the material, so
@@ -250,7 +250,7 @@ public class chm_zenvano_117_S : MonoBehaviour
                         }
                         else if (timer < 100 && state == 1)
                         {
-                            _MessageTiShi_S._instance.ShowMessage(Config.GetString(107412), Config.GetString(147412));
+                            _MessageTiShi_S._instance.ShowMessage(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(107412), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(147412));
                             state = 2;
                         }
                     }

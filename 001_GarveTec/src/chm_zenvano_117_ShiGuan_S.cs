@@ -3,6 +3,7 @@ using DG.Tweening;
 
 public partial class chm_zenvano_117_ShiGuan_S : MonoBehaviour
 {
+    Vector3 backupPosition, backupeulerAngles;
     #region 全局对象
     /// <summary>
     /// 机身

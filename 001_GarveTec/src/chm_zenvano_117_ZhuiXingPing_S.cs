@@ -5,6 +5,7 @@ using UnityEngine.UI;
 
 public partial class chm_zenvano_117_ZhuiXingPing_S : MonoBehaviour
 {
+    Vector3 backupPosition, backupeulerAngles;
     //父物体   
     private GameObject gmeObjMain;
     //体   

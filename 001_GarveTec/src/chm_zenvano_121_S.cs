@@ -40,7 +40,7 @@ public class chm_zenvano_121_S : MonoBehaviour
 
     void Awake()
     {
-        Lab3D.environmentQiTi = OVqlL18o8FM30j1kLuH.zHLXTl0UGPb6pB7AoVD.UtHZBOoMO5bIthwRvW3(62276);
+        Lab3D.environmentQiTi = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62276);
     }
 
     // Start is called before the first frame update

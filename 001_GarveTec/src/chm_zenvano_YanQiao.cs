@@ -132,7 +132,7 @@ public class chm_zenvano_YanQiao : MonoBehaviour {
     {
         foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
         {
-            switch(linkToProperty.name)
+            switch(linkToProperty.linkNameSW)
             {
                 case "可可DC接口":
                     linkToProperty.position = labObj.gmeObj.transform.position;
