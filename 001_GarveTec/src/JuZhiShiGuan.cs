@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 
 public partial class JuZhiShiGuan : MonoBehaviour {
+	Vector3 backupPosition, backupeulerAngles;
 
 	void Awake ()
 	{
@@ -163,27 +164,27 @@ public partial class JuZhiShiGuan : MonoBehaviour {
 		labObj.labMenu.iCount = 11;
 		labObj.labMenu.strMenu = new string[11];
 		labObj.labMenu.iMenuState = new int[11];
-		labObj.labMenu.strMenu[0] = Lab3D.strLanguageEx.Find(a => a.id == 33003).cnText;
+		labObj.labMenu.strMenu[0] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(33003);
 		labObj.labMenu.iMenuState[0] = 1;
-		labObj.labMenu.strMenu[1] = Lab3D.strLanguageEx.Find(a => a.id == 33002).cnText;
+		labObj.labMenu.strMenu[1] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(33002);
 		labObj.labMenu.iMenuState[1] = 1;
-		labObj.labMenu.strMenu[2] = Lab3D.strLanguageEx.Find(a => a.id == 33001).cnText;
+		labObj.labMenu.strMenu[2] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(33001);
 		labObj.labMenu.iMenuState[2] = 1;
-		labObj.labMenu.strMenu[3] = Lab3D.strLanguageEx.Find(a => a.id == 33012).cnText;
+		labObj.labMenu.strMenu[3] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(33012);
 		labObj.labMenu.iMenuState[3] = 2;
-		labObj.labMenu.strMenu[4] = Lab3D.strLanguageEx.Find(a => a.id == 33004).cnText;
+		labObj.labMenu.strMenu[4] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(33004);
 		labObj.labMenu.iMenuState[4] = 2;
-        labObj.labMenu.strMenu[5] = Lab3D.strLanguageEx.Find(a => a.id == 33005).cnText;
+        labObj.labMenu.strMenu[5] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(33005);
 		labObj.labMenu.iMenuState[5] = 2;
-        labObj.labMenu.strMenu[6] = Lab3D.strLanguageEx.Find(a => a.id == 33006).cnText;
+        labObj.labMenu.strMenu[6] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(33006);
 		labObj.labMenu.iMenuState[6] = 2;
-        labObj.labMenu.strMenu[7] = Lab3D.strLanguageEx.Find(a => a.id == 33007).cnText;
+        labObj.labMenu.strMenu[7] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(33007);
 		labObj.labMenu.iMenuState[7] = 2;
-        labObj.labMenu.strMenu[8] = Lab3D.strLanguageEx.Find(a => a.id == 33008).cnText;
+        labObj.labMenu.strMenu[8] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(33008);
 		labObj.labMenu.iMenuState[8] = 2;
-		labObj.labMenu.strMenu[9] = Lab3D.strLanguageEx.Find(a => a.id == 33009).cnText;
+		labObj.labMenu.strMenu[9] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(33009);
 		labObj.labMenu.iMenuState[9] = 2;
-		labObj.labMenu.strMenu[10] = Lab3D.strLanguageEx.Find(a => a.id == 33010).cnText;
+		labObj.labMenu.strMenu[10] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(33010);
 		labObj.labMenu.iMenuState[10] = 2;
 		labObj.settingDialogName = "JuZhiShiGuanSetting";
 
