@@ -683,4 +683,11 @@ public static class ChemCommon
     // for them, so each is its own name.
     public const string QiTi_chm_zenvano_056_S = nameof(QiTi_chm_zenvano_056_S);
     public const string QT_Vacuum = nameof(QT_Vacuum);
+
+    // Chemicals the concentration dialog (_PanelNongDu_Setting_S) gives its own limits; no file
+    // names a hidden-strings key for them, so each is its own name.
+    public const string Glu = nameof(Glu);
+    public const string Non = nameof(Non);
+    public const string Nacl = nameof(Nacl);
+    public const string H2O = nameof(H2O);
 }
