@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using VRTK;
 
 public partial class CameraMain_S : MonoBehaviour
 {
