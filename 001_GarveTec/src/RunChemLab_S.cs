@@ -335,7 +335,7 @@ public class RunChemLab_S : MonoBehaviour
         }
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public void LoadFromFile()
+    public void LoadFromFile(string fileName = null)
     {
         GameObject gmeTCBoxA = null;
         GameObject gmeObj = null;
@@ -359,7 +359,12 @@ public class RunChemLab_S : MonoBehaviour
         ofnChild.defExt = "chs";
         // OFN_EXPLORER | OFN_FILEMUSTEXIST | OFN_PATHMUSTEXIST | OFN_ALLOWMULTISELECT | OFN_NOCHANGEDIR
         ofnChild.flags = 0x00080000 | 0x00001000 | 0x00000800 | 0x00000200 | 0x00000008;
-        if (WinDll.GetOpenFileName(ofnChild))
+        // A name given by the caller (the file panel) stands in for the dialog's.
+        if (fileName != null)
+        {
+            strTempFileName = fileName;
+        }
+        else if (WinDll.GetOpenFileName(ofnChild))
         {
             strTempFileName = ofnChild.file;
         }
@@ -510,6 +515,14 @@ public class RunChemLab_S : MonoBehaviour
         }
         Lab3D.isLoading = false;
         strCurrentFileName = strTempFileName;
+    }
+    /// <summary>
+    /// Loads the named lab file, picked in the file panel, as LoadFromFile does with the name its
+    /// open-file dialog gives.
+    /// </summary>
+    public void LoadFromFileKernel(string fileName)
+    {
+        LoadFromFile(fileName);
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void SaveAsToFile()

@@ -657,7 +657,8 @@ public class _CanvasMain_S : MonoBehaviour {
         {
             // Needs a "RunChemLab" object carrying RunChemLab_S, or this throws.
             RunChemLab_S script0 = GameObject.Find("RunChemLab").GetComponent<RunChemLab_S>();
-            script0.ClearAll(RunChemLab_S.ClearMode.Ask);
+            // ClearAll knows type 0, a new lab, and type 1, the clear before a load.
+            script0.ClearAll(0);
         }
         else
         {
