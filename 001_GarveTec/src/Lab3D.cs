@@ -776,16 +776,38 @@ public static partial class Lab3D
         if (menuLabObject == labObj) menuLabObject = null;
     }
 
-    /// <summary>Shows a message box (title, message; type 0 tip, 1 warning) tied to an input field.</summary>
+    /// <summary>
+    /// Opens a message box (prefab "_MessageBox", on the canvas): title, message, the tip icon for
+    /// type 0 or the warning icon otherwise; closing it gives the focus back to inputField. Without
+    /// the prefab the message goes to the log.
+    /// </summary>
     public static void ShowMessageBox(string title, string message, int type, UnityEngine.UI.InputField inputField = null)
     {
-        Debug.Log(title + ": " + message);
+        GameObject prefab = Resources.Load("_MessageBox") as GameObject;
+        if (prefab == null)
+        {
+            Debug.Log(title + ": " + message);
+            return;
+        }
+        GameObject gmeMessageBox = UnityEngine.Object.Instantiate(prefab);
+        GameObject gmeCanvas = GameObject.Find("Canvas");
+        if (gmeCanvas != null) gmeMessageBox.transform.SetParent(gmeCanvas.transform, false);
+        _MessageBox_S messageBox = gmeMessageBox.GetComponent<_MessageBox_S>();
+        messageBox.iType = type;
+        messageBox.inputField = inputField;
+        messageBox.gmeTitle.GetComponent<UnityEngine.UI.Text>().text = title;
+        messageBox.gmeMessage.GetComponent<UnityEngine.UI.Text>().text = message;
+        messageBox.gmeImageTiShi.SetActive(type == 0);
+        messageBox.gmeImageJingZenvano.SetActive(type != 0);
     }
 
-    /// <summary>Shows a warning.</summary>
+    /// <summary>Shows a warning on the scene's warning panel (WaringMessage), or in the log when there is none.</summary>
     public static void ShowWaringPanel(string message)
     {
-        Debug.LogWarning(message);
+        if (WaringMessage._instance != null)
+            WaringMessage._instance.ShowMessageJinZenvano(message);
+        else
+            Debug.LogWarning(message);
     }
 
     public static void FixRotationFor_HuaXueFanYingQi_TransforRotationZis0(LabObject labObj)
