@@ -598,7 +598,8 @@ public static partial class Lab3D
 
     /// <summary>
     /// Links each free, enabled link point of labObj to the first enabled point of another object
-    /// with the same link type that has room (maxLinkCount) and holds the point in its range.
+    /// with the same link type that has room (maxLinkCount) and holds the point in its range; a
+    /// point checked by collider trigger links only to an object whose trigger labObj has met.
     /// </summary>
     public static void AddLinkTos(LabObject labObj)
     {
@@ -614,6 +615,7 @@ public static partial class Lab3D
                     if (!linkByProperty.isEnable || linkByProperty.linkType != linkToProperty.linkType) continue;
                     if (LinkCount(other, linkByProperty) >= linkByProperty.maxLinkCount) continue;
                     if (!IsInRange(linkToProperty, linkByProperty)) continue;
+                    if (linkToProperty.isCheckByColliderTrigger && !IsTouchedBy(labObj, other)) continue;
                     Link(labObj, linkToProperty, other, linkByProperty);
                     isLinked = true;
                     break;
@@ -621,6 +623,15 @@ public static partial class Lab3D
                 if (isLinked) break;
             }
         }
+    }
+
+    /// <summary>True when one of the trigger colliders labObj has met (gmeLinkByColliders) belongs to other.</summary>
+    static bool IsTouchedBy(LabObject labObj, LabObject other)
+    {
+        foreach (GameObject gmeCollider in labObj.gmeLinkByColliders)
+            for (Transform t = gmeCollider != null ? gmeCollider.transform : null; t != null; t = t.parent)
+                if (t.gameObject == other.gmeObj) return true;
+        return false;
     }
 
     /// <summary>True when a is linked to b directly or through what b is linked to.</summary>

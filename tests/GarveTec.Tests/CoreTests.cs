@@ -145,6 +145,17 @@ public class CoreTests
             Assert.Empty(tube1.linkedTos);
             Assert.Equal(rack.guid, tube2.linkedTos[0].guid);
 
+            // A point checked by collider trigger waits until the tube has met the rack's trigger.
+            Lab3D.RemoveLinkTos(tube2, false);
+            tube2.linkToPropertys[0].isCheckByColliderTrigger = true;
+            Lab3D.UpdateLinkTos(tube2);
+            Assert.Empty(tube2.linkedTos);
+            GameObject trigger = new GameObject("Trigger");
+            trigger.transform.SetParent(rack.gmeObj.transform);
+            tube2.gmeLinkByColliders.Add(trigger);      // as the tube's OnTriggerEnter does
+            Lab3D.UpdateLinkTos(tube2);
+            Assert.Equal(rack.guid, tube2.linkedTos[0].guid);
+
             // Disabling the point it hangs on drops the link on the next update.
             Lab3D.FindLinkByPropertyBylinkNameSW(rack, "Kou").isEnable = false;
             Lab3D.UpdateLinkTos(tube2);
