@@ -184,7 +184,6 @@ public static partial class Lab3D
     public static List<LanguageEx> strLanguageEx = new List<LanguageEx>();
     public static Language language = new Language();
     public static XiuGai curXiuGai = new XiuGai();
-    public static UIViewControl labView = new UIViewControl();
 
     /// <summary>A table of random numbers in [0, 1) (fixed seed), read in turn by the mesh builders.</summary>
     public static float[] randomValue = RandomTable(10000);
@@ -281,15 +280,6 @@ public static partial class Lab3D
         {
             return str;
         }
-    }
-
-    /// <summary>The layout of the knowledge-point tags.</summary>
-    public class UIViewControl
-    {
-        public float initScale = 1f;
-        public float Tag_Scale = 1f;
-        public float Tag_Scale1 = 1f;
-        public int Tag_Layout = 0;
     }
 
     public static class Localization
