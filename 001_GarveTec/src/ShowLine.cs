@@ -327,4 +327,14 @@ public partial class ShowLine : MonoBehaviour
             fTimeTriggleExit = Time.time;
         }
     }
+
+    // The VR hand's pointing direction, its position last frame, where the UI ray and the world ray
+    // hit, the teleport target, the hand's move this frame, and where a moved object started.
+    public static Vector3 VRcontroller_dir;
+    public static Vector3 VRcontroller_Lastpos;
+    public static Vector3 UIPoint;
+    public static Vector3 RayCastPoint;
+    public static Vector3 Drop_point;
+    public static Vector3 Move_Dir;
+    public static Vector3 oldPositionUsedByMove;
 }

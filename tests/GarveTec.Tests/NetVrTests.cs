@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using GarveTec;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Web requests, encryption, the licence server connection and VR mode.</summary>
@@ -155,5 +156,111 @@ public class NetVrTests
         Assert.ThrowsAny<System.Security.Cryptography.CryptographicException>(() => EncryptHelper.AESDecrypt(aes, "fedcba9876543210"));
 
         Assert.Equal("900150983cd24fb0d6963f7d28e17f72", EncryptHelper.MD5("abc"));
+    }
+
+    /// <summary>Lines the engine logs, gathered safely from the client's thread too.</summary>
+    static System.Collections.Concurrent.ConcurrentQueue<string> Gather()
+    {
+        var lines = new System.Collections.Concurrent.ConcurrentQueue<string>();
+        Debug.logged += (text, type) => lines.Enqueue(text);
+        return lines;
+    }
+
+    static InputField Field(string name, Transform parent)
+    {
+        var go = new GameObject(name, typeof(InputField));
+        go.transform.SetParent(parent);
+        return go.GetComponent<InputField>();
+    }
+
+    [Fact]
+    public void SettingsPanelSavesAddressAndClientReadsTheRefusal()
+    {
+        string config = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "netvr-" + Guid.NewGuid().ToString("N"));
+        System.IO.Directory.CreateDirectory(config);
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+        Lab3D.isUnlocked = false;
+        var lines = Gather();
+        using (var host = new TestHost())
+        using (var server = new LicenceServer.RefusingListener(0))
+        {
+            TcpClient_S client = TestHost.Spawn<TcpClient_S>("PanNetTmpData");
+            _IP_Port_Setting_S panel = TestHost.Spawn<_IP_Port_Setting_S>("LanIP");
+            panel.gmeTcpClient = client.gameObject;
+            panel.InputFieldIP = Field("IP", panel.transform);
+            panel.InputFieldPort = Field("Port", panel.transform);
+            host.Frames(1);
+
+            panel.InputFieldIP.text = "127.0.0.1";
+            panel.InputFieldPort.text = server.Port.ToString();
+            panel.OnButtonOKClick();
+            FramesUntil(host, () => Lab3D.strDebug == "模块已关闭");
+
+            // The greeting is logged, the "module closed" answer keeps the lab locked.
+            Assert.Contains(LicenceServer.RefusingListener.Greeting, lines);
+            Assert.True(client.bSocketConnected);
+            Assert.Equal(3, client.iState);
+            Assert.False(Lab3D.isUnlocked);
+            Assert.Equal(new[] { "127.0.0.1", server.Port.ToString() },
+                System.IO.File.ReadAllLines(System.IO.Path.Combine(config, "ChmChu_IP_Port.txt")));
+            Assert.True(panel == null);
+
+            // When the server goes, the reset ends the client's thread, and the engine logs it.
+            server.Dispose();
+            FramesUntil(host, () => lines.Any(l => l.Contains("SocketException")));
+            Assert.False(Lab3D.isUnlocked);
+        }
+    }
+
+    [Fact]
+    public void ClientWithNoServerListeningStaysConnectingAndLocked()
+    {
+        Lab3D.isUnlocked = false;
+        var lines = Gather();
+        using (var host = new TestHost())
+        {
+            TcpClient_S client = TestHost.Spawn<TcpClient_S>("PanNetTmpData");
+            client.strIP = "127.0.0.1";
+            client.strPort = FreePort().ToString();
+            client.InitSocket();
+            FramesUntil(host, () => lines.Any(l => l.Contains("SocketException")));
+
+            Assert.Equal("正在连接中...", Lab3D.strDebug);
+            Assert.False(client.bSocketConnected);
+            Assert.Equal(0, client.iState);
+            Assert.False(Lab3D.isUnlocked);
+        }
+    }
+
+    [Fact]
+    public void AndroidClientConnectsFromItsPanelAndIsRefused()
+    {
+        Lab3D.isUnlocked = false;
+        Lab3D.isNetPassed = false;
+        Lab3D.strLoadingMessage = string.Empty;
+        using (var host = new TestHost())
+        using (var server = new LicenceServer.RefusingListener(0))
+        {
+            var camera = new GameObject("Main Camera");
+            var scalePanel = new GameObject("ScalePanel", typeof(RectTransform));
+            scalePanel.transform.SetParent(camera.transform);
+            var lan = new GameObject("LanIP", typeof(RectTransform), typeof(_IP_Port_Setting_S));
+            lan.transform.SetParent(scalePanel.transform);
+            var text = new GameObject("Text", typeof(Text));
+            text.transform.SetParent(lan.transform);
+
+            TcpClientForXWAndroid_S client = TestHost.Spawn<TcpClientForXWAndroid_S>();
+            client.strIP = "127.0.0.1";
+            client.strPort = server.Port.ToString();
+            host.Frames(1);
+
+            Assert.Same(client.gameObject, lan.GetComponent<_IP_Port_Setting_S>().gmeTcpClient);
+            Assert.Equal("正在连接网络...", text.GetComponent<Text>().text);
+            FramesUntil(host, () => client.iState == 4);
+            Assert.True(client.bSocketConnected);
+            Assert.Equal("没通过认证!", Lab3D.strDebug);
+            Assert.False(Lab3D.isUnlocked);
+            Assert.False(Lab3D.isNetPassed);
+        }
     }
 }
