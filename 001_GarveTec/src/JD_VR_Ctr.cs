@@ -59,6 +59,12 @@ public partial class JD_VR_Ctr : MonoBehaviour
 
     bool _canMove = false;
 
+    // The arc's start velocity, a held object's place in the hand, and the offset from the hand's
+    // hit point to the object it moves.
+    Vector3 arcSpeed;
+    Vector3 localPosition;
+    Vector3 relativeVector3;
+
     public float LMD;
 
     #region
