@@ -1,11 +1,6 @@
 using System.Runtime.CompilerServices;
 using UnityEngine;
-using static DoubleTapCheck_P;
-using static ExperimentVRLoad;
 using static JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ;
-using static LabCreat3D1;
-using static SaveSystem_Lab;
-using static System.Collections.Specialized.BitVector32;
 
 public static partial class ChemKernel
 {
