@@ -611,4 +611,14 @@ public partial class LabObject
     public enum Shape { Box }
     public Color color = Color.white;
     public Shape shape;
+    // Kind, prefab and link names ShaBu_072_S gives its lab object (no table names them: each
+    // answers with its own name), and the desk stand's saved name, mesh, layer and visibility
+    // that ZhiShuiJia_014 records.
+    public const string TYPE_SHISIJI = nameof(TYPE_SHISIJI);
+    public const string PREFAB_NAME_SHISIJI_T01 = nameof(PREFAB_NAME_SHISIJI_T01);
+    public const string LINK_TYPE_CHILD = nameof(LINK_TYPE_CHILD);
+    public string nameOld = "";
+    public string mesh = "";
+    public string layer = "";
+    public bool isVisible = true;
 }

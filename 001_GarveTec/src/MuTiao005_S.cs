@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 
 public partial class MuTiao005_S : MonoBehaviour
 {
