@@ -1768,4 +1768,8 @@ public class _CanvasHomeTongBu_S : MonoBehaviour
 
 
 
+
+    // Name of the prefab chosen in the synchronised experiment list (TextTongBuShiYanName_S1 sets
+    // it; Gmeformove reads it).
+    public static string prefabname = "";
 }

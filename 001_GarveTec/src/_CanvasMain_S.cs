@@ -875,4 +875,14 @@ public class _CanvasMain_S : MonoBehaviour {
 
 
     
+
+    // Playback state of the rule clips and the canvas images the lordetia_* animation events
+    // set; the scene fills the image, sprite and object.
+    public bool isMove;
+    public bool isFinsh;
+    public bool isShow;
+    public bool isEnterBlack;
+    public Image playAndPauseImage;
+    public Sprite play;
+    public GameObject showImage;
 }
