@@ -64,4 +64,16 @@ public class LabObjectChem:LabObject
         labRongQi.isQingDao = ((LabObjectChem)from).labRongQi.isQingDao;
         labRongQi.isDaoZhiAndInWater = ((LabObjectChem)from).labRongQi.isDaoZhiAndInWater;
     }
+
+    /// <summary>
+    /// A new chemistry object comes with its own empty chemical container and vessel, each pointing
+    /// back at it; the apparatus fill them in Awake and Start.
+    /// </summary>
+    public LabObjectChem()
+    {
+        chemContainer = new ChemContainer();
+        chemContainer.labObj = this;
+        labRongQi = new LabRongQi();
+        labRongQi.labObj = this;
+    }
 }
