@@ -1,0 +1,173 @@
+using UnityEngine;
+using Xunit;
+
+public class ApparatusSToZTests
+{
+    // Scene object names come through the hidden-strings stand-in, which answers with the key.
+    static string S(int key) { return JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(key); }
+
+    static GameObject Child(GameObject parent, int key, Vector3 localPosition)
+    {
+        GameObject go = new GameObject(S(key));
+        go.transform.parent = parent.transform;
+        go.transform.localPosition = localPosition;
+        return go;
+    }
+
+    /// <summary>An iron stand as its prefab holds it: clamp, two rings, their link points and cubes.</summary>
+    static _TieJiaTai_S Stand(Vector3 position)
+    {
+        GameObject stand = new GameObject("TieJiaTai");
+        stand.transform.position = position;
+        GameObject clamp = Child(stand, 19124, new Vector3(0.1f, 0.3f, 0f));
+        Child(clamp, 18978, new Vector3(0.05f, 0f, 0f));
+        Child(clamp, 19046, Vector3.zero);
+        GameObject ringS = Child(stand, 19140, new Vector3(0f, 0.2f, 0f));
+        Child(ringS, 18890, new Vector3(0.06f, 0f, 0f));
+        GameObject ringB = Child(stand, 19178, new Vector3(0f, 0.1f, 0f));
+        Child(ringB, 18934, new Vector3(0.08f, 0f, 0f));
+        Child(stand, 19022, Vector3.zero);
+        Child(stand, 19060, Vector3.zero);
+        Child(stand, 19074, Vector3.zero);
+        Child(stand, 19088, new Vector3(0f, 0.01f, 0f));
+        return stand.AddComponent<_TieJiaTai_S>();
+    }
+
+    static void NewLab()
+    {
+        Lab3D.Init();
+        Lab3D.labObjs.Clear();
+        Lab3D.tranCtrls.Clear();
+        Lab3D.labScene.desktopMin = new Vector3(-1f, 0f, -0.5f);
+        Lab3D.labScene.desktopMax = new Vector3(1f, 0f, 0.5f);
+    }
+
+    /// <summary>A plain lab object with one link point of the given type at a world position.</summary>
+    static LabObject Linker(string name, string linkType, Vector3 at)
+    {
+        LabObject obj = new LabObject();
+        obj.gmeObj = new GameObject(name);
+        obj.gmeObj.transform.position = at;
+        obj.name = name;
+        Lab3D.LinkToProperty point = new Lab3D.LinkToProperty();
+        point.linkType = linkType;
+        point.position = at;
+        obj.linkToPropertys.Add(point);
+        Lab3D.labObjs.Add(obj);
+        return obj;
+    }
+
+    [Fact]
+    public void StandRegistersItsLinksAndItsClampClosesOnTheTubeItHolds()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            _TieJiaTai_S stand = Stand(new Vector3(0.2f, 0f, 0.1f));
+            GameObject go = stand.gameObject;
+
+            LabObject lab = Lab3D.FindLabObjectByGameObject(go);
+            Assert.NotNull(lab);
+            Assert.StartsWith(S(18866), lab.name);
+            Assert.Equal(new[] { S(19088), S(18890), S(18934), S(19252) },
+                lab.linkByPropertys.ConvertAll(p => p.linkNameSW).ToArray());
+            // Each link point sits on its marker child: the clamp's on the clamp's marker.
+            Assert.Equal(Lab3D.GetChildGameObjectStartsWith(go, S(18978)).transform.position, lab.linkByPropertys[3].position);
+            Assert.Equal(new[] { S(19292), S(17342) }, lab.labMenu.strMenu);
+
+            host.Frames(1);
+            // The small ring starts hidden: it is switched off and shrunk, its link point stays.
+            GameObject ringS = Lab3D.GetChildGameObjectStartsWith(go, S(19140));
+            Assert.False(ringS.activeSelf);
+            Assert.Equal(0.0001f, ringS.transform.localScale.x);
+
+            // A 35 ml tube (name prefix S(18606)) held at the clamp's link point: the jaws close to 0.65.
+            LabObject tube = Linker(S(18606) + "_1", S(19124), lab.linkByPropertys[3].position);
+            Lab3D.UpdateLinkTos(tube);
+            Assert.Single(lab.linkedBys);
+            host.Frames(1);
+            GameObject jaws = Lab3D.GetChildGameObjectStartsWith(go, S(19046));
+            Assert.Equal(0.65f, jaws.transform.localScale.z, 4);
+
+            // Hiding the clamp from the menu disables its link point and lets the tube go.
+            lab.intDates[0] = 0;
+            host.Frames(1);
+            Assert.False(Lab3D.GetChildGameObjectStartsWith(go, S(19124)).activeSelf);
+            Assert.False(lab.linkByPropertys[3].isEnable);
+            Assert.Empty(lab.linkedBys);
+            Assert.Empty(tube.linkedTos);
+        }
+    }
+    [Theory]
+    [InlineData(18606, 0.65f)]
+    [InlineData(18576, 0.75f)]
+    [InlineData(18546, 0.95f)]
+    [InlineData(19458, 0.65f)]
+    [InlineData(19500, 0.85f)]
+    [InlineData(19542, 1.08f)]
+    [InlineData(19584, 0.95f)]
+    [InlineData(12345, 1f)]
+    public void ClampWidthFollowsTheHeldObjectsNameAndStaysForUnknownOnes(int prefixKey, float width)
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            _TieJiaTai_S stand = Stand(Vector3.zero);
+            LabObject lab = Lab3D.FindLabObjectByGameObject(stand.gameObject);
+            host.Frames(1);
+            LabObject held = Linker(S(prefixKey) + "_3", S(19124), lab.linkByPropertys[3].position);
+            Lab3D.UpdateLinkTos(held);
+            host.Frames(1);
+            Assert.Equal(width, Lab3D.GetChildGameObjectStartsWith(stand.gameObject, S(19046)).transform.localScale.z, 4);
+        }
+    }
+
+    [Fact]
+    public void ClampTakesOneObjectAndOnlyAtItsOwnHeight()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            _TieJiaTai_S stand = Stand(Vector3.zero);
+            LabObject lab = Lab3D.FindLabObjectByGameObject(stand.gameObject);
+            host.Frames(1);
+            Vector3 at = lab.linkByPropertys[3].position;
+            LabObject above = Linker(S(18606) + "_1", S(19124), at + new Vector3(0f, 0.001f, 0f));
+            LabObject first = Linker(S(18576) + "_2", S(19124), at + new Vector3(0.02f, 0f, 0f));
+            LabObject second = Linker(S(18546) + "_3", S(19124), at);
+            Lab3D.UpdateLinkTos(above);
+            Lab3D.UpdateLinkTos(first);
+            Lab3D.UpdateLinkTos(second);
+            Assert.Empty(above.linkedTos);
+            Assert.Single(first.linkedTos);
+            Assert.Empty(second.linkedTos);
+            host.Frames(1);
+            Assert.Equal(0.75f, Lab3D.GetChildGameObjectStartsWith(stand.gameObject, S(19046)).transform.localScale.z, 4);
+        }
+    }
+
+    [Fact]
+    public void DeskFrameHoldsApparatusWithinItsDepthAndStaysOnTheDesk()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            GameObject frameGo = new GameObject("ZFrame");
+            frameGo.AddComponent<_TCBoxA_S>();
+            LabObject frame = Lab3D.FindLabObjectByGameObject(frameGo);
+            Assert.StartsWith("_TCBox_Z_Frame", frameGo.name);
+
+            LabObject near = Lab3D.FindLabObjectByGameObject(Stand(new Vector3(0.3f, 0f, 0.07f)).gameObject);
+            LabObject far = Lab3D.FindLabObjectByGameObject(Stand(new Vector3(-0.3f, 0f, 0.08f)).gameObject);
+            host.Frames(1);
+            Assert.Single(near.linkedTos);
+            Assert.Equal(frame.guid, near.linkedTos[0].guid);
+            Assert.Empty(far.linkedTos);
+
+            // Dragged past the desk's back edge, the frame is held 0.075 inside it.
+            frameGo.transform.position = new Vector3(0f, 0f, 0.9f);
+            host.Frames(1);
+            Assert.Equal(0.425f, frameGo.transform.position.z, 4);
+        }
+    }
+}
