@@ -906,6 +906,9 @@ public static partial class Lab3D
             isCheckByColliderTrigger = br.ReadBoolean();
             isStrong = br.ReadBoolean();
         }
+
+        /// <summary>Named link types (dissection-tray links); no file names a key, so each is its own name.</summary>
+        public static class TYPE { public const string MBOX = nameof(MBOX); public const string MBOXA = nameof(MBOXA); }
     }
 
     /// <summary>A point of a lab object that takes links from other objects' LinkToPropertys.</summary>
@@ -968,6 +971,8 @@ public static partial class Lab3D
             linkNameSW = br.ReadString();
             relativePosition = ReadVector3(br);
         }
+
+        public static class TYPE { public const string MBOX = LinkToProperty.TYPE.MBOX; public const string MBOXA = LinkToProperty.TYPE.MBOXA; }
     }
 
     /// <summary>Held by the object linked to: which object (guid) links to which of its points.</summary>

@@ -169,14 +169,14 @@ public class _ZH_TongPian_S052 : MonoBehaviour
             LabObject slaveLabObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // While the mouse is down, a linked object on the Default layer is left out of the
             // mass total.
-            if (Lab3D.mouseState == Lab3D.MouseState.ML_Down && slaveLabObj.gmeObj.layer == LayerMask.NameToLayer("Default"))
+            if (Lab3D.mouseState == Lab3D.MouseState.LeftMouseDown && slaveLabObj.gmeObj.layer == LayerMask.NameToLayer("Default"))
                 continue;
             labObj.mass += slaveLabObj.mass;
         }
 
         // While this object is on the Default layer and the mouse is down, gravity is turned off
         // and the body is put to sleep with zero velocity so it does not fall or drift.
-        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == Lab3D.MouseState.ML_Down)
+        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == Lab3D.MouseState.LeftMouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -222,7 +222,7 @@ public class _ZH_TongPian_S052 : MonoBehaviour
     {
         // Link placement is skipped while this object is on the Default layer and the mouse is
         // down.
-        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == Lab3D.MouseState.ML_Down)
+        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == Lab3D.MouseState.LeftMouseDown)
             return;
         foreach (var linkedTo in labObj.linkedTos)
         {
