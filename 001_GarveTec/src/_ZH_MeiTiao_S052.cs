@@ -148,7 +148,7 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour
 			component.velocity = new Vector3(x, velocity.y, 0f);
 		}
 		string parentName = labObj.parentName;
-		float yVolume = labObj.chemContainer.GetYVolume();
+		float yVolume = labObj.chemContainer.all_yeti_tiji;
 		// The parent link and immersed flag are cleared every frame and set again only when a
 		// container is found below.
 		labObj.chemContainer.parentLabObj = null;
