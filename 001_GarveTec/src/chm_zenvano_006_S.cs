@@ -91,7 +91,7 @@ public class chm_zenvano_006_S : MonoBehaviour
         //背景颜色
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f,1f);
 
-        Lab3D.labScene.initCamrea(GameObject.Find("mainCamera").GetComponent<Camera>());
+        Lab3D.labScene.initCamrea(GameObject.Find("mainCamera").GetComponent<Camera>(), 1);
 
         Lab3D.currentSceneName = "Chem_Init_Chapter2_Section1_7";
 
@@ -563,7 +563,7 @@ public class chm_zenvano_006_S : MonoBehaviour
 
                 if (Physics.Raycast(ray, out hit, 0.5f, layerMask))
                 {
-                    GameObject gmeHit = Lab3D.GetRootGameObjectFormChild(hit.transform.gameObject);
+                    GameObject gmeHit = Lab3D.GetRootGameObjectFormChild(hit.transform.gameObject, 1);
 
                     if (gmeHit == gmeRongLiangPing && gmeBoLiBang.transform.GetChild(1).localEulerAngles.x <= 271f)
                     {
@@ -582,7 +582,7 @@ public class chm_zenvano_006_S : MonoBehaviour
 
                 if (Physics.Raycast(ray2, out hit2, 0.5f, layerMask2))
                 {
-                    GameObject gmeHit2 = Lab3D.GetRootGameObjectFormChild(hit2.transform.gameObject);
+                    GameObject gmeHit2 = Lab3D.GetRootGameObjectFormChild(hit2.transform.gameObject, 1);
 
                     if (gmeHit2 == gmeRongLiangPing && gmeBoLiBang.transform.GetChild(1).localEulerAngles.x <= 271f)
                     {

@@ -162,7 +162,7 @@ public class chm_zenvano_012_NieZi : MonoBehaviour
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
-            if (linkedTo.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
+            if (linkedTo.linkType != Lab3D.POSITION)
             {
                 // Assumes a Rigidbody, but Awake sets isRigidbody false; a non-POSITION link snaps
                 // the tool to the linked object plus its offset.

@@ -84,7 +84,7 @@ public class chm_zenvano_013_GanGuoQian_S : MonoBehaviour
         labObj.labMenu.strMenu = new string[1];
         labObj.labMenu.iMenuState = new int[1];
         labObj.labMenu.strMenu[0] = "设置";
-        labObj.labMenu.iMenuState[0] = (int)LabMenu.MENU_STATE.DISABLE;
+        labObj.labMenu.iMenuState[0] = -1;
 
         //对话框
         labObj.settingDialogName = "";

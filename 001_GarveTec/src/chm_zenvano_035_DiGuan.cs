@@ -229,7 +229,7 @@ public class chm_zenvano_035_DiGuan : MonoBehaviour
     {
         // While this object is on the ChemCanShu layer and being dragged, the drag takes priority
         // over following links.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("ChemCanShu") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("ChemCanShu") && Lab3D.mouseState == Lab3D.MouseAction.Drag)
             return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)

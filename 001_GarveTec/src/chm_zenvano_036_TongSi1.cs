@@ -165,7 +165,7 @@ public class chm_zenvano_036_TongSi1 : MonoBehaviour
 			}
 		}
 		foreach (Lab3D.LinkedTo ltt in labObj.linkedTos) {
-			if (ltt.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648)) {
+			if (ltt.linkType != Lab3D.TYPE_LINK_TO_POSITION) {
 				//设置模型位置
 				labObj.gmeObj.transform.position = ltt.linkByProperty.position + ltt.relativePosition;
 				//水平旋转角度
