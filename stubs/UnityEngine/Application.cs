@@ -87,4 +87,14 @@ namespace UnityEngine
         public static void DeleteAll() { values.Clear(); }
         public static void Save() { }
     }
+
+    // The displays attached: one, the screen; Activate only marks it active.
+    public class Display
+    {
+        public static Display[] displays { get; } = { new Display() };
+        public bool active { get; private set; }
+        public int renderingWidth { get { return Screen.width; } }
+        public int renderingHeight { get { return Screen.height; } }
+        public void Activate() { active = true; }
+    }
 }

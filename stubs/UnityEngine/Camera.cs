@@ -71,3 +71,14 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 world) { return ViewportToScreenPoint(WorldToViewportPoint(world)); }
     }
 }
+
+namespace UnityEngine.XR
+{
+    // The XR device settings: no headset is attached, so loading a device only records its name.
+    public static class XRSettings
+    {
+        public static bool enabled { get; set; }
+        public static string loadedDeviceName { get; private set; } = "";
+        public static void LoadDeviceByName(string deviceName) { loadedDeviceName = deviceName ?? ""; }
+    }
+}
