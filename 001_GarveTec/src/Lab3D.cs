@@ -906,6 +906,7 @@ public static partial class Lab3D
             isCheckByColliderTrigger = br.ReadBoolean();
             isStrong = br.ReadBoolean();
         }
+        public int sourceProperty = 0;          //which of the owner's properties the link point follows (0 and 2: its position)
     }
 
     /// <summary>A point of a lab object that takes links from other objects' LinkToPropertys.</summary>
