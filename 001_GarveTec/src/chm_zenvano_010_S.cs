@@ -21,11 +21,11 @@ public class chm_zenvano_010_S : MonoBehaviour
     private LabObjectChem labShiGuan_2;
     private LabObjectChem labShiGuan_3;
 
-    private int index_CuSO4;
+    private int index_CuSO4 = -1;
     private Material liqMaterial;
     private Material liqMaterial_3;
 
-    private int index_FenTai;
+    private int index_FenTai = -1;
 
     public GameObject buttonCXSY;
 
@@ -163,8 +163,8 @@ public class chm_zenvano_010_S : MonoBehaviour
 
     private void LateUpdate()
     {
-        // index_CuSO4 starts at 0, not -1, so this lookup only runs after it has been set to -1
-        // elsewhere; while it is -1, the colour is not updated for that frame.
+        // index_CuSO4 starts at -1 and is looked up until the CuSO4 is found; while it is -1, the
+        // colour is not updated for that frame.
         if (index_CuSO4 == -1)
             index_CuSO4 = labShiGuan_1.chemContainer.GetYPIndex(ChemData.CuSO4);
         else

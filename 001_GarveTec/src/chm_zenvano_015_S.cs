@@ -35,9 +35,9 @@ public class chm_zenvano_015_S : MonoBehaviour
     private float fmol_H2Oqt;
     private bool isFirstSetPos;
     private bool isPsRePlay;
-    private int index_H2;
+    private int index_H2 = -1;
     private bool isTween;
-    private int index_H2OYT;
+    private int index_H2OYT = -1;
     /// <summary>
     /// Static seconds of continuous bubbling. It drives both the emission rate and the emitter
     /// radius in ControlPS_QiPao.

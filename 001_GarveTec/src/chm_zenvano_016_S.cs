@@ -1,5 +1,3 @@
-using System.IO.Ports;
-
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

@@ -20,13 +20,13 @@ public class chm_zenvano_026_S : MonoBehaviour
 
     int state = 0;
 
-    int index_Na2SiO3;
+    int index_Na2SiO3 = -1;
     int index_H2O;
     float time_JiShi = 0f;
     Color lastColor;
-    int index_H2SiO3;
+    int index_H2SiO3 = -1;
     float nD_H2SiO3;
-    int index_FenTai;
+    int index_FenTai = -1;
     float d_pH;
 
 

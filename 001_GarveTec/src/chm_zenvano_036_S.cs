@@ -39,9 +39,9 @@ public class chm_zenvano_036_S : MonoBehaviour
 
 	private float timer;
 
-	private int indexPinHong_1;
+	private int indexPinHong_1 = -1;
 
-	private int indexPinHong_2;
+	private int indexPinHong_2 = -1;
 
 	private GameObject gmeBody;
 

@@ -27,7 +27,7 @@ public class chm_zenvano_041_S : MonoBehaviour {
 
 	public GameObject buttonCXSY;
 
-	private int index;
+	private int index = -1;
 
 	private float maxAlCl3;
 
