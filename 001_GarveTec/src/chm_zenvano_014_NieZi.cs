@@ -98,7 +98,7 @@ public class chm_zenvano_014_NieZi : MonoBehaviour
         {
             // While the hand-over animation runs, the layer switch stops the Default-layer checks
             // below from starting a second move.
-            gameObject.layer = LayerMask.NameToLayer("g.s.GameObject.Layer._00005025751");
+            gameObject.layer = LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(25751));
         }
 
         // The raycast skips the sodium's own layer, so a held piece under the tweezers does not
@@ -191,7 +191,7 @@ public class chm_zenvano_014_NieZi : MonoBehaviour
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
-            if (linkedTo.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
+            if (linkedTo.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(11010))
             {
                 // Non-matching links pin the tweezers rigidly at the linked property's position
                 // plus the stored offset.

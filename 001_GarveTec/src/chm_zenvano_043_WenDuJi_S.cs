@@ -46,11 +46,11 @@ public class chm_zenvano_043_WenDuJi_S : MonoBehaviour
 		{
 			if (renderTexture != null)
 			{
-				Lab3D.GetChildGameObjectStartsWith(gmeShow, "unreadable_20222").GetComponent<RawImage>().texture = renderTexture;
+				Lab3D.GetChildGameObjectStartsWith(gmeShow, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(20222)).GetComponent<RawImage>().texture = renderTexture;
 			}
 			gmeShow.SetActive(false);
 		}
-		gmeLinkToCenter = Lab3D.GetChildGameObjectStartsWith(gameObject, "unreadable_20242");
+		gmeLinkToCenter = Lab3D.GetChildGameObjectStartsWith(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(20242));
 
 		//1.实例化prefab，并添加到List
 		gameObject.name = "WenDuJi_S" + Lab3D.ObjNameNO++; //实例化prefab的名称，自动添加此语句
@@ -123,8 +123,8 @@ public class chm_zenvano_043_WenDuJi_S : MonoBehaviour
 		labObj.linkToPropertys.Add(linkT);
 
 		linkT = new Lab3D.LinkToProperty();
-		linkT.linkType = "unreadable_30800";
-		linkT.linkNameSW = "unreadable_30832";
+		linkT.linkType = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30800);
+		linkT.linkNameSW = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30832);
 		linkT.position = gameObject.transform.position;
 		linkT.xRevType = 1;
 		linkT.yRevType = 1;
@@ -258,9 +258,9 @@ public class chm_zenvano_043_WenDuJi_S : MonoBehaviour
 				}
 				fWenDu += a * Time.deltaTime;
 
-				if (tmpLabObj.chemContainer.GetYPIndex("unreadable_95454") == -1
-					&& tmpLabObj.chemContainer.GetYPIndex("unreadable_82378") != -1
-					&& (tmpLabObj.name.StartsWith("unreadable_28966") || tmpLabObj.name.StartsWith("unreadable_28918")))
+				if (tmpLabObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(95454)) == -1
+					&& tmpLabObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(82378)) != -1
+					&& (tmpLabObj.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28966)) || tmpLabObj.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28918))))
 				{
 					// The data table opens by itself only the first time a reading is written,
 					// while the text is still empty. This keeps it from toggling every frame.
@@ -276,9 +276,9 @@ public class chm_zenvano_043_WenDuJi_S : MonoBehaviour
 						chm_zenvano_043_S._instance.istate = 1;
 					}
 				}
-				else if (tmpLabObj.chemContainer.GetYPIndex("unreadable_95454") == -1
-					&& tmpLabObj.chemContainer.GetYPIndex("unreadable_81728") != -1
-					&& (tmpLabObj.name.StartsWith("unreadable_28966") || tmpLabObj.name.StartsWith("unreadable_28918")))
+				else if (tmpLabObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(95454)) == -1
+					&& tmpLabObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81728)) != -1
+					&& (tmpLabObj.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28966)) || tmpLabObj.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28918))))
 				{
 					if (chm_zenvano_043_S._instance.tableState == chm_zenvano_043_S.TableState.up && textNaOH.GetComponent<Text>().text == string.Empty)
 					{
@@ -290,10 +290,10 @@ public class chm_zenvano_043_WenDuJi_S : MonoBehaviour
 						chm_zenvano_043_S._instance.istate = 2;
 					}
 				}
-				else if (tmpLabObj.chemContainer.GetYPIndex("unreadable_95454") != -1)
+				else if (tmpLabObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(95454)) != -1)
 				{
-					index = tmpLabObj.chemContainer.GetYPIndex("unreadable_95454");
-					float molNaCl = tmpLabObj.chemContainer.yp_mol[tmpLabObj.chemContainer.GetYPIndex("unreadable_95454")];
+					index = tmpLabObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(95454));
+					float molNaCl = tmpLabObj.chemContainer.yp_mol[tmpLabObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(95454))];
 					if (timer < 10)
 					{
 						// Adds the heat of neutralization for the salt formed since the last peak:
@@ -321,7 +321,7 @@ public class chm_zenvano_043_WenDuJi_S : MonoBehaviour
 						timer += Time.deltaTime;
 					}
 
-					if (tmpLabObj.name.StartsWith("unreadable_28966"))
+					if (tmpLabObj.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28966)))
 					{
 						// The table keeps the peak temperature seen during neutralization, not the
 						// current one.
