@@ -933,6 +933,7 @@ public static partial class Lab3D
 
         /// <summary>Named link types (dissection-tray links); no file names a key, so each is its own name.</summary>
         public static class TYPE { public const string MBOX = nameof(MBOX); public const string MBOXA = nameof(MBOXA); }
+        public int sourceProperty = 0;          //which of the owner's properties the link point follows (0 and 2: its position)
     }
 
     /// <summary>A point of a lab object that takes links from other objects' LinkToPropertys.</summary>
