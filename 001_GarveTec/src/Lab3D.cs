@@ -184,6 +184,7 @@ public static partial class Lab3D
     public static List<LanguageEx> strLanguageEx = new List<LanguageEx>();
     public static Language language = new Language();
     public static XiuGai curXiuGai = new XiuGai();
+    public static UIViewControl labView = new UIViewControl();
 
     /// <summary>A table of random numbers in [0, 1) (fixed seed), read in turn by the mesh builders.</summary>
     public static float[] randomValue = RandomTable(10000);

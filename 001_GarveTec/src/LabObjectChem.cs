@@ -14,16 +14,6 @@ public class LabObjectChem:LabObject
     public const string gmeType_JieGuanDang = "JieGuanDang";    //接管挡的物体名开头
 
     /// <summary>
-    /// A chemistry object comes with its own empty chemical container and vessel state; its
-    /// apparatus behaviour then links them back (chemContainer.labObj) and fills in the vessel.
-    /// </summary>
-    public LabObjectChem()
-    {
-        chemContainer = new ChemContainer();
-        labRongQi = new LabRongQi();
-    }
-
-    /// <summary>
     /// Writes the container's chemicals first, then the vessel state; SubLoad must read in this
     /// same order or the stream falls out of step.
     /// </summary>

@@ -17,13 +17,3 @@ public static class CameraType
 {
     public const int ChangPin = 1;
 }
-
-// The knowledge-tag layout that chm_chu_048_S gives Lab3D.labView.Tag_Layout: no twin file gives a
-// number for this place, so the layout is the first one (0).
-public static class UIViewControl
-{
-    public static class TagLayout
-    {
-        public const int HorizonalLeft = 0;
-    }
-}
