@@ -283,15 +283,6 @@ public static partial class Lab3D
         }
     }
 
-    /// <summary>The layout of the knowledge-point tags.</summary>
-    public class UIViewControl
-    {
-        public float initScale = 1f;
-        public float Tag_Scale = 1f;
-        public float Tag_Scale1 = 1f;
-        public int Tag_Layout = 0;
-    }
-
     public static class Localization
     {
         public static string GetText(int key)
@@ -598,7 +589,8 @@ public static partial class Lab3D
 
     /// <summary>
     /// Links each free, enabled link point of labObj to the first enabled point of another object
-    /// with the same link type that has room (maxLinkCount) and holds the point in its range.
+    /// with the same link type that has room (maxLinkCount) and holds the point in its range; a
+    /// point checked by collider trigger links only to an object whose trigger labObj has met.
     /// </summary>
     public static void AddLinkTos(LabObject labObj)
     {
@@ -614,6 +606,7 @@ public static partial class Lab3D
                     if (!linkByProperty.isEnable || linkByProperty.linkType != linkToProperty.linkType) continue;
                     if (LinkCount(other, linkByProperty) >= linkByProperty.maxLinkCount) continue;
                     if (!IsInRange(linkToProperty, linkByProperty)) continue;
+                    if (linkToProperty.isCheckByColliderTrigger && !IsTouchedBy(labObj, other)) continue;
                     Link(labObj, linkToProperty, other, linkByProperty);
                     isLinked = true;
                     break;
@@ -621,6 +614,15 @@ public static partial class Lab3D
                 if (isLinked) break;
             }
         }
+    }
+
+    /// <summary>True when one of the trigger colliders labObj has met (gmeLinkByColliders) belongs to other.</summary>
+    static bool IsTouchedBy(LabObject labObj, LabObject other)
+    {
+        foreach (GameObject gmeCollider in labObj.gmeLinkByColliders)
+            for (Transform t = gmeCollider != null ? gmeCollider.transform : null; t != null; t = t.parent)
+                if (t.gameObject == other.gmeObj) return true;
+        return false;
     }
 
     /// <summary>True when a is linked to b directly or through what b is linked to.</summary>
@@ -776,16 +778,38 @@ public static partial class Lab3D
         if (menuLabObject == labObj) menuLabObject = null;
     }
 
-    /// <summary>Shows a message box (title, message; type 0 tip, 1 warning) tied to an input field.</summary>
+    /// <summary>
+    /// Opens a message box (prefab "_MessageBox", on the canvas): title, message, the tip icon for
+    /// type 0 or the warning icon otherwise; closing it gives the focus back to inputField. Without
+    /// the prefab the message goes to the log.
+    /// </summary>
     public static void ShowMessageBox(string title, string message, int type, UnityEngine.UI.InputField inputField = null)
     {
-        Debug.Log(title + ": " + message);
+        GameObject prefab = Resources.Load("_MessageBox") as GameObject;
+        if (prefab == null)
+        {
+            Debug.Log(title + ": " + message);
+            return;
+        }
+        GameObject gmeMessageBox = UnityEngine.Object.Instantiate(prefab);
+        GameObject gmeCanvas = GameObject.Find("Canvas");
+        if (gmeCanvas != null) gmeMessageBox.transform.SetParent(gmeCanvas.transform, false);
+        _MessageBox_S messageBox = gmeMessageBox.GetComponent<_MessageBox_S>();
+        messageBox.iType = type;
+        messageBox.inputField = inputField;
+        messageBox.gmeTitle.GetComponent<UnityEngine.UI.Text>().text = title;
+        messageBox.gmeMessage.GetComponent<UnityEngine.UI.Text>().text = message;
+        messageBox.gmeImageTiShi.SetActive(type == 0);
+        messageBox.gmeImageJingZenvano.SetActive(type != 0);
     }
 
-    /// <summary>Shows a warning.</summary>
+    /// <summary>Shows a warning on the scene's warning panel (WaringMessage), or in the log when there is none.</summary>
     public static void ShowWaringPanel(string message)
     {
-        Debug.LogWarning(message);
+        if (WaringMessage._instance != null)
+            WaringMessage._instance.ShowMessageJinZenvano(message);
+        else
+            Debug.LogWarning(message);
     }
 
     public static void FixRotationFor_HuaXueFanYingQi_TransforRotationZis0(LabObject labObj)
@@ -907,6 +931,10 @@ public static partial class Lab3D
             isCheckByColliderTrigger = br.ReadBoolean();
             isStrong = br.ReadBoolean();
         }
+
+        /// <summary>Named link types (dissection-tray links); no file names a key, so each is its own name.</summary>
+        public static class TYPE { public const string MBOX = nameof(MBOX); public const string MBOXA = nameof(MBOXA); }
+        public int sourceProperty = 0;          //which of the owner's properties the link point follows (0 and 2: its position)
     }
 
     /// <summary>A point of a lab object that takes links from other objects' LinkToPropertys.</summary>
@@ -969,6 +997,8 @@ public static partial class Lab3D
             linkNameSW = br.ReadString();
             relativePosition = ReadVector3(br);
         }
+
+        public static class TYPE { public const string MBOX = LinkToProperty.TYPE.MBOX; public const string MBOXA = LinkToProperty.TYPE.MBOXA; }
     }
 
     /// <summary>Held by the object linked to: which object (guid) links to which of its points.</summary>
