@@ -8,9 +8,17 @@ public class UiTests : System.IDisposable
 {
     readonly TestHost host = new TestHost();
 
+    readonly string sceneName = Lab3D.currentSceneName, titleName = Lab3D.currentSceneTitleName, notesName = Lab3D.currentSceneNotesName;
+
     public UiTests() { Lab3D.Init(); }
 
-    public void Dispose() { host.Dispose(); }
+    public void Dispose()
+    {
+        Lab3D.currentSceneName = sceneName;
+        Lab3D.currentSceneTitleName = titleName;
+        Lab3D.currentSceneNotesName = notesName;
+        host.Dispose();
+    }
 
     static GameObject Child(GameObject parent, string name, params System.Type[] components)
     {
@@ -25,6 +33,31 @@ public class UiTests : System.IDisposable
         GameObject go = new GameObject(name, components);
         Resources.Provide(path, go);
         return go;
+    }
+
+    /// <summary>
+    /// Fills a panel's inspector fields as its prefab does: each GameObject field gets a child with
+    /// the usual UI components, each component field a child carrying that component.
+    /// </summary>
+    static void Wire(MonoBehaviour panel)
+    {
+        foreach (System.Reflection.FieldInfo f in panel.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+        {
+            if (f.GetValue(panel) as Object != null) continue;
+            if (f.FieldType == typeof(GameObject))
+                f.SetValue(panel, Child(panel.gameObject, f.Name, typeof(RectTransform), typeof(Image), typeof(Text), typeof(Button), typeof(Toggle)));
+            else if (typeof(Component).IsAssignableFrom(f.FieldType))
+                f.SetValue(panel, Child(panel.gameObject, f.Name, typeof(RectTransform), f.FieldType).GetComponent(f.FieldType));
+        }
+    }
+
+    static _PanelCurveObject_S CurvePanel()
+    {
+        _PanelCurveObject_S panel = new GameObject("PanelCurveObject", typeof(RectTransform), typeof(Image)).AddComponent<_PanelCurveObject_S>();
+        Wire(panel);
+        panel.labObjCurve.fScalePixelX = 50f;
+        panel.labObjCurve.fScalePixelY = 50f;
+        return panel;
     }
 
     [Fact]
@@ -90,5 +123,305 @@ public class UiTests : System.IDisposable
         Assert.Equal(14 * 17 + 34, longItem.transform.GetChild(0).GetComponent<RectTransform>().sizeDelta.x);
         // The list is filled, then closed.
         Assert.False(list.activeSelf);
+    }
+
+    [Fact]
+    public void ApparatusBoxLaysOutItsTabAndAPressStartsPlacingTheApparatus()
+    {
+        GameObject btnPrefab = Prefab("QJXBtns/Btn-ShaoBei", "Btn-ShaoBei", typeof(RectTransform));
+        btnPrefab.GetComponent<RectTransform>().sizeDelta = new Vector2(60f, 60f);
+        Child(btnPrefab, "_ImageBG", typeof(RectTransform), typeof(Image));
+        Lab3D.labQJX.buttons.Add(new LabQJX.QJXButton { prefabBtnName = "QJXBtns/Btn-ShaoBei", subPanelQJX = "化学燃气", Count0 = 1, type = 1 });
+        Lab3D.labQJX.buttons.Add(new LabQJX.QJXButton { prefabBtnName = "QJXBtns/Btn-ShaoBei", subPanelQJX = "药品", Count0 = 1, type = 1 });
+
+        GameObject canvasMain = new GameObject("Canvas_Main", typeof(RectTransform), typeof(Canvas));
+        GameObject box = new GameObject("PanelQiJianXiang", typeof(RectTransform));
+        box.transform.SetParent(canvasMain.transform, false);
+        GameObject strip = Child(box, "_PanelQJXButtons", typeof(RectTransform));
+        strip.GetComponent<RectTransform>().sizeDelta = new Vector2(400f, 100f);
+        GameObject scrollbar = Child(box, "_ScrollbarQJX", typeof(RectTransform), typeof(Scrollbar));
+        _PanelQiJianXiang_S panel = box.AddComponent<_PanelQiJianXiang_S>();
+        panel.scrollCurrentValueQJX = new float[2];
+        host.Frames(1);
+
+        // The first tab shows its one item: 20 in from the strip's left edge (-200), named after the
+        // prefab's last '-' part and the running number; the strip is narrower than the view, so it
+        // is centred and the scrollbar hidden.
+        Assert.Equal("化学燃气", Lab3D.labQJX.currentSubPanelQJX);
+        Assert.Equal(1, strip.transform.childCount);
+        GameObject button = strip.transform.GetChild(0).gameObject;
+        Assert.Equal("ShaoBei0", button.name);
+        Assert.Equal(new Vector2(-150f, 53f), button.GetComponent<RectTransform>().anchoredPosition);
+        Assert.Equal(-200f + 20f + 60f + 200f + 20f, Lab3D.labQJX.width);
+        Assert.False(scrollbar.activeSelf);
+        Assert.Equal(new Vector2(150f, 0f), strip.GetComponent<RectTransform>().anchoredPosition);
+
+        // Pressing the item under the cursor hands it to the camera, which starts placing it: the
+        // item is marked as being created and leaves the box for the main canvas, to follow the
+        // cursor onto the desk.
+        CameraMain_S cameraMain = new GameObject("Main Camera", typeof(Camera)).AddComponent<CameraMain_S>();
+        cameraMain.gme_CanvasMain = canvasMain;
+        button.transform.position = Input.mousePosition;
+        panel.OnPanelQJXButtonsMouseDown();
+        LabQJX.QJXButton placing = Lab3D.labQJX.buttons[0];
+        Assert.True(placing.isCreating);
+        Assert.False(Lab3D.labQJX.buttons[1].isCreating);
+        Assert.Same(canvasMain.transform, button.transform.parent);
+        Assert.True(Lab3D.isMouseCtrlButton);
+    }
+
+    [Fact]
+    public void AddChemicalPanelListsTheChemicalsAndFillsTheSelectedContainer()
+    {
+        List<ChemYP> keep = new List<ChemYP>(ChemCommon.all_yp);
+        ChemCommon.all_yp.Clear();
+        ChemCommon.all_yp.Add(new ChemYP { name = "二氧化碳", symbol = "CO2_g", wutai = "气", fenziliang = 44f, strFenLei = "氧化物" });
+        ChemCommon.all_yp.Add(new ChemYP { name = "氯化钠", symbol = "NaCl_s", wutai = "固", fenziliang = 58.5f, strFenLei = "盐" });
+        try
+        {
+            // The container the user selected on the desk.
+            LabObjectChem beaker = new LabObjectChem { name = "JiQiPing1" };
+            Lab3D.labObjs.Add(beaker);
+            Lab3D.lastSelectedGmeObjName = "JiQiPing1";
+
+            // One table row as the prefab ships it.
+            GameObject line = Prefab("Prefabs/PanelAddChemicalTextLine", "Line", typeof(RectTransform));
+            foreach (string text in new[] { "Text_Name", "Text_Symbol", "Text_Id", "Text_FenZhi_Fenliang" })
+                Child(line, text, typeof(RectTransform), typeof(Text));
+            foreach (string cell in new[] { "Text_ZhiLiang", "Text_Nongdu", "Text_Dai_Mol_NongDu", "Text_TiJi" })
+                Child(line, cell, typeof(RectTransform), typeof(Image));
+
+            GameObject panel = new GameObject("PanelAddChemical(Clone)", typeof(RectTransform));
+            Child(panel, "Text_InfoAdd", typeof(RectTransform), typeof(Text));
+            GameObject table = Child(panel, "Table_content", typeof(RectTransform));
+            foreach (string sub in new[] { "Panel_ZhiLiangAdd", "Panel_MolAdd", "Panel_ZhiLiangFenShuAdd", "Panel_MolNongDuAdd" })
+                Child(panel, sub, typeof(RectTransform));
+            GameObject volumePanel = Child(panel, "Panel_TiJiAdd", typeof(RectTransform));
+            GameObject volumeField = Child(volumePanel, "InputField_TiJi", typeof(RectTransform), typeof(InputField));
+            Text volume = Child(volumeField, "Text_Input_Value_TiJi", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+            GameObject filter = new GameObject("Label", typeof(RectTransform), typeof(Text));
+            filter.GetComponent<Text>().text = "全部";
+            _PanelAddChemical_S add = panel.AddComponent<_PanelAddChemical_S>();
+            add.gmeLabelDropdown = filter;
+            add.gmeScrollVertical = new GameObject("Scrollbar", typeof(RectTransform), typeof(Scrollbar));
+            host.Frames(1);
+
+            // Both chemicals are listed, 19.5 apart; the first row, the gas, is selected and offers
+            // mass, moles and volume.
+            Assert.Equal("Panel_AddChemical", panel.name);
+            Assert.Equal(2, table.transform.childCount);
+            Assert.Equal("CO2_g", add.currentLine.name);
+            Assert.Equal("气体", add.currentLine.transform.Find("Text_Id").GetComponent<Text>().text);
+            Assert.Equal(new Vector2(0f, -19.5f), table.transform.GetChild(1).GetComponent<RectTransform>().anchoredPosition);
+            Assert.Equal("二氧化碳 气体", panel.transform.Find("Text_InfoAdd").GetComponent<Text>().text);
+            Assert.True(volumePanel.activeSelf);
+
+            // 2240 ml of gas at 22.4 l/mol is 0.1 mol, 4.4 g; a second add goes to the same slot.
+            volume.text = "2240";
+            add.AddTiJi();
+            ChemContainer container = beaker.chemContainer;
+            Assert.Single(container.yp);
+            Assert.Equal("CO2_g", container.yp[0].symbol);
+            Assert.Equal(0.1f, container.yp_mol[0], 5);
+            Assert.Equal(4.4f, container.yp_zhiliang[0], 4);
+            Assert.Equal(2240f, container.yp_tiji[0]);
+            Assert.True(container.isAutoFanYingNeedUpdate);
+            add.AddTiJi();
+            Assert.Single(container.yp);
+            Assert.Equal(0.2f, container.yp_mol[0], 5);
+
+            // A volume that is not a number is refused with a message and adds nothing.
+            volume.text = "abc";
+            add.AddTiJi();
+            Assert.Contains(host.Log, l => l.Contains("The volume is non value, unable to calculate!"));
+            Assert.Equal(0.2f, container.yp_mol[0], 5);
+        }
+        finally
+        {
+            ChemCommon.all_yp.Clear();
+            ChemCommon.all_yp.AddRange(keep);
+        }
+    }
+
+    [Fact]
+    public void CurveSettingDialogWritesTheCurveAndRefusesATakenNameOrAnEmptyScale()
+    {
+        _PanelCurveObject_S panel = CurvePanel();
+        LabObjectCurve curve = panel.labObjCurve;
+        curve.showName = "曲线1";
+        curve.fScaleX = 1f;
+        curve.fScaleY = 2f;
+        Lab3D.labObjs.Add(new LabObjectTable { showName = "表格1" });
+
+        _PanelCurveObjectSetting_S dialog = new GameObject("objCSetting_", typeof(RectTransform)).AddComponent<_PanelCurveObjectSetting_S>();
+        Wire(dialog);
+        dialog.curves = new List<LabObjectCurve.Curve>();
+        dialog.labObjCurve = curve;
+        dialog.gmePanelCurveObject = panel.gameObject;
+        for (int i = 0; i < 5; i++) dialog.dropdownListShow.options.Add(new Dropdown.OptionData { text = i.ToString() });
+        host.Frames(1);
+
+        // The dialog opens on the curve's own values.
+        Assert.Equal("曲线1", dialog.inputCurveName.text);
+        Assert.Equal("1", dialog.inputFieldScaleX.text);
+        Assert.Equal("2", dialog.inputFieldScaleY.text);
+
+        // A name another lab object already has is refused and nothing is written.
+        dialog.inputCurveName.text = "表格1";
+        dialog.OnButtonOKClick();
+        Assert.Contains(host.Log, l => l.Contains("该名称已经存在"));
+        Assert.Equal("曲线1", curve.showName);
+
+        // An empty x scale is refused with a message and the old scale kept; the other values are
+        // written, and the curve panel is rebuilt from them.
+        dialog.inputCurveName.text = "温度曲线";
+        dialog.inputFieldScaleX.text = "";
+        dialog.inputFieldScaleY.text = "0.5";
+        dialog.toggleIsDrawLine.isOn = true;
+        dialog.dropdownListShow.value = 2;
+        dialog.OnButtonOKClick();
+        Assert.Contains(host.Log, l => l.Contains("x比例尺格式错误。"));
+        Assert.Equal("温度曲线", curve.showName);
+        Assert.Equal(1f, curve.fScaleX);
+        Assert.Equal(0.5f, curve.fScaleY);
+        Assert.True(curve.isShowGrid);
+        Assert.Equal("IgnoreObjsDropdownList3D", curve.strShowWhere);
+        // The rebuilt panel now draws the grid lines the dialog switched on.
+        bool grid = false;
+        foreach (Transform t in panel.transform) grid |= t.name.StartsWith("panelGridX_");
+        Assert.True(grid);
+        host.Frames(1);
+        Assert.True(dialog == null);
+    }
+
+    [Fact]
+    public void TablePanelShowsAndEditsItsTableAndTheCurvePanelPlotsTheTableColumns()
+    {
+        GameObject title = Prefab("PanelTableObjectTitle", "Title", typeof(RectTransform), typeof(Image));
+        Child(title, "BlockLine&", typeof(RectTransform), typeof(Text));
+        Child(title, "PanelTableObjectDW", typeof(RectTransform), typeof(Text));
+        GameObject line = Prefab("PanelTableObjectLine", "Line", typeof(RectTransform), typeof(Image), typeof(PanelTableObjectLine_S));
+        Child(line, "BlockLineBottom", typeof(RectTransform), typeof(Image));
+        Child(line, "BlockLineToggle", typeof(RectTransform), typeof(Toggle));
+        Child(line, "BlockLineXuHao", typeof(RectTransform), typeof(Text));
+        Child(line, "BlockLineXuHaoBG", typeof(RectTransform), typeof(Image));
+        Prefab("PanelTableObjectCellBG", "Cell", typeof(RectTransform), typeof(Image));
+        Prefab("PanelTableLine_TextData", "Data", typeof(RectTransform), typeof(Text), typeof(PanelTableLine_TextData_S));
+        Prefab("Prefab/UI/Panel/TableLineInputField", "Input", typeof(RectTransform), typeof(InputField), typeof(PanelTableLine_InputField_S));
+
+        // A two-column table of three readings.
+        _PanelTableObject_S tablePanel = new GameObject("_PanelTableObject", typeof(RectTransform), typeof(Image)).AddComponent<_PanelTableObject_S>();
+        Wire(tablePanel);
+        tablePanel.gmeTableContent.AddComponent<GridLayoutGroup>();
+        LabObjectTable table = tablePanel.labObjTable;
+        table.name = "Table1";
+        table.showName = "表格1";
+        table.isDrawLine = true;
+        float[][] readings = { new[] { 0f, 1f, 2f }, new[] { 20f, 25f, 31f } };
+        string[] names = { "时间", "温度" };
+        for (int c = 0; c < 2; c++)
+        {
+            LabObjectTable.Column column = new LabObjectTable.Column { strShowName = names[c], strShowDW = c == 0 ? "s" : "℃" };
+            foreach (float f in readings[c]) column.recordDatas.Add(new LabObjectTable.Column.RecordData { fData = f, isOn = true });
+            table.columns.Add(column);
+        }
+        host.Frames(1);
+
+        // The panel shows the title, one header per column and one line per reading, each cell
+        // 65 wide after the 55-wide number column.
+        Assert.Equal("表格1", tablePanel.textTitle.text);
+        Assert.Equal(2, tablePanel.gmePanelTableTopGroup.transform.childCount);
+        Assert.Equal("温度", tablePanel.gmePanelTableTopGroup.transform.GetChild(1).Find("BlockLine&").GetComponent<Text>().text);
+        Assert.Equal(3, tablePanel.gmeTableContent.transform.childCount);
+        Transform row2 = tablePanel.gmeTableContent.transform.GetChild(1);
+        Assert.Equal("2", row2.Find("BlockLineXuHao").GetComponent<Text>().text);
+        Text cell = row2.Find("BlockLine&1").GetComponent<Text>();
+        Assert.Equal("25", cell.text);
+        Assert.Equal(new Vector2(55 + 65, -10f), cell.GetComponent<RectTransform>().anchoredPosition);
+        Assert.Equal(new Vector2(55 + 2 * 65, 3 * 19.5f), tablePanel.gmeTableContent.GetComponent<RectTransform>().sizeDelta);
+
+        // Pressing a cell opens an input over it; a number typed there goes into the table, text
+        // that is not a number is refused and the reading kept.
+        cell.GetComponent<PanelTableLine_TextData_S>().OnPointDown();
+        PanelTableLine_InputField_S input = row2.Find("TextData").GetComponent<PanelTableLine_InputField_S>();
+        Assert.Equal("25", input.GetComponent<InputField>().text);
+        input.GetComponent<InputField>().text = "26.5";
+        input.OnEndEdit();
+        Assert.Equal(26.5f, table.columns[1].recordDatas[1].fData);
+        Assert.Equal("26.5", cell.text);
+        Assert.True(table.isChanged);
+        cell.GetComponent<PanelTableLine_TextData_S>().OnPointDown();
+        input = row2.Find("TextData").GetComponent<PanelTableLine_InputField_S>();
+        input.GetComponent<InputField>().text = "热";
+        input.OnEndEdit();
+        Assert.Contains(host.Log, l => l.Contains("输入内容不是浮点类型"));
+        Assert.Equal(26.5f, table.columns[1].recordDatas[1].fData);
+
+        // A curve fed from the table takes one point per reading, time against temperature.
+        _PanelCurveObject_S curvePanel = CurvePanel();
+        LabObjectCurve.Curve curve = new LabObjectCurve.Curve { strShowName = "温度", strDataSourceType = "数表2D", strNameX = "表格1.时间", strNameY = "表格1.温度", strDrawType = "Line", isShow = true };
+        curvePanel.labObjCurve.curves.Add(curve);
+        host.Frames(1);
+        Assert.Equal(3, curve.curveDatas.Count);
+        Assert.Equal(2f, curve.curveDatas[2].fDataX);
+        Assert.Equal(26.5f, curve.curveDatas[1].fDataY);
+        Assert.Equal(31f, curve.curveDatas[2].fDataY);
+    }
+
+    [Fact]
+    public void BlackboardAndNotesShowTheSectionsOfTheLabNotes()
+    {
+        // The lab's notes text as the program ships it: each section between its two markers, the
+        // marker and one following character skipped, one character before the closing marker
+        // dropped.
+        Resources.Provide("Notes/O2", new TextAsset(
+            "#SYMDzhuban1:学习实验室制取氧气的方法。:#SYMDzhuban2\r\n" +
+            "#SYYLzhuban1:加热高锰酸钾分解放出氧气。:#SYYLzhuban2\r\n" +
+            "xmdk_________认识氧气的性质。:#zmd"));
+        Lab3D.currentSceneNotesName = "Notes/O2";
+        Lab3D.currentSceneTitleName = "氧气的制取";
+
+        // The 3D blackboard: tabs are chosen by the layer of their objects, aim (SYMD) first.
+        GameObject board = new GameObject("PlaneBlackboard");
+        _PlaneBlackboard_S blackboard = board.AddComponent<_PlaneBlackboard_S>();
+        foreach (string tab in new[] { "gmeSYMD", "gmeSYYL", "gmeSYQC", "gmeSYBZ", "gmeSYJL", "gmeBack" })
+        {
+            GameObject go = Child(board, tab, typeof(MeshRenderer));
+            go.layer = LayerMask.NameToLayer("UI");
+            typeof(_PlaneBlackboard_S).GetField(tab).SetValue(blackboard, go);
+        }
+        blackboard.gme3DTextNameOfShiYan = Child(board, "Title", typeof(TextMesh));
+        blackboard.gmeTextNote = Child(board, "TextNote", typeof(RectTransform), typeof(Text));
+        blackboard.gmeRawImageMask = Child(board, "Mask", typeof(RectTransform));
+        blackboard.gmeScrollBar = Child(board, "Scrollbar", typeof(RectTransform), typeof(Scrollbar));
+        Child(board, "CanvasNotesSub1", typeof(RectTransform), typeof(Canvas));
+        host.Frames(1);
+        Text note = blackboard.gmeTextNote.GetComponent<Text>();
+        Assert.Equal("氧气的制取", blackboard.gme3DTextNameOfShiYan.GetComponent<TextMesh>().text);
+        Assert.Equal(25, blackboard.gme3DTextNameOfShiYan.GetComponent<TextMesh>().fontSize);
+        Assert.Equal("SYMD", blackboard.strCurrent);
+        Assert.Equal("学习实验室制取氧气的方法。", note.text);
+
+        // Turning to the principle tab shows that section.
+        blackboard.gmeSYMD.layer = LayerMask.NameToLayer("UI");
+        blackboard.gmeSYYL.layer = LayerMask.NameToLayer("Default");
+        host.Frames(1);
+        Assert.Equal("SYYL", blackboard.strCurrent);
+        Assert.Equal("加热高锰酸钾分解放出氧气。", note.text);
+
+        // The notes canvas: its aim page shows the text between "xmdk" and "#zmd".
+        GameObject notes = new GameObject("CanvasNotes", typeof(RectTransform));
+        foreach (string part in new[] { "Panel_top", "Panel_sub1_view" })
+            Child(notes, part, typeof(RectTransform), typeof(Canvas));
+        foreach (string part in new[] { "RawImage_background", "RawImage_background_sub", "Panel_sysc", "Panel_sysc_mask", "Text_experimentname", "RawImage_mask", "Text_syfp" })
+            Child(notes, part, typeof(RectTransform), typeof(Image));
+        Child(notes, "Scrollbar1", typeof(RectTransform), typeof(Scrollbar));
+        Text noteText = Child(notes, "text_note", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+        _CanvasNotes_S canvasNotes = notes.AddComponent<_CanvasNotes_S>();
+        host.Frames(1);
+        Assert.Equal("canvas_notes", notes.name);
+        canvasNotes.ShowSYMD();
+        Assert.Equal("认识氧气的性质。", noteText.text);
+        Assert.True(notes.transform.Find("Panel_sub1_view").GetComponent<Canvas>().enabled);
     }
 }
