@@ -1,0 +1,234 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Apparatus outside the underscore files: a splint lit from its menu, and the rules the
+/// part's shared pieces rest on.</summary>
+public class ApparatusOtherTests
+{
+    static GameObject Child(GameObject parent, string name, Vector3 localPosition)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        child.transform.localPosition = localPosition;
+        return child;
+    }
+
+    static string Key(int key) { return JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(key); }
+
+    // The splint prefab as its scene holds it: inactive until the engine has filled the
+    // behaviour's fields, then woken. Its fuel is in the chemicals table.
+    static MuTiao_S Splint()
+    {
+        if (ChemCommon.allyp_symbol_to_index("BePfVfqug") == -1)
+            ChemCommon.all_yp.Add(new ChemYP { symbol = "BePfVfqug", wutai = "s" });
+        GameObject splint = new GameObject("MuTiao");
+        splint.SetActive(false);
+        splint.transform.position = new Vector3(0.1f, 0.3f, 0f);
+        MuTiao_S muTiao = splint.AddComponent<MuTiao_S>();
+        Child(splint, "Bottom", new Vector3(0f, -0.2f, 0f));
+        Child(splint, "PyrheliometerSmoke", Vector3.zero).AddComponent<ParticleSystem>();
+        // The flame and the ember sit at the splint's lower tip.
+        muTiao.gmeFire = Child(splint, "Fire", new Vector3(0f, -0.1975f, 0f));
+        muTiao.gmeFire.AddComponent<ParticleSystem>();
+        muTiao.gmeFire.SetActive(false);
+        muTiao.gmeHuoXin = Child(splint, "HuoXin", new Vector3(0f, -0.1975f, 0f));
+        muTiao.gmeHuoXin.AddComponent<MeshRenderer>();
+        muTiao.gmeBodyCube = Child(splint, "BodyCube", Vector3.zero);
+        muTiao.gmeCubeXin = Child(splint, "CubeXin", Vector3.zero);
+        muTiao.gmeHuoChai = Child(splint, "HuoChai", Vector3.zero);
+        muTiao.Huox = new Material((Shader)null);
+        splint.SetActive(true);
+        return muTiao;
+    }
+
+    [Fact]
+    public void SplintLitFromItsMenuBurnsItsFuelInAir()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            MuTiao_S muTiao = Splint();
+            GameObject splint = muTiao.gameObject;
+            host.Frames(1);
+
+            // Placed on the desk, it registers its lab object under the hidden names.
+            LabObjectChem labObj = muTiao.labObj;
+            Assert.Contains(labObj, Lab3D.labObjs);
+            Assert.StartsWith(Key(82636), splint.name);
+            Assert.Equal(Key(36018) + (Lab3D.ObjNameNO - 1), labObj.showName);
+            Assert.Equal(0, muTiao.iDianRanState);
+
+            // The user picks "light" on its menu.
+            GameObject menuLayer = new GameObject("菜单层名字");
+            GameObject button = Child(menuLayer, "DianRan", Vector3.zero);
+            PMBDianRan_S dianRan = button.AddComponent<PMBDianRan_S>();
+            Lab3D.lastSelectedGmeObjName = splint.name;
+            dianRan.OnPointDown();
+            Assert.True(labObj.isDianRaning);
+            Assert.False(menuLayer.activeSelf);
+
+            // The match travels to the splint's bottom, lights it, and the splint burns.
+            host.Frames(1);
+            Assert.Equal(1, muTiao.iDianRanState);
+            Assert.True(muTiao.gmeHuoChai.activeSelf);
+            for (int i = 0; i < 200 && muTiao.iDianRanState != 2; i++) host.Frames(1);
+            Assert.Equal(2, muTiao.iDianRanState);
+            Assert.False(labObj.isDianRaning);
+            Assert.True(muTiao.gmeFire.activeSelf);
+            Assert.True(muTiao.gmeFire.GetComponent<ParticleSystem>().isPlaying);
+
+            int fuel = labObj.chemContainer.GetYPIndex("BePfVfqug");
+            float before = labObj.chemContainer.yp_mol[fuel];
+            host.Frames(50);
+            float after = labObj.chemContainer.yp_mol[fuel];
+            // In open air the fuel burns at 0.0005 mol a second, and the body shows what is left.
+            Assert.Equal(before - 0.0005f * 50 * Time.deltaTime, after, 5);
+            host.Frames(1);
+            Assert.Equal(labObj.chemContainer.yp_mol[fuel] / 0.1f, muTiao.gmeBodyCube.transform.localScale.y, 3);
+        }
+    }
+
+    [Fact]
+    public void FlameLightsASplintOnlyAfterHalfASecondInsideAndNotWhileAMatchIsOnItsWay()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            MuTiao_S muTiao = Splint();
+            CanBeFired_MuTiao_S tip = Child(muTiao.gameObject, "Tip", Vector3.zero).AddComponent<CanBeFired_MuTiao_S>();
+            host.Frames(1);
+            Collider flame = new GameObject("ShaoJiuChild1_flame").AddComponent<BoxCollider>();
+            Collider other = new GameObject("Cup").AddComponent<BoxCollider>();
+
+            // Stepping out of any collider restarts the count, so two short stays never add up.
+            tip.gameObject.SendMessage("OnTriggerEnter", flame);
+            host.Frames(18);
+            tip.gameObject.SendMessage("OnTriggerStay", flame);
+            tip.gameObject.SendMessage("OnTriggerExit", other);
+            tip.gameObject.SendMessage("OnTriggerEnter", flame);
+            host.Frames(18);
+            tip.gameObject.SendMessage("OnTriggerStay", flame);
+            Assert.Equal(0, muTiao.iDianRanState);
+
+            // A match already on its way (lighting from the menu) is left to finish.
+            muTiao.labObj.isDianRaning = true;
+            host.Frames(18);
+            tip.gameObject.SendMessage("OnTriggerStay", flame);
+            Assert.Equal(1, muTiao.iDianRanState);
+
+            // Without it, more than half a second in the flame lights the splint at once.
+            muTiao.labObj.isDianRaning = false;
+            muTiao.iDianRanState = 0;
+            tip.gameObject.SendMessage("OnTriggerStay", flame);
+            Assert.Equal(2, muTiao.iDianRanState);
+            Assert.True(muTiao.gmeFire.activeSelf);
+            Assert.Equal(0.03f, muTiao.gmeFire.GetComponent<ParticleSystem>().startSize);
+        }
+    }
+
+    [Fact]
+    public void MenuBlockSetsTheSelectedVesselUprightUnlessADialogIsOpen()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            GameObject cup = new GameObject("ShaoBei0");
+            GameObject label = Child(cup, "BiaoQian", Vector3.zero);
+            LabObjectChem labObj = new LabObjectChem();
+            labObj.gmeObj = cup;
+            labObj.name = cup.name;
+            labObj.labMenu = new LabMenu();
+            labObj.labMenu.isShowing = true;
+            labObj.labRongQi.isDaoZhi = true;
+            Lab3D.labObjs.Add(labObj);
+            cup.transform.eulerAngles = new Vector3(0f, 0f, 60f);
+            Lab3D.lastSelectedGmeObjName = cup.name;
+
+            // The pop-up menu layer holds this button, so pressing it hides the layer.
+            GameObject menuLayer = new GameObject("菜单层名字");
+            PMBQingDao_S upright = Child(menuLayer, "QingDao", Vector3.zero).AddComponent<PMBQingDao_S>();
+
+            Lab3D.isShowingDialog = true;
+            upright.OnPointDown();
+            Assert.True(labObj.labRongQi.isDaoZhi);
+            Assert.True(menuLayer.activeSelf);
+
+            Lab3D.isShowingDialog = false;
+            upright.OnPointDown();
+            Assert.True(labObj.labRongQi.isQingDao);
+            Assert.False(labObj.labRongQi.isDaoZhi);
+            Assert.True(labObj.labRongQi.isReDrawAll);
+            Assert.Equal(Quaternion.identity, cup.transform.rotation);
+            Assert.Equal(new Vector3(0f, 270f, 0f), label.transform.localEulerAngles);
+            Assert.False(menuLayer.activeSelf);
+            Assert.False(labObj.labMenu.isShowing);
+            Assert.True(Lab3D.isMouseCtrlButton);
+
+            // Anything but a chemistry vessel is left alone.
+            LabObject stand = new LabObject();
+            stand.gmeObj = new GameObject("TieJiaTai0");
+            stand.name = stand.gmeObj.name;
+            Lab3D.labObjs.Add(stand);
+            Lab3D.lastSelectedGmeObjName = stand.name;
+            Lab3D.isMouseCtrlButton = false;
+            upright.OnPointDown();
+            Assert.False(Lab3D.isMouseCtrlButton);
+        }
+    }
+
+    [Fact]
+    public void HeatSourceWarmsAVesselUpToItsOwnHeatAndAirCoolsItToRoomTemperature()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            // The scene's canvas with its shared hint panel.
+            GameObject canvas = new GameObject(Base64Util.画布);
+            GameObject hint = Child(canvas, Base64Util.提示ZW提示容器提示两字, Vector3.zero);
+            Child(hint, "JingZenvano", Vector3.zero);
+            Child(hint, "TiShi", Vector3.zero);
+            Child(hint, "Message", Vector3.zero).AddComponent<UnityEngine.UI.Text>();
+            hint.AddComponent<_Message_S>();
+
+            // A beaker on the desk: 0.1 of glass counts as 25 and its contents weigh 75.
+            GameObject cup = new GameObject("ShaoBei1");
+            LabObjectChem labObj = new LabObjectChem();
+            labObj.gmeObj = cup;
+            labObj.name = cup.name;
+            labObj.mass = 0.1f;
+            labObj.chemContainer.all_zhi_liang = 75f;
+            labObj.chemContainer.wendu = 20f;
+            Lab3D.labObjs.Add(labObj);
+            CanBeFired_S bottom = Child(cup, "Bottom", Vector3.zero).AddComponent<CanBeFired_S>();
+            bottom.HeartSpeed = 1f;
+            bottom.ColdSpeed = 1f;
+            Collider burner = new GameObject("GasBomb_0").AddComponent<BoxCollider>();
+            host.Frames(1);
+
+            // Each physics step in the flame adds heat / total mass: 500 / 100 per second.
+            float before = labObj.chemContainer.wendu;
+            bottom.gameObject.SendMessage("OnTriggerStay", burner);
+            host.Frames(1);
+            Assert.Equal(before + 5f * Time.deltaTime, labObj.chemContainer.wendu, 4);
+            Assert.Equal(labObj.chemContainer.wendu + Lab3D.standardT, labObj.chemContainer.wenduK, 3);
+
+            // It never gets hotter than the source itself.
+            labObj.chemContainer.wendu = 499.99f;
+            bottom.gameObject.SendMessage("OnTriggerStay", burner);
+            host.Frames(1);
+            Assert.Equal(500f, labObj.chemContainer.wendu);
+
+            // Out of the flame it cools in proportion to its lead over the room plus 50 ...
+            host.Frames(1);
+            float wenduK = 500f + Lab3D.standardT;
+            float expected = 500f - 5f * Time.deltaTime * (wenduK - Lab3D.environmentT + 50f) * 0.002f;
+            Assert.Equal(expected, labObj.chemContainer.wendu, 3);
+
+            // ... and stops at room temperature.
+            labObj.chemContainer.wendu = Lab3D.environmentT - Lab3D.standardT + 0.0001f;
+            host.Frames(1);
+            Assert.Equal(Lab3D.environmentT - Lab3D.standardT, labObj.chemContainer.wendu, 4);
+        }
+    }
+}
