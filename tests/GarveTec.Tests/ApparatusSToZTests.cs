@@ -96,6 +96,7 @@ public class ApparatusSToZTests
             Assert.False(lab.linkByPropertys[3].isEnable);
             Assert.Empty(lab.linkedBys);
             Assert.Empty(tube.linkedTos);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
         }
     }
     [Theory]
@@ -168,6 +169,67 @@ public class ApparatusSToZTests
             frameGo.transform.position = new Vector3(0f, 0f, 0.9f);
             host.Frames(1);
             Assert.Equal(0.425f, frameGo.transform.position.z, 4);
+        }
+    }
+    static GameObject Mesh(GameObject go)
+    {
+        go.AddComponent<MeshFilter>();
+        go.AddComponent<MeshRenderer>();
+        return go;
+    }
+
+    /// <summary>A 6 ml test tube as its prefab holds it: body, bubble and precipitate systems, meshes.</summary>
+    static _ShiGuan_L Tube(Vector3 position)
+    {
+        GameObject tube = new GameObject(S(47252));
+        tube.transform.position = position;
+        Child(tube, 47154, Vector3.zero).AddComponent<MeshRenderer>();
+        foreach (int key in new[] { 29574, 29614, 29654, 29700 })
+            Child(tube, key, Vector3.zero).AddComponent<ParticleSystem>();
+        foreach (int key in new[] { 29774, 29798, 29816, 29838 })
+            Mesh(Child(tube, key, Vector3.zero));
+        for (int i = 0; i < 10; i++)
+        {
+            GameObject keLi = Mesh(new GameObject(S(29870) + i));
+            keLi.transform.parent = tube.transform;
+        }
+        GameObject steam = new GameObject("Steam");
+        steam.transform.parent = tube.transform;
+        _ShiGuan_L behaviour = tube.AddComponent<_ShiGuan_L>();
+        behaviour.psParticleSteam = steam.AddComponent<ParticleSystem>();
+        return behaviour;
+    }
+
+    [Fact]
+    public void TestTubeRegistersItsVesselAndLaidDownLosesItsLiquid()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            _ShiGuan_L tube = Tube(new Vector3(0f, 0f, 0f));
+            LabObjectChem lab = (LabObjectChem)Lab3D.FindLabObjectByGameObject(tube.gameObject);
+            Assert.StartsWith(S(47296), lab.name);
+            Assert.Equal(S(22348), lab.type);
+            Assert.Equal(S(47728), lab.prefabName);
+            Assert.Same(lab, lab.chemContainer.labObj);
+
+            host.Frames(1);
+            // The vessel holds 98 ml scaled to the 6.28 ml tube, in m3.
+            Assert.Equal(98f * 6.28f / 98.125f * 1e-6f, lab.chemContainer.fMaxV, 9);
+            Assert.Equal(0f, lab.labRongQi.forceDeg);
+
+            ChemYP water = new ChemYP { symbol = "H2O", wutai = S(23890) };
+            lab.chemContainer.AddYP(water, 0.1f);
+            host.Frames(1);
+            Assert.Equal(0.1f, lab.chemContainer.yp_mol[0], 4);
+
+            // Laid down (rest angle -95 from its menu), the tube is held at -95 and spills.
+            lab.intDates[0] = -95;
+            host.Frames(2);
+            Assert.True(lab.labRongQi.isForceDeg);
+            Assert.Equal(-95f, lab.labRongQi.forceDeg);
+            Assert.Equal(0f, lab.chemContainer.yp_mol[0]);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
         }
     }
 }
