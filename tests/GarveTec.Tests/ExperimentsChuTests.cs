@@ -3,6 +3,93 @@ using Xunit;
 
 public class ExperimentsChuTests
 {
+    // The mortar and the grinding rod of scene chm_chu_002 as the scene holds them: the mortar's
+    // lab object (its apparatus script registers it), the rod carrying chm_chu_002_YanBoBang_S, and
+    // the reagent and product in the chemicals table. Names are the hidden-strings keys as text.
+    static LabObjectChem Mortar(out GameObject yanBo)
+    {
+        ChemCommon.all_yp.Add(new ChemYP { symbol = "81434", wutai = "s", fenziliang = 100f });
+        ChemCommon.all_yp.Add(new ChemYP { symbol = "81500", wutai = "s", fenziliang = 100f });
+        yanBo = new GameObject("YanBo");
+        var lab = new LabObjectChem { gmeObj = yanBo, name = yanBo.name };
+        // Nothing in the program allocates the vessel's granule indices, which the rod refills.
+        lab.labRongQi.randomIndexKL = new int[10];
+        Lab3D.labObjs.Add(lab);
+        return lab;
+    }
+
+    static chm_chu_002_YanBoBang_S Rod(GameObject yanBo)
+    {
+        var go = new GameObject("YanBoBang");
+        go.SetActive(false);
+        var rod = go.AddComponent<chm_chu_002_YanBoBang_S>();
+        rod.gmeYanBo = yanBo;
+        go.SetActive(true);
+        return rod;
+    }
+
+    static float Mol(LabObjectChem lab, string symbol)
+    {
+        int i = lab.chemContainer.GetYPIndex(symbol);
+        return i == -1 ? 0f : lab.chemContainer.yp_mol[i];
+    }
+
+    [Fact]
+    public void Scene002SetsItsCameraNamesAndReagentThenGrindingTurnsReagentIntoProduct()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            Camera camera = new GameObject("238", typeof(Camera)).GetComponent<Camera>();
+            LabObjectChem mortar = Mortar(out GameObject yanBo);
+            var sceneGo = new GameObject("chm_chu_002");
+            sceneGo.SetActive(false);
+            var scene = sceneGo.AddComponent<chm_chu_002_S>();
+            scene.gmeYanBo = yanBo;
+            sceneGo.SetActive(true);
+            chm_chu_002_YanBoBang_S rod = Rod(yanBo);
+            host.Frames(1);
+
+            Assert.Equal(new[] { "81294", "81320", "81334", "81420" },
+                new[] { Lab3D.currentSceneName, Lab3D.currentSceneTitleName, Lab3D.currentSceneNotesName, Lab3D.titleNamePY });
+            Assert.Equal(new Color(80f / 255f, 80f / 255f, 80f / 255f, 1f), camera.backgroundColor);
+            Assert.Same(mortar, scene.labYanBo);
+            // The scene and the rod each put 1.5 mol of the reagent in the mortar.
+            Assert.Equal(3f, Mol(mortar, "81434"), 4);
+
+            // The user pushes the rod into the mortar twice.
+            var pestleSpot = new GameObject("81470", typeof(BoxCollider)).GetComponent<BoxCollider>();
+            rod.SendMessage("OnTriggerEnter", pestleSpot);
+            rod.SendMessage("OnTriggerEnter", pestleSpot);
+
+            Assert.Equal(2.9f, Mol(mortar, "81434"), 4);
+            Assert.Equal(0.1f, Mol(mortar, "81500"), 4);
+            Assert.True(mortar.labRongQi.isReDrawSolid);
+        }
+    }
+
+    [Fact]
+    public void GrindingOnlyTakesReagentWhileMoreThanATwentiethMolIsLeftAndOnlyFromThePestleSpot()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            LabObjectChem mortar = Mortar(out GameObject yanBo);
+            chm_chu_002_YanBoBang_S rod = Rod(yanBo);
+            host.Frames(1);
+            mortar.chemContainer.yp_mol[mortar.chemContainer.GetYPIndex("81434")] = 0.08f;
+
+            rod.SendMessage("OnTriggerEnter", new GameObject("Desk", typeof(BoxCollider)).GetComponent<BoxCollider>());
+            Assert.Equal(0.08f, Mol(mortar, "81434"), 4);
+
+            var pestleSpot = new GameObject("81470_inner", typeof(BoxCollider)).GetComponent<BoxCollider>();
+            rod.SendMessage("OnTriggerEnter", pestleSpot);
+            rod.SendMessage("OnTriggerEnter", pestleSpot);
+            Assert.Equal(0.03f, Mol(mortar, "81434"), 4);
+            Assert.Equal(0.05f, Mol(mortar, "81500"), 4);
+        }
+    }
+
     [Fact]
     public void TeaBurnerLightsWhenTheUserPressesLightAndGoesOutWhenSomethingIsLinkedOnIt()
     {
@@ -26,12 +113,16 @@ public class ExperimentsChuTests
             var burner = go.AddComponent<chm_chu_QinQi>();
             burner.ShaoBei = beaker;
             go.SetActive(true);
+            var menuLayer = new GameObject("菜单层名字");
+            var lightButton = new GameObject("DianRan", typeof(PMBDianRan_S));
+            lightButton.transform.SetParent(menuLayer.transform);
             host.Frames(1);
             Assert.Contains(burner.labObj, Lab3D.labObjs);
             Assert.Equal(1, burner.labObj.labMenu.iMenuState[0]);
 
-            // The user lights the burner from its menu (the light button sets isDianRaning).
-            burner.labObj.isDianRaning = true;
+            // The user selects the burner and presses the light button of its menu.
+            Lab3D.lastSelectedGmeObjName = go.name;
+            lightButton.GetComponent<PMBDianRan_S>().OnPointDown();
             host.Frames(1);
             Assert.Equal(1, burner.iDianRanState);
             Assert.True(burner.gmeHuoChai.activeSelf);
