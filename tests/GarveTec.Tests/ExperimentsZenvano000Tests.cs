@@ -1,0 +1,179 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>The ready-made experiment scenes chm_zenvano_000 to chm_zenvano_049.</summary>
+public class ExperimentsZenvano000Tests
+{
+    // The hidden-strings stand-in answers with the key as text; scene names come through it.
+    static string S(int key) { return JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(key); }
+
+    static T Register<T>(T labObj, string name) where T : LabObject
+    {
+        labObj.gmeObj = new GameObject(name);
+        labObj.name = name;
+        labObj.labMenu = new LabMenu();
+        Lab3D.labObjs.Add(labObj);
+        return labObj;
+    }
+
+    static LabObjectChem Container(string name)
+    {
+        LabObjectChem labObj = Register(new LabObjectChem(), name);
+        labObj.chemContainer = new ChemContainer();
+        labObj.isMenuEnable = true;
+        return labObj;
+    }
+
+    // The reaction in the tube forms AlCl3 (hidden-strings key 122506).
+    static void FormAlCl3(LabObjectChem tube, float mol)
+    {
+        ChemContainer c = tube.chemContainer;
+        int i = c.GetYPIndex(S(122506));
+        if (i == -1)
+        {
+            c.yp.Add(new ChemYP { symbol = S(122506) });
+            i = c.yp.Count - 1;
+        }
+        c.yp_mol[i] += mol;
+    }
+
+    // Scene 041 as its scene holds it: the camera, the restart button, the test tube and the
+    // thermometer registered as lab objects.
+    static (chm_zenvano_041_S scene, LabObjectChem tube, LabObject thermometer, GameObject camera) Scene041()
+    {
+        Lab3D.Init1();
+        GameObject camera = new GameObject("Main Camera", typeof(Camera));
+        LabObjectChem tube = Container("ShiGuan");
+        // The acid poured in first: water (key 29556) stands first in the tube.
+        tube.chemContainer.yp.Add(new ChemYP { symbol = S(29556) });
+        tube.chemContainer.yp_mol[0] = 0.5f;
+        LabObject thermometer = Register(new LabObject(), "WenDuJi");
+        thermometer.isMenuEnable = true;
+        chm_zenvano_041_S scene = TestHost.Spawn<chm_zenvano_041_S>();
+        scene.gmeShiGuan = tube.gmeObj;
+        scene.gmeWenDuJi = thermometer.gmeObj;
+        scene.buttonCXSY = new GameObject("buttonCXSY", typeof(RectTransform));
+        return (scene, tube, thermometer, camera);
+    }
+
+    [Fact]
+    public void Scene041SetsUpItsLabAndHeatsTheTubeAsAlCl3Forms()
+    {
+        using (TestHost host = new TestHost())
+        {
+            var (scene, tube, thermometer, camera) = Scene041();
+            tube.chemContainer.wendu = 20f;
+            host.Frames(1);
+
+            Assert.Equal("chm_zenvano_041_S", Lab3D.currentSceneName);
+            Assert.Equal(new Vector3(0.02f, 0.19f, -0.47f), camera.transform.position);
+            Assert.Equal(60f, camera.GetComponent<Camera>().fieldOfView);
+            Assert.Equal(new Vector2(-46.6f, 0f), scene.buttonCXSY.GetComponent<RectTransform>().anchoredPosition);
+            Assert.False(tube.isMenuEnable);
+            Assert.False(thermometer.isMenuEnable);
+
+            // No AlCl3 yet: the tube stays at room temperature however long the scene runs.
+            host.Frames(5);
+            Assert.Equal(20f, tube.chemContainer.wendu);
+
+            // 0.001 mol forms: one frame finds it, the next adds 3000 degrees a mole.
+            FormAlCl3(tube, 0.001f);
+            host.Frames(2);
+            Assert.Equal(23f, tube.chemContainer.wendu, 3);
+            Assert.Empty(host.Log);
+        }
+    }
+
+    [Fact]
+    public void Scene041CoolsOnlyAfterTenSecondsWithoutNewAlCl3AndNotBelowRoomTemperature()
+    {
+        using (TestHost host = new TestHost())
+        {
+            float frame = Time.unscaledDeltaTime;
+            Time.unscaledDeltaTime = 1f;
+            try
+            {
+                var (scene, tube, thermometer, camera) = Scene041();
+                tube.chemContainer.wendu = 20f;
+                FormAlCl3(tube, 0.002f);
+                host.Frames(2);
+                Assert.Equal(26f, tube.chemContainer.wendu, 3);
+
+                // Ten one-second frames without growth keep the heat.
+                host.Frames(10);
+                Assert.Equal(26f, tube.chemContainer.wendu, 3);
+                // From then on it loses 0.3 degrees a second.
+                host.Frames(2);
+                Assert.Equal(25.4f, tube.chemContainer.wendu, 3);
+
+                // Cooling stops once it is at or below 20 degrees.
+                tube.chemContainer.wendu = 20.1f;
+                host.Frames(3);
+                Assert.Equal(19.8f, tube.chemContainer.wendu, 3);
+            }
+            finally
+            {
+                Time.unscaledDeltaTime = frame;
+            }
+        }
+    }
+
+    [Fact]
+    public void Scene043TablePanelSlidesDownAndBackAndFlipsItsState()
+    {
+        using (TestHost host = new TestHost())
+        {
+            chm_zenvano_043_S scene = TestHost.Spawn<chm_zenvano_043_S>();
+            // Only the panel's slide is driven here, not the scene's Start and Update.
+            scene.enabled = false;
+            Assert.Same(scene, chm_zenvano_043_S._instance);
+            Assert.Equal(S(62276), Lab3D.environmentQiTi);
+            scene.plane_Table = new GameObject("plane_Table", typeof(RectTransform)).GetComponent<RectTransform>();
+            scene.plane_Table.anchoredPosition = new Vector2(5f, -22f);
+
+            scene.Click_TableMove();
+            host.Frames(10);
+            Assert.Equal(new Vector2(5f, -82f), scene.plane_Table.anchoredPosition);
+            Assert.Equal(chm_zenvano_043_S.TableState.down, scene.tableState);
+
+            // A click halfway through a slide starts the other way from where the panel is.
+            scene.Click_TableMove();
+            host.Frames(2);
+            Assert.True(scene.plane_Table.anchoredPosition.y > -82f && scene.plane_Table.anchoredPosition.y < -22f);
+            host.Frames(10);
+            Assert.Equal(new Vector2(5f, -22f), scene.plane_Table.anchoredPosition);
+            Assert.Equal(chm_zenvano_043_S.TableState.up, scene.tableState);
+        }
+    }
+
+    [Fact]
+    public void Scene048ScissorsBecomeACuttingToolOnTheFirstPickUpOnly()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init1();
+            Lab3D.labScene.desktopMin = new Vector3(-0.5f, 0.1f, -0.3f);
+            Lab3D.labScene.desktopMax = new Vector3(0.5f, 0.1f, 0.3f);
+            chm_zenvano_048_JianDao scissors = TestHost.Spawn<chm_zenvano_048_JianDao>();
+            LabObject labObj = Lab3D.labObjs[0];
+            Assert.Equal("jd46_0", labObj.name);
+            host.Frames(1);
+            Assert.Equal(0, labObj.limitEXType);
+
+            // Dragged while not on the LabMove layer: still resting.
+            Lab3D.mouseState = 1;
+            host.Frames(1);
+            Assert.Equal(0, labObj.limitEXType);
+
+            scissors.gameObject.layer = LayerMask.NameToLayer("LabMove");
+            host.Frames(1);
+            Assert.Equal(1, labObj.limitEXType);
+            Assert.Equal(new Vector3(-0.5f + 0.005f, 0.1f + 0.05f, -0.3f + 0.005f), labObj.limitMinPosition);
+
+            // Later pick-ups leave the cutting set-up as it is.
+            labObj.limitMinPosition = Vector3.zero;
+            host.Frames(1);
+            Assert.Equal(Vector3.zero, labObj.limitMinPosition);
+        }
+    }
+}
