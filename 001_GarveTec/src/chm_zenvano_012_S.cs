@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Runtime;
 
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using System;
 using System.Collections.Generic;
-using System.Runtime;
 using UnityEngine;
 
 public class chm_zenvano_013_LvBo : MonoBehaviour

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Security.Cryptography;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,5 +1,3 @@
-using System.Security.Cryptography;
-
 using UnityEngine;
 using DG.Tweening;
 

@@ -1,8 +1,6 @@
-using DG;
 using DG.Tweening;
 using System;
 using System.Linq;
-using System.Runtime;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Rendering;
