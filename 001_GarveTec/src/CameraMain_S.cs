@@ -310,4 +310,7 @@ public partial class CameraMain_S : MonoBehaviour
 		// bounces cost more probe rendering.
 		RenderSettings.reflectionBounces = 2;
 	}
+
+	// Offset from the object under the mouse to the point the ray hit it, that the VR canvas follows.
+	public Vector3 relativeByHit;
 }

@@ -263,4 +263,64 @@ public class NetVrTests
             Assert.False(Lab3D.isNetPassed);
         }
     }
+
+    [Fact]
+    public void VrHandDoesNothingWhileLabIsLocked()
+    {
+        Lab3D.isUnlocked = false;
+        using (var host = new TestHost())
+        {
+            Resources.Provide("370", new Material((Shader)null));
+            foreach (string name in new[] { "186", "212", "238", "262", "322" }) new GameObject(name);
+            var hand = new GameObject("Hand");
+            hand.transform.position = new Vector3(1f, 2f, 3f);
+            var rig = new GameObject("VR Rig");
+            rig.SetActive(false);
+            JD_VR_Ctr ctr = rig.AddComponent<JD_VR_Ctr>();
+            ctr.HandModel = hand;
+            ctr.BiaoDian = new GameObject("BiaoDian");
+            ctr.VRCanvasPos = new GameObject("VRCanvasPos");
+            ctr.RayOrigin = new GameObject("RayOrigin");
+            ctr.Line_Parent = new GameObject("Line_Parent");
+            rig.SetActive(true);
+            host.Frames(1);
+
+            // Start wires the hand, the ray and the hit marker; the lock then stops every frame
+            // before the controller is read.
+            Assert.Same(hand, ShowLine.VRcontroller_obj);
+            Assert.Equal(hand.transform.position, ShowLine.VRcontroller_Lastpos);
+            Assert.False(ctr.BiaoDian.activeSelf);
+            Assert.Equal("354", ShowLine.HitPos.name);
+            hand.transform.position = new Vector3(4f, 5f, 6f);
+            ShowLine.VRcontroller_pos = Vector3.zero;
+            host.Frames(3);
+            Assert.Equal(Vector3.zero, ShowLine.VRcontroller_pos);
+            Assert.Equal(new Vector3(1f, 2f, 3f), ShowLine.VRcontroller_Lastpos);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+        }
+    }
+
+    [Fact]
+    public void VrPointerRunsEachFrameAndFindsNoUiOnTheStandIn()
+    {
+        using (var host = new TestHost())
+        {
+            ShowLine.UseObj = null;
+            ShowLine.Droping = false;
+            ShowLine.IsVRUI = true;
+            var head = new GameObject("Head", typeof(Camera));
+            ShowLine.VR_Head = head;
+            var canvas = new GameObject("CanvasVR", typeof(Canvas), typeof(WorldCanvasRaycast));
+            var button = new GameObject("Button", typeof(RectTransform), typeof(Image));
+            button.transform.SetParent(canvas.transform);
+            new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem), typeof(VRInputModule), typeof(VRPointer));
+            host.Frames(2);
+
+            // The canvas takes the headset as its event camera; the ray hits nothing drawn, so the
+            // pointer reports no UI under it.
+            Assert.Same(head.GetComponent<Camera>(), canvas.GetComponent<Canvas>().worldCamera);
+            Assert.False(ShowLine.IsVRUI);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+        }
+    }
 }
