@@ -535,7 +535,7 @@ public class RunChemLab_S : MonoBehaviour
         Lab3D.ShowMessageBox("警告", "化学实验室保存功能关闭", 0, null);
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private void SaveToFileKernel(string fileName)
+    public void SaveToFileKernel(string fileName)
     {
         if (fileName != string.Empty)
         {
