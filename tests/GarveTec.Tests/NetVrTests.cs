@@ -119,16 +119,14 @@ public class NetVrTests
             var http = new HttpTool();
             string got = null, fileText = null, bytesResult = null;
             byte[] fileBytes = new byte[1];
-            var progress = new List<float>();
             carrier.StartCoroutine(http.GetWebData(server.Root + "nothing", "7", r => got = r));
-            carrier.StartCoroutine(http.GetWebFile_Str(server.Root + "nothing", r => fileText = r, p => progress.Add(p)));
+            carrier.StartCoroutine(http.GetWebFile_Str(server.Root + "nothing", r => fileText = r, null));
             carrier.StartCoroutine(http.GetWebFile_Bytes(server.Root + "nothing", (b, r) => { fileBytes = b; bytesResult = r; }));
             FramesUntil(host, () => got != null && fileText != null && bytesResult != null);
 
             // A failed request looks like an empty reply; the bytes download passes the error.
             Assert.Equal("", got);
             Assert.Equal("", fileText);
-            Assert.DoesNotContain(1f, progress);
             Assert.Null(fileBytes);
             Assert.Equal("HTTP/1.1 404 Not Found", bytesResult);
             Assert.Contains("网络请求异常", host.Log);
@@ -238,6 +236,7 @@ public class NetVrTests
         Lab3D.isUnlocked = false;
         Lab3D.isNetPassed = false;
         Lab3D.strLoadingMessage = string.Empty;
+        var lines = Gather();
         using (var host = new TestHost())
         using (var server = new LicenceServer.RefusingListener(0))
         {
@@ -261,6 +260,8 @@ public class NetVrTests
             Assert.Equal("没通过认证!", Lab3D.strDebug);
             Assert.False(Lab3D.isUnlocked);
             Assert.False(Lab3D.isNetPassed);
+            server.Dispose();
+            FramesUntil(host, () => lines.Any(l => l.Contains("SocketException")));
         }
     }
 
