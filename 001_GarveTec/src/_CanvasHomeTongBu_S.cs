@@ -1772,4 +1772,10 @@ public class _CanvasHomeTongBu_S : MonoBehaviour
     // Name of the prefab chosen in the synchronised experiment list (TextTongBuShiYanName_S1 sets
     // it; Gmeformove reads it).
     public static string prefabname = "";
+
+    // The main canvas built for the chosen experiment (ButtonMovies keeps it here), and the
+    // apparatus list's content and viewport that TextTongBuShiYanName_S1 drags sideways.
+    public GameObject gme_CanvasMain;
+    public GameObject qiCaiContent;
+    public GameObject qiCaiViewPort;
 }

@@ -424,4 +424,59 @@ public class UiTests : System.IDisposable
         Assert.Equal("认识氧气的性质。", noteText.text);
         Assert.True(notes.transform.Find("Panel_sub1_view").GetComponent<Canvas>().enabled);
     }
+
+    [Fact]
+    public void FilePanelListsTheSavedLabsAndOpensTheOneTicked()
+    {
+        string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "GarveTecUiTests");
+        System.IO.Directory.CreateDirectory(dir);
+        string oxygen = System.IO.Path.Combine(dir, "氧气.chs"), carbon = System.IO.Path.Combine(dir, "二氧化碳.chs");
+
+        // Two labs saved by the lab's own saver.
+        RunChemLab_S run = new GameObject("实验室场景").AddComponent<RunChemLab_S>();
+        new GameObject("RunChemLab_A");
+        System.Reflection.MethodInfo save = typeof(RunChemLab_S).GetMethod("SaveToFileKernel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        ChemCommon.chemDiscoveryNotes.Init();
+        Lab3D.labScene.name = "实验室";
+        Lab3D.labScene.instruction = Lab3D.labScene.sType = Lab3D.labScene.desktopName = "";
+        Lab3D.currentSceneName = "chm_001";
+        Lab3D.currentSceneTitleName = "氧气的制取";
+        save.Invoke(run, new object[] { oxygen });
+        ChemCommon.chemDiscoveryNotes.strTitle = "我的记录";
+        Lab3D.currentSceneName = "chm_002";
+        Lab3D.currentSceneTitleName = "二氧化碳的制取";
+        save.Invoke(run, new object[] { carbon });
+        Lab3D.currentSceneName = "";
+        Lab3D.currentSceneTitleName = "";
+        ChemCommon.chemDiscoveryNotes.Init();
+
+        // One line of the list as the prefab ships it.
+        GameObject linePrefab = Prefab("_OneUIFun/Prefab/_TableLineFile", "_TableLineFile", typeof(RectTransform));
+        linePrefab.AddComponent<TableLineFile>().toggle = Child(linePrefab, "Toggle", typeof(RectTransform), typeof(Toggle)).GetComponent<Toggle>();
+        Child(Child(linePrefab, "内容", typeof(RectTransform)), "文件名", typeof(RectTransform), typeof(Text));
+
+        _PanelLoadFile panel = new GameObject("PanelLoadFile", typeof(RectTransform)).AddComponent<_PanelLoadFile>();
+        panel.gmeContentFileName = Child(panel.gameObject, "Content", typeof(RectTransform));
+        panel.filesName = new List<string> { oxygen, carbon };
+        panel.Refresh();
+        host.Frames(1);
+
+        // Each saved lab is a line, 20 apart, named without its extension, none ticked.
+        Transform list = panel.gmeContentFileName.transform;
+        Assert.Equal(2, list.childCount);
+        Assert.Equal(System.IO.Path.Combine(dir, "二氧化碳"), list.GetChild(1).Find("内容").Find("文件名").GetComponent<Text>().text);
+        Assert.Equal(new Vector2(0f, -20f), list.GetChild(1).GetComponent<RectTransform>().anchoredPosition);
+        Assert.False(list.GetChild(0).GetComponent<TableLineFile>().toggle.isOn);
+
+        // Ticking one line clears the others; OK opens the ticked lab and closes the panel.
+        list.GetChild(0).GetComponent<TableLineFile>().OnClick();
+        list.GetChild(1).GetComponent<TableLineFile>().OnClick();
+        Assert.False(list.GetChild(0).GetComponent<TableLineFile>().toggle.isOn);
+        panel.OK();
+        Assert.Equal("chm_002", Lab3D.currentSceneName);
+        Assert.Equal("二氧化碳的制取", Lab3D.currentSceneTitleName);
+        Assert.Equal("我的记录", ChemCommon.chemDiscoveryNotes.strTitle);
+        Assert.False(Lab3D.isLoading);
+        Assert.True(panel == null);
+    }
 }
