@@ -14,6 +14,7 @@ public class UiTests : System.IDisposable
 
     public void Dispose()
     {
+        foreach (string path in provided) Resources.Provide(path, null);
         Lab3D.currentSceneName = sceneName;
         Lab3D.currentSceneTitleName = titleName;
         Lab3D.currentSceneNotesName = notesName;
@@ -27,11 +28,19 @@ public class UiTests : System.IDisposable
         return go;
     }
 
-    /// <summary>A prefab as the program's Resources folders would ship it.</summary>
-    static GameObject Prefab(string path, string name, params System.Type[] components)
+    readonly List<string> provided = new List<string>();
+
+    /// <summary>An asset as the program's Resources folders would ship it, for this test only.</summary>
+    void Provide(string path, Object asset)
+    {
+        Resources.Provide(path, asset);
+        provided.Add(path);
+    }
+
+    GameObject Prefab(string path, string name, params System.Type[] components)
     {
         GameObject go = new GameObject(name, components);
-        Resources.Provide(path, go);
+        Provide(path, go);
         return go;
     }
 
@@ -374,7 +383,7 @@ public class UiTests : System.IDisposable
         // The lab's notes text as the program ships it: each section between its two markers, the
         // marker and one following character skipped, one character before the closing marker
         // dropped.
-        Resources.Provide("Notes/O2", new TextAsset(
+        Provide("Notes/O2", new TextAsset(
             "#SYMDzhuban1:学习实验室制取氧气的方法。:#SYMDzhuban2\r\n" +
             "#SYYLzhuban1:加热高锰酸钾分解放出氧气。:#SYYLzhuban2\r\n" +
             "xmdk_________认识氧气的性质。:#zmd"));
