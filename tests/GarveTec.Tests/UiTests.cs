@@ -488,4 +488,62 @@ public class UiTests : System.IDisposable
         Assert.False(Lab3D.isLoading);
         Assert.True(panel == null);
     }
+
+    [Fact]
+    public void ConcentrationDialogFillsTheBottleAndRefusesAnEmptyOrOutOfRangeValue()
+    {
+        List<ChemYP> keep = new List<ChemYP>(ChemCommon.all_yp);
+        ChemCommon.all_yp.Clear();
+        ChemCommon.all_yp.Add(new ChemYP { name = "氯化钠", symbol = ChemCommon.Nacl, wutai = "固", fenziliang = 58.5f, d_rongjiedu = 36f });
+        try
+        {
+            GameObject eye = new GameObject("Camera", typeof(Camera));
+            eye.tag = "MainCamera";
+            GameObject bottle = new GameObject("ShiJiPing1");
+            LabObjectChem labBottle = new LabObjectChem { name = "ShiJiPing1", gmeObj = bottle };
+            Lab3D.labObjs.Add(labBottle);
+
+            GameObject panel = new GameObject("PanelNongDu", typeof(RectTransform));
+            _PanelNongDu_Setting_S dialog = panel.AddComponent<_PanelNongDu_Setting_S>();
+            Wire(dialog);
+            dialog.chemName = ChemCommon.Nacl;
+            dialog.ShowName = "氯化钠溶液";
+            dialog.gmeRelative = bottle;
+            dialog.TiShi.SetActive(false);
+            host.Frames(1);
+
+            // Salt water is limited to 0 to 21 %.
+            Assert.Equal(0f, dialog.minNongDu);
+            Assert.Equal(0.21f, dialog.maxNongDu);
+
+            // An empty field shows the hint and adds nothing.
+            dialog.gmeTextZhiLiang.text = "";
+            dialog.OnEndZhiLiangTextExit();
+            Assert.True(dialog.TiShi.activeSelf);
+            Assert.Empty(labBottle.chemContainer.yp);
+
+            // A value over the limit is pulled back to it, slider at the end, nothing added.
+            dialog.gmeTextZhiLiang.text = "30";
+            dialog.OnEndZhiLiangTextExit();
+            Assert.Equal("21", dialog.gmeTextZhiLiang.text);
+            Assert.Equal(1f, dialog.gmeSlider.value);
+            Assert.Empty(labBottle.chemContainer.yp);
+
+            // 10 % of salt in 90 g of water is 10 g, 10/58.5 mol, put into the bottle; the dialog
+            // then closes.
+            dialog.gmeTextZhiLiang.text = "10";
+            dialog.OnEndZhiLiangTextExit();
+            Assert.Equal(10f / 21f, dialog.gmeSlider.value, 4);
+            Assert.Single(labBottle.chemContainer.yp);
+            Assert.Equal(ChemCommon.Nacl, labBottle.chemContainer.yp[0].symbol);
+            Assert.Equal(10f / 58.5f, labBottle.chemContainer.yp_mol[0], 4);
+            host.Frames(2);
+            Assert.True(dialog == null);
+        }
+        finally
+        {
+            ChemCommon.all_yp.Clear();
+            ChemCommon.all_yp.AddRange(keep);
+        }
+    }
 }
