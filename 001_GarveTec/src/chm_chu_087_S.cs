@@ -51,7 +51,7 @@ public class chm_chu_087_S : MonoBehaviour {
 
 	private bool isLinkedToShiGuan = false;
 
-	private bool isCheckBoom = false;
+	private bool isCheckBoom = true;
 	private bool isFirstDianRan = true;
 
 	public GameObject gmeTieJiaTai;
@@ -212,9 +212,9 @@ public class chm_chu_087_S : MonoBehaviour {
 		}
 		timer += Time.deltaTime;
 
-		// Until the blast has finished, the player lists are emptied each frame and the rest of
-		// Update is skipped; after isCheckBoom flips to false at the end of the blast the reagent
-		// logic below runs.
+		// The reagent logic below runs until the blast has finished; once isCheckBoom flips to
+		// false at its end, the player lists are emptied each frame and the rest of Update is
+		// skipped.
 		if (!isCheckBoom) {
 			Lab3D.Players.Clear ();
 			Lab3D.PlayerControllers.Clear ();
@@ -313,8 +313,8 @@ public class chm_chu_087_S : MonoBehaviour {
 		// the same mol amount of the product is added.
 		m = labJiQiPing3.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26430));
 		if (m != -1 && labJiQiPing3.chemContainer.yp_mol [m] > 0f) {
-			labJiQiPing3.chemContainer.AddYP (JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26430), -labJiQiPing3.chemContainer.yp_mol [m]);
 			labJiQiPing3.chemContainer.AddYP (JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(97434), labJiQiPing3.chemContainer.yp_mol [m]);
+			labJiQiPing3.chemContainer.AddYP (JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26430), -labJiQiPing3.chemContainer.yp_mol [m]);
 		}
 
 		n = labJiQiPing1.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71504));
@@ -322,8 +322,8 @@ public class chm_chu_087_S : MonoBehaviour {
 		// reagent added in Start.
 		if (n != -1 && labJiQiPing1.chemContainer.yp_mol [n] > 0f
 			&& labJiQiPing1.chemContainer.yp_mol [labJiQiPing1.chemContainer.GetYPIndex (JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81728))] > 0f) {
-			labJiQiPing1.chemContainer.AddYP (JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71504), -labJiQiPing1.chemContainer.yp_mol [n]);
 			labJiQiPing1.chemContainer.AddYP (JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(97528), labJiQiPing1.chemContainer.yp_mol [n]);
+			labJiQiPing1.chemContainer.AddYP (JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71504), -labJiQiPing1.chemContainer.yp_mol [n]);
 		}
 
 		o = labJiQiPing2.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71504));
@@ -337,8 +337,8 @@ public class chm_chu_087_S : MonoBehaviour {
 		if (timer < 3f) {
 			p = labBoLiGuan.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26430));
 			if (p != -1 && labBoLiGuan.chemContainer.yp_mol [p] > 0f) {
-				labBoLiGuan.chemContainer.AddYP (JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26430), -labBoLiGuan.chemContainer.yp_mol [p]);
 				labBoLiGuan.chemContainer.AddYP (JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(97434), labBoLiGuan.chemContainer.yp_mol [p]);
+				labBoLiGuan.chemContainer.AddYP (JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26430), -labBoLiGuan.chemContainer.yp_mol [p]);
 			}
 
 			r = labBoLiGuan.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556));
