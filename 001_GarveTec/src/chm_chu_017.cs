@@ -10,7 +10,7 @@ using UnityEngine.UI;
 public class chm_chu_017 : MonoBehaviour
 {
     private LabObjectChem labO2;
-    private bool isFirstUpdate;
+    private bool isFirstUpdate = true;
     private Camera ca;
     public GameObject gmeJiQiPingO2;
     public GameObject TieJiaA;
@@ -32,8 +32,7 @@ public class chm_chu_017 : MonoBehaviour
 
     void Update()
     {
-        // isFirstUpdate is never set true in the shown code, so this block only runs if something
-        // else sets it.
+        // The first frame fills the oxygen jar, once.
         if (isFirstUpdate)
         {
             foreach (LabObject lab in Lab3D.labObjs)

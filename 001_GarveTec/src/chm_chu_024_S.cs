@@ -71,7 +71,7 @@ public class chm_chu_024_S : MonoBehaviour
     private LabObjectChem labGLShaoBei;
 
     //是否第一次计数
-    private bool isFirstCount;
+    private bool isFirstCount = true;
 
     //初装Al的含量
     private float fInitAlAmount;
@@ -244,9 +244,7 @@ public class chm_chu_024_S : MonoBehaviour
                     && labFromShaoBei.labRongQi.isQingDao
                     && LabLvZhi.chemContainer.GetYPIndex("His") == -1)
                 {
-                    // isFirstCount is never set true in the shown code, so this snapshot runs only
-                    // if it is set elsewhere. While fInitAlAmount stays 0, the half-limit below
-                    // never stops the transfer.
+                    // The first pouring frame takes the source's starting Al amount, once.
                     if (isFirstCount)
                     {
                         fInitAlAmount = labFromShaoBei.chemContainer.yp_mol[labFromShaoBei.chemContainer.GetYPIndex("Al")];

@@ -14,7 +14,7 @@ public class chm_chu_040_canbefired : MonoBehaviour
 	private bool isHeart;
 	private bool isLabObjectChem;
 	private float fTimeStay;
-	private bool isFirstUpdate;
+	private bool isFirstUpdate = true;
 	private _CanvasMain_TongBu_S _canvasMain_S;
 
 	// Use this for initialization
