@@ -123,26 +123,35 @@ public class ExperimentsZenvano000Tests
     {
         using (TestHost host = new TestHost())
         {
+            string environment = Lab3D.environmentQiTi;
             chm_zenvano_043_S scene = TestHost.Spawn<chm_zenvano_043_S>();
-            // Only the panel's slide is driven here, not the scene's Start and Update.
-            scene.enabled = false;
-            Assert.Same(scene, chm_zenvano_043_S._instance);
-            Assert.Equal(S(62276), Lab3D.environmentQiTi);
-            scene.plane_Table = new GameObject("plane_Table", typeof(RectTransform)).GetComponent<RectTransform>();
-            scene.plane_Table.anchoredPosition = new Vector2(5f, -22f);
+            try
+            {
+                // Only the panel's slide is driven here, not the scene's Start and Update.
+                scene.enabled = false;
+                Assert.Same(scene, chm_zenvano_043_S._instance);
+                Assert.Equal(S(62276), Lab3D.environmentQiTi);
+                scene.plane_Table = new GameObject("plane_Table", typeof(RectTransform)).GetComponent<RectTransform>();
+                scene.plane_Table.anchoredPosition = new Vector2(5f, -22f);
 
-            scene.Click_TableMove();
-            host.Frames(10);
-            Assert.Equal(new Vector2(5f, -82f), scene.plane_Table.anchoredPosition);
-            Assert.Equal(chm_zenvano_043_S.TableState.down, scene.tableState);
+                scene.Click_TableMove();
+                host.Frames(10);
+                Assert.Equal(new Vector2(5f, -82f), scene.plane_Table.anchoredPosition);
+                Assert.Equal(chm_zenvano_043_S.TableState.down, scene.tableState);
 
-            // A click halfway through a slide starts the other way from where the panel is.
-            scene.Click_TableMove();
-            host.Frames(2);
-            Assert.True(scene.plane_Table.anchoredPosition.y > -82f && scene.plane_Table.anchoredPosition.y < -22f);
-            host.Frames(10);
-            Assert.Equal(new Vector2(5f, -22f), scene.plane_Table.anchoredPosition);
-            Assert.Equal(chm_zenvano_043_S.TableState.up, scene.tableState);
+                // The next click slides it back up.
+                scene.Click_TableMove();
+                host.Frames(2);
+                Assert.True(scene.plane_Table.anchoredPosition.y > -82f && scene.plane_Table.anchoredPosition.y < -22f);
+                host.Frames(10);
+                Assert.Equal(new Vector2(5f, -22f), scene.plane_Table.anchoredPosition);
+                Assert.Equal(chm_zenvano_043_S.TableState.up, scene.tableState);
+            }
+            finally
+            {
+                // The scene's surrounding gas is shared lab state.
+                Lab3D.environmentQiTi = environment;
+            }
         }
     }
 
@@ -152,28 +161,38 @@ public class ExperimentsZenvano000Tests
         using (TestHost host = new TestHost())
         {
             Lab3D.Init1();
+            Vector3 desktopMin = Lab3D.labScene.desktopMin, desktopMax = Lab3D.labScene.desktopMax;
             Lab3D.labScene.desktopMin = new Vector3(-0.5f, 0.1f, -0.3f);
             Lab3D.labScene.desktopMax = new Vector3(0.5f, 0.1f, 0.3f);
-            chm_zenvano_048_JianDao scissors = TestHost.Spawn<chm_zenvano_048_JianDao>();
-            LabObject labObj = Lab3D.labObjs[0];
-            Assert.Equal("jd46_0", labObj.name);
-            host.Frames(1);
-            Assert.Equal(0, labObj.limitEXType);
+            try
+            {
+                chm_zenvano_048_JianDao scissors = TestHost.Spawn<chm_zenvano_048_JianDao>();
+                LabObject labObj = Lab3D.labObjs[0];
+                Assert.Equal("jd46_0", labObj.name);
+                host.Frames(1);
+                Assert.Equal(0, labObj.limitEXType);
 
-            // Dragged while not on the LabMove layer: still resting.
-            Lab3D.mouseState = 1;
-            host.Frames(1);
-            Assert.Equal(0, labObj.limitEXType);
+                // Dragged while not on the LabMove layer: still resting.
+                Lab3D.mouseState = 1;
+                host.Frames(1);
+                Assert.Equal(0, labObj.limitEXType);
 
-            scissors.gameObject.layer = LayerMask.NameToLayer("LabMove");
-            host.Frames(1);
-            Assert.Equal(1, labObj.limitEXType);
-            Assert.Equal(new Vector3(-0.5f + 0.005f, 0.1f + 0.05f, -0.3f + 0.005f), labObj.limitMinPosition);
+                scissors.gameObject.layer = LayerMask.NameToLayer("LabMove");
+                host.Frames(1);
+                Assert.Equal(1, labObj.limitEXType);
+                Assert.Equal(new Vector3(-0.5f + 0.005f, 0.1f + 0.05f, -0.3f + 0.005f), labObj.limitMinPosition);
 
-            // Later pick-ups leave the cutting set-up as it is.
-            labObj.limitMinPosition = Vector3.zero;
-            host.Frames(1);
-            Assert.Equal(Vector3.zero, labObj.limitMinPosition);
+                // Later pick-ups leave the cutting set-up as it is.
+                labObj.limitMinPosition = Vector3.zero;
+                host.Frames(1);
+                Assert.Equal(Vector3.zero, labObj.limitMinPosition);
+            }
+            finally
+            {
+                Lab3D.labScene.desktopMin = desktopMin;
+                Lab3D.labScene.desktopMax = desktopMax;
+                Lab3D.mouseState = 0;
+            }
         }
     }
 }
