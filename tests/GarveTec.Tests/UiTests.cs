@@ -444,7 +444,7 @@ public class UiTests : System.IDisposable
         // Two labs saved by the lab's own saver.
         RunChemLab_S run = new GameObject("实验室场景").AddComponent<RunChemLab_S>();
         new GameObject("RunChemLab_A");
-        System.Reflection.MethodInfo save = typeof(RunChemLab_S).GetMethod("SaveToFileKernel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        System.Reflection.MethodInfo save = typeof(RunChemLab_S).GetMethod("SaveToFileKernel", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
         ChemCommon.chemDiscoveryNotes.Init();
         Lab3D.labScene.name = "实验室";
         Lab3D.labScene.instruction = Lab3D.labScene.sType = Lab3D.labScene.desktopName = "";
