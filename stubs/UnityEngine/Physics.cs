@@ -29,8 +29,22 @@ namespace UnityEngine
         public int value { get; set; }
         public static implicit operator int(LayerMask mask) { return mask.value; }
         public static implicit operator LayerMask(int intVal) { return new LayerMask { value = intVal }; }
-        public static int NameToLayer(string layerName) { return Array.IndexOf(builtin, layerName); }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < builtin.Length ? builtin[layer] : ""; }
+        // The project's own layer names live in its settings, which are not shipped: each new name is
+        // given the next free user layer (from 8) the first time it is asked for, and keeps it.
+        static readonly System.Collections.Generic.List<string> named = new System.Collections.Generic.List<string>();
+        public static int NameToLayer(string layerName)
+        {
+            int i = Array.IndexOf(builtin, layerName);
+            if (i >= 0 || string.IsNullOrEmpty(layerName)) return i;
+            i = named.IndexOf(layerName);
+            if (i < 0) { named.Add(layerName); i = named.Count - 1; }
+            return 8 + i;
+        }
+        public static string LayerToName(int layer)
+        {
+            if (layer >= 0 && layer < builtin.Length) return builtin[layer];
+            return layer >= 8 && layer - 8 < named.Count ? named[layer - 8] : "";
+        }
         public static int GetMask(params string[] layerNames)
         {
             int m = 0;
