@@ -1,0 +1,138 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The ready-made experiment scenes chm_zenvano_050 to chm_zenvano_099.</summary>
+public class ExperimentsZenvano050Tests
+{
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+
+    static T Register<T>(T labObj, string name) where T : LabObject
+    {
+        labObj.gmeObj = new GameObject(name);
+        labObj.name = name;
+        labObj.labMenu = new LabMenu { iCount = 4, iMenuState = new int[4] };
+        Lab3D.labObjs.Add(labObj);
+        return labObj;
+    }
+
+    static Text Tip()
+    {
+        GameObject tip = new GameObject("MessageTiShi", typeof(_MessageTiShi_S));
+        Text message = new GameObject("message", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+        tip.GetComponent<_MessageTiShi_S>().message = message;
+        return message;
+    }
+
+    // Scene 065 as its scene holds it: the heated tube with its sol, the condenser stand, the
+    // delivery tube with its two liquids, the stopper, the test paper and the camera. The gas the
+    // tube gives off is in the chemical table.
+    sealed class Scene065
+    {
+        public chm_zenvano_065_S scene;
+        public LabObjectChem tube;
+        public LabObject stand;
+        public GameObject stopper, sideLiquid, mainLiquid, sol;
+        public KITestPaper_065 paper;
+        public Text message;
+
+        public Scene065()
+        {
+            Lab3D.Init1();
+            ChemCommon.all_yp.Add(new ChemYP { symbol = "okm000000105", fenziliang = 18f, midu = 1f, wutai = "g" });
+            new GameObject("Main Camera", typeof(Camera));
+            message = Tip();
+            tube = Register(new LabObjectChem(), "ShiGuan1");
+            sol = Child(tube.gmeObj, "液体_二氧化硅溶胶");
+            sol.AddComponent<MeshRenderer>();
+            stand = Register(new LabObject(), "ZhiShuiJia");
+            LabObject pipe = Register(new LabObject(), "DaoGuan");
+            mainLiquid = Child(pipe.gmeObj, "液体_正丙醇");
+            sideLiquid = Child(pipe.gmeObj, "液体_苯乙酮");
+            stopper = new GameObject("HuoSai");
+            stopper.transform.localPosition = new Vector3(0f, 0f, 0.1f);
+            GameObject paperObject = new GameObject("PHTest");
+            paperObject.SetActive(false);
+            paper = paperObject.AddComponent<KITestPaper_065>();
+            scene = TestHost.Spawn<chm_zenvano_065_S>();
+            scene.gmeShiGuan1 = tube.gmeObj;
+            scene.gmeZhiShuiJia = stand.gmeObj;
+            scene.gmeDaoGuan = pipe.gmeObj;
+            scene.gmeHuoSai = stopper;
+            scene.gmePHTest = paperObject;
+        }
+
+        public void Dispose() { ChemCommon.all_yp.RemoveAll(yp => yp.symbol == "okm000000105"); }
+    }
+
+    [Fact]
+    public void Scene065SetsUpItsLabAndTheStopperRisesOnceTheTubeIsHot()
+    {
+        using (var host = new TestHost())
+        {
+            var lab = new Scene065();
+            try
+            {
+                host.Frames(1);
+                Assert.Equal("chm_zenvano_067", Lab3D.currentSceneName);
+                Assert.Equal("okm1d3d4d913586", lab.message.text);
+                // Every menu item of the tube but the third is switched off.
+                Assert.Equal(new[] { -1, -1, 0, -1 }, lab.tube.labMenu.iMenuState);
+                Assert.True(lab.mainLiquid.activeSelf);
+                Assert.False(lab.sideLiquid.activeSelf);
+
+                // Below 150 degrees nothing moves.
+                lab.tube.chemContainer.wendu = 100f;
+                host.Frames(1);
+                Assert.Equal(0.1f, lab.stopper.transform.localPosition.z);
+                Assert.False(lab.paper.canChangeColor);
+
+                lab.tube.chemContainer.wendu = 200f;
+                host.Frames(1);
+                Assert.True(lab.stopper.transform.localPosition.z < 0.1f);
+                Assert.True(lab.tube.chemContainer.GetYPIndex("okm000000105") != -1);
+                Assert.True(lab.paper.canChangeColor);
+                Assert.Equal("okm1d3d4d913664", lab.message.text);
+            }
+            finally { lab.Dispose(); }
+        }
+    }
+
+    [Fact]
+    public void Scene065HoldsTheTubeCoolForThreeSecondsAndShowsTheSideLiquidWhileTheStandHoldsTwoLinks()
+    {
+        using (var host = new TestHost())
+        {
+            var lab = new Scene065();
+            try
+            {
+                host.Frames(1);
+                // For the first three seconds LateUpdate holds the tube at 20 degrees.
+                lab.tube.chemContainer.wendu = 220f;
+                host.Frames(1);
+                Assert.Equal(20f, lab.tube.chemContainer.wendu);
+                for (int i = 0; i < 200; i++) { lab.tube.chemContainer.wendu = 220f; host.Frames(1); }
+                Assert.Equal(220f, lab.tube.chemContainer.wendu);
+                // The sol glows from grey to orange as the tube heats: at 220 degrees it is orange.
+                Color sol = lab.sol.GetComponent<MeshRenderer>().material.color;
+                Assert.Equal(1f, sol.r, 3);
+                Assert.Equal(0f, sol.b, 3);
+
+                // With two links on the stand, the side liquid shows and the heating step is skipped.
+                float z = lab.stopper.transform.localPosition.z;
+                lab.stand.linkedTos.Add(new Lab3D.LinkedTo());
+                lab.stand.linkedTos.Add(new Lab3D.LinkedTo());
+                host.Frames(1);
+                Assert.True(lab.sideLiquid.activeSelf);
+                Assert.False(lab.mainLiquid.activeSelf);
+                Assert.Equal(z, lab.stopper.transform.localPosition.z);
+            }
+            finally { lab.Dispose(); }
+        }
+    }
+}

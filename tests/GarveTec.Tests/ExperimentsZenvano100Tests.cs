@@ -1,0 +1,87 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The ready-made experiment scenes chm_zenvano_100 and on, and the other scene scripts.</summary>
+public class ExperimentsZenvano100Tests
+{
+    [Fact]
+    public void Scene122FillsItsBeakerWithWaterWarnsAndRestarts()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            ChemYP water = new ChemYP { symbol = "H2O", fenziliang = 18f, midu = 1f, wutai = "l" };
+            ChemCommon.all_yp.Add(water);
+            try
+            {
+                new GameObject("Main Camera", typeof(Camera));
+                GameObject tip = new GameObject("MessageTiShi", typeof(_MessageTiShi_S));
+                Text title = new GameObject("title", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+                tip.GetComponent<_MessageTiShi_S>().title = title;
+                LabObjectChem beaker = new LabObjectChem { gmeObj = new GameObject("ShaoBei"), name = "ShaoBei" };
+                Lab3D.labObjs.Add(beaker);
+                chm_zenvano_122_S scene = TestHost.Spawn<chm_zenvano_122_S>();
+                scene.gmeShaoBei = beaker.gmeObj;
+                host.Frames(1);
+
+                // 50 ml of water at density 1 and Mr 18 is 50/18 mol.
+                int i = beaker.chemContainer.GetYPIndex("H2O");
+                Assert.Equal(50f / 18f, beaker.chemContainer.yp_mol[i], 4);
+                Assert.Equal("实验警示：", title.text);
+                Assert.Equal("重结晶", Lab3D.currentSceneTitleName);
+
+                scene.CXSY();
+                host.Frames(1);
+                Assert.Equal("chm_140", SceneManager.GetActiveScene().name);
+                Assert.Empty(Lab3D.labObjs);
+            }
+            finally { ChemCommon.all_yp.Remove(water); }
+        }
+    }
+
+    [Fact]
+    public void StudentPowerSupplyTogglesOncePerClickOnItsKey()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            GameObject supply = new GameObject("XueShengDianYuan");
+            GameObject group = new GameObject("Group11");
+            group.transform.parent = supply.transform;
+            GameObject lamp = new GameObject("DianYuanDeng", typeof(MeshRenderer));
+            lamp.transform.parent = group.transform;
+            GameObject key = new GameObject("Anjian");
+            key.transform.parent = group.transform;
+            var power = supply.AddComponent<chm_zenvano_XueShengDianYuan>();
+            host.Frames(1);
+            Material light = lamp.GetComponent<MeshRenderer>().material;
+            Assert.Equal(Color.black, light.color);
+
+            // A press on anything but the key does nothing.
+            Lab3D.mouseState = 1;
+            host.Frames(1);
+            Assert.False(power.isON);
+
+            // The key is pressed: the supply turns on, the lamp goes green and the switch tips over;
+            // holding the button down does not switch it back.
+            key.layer = LayerMask.NameToLayer("StartCubes");
+            Lab3D.mouseState = 0;
+            host.Frames(1);
+            Lab3D.mouseState = 1;
+            host.Frames(3);
+            Assert.True(power.isON);
+            Assert.Equal(Color.green, light.color);
+            Assert.Equal(340f, key.transform.eulerAngles.z, 2);
+
+            // Released and pressed again: it turns off.
+            Lab3D.mouseState = 0;
+            host.Frames(1);
+            Lab3D.mouseState = 1;
+            host.Frames(1);
+            Assert.False(power.isON);
+            Assert.Equal(Color.black, light.color);
+        }
+    }
+}
