@@ -7,8 +7,7 @@ using Xunit;
 /// The chemistry kernel as the lab runs it: the chemical and reaction tables are read by
 /// ChemCommon.Init from the program's assets (here provided to the engine stand-in as small tables
 /// in the assets' own format), a container is made by its apparatus behaviour, chemicals are added
-/// as the add-chemical panel adds them, and each step runs the kernel and refreshes the container
-/// as RunChemLab_S does while the lab plays.
+/// as the add-chemical panel adds them, and RunChemLab_S steps the kernel while the lab plays.
 /// </summary>
 public class ChemTests
 {
@@ -58,7 +57,7 @@ public class ChemTests
             Chemic("SO2(g)", 64f, Gas, QITI, 255, 255, 255, 0.0029f),
             air)));
         Resources.Provide("61566", new TextAsset(string.Join(Sep, new[] { "head" }.Concat(reactions).Concat(new[] { End }))));
-        // What RunChemLab_S.Awake does.
+        // What RunChemLab_S.Awake does (the job test lets the runner do it).
         ChemCommon.Init();
         H2O_Pa_T.Init();
     }
@@ -76,26 +75,19 @@ public class ChemTests
         return i == -1 ? 0f : cc.yp_mol[i];
     }
 
-    /// <summary>A beaker made by its behaviour, reacting on its own.</summary>
-    static LabObjectChem NewBeaker(TestHost host)
+    /// <summary>A beaker made by its behaviour, reacting on its own, and the lab's runner
+    /// (its Awake reads the tables) playing.</summary>
+    static LabObjectChem NewBeaker(TestHost host, out RunChemLab_S runner)
     {
         Lab3D.labObjs.Clear();
         new GameObject("RongQi", typeof(Rigidbody), typeof(RongQiTest));
+        runner = TestHost.Spawn<RunChemLab_S>();
+        runner.Play();
         host.Frames(1);
         LabObjectChem beaker = (LabObjectChem)Lab3D.labObjs.Last();
         beaker.chemContainer.isAutoFanYing = true;
         beaker.chemContainer.fanYingSpeed = 0.1f;
         return beaker;
-    }
-
-    /// <summary>Lab steps of 0.1 s, each as RunChemLab_S.LateUpdate runs one while playing.</summary>
-    static void Steps(ChemContainer cc, int count)
-    {
-        for (int i = 0; i < count; i++)
-        {
-            ChemKernel.Run(cc, 0.1f);
-            LabRongQi.UpdateChemContainer(cc, 0.1f);
-        }
     }
 
     [Fact]
@@ -104,7 +96,7 @@ public class ChemTests
         using (var host = new TestHost())
         {
             LoadTables(SilverChloride, HotCopper);
-            LabObjectChem beaker = NewBeaker(host);
+            LabObjectChem beaker = NewBeaker(host, out RunChemLab_S runner);
             ChemContainer cc = beaker.chemContainer;
             cc.wendu = 20f;
             cc.AddYP_By_ml(Water, 50f);
@@ -113,7 +105,7 @@ public class ChemTests
             // Silver nitrate meets salt: silver chloride settles, the excess salt stays.
             Add(cc, "AgNO3(aq)", 0.01f);
             Add(cc, "NaCl(aq)", 0.02f);
-            Steps(cc, 3);
+            host.Frames(20);
             Assert.Equal(0f, Mol(cc, "AgNO3(aq)"), 5);
             Assert.Equal(0.01f, Mol(cc, "NaCl(aq)"), 5);
             Assert.Equal(0.01f, Mol(cc, "AgCl(s)"), 5);
@@ -122,14 +114,13 @@ public class ChemTests
             // Copper in acid waits for heat; heated, it gives blue copper sulphate and SO2 gas.
             Add(cc, "Cu(s)", 0.005f);
             Add(cc, "H2SO4(aq)", 0.1f);
-            Steps(cc, 3);
+            host.Frames(20);
             Assert.Equal(0.005f, Mol(cc, "Cu(s)"), 5);
             float paCold = cc.fPa;
             // Heated; the container looks again for reactions once the temperature has moved and
             // more than a second has gone by.
             cc.wendu = 100f;
-            host.Frames(70);
-            Steps(cc, 3);
+            host.Frames(90);
             Assert.Equal(0f, Mol(cc, "Cu(s)"), 5);
             Assert.Equal(0.005f, Mol(cc, "CuSO4(aq)"), 5);
             Assert.Equal(0.005f, Mol(cc, "SO2(g)"), 5);
@@ -144,6 +135,10 @@ public class ChemTests
             Assert.Equal(-1, LabRongQi.SendYPBySymbol("NoSuchChemical(aq)", cc, other, 1f));
             Assert.Equal(before, cc.yp_mol.Take(cc.yp.Count).ToArray());
             Assert.Empty(other.yp);
+
+            // The lab stops and its objects go, so later tests start from a still, empty lab.
+            runner.Stop();
+            Lab3D.labObjs.Clear();
         }
     }
 
