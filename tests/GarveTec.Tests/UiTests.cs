@@ -14,6 +14,7 @@ public class UiTests : System.IDisposable
 
     public void Dispose()
     {
+        foreach (string path in provided) Resources.Provide(path, null);
         Lab3D.currentSceneName = sceneName;
         Lab3D.currentSceneTitleName = titleName;
         Lab3D.currentSceneNotesName = notesName;
@@ -27,11 +28,19 @@ public class UiTests : System.IDisposable
         return go;
     }
 
-    /// <summary>A prefab as the program's Resources folders would ship it.</summary>
-    static GameObject Prefab(string path, string name, params System.Type[] components)
+    readonly List<string> provided = new List<string>();
+
+    /// <summary>An asset as the program's Resources folders would ship it, for this test only.</summary>
+    void Provide(string path, Object asset)
+    {
+        Resources.Provide(path, asset);
+        provided.Add(path);
+    }
+
+    GameObject Prefab(string path, string name, params System.Type[] components)
     {
         GameObject go = new GameObject(name, components);
-        Resources.Provide(path, go);
+        Provide(path, go);
         return go;
     }
 
@@ -374,7 +383,7 @@ public class UiTests : System.IDisposable
         // The lab's notes text as the program ships it: each section between its two markers, the
         // marker and one following character skipped, one character before the closing marker
         // dropped.
-        Resources.Provide("Notes/O2", new TextAsset(
+        Provide("Notes/O2", new TextAsset(
             "#SYMDzhuban1:学习实验室制取氧气的方法。:#SYMDzhuban2\r\n" +
             "#SYYLzhuban1:加热高锰酸钾分解放出氧气。:#SYYLzhuban2\r\n" +
             "xmdk_________认识氧气的性质。:#zmd"));
@@ -423,5 +432,118 @@ public class UiTests : System.IDisposable
         canvasNotes.ShowSYMD();
         Assert.Equal("认识氧气的性质。", noteText.text);
         Assert.True(notes.transform.Find("Panel_sub1_view").GetComponent<Canvas>().enabled);
+    }
+
+    [Fact]
+    public void FilePanelListsTheSavedLabsAndOpensTheOneTicked()
+    {
+        string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "GarveTecUiTests");
+        System.IO.Directory.CreateDirectory(dir);
+        string oxygen = System.IO.Path.Combine(dir, "氧气.chs"), carbon = System.IO.Path.Combine(dir, "二氧化碳.chs");
+
+        // Two labs saved by the lab's own saver.
+        RunChemLab_S run = new GameObject("实验室场景").AddComponent<RunChemLab_S>();
+        new GameObject("RunChemLab_A");
+        System.Reflection.MethodInfo save = typeof(RunChemLab_S).GetMethod("SaveToFileKernel", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        ChemCommon.chemDiscoveryNotes.Init();
+        Lab3D.labScene.name = "实验室";
+        Lab3D.labScene.instruction = Lab3D.labScene.sType = Lab3D.labScene.desktopName = "";
+        Lab3D.currentSceneName = "chm_001";
+        Lab3D.currentSceneTitleName = "氧气的制取";
+        save.Invoke(run, new object[] { oxygen });
+        ChemCommon.chemDiscoveryNotes.strTitle = "我的记录";
+        Lab3D.currentSceneName = "chm_002";
+        Lab3D.currentSceneTitleName = "二氧化碳的制取";
+        save.Invoke(run, new object[] { carbon });
+        Lab3D.currentSceneName = "";
+        Lab3D.currentSceneTitleName = "";
+        ChemCommon.chemDiscoveryNotes.Init();
+
+        // One line of the list as the prefab ships it.
+        GameObject linePrefab = Prefab("_OneUIFun/Prefab/_TableLineFile", "_TableLineFile", typeof(RectTransform));
+        linePrefab.AddComponent<TableLineFile>().toggle = Child(linePrefab, "Toggle", typeof(RectTransform), typeof(Toggle)).GetComponent<Toggle>();
+        Child(Child(linePrefab, "内容", typeof(RectTransform)), "文件名", typeof(RectTransform), typeof(Text));
+
+        _PanelLoadFile panel = new GameObject("PanelLoadFile", typeof(RectTransform)).AddComponent<_PanelLoadFile>();
+        panel.gmeContentFileName = Child(panel.gameObject, "Content", typeof(RectTransform));
+        panel.filesName = new List<string> { oxygen, carbon };
+        panel.Refresh();
+        host.Frames(1);
+
+        // Each saved lab is a line, 20 apart, named without its extension, none ticked.
+        Transform list = panel.gmeContentFileName.transform;
+        Assert.Equal(2, list.childCount);
+        Assert.Equal(System.IO.Path.Combine(dir, "二氧化碳"), list.GetChild(1).Find("内容").Find("文件名").GetComponent<Text>().text);
+        Assert.Equal(new Vector2(0f, -20f), list.GetChild(1).GetComponent<RectTransform>().anchoredPosition);
+        Assert.False(list.GetChild(0).GetComponent<TableLineFile>().toggle.isOn);
+
+        // Ticking one line clears the others; OK opens the ticked lab and closes the panel.
+        list.GetChild(0).GetComponent<TableLineFile>().OnClick();
+        list.GetChild(1).GetComponent<TableLineFile>().OnClick();
+        Assert.False(list.GetChild(0).GetComponent<TableLineFile>().toggle.isOn);
+        panel.OK();
+        Assert.Equal("chm_002", Lab3D.currentSceneName);
+        Assert.Equal("二氧化碳的制取", Lab3D.currentSceneTitleName);
+        Assert.Equal("我的记录", ChemCommon.chemDiscoveryNotes.strTitle);
+        Assert.False(Lab3D.isLoading);
+        Assert.True(panel == null);
+    }
+
+    [Fact]
+    public void ConcentrationDialogFillsTheBottleAndRefusesAnEmptyOrOutOfRangeValue()
+    {
+        List<ChemYP> keep = new List<ChemYP>(ChemCommon.all_yp);
+        ChemCommon.all_yp.Clear();
+        ChemCommon.all_yp.Add(new ChemYP { name = "氯化钠", symbol = ChemCommon.Nacl, wutai = "固", fenziliang = 58.5f, d_rongjiedu = 36f });
+        try
+        {
+            GameObject eye = new GameObject("Camera", typeof(Camera));
+            eye.tag = "MainCamera";
+            GameObject bottle = new GameObject("ShiJiPing1");
+            LabObjectChem labBottle = new LabObjectChem { name = "ShiJiPing1", gmeObj = bottle };
+            Lab3D.labObjs.Add(labBottle);
+
+            GameObject panel = new GameObject("PanelNongDu", typeof(RectTransform));
+            _PanelNongDu_Setting_S dialog = panel.AddComponent<_PanelNongDu_Setting_S>();
+            Wire(dialog);
+            dialog.chemName = ChemCommon.Nacl;
+            dialog.ShowName = "氯化钠溶液";
+            dialog.gmeRelative = bottle;
+            dialog.TiShi.SetActive(false);
+            host.Frames(1);
+
+            // Salt water is limited to 0 to 21 %.
+            Assert.Equal(0f, dialog.minNongDu);
+            Assert.Equal(0.21f, dialog.maxNongDu);
+
+            // An empty field shows the hint and adds nothing.
+            dialog.gmeTextZhiLiang.text = "";
+            dialog.OnEndZhiLiangTextExit();
+            Assert.True(dialog.TiShi.activeSelf);
+            Assert.Empty(labBottle.chemContainer.yp);
+
+            // A value over the limit is pulled back to it, slider at the end, nothing added.
+            dialog.gmeTextZhiLiang.text = "30";
+            dialog.OnEndZhiLiangTextExit();
+            Assert.Equal("21", dialog.gmeTextZhiLiang.text);
+            Assert.Equal(1f, dialog.gmeSlider.value);
+            Assert.Empty(labBottle.chemContainer.yp);
+
+            // 10 % of salt in 90 g of water is 10 g, 10/58.5 mol, put into the bottle; the dialog
+            // then closes.
+            dialog.gmeTextZhiLiang.text = "10";
+            dialog.OnEndZhiLiangTextExit();
+            Assert.Equal(10f / 21f, dialog.gmeSlider.value, 4);
+            Assert.Single(labBottle.chemContainer.yp);
+            Assert.Equal(ChemCommon.Nacl, labBottle.chemContainer.yp[0].symbol);
+            Assert.Equal(10f / 58.5f, labBottle.chemContainer.yp_mol[0], 4);
+            host.Frames(2);
+            Assert.True(dialog == null);
+        }
+        finally
+        {
+            ChemCommon.all_yp.Clear();
+            ChemCommon.all_yp.AddRange(keep);
+        }
     }
 }
