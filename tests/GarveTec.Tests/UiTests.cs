@@ -444,17 +444,16 @@ public class UiTests : System.IDisposable
         // Two labs saved by the lab's own saver.
         RunChemLab_S run = new GameObject("实验室场景").AddComponent<RunChemLab_S>();
         new GameObject("RunChemLab_A");
-        System.Reflection.MethodInfo save = typeof(RunChemLab_S).GetMethod("SaveToFileKernel", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
         ChemCommon.chemDiscoveryNotes.Init();
         Lab3D.labScene.name = "实验室";
         Lab3D.labScene.instruction = Lab3D.labScene.sType = Lab3D.labScene.desktopName = "";
         Lab3D.currentSceneName = "chm_001";
         Lab3D.currentSceneTitleName = "氧气的制取";
-        save.Invoke(run, new object[] { oxygen });
+        run.SaveToFileKernel(oxygen);
         ChemCommon.chemDiscoveryNotes.strTitle = "我的记录";
         Lab3D.currentSceneName = "chm_002";
         Lab3D.currentSceneTitleName = "二氧化碳的制取";
-        save.Invoke(run, new object[] { carbon });
+        run.SaveToFileKernel(carbon);
         Lab3D.currentSceneName = "";
         Lab3D.currentSceneTitleName = "";
         ChemCommon.chemDiscoveryNotes.Init();
