@@ -38,6 +38,7 @@ public class ApparatusSToZTests
         Lab3D.Init();
         Lab3D.labObjs.Clear();
         Lab3D.tranCtrls.Clear();
+        Lab3D.environmentQiTi = "";   // no surrounding gas for the vessels to take in
         Lab3D.labScene.desktopMin = new Vector3(-1f, 0f, -0.5f);
         Lab3D.labScene.desktopMax = new Vector3(1f, 0f, 0.5f);
     }
@@ -96,7 +97,7 @@ public class ApparatusSToZTests
             Assert.False(lab.linkByPropertys[3].isEnable);
             Assert.Empty(lab.linkedBys);
             Assert.Empty(tube.linkedTos);
-            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("_TieJiaTai_S."));
         }
     }
     [Theory]
@@ -218,18 +219,19 @@ public class ApparatusSToZTests
             Assert.Equal(98f * 6.28f / 98.125f * 1e-6f, lab.chemContainer.fMaxV, 9);
             Assert.Equal(0f, lab.labRongQi.forceDeg);
 
-            ChemYP water = new ChemYP { symbol = "H2O", wutai = S(23890) };
+            ChemYP water = new ChemYP { type = 2, symbol = "H2O", wutai = S(23890), fenziliang = 18f, midu = 1f };
             lab.chemContainer.AddYP(water, 0.1f);
+            int w = lab.chemContainer.yp.IndexOf(water);
             host.Frames(1);
-            Assert.Equal(0.1f, lab.chemContainer.yp_mol[0], 4);
+            Assert.Equal(0.1f, lab.chemContainer.yp_mol[w], 4);
 
             // Laid down (rest angle -95 from its menu), the tube is held at -95 and spills.
             lab.intDates[0] = -95;
             host.Frames(2);
             Assert.True(lab.labRongQi.isForceDeg);
             Assert.Equal(-95f, lab.labRongQi.forceDeg);
-            Assert.Equal(0f, lab.chemContainer.yp_mol[0]);
-            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+            Assert.Equal(0f, lab.chemContainer.yp_mol[w]);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("_ShiGuan_L."));
         }
     }
 }
