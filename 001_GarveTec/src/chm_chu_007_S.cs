@@ -40,8 +40,8 @@ public class chm_chu_007_S : MonoBehaviour
     TextMesh lefttip;
     TextMesh righttip;
 
-    List<LabObjectChem> labJQPRT;
-    List<LabObjectChem> labJQPKQ;
+    List<LabObjectChem> labJQPRT = new List<LabObjectChem>();
+    List<LabObjectChem> labJQPKQ = new List<LabObjectChem>();
 
     Material tmpMat;
     Material BoLiPianMat;

@@ -34,7 +34,7 @@ public partial class chm_chu_021_S : MonoBehaviour
     public ParticleSystem P21;
     public ParticleSystem P22;
     private int State;
-    private List<float> _time;
+    private List<float> _time = new List<float>();
     private GameObject _Shou;
     public GameObject _MessageBox;
     private Text TiShitext;

@@ -17,9 +17,9 @@ public class chm_chu_062_YaoChi_3g : MonoBehaviour {
     private GameObject gmeRongQi;
     private LabObjectChem labAddYPByYC;
     private GameObject gmeLiquidMesh, gmeGasMesh, gmeSolidMesh, gmeSolidMeshFenMo;
-    private GameObject[] gmeSolidMeshKeLi;
+    private GameObject[] gmeSolidMeshKeLi = new GameObject[10];
     private bool isFirstChangePosition;
-    private string[] CanAddYPByYC;
+    private string[] CanAddYPByYC = new string[7];
     private GameObject gmeChild;
     private GameObject Controller_right, Controller_left;
     private float fAdded;

@@ -350,7 +350,7 @@ public class chm_chu_066_Paper : MonoBehaviour
 	
 	private float timeAttachPaper;
 	private int DianDiCount;
-	private GameObject[] gmeSurface;
+	private GameObject[] gmeSurface = new GameObject[21];
 	private int DGOrBLB = 0;
 
 
