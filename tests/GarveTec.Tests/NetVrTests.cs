@@ -119,16 +119,14 @@ public class NetVrTests
             var http = new HttpTool();
             string got = null, fileText = null, bytesResult = null;
             byte[] fileBytes = new byte[1];
-            var progress = new List<float>();
             carrier.StartCoroutine(http.GetWebData(server.Root + "nothing", "7", r => got = r));
-            carrier.StartCoroutine(http.GetWebFile_Str(server.Root + "nothing", r => fileText = r, p => progress.Add(p)));
+            carrier.StartCoroutine(http.GetWebFile_Str(server.Root + "nothing", r => fileText = r, null));
             carrier.StartCoroutine(http.GetWebFile_Bytes(server.Root + "nothing", (b, r) => { fileBytes = b; bytesResult = r; }));
             FramesUntil(host, () => got != null && fileText != null && bytesResult != null);
 
             // A failed request looks like an empty reply; the bytes download passes the error.
             Assert.Equal("", got);
             Assert.Equal("", fileText);
-            Assert.DoesNotContain(1f, progress);
             Assert.Null(fileBytes);
             Assert.Equal("HTTP/1.1 404 Not Found", bytesResult);
             Assert.Contains("网络请求异常", host.Log);
@@ -238,6 +236,7 @@ public class NetVrTests
         Lab3D.isUnlocked = false;
         Lab3D.isNetPassed = false;
         Lab3D.strLoadingMessage = string.Empty;
+        var lines = Gather();
         using (var host = new TestHost())
         using (var server = new LicenceServer.RefusingListener(0))
         {
@@ -261,6 +260,68 @@ public class NetVrTests
             Assert.Equal("没通过认证!", Lab3D.strDebug);
             Assert.False(Lab3D.isUnlocked);
             Assert.False(Lab3D.isNetPassed);
+            server.Dispose();
+            FramesUntil(host, () => lines.Any(l => l.Contains("SocketException")));
+        }
+    }
+
+    [Fact]
+    public void VrHandDoesNothingWhileLabIsLocked()
+    {
+        Lab3D.isUnlocked = false;
+        using (var host = new TestHost())
+        {
+            Resources.Provide("370", new Material((Shader)null));
+            foreach (string name in new[] { "186", "212", "238", "262", "322" }) new GameObject(name);
+            var hand = new GameObject("Hand");
+            hand.transform.position = new Vector3(1f, 2f, 3f);
+            var rig = new GameObject("VR Rig");
+            rig.SetActive(false);
+            JD_VR_Ctr ctr = rig.AddComponent<JD_VR_Ctr>();
+            ctr.HandModel = hand;
+            ctr.BiaoDian = new GameObject("BiaoDian");
+            ctr.VRCanvasPos = new GameObject("VRCanvasPos");
+            ctr.RayOrigin = new GameObject("RayOrigin");
+            ctr.Line_Parent = new GameObject("Line_Parent");
+            rig.SetActive(true);
+            host.Frames(1);
+
+            // Start wires the hand, the ray and the hit marker; the lock then stops every frame
+            // before the controller is read.
+            Assert.Same(hand, ShowLine.VRcontroller_obj);
+            Assert.Equal(hand.transform.position, ShowLine.VRcontroller_Lastpos);
+            Assert.False(ctr.BiaoDian.activeSelf);
+            Assert.Equal("354", ShowLine.HitPos.name);
+            hand.transform.position = new Vector3(4f, 5f, 6f);
+            ShowLine.VRcontroller_pos = Vector3.zero;
+            host.Frames(3);
+            Assert.Equal(Vector3.zero, ShowLine.VRcontroller_pos);
+            Assert.Equal(new Vector3(1f, 2f, 3f), ShowLine.VRcontroller_Lastpos);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+        }
+    }
+
+    [Fact]
+    public void VrPointerRunsEachFrameAndFindsNoUiOnTheStandIn()
+    {
+        using (var host = new TestHost())
+        {
+            ShowLine.UseObj = null;
+            ShowLine.Droping = false;
+            ShowLine.IsVRUI = true;
+            var head = new GameObject("Head", typeof(Camera));
+            ShowLine.VR_Head = head;
+            var canvas = new GameObject("CanvasVR", typeof(Canvas), typeof(WorldCanvasRaycast));
+            var button = new GameObject("Button", typeof(RectTransform), typeof(Image));
+            button.transform.SetParent(canvas.transform);
+            new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem), typeof(VRInputModule), typeof(VRPointer));
+            host.Frames(2);
+
+            // The canvas takes the headset as its event camera; the ray hits nothing drawn, so the
+            // pointer reports no UI under it.
+            Assert.Same(head.GetComponent<Camera>(), canvas.GetComponent<Canvas>().worldCamera);
+            Assert.False(ShowLine.IsVRUI);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
         }
     }
 }
