@@ -1,0 +1,140 @@
+using UnityEngine;
+using UnityEngine.Rendering;
+using Xunit;
+
+public class ApparatusMToRTests
+{
+    // Scene object names come through the hidden-strings stand-in, which answers with the key.
+    static string S(int key) { return JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(key); }
+
+    static GameObject Child(GameObject parent, int key, Vector3 localPosition)
+    {
+        GameObject go = new GameObject(S(key));
+        go.transform.parent = parent.transform;
+        go.transform.localPosition = localPosition;
+        return go;
+    }
+
+    static void NewLab()
+    {
+        Lab3D.Init();
+        Lab3D.labObjs.Clear();
+        Lab3D.isAlwaysShowShadow = false;
+        Lab3D.labScene.desktopMin = new Vector3(-1f, 0f, -0.5f);
+        Lab3D.labScene.desktopMax = new Vector3(1f, 1f, 0.5f);
+    }
+
+    /// <summary>A balloon as its prefab holds it: body (one-piece and three-piece variants), mouth point, meshes.</summary>
+    static _QiQiu_S Balloon(Vector3 position, bool threePiece)
+    {
+        GameObject balloon = new GameObject("QiQiu");
+        balloon.transform.position = position;
+        balloon.AddComponent<Rigidbody>().mass = 0.005f;
+        GameObject body = Child(balloon, 30992, Vector3.zero);
+        Child(body, 101916, Vector3.zero).AddComponent<MeshRenderer>();
+        GameObject parts = Child(body, 101908, Vector3.zero);
+        Child(parts, 101930, Vector3.zero).AddComponent<MeshRenderer>();
+        Child(parts, 101954, Vector3.zero).AddComponent<MeshRenderer>();
+        Child(Child(parts, 101972, Vector3.zero), 101990, Vector3.zero).AddComponent<MeshRenderer>();
+        Lab3D.GetChildGameObjectStartsWith(body, S(101916)).SetActive(!threePiece);
+        foreach (int key in new[] { 92170, 33318, 29774, 29798 }) Child(balloon, key, Vector3.zero);
+        Child(balloon, 36848, new Vector3(0f, -0.02f, 0f));
+        return balloon.AddComponent<_QiQiu_S>();
+    }
+
+    /// <summary>A tube mouth: a lab object with one link point the balloon's mouth fits on.</summary>
+    static LabObject Tube(Vector3 mouth, float mass)
+    {
+        LabObject obj = new LabObject();
+        obj.gmeObj = new GameObject("Tube");
+        obj.name = "Tube";
+        obj.mass = mass;
+        Lab3D.LinkByProperty point = new Lab3D.LinkByProperty();
+        point.linkType = S(18496);
+        point.position = mouth;
+        point.maxLinkCount = 1;
+        point.rangeMin = new Vector3(-0.01f, -0.01f, -0.01f);
+        point.rangeMax = new Vector3(0.01f, 0.01f, 0.01f);
+        obj.linkByPropertys.Add(point);
+        Lab3D.labObjs.Add(obj);
+        return obj;
+    }
+
+    [Fact]
+    public void BalloonRegistersAsA580MlVesselAndSealsOnTheTubeItIsPutOn()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            _QiQiu_S balloon = Balloon(new Vector3(0.2f, 0.3f, 0f), false);
+            LabObjectChem lab = (LabObjectChem)Lab3D.FindLabObjectByGameObject(balloon.gameObject);
+            Assert.StartsWith(S(101894), lab.name);
+            Assert.Equal(S(30550), lab.settingDialogName);
+            Assert.Equal(new[] { -1, -1, -1, 2, 2, 2, 0 }, lab.labMenu.iMenuState);
+            host.Frames(1);
+            Assert.Equal(0.00058f, lab.chemContainer.fMaxV, 8);
+            Assert.False(lab.chemContainer.isMiFeng);
+            ChemContainer c = lab.chemContainer;
+            Assert.Equal(0.005f + c.all_zhi_liang * 0.001f - c.all_fuli, lab.mass, 6);
+
+            // Its mouth brought within reach of a tube's mouth: linked, sealed, held at the tube.
+            GameObject mouth = Lab3D.GetChildGameObjectStartsWith(balloon.gameObject, S(36848));
+            LabObject tube = Tube(mouth.transform.position + new Vector3(0.005f, 0f, 0f), 0.02f);
+            host.Frames(1);
+            Assert.Single(lab.linkedTos);
+            Assert.Equal(tube.guid, lab.linkedTos[0].guid);
+            // The seal is worked out from the links at the start of the next frame.
+            host.Frames(1);
+            Assert.True(lab.chemContainer.isMiFeng);
+            Assert.Equal(tube.linkByPropertys[0].position.x, mouth.transform.position.x, 4);
+            Assert.True(balloon.GetComponent<Rigidbody>().isKinematic);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+        }
+    }
+
+    [Fact]
+    public void BalloonMassCountsWhatIsLinkedOntoIt()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            _QiQiu_S balloon = Balloon(new Vector3(0f, 0.3f, 0f), false);
+            LabObjectChem lab = (LabObjectChem)Lab3D.FindLabObjectByGameObject(balloon.gameObject);
+            host.Frames(1);
+            float alone = lab.mass;
+            LabObject weight = new LabObject { gmeObj = new GameObject("W"), name = "W", mass = 0.05f };
+            Lab3D.labObjs.Add(weight);
+            lab.linkedBys.Add(new Lab3D.LinkedBy { linkByGuid = weight.guid });
+            host.Frames(1);
+            Assert.Equal(alone + 0.05f, lab.mass, 5);
+        }
+    }
+
+    [Theory]
+    [InlineData(false, false, ShadowCastingMode.Off)]
+    [InlineData(false, true, ShadowCastingMode.Off)]
+    [InlineData(true, false, ShadowCastingMode.On)]
+    [InlineData(true, true, ShadowCastingMode.On)]
+    public void BalloonCastsShadowOnlyWhenAlwaysShownOnWhicheverBodyIsActive(bool always, bool threePiece, ShadowCastingMode mode)
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            _QiQiu_S balloon = Balloon(new Vector3(0f, 0.3f, 0f), threePiece);
+            GameObject body = Lab3D.GetChildGameObjectStartsWith(balloon.gameObject, S(30992));
+            Renderer one = body.transform.Find(S(101916)).GetComponent<Renderer>();
+            Transform parts = body.transform.Find(S(101908));
+            Renderer[] three = { parts.Find(S(101930)).GetComponent<Renderer>(), parts.Find(S(101954)).GetComponent<Renderer>(),
+                parts.Find(S(101972)).Find(S(101990)).GetComponent<Renderer>() };
+            ShadowCastingMode other = mode == ShadowCastingMode.On ? ShadowCastingMode.Off : ShadowCastingMode.On;
+            one.shadowCastingMode = other;
+            foreach (Renderer r in three) r.shadowCastingMode = other;
+            Lab3D.isAlwaysShowShadow = always;
+            host.Frames(1);
+            // Only the active variant is switched; the hidden one keeps what it had.
+            Assert.Equal(threePiece ? other : mode, one.shadowCastingMode);
+            foreach (Renderer r in three) Assert.Equal(threePiece ? mode : other, r.shadowCastingMode);
+            Lab3D.isAlwaysShowShadow = false;
+        }
+    }
+}
