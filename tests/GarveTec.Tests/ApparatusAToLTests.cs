@@ -115,4 +115,49 @@ public class ApparatusAToLTests
             Assert.True(lab.isMenuEnable);
         }
     }
+
+    /// <summary>A measuring cylinder as its prefab holds it: body, particle systems and the vessel's meshes.</summary>
+    static _LiangTong_S Cylinder(string name, float bodyScale)
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        go.AddComponent<Rigidbody>().mass = 0.2f;
+        GameObject body = Child(go, "Body");
+        body.AddComponent<MeshRenderer>();
+        body.transform.localScale = new Vector3(bodyScale, bodyScale, bodyScale);
+        foreach (string ps in new[] { "gmePSQiPaoTypeA", "gmePSQiPaoTypeB", "gmePSFennerelDianTypeA", "gmePSFennerelDianTypeB" })
+            Child(go, ps).AddComponent<ParticleSystem>();
+        foreach (string mesh in new[] { "LiquidMesh", "GasMesh", "SolidMesh", "gmeSolidFenMo", "gmeMeshKeLi0", "gmeMeshKeLi1",
+            "gmeMeshKeLi2", "gmeMeshKeLi3", "gmeMeshKeLi4", "gmeMeshKeLi5", "gmeMeshKeLi6", "gmeMeshKeLi7", "gmeMeshKeLi8", "gmeMeshKeLi9" })
+        {
+            GameObject m = Child(go, mesh);
+            m.AddComponent<MeshFilter>();
+            m.AddComponent<MeshRenderer>();
+        }
+        _LiangTong_S s = go.AddComponent<_LiangTong_S>();
+        go.SetActive(true);
+        return s;
+    }
+
+    [Theory]
+    [InlineData("LiangTongFen", 1f, 11f, "LiangTongFen")]
+    [InlineData("LiangTongHu", 1f, 550f, "LiangTongHu")]
+    [InlineData("LiangTongLa", 2f, 1100f, "LiangTongLa")]
+    public void CylinderTakesItsCapacityFromItsNameAndItsHeightFromItsBody(string name, float scale, float brimMl, string prefab)
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            _LiangTong_S cylinder = Cylinder(name + "_0", 0.4343f * scale);
+            LabObjectChem lab = (LabObjectChem)Lab3D.FindLabObjectByGameObject(cylinder.gameObject);
+            Assert.Equal(prefab, lab.prefabName);
+            // The pouring stream comes from a Resources prefab, which the stand-in does not hold.
+            lab.gmeLiuShui = new GameObject("LiuShui");
+            host.Frames(1);
+            // The brim volume (550 ml for the 500 ml size, scaled by the size) in m3.
+            Assert.Equal(brimMl * 1e-6f, lab.chemContainer.fMaxV, 9);
+            Assert.Equal(0.38998f * scale + 0.004f, lab.labRongQi.maxHeightQD, 5);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+        }
+    }
 }
