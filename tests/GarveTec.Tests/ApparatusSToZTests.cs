@@ -234,4 +234,34 @@ public class ApparatusSToZTests
             Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("_ShiGuan_L."));
         }
     }
+    [Theory]
+    [InlineData("Xiao7Guan_2", 1)]
+    [InlineData("ShaoBei_2", 0)]
+    public void DropFallsUntilItsLandingLevelThenGoesAndMarksOnlyASmallTube(string targetName, int mark)
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            LabObjectChem from = new LabObjectChem { name = "DiGuan_1" };
+            LabObjectChem to = new LabObjectChem { name = targetName };
+            to.intDates.Add(0);
+            GameObject drop = new GameObject("ShuiDi");
+            drop.AddComponent<MeshRenderer>();
+            drop.transform.position = new Vector3(0f, 0.3f, 0f);
+            _ShuiDi_S shuiDi = drop.AddComponent<_ShuiDi_S>();
+            shuiDi.from = from;
+            shuiDi.to = to;
+            shuiDi.endPosition = new Vector3(0f, 0.1f, 0f);
+
+            host.Frames(2);
+            Assert.False(drop == null);
+            Assert.Equal(0, to.intDates[0]);
+
+            drop.transform.position = new Vector3(0f, 0.05f, 0f);
+            host.Frames(1);
+            Assert.True(drop == null);
+            Assert.Equal(mark, to.intDates[0]);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("_ShuiDi_S."));
+        }
+    }
 }
