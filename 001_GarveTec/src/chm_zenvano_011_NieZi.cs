@@ -125,9 +125,7 @@ public class chm_zenvano_011_NieZi : MonoBehaviour {
             go = Lab3D.GetRootGameObjectFormChild(hit.collider.gameObject, 1);
             if (this.gameObject.layer == LayerMask.NameToLayer("SkeletonUI") && Lab3D.mouseState == 0)
             {
-                // Any name starting with "NaChaZhi" also starts with "Na", so it always takes this
-                // branch and the wiping branch below is never reached.
-                if (go.name.StartsWith("Na"))
+                if (go.name.StartsWith("PeiYangMin"))
                 {
                     // Drop only while holding a piece; isHaveNa alone can be set by the trigger
                     // path with Na still null during the pick-up delay.

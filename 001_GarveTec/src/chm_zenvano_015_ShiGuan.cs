@@ -96,11 +96,6 @@ public class chm_zenvano_015_ShiGuan : MonoBehaviour
             fml = 98.125f;
             gameObject.name = "chemLoadObj" + Lab3D.ObjNameNO++;
         }
-        // Runs after every branch, so the name always ends up as "chemLoadObj" plus the current
-        // counter, one past the number used inside the branch. A known prefix therefore advances
-        // the counter and names the object with the next value, while an unknown prefix reuses the
-        // current value without advancing it.
-        gameObject.name = "chemLoadObj" + Lab3D.ObjNameNO;
 
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "qieJieLiquid");
         gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "qieJieGas");
