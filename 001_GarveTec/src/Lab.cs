@@ -1,8 +1,4 @@
-using DG.Tweening;
-using System;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.EventSystems;
 
 public class PMBXiMie_S : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Runtime.CompilerServices;
-using DG.Tweening;
 
 public static partial class LabMesh
 {

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
-using UnityEngine.EventSystems;
 using static Lab3D;
-using System;
 using System.Runtime.CompilerServices;
 
 public partial class LabObject

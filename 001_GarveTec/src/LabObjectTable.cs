@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.IO;
-using System;
-using System.Linq;
 using System.Runtime.CompilerServices;
 /// <summary>
 /// A table object in the lab scene. It holds styling, recorded columns and six flat lists of
