@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class ExperimentsChuTests
@@ -207,6 +208,69 @@ public class ExperimentsChuTests
             Assert.Same(bottle.transform, charcoal.transform.parent);
             Assert.Equal("86016", charcoal.tag);
             Assert.True(Vector3.Distance(new Vector3(0.1f, 0.06f, 0f), charcoal.transform.position) < 1e-6f);
+        }
+    }
+
+    static LabObjectChem Vessel(string name, out GameObject go)
+    {
+        go = new GameObject(name);
+        var lab = new LabObjectChem { gmeObj = go, name = name, labMenu = new LabMenu() };
+        lab.labMenu.iCount = 12;
+        lab.labMenu.iMenuState = new int[12];
+        lab.chemContainer.fMaxV = 0.001f;
+        Lab3D.labObjs.Add(lab);
+        return lab;
+    }
+
+    [Fact]
+    public void Scene087ShowsItsTipConvertsGasInTheBottlesAndWarnsWhenTheHeatedTubeRunsOutOfSolid()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            foreach (string s in new[] { "82396", "29556", "96208", "97142", "97164", "92630", "81728", "26430", "97434", "71504", "97528", "36002" })
+                ChemCommon.all_yp.Add(new ChemYP { symbol = s, wutai = "s", fenziliang = 100f, midu = 1f });
+            foreach (string f in new[] { "97058", "97086", "97114", "97188", "97216" })
+                ChemCommon.all_fcs.Add(new ChemFCS { name = f });
+            new GameObject("238", typeof(Camera));
+            var tip = new GameObject("TiShi", typeof(_MessageTiShi_S)).GetComponent<_MessageTiShi_S>();
+            tip.title = new GameObject("title", typeof(Text)).GetComponent<Text>();
+            tip.message = new GameObject("message", typeof(Text)).GetComponent<Text>();
+
+            var sceneGo = new GameObject("chm_chu_087");
+            sceneGo.SetActive(false);
+            var scene = sceneGo.AddComponent<chm_chu_087_S>();
+            Vessel("ShiGuan", out scene.gmeShiGuan);
+            LabObjectChem tube = Vessel("BoLiGuan", out scene.gmeBoLiGuan);
+            new GameObject("810", typeof(CanBeFired_S)).transform.SetParent(scene.gmeBoLiGuan.transform);
+            Vessel("LouDou", out scene.gmeLouDou);
+            Vessel("ShaoPing", out scene.gmeShaoPing);
+            new GameObject("810", typeof(CanBeFired_S)).transform.SetParent(scene.gmeShaoPing.transform);
+            Vessel("JiQiPing1", out scene.gmeJiQiPing1);
+            Vessel("JiQiPing2", out scene.gmeJiQiPing2);
+            LabObjectChem bottle3 = Vessel("JiQiPing3", out scene.gmeJiQiPing3);
+            new GameObject("rs", typeof(ParticleSystem)).transform.SetParent(new GameObject("97242").transform);
+            scene.gmeJiuJingDeng = new GameObject("JiuJingDeng");
+            scene.gmeBoLiGuanBoom = new GameObject("Boom");
+            scene.gmeBoLiGuanBoom.SetActive(false);
+            scene.blackBoard = new GameObject("BlackBoard", typeof(_PlaneBlackboard_S));
+            new GameObject("97256").transform.SetParent(scene.blackBoard.transform);
+            sceneGo.SetActive(true);
+            host.Frames(1);
+            Assert.Equal("96906", Lab3D.currentSceneName);
+            Assert.Equal("97278", tip.message.text);
+
+            // Gas led into the third bottle turns there, mol for mol, into the product.
+            bottle3.chemContainer.AddYP("26430", 0.2f);
+            host.Frames(1);
+            Assert.Equal(0f, bottle3.chemContainer.yp_mol[bottle3.chemContainer.GetYPIndex("26430")]);
+            Assert.Equal(0.2f, bottle3.chemContainer.yp_mol[bottle3.chemContainer.GetYPIndex("97434")], 4);
+
+            // The user heats the tube past 100 degrees after its solid is nearly used up: a warning.
+            tube.chemContainer.yp_zhiliang[tube.chemContainer.GetYPIndex("96208")] = 0.5f;
+            tube.chemContainer.wendu = 120f;
+            host.Frames(3);
+            Assert.Equal("97564", tip.message.text);
         }
     }
 }
