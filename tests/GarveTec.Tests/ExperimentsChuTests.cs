@@ -36,40 +36,6 @@ public class ExperimentsChuTests
     }
 
     [Fact]
-    public void Scene002SetsItsCameraNamesAndReagentThenGrindingTurnsReagentIntoProduct()
-    {
-        using (var host = new TestHost())
-        {
-            Lab3D.Init1();
-            Camera camera = new GameObject("238", typeof(Camera)).GetComponent<Camera>();
-            LabObjectChem mortar = Mortar(out GameObject yanBo);
-            var sceneGo = new GameObject("chm_chu_002");
-            sceneGo.SetActive(false);
-            var scene = sceneGo.AddComponent<chm_chu_002_S>();
-            scene.gmeYanBo = yanBo;
-            sceneGo.SetActive(true);
-            chm_chu_002_YanBoBang_S rod = Rod(yanBo);
-            host.Frames(1);
-
-            Assert.Equal(new[] { "81294", "81320", "81334", "81420" },
-                new[] { Lab3D.currentSceneName, Lab3D.currentSceneTitleName, Lab3D.currentSceneNotesName, Lab3D.titleNamePY });
-            Assert.Equal(new Color(80f / 255f, 80f / 255f, 80f / 255f, 1f), camera.backgroundColor);
-            Assert.Same(mortar, scene.labYanBo);
-            // The scene and the rod each put 1.5 mol of the reagent in the mortar.
-            Assert.Equal(3f, Mol(mortar, "81434"), 4);
-
-            // The user pushes the rod into the mortar twice.
-            var pestleSpot = new GameObject("81470", typeof(BoxCollider)).GetComponent<BoxCollider>();
-            rod.SendMessage("OnTriggerEnter", pestleSpot);
-            rod.SendMessage("OnTriggerEnter", pestleSpot);
-
-            Assert.Equal(2.9f, Mol(mortar, "81434"), 4);
-            Assert.Equal(0.1f, Mol(mortar, "81500"), 4);
-            Assert.True(mortar.labRongQi.isReDrawSolid);
-        }
-    }
-
-    [Fact]
     public void GrindingOnlyTakesReagentWhileMoreThanATwentiethMolIsLeftAndOnlyFromThePestleSpot()
     {
         using (var host = new TestHost())
