@@ -619,4 +619,5 @@ public partial class LabObject
     public string mesh = "";
     public string layer = "";
     public bool isVisible = true;
+    public string extension = "";    // extra data the tweezers of scene 012 clear
 }
