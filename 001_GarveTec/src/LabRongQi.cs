@@ -49,18 +49,18 @@ public partial class LabRongQi : MonoBehaviour
     public float SQXb2;//本参数用来判断烧杯中的粉末相当于在 烧瓶中高度，使得各化学物质均有自己的mesh，若SQXb2过大则使用侧视图。
     Mesh initSolidMeshFM;
     public int randomIndexFM;//these are used in DrawNSymbol
-    Mesh[] initSolidMeshKL;
-    public int[] randomIndexKL;
+    Mesh[] initSolidMeshKL = new Mesh[10];
+    public int[] randomIndexKL = new int[10];
 
     float solidFMTiJi;
     float oldSolidFMTiJi;
-    int[] solidKLIndex;
-    int[] oldSolidKLIndex;
-    string[] solidKLSymbol;
-    string[] oldSolidKLSymbol;
+    int[] solidKLIndex = new int[10];
+    int[] oldSolidKLIndex = new int[10];
+    string[] solidKLSymbol = new string[10];
+    string[] oldSolidKLSymbol = new string[10];
 
-    float[] solidKLTiJi;
-    float[] oldSolidKLTiJi;
+    float[] solidKLTiJi = new float[10];
+    float[] oldSolidKLTiJi = new float[10];
 
     int solidKLCount;
     int oldSolidKLCount;
@@ -103,11 +103,11 @@ public partial class LabRongQi : MonoBehaviour
     public float psFennerelDianTypeBXPianYi;
 
     //used to record the color of the particle system's  particle;
-    int[] psReducePSCountA;
-    Color[] psReducePSColorA;
+    int[] psReducePSCountA = new int[300];
+    Color[] psReducePSColorA = new Color[300];
 
-    int[] psReducePSCountB;
-    Color[] psReducePSColorB;
+    int[] psReducePSCountB = new int[300];
+    Color[] psReducePSColorB = new Color[300];
 
     int emitCountFennerelDianA;
     int reduceCountFennerelDianA;

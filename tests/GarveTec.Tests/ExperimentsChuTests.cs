@@ -13,8 +13,6 @@ public class ExperimentsChuTests
         ChemCommon.all_yp.Add(new ChemYP { symbol = "81500", wutai = "s", fenziliang = 100f });
         yanBo = new GameObject("YanBo");
         var lab = new LabObjectChem { gmeObj = yanBo, name = yanBo.name };
-        // Nothing in the program allocates the vessel's granule indices, which the rod refills.
-        lab.labRongQi.randomIndexKL = new int[10];
         Lab3D.labObjs.Add(lab);
         return lab;
     }
