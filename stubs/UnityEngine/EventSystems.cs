@@ -25,14 +25,12 @@ namespace UnityEngine.EventSystems
 
     public abstract class UIBehaviour : MonoBehaviour
     {
-        public virtual bool IsActive() { return isActiveAndEnabled; }
     }
 
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { currentInputModule = eventSystem != null ? eventSystem.currentInputModule : null; }
         public BaseInputModule currentInputModule { get; private set; }
-        public GameObject selectedObject { get; set; }
         public bool used { get; private set; }
         public void Use() { used = true; }
     }
@@ -45,8 +43,6 @@ namespace UnityEngine.EventSystems
         public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }
         public InputButton button { get; set; }
-        public int clickCount { get; set; }
-        public float clickTime { get; set; }
         public int pointerId { get; set; }
         public bool dragging { get; set; }
         public GameObject pointerEnter { get; set; }
@@ -73,7 +69,6 @@ namespace UnityEngine.EventSystems
         public Vector2 screenPosition { get; set; }
         public int sortingLayer { get; set; }
         public int sortingOrder { get; set; }
-        public bool isValid { get { return gameObject != null; } }
         public void Clear() { this = default(RaycastResult); }
     }
 
@@ -87,10 +82,7 @@ namespace UnityEngine.EventSystems
     {
         protected EventSystem eventSystem { get { return EventSystem.current; } }
         public abstract void Process();
-        public virtual bool IsModuleSupported() { return true; }
         public virtual bool ShouldActivateModule() { return enabled && gameObject.activeInHierarchy; }
-        public virtual void ActivateModule() { }
-        public virtual void DeactivateModule() { }
         public virtual void UpdateModule() { }
     }
 
@@ -99,7 +91,6 @@ namespace UnityEngine.EventSystems
         public static EventSystem current { get; set; }
         public GameObject currentSelectedGameObject { get; private set; }
         public BaseInputModule currentInputModule { get { return GetComponent<BaseInputModule>(); } }
-        public bool sendNavigationEvents { get; set; } = true;
         protected virtual void OnEnable() { if (current == null) current = this; }
         protected virtual void OnDisable() { if (current == this) current = null; }
         public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }

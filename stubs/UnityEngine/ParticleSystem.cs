@@ -6,7 +6,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
-    public enum ParticleSystemSimulationSpace { Local, World, Custom }
     public enum ParticleSystemEmissionType { Time, Distance }
     public enum ParticleSystemCullingMode { Automatic, PauseAndCatchup, Pause, AlwaysSimulate }
 
@@ -16,7 +15,6 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public bool isPaused { get; private set; }
         public bool isStopped { get { return !isPlaying && !isPaused; } }
-        public bool isEmitting { get { return isPlaying; } }
         public int particleCount { get { return particles.Length; } }
         public float time { get; set; }
         public float startSize { get; set; } = 1f;
@@ -39,7 +37,6 @@ namespace UnityEngine
         public void Pause(bool withChildren) { if (isPlaying) { isPlaying = false; isPaused = true; } }
         public void Clear() { Clear(true); }
         public void Clear(bool withChildren) { particles = new Particle[0]; }
-        public void Simulate(float t) { time += t; }
         public void Emit(int count)
         {
             var list = new List<Particle>(particles);
@@ -100,8 +97,6 @@ namespace UnityEngine
             public MinMaxGradient startColor { get { return ps.startColor; } set { ps.startColor = value.color; } }
             public int maxParticles { get { return ps.maxParticles; } set { ps.maxParticles = value; } }
             public bool loop { get { return ps.loop; } set { ps.loop = value; } }
-            public float simulationSpeed { get { return ps.playbackSpeed; } set { ps.playbackSpeed = value; } }
-            public ParticleSystemSimulationSpace simulationSpace { get; set; }
             public ParticleSystemCullingMode cullingMode { get { return ps.cullingMode; } set { ps.cullingMode = value; } }
         }
         public struct EmissionModule
@@ -155,7 +150,6 @@ namespace UnityEngine
         public Vector3 intersection { get; set; }
         public Vector3 normal { get; set; }
         public Vector3 velocity { get; set; }
-        public Component colliderComponent { get; set; }
     }
 
     public static class ParticlePhysicsExtensions

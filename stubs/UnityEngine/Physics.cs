@@ -40,17 +40,6 @@ namespace UnityEngine
             if (i < 0) { named.Add(layerName); i = named.Count - 1; }
             return 8 + i;
         }
-        public static string LayerToName(int layer)
-        {
-            if (layer >= 0 && layer < builtin.Length) return builtin[layer];
-            return layer >= 8 && layer - 8 < named.Count ? named[layer - 8] : "";
-        }
-        public static int GetMask(params string[] layerNames)
-        {
-            int m = 0;
-            foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-            return m;
-        }
     }
 
     public static class Physics

@@ -16,7 +16,6 @@ namespace UnityEngine
     public enum LightType { Spot, Directional, Point, Area }
     public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
     public enum StereoTargetEyeMask { None, Left, Right, Both }
-    public enum FilterMode { Point, Bilinear, Trilinear }
     public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
     public enum RenderTextureFormat { ARGB32, Depth, ARGBHalf, Default = 7 }
 
@@ -38,8 +37,6 @@ namespace UnityEngine
         public int renderQueue { get; set; } = 2000;
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public Vector2 mainTextureOffset { get; set; }
-        public Vector2 mainTextureScale { get; set; } = Vector2.one;
         public void SetColor(string name, Color value) { properties[name] = value; }
         public Color GetColor(string name) { return properties.TryGetValue(name, out object v) && v is Color c ? c : Color.white; }
         public void SetFloat(string name, float value) { properties[name] = value; }
@@ -47,12 +44,8 @@ namespace UnityEngine
         public void SetInt(string name, int value) { properties[name] = (float)value; }
         public void SetTexture(string name, Texture value) { properties[name] = value; }
         public Texture GetTexture(string name) { return properties.TryGetValue(name, out object v) ? v as Texture : null; }
-        public void SetVector(string name, Vector4 value) { properties[name] = value; }
-        public bool HasProperty(string name) { return properties.ContainsKey(name); }
         public void SetTextureOffset(string name, Vector2 value) { properties[name + "_ST.offset"] = value; }
         public void SetTextureScale(string name, Vector2 value) { properties[name + "_ST.scale"] = value; }
-        public void EnableKeyword(string keyword) { properties["#" + keyword] = true; }
-        public void DisableKeyword(string keyword) { properties.Remove("#" + keyword); }
     }
 
     public class Renderer : Component
@@ -66,7 +59,6 @@ namespace UnityEngine
         public LightProbeUsage lightProbeUsage { get; set; } = LightProbeUsage.BlendProbes;
         public ReflectionProbeUsage reflectionProbeUsage { get; set; } = ReflectionProbeUsage.BlendProbes;
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-        public Material sharedMaterial { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { m_Materials = new[] { value }; } }
         public Material[] sharedMaterials { get { return m_Materials; } set { m_Materials = value ?? new Material[0]; } }
         public Material material
         {
@@ -86,8 +78,6 @@ namespace UnityEngine
     {
         readonly Dictionary<int, float> weights = new Dictionary<int, float>();
         public Mesh sharedMesh { get; set; }
-        public void SetBlendShapeWeight(int index, float value) { weights[index] = value; }
-        public float GetBlendShapeWeight(int index) { return weights.TryGetValue(index, out float v) ? v : 0f; }
     }
     public class LineRenderer : Renderer
     {
@@ -97,19 +87,15 @@ namespace UnityEngine
         public float endWidth { get; set; } = 1f;
         public Color startColor { get; set; } = Color.white;
         public Color endColor { get; set; } = Color.white;
-        public bool useWorldSpace { get; set; } = true;
         public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
         public Vector3 GetPosition(int index) { return m_Positions[index]; }
-        public void SetPositions(Vector3[] positions) { m_Positions = (Vector3[])positions.Clone(); }
         public void SetVertexCount(int count) { positionCount = count; }
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
     }
 
     public class Texture : Object
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode { get; set; }
     }
     public class Texture2D : Texture
     {
@@ -117,15 +103,10 @@ namespace UnityEngine
         public Texture2D(int width, int height) { Resize(width, height); }
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) { Resize(width, height); }
         void Resize(int w, int h) { width = w; height = h; pixels = new Color[Math.Max(0, w * h)]; }
-        public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color; }
-        public Color GetPixel(int x, int y) { return x >= 0 && y >= 0 && x < width && y < height ? pixels[y * width + x] : Color.clear; }
-        public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-        public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length)); }
         public void Apply() { }
         public void ReadPixels(Rect source, int destX, int destY) { }
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
         public byte[] EncodeToPNG() { return new byte[0]; }
-        public byte[] EncodeToJPG() { return new byte[0]; }
         public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
     }
     public class RenderTexture : Texture
@@ -184,7 +165,6 @@ namespace UnityEngine
         public string text { get; set; } = "";
         public Color color { get; set; } = Color.white;
         public int fontSize { get; set; }
-        public float characterSize { get; set; } = 1f;
     }
 
     public class SpriteRenderer : Renderer

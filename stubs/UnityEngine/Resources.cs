@@ -29,7 +29,6 @@ namespace UnityEngine
         public static Object Load(string path, Type systemTypeInstance) { return Provided(path, systemTypeInstance); }
         public static T Load<T>(string path) where T : Object { return Provided(path, typeof(T)) as T; }
         public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
-        public static ResourceRequest LoadAsync(string path) { return new ResourceRequest { isDone = true }; }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 
         static readonly Dictionary<string, Object> provided = new Dictionary<string, Object>();
@@ -89,6 +88,5 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(json)) return null;
             return JsonConvert.DeserializeObject(json, type, settings);
         }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite) { JsonConvert.PopulateObject(json, objectToOverwrite, settings); }
     }
 }

@@ -27,13 +27,6 @@ namespace UnityEngine.SceneManagement
         internal int handle;
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool isLoaded { get { return handle != 0; } }
-        public bool IsValid() { return handle != 0; }
-        public GameObject[] GetRootGameObjects()
-        {
-            return handle == SceneManager.GetActiveScene().handle
-                ? GameObject.All.Where(g => g.transform.parent == null).ToArray() : new GameObject[0];
-        }
         public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
         public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
         public override bool Equals(object other) { return other is Scene s && s.handle == handle; }
@@ -47,10 +40,7 @@ namespace UnityEngine.SceneManagement
         static readonly List<(string name, int index, LoadSceneMode mode, AsyncOperation op)> pending = new List<(string, int, LoadSceneMode, AsyncOperation)>();
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static int sceneCount { get { return 1; } }
         public static Scene GetActiveScene() { return active; }
-        public static Scene GetSceneByName(string name) { return active.name == name ? active : default(Scene); }
-        public static bool SetActiveScene(Scene scene) { if (!scene.IsValid()) return false; active = scene; return true; }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
         public static void LoadScene(string sceneName, LoadSceneMode mode) { Queue(sceneName, -1, mode); }

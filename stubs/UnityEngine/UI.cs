@@ -10,7 +10,6 @@ namespace UnityEngine
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public enum HorizontalWrapMode { Wrap, Overflow }
-    public enum VerticalWrapMode { Truncate, Overflow }
     public class Font : Object { }
 
     public struct TextGenerationSettings
@@ -55,7 +54,6 @@ namespace UnityEngine
     {
         public static string clipboard { get; private set; } = "";
         public string text { get; set; } = "";
-        public void SelectAll() { }
         public void Copy() { clipboard = text; }
         public void OnFocus() { }
     }
@@ -70,8 +68,6 @@ namespace UnityEngine.UI
         public virtual Material material { get; set; }
         public RectTransform rectTransform { get { return transform as RectTransform ?? (RectTransform)gameObject.AddComponent(typeof(RectTransform)); } }
         public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { Color c = color; c.a = alpha; color = c; }
-        public virtual void SetAllDirty() { }
         /// <summary>The order the canvas drew this graphic in; nothing is drawn here, so -1.</summary>
         public int depth { get { return -1; } }
         public virtual bool Raycast(Vector2 sp, Camera eventCamera) { return isActiveAndEnabled; }
@@ -81,20 +77,14 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get { return sprite; } set { sprite = value; } }
         public Type type { get; set; }
-        public FillMethod fillMethod { get; set; }
-        public float fillAmount { get; set; } = 1f;
-        public bool preserveAspect { get; set; }
         public void SetNativeSize() { if (sprite != null) rectTransform.sizeDelta = sprite.rect.size; }
     }
 
     public class RawImage : MaskableGraphic
     {
         public Texture texture { get; set; }
-        public Rect uvRect { get; set; } = new Rect(0f, 0f, 1f, 1f);
     }
 
     public class Text : MaskableGraphic
@@ -105,11 +95,8 @@ namespace UnityEngine.UI
         public int fontSize { get; set; } = 14;
         public FontStyle fontStyle { get; set; }
         public TextAnchor alignment { get; set; }
-        public bool supportRichText { get; set; } = true;
-        public bool resizeTextForBestFit { get; set; }
         public float lineSpacing { get; set; } = 1f;
         public HorizontalWrapMode horizontalOverflow { get; set; }
-        public VerticalWrapMode verticalOverflow { get; set; }
         public virtual float preferredWidth
         {
             get
@@ -172,7 +159,6 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour
     {
-        public bool allowSwitchOff { get; set; }
     }
 
     public class Toggle : Selectable, IPointerClickHandler
@@ -187,7 +173,6 @@ namespace UnityEngine.UI
             get { return m_IsOn; }
             set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
         }
-        public void SetIsOnWithoutNotify(bool value) { m_IsOn = value; }
         public virtual void OnPointerClick(PointerEventData eventData) { if (IsInteractable()) isOn = !isOn; }
     }
 
@@ -199,7 +184,6 @@ namespace UnityEngine.UI
         public float minValue { get; set; }
         public float maxValue { get; set; } = 1f;
         public bool wholeNumbers { get; set; }
-        public float normalizedValue { get { return Mathf.InverseLerp(minValue, maxValue, value); } set { this.value = Mathf.Lerp(minValue, maxValue, value); } }
         public float value
         {
             get { return m_Value; }
@@ -220,7 +204,6 @@ namespace UnityEngine.UI
         float m_Value;
         public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
         public float size { get; set; } = 0.2f;
-        public int numberOfSteps { get; set; }
         public float value
         {
             get { return m_Value; }
@@ -235,12 +218,8 @@ namespace UnityEngine.UI
         public RectTransform viewport { get; set; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
-        public Scrollbar verticalScrollbar { get; set; }
-        public Scrollbar horizontalScrollbar { get; set; }
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
-        public float verticalNormalizedPosition { get; set; } = 1f;
         public float horizontalNormalizedPosition { get; set; }
-        public Vector2 normalizedPosition { get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); } set { horizontalNormalizedPosition = value.x; verticalNormalizedPosition = value.y; } }
     }
 
     public class InputField : Selectable
@@ -250,20 +229,14 @@ namespace UnityEngine.UI
         public class SubmitEvent : UnityEvent<string> { }
         string m_Text = "";
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
-        public ContentType contentType { get; set; }
-        public int characterLimit { get; set; }
-        public bool readOnly { get; set; }
         public bool isFocused { get; private set; }
         public Graphic placeholder { get; set; }
-        public Text textComponent { get; set; }
         public string text
         {
             get { return m_Text; }
             set { string v = value ?? ""; if (m_Text == v) return; m_Text = v; onValueChanged.Invoke(v); }
         }
         public void ActivateInputField() { isFocused = true; }
-        public void DeactivateInputField() { if (isFocused) { isFocused = false; onEndEdit.Invoke(m_Text); } }
     }
 
     public class Dropdown : Selectable
@@ -294,19 +267,15 @@ namespace UnityEngine.UI
         }
         public void AddOptions(List<string> texts) { foreach (string t in texts) options.Add(new OptionData(t)); }
         public void AddOptions(List<OptionData> list) { options.AddRange(list); }
-        public void ClearOptions() { options.Clear(); m_Value = 0; }
         public void RefreshShownValue() { if (captionText != null && m_Value < options.Count) captionText.text = options[m_Value].text; }
     }
 
     public class Shadow : UIBehaviour
     {
-        public Color effectColor { get; set; } = new Color(0f, 0f, 0f, 0.5f);
-        public Vector2 effectDistance { get; set; } = new Vector2(1f, -1f);
     }
     public class Outline : Shadow { }
     public class Mask : UIBehaviour
     {
-        public bool showMaskGraphic { get; set; } = true;
     }
     public abstract class LayoutGroup : UIBehaviour {  public virtual float preferredHeight { get { float h = 0f; foreach (Transform c in transform) { RectTransform r = c as RectTransform; if (c.gameObject.activeSelf && r != null) h += r.rect.height; } return h; } } }
     public class GridLayoutGroup : LayoutGroup
@@ -315,7 +284,6 @@ namespace UnityEngine.UI
         public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
         public Vector2 spacing { get; set; }
         public Constraint constraint { get; set; }
-        public int constraintCount { get; set; } = 2;
     }
     public class GraphicRaycaster : BaseRaycaster
     {
