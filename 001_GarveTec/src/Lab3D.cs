@@ -283,14 +283,6 @@ public static partial class Lab3D
         }
     }
 
-    public static class Localization
-    {
-        public static string GetText(int key)
-        {
-            return JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(key);
-        }
-    }
-
     // ---- lookups ----
     public static LabObject FindLabObjectByGuid(string guid)
     {
