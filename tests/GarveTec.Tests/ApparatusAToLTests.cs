@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static TestHost;
 
 public class ApparatusAToLTests
 {
@@ -10,14 +11,6 @@ public class ApparatusAToLTests
         Lab3D.isLoading = false;
         Lab3D.labScene.desktopMin = new Vector3(-1f, 0f, -0.5f);
         Lab3D.labScene.desktopMax = new Vector3(1f, 0f, 0.5f);
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        go.transform.localPosition = Vector3.zero;
-        return go;
     }
 
     /// <summary>An alcohol lamp as its prefab holds it: wick point, inner mesh, match and flame.</summary>

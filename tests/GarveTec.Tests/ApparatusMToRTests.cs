@@ -1,20 +1,10 @@
 using UnityEngine;
 using UnityEngine.Rendering;
 using Xunit;
+using static TestHost;
 
 public class ApparatusMToRTests
 {
-    // Scene object names come through the hidden-strings stand-in, which answers with the key.
-    static string S(int key) { return JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(key); }
-
-    static GameObject Child(GameObject parent, int key, Vector3 localPosition)
-    {
-        GameObject go = new GameObject(S(key));
-        go.transform.parent = parent.transform;
-        go.transform.localPosition = localPosition;
-        return go;
-    }
-
     static void NewLab()
     {
         Lab3D.Init();

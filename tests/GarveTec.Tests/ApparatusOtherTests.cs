@@ -1,19 +1,12 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestHost;
 
 /// <summary>Apparatus outside the underscore files: a splint lit from its menu, and the rules the
 /// part's shared pieces rest on.</summary>
 public class ApparatusOtherTests
 {
-    static GameObject Child(GameObject parent, string name, Vector3 localPosition)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        child.transform.localPosition = localPosition;
-        return child;
-    }
-
     static string Key(int key) { return JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(key); }
 
     // The splint prefab as its scene holds it: inactive until the engine has filled the

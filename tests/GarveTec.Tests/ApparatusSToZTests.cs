@@ -1,19 +1,9 @@
 using UnityEngine;
 using Xunit;
+using static TestHost;
 
 public class ApparatusSToZTests
 {
-    // Scene object names come through the hidden-strings stand-in, which answers with the key.
-    static string S(int key) { return JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(key); }
-
-    static GameObject Child(GameObject parent, int key, Vector3 localPosition)
-    {
-        GameObject go = new GameObject(S(key));
-        go.transform.parent = parent.transform;
-        go.transform.localPosition = localPosition;
-        return go;
-    }
-
     /// <summary>An iron stand as its prefab holds it: clamp, two rings, their link points and cubes.</summary>
     static _TieJiaTai_S Stand(Vector3 position)
     {

@@ -1,12 +1,10 @@
 using UnityEngine;
 using Xunit;
+using static TestHost;
 
 /// <summary>The ready-made experiment scenes chm_zenvano_000 to chm_zenvano_049.</summary>
 public class ExperimentsZenvano000Tests
 {
-    // The hidden-strings stand-in answers with the key as text; scene names come through it.
-    static string S(int key) { return JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(key); }
-
     static T Register<T>(T labObj, string name) where T : LabObject
     {
         labObj.gmeObj = new GameObject(name);

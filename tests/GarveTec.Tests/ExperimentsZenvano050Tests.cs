@@ -1,17 +1,11 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestHost;
 
 /// <summary>The ready-made experiment scenes chm_zenvano_050 to chm_zenvano_099.</summary>
 public class ExperimentsZenvano050Tests
 {
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
-
     static T Register<T>(T labObj, string name) where T : LabObject
     {
         labObj.gmeObj = new GameObject(name);

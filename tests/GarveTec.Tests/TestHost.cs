@@ -26,6 +26,20 @@ public sealed class TestHost : System.IDisposable
         return new GameObject(name ?? typeof(T).Name, typeof(T)).GetComponent<T>();
     }
 
+    /// <summary>Scene object names come through the hidden-strings stand-in, which answers with the key.</summary>
+    public static string S(int key) { return JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(key); }
+
+    /// <summary>A child object as its prefab holds it, at a local position under its parent.</summary>
+    public static GameObject Child(GameObject parent, string name, Vector3 localPosition = default(Vector3))
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        go.transform.localPosition = localPosition;
+        return go;
+    }
+
+    public static GameObject Child(GameObject parent, int key, Vector3 localPosition) { return Child(parent, S(key), localPosition); }
+
     public void Frames(int count)
     {
         for (int i = 0; i < count; i++) Scheduler.RunFrame();
