@@ -375,10 +375,11 @@ public static partial class Lab3D
         return null;
     }
 
-    /// <summary>The first descendant (depth first) with exactly this name, or null.</summary>
+    /// <summary>The first descendant (depth first) with exactly this name, or at this path ("bg/txt") below it, or null.</summary>
     public static GameObject GetChildGameObjectByName(GameObject gmeObj, string name)
     {
         if (gmeObj == null) return null;
+        if (name.Contains("/") && gmeObj.transform.Find(name) != null) return gmeObj.transform.Find(name).gameObject;
         foreach (Transform child in gmeObj.transform)
         {
             if (child.name == name) return child.gameObject;

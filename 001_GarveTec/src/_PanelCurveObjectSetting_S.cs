@@ -111,9 +111,9 @@ public class _PanelCurveObjectSetting_S : MonoBehaviour {
           for (int j = 0; j < labObjTable.columns.Count; j++)
           {
             optionData = new OptionData();
-            // Option text is "tableShowName-columnShowName". This exact text is stored in
-            // strNameX/strNameY and matched back by text in SetSelectedIndex.
-            optionData.text = labObjTable.showName + "-" + labObjTable.columns[j].strShowName;
+            // Option text is "tableShowName.columnShowName", the form the curve panel reads. This
+            // exact text is stored in strNameX/strNameY and matched back by text in SetSelectedIndex.
+            optionData.text = labObjTable.showName + "." + labObjTable.columns[j].strShowName;
             dropdownLinkX.options.Add(optionData);
             dropdownLinkY.options.Add(optionData);
           }
@@ -190,7 +190,7 @@ public class _PanelCurveObjectSetting_S : MonoBehaviour {
           for (int j = 0; j < labObjTable.columns.Count; j++)
           {
             optionData = new OptionData();
-            optionData.text = labObjTable.showName + "-" + labObjTable.columns[j].strShowName;
+            optionData.text = labObjTable.showName + "." + labObjTable.columns[j].strShowName;
             dropdownLinkX.options.Add(optionData);
             dropdownLinkY.options.Add(optionData);
           }
@@ -228,7 +228,7 @@ public class _PanelCurveObjectSetting_S : MonoBehaviour {
     // matched, so a name no longer present falls back to "无".
     inputFieldOneName.text = curves[i].strShowName;
 
-    if (curves[i].strDataSourceType == "DataFromMySql") // 0==It's Mysql
+    if (curves[i].strDataSourceType == "数表2D") // 0==It's Mysql
       dropdownDataSource.value = 0;
     else // 1==Data from program variable.
       dropdownDataSource.value = 1;
@@ -244,7 +244,7 @@ public class _PanelCurveObjectSetting_S : MonoBehaviour {
     dropdownLinkX.options.Add(optionData);
     dropdownLinkY.options.Add(optionData);
 
-    if (curves[i].strDataSourceType == "DataFromMySql")
+    if (curves[i].strDataSourceType == "数表2D")
     {
       for (int m = 0; m < Lab3D.labObjs.Count; m++)
       {
@@ -254,7 +254,7 @@ public class _PanelCurveObjectSetting_S : MonoBehaviour {
           for (int n = 0; n < labObjTable.columns.Count; n++)
           {
             optionData = new OptionData();
-            optionData.text = labObjTable.showName + "-" + labObjTable.columns[n].strShowName;
+            optionData.text = labObjTable.showName + "." + labObjTable.columns[n].strShowName;
             dropdownLinkX.options.Add(optionData);
             dropdownLinkY.options.Add(optionData);
           }
@@ -348,7 +348,7 @@ public class _PanelCurveObjectSetting_S : MonoBehaviour {
 
     if(dropdownDataSource.value == 0)
     {
-      curve.strDataSourceType = "DataFromMySql";
+      curve.strDataSourceType = "数表2D";
     }
     else if(dropdownDataSource.value == 1)
     {
@@ -453,7 +453,7 @@ public class _PanelCurveObjectSetting_S : MonoBehaviour {
 
     if(dropdownDataSource.value == 0)
     {
-      curves[index].strDataSourceType = "DataFromMySql";
+      curves[index].strDataSourceType = "数表2D";
     }
     else if(dropdownDataSource.value == 1)
     {

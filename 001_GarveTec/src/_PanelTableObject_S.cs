@@ -40,6 +40,7 @@ public class _PanelTableObject_S : MonoBehaviour
     private void Awake()
     {
         labObjTable = new LabObjectTable();
+        labObjTable.strClassName = "LabObjectTable";
         if (gameObject.name.StartsWith("_PanelTableObject_H"))
         {
             labObjTable.strType = Lab3D.ObjectTypes[7];

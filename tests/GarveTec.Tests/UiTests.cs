@@ -378,6 +378,65 @@ public class UiTests : System.IDisposable
     }
 
     [Fact]
+    public void TableSettingDialogListsAnAddedColumnAndSelectsIt()
+    {
+        GameObject line = Prefab("prefabs/_PanelTableSettingObjectLine", "Line", typeof(RectTransform), typeof(Image), typeof(_PanelTableObjectSettingLine_S));
+        Child(Child(line, "bg", typeof(RectTransform)), "txt", typeof(RectTransform), typeof(Text));
+        _PanelTableObjectSetting_S dialog = new GameObject("_PanelTableObjectSetting", typeof(RectTransform)).AddComponent<_PanelTableObjectSetting_S>();
+        Wire(dialog);
+        dialog.labObjTable = new LabObjectTable { showName = "表格1" };
+        dialog.labObjTable.columns.Add(new LabObjectTable.Column { strShowName = "时间" });
+        host.Frames(1);
+        Transform first = dialog.gmeContent.transform.GetChild(0);
+        Assert.Equal("时间", first.Find("bg/txt").GetComponent<Text>().text);
+
+        // A column named in the edit fields gets its own row in the list, which becomes the selected one.
+        dialog.inputFieldName.text = "温度";
+        dialog.OnButtonAddClick();
+        Transform added = dialog.gmeContent.transform.GetChild(1);
+        Assert.Equal("温度", added.Find("bg/txt").GetComponent<Text>().text);
+        Assert.Equal(new Color(249f / 255f, 199f / 255f, 156f / 255f, 1), added.GetComponent<Image>().color);
+        Assert.Equal(new Color(238 / 255f, 238 / 255f, 238 / 255f, 1), first.GetComponent<Image>().color);
+    }
+
+    [Fact]
+    public void CurveSettingDialogLinksACurveToTwoTableColumnsAndTheCurvePanelPlotsThem()
+    {
+        Child(Prefab("Prefabs/PanelCurveObjectSettingLine", "Line", typeof(RectTransform), typeof(Image), typeof(_PanelCurveObjectSettingLine_S)), "Text", typeof(RectTransform), typeof(Text));
+        // A table panel as the lab makes one (its drawing is not needed here), holding three readings.
+        _PanelTableObject_S tablePanel = new GameObject("_PanelTableObject", typeof(RectTransform)).AddComponent<_PanelTableObject_S>();
+        tablePanel.enabled = false;
+        LabObjectTable table = tablePanel.labObjTable;
+        table.showName = "表格1";
+        foreach (string name in new[] { "时间", "温度" }) table.columns.Add(new LabObjectTable.Column { strShowName = name });
+        for (int k = 0; k < 3; k++)
+        {
+            table.columns[0].recordDatas.Add(new LabObjectTable.Column.RecordData { fData = k, isOn = true });
+            table.columns[1].recordDatas.Add(new LabObjectTable.Column.RecordData { fData = 20 + 5 * k, isOn = true });
+        }
+
+        _PanelCurveObject_S panel = CurvePanel();
+        Child(panel.gmeToggleIsShow, "text", typeof(RectTransform), typeof(Text));
+        _PanelCurveObjectSetting_S dialog = new GameObject("objCSetting_", typeof(RectTransform)).AddComponent<_PanelCurveObjectSetting_S>();
+        Wire(dialog);
+        dialog.curves = new List<LabObjectCurve.Curve>();
+        dialog.labObjCurve = panel.labObjCurve;
+        dialog.gmePanelCurveObject = panel.gameObject;
+        host.Frames(1);
+
+        // The link lists offer the table's columns; a curve of temperature against time is added and kept.
+        Assert.Equal(new[] { "无", "表格1.时间", "表格1.温度" }, dialog.dropdownLinkX.options.ConvertAll(o => o.text));
+        dialog.inputFieldOneName.text = "温度";
+        dialog.dropdownLinkX.value = 1;
+        dialog.dropdownLinkY.value = 2;
+        dialog.OnButtonAddClick();
+        dialog.OnButtonOKClick();
+        LabObjectCurve.Curve curve = panel.labObjCurve.curves[0];
+        Assert.Equal(new[] { 0f, 1f, 2f }, curve.curveDatas.ConvertAll(d => d.fDataX));
+        Assert.Equal(new[] { 20f, 25f, 30f }, curve.curveDatas.ConvertAll(d => d.fDataY));
+    }
+
+    [Fact]
     public void BlackboardAndNotesShowTheSectionsOfTheLabNotes()
     {
         // The lab's notes text as the program ships it: each section between its two markers, the
