@@ -690,4 +690,17 @@ public static class ChemCommon
     public const string Non = nameof(Non);
     public const string Nacl = nameof(Nacl);
     public const string H2O = nameof(H2O);
+
+    // Names chm_zenvano_049_S and YaoShao_021_S use; no file names a hidden-strings key for them, so
+    // each is its own name, but sSO4, which its twin _YaoShao_S gives as "SO4" at the same place.
+    public const string keLiuYan = nameof(keLiuYan);
+    public const string kayinan4ShuiCao4_0 = nameof(kayinan4ShuiCao4_0);
+    public const string kp4ShuiCao3 = nameof(kp4ShuiCao3);
+    public const string kp4ShuiCao5 = nameof(kp4ShuiCao5);
+    public const string kp4ShuiCao6 = nameof(kp4ShuiCao6);
+    public const string hjin = nameof(hjin);
+    public const string pingshi = nameof(pingshi);
+    public const string dans = nameof(dans);
+    public const string NH3 = nameof(NH3);
+    public const string sSO4 = "SO4";
 }

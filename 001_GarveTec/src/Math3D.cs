@@ -5,6 +5,15 @@ using UnityEngine;
 public static class Math3D
 {
     public static int intVar1 = 0;
+    // Names chm_zenvano_033_WanDaoGuan uses; no file names a hidden-strings key for them, so each is
+    // its own name.
+    public const string stringVar1 = nameof(stringVar1);
+    public const string stringVar2 = nameof(stringVar2);
+    public const string stringVar4 = nameof(stringVar4);
+    public const string stringVar5 = nameof(stringVar5);
+    public const string stringVar7 = nameof(stringVar7);
+    public const string stringVar8 = nameof(stringVar8);
+    public const string stringVar11 = nameof(stringVar11);
     /// <summary>
     /// 点到平面的垂线的足点
     /// </summary>

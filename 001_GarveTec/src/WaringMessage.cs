@@ -4,6 +4,9 @@ using UnityEngine.UI;
 public class WaringMessage : MonoBehaviour {
 
     public static WaringMessage _instance;
+    // Names chm_zenvano_035_S uses; no file names a hidden-strings key for them, so each is its own name.
+    public const string strHelp = nameof(strHelp);
+    public const string strTipsWaring = nameof(strTipsWaring);
 
     public GameObject waringPanel;
     public Text waringText;

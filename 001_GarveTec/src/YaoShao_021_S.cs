@@ -51,7 +51,7 @@ public class YaoShao_021_S : MonoBehaviour
                 this.labZenvanoMengSuanJia = labObj as LabObjectChem;
                 this.labZenvanoMengSuanJia.isMenuEnable = false;
                 // Fills the bottle with 80 g of stock, which is enough for 16 scoops of 5 g.
-                this.labZenvanoMengSuanJia.chemContainer.AddYP_By_g("SO4", 80);
+                this.labZenvanoMengSuanJia.chemContainer.AddYP_By_g(ChemCommon.sSO4, 80);
             }
         }
 
@@ -90,7 +90,7 @@ public class YaoShao_021_S : MonoBehaviour
                 fadd = 5 - fAdded;
                 _isAdding = false;
             }
-            labShiGuan.chemContainer.AddYP_By_g("SO4", fadd);
+            labShiGuan.chemContainer.AddYP_By_g(ChemCommon.sSO4, fadd);
             // fAdded grows by the unclamped amount, so on the last frame it can pass 5; it is only
             // read for scaling while adding is still on.
             fAdded += Time.deltaTime * 5f;
@@ -300,9 +300,9 @@ public class YaoShao_021_S : MonoBehaviour
         float im = 5f;
         for (int i = 0; i < this.labZenvanoMengSuanJia.chemContainer.yp.Count; i++)
         {
-            if (this.labZenvanoMengSuanJia.chemContainer.yp[i].symbol == "SO4")
+            if (this.labZenvanoMengSuanJia.chemContainer.yp[i].symbol == ChemCommon.sSO4)
             {
-                ChemYP cyp_Kmno4 = ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("SO4")];
+                ChemYP cyp_Kmno4 = ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(ChemCommon.sSO4)];
 
                 float llMaxg = im;
                 float llMaxMol = llMaxg / cyp_Kmno4.fenziliang;

@@ -29,11 +29,11 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
     void Awake() {
         gameObject.name = "万道管" + Lab3D.ObjNameNO++;
 
-        gmeParticleQiPaoTypeC1 = Lab3D.GetChildGameObjectStartsWith(gameObject, "stringVar7");
+        gmeParticleQiPaoTypeC1 = Lab3D.GetChildGameObjectStartsWith(gameObject, Math3D.stringVar7);
         psQiPaoTypeC1 = gmeParticleQiPaoTypeC1.GetComponent<ParticleSystem>();
         emQiPaoTypeC1 = psQiPaoTypeC1.emission;
 
-        gmeParticleQiPaoTypeC2 = Lab3D.GetChildGameObjectStartsWith(gameObject, "stringVar8");
+        gmeParticleQiPaoTypeC2 = Lab3D.GetChildGameObjectStartsWith(gameObject, Math3D.stringVar8);
         psQiPaoTypeC2 = gmeParticleQiPaoTypeC2.GetComponent<ParticleSystem>();
         emQiPaoTypeC2 = psQiPaoTypeC2.emission;
 
@@ -73,8 +73,8 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
         // linkByCenter1 and position 1 from linkByCenter2.
         Lab3D.LinkByProperty lbp1;
         lbp1 = new Lab3D.LinkByProperty();
-        lbp1.linkType = "stringVar5";
-        lbp1.linkNameSW = "stringVar2";
+        lbp1.linkType = Math3D.stringVar5;
+        lbp1.linkNameSW = Math3D.stringVar2;
         lbp1.maxLinkCount = 1;
         lbp1.rangeMin.x = -0.01f;
         lbp1.rangeMax.x = 0.01f;
@@ -86,8 +86,8 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
         labObj.linkByPropertys.Add(lbp1);
 
         lbp1 = new Lab3D.LinkByProperty();
-        lbp1.linkType = "stringVar4";
-        lbp1.linkNameSW = "stringVar1";
+        lbp1.linkType = Math3D.stringVar4;
+        lbp1.linkNameSW = Math3D.stringVar1;
         lbp1.maxLinkCount = 1;
         lbp1.rangeMin.x = -0.01f;
         lbp1.rangeMax.x = 0.01f;
@@ -397,13 +397,13 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
         // This happens only once, because limitEXType becomes 1. The first drag raises the lower
         // limit.
         if (labObj.limitEXType == 0
-            && gameObject.layer == LayerMask.NameToLayer("stringVar11")
+            && gameObject.layer == LayerMask.NameToLayer(Math3D.stringVar11)
             && Lab3D.mouseState == 1) {
             labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y + 0.02f, Lab3D.labScene.desktopMin.z);
             labObj.limitEXType = 1;
         }
 
-        if (gameObject.layer == LayerMask.NameToLayer("stringVar11") && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer(Math3D.stringVar11) && Lab3D.mouseState == 1) {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
                 labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -419,7 +419,7 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
             labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0f, velocity.y, 0f);
         }
 
-        if (Lab3D.FindLinkedByByLinkNameSW(labObj, "stringVar2") != null) {
+        if (Lab3D.FindLinkedByByLinkNameSW(labObj, Math3D.stringVar2) != null) {
             // The cylinder is shown only while something is linked by stringVar2.
             Cylinder.GetComponent<Renderer>().enabled = true;
         }
@@ -462,7 +462,7 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
     /// </summary>
     public void UpdateTransFormForLink() {
         // While dragging, the tube is moved by the mouse and not by its links.
-        if (gameObject.layer == LayerMask.NameToLayer("stringVar11") && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer(Math3D.stringVar11) && Lab3D.mouseState == 1) {
             return;
         }
         foreach (Lab3D.LinkedTo item in labObj.linkedTos) {
@@ -475,7 +475,7 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
                 continue;
             }
             // An untyped link only aligns Z, and only when dragged or when it is the only link.
-            if (labObj.gmeObj.layer != LayerMask.NameToLayer("stringVar11") && labObj.linkedTos.Count != 1) {
+            if (labObj.gmeObj.layer != LayerMask.NameToLayer(Math3D.stringVar11) && labObj.linkedTos.Count != 1) {
                 continue;
             }
             gmeObj2 = Lab3D.FindLabObjectByGuid(item.guid).gmeObj;

@@ -192,7 +192,7 @@ public partial class chm_zenvano_035_S : MonoBehaviour
         // The prefab's scale is the unit that the column height is multiplied by.
         shuiZhuScale = daoGuanWaterPrefab.transform.localScale;
 
-        _MessageTiShi_S._instance.ShowMessage("strHelp",
+        _MessageTiShi_S._instance.ShowMessage(WaringMessage.strHelp,
             "（1）先把锥形瓶、丙装置用乳胶管和玻璃导管连接好。\n（2）打开分液漏斗的活塞和玻璃管活塞一端，滴入8滴硅酸钠溶液，看到乙装置中的硅酸钠溶液由澄清液变为白色胶状物。\n（3）关闭分液漏斗的活塞和玻璃管活塞，振荡试管，观察实验现象。");
         Lab3D.mouseState = 0;
     }
@@ -224,17 +224,17 @@ public partial class chm_zenvano_035_S : MonoBehaviour
                 isContainFenTai = true;
                 if (SceneManager.GetActiveScene().name == "chm_zenvano_035_3")
                 {
-                    _MessageTiShi_S._instance.ShowMessage("strHelp",
+                    _MessageTiShi_S._instance.ShowMessage(WaringMessage.strHelp,
                         "（1）向丙装置的水槽中加入清水，直到完全没过倒置的试管；\n（2）向烧杯或铁架台的大烧杯中加入较多的清水，打开开关");
                 }
                 else if (SceneManager.GetActiveScene().name == "chm_zenvano_035_6")
                 {
-                    _MessageTiShi_S._instance.ShowMessage("strHelp",
+                    _MessageTiShi_S._instance.ShowMessage(WaringMessage.strHelp,
                         "（5）水浴加热铂锰矿，当温度高于30℃时溶液由无色变为紫红色。");
                 }
                 else if (SceneManager.GetActiveScene().name == "chm_zenvano_035_2")
                 {
-                    _MessageTiShi_S._instance.ShowMessage("strHelp",
+                    _MessageTiShi_S._instance.ShowMessage(WaringMessage.strHelp,
                         "（6）温度低于30℃时把橡胶导管连在二氧化硫气体发生装置与\n容量瓶之间，准备给铂锰矿加热。");
                 }
                 break;
@@ -331,7 +331,7 @@ public partial class chm_zenvano_035_S : MonoBehaviour
                 if (!isContainFenTai)
                 {
                     //显示提示信息
-                    WaringMessage._instance.ShowMessageTiShi("strTipsWaring");
+                    WaringMessage._instance.ShowMessageTiShi(WaringMessage.strTipsWaring);
                 }
                 // With 2 ml or less in the flask, spraying waits 2 s of accumulated time before it
                 // is allowed; with more it is allowed at once.
@@ -378,7 +378,7 @@ public partial class chm_zenvano_035_S : MonoBehaviour
                 {
                     if (!isContainFenTai)
                     {
-                        WaringMessage._instance.ShowMessageTiShi("strTipsWaring");
+                        WaringMessage._instance.ShowMessageTiShi(WaringMessage.strTipsWaring);
                     }
                     lastTime += Time.deltaTime;
                     labRLP.chemContainer.isCanBeSendYaoPin = true;
@@ -464,7 +464,7 @@ public partial class chm_zenvano_035_S : MonoBehaviour
     {
         if (!isContainFenTai)
         {
-            WaringMessage._instance.ShowMessageTiShi("strTipsWaring");
+            WaringMessage._instance.ShowMessageTiShi(WaringMessage.strTipsWaring);
         }
         // Spraying runs while the flask holds under 150 ml, draining it by 8.2 ml/s and passing
         // "light" from the beaker at 8 per second; at 150 ml or more it fades out quickly instead.

@@ -43,7 +43,7 @@ public class chm_zenvano_049_S : MonoBehaviour
         Lab3D.currentSceneName = "zenvano_049";
         Lab3D.currentSceneTitleName = "氨的催化氧化（黑色试剂管）";
         Lab3D.currentSceneNotesName = "chm_zenvano_049_notes";
-        Lab3D.titleNamePY = "keLiuYan";
+        Lab3D.titleNamePY = ChemCommon.keLiuYan;
         buttonCXSY.GetComponent<RectTransform>().anchoredPosition = new Vector2(-46.6f, 0f);
 
         // Objects are matched by GameObject identity, so each public field must point at the same
@@ -149,7 +149,7 @@ public class chm_zenvano_049_S : MonoBehaviour
                 showTishi = false;
                 if (i != 1)
                     continue;
-                WaringMessage._instance.ShowWarningMesssage("kayinan4ShuiCao4_0", 0, 3);
+                WaringMessage._instance.ShowWarningMesssage(ChemCommon.kayinan4ShuiCao4_0, 0, 3);
                 i = 2;
             }
         }
@@ -157,12 +157,12 @@ public class chm_zenvano_049_S : MonoBehaviour
         if (fanYing1 && fanYing2)
         {
             timer += Time.deltaTime;
-            _MessageTiShi_S._instance.ShowMessage("kp4ShuiCao5", "kp4ShuiCao3");
+            _MessageTiShi_S._instance.ShowMessage(ChemCommon.kp4ShuiCao5, ChemCommon.kp4ShuiCao3);
 
             // showTishi is the field, not the local in FanYin; nothing shown here sets it true.
             if (labShiGuanTao.linkedTos.Count <= 1 && showTishi)
             {
-                WaringMessage._instance.ShowWarningMesssage("kp4ShuiCao6", 0, 3);
+                WaringMessage._instance.ShowWarningMesssage(ChemCommon.kp4ShuiCao6, 0, 3);
             }
         }
     }
@@ -181,8 +181,8 @@ public class chm_zenvano_049_S : MonoBehaviour
     {
         labYaSuoQiPing1.chemContainer.ClearYP();
         labYaSuoQiPing2.chemContainer.ClearYP();
-        labYaSuoQiPing1.chemContainer.AddYP("hjin", 1);
-        labYaSuoQiPing2.chemContainer.AddYP("pingshi", 1);
+        labYaSuoQiPing1.chemContainer.AddYP(ChemCommon.hjin, 1);
+        labYaSuoQiPing2.chemContainer.AddYP(ChemCommon.pingshi, 1);
         ZhuShui(labShiGuan1);
         ZhuShui(labShiGuan2);
     }
@@ -226,7 +226,7 @@ public class chm_zenvano_049_S : MonoBehaviour
                 // 101325 Pa, one standard atmosphere.
                 if (!labobj.chemContainer.isMiFeng && labobj.chemContainer.fPa < 101325f)
                 {
-                    labobj.chemContainer.AddYP_By_ml("dans", 1 * Time.deltaTime);
+                    labobj.chemContainer.AddYP_By_ml(ChemCommon.dans, 1 * Time.deltaTime);
                 }
             }
             else
@@ -243,8 +243,8 @@ public class chm_zenvano_049_S : MonoBehaviour
         psBase = Lab3D.GetChildGameObjectByName(labobj.gmeObj, "doZhi_qipao").GetComponent<ParticleSystem>();
         psYans = Lab3D.GetChildGameObjectByName(labobj.gmeObj, "bainhuangqiTihe").GetComponentsInChildren<ParticleSystem>();
 
-        if (labobj.chemContainer.GetYPIndex("pingshi") != -1 && labobj.chemContainer.yp_zhiliang[labobj.chemContainer.GetYPIndex("pingshi")] > 0.00001f &&
-            labobj.chemContainer.GetYPIndex("hjin") != -1 && labobj.chemContainer.yp_zhiliang[labobj.chemContainer.GetYPIndex("hjin")] > 0.00001f)
+        if (labobj.chemContainer.GetYPIndex(ChemCommon.pingshi) != -1 && labobj.chemContainer.yp_zhiliang[labobj.chemContainer.GetYPIndex(ChemCommon.pingshi)] > 0.00001f &&
+            labobj.chemContainer.GetYPIndex(ChemCommon.hjin) != -1 && labobj.chemContainer.yp_zhiliang[labobj.chemContainer.GetYPIndex(ChemCommon.hjin)] > 0.00001f)
         {
             timer += Time.deltaTime;
             showTishi = true;
@@ -260,7 +260,7 @@ public class chm_zenvano_049_S : MonoBehaviour
                 psPq.Pause();
                 psBase.Stop();
             }
-            else if (labobj.chemContainer.GetYPIndex("NH3") != -1 && labobj.chemContainer.yp_mol[labobj.chemContainer.GetYPIndex("NH3")] > 0.0003f)
+            else if (labobj.chemContainer.GetYPIndex(ChemCommon.NH3) != -1 && labobj.chemContainer.yp_mol[labobj.chemContainer.GetYPIndex(ChemCommon.NH3)] > 0.0003f)
             {
                 foreach (ParticleSystem ps in psYans)
                 {
@@ -280,7 +280,7 @@ public class chm_zenvano_049_S : MonoBehaviour
 
                 // Two NH3 thresholds: over 0.0003 mol the smoke plays, over 0.0005 mol the
                 // expansion effect also plays.
-                if (labobj.chemContainer.GetYPIndex("NH3") != -1 && labobj.chemContainer.yp_mol[labobj.chemContainer.GetYPIndex("NH3")] > 0.0005f && !psPq.isPlaying)
+                if (labobj.chemContainer.GetYPIndex(ChemCommon.NH3) != -1 && labobj.chemContainer.yp_mol[labobj.chemContainer.GetYPIndex(ChemCommon.NH3)] > 0.0005f && !psPq.isPlaying)
                 {
                     psPq.Play();
                 }
@@ -322,7 +322,7 @@ public class chm_zenvano_049_S : MonoBehaviour
         // Fills to 0.1 below the last entry of the HVStep table, converted to moles by the
         // substance's molecular weight; for example, a last value of 10.1 gives 10.0 of mass.
         ShuiZL = labObj.labRongQi.HVStep[labObj.labRongQi.HVCount - 1, 1] - 0.1f;
-        labObj.chemContainer.AddYP("dans", ShuiZL/ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index ("dans")].fenziliang);
+        labObj.chemContainer.AddYP(ChemCommon.dans, ShuiZL/ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index (ChemCommon.dans)].fenziliang);
         LabRongQi.ToStandardAPGasDX(labObj.chemContainer);
         labObj.labRongQi.isReDrawAll = true;
     }

@@ -100,7 +100,10 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     object v = f.GetValue(c);
-                    if (v != null && map.TryGetValue(v, out object nv)) f.SetValue(c, nv);
+                    // Like the engine, the clone gets lists and arrays of its own.
+                    if (v is Array a) f.SetValue(c, a.Clone());
+                    else if (v != null && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(v.GetType(), v));
+                    else if (v != null && map.TryGetValue(v, out object nv)) f.SetValue(c, nv);
                 }
         }
 

@@ -489,6 +489,15 @@ public class UiTests : System.IDisposable
     }
 
     [Fact]
+    public void APanelMadeFromATemplateHasAListOfItsOwn()
+    {
+        _PanelLoadFile template = new GameObject("PanelLoadFile", typeof(RectTransform)).AddComponent<_PanelLoadFile>();
+        template.filesName = new List<string> { "氧气.chs" };
+        Object.Instantiate(template).filesName.Add("二氧化碳.chs");
+        Assert.Single(template.filesName);
+    }
+
+    [Fact]
     public void ConcentrationDialogFillsTheBottleAndRefusesAnEmptyOrOutOfRangeValue()
     {
         List<ChemYP> keep = new List<ChemYP>(ChemCommon.all_yp);
