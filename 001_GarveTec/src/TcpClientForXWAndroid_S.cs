@@ -84,7 +84,6 @@ public class TcpClientForXWAndroid_S : MonoBehaviour
             if (recvStr.Contains("LNZY5328"))
             {
                 iState = 3;
-                Lab3D.isUnlocked = true;
 
                 string strInterval0 = recvStr.Substring(recvStr.LastIndexOf(",") + 1, recvStr.Length - recvStr.LastIndexOf(",") - 1);
                 float fInterval = 0.0f;
@@ -101,6 +100,7 @@ public class TcpClientForXWAndroid_S : MonoBehaviour
                         if (recvStr.Contains("LTHLDK0091"))
                         {
                             isModuleOpened = true;
+                            Lab3D.isUnlocked = true;
                             Lab3D.isNetPassed = true;
                             Lab3D.strDebug = string.Empty;
                         }
@@ -149,7 +149,6 @@ public class TcpClientForXWAndroid_S : MonoBehaviour
         if (connectThread != null)
         {
             connectThread.Interrupt();
-            connectThread.Abort();
         }
         // 最后关闭服务器
 

@@ -121,7 +121,6 @@ public class TcpClient_S : MonoBehaviour
             if (recvStr.Contains("0dfs"))
             {
                 iState = 3;
-                Lab3D.isUnlocked = true;
                 string strRecv = recvStr.Substring(recvStr.LastIndexOf("0dfs") + 4, recvStr.Length - recvStr.LastIndexOf("0dfs") - 4);
                 float fValue = 0f;
                 string strTime = DateTime.Now.ToString("HH-mm-ss");
@@ -137,6 +136,7 @@ public class TcpClient_S : MonoBehaviour
                 else if (Mathf.Abs(fValue - Mathf.Sin(fTime / 38f * fSource)) < 1e-05)
                 {
                     isModuleOpened = true;
+                    Lab3D.isUnlocked = true;
                 }
                 else if (fValue == -10002f)
                 {
@@ -169,7 +169,6 @@ public class TcpClient_S : MonoBehaviour
         if (connectThread != null)
         {
             connectThread.Interrupt();
-            connectThread.Abort();
         }
         if (clientSocket != null)
         {

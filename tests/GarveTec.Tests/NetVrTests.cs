@@ -192,12 +192,14 @@ public class NetVrTests
             panel.InputFieldIP.text = "127.0.0.1";
             panel.InputFieldPort.text = server.Port.ToString();
             panel.OnButtonOKClick();
-            FramesUntil(host, () => Lab3D.strDebug == "模块已关闭");
+            bool unlockedSeen = false;
+            FramesUntil(host, () => { unlockedSeen |= Lab3D.isUnlocked; return Lab3D.strDebug == "模块已关闭"; });
 
             // The greeting is logged, the "module closed" answer keeps the lab locked.
             Assert.Contains(LicenceServer.RefusingListener.Greeting, lines);
             Assert.True(client.bSocketConnected);
             Assert.Equal(3, client.iState);
+            Assert.False(unlockedSeen);
             Assert.False(Lab3D.isUnlocked);
             Assert.Equal(new[] { "127.0.0.1", server.Port.ToString() },
                 System.IO.File.ReadAllLines(System.IO.Path.Combine(config, "ChmChu_IP_Port.txt")));
@@ -207,6 +209,45 @@ public class NetVrTests
             server.Dispose();
             FramesUntil(host, () => lines.Any(l => l.Contains("SocketException")));
             Assert.False(Lab3D.isUnlocked);
+        }
+    }
+
+    [Fact]
+    public void LeavingTheLabClosesTheConnectionAndLoadsTheMenu()
+    {
+        Lab3D.currentSceneNotesName = "Notes/Leave";
+        var lines = Gather();
+        using (var host = new TestHost())
+        using (var server = new LicenceServer.RefusingListener(0))
+        {
+            TcpClient_S client = TestHost.Spawn<TcpClient_S>("PanNetTmpData");
+            client.strIP = "127.0.0.1";
+            client.strPort = server.Port.ToString();
+            client.InitSocket();
+            FramesUntil(host, () => Lab3D.strDebug == "模块已关闭");
+
+            // The 3D blackboard with the aim tab already shown; its back tab on the Default layer
+            // leaves the lab.
+            _PlaneBlackboard_S board = TestHost.Spawn<_PlaneBlackboard_S>();
+            board.strCurrent = "SYMD";
+            foreach (string tab in new[] { "gmeSYMD", "gmeSYYL", "gmeSYQC", "gmeSYBZ", "gmeSYJL", "gmeBack" })
+                typeof(_PlaneBlackboard_S).GetField(tab).SetValue(board, new GameObject(tab, typeof(MeshRenderer)) { layer = LayerMask.NameToLayer("UI") });
+            board.gme3DTextNameOfShiYan = new GameObject("Title", typeof(TextMesh));
+            board.gmeTextNote = new GameObject("TextNote", typeof(RectTransform), typeof(Text));
+            board.gmeRawImageMask = new GameObject("Mask", typeof(RectTransform));
+            board.gmeScrollBar = new GameObject("Scrollbar", typeof(RectTransform), typeof(Scrollbar));
+            host.Frames(1);
+            board.gmeSYMD.layer = LayerMask.NameToLayer("UI");
+            board.gmeBack.layer = LayerMask.NameToLayer("Default");
+            Lab3D.mouseState = 1;
+            host.Frames(2);
+
+            Assert.Equal("SceneMenu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            // The socket is closed, so the blocked receive fails and the client's thread ends.
+            Assert.Equal(0, client.iState);
+            FramesUntil(host, () => lines.Any(l => l.Contains("SocketException") && l.Contains("TcpClient_S.SocketReceive")));
+            Lab3D.mouseState = 0;
+            Lab3D.currentSceneNotesName = string.Empty;
         }
     }
 
