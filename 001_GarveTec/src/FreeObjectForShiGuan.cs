@@ -30,8 +30,8 @@ public class FreeObjectForShiGuan : MonoBehaviour
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "RQDeng1-250DMYPSQiPaoTypeA");
         gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "RQDeng1-250DMYSolidMesh");
         gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "RQDeng1-250DMYPSQiPaoTypeA");
-        // Looks up children MYSolidKeli0 through MYSolidKeli9, one per slot of gmeSolidMeshKeLi,
-        // so that array must hold at least ten entries before this loop runs.
+        // Looks up children MYSolidKeli0 through MYSolidKeli9, one per slot of gmeSolidMeshKeLi.
+        gmeSolidMeshKeLi = new GameObject[10];
         int num = 0;
         while (num < 10)
         {

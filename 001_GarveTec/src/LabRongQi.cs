@@ -47,9 +47,9 @@ public partial class LabRongQi : MonoBehaviour
     //for DrawSolid
     public bool isNeedInitSolid;//for demoActivity007, is true for drawasolidMesh, shenkouchi;
     public float SQXb2;//本参数用来判断烧杯中的粉末相当于在 烧瓶中高度，使得各化学物质均有自己的mesh，若SQXb2过大则使用侧视图。
-    Mesh initSolidMeshFM;
+    Mesh initSolidMeshFM = new Mesh();
     public int randomIndexFM;//these are used in DrawNSymbol
-    Mesh[] initSolidMeshKL = new Mesh[10];
+    Mesh[] initSolidMeshKL = { new Mesh(), new Mesh(), new Mesh(), new Mesh(), new Mesh(), new Mesh(), new Mesh(), new Mesh(), new Mesh(), new Mesh() };
     public int[] randomIndexKL = new int[10];
 
     float solidFMTiJi;

@@ -86,10 +86,9 @@ public partial class ShiGuang_Link : MonoBehaviour
         initmlScale = fml / 98.125f;
         gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29816));
         gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29838));
+        gmeSolidMeshKeLi = new GameObject[10];
         for (int i = 0; i < 10; i++)
         {
-            // gmeSolidMeshKeLi must already hold at least ten slots before Awake runs; indexing it
-            // otherwise throws here.
             gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29870) + i);
         }
 

@@ -59,6 +59,7 @@ public partial class _Bottle_S : MonoBehaviour {
         initMeshScale = 1f;
         gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "");
         gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "SolidMeshFenMo");
+        gmeSolidMeshKeLi = new GameObject[10];
         for (int index = 0; index < 10; index++)
         {
             gmeSolidMeshKeLi[index] = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "SolidMeshKeLi" + index);

@@ -54,8 +54,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
         gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, Str(29798));
         gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, Str(29816));
         gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, Str(29838));
-        // Fills ten slots, so gmeSolidMeshKeLi must already hold an array of at least ten before
-        // Awake runs, or this throws.
+        gmeSolidMeshKeLi = new GameObject[10];
         for (int index = 0; index < 10; index++)
         {
             gmeSolidMeshKeLi[index] = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, Str(29870) + index);

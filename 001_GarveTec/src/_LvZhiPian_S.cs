@@ -43,6 +43,7 @@ public class _LvZhiPian_S : MonoBehaviour
         gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "GasMesh");
         gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "SolidMesh");
         gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gameObject, "SolidMeshFenMo");
+        gmeSolidMeshKeLi = new GameObject[10];
         for (i = 0; i < 10; i++)
         {
             gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gameObject, "SolidMeshKeLi" + i);

@@ -53,12 +53,7 @@ public class _ShaoBei_S : MonoBehaviour {
 
 		// Each variant is renamed with a suffix from the shared counter. This gives every instance
 		// a distinct name, which later lookups depend on.
-		if (gmeObjMain.name.StartsWith ("Lab3D_ShaoBei_S")) 
-		{
-			mlType = "800";
-			gmeObjMain.name = "Lab3D_ShaoBei_S_" + (Lab3D.ObjNameNO++);
-		} 
-		else if (gmeObjMain.name.StartsWith ("Lab3D_ShaoBei_S_500")) 
+		if (gmeObjMain.name.StartsWith ("Lab3D_ShaoBei_S_500")) 
 		{
 			mlType = "500";
 			gmeObjMain.name = "Lab3D_ShaoBei_S_500_" + (Lab3D.ObjNameNO++);
@@ -78,6 +73,11 @@ public class _ShaoBei_S : MonoBehaviour {
 			mlType = "2000";
 			gmeObjMain.name = "Lab3D_ShaoBei_S_2000_" + (Lab3D.ObjNameNO++);
 		}
+		else if (gmeObjMain.name.StartsWith ("Lab3D_ShaoBei_S")) 
+		{
+			mlType = "800";
+			gmeObjMain.name = "Lab3D_ShaoBei_S_" + (Lab3D.ObjNameNO++);
+		} 
 
 		// Scale factors relative to the reference body widths. A body with x scale 0.3 gives
 		// initMeshScale 1; at 0.513 it gives initMeshScale 1.71 and initOtherScale 1. Every mesh

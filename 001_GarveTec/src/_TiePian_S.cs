@@ -417,6 +417,7 @@ public partial class _TiePian_S : MonoBehaviour
 
     public void UpdateLinkByPropertys()
     {
+        labObj.linkByPropertys[0].position = gmeObjMain.transform.position;
     }
 
     public void UpdateLinkToPropertys()

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static TestHost;
@@ -167,6 +169,59 @@ public class ApparatusSToZTests
         go.AddComponent<MeshFilter>();
         go.AddComponent<MeshRenderer>();
         return go;
+    }
+
+    /// <summary>
+    /// An apparatus as its prefab holds it: a rigidbody, its parts (particle systems for names
+    /// starting "PS", meshes otherwise), ten granule meshes and a steam system, woken where placed.
+    /// </summary>
+    static T Prefab<T>(string name, Vector3 at, Action<T, ParticleSystem> steam, string keLi, params string[] parts) where T : MonoBehaviour
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        go.transform.position = at;
+        go.AddComponent<Rigidbody>();
+        foreach (string part in parts.Concat(Enumerable.Range(0, 10).Select(i => keLi + i)))
+        {
+            if (part.StartsWith("PS")) Child(go, part).AddComponent<ParticleSystem>();
+            else Mesh(Child(go, part));
+        }
+        T behaviour = go.AddComponent<T>();
+        if (steam != null) steam(behaviour, Child(go, "Steam").AddComponent<ParticleSystem>());
+        go.SetActive(true);
+        return behaviour;
+    }
+
+    [Fact]
+    public void VesselPartsExistBeakerSizesAreToldApartAndThePlateTakesWhatLandsOnIt()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            Resources.Provide("71328", Mesh(new GameObject("LiuShui")));   // the pouring stream the vessels take
+            string[] parts = { "Body", "PSQiPaoTypeA", "PSQiPaoTypeB", "PSFennerelDianTypeA", "PSFennerelDianTypeB", "LiquidMesh", "GasMesh", "SolidMesh", "SolidMeshFenMo" };
+            GameObject paper = Prefab<_LvZhiPian_S>("LvZhiPian", new Vector3(-0.5f, 0f, 0f), null, "SolidMeshKeLi", parts.Concat(new[] { "MainBody", "WQBody" }).ToArray()).gameObject;
+            _ShaoBei_S beaker = Prefab<_ShaoBei_S>("Lab3D_ShaoBei_S_500", new Vector3(-0.2f, 0f, 0f), (b, s) => b.psParticleSteam = s, "mesh_Solid_KeLi",
+                "body", "PS_QiPao_TypeA", "PS_QiPao_TypeB", "PS_FennerelDian_TypeA", "PS_FennerelDian_TypeB", "mesh_Liquid", "mesh_Gas", "mesh_Solid_FenMo", "Screen2DCenter", "pointText");
+            _TiePian_S plate = Prefab<_TiePian_S>("TiePian", new Vector3(0.7f, 0f, 0f), (b, s) => b.psParticleSteam = s, "SolidMeshKeLi", parts);
+            host.Frames(1);
+            // The filter paper's granule array exists before Awake fills it, so it registers.
+            Assert.NotNull(Lab3D.FindLabObjectByGameObject(paper));
+            LabObjectChem cup = (LabObjectChem)Lab3D.FindLabObjectByGameObject(beaker.gameObject);
+            Assert.Equal("Lab3D_ShaoBei_S_500", cup.prefabName);
+
+            // A new powder in the beaker is drawn.
+            cup.chemContainer.AddYP(new ChemYP { symbol = "CuO", wutai = S(24120), i_wutai = ChemCommon.WUTAI_GUTI, fenziliang = 80f, midu = 6f }, 0.01f);
+            LabRongQi.UpdateChemContainer(cup.chemContainer);
+            host.Frames(1);
+            Assert.NotEmpty(Lab3D.GetChildGameObjectStartsWith(beaker.gameObject, "mesh_Solid_FenMo").GetComponent<MeshFilter>().mesh.vertices);
+
+            // A stopper dropped on the plate, far from the desk's centre, links to it.
+            LabObject stopper = Linker("Stopper", "position", plate.transform.position + new Vector3(0.01f, 0.005f, 0f));
+            Lab3D.UpdateLinkTos(stopper);
+            Assert.Equal(Lab3D.FindLabObjectByGameObject(plate.gameObject).guid, Assert.Single(stopper.linkedTos).guid);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+        }
     }
 
     /// <summary>A 6 ml test tube as its prefab holds it: body, bubble and precipitate systems, meshes.</summary>
