@@ -87,6 +87,9 @@ public partial class CameraMain_S : MonoBehaviour
 
 	public GameObject hitObjByMouse;
 
+	// The layer the picked object had, given back when the next press picks another.
+	private int hitObjLayer;
+
 	private GameObject gmeCameraMain;
 
 	private GameObject gmeCameraMainRight;
@@ -234,9 +237,9 @@ public partial class CameraMain_S : MonoBehaviour
 
 	private int initAntiAliasing_WEBGL;
 
-	private float updateInterval;
+	private float updateInterval = 1f;
 
-	private float updateCount_Frame;
+	private float updateCount_Frame = 5f;
 
 	private double lastInterval;
 
@@ -244,7 +247,7 @@ public partial class CameraMain_S : MonoBehaviour
 
 	private float fps;
 
-	private List<float> list_fps;
+	private List<float> list_fps = new List<float>();
 
 	private bool isCheck_Frame;
 

@@ -27,16 +27,9 @@ public class PanelButtonDelete_S : MonoBehaviour
         {
             Lab3D.DeleteLabObject(Lab3D.lastSelectedGmeObjName);
         }
-        // Hides the menu matching this button's parent, otherwise the other one; GameObject.Find
-        // only sees active objects and returns null otherwise.
-        if (gameObject.transform.parent.name == "UNREADABLE_16352")
-        {
-            GameObject.Find("UNREADABLE_16352").SetActive(false);
-        }
-        else
-        {
-            GameObject.Find("UNREADABLE_16382").SetActive(false);
-        }
+        // Hides the item menu (the one PanelButtonSetting_S hides too); GameObject.Find only sees
+        // active objects and returns null otherwise.
+        GameObject.Find(Lab3D.OBJ_ITEM_UI_CONTROL).SetActive(false);
         if (labObject != null)
         {
             labObject.labMenu.isShowing = false;

@@ -30,6 +30,7 @@ namespace UnityEngine
         public static bool GetKeyDown(string name) { return false; }
         public static bool GetMouseButton(int button) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }
+        public static bool GetMouseButtonUp(int button) { return false; }
         public static bool GetButtonDown(string buttonName) { return false; }
         public static float GetAxis(string axisName) { return 0f; }
     }

@@ -198,7 +198,7 @@ public class ExperimentsChuTests
                 ChemCommon.all_fcs.Add(new ChemFCS { name = f });
             new GameObject("238", typeof(Camera));
             var tip = new GameObject("TiShi", typeof(_MessageTiShi_S)).GetComponent<_MessageTiShi_S>();
-            tip.title = new GameObject("title", typeof(Text)).GetComponent<Text>();
+            tip.buZhou = new GameObject("buZhou", typeof(Text)).GetComponent<Text>();
             tip.message = new GameObject("message", typeof(Text)).GetComponent<Text>();
 
             var sceneGo = new GameObject("chm_chu_087");

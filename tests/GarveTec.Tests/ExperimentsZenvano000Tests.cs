@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static TestHost;
 
@@ -52,6 +54,57 @@ public class ExperimentsZenvano000Tests
         scene.gmeWenDuJi = thermometer.gmeObj;
         scene.buttonCXSY = new GameObject("buttonCXSY", typeof(RectTransform));
         return (scene, tube, thermometer, camera);
+    }
+
+    [Fact]
+    public void Scene015ShowsItsHydrogenTipOnceWhenTheDishHoldsHydrogen()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init1();
+            // The chemicals (keys 45688, 29556, 92652: hydrogen) and the reactions 113054, 110376 of the scene.
+            List<ChemYP> yps = new List<ChemYP>();
+            foreach (int key in new[] { 45688, 29556, 92652 }) yps.Add(new ChemYP { symbol = S(key), fenziliang = 2f, midu = 1f, wutai = "l" });
+            List<ChemFCS> fcs = new List<ChemFCS> { new ChemFCS { name = S(113054) }, new ChemFCS { name = S(110376) } };
+            ChemCommon.all_yp.AddRange(yps);
+            ChemCommon.all_fcs.AddRange(fcs);
+            try
+            {
+                new GameObject(S(238), typeof(Camera));
+                _MessageTiShi_S tip = new GameObject("MessageTiShi", typeof(_MessageTiShi_S)).GetComponent<_MessageTiShi_S>();
+                tip.buZhou = new GameObject("buZhou", typeof(Text)).GetComponent<Text>();
+                chm_zenvano_015_S scene = TestHost.Spawn<chm_zenvano_015_S>();
+                LabObjectChem tube = Container("ShiGuan");
+                tube.intDates.Add(0);
+                Child(tube.gmeObj, S(810)).AddComponent<CanBeFired_S>();
+                scene.gmeShiGuan = tube.gmeObj;
+                LabObjectChem dish = Container(S(82814));
+                Child(dish.gmeObj, S(113112)).AddComponent<ParticleSystem>();
+                scene.ps_FireH2 = new GameObject("FireH2").AddComponent<ParticleSystem>();
+                scene.gmeMuTiao = Child(new GameObject("MuTiao"), "Tip");
+                scene.buttonCXSY = new GameObject("buttonCXSY", typeof(RectTransform));
+                // The lamp, unlit: its own behaviour does not run here, its flare is off.
+                GameObject flare = new GameObject("Flare");
+                flare.SetActive(false);
+                scene.gmeJiuJingDeng = new GameObject("JiuJingDeng");
+                scene.gmeJiuJingDeng.SetActive(false);
+                scene.gmeJiuJingDeng.AddComponent<_JiuJingDeng_S>().gmeFlare_JJD = flare;
+                host.Frames(1);
+
+                // Hydrogen in the dish: the tip of that step, once; closed, it stays closed.
+                dish.chemContainer.AddYP(S(92652), 0.01f);
+                host.Frames(1);
+                Assert.Equal(S(107308), tip.buZhou.text);
+                tip.gameObject.SetActive(false);
+                host.Frames(2);
+                Assert.False(tip.gameObject.activeSelf);
+            }
+            finally
+            {
+                ChemCommon.all_yp.RemoveAll(yps.Contains);
+                ChemCommon.all_fcs.RemoveAll(fcs.Contains);
+            }
+        }
     }
 
     [Fact]

@@ -19,7 +19,7 @@ public class ExperimentsZenvano100Tests
                 new GameObject("Main Camera", typeof(Camera));
                 GameObject tip = new GameObject("MessageTiShi", typeof(_MessageTiShi_S));
                 Text title = new GameObject("title", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
-                tip.GetComponent<_MessageTiShi_S>().title = title;
+                tip.GetComponent<_MessageTiShi_S>().buZhou = title;
                 LabObjectChem beaker = new LabObjectChem { gmeObj = new GameObject("ShaoBei"), name = "ShaoBei" };
                 Lab3D.labObjs.Add(beaker);
                 chm_zenvano_122_S scene = TestHost.Spawn<chm_zenvano_122_S>();

@@ -60,6 +60,16 @@ public class UiTests : System.IDisposable
         }
     }
 
+    /// <summary>The editor camera as its scene holds it: tagged main, above the desk, looking down at it.</summary>
+    static CameraMain_S MainCamera()
+    {
+        GameObject main = new GameObject("Main Camera", typeof(Camera));
+        main.tag = "MainCamera";
+        main.transform.position = new Vector3(0.2f, 1f, -1f);
+        main.transform.LookAt(new Vector3(0.2f, 0f, 0f));
+        return main.AddComponent<CameraMain_S>();
+    }
+
     static _PanelCurveObject_S CurvePanel()
     {
         _PanelCurveObject_S panel = new GameObject("PanelCurveObject", typeof(RectTransform), typeof(Image)).AddComponent<_PanelCurveObject_S>();
@@ -103,6 +113,55 @@ public class UiTests : System.IDisposable
     }
 
     [Fact]
+    public void PopMenuFollowsTheSelectedObjectAndItsDeleteButtonRemovesItAndClosesTheMenu()
+    {
+        Prefab("PanelButtonDelete", "ButtonDelete", typeof(RectTransform), typeof(PanelButtonDelete_S));
+        CameraMain_S cameraMain = MainCamera();
+        cameraMain.gmePanelPopMenu = new GameObject(Lab3D.OBJ_ITEM_UI_CONTROL, typeof(RectTransform), typeof(_PanelPopMenu_S));
+        LabMenu labMenu = new LabMenu { iCount = 1, strMenu = new[] { "PanelButtonDelete" }, iMenuState = new[] { 1 } };
+        LabObject beaker = new LabObject { name = "ShaoBei0", gmeObj = new GameObject("ShaoBei0"), labMenu = labMenu, isMenuEnable = true };
+        Lab3D.labObjs.Add(beaker);
+        // Picked and released: the object is selected and on the layer whose menu is shown.
+        Lab3D.lastSelectedGmeObjName = "ShaoBei0";
+        Lab3D.isMouseSelected = true;
+        beaker.gmeObj.layer = LayerMask.NameToLayer("PopMenuLayer");
+        host.Frames(1);
+
+        // The menu opens beside the mouse with its entry, then keeps its place by the object as it moves.
+        Transform menu = cameraMain.gmePanelPopMenu.transform;
+        Assert.True(menu.gameObject.activeSelf);
+        Assert.Equal(Input.mousePosition + new Vector3(15f, 0f, 0f), menu.position);
+        Camera camera = cameraMain.GetComponent<Camera>();
+        Vector3 before = camera.WorldToScreenPoint(beaker.gmeObj.transform.position);
+        beaker.gmeObj.transform.position += new Vector3(0.1f, 0f, 0.05f);
+        host.Frames(1);
+        Vector3 moved = camera.WorldToScreenPoint(beaker.gmeObj.transform.position) - before;
+        Assert.True(moved.magnitude > 10f);
+        Assert.True(Vector3.Distance(Input.mousePosition + new Vector3(15f, 0f, 0f) + moved, menu.position) < 1e-3f);
+
+        // Its delete entry removes the object and closes the menu.
+        menu.GetChild(0).GetComponent<PanelButtonDelete_S>().OnButtonDeleteDown();
+        host.Frames(1);
+        Assert.Empty(Lab3D.labObjs);
+        Assert.False(menu.gameObject.activeSelf);
+        Assert.False(Lab3D.isMouseSelected);
+        Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+    }
+
+    [Fact]
+    public void InitButtonPutsTheCameraBackToItsFirstView()
+    {
+        CameraMain_S cameraMain = MainCamera();
+        Lab3D.labScene.initCameraPosition1 = new Vector3(0f, 0.5f, -0.8f);
+        Lab3D.labScene.initfieldOfView1 = 45f;
+        cameraMain.OnCameraInit();
+        host.Frames(1);
+        Assert.Equal(new Vector3(0f, 0.5f, -0.8f), cameraMain.transform.position);
+        Assert.Equal(45f, cameraMain.GetComponent<Camera>().fieldOfView);
+        Assert.False(Lab3D.isCameraInit);
+    }
+
+    [Fact]
     public void FirstMenuBuildsOneItemPerEntryAndScrollsOnlyLongNames()
     {
         GameObject item = new GameObject("Item", typeof(RectTransform), typeof(ScrollRect));
@@ -135,12 +194,15 @@ public class UiTests : System.IDisposable
     }
 
     [Fact]
-    public void ApparatusBoxLaysOutItsTabAndAPressStartsPlacingTheApparatus()
+    public void ApparatusBoxLaysOutItsTabAndAPlacingStartedThereCreatesTheApparatusOnTheDesk()
     {
+        // The item's prefab; its own Awake registered it, which a shipped prefab has not done.
+        Prefab("LabObjPrefabs/LvZhi", "LvZhi", typeof(LvZhi_SY));
+        Lab3D.labObjs.Clear();
         GameObject btnPrefab = Prefab("QJXBtns/Btn-ShaoBei", "Btn-ShaoBei", typeof(RectTransform));
         btnPrefab.GetComponent<RectTransform>().sizeDelta = new Vector2(60f, 60f);
         Child(btnPrefab, "_ImageBG", typeof(RectTransform), typeof(Image));
-        Lab3D.labQJX.buttons.Add(new LabQJX.QJXButton { prefabBtnName = "QJXBtns/Btn-ShaoBei", subPanelQJX = "化学燃气", Count0 = 1, type = 1 });
+        Lab3D.labQJX.buttons.Add(new LabQJX.QJXButton { prefabBtnName = "QJXBtns/Btn-ShaoBei", gmeObjPrefabName = "LabObjPrefabs/LvZhi", subPanelQJX = "化学燃气", Count0 = 2, type = 1 });
         Lab3D.labQJX.buttons.Add(new LabQJX.QJXButton { prefabBtnName = "QJXBtns/Btn-ShaoBei", subPanelQJX = "药品", Count0 = 1, type = 1 });
 
         GameObject canvasMain = new GameObject("Canvas_Main", typeof(RectTransform), typeof(Canvas));
@@ -168,8 +230,9 @@ public class UiTests : System.IDisposable
         // Pressing the item under the cursor hands it to the camera, which starts placing it: the
         // item is marked as being created and leaves the box for the main canvas, to follow the
         // cursor onto the desk.
-        CameraMain_S cameraMain = new GameObject("Main Camera", typeof(Camera)).AddComponent<CameraMain_S>();
+        CameraMain_S cameraMain = MainCamera();
         cameraMain.gme_CanvasMain = canvasMain;
+        cameraMain.gmePanelQiJianXiang = box;
         button.transform.position = Input.mousePosition;
         panel.OnPanelQJXButtonsMouseDown();
         LabQJX.QJXButton placing = Lab3D.labQJX.buttons[0];
@@ -177,6 +240,16 @@ public class UiTests : System.IDisposable
         Assert.False(Lab3D.labQJX.buttons[1].isCreating);
         Assert.Same(canvasMain.transform, button.transform.parent);
         Assert.True(Lab3D.isMouseCtrlButton);
+
+        // Released (no button is held here), the apparatus is created where the mouse ray meets
+        // the desk, one fewer is left, and the button goes back to its place in the box.
+        host.Frames(1);
+        LabObject placed = Assert.Single(Lab3D.labObjs);
+        Assert.True(Vector3.Distance(new Vector3(0.2f, 0f, 0f), placed.gmeObj.transform.position) < 1e-4f);
+        Assert.Equal(1, placing.Count);
+        Assert.False(placing.isCreating);
+        Assert.Same(strip.transform, button.transform.parent);
+        Assert.Equal(new Vector2(-150f, 53f), button.GetComponent<RectTransform>().anchoredPosition);
     }
 
     [Fact]
