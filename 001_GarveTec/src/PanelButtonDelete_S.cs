@@ -27,9 +27,16 @@ public class PanelButtonDelete_S : MonoBehaviour
         {
             Lab3D.DeleteLabObject(Lab3D.lastSelectedGmeObjName);
         }
-        // Hides the item menu (the one PanelButtonSetting_S hides too); GameObject.Find only sees
+        // Hides the item menu, the one PanelButtonSetting_S hides; GameObject.Find only sees
         // active objects and returns null otherwise.
-        GameObject.Find(Lab3D.OBJ_ITEM_UI_CONTROL).SetActive(false);
+        if (gameObject.transform.parent.name == Lab3D.OBJ_ITEM_UI_CONTROL)
+        {
+            GameObject.Find(Lab3D.OBJ_ITEM_UI_CONTROL).SetActive(false);
+        }
+        else
+        {
+            GameObject.Find(Lab3D.OBJ_ITEM_UI_CONTROL).SetActive(false);
+        }
         if (labObject != null)
         {
             labObject.labMenu.isShowing = false;
