@@ -1,7 +1,9 @@
-// Stand-in for the engine's asset loading: the program's assets are not shipped, so Resources.Load
-// finds only what a host has provided; JsonUtility serialises the public and [SerializeField] fields through Newtonsoft.Json.
+// Stand-in for the engine's asset loading: of the program's assets only the text tables written for
+// the stand-ins are shipped (stubs/Resources, copied beside this assembly), so Resources.Load finds
+// those as text assets and otherwise only what a host has provided; JsonUtility serialises the public and [SerializeField] fields through Newtonsoft.Json.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json;
@@ -34,11 +36,11 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> provided = new Dictionary<string, Object>();
 
         /// <summary>
-        /// The program's assets are not shipped. A host that makes one (a test building a prefab or
-        /// a notes text) hands it over here under its Resources path, and Load then answers with it
-        /// as the engine answers with a shipped asset. A GameObject handed over leaves the scene, as
-        /// a prefab is not in it: Find does not see it, its behaviours do not run, and a scene load
-        /// keeps it.
+        /// The program's assets are not shipped, only the stand-ins' text tables. A host that makes
+        /// one (a test building a prefab or a notes text) hands it over here under its Resources
+        /// path, and Load then answers with it as the engine answers with a shipped asset; null
+        /// takes it back. A GameObject handed over leaves the scene, as a prefab is not in it: Find
+        /// does not see it, its behaviours do not run, and a scene load keeps it.
         /// </summary>
         public static void Provide(string path, Object asset)
         {
@@ -49,7 +51,11 @@ namespace UnityEngine
 
         static Object Provided(string path, Type type)
         {
-            return path != null && provided.TryGetValue(path, out Object asset) && type.IsInstanceOfType(asset) ? asset : null;
+            if (path == null) return null;
+            if (provided.TryGetValue(path, out Object asset) && asset != null) return type.IsInstanceOfType(asset) ? asset : null;
+            // A shipped text table, as the engine answers from a project's Resources folder.
+            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+            return type.IsAssignableFrom(typeof(TextAsset)) && File.Exists(file) ? new TextAsset(File.ReadAllText(file)) : null;
         }
     }
 

@@ -1,28 +1,25 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
 /// The chemistry kernel as the lab runs it: the chemical and reaction tables are read by
-/// ChemCommon.Init from the program's assets (here provided to the engine stand-in as small tables
-/// in the assets' own format), a container is made by its apparatus behaviour, chemicals are added
-/// as the add-chemical panel adds them, and RunChemLab_S steps the kernel while the lab plays.
+/// ChemCommon.Init from the program's assets (the tables shipped for the engine stand-in in
+/// stubs/Resources; a test that needs other reactions hands its own reaction table in), a container
+/// is made by its apparatus behaviour, chemicals are added as the add-chemical panel adds them, and
+/// RunChemLab_S steps the kernel while the lab plays.
 /// </summary>
 public class ChemTests
 {
-    // Field separator, record marker and end marker of the table text, and the state names the
-    // kernel compares with, all as the hidden-strings stand-in gives them (the key as text).
+    // Field separator, record marker and end marker of the table text, and the state name the
+    // kernel compares with, as the hidden-strings stand-in gives them (the key as text); the
+    // symbols are those of the shipped chemicals table.
     const string Sep = "27274", Rec = "61408", End = "61428";
-    const string Water = "29556", Aq = "23890", Solid = "24120", Gas = "23874";
-    const int GUTI = 1, YETI = 2, QITI = 3;
-
-    static string Chemic(string symbol, float mr, string wutai, int iWutai, int r, int g, int b, float midu)
-    {
-        return string.Join(Sep, Rec, symbol, symbol, "1", "test", mr.ToString(), "0", wutai, "", "", "",
-            "0", "0", iWutai.ToString(), r.ToString(), g.ToString(), b.ToString(), "255",
-            midu.ToString(), "0", "100", "", "0");
-    }
+    const string Water = "29556", Aq = "23890";
+    const string AgNO3 = "AgNO3_(aq)", NaCl = "NaCl_(aq)", AgCl = "AgCl_(s)", CuO = "CuO_(s)", H2SO4 = "H2SO4_(aq)", CuSO4 = "CuSO4_(aq)";
+    const string Na = "Na_(s)", H2O = "H2O_(l)", H2 = "H2_(g)";
 
     static string Reaction(string name, string condition, float speed, string balanceType,
         (string symbol, int n)[] reactants, (string symbol, int n)[] products, string reactionType = "#test")
@@ -36,30 +33,19 @@ public class ChemTests
     }
 
     static readonly string SilverChloride = Reaction("silver chloride", "", 100f, "#dxjun",
-        new[] { ("AgNO3(aq)", 1), ("NaCl(aq)", 1) }, new[] { ("AgCl(s)", 1), ("NaNO3(aq)", 1) });
-    static readonly string HotCopper = Reaction("copper in hot acid", "加热", 100f, "#dxjun",
-        new[] { ("Cu(s)", 1), ("H2SO4(aq)", 2) }, new[] { ("CuSO4(aq)", 1), ("SO2(g)", 1) });
+        new[] { (AgNO3, 1), (NaCl, 1) }, new[] { (AgCl, 1), ("NaNO3_(aq)", 1) });
+    static readonly string HotCopperOxide = Reaction("copper oxide in hot acid", "加热", 100f, "#dxjun",
+        new[] { (CuO, 1), (H2SO4, 1) }, new[] { (CuSO4, 1), ("H2O_(l)", 1) });
 
-    /// <summary>Loads the test chemicals and the given reactions, as ChemCommon.Init does.</summary>
+    /// <summary>Loads the shipped chemicals and the given reactions, as ChemCommon.Init does, then
+    /// takes the reaction table back so that later tests read the shipped one.</summary>
     static void LoadTables(params string[] reactions)
     {
-        string air = string.Join(Sep, new[] { "62294", "36002", "54832", "71504", "62310" }
-            .Select(s => Chemic(s, 29f, Gas, QITI, 255, 255, 255, 0.0013f)));
-        Resources.Provide("61482", new TextAsset(string.Join(Sep, "head",
-            Chemic(Water, 18f, Aq, YETI, 255, 255, 255, 1f),
-            Chemic("AgNO3(aq)", 170f, Aq, YETI, 255, 255, 255, 1f),
-            Chemic("NaCl(aq)", 58.5f, Aq, YETI, 255, 255, 255, 1f),
-            Chemic("AgCl(s)", 143.5f, Solid, GUTI, 250, 250, 250, 5.56f),
-            Chemic("NaNO3(aq)", 85f, Aq, YETI, 255, 255, 255, 1f),
-            Chemic("Cu(s)", 63.5f, Solid, GUTI, 184, 115, 51, 8.96f),
-            Chemic("H2SO4(aq)", 98f, Aq, YETI, 255, 255, 255, 1.84f),
-            Chemic("CuSO4(aq)", 160f, Aq, YETI, 0, 90, 255, 1f),
-            Chemic("SO2(g)", 64f, Gas, QITI, 255, 255, 255, 0.0029f),
-            air)));
         Resources.Provide("61566", new TextAsset(string.Join(Sep, new[] { "head" }.Concat(reactions).Concat(new[] { End }))));
         // What RunChemLab_S.Awake does (the job test lets the runner do it).
         ChemCommon.Init();
         H2O_Pa_T.Init();
+        Resources.Provide("61566", null);
     }
 
     /// <summary>Adds moles and refreshes the container, as the add-chemical panel does.</summary>
@@ -91,11 +77,10 @@ public class ChemTests
     }
 
     [Fact]
-    public void ChemicalsInABeakerPrecipitateThenReactHotGivingGasAndColour()
+    public void ChemicalsInABeakerPrecipitateThenReactHotGivingColour()
     {
         using (var host = new TestHost())
         {
-            LoadTables(SilverChloride, HotCopper);
             LabObjectChem beaker = NewBeaker(host, out RunChemLab_S runner);
             ChemContainer cc = beaker.chemContainer;
             cc.wendu = 20f;
@@ -103,28 +88,25 @@ public class ChemTests
             LabRongQi.UpdateChemContainer(cc, 0f);
 
             // Silver nitrate meets salt: silver chloride settles, the excess salt stays.
-            Add(cc, "AgNO3(aq)", 0.01f);
-            Add(cc, "NaCl(aq)", 0.02f);
+            Add(cc, AgNO3, 0.01f);
+            Add(cc, NaCl, 0.02f);
             host.Frames(20);
-            Assert.Equal(0f, Mol(cc, "AgNO3(aq)"), 5);
-            Assert.Equal(0.01f, Mol(cc, "NaCl(aq)"), 5);
-            Assert.Equal(0.01f, Mol(cc, "AgCl(s)"), 5);
-            Assert.Equal(0.01f, cc.chendian_mol[cc.GetYPIndex("AgCl(s)")], 5);
+            Assert.Equal(0f, Mol(cc, AgNO3), 5);
+            Assert.Equal(0.01f, Mol(cc, NaCl), 5);
+            Assert.Equal(0.01f, Mol(cc, AgCl), 5);
+            Assert.Equal(0.01f, cc.chendian_mol[cc.GetYPIndex(AgCl)], 5);
 
-            // Copper in acid waits for heat; heated, it gives blue copper sulphate and SO2 gas.
-            Add(cc, "Cu(s)", 0.005f);
-            Add(cc, "H2SO4(aq)", 0.1f);
+            // Copper oxide in acid waits for heat; heated, it gives blue copper sulphate.
+            Add(cc, CuO, 0.005f);
+            Add(cc, H2SO4, 0.1f);
             host.Frames(20);
-            Assert.Equal(0.005f, Mol(cc, "Cu(s)"), 5);
-            float paCold = cc.fPa;
+            Assert.Equal(0.005f, Mol(cc, CuO), 5);
             // Heated; the container looks again for reactions once the temperature has moved and
             // more than a second has gone by.
             cc.wendu = 100f;
             host.Frames(90);
-            Assert.Equal(0f, Mol(cc, "Cu(s)"), 5);
-            Assert.Equal(0.005f, Mol(cc, "CuSO4(aq)"), 5);
-            Assert.Equal(0.005f, Mol(cc, "SO2(g)"), 5);
-            Assert.True(cc.fPa > paCold);
+            Assert.Equal(0f, Mol(cc, CuO), 5);
+            Assert.Equal(0.005f, Mol(cc, CuSO4), 5);
             beaker.labRongQi.MixYeTi(cc);
             Assert.True(cc.YeTi_Color.b > cc.YeTi_Color.r);
 
@@ -139,6 +121,91 @@ public class ChemTests
             // The lab stops and its objects go, so later tests start from a still, empty lab.
             runner.Stop();
             Lab3D.labObjs.Clear();
+        }
+    }
+
+    /// <summary>An 800 ml beaker as its prefab holds it: body, meshes and particle systems.</summary>
+    static LabObjectChem ShaoBei()
+    {
+        GameObject go = new GameObject("Lab3D_ShaoBei_S", typeof(Rigidbody));
+        TestHost.Child(go, "body").AddComponent<MeshRenderer>().transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
+        TestHost.Child(go, "Screen2DCenter");
+        TestHost.Child(go, "pointText");
+        foreach (string mesh in new[] { "mesh_Liquid", "mesh_Gas", "mesh_Solid", "mesh_Solid_FenMo" }.Concat(Enumerable.Range(0, 10).Select(i => "mesh_Solid_KeLi" + i)))
+            TestHost.Child(go, mesh).AddComponent<MeshRenderer>().gameObject.AddComponent<MeshFilter>();
+        foreach (string ps in new[] { "PS_QiPao_TypeA", "PS_QiPao_TypeB", "PS_FennerelDian_TypeA", "PS_FennerelDian_TypeB" })
+            TestHost.Child(go, ps).AddComponent<ParticleSystem>();
+        go.AddComponent<_ShaoBei_S>().psParticleSteam = TestHost.Child(go, "Steam").AddComponent<ParticleSystem>();
+        return (LabObjectChem)Lab3D.labObjs.Last();
+    }
+
+    /// <summary>The add-chemical panel as its prefab holds it, for the selected container; its rows
+    /// are made from the chemicals table out of the row prefab handed in here.</summary>
+    static _PanelAddChemical_S AddChemicalPanel()
+    {
+        GameObject row = new GameObject("Line", typeof(RectTransform));
+        foreach (string text in new[] { "Text_Name", "Text_Symbol", "Text_Id", "Text_FenZhi_Fenliang" })
+            TestHost.Child(row, text).AddComponent<Text>();
+        foreach (string cell in new[] { "Text_ZhiLiang", "Text_Nongdu", "Text_Dai_Mol_NongDu", "Text_TiJi" })
+            TestHost.Child(row, cell).AddComponent<Image>();
+        Resources.Provide("Prefabs/PanelAddChemicalTextLine", row);
+        GameObject panel = new GameObject("PanelAddChemical", typeof(RectTransform));
+        foreach (string child in new[] { "Table_content", "Panel_ZhiLiangAdd", "Panel_MolAdd", "Panel_TiJiAdd", "Panel_ZhiLiangFenShuAdd", "Panel_MolNongDuAdd" })
+            TestHost.Child(panel, child).AddComponent<RectTransform>();
+        foreach (string text in new[] { "Text_InfoAdd", "Text_Input_Value_TiJi", "Text_Input_Value_MolMass" })
+            TestHost.Child(panel, text).AddComponent<Text>();
+        _PanelAddChemical_S add = panel.AddComponent<_PanelAddChemical_S>();
+        add.gmeLabelDropdown = new GameObject("Label", typeof(Text));
+        add.gmeScrollVertical = new GameObject("Scrollbar", typeof(Scrollbar));
+        return add;
+    }
+
+    /// <summary>Selects a row of the panel, as clicking it does, and adds the amount typed.</summary>
+    static void AddByPanel(_PanelAddChemical_S add, string symbol, string field, string amount, System.Action handler)
+    {
+        add.currentLine = add.transform.Find("Table_content").Find(symbol).gameObject;
+        Lab3D.GetChildGameObjectStartsWith(add.gameObject, field).GetComponent<Text>().text = amount;
+        handler();
+    }
+
+    [Fact]
+    public void AChemistryLabWakesWithTheShippedTablesAndSodiumInWaterGivesHydrogen()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.labObjs.Clear();
+            RunChemLab_S runner = TestHost.Spawn<RunChemLab_S>();
+            Assert.NotEmpty(ChemCommon.all_yp);
+            Assert.NotEmpty(ChemCommon.all_fcs);
+            LabObjectChem beaker = ShaoBei();
+            Lab3D.lastSelectedGmeObjName = beaker.name;
+            _PanelAddChemical_S add = AddChemicalPanel();
+            host.Frames(1);
+
+            // 50 ml of water and 0.1 mol of sodium, through the panel; the container settings turn
+            // its reactions on.
+            AddByPanel(add, H2O, "Text_Input_Value_TiJi", "50", add.AddTiJi);
+            AddByPanel(add, Na, "Text_Input_Value_MolMass", "0.1", add.AddMol);
+            ChemContainer cc = beaker.chemContainer;
+            cc.isAutoFanYing = true;
+            cc.fanYingSpeed = 0.1f;
+            runner.Play();
+            // A step every 0.1 s takes about 0.02 mol of sodium; half a mole of hydrogen comes from
+            // each mole of it until the sodium is gone.
+            host.Frames(7);
+            Assert.InRange(Mol(cc, H2), 0.005f, 0.02f);
+            host.Frames(40);
+            Assert.Equal(0f, Mol(cc, Na), 5);
+            Assert.Equal(0.05f, Mol(cc, H2), 4);
+            // The hydroxide the table names by its key counts as liquid: the water turns basic.
+            Assert.True(cc.GetPH() > 7f);
+            // The stand-in ships no art (the pour stream's prefab) and the vessel's drawing of a
+            // solid fails on its own; nothing of the chemistry throws.
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && new[] { "ChemCommon.", "ChemKernel.", "RunChemLab_S.", "_PanelAddChemical_S." }.Any(l.Contains));
+
+            runner.Stop();
+            Lab3D.labObjs.Clear();
+            Resources.Provide("Prefabs/PanelAddChemicalTextLine", null);
         }
     }
 
@@ -164,10 +231,10 @@ public class ChemTests
             foreach (var c in cases)
             {
                 LoadTables(Reaction("r", c.condition, 100f, "#dxjun",
-                    new[] { ("AgNO3(aq)", 1), ("NaCl(aq)", 1) }, new[] { ("AgCl(s)", 1), ("NaNO3(aq)", 1) }));
-                ChemContainer cc = Loose(c.wendu, ("AgNO3(aq)", 0.01f), ("NaCl(aq)", 0.01f));
+                    new[] { (AgNO3, 1), (NaCl, 1) }, new[] { (AgCl, 1), ("NaNO3_(aq)", 1) }));
+                ChemContainer cc = Loose(c.wendu, (AgNO3, 0.01f), (NaCl, 0.01f));
                 ChemKernel.Run(cc, 0.1f);
-                Assert.True(c.reacts == (Mol(cc, "AgCl(s)") > 0f), c.condition + " at " + c.wendu);
+                Assert.True(c.reacts == (Mol(cc, AgCl) > 0f), c.condition + " at " + c.wendu);
             }
         }
     }
@@ -177,22 +244,22 @@ public class ChemTests
     {
         using (new TestHost())
         {
-            LoadTables(Reaction("slow", "", 1f, "#dxjun",
-                new[] { ("Cu(s)", 1), ("H2SO4(aq)", 2) }, new[] { ("CuSO4(aq)", 1), ("SO2(g)", 1) }));
-            // Rate: coefficient x fSpeed 1 x step 0.1 x container speed 0.1 per step.
-            ChemContainer cc = Loose(20f, ("Cu(s)", 1f), ("H2SO4(aq)", 1f));
+            ChemCommon.Init();
+            // Sodium in water (2Na + 2H2O, fSpeed 1 in the shipped table). Rate: coefficient x
+            // fSpeed 1 x step 0.1 x container speed 0.1 per step.
+            ChemContainer cc = Loose(20f, (Na, 1f), (H2O, 1f));
             ChemKernel.Run(cc, 0.1f);
-            Assert.Equal(0.99f, Mol(cc, "Cu(s)"), 5);
-            Assert.Equal(0.98f, Mol(cc, "H2SO4(aq)"), 5);
-            Assert.Equal(0.01f, Mol(cc, "SO2(g)"), 5);
+            Assert.Equal(0.98f, Mol(cc, Na), 5);
+            Assert.Equal(0.98f, Mol(cc, H2O), 5);
+            Assert.Equal(0.01f, Mol(cc, H2), 5);
             Assert.Equal(0.01f, cc.qi_pao_molB, 5);
 
-            // Too little acid for a rate step: the acid is used up exactly, copper keeps the rest.
-            cc = Loose(20f, ("Cu(s)", 1f), ("H2SO4(aq)", 0.006f));
+            // Too little water for a rate step: the water is used up exactly, sodium keeps the rest.
+            cc = Loose(20f, (Na, 1f), (H2O, 0.006f));
             ChemKernel.Run(cc, 0.1f);
-            Assert.Equal(0f, Mol(cc, "H2SO4(aq)"), 6);
-            Assert.Equal(0.997f, Mol(cc, "Cu(s)"), 5);
-            Assert.Equal(0.003f, Mol(cc, "CuSO4(aq)"), 5);
+            Assert.Equal(0f, Mol(cc, H2O), 6);
+            Assert.Equal(0.994f, Mol(cc, Na), 5);
+            Assert.Equal(0.003f, Mol(cc, H2), 5);
         }
     }
 
@@ -201,11 +268,11 @@ public class ChemTests
     {
         using (new TestHost())
         {
-            LoadTables(SilverChloride, HotCopper,
-                Reaction("ions", "", 5f, "#dxjun", new[] { ("NaCl(aq)", 1) }, new[] { ("NaNO3(aq)", 1) }, "#balance_type"));
-            ChemContainer cc = Loose(20f, ("AgNO3(aq)", 1f), ("NaCl(aq)", 2f), ("Cu(s)", 1f));
+            LoadTables(SilverChloride, HotCopperOxide,
+                Reaction("ions", "", 5f, "#dxjun", new[] { (NaCl, 1) }, new[] { ("NaNO3_(aq)", 1) }, "#balance_type"));
+            ChemContainer cc = Loose(20f, (AgNO3, 1f), (NaCl, 2f), (CuO, 1f));
             ChemKernel.Run(cc, 0.1f);
-            // Copper without acid is not taken; the ion reaction needs a hydrogen-ion container.
+            // Copper oxide without acid is not taken; the ion reaction needs a hydrogen-ion container.
             Assert.Equal(new[] { "silver chloride" }, cc.fcs.Select(f => f.name).ToArray());
 
             cc.isHydrogenion = true;
@@ -253,9 +320,9 @@ public class ChemTests
     {
         using (new TestHost())
         {
-            LoadTables();
+            ChemCommon.Init();
             var rq = new LabRongQi();
-            ChemContainer cc = Loose(20f, (Water, 1f), ("CuSO4(aq)", 0.1f));
+            ChemContainer cc = Loose(20f, (Water, 1f), (CuSO4, 0.1f));
             cc.yp_tiji[0] = 30f;
             cc.yp_tiji[1] = 10f;
             rq.MixYeTi(cc);
