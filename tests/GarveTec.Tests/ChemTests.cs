@@ -189,6 +189,7 @@ public class ChemTests
             ChemContainer cc = beaker.chemContainer;
             cc.isAutoFanYing = true;
             cc.fanYingSpeed = 0.1f;
+            float paBefore = cc.fPa;
             runner.Play();
             // A step every 0.1 s takes about 0.02 mol of sodium; half a mole of hydrogen comes from
             // each mole of it until the sodium is gone.
@@ -197,10 +198,10 @@ public class ChemTests
             host.Frames(40);
             Assert.Equal(0f, Mol(cc, Na), 5);
             Assert.Equal(0.05f, Mol(cc, H2), 4);
+            Assert.True(cc.fPa > paBefore);
             // The hydroxide the table names by its key counts as liquid: the water turns basic.
             Assert.True(cc.GetPH() > 7f);
-            // The stand-in ships no art (the pour stream's prefab) and the vessel's drawing of a
-            // solid fails on its own; nothing of the chemistry throws.
+            // The stand-in ships no art (the pour stream's prefab); nothing of the chemistry throws.
             Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && new[] { "ChemCommon.", "ChemKernel.", "RunChemLab_S.", "_PanelAddChemical_S." }.Any(l.Contains));
 
             runner.Stop();
