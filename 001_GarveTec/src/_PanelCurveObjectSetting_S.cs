@@ -345,6 +345,7 @@ public class _PanelCurveObjectSetting_S : MonoBehaviour {
 
     LabObjectCurve.Curve curve = new LabObjectCurve.Curve();
     curve.strShowName = inputFieldOneName.text;
+    curve.isShow = true;
 
     if(dropdownDataSource.value == 0)
     {

@@ -497,16 +497,34 @@ public class UiTests : System.IDisposable
         dialog.gmePanelCurveObject = panel.gameObject;
         host.Frames(1);
 
-        // The link lists offer the table's columns; a curve of temperature against time is added and kept.
+        // The link lists offer the table's columns; curves of temperature against time and of time
+        // against temperature are added and kept, on scales of 1 and 10.
         Assert.Equal(new[] { "无", "表格1.时间", "表格1.温度" }, dialog.dropdownLinkX.options.ConvertAll(o => o.text));
         dialog.inputFieldOneName.text = "温度";
         dialog.dropdownLinkX.value = 1;
         dialog.dropdownLinkY.value = 2;
         dialog.OnButtonAddClick();
+        dialog.inputFieldOneName.text = "时间";
+        dialog.dropdownLinkX.value = 2;
+        dialog.dropdownLinkY.value = 1;
+        dialog.OnButtonAddClick();
+        dialog.inputFieldScaleX.text = "1";
+        dialog.inputFieldScaleY.text = "10";
         dialog.OnButtonOKClick();
         LabObjectCurve.Curve curve = panel.labObjCurve.curves[0];
         Assert.Equal(new[] { 0f, 1f, 2f }, curve.curveDatas.ConvertAll(d => d.fDataX));
         Assert.Equal(new[] { 20f, 25f, 30f }, curve.curveDatas.ConvertAll(d => d.fDataY));
+
+        // The panel draws both curves: a dot per reading at value * 50 pixels / scale.
+        List<string> dots = new List<string>();
+        foreach (Transform t in panel.gmePanelBody.transform)
+            if (t.name.StartsWith("pixel_")) dots.Add(t.name);
+        Assert.Equal(6, dots.Count);
+        for (int k = 0; k < 3; k++)
+        {
+            Assert.Equal(new Vector2(50 * k, 5 * (20 + 5 * k)), panel.gmePanelBody.transform.Find("pixel_温度_" + k).GetComponent<RectTransform>().anchoredPosition);
+            Assert.Equal(new Vector2(50 * (20 + 5 * k), 5 * k), panel.gmePanelBody.transform.Find("pixel_时间_" + k).GetComponent<RectTransform>().anchoredPosition);
+        }
     }
 
     [Fact]
