@@ -16,8 +16,9 @@ public class _IP_Port_Setting_S : MonoBehaviour
         // Only the IP field is checked; the port field is assumed present whenever it is.
         if (InputFieldIP != null)
         {
-            InputFieldIP.text = gmeTcpClient.GetComponent<TcpClient_S>().strIP;
-            InputFieldPort.text = gmeTcpClient.GetComponent<TcpClient_S>().strPort;
+            TcpClientForXWAndroid_S android = gmeTcpClient.GetComponent<TcpClientForXWAndroid_S>();
+            InputFieldIP.text = android != null ? android.strIP : gmeTcpClient.GetComponent<TcpClient_S>().strIP;
+            InputFieldPort.text = android != null ? android.strPort : gmeTcpClient.GetComponent<TcpClient_S>().strPort;
         }
     }
 
@@ -35,12 +36,22 @@ public class _IP_Port_Setting_S : MonoBehaviour
 
     public void OnButtonOKClick()
     {
-        gmeTcpClient.GetComponent<TcpClient_S>().strIP = InputFieldIP.text;
-        gmeTcpClient.GetComponent<TcpClient_S>().strPort = InputFieldPort.text;
+        TcpClientForXWAndroid_S android = gmeTcpClient.GetComponent<TcpClientForXWAndroid_S>();
+        if (android != null)
+        {
+            android.strIP = InputFieldIP.text;
+            android.strPort = InputFieldPort.text;
+            android.InitSocket();
+        }
+        else
+        {
+            gmeTcpClient.GetComponent<TcpClient_S>().strIP = InputFieldIP.text;
+            gmeTcpClient.GetComponent<TcpClient_S>().strPort = InputFieldPort.text;
 
-        // Reconnects with the new values before saving them, so a write failure still leaves the
-        // new connection.
-        gmeTcpClient.GetComponent<TcpClient_S>().InitSocket();
+            // Reconnects with the new values before saving them, so a write failure still leaves the
+            // new connection.
+            gmeTcpClient.GetComponent<TcpClient_S>().InitSocket();
+        }
 
         FileStream fileStream = null;
         StreamWriter sw = null;
@@ -55,9 +66,9 @@ public class _IP_Port_Setting_S : MonoBehaviour
             sw = new StreamWriter(fileStream);
             //开始写入
             
-            sw.WriteLine(gmeTcpClient.GetComponent<TcpClient_S>().strIP);
+            sw.WriteLine(android != null ? android.strIP : gmeTcpClient.GetComponent<TcpClient_S>().strIP);
             // One line for the IP, then one for the port; a reader must keep this order.
-            sw.WriteLine(gmeTcpClient.GetComponent<TcpClient_S>().strPort);
+            sw.WriteLine(android != null ? android.strPort : gmeTcpClient.GetComponent<TcpClient_S>().strPort);
             //清空缓冲区
             sw.Flush();
         }

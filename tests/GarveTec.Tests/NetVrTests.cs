@@ -307,6 +307,56 @@ public class NetVrTests
     }
 
     [Fact]
+    public void AndroidClientTakesTheAddressTypedInItsPanel()
+    {
+        string config = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "netvr-" + Guid.NewGuid().ToString("N"));
+        System.IO.Directory.CreateDirectory(config);
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+        Lab3D.isUnlocked = false;
+        Lab3D.isNetPassed = false;
+        Lab3D.strLoadingMessage = string.Empty;
+        var lines = Gather();
+        using (var host = new TestHost())
+        using (var server = new LicenceServer.RefusingListener(0))
+        {
+            var scalePanel = new GameObject("ScalePanel", typeof(RectTransform));
+            scalePanel.transform.SetParent(new GameObject("Main Camera").transform);
+            // The client starts first and hands itself to the panel; nothing listens at its address,
+            // so its first connect fails and ends its thread.
+            TcpClientForXWAndroid_S client = TestHost.Spawn<TcpClientForXWAndroid_S>();
+            client.strIP = "127.0.0.1";
+            client.strPort = FreePort().ToString();
+            var panel = new GameObject("LanIP", typeof(RectTransform), typeof(_IP_Port_Setting_S)).GetComponent<_IP_Port_Setting_S>();
+            panel.transform.SetParent(scalePanel.transform);
+            new GameObject("Text", typeof(Text)).transform.SetParent(panel.transform);
+            panel.InputFieldIP = Field("IP", panel.transform);
+            panel.InputFieldPort = Field("Port", panel.transform);
+            host.Frames(1);
+
+            Assert.Equal("127.0.0.1", panel.InputFieldIP.text);
+            Assert.Equal(client.strPort, panel.InputFieldPort.text);
+            Func<int, bool> threadsEnded = n => lines.Count(l => l.Contains("SocketException") && l.Contains("TcpClientForXWAndroid_S.SocketReceive")) == n;
+            FramesUntil(host, () => threadsEnded(1));
+            panel.InputFieldIP.text = "127.0.0.1";
+            panel.InputFieldPort.text = server.Port.ToString();
+            panel.OnButtonOKClick();
+            bool unlockedSeen = false;
+            FramesUntil(host, () => { unlockedSeen |= Lab3D.isUnlocked; return client.iState == 4; });
+
+            Assert.Equal(1, server.Connections);
+            Assert.True(client.bSocketConnected);
+            Assert.False(unlockedSeen);
+            Assert.False(Lab3D.isUnlocked);
+            Assert.False(Lab3D.isNetPassed);
+            Assert.Equal(new[] { "127.0.0.1", server.Port.ToString() },
+                System.IO.File.ReadAllLines(System.IO.Path.Combine(config, "ChmChu_IP_Port.txt")));
+            // When the server goes, the reset ends the second thread too.
+            server.Dispose();
+            FramesUntil(host, () => threadsEnded(2));
+        }
+    }
+
+    [Fact]
     public void VrHandDoesNothingWhileLabIsLocked()
     {
         Lab3D.isUnlocked = false;
