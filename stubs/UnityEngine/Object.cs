@@ -1,6 +1,7 @@
 // Stand-in for the engine's UnityEngine.Object: names, destruction, cloning and object search over
 // the live scene graph that this stand-in keeps in memory.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -54,25 +55,13 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, false); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false); }
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent, worldPositionStays); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T o = (T)Clone(original, null, false);
-            Transform t = (o as GameObject)?.transform ?? (o as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return o;
-        }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            T o = (T)Clone(original, parent, true);
-            Transform t = (o as GameObject)?.transform ?? (o as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return o;
-        }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, false, position, rotation); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Clone(original, parent, true, position, rotation); }
         public static Object Instantiate(Object original) { return Clone(original, null, false); }
         public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate<Object>(original, position, rotation); }
 
-        static Object Clone(Object original, Transform parent, bool worldPositionStays)
+        static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position = null, Quaternion rotation = default)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -89,6 +78,8 @@ namespace UnityEngine
             foreach (var pair in map.ToList())
                 if (pair.Value is Component c && !(c is Transform)) RemapFields(c, map);
             if (parent != null) clone.transform.SetParent(parent, worldPositionStays);
+            // Like the engine, the clone is placed before its Awake runs.
+            if (position != null) { clone.transform.position = position.Value; clone.transform.rotation = rotation; }
             clone.AwakeTree();
             if (original is GameObject) return clone;
             return (Object)map[original];
@@ -100,9 +91,15 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     object v = f.GetValue(c);
-                    // Like the engine, the clone gets lists and arrays of its own.
-                    if (v is Array a) f.SetValue(c, a.Clone());
-                    else if (v != null && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(v.GetType(), v));
+                    // Like the engine, the clone gets lists and arrays of its own, whose entries that refer
+                    // into the cloned object refer to the clone's own.
+                    if (v is Array || v != null && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
+                    {
+                        IList l = v is Array a ? (IList)a.Clone() : (IList)Activator.CreateInstance(v.GetType(), v);
+                        if (!((v as Array)?.Rank > 1))
+                            for (int i = 0; i < l.Count; i++) if (l[i] != null && map.TryGetValue(l[i], out object ne)) l[i] = ne;
+                        f.SetValue(c, l);
+                    }
                     else if (v != null && map.TryGetValue(v, out object nv)) f.SetValue(c, nv);
                 }
         }

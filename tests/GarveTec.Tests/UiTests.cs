@@ -242,10 +242,12 @@ public class UiTests : System.IDisposable
         Assert.True(Lab3D.isMouseCtrlButton);
 
         // Released (no button is held here), the apparatus is created where the mouse ray meets
-        // the desk, one fewer is left, and the button goes back to its place in the box.
+        // the desk (its Awake records that point), one fewer is left, and the button goes back to
+        // its place in the box.
         host.Frames(1);
         LabObject placed = Assert.Single(Lab3D.labObjs);
         Assert.True(Vector3.Distance(new Vector3(0.2f, 0f, 0f), placed.gmeObj.transform.position) < 1e-4f);
+        Assert.True(Vector3.Distance(new Vector3(0.2f, 0f, 0f), placed.position0) < 1e-4f);
         Assert.Equal(1, placing.Count);
         Assert.False(placing.isCreating);
         Assert.Same(strip.transform, button.transform.parent);
@@ -627,6 +629,22 @@ public class UiTests : System.IDisposable
         template.filesName = new List<string> { "氧气.chs" };
         Object.Instantiate(template).filesName.Add("二氧化碳.chs");
         Assert.Single(template.filesName);
+    }
+
+    [Fact]
+    public void AClonePlacedAtAPointWakesThereAndItsListHoldsItsOwnChildren()
+    {
+        // A rack created at a point records that point in its Awake.
+        GameObject rack = new GameObject("ShiGuanJia", typeof(_ShiGuanJia_S));
+        Vector3 point = new Vector3(0.3f, 0f, 0.1f);
+        GameObject placed = Object.Instantiate(rack, point, Quaternion.identity);
+        Assert.Equal(point, Lab3D.FindLabObjectByGameObject(placed).position0);
+
+        // A blackboard listing its own button gives a copy listing the copy's button.
+        _CanvasBlackboard_S_WebGL board = new GameObject("CanvasBlackboard", typeof(RectTransform)).AddComponent<_CanvasBlackboard_S_WebGL>();
+        board.list_AddMouseCtrl = new List<GameObject> { Child(board.gameObject, "ButtonNote", typeof(RectTransform), typeof(Button)) };
+        _CanvasBlackboard_S_WebGL copy = Object.Instantiate(board);
+        Assert.Same(copy.transform.GetChild(0).gameObject, Assert.Single(copy.list_AddMouseCtrl));
     }
 
     [Fact]
