@@ -21,6 +21,7 @@ public partial class CameraMain_S : MonoBehaviour {
 
     void Start() {
         cameraMain = GetComponent<Camera>();
+        gmeCanvas = GameObject.Find("Canvas");
         gmePanelQJXButtons = Lab3D.GetChildGameObjectStartsWith(gmePanelQiJianXiang, "_PanelQJXButtons");
         // The drag plane of the translate controls, found as the VR hand finds it (JD_VR_Ctr.Start).
         TCControlPlane = GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(262)) ?? GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(294));
@@ -69,6 +70,10 @@ public partial class CameraMain_S : MonoBehaviour {
         }
         tmpOldMouseX = Input.mousePosition.x;
         tmpOldMouseY = Input.mousePosition.y;
+        // A dialog held by its handle follows the mouse, moved from where the last frame left it.
+        if (Lab3D.isPanelControlDown) OnPanelControlMove();
+        Lab3D.mouseX = Input.mousePosition.x;
+        Lab3D.mouseY = Input.mousePosition.y;
 
         // An item being placed from the apparatus box follows the mouse while the button is held;
         // released, its prefab is created where the mouse ray meets the desk, one fewer is left,

@@ -1,5 +1,5 @@
-// Stand-in for the engine's Input: no device is attached, so nothing is pressed, no axis moves and
-// the mouse rests at the centre of the screen.
+// Stand-in for the engine's Input: no device is attached, so nothing is pressed and no axis moves;
+// the mouse rests at the centre of the screen until a host moves it.
 namespace UnityEngine
 {
     public enum KeyCode
@@ -21,7 +21,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static Vector3 mousePosition { get { return new Vector3(Screen.width / 2f, Screen.height / 2f, 0f); } }
+        public static Vector3 mousePosition { get; set; } = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
         public static int touchCount { get { return 0; } }
         public static Touch GetTouch(int index) { throw new System.ArgumentException("Index out of bounds."); }
         public static bool GetKey(KeyCode key) { return false; }

@@ -109,6 +109,53 @@ public class ApparatusAToLTests
         }
     }
 
+    [Fact]
+    public void StirringRodDraggedInABeakersLiquidStirsItWhenTheMouseMoves()
+    {
+        Vector3 mouse = Input.mousePosition;
+        using (var host = new TestHost())
+        try
+        {
+            NewLab();
+            GameObject main = new GameObject("Main Camera", typeof(Camera));
+            main.tag = "MainCamera";
+            main.AddComponent<CameraMain_S>().gmePanelPopMenu = new GameObject(Lab3D.OBJ_ITEM_UI_CONTROL, typeof(RectTransform));
+            // A beaker whose liquid stands 0.05 high in it.
+            LabObjectChem beaker = new LabObjectChem { name = "ShaoBei0", gmeObj = new GameObject("ShaoBei0") };
+            beaker.gmeObj.transform.position = new Vector3(0.3f, 0f, 0f);
+            beaker.labRongQi.daoGuanAxisMin = new Vector3(0f, 0.002f, 0f);
+            beaker.labRongQi.daoGuanAxisMax = new Vector3(0f, 0.123f, 0f);
+            beaker.labRongQi.daoGuanAxisR = 0.04f;
+            beaker.labRongQi.cutPlanePosition = new Vector3(0f, 0.05f, 0f);
+            Lab3D.labObjs.Add(beaker);
+            // The rod as its prefab holds it, standing in that liquid.
+            GameObject rod = new GameObject("BoLiBangC");
+            rod.SetActive(false);
+            rod.transform.position = new Vector3(0.31f, 0.03f, 0f);
+            Child(rod, "Body");
+            Child(rod, "QDBottom").AddComponent<BoxCollider>();
+            Child(rod, "GuiTiPs").AddComponent<ParticleSystem>();
+            rod.AddComponent<_BoLiBangC_S>().gmeLiuShui = Child(rod, "LiuShui");
+            rod.SetActive(true);
+            host.Frames(1);
+
+            // Dragged, as a drag sets it: on its drag layer with the button held.
+            rod.layer = LayerMask.NameToLayer("Tran");
+            Lab3D.mouseState = 1;
+            host.Frames(2);
+            Assert.False(beaker.labRongQi.isJiaoBan);
+            Input.mousePosition += new Vector3(5f, 3f, 0f);
+            host.Frames(2);
+            Assert.True(beaker.labRongQi.isJiaoBan);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+        }
+        finally
+        {
+            Lab3D.mouseState = 0;
+            Input.mousePosition = mouse;
+        }
+    }
+
     /// <summary>A measuring cylinder as its prefab holds it: body, particle systems and the vessel's meshes.</summary>
     static _LiangTong_S Cylinder(string name, float bodyScale)
     {

@@ -10,6 +10,8 @@ public class UiTests : System.IDisposable
 
     readonly string sceneName = Lab3D.currentSceneName, titleName = Lab3D.currentSceneTitleName, notesName = Lab3D.currentSceneNotesName;
 
+    readonly Vector3 mouse = Input.mousePosition;
+
     public UiTests() { Lab3D.Init(); }
 
     public void Dispose()
@@ -18,6 +20,7 @@ public class UiTests : System.IDisposable
         Lab3D.currentSceneName = sceneName;
         Lab3D.currentSceneTitleName = titleName;
         Lab3D.currentSceneNotesName = notesName;
+        Input.mousePosition = mouse;
         host.Dispose();
     }
 
@@ -159,6 +162,37 @@ public class UiTests : System.IDisposable
         Assert.Equal(new Vector3(0f, 0.5f, -0.8f), cameraMain.transform.position);
         Assert.Equal(45f, cameraMain.GetComponent<Camera>().fieldOfView);
         Assert.False(Lab3D.isCameraInit);
+    }
+
+    [Fact]
+    public void DialogHeldByItsHandleFollowsTheMouseInsideTheCanvasAndStaysWhenReleased()
+    {
+        GameObject canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas));
+        canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(1600f, 900f);
+        GameObject dialog = Child(canvas, "PanelSetting", typeof(RectTransform), typeof(_PanelShow_S));
+        RectTransform rect = dialog.GetComponent<RectTransform>();
+        rect.sizeDelta = new Vector2(200f, 100f);
+        rect.anchoredPosition = new Vector2(-300f, 0f);
+        MainCamera();
+        host.Frames(1);
+
+        // Pressed, the dialog follows the mouse by as much as it moves.
+        dialog.GetComponent<_PanelShow_S>().OnMouseDown();
+        Input.mousePosition += new Vector3(40f, -25f, 0f);
+        host.Frames(1);
+        Assert.Equal(new Vector2(-260f, -25f), rect.anchoredPosition);
+
+        // Moved past the canvas's edge, it is kept 1 inside it (its anchor at the right edge).
+        Input.mousePosition += new Vector3(400f, -500f, 0f);
+        host.Frames(1);
+        Assert.Equal(new Vector2(-101f, -400f), rect.anchoredPosition);
+
+        // Released, it stays where it is.
+        dialog.GetComponent<_PanelShow_S>().OnMouseUp();
+        Input.mousePosition += new Vector3(-300f, 200f, 0f);
+        host.Frames(1);
+        Assert.Equal(new Vector2(-101f, -400f), rect.anchoredPosition);
+        Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
     }
 
     [Fact]
