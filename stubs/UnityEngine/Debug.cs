@@ -32,17 +32,17 @@ namespace UnityEngine
     /// ends only that thread; the player goes on.</summary>
     static class ThreadExceptions
     {
-        static int mainThread;
+        static System.Threading.Thread mainThread;
 
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void Install()
         {
-            mainThread = Environment.CurrentManagedThreadId;
+            mainThread = System.Threading.Thread.CurrentThread;
             try
             {
                 System.Runtime.ExceptionServices.ExceptionHandling.SetUnhandledExceptionHandler(ex =>
                 {
-                    if (Environment.CurrentManagedThreadId == mainThread) return false;
+                    if (System.Threading.Thread.CurrentThread == mainThread) return false;
                     Debug.LogException(ex);
                     return true;
                 });
