@@ -43,6 +43,8 @@ namespace UnityEngine
                 System.Runtime.ExceptionServices.ExceptionHandling.SetUnhandledExceptionHandler(ex =>
                 {
                     if (System.Threading.Thread.CurrentThread == mainThread) return false;
+                    // An interrupt still pending here (SocketQuit's) would fire in the console lock's wait.
+                    try { System.Threading.Thread.Sleep(0); } catch (System.Threading.ThreadInterruptedException) { }
                     Debug.LogException(ex);
                     return true;
                 });
