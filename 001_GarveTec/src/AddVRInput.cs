@@ -16,7 +16,8 @@ public class AddVRInput : MonoBehaviour {
 			foreach (var item in m) {
 				// Each InputField under this object, including inactive ones, gets the keyboard
 				// opener.
-				item.gameObject.AddComponent<InputFieldMagnger> ();
+				if (item.GetComponent<InputFieldMagnger> () == null)
+					item.gameObject.AddComponent<InputFieldMagnger> ();
 			}
 
 			print (this.gameObject.name + "被掛上了");
