@@ -226,13 +226,15 @@ public class AllLoadImage : MonoBehaviour
         //得到配置文件，读取所有img文件
         AssetBundle ab = AssetBundle.LoadFromFile(_path + "\\" + SoftName + "/" + SoftName + "_pic");
 
-        // Pictures stay in ab_pic for LoadByWWW to match by asset name. The bundles are never
-        // unloaded, and a missing bundle file gives a null bundle, which throws on this line.
+        // Pictures stay in ab_pic for LoadByWWW to match by asset name. A missing bundle file
+        // gives a null bundle, which throws on this line.
         ab_pic = ab.LoadAllAssets();
+        ab.Unload(false);
 
         AssetBundle ab2 = AssetBundle.LoadFromFile(_path + "\\" + SoftName + "/" + SoftName + "_notes");
 
         ab_note = ab2.LoadAllAssets();
+        ab2.Unload(false);
 
         // The first button's untouched colours become the normal state that Check restores on
         // every deselected button.
@@ -310,6 +312,8 @@ public class AllLoadImage : MonoBehaviour
         scrollView.SetActive(true);
 
         float _time = Time.realtimeSinceStartup;
+
+        AllImageBtn.RemoveAll(t => t == null);
 
         // IconNum is not reset here, so each call adds to the count left by earlier ones.
         foreach (var item in _one)

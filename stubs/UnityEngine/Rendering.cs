@@ -190,6 +190,7 @@ namespace UnityEngine
         /// <summary>The bundles are not shipped and their format is the engine's: no file loads.</summary>
         public static AssetBundle LoadFromFile(string path) { Debug.LogError("Unable to open archive file: " + path); return null; }
         public Object[] LoadAllAssets() { return new Object[0]; }
+        public void Unload(bool unloadAllLoadedObjects) { }
     }
 
     public class Light : Behaviour
