@@ -29,8 +29,11 @@ public class BeforeStart : MonoBehaviour
 
     void Start ()
     {
-        // Start runs after Awake, so this load is queued after any scene requested from the
-        // command line.
+        // Start runs after Awake, so the start scene is loaded only when no demo scene was
+        // requested from the command line.
+        string[] arguments = System.Environment.GetCommandLineArgs();
+        if (arguments.Length > 1 && yanShiName.Contains(arguments[1]))
+            return;
         UnityEngine.SceneManagement.SceneManager.LoadScene("Lab_Start");
     }
 
