@@ -62,7 +62,7 @@ public partial class CameraMain_S : MonoBehaviour
                     tmpGmeObj.transform.position = Math3D.GetFootOfPlane3D(
                         tmpGmeObj.transform.position,
                         TCControlPlane.transform.TransformDirection(0f, 1f, 0f),
-                        TCControlPlane.transform.TransformPoint(ctr.position));
+                        TCControlPlane.transform.position);
                     RayCastPointToPosition -= tmpGmeObj.transform.position
                         - PositionBeforeProject;
                 }
