@@ -64,7 +64,7 @@ public partial class CameraMain_S : MonoBehaviour
         R_Cam.transform.parent = gmeCameraMain.transform;
         R_Cam.transform.localPosition = new Vector3(Lab3D.EyeDis * Lab3D.ChangeLR, 0, 0);
         R_Cam.transform.localRotation = Quaternion.identity;
-        R_E.targetTexture = (RenderTexture)Resources.Load("Prefabs/currentCamera.renderTexture");
+        R_E.targetTexture = (RenderTexture)Resources.Load("Prefabs/currentCamera");
         R_E.cullingMask = ~(1 << LayerMask.NameToLayer("Interactive3D") | 1 << LayerMask.NameToLayer("Editormodel") | 1 << LayerMask.NameToLayer("ScreenBox") | 1 << LayerMask.NameToLayer("L_Game"));
         R_E.nearClipPlane = 0.01f;
         R_E.fieldOfView = gmeCameraMain.GetComponent<Camera>().fieldOfView;
@@ -185,7 +185,7 @@ public partial class CameraMain_S : MonoBehaviour
             else if (item.transform.name == "R_UI")
             {
                 R_UI = item.gameObject;
-                R_UI.GetComponent<Camera>().targetTexture = (RenderTexture)Resources.Load("Prefabs/currentCamera.renderTexture");
+                R_UI.GetComponent<Camera>().targetTexture = (RenderTexture)Resources.Load("Prefabs/currentCamera");
             }
         }
         L_UI.SetActive(true);
