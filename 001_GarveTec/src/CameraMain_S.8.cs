@@ -40,7 +40,7 @@ public partial class CameraMain_S : MonoBehaviour
     }
     foreach (Transform target in Tar.transform)
     {
-      if (target.name == "Image_Main" || target.name.Substring(0, 4) == "Canvas" || target.name.Substring(0, 4) == "Image")
+      if (target.name == "Image_Main" || target.name.StartsWith("Canvas", StringComparison.Ordinal) || target.name.StartsWith("Image", StringComparison.Ordinal))
       {
         foreach (Transform child in target)
         {
@@ -208,8 +208,8 @@ public partial class CameraMain_S : MonoBehaviour
   {
     XRSettings.LoadDeviceByName(name);
     // The loaded device becomes active only on a later frame, so XR is enabled after waiting for
-    // the end of the frame.
-    yield return new WaitForEndOfFrame();
+    // the next frame.
+    yield return null;
     XRSettings.enabled = true;
   }
 
