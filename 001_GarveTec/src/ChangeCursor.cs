@@ -43,6 +43,21 @@ public class ChangeCursor : MonoBehaviour
             return;
         }
 
+        // Runs before the hover logic each frame, setting the default cursor or point texture,
+        // which the hover logic below then overrides.
+        if (CameraMain_S.Is3D)
+        {
+            if (Lab3D.showModel == "other")
+            {
+                Mouse3D.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetTexture("_MainTex", Mouse3DTexture);
+                Mouse3D.transform.GetChild(1).GetComponent<MeshRenderer>().material.SetTexture("_MainTex", Mouse3DTexture);
+            }
+        }
+        else if (Lab3D.showModel == "other")
+        {
+            Cursor.SetCursor(null, Vector2.zero, cursorMode);
+        }
+
         // This mask is built but not passed to the raycast, so any collider within 100 units can
         // be hit.
         LayerMask layerMask = 1 << LayerMask.NameToLayer("Bao");
@@ -52,7 +67,7 @@ public class ChangeCursor : MonoBehaviour
             // hand, anything else the default.
             if (hit.transform.name.StartsWith("Rotate"))
             {
-                if (Lab3D.showModel == "other")
+                if (!CameraMain_S.Is3D && Lab3D.showModel == "other")
                 {
                     Cursor.SetCursor(_cursorTexture, Vector2.zero, cursorMode);
                 }
@@ -67,7 +82,7 @@ public class ChangeCursor : MonoBehaviour
             else if (hit.transform.name == "plane_base001")
             {
                 // 鼠标手型
-                if (Lab3D.showModel == "other")
+                if (!CameraMain_S.Is3D && Lab3D.showModel == "other")
                 {
                     Cursor.SetCursor(_cursorTextureShou, Vector2.zero, cursorMode);
                 }
@@ -79,7 +94,7 @@ public class ChangeCursor : MonoBehaviour
             }
             else
             {
-                if (Lab3D.showModel == "other")
+                if (!CameraMain_S.Is3D && Lab3D.showModel == "other")
                 {
                     Cursor.SetCursor(null, Vector2.zero, cursorMode);
                 }
@@ -92,7 +107,7 @@ public class ChangeCursor : MonoBehaviour
         }
         else
         {
-            if (Lab3D.showModel == "other")
+            if (!CameraMain_S.Is3D && Lab3D.showModel == "other")
             {
                 Cursor.SetCursor(null, Vector2.zero, cursorMode);
             }
@@ -103,19 +118,5 @@ public class ChangeCursor : MonoBehaviour
             }
         }
 
-        // Runs after the hover logic each frame, so in 3D mode the pointer texture is reset to the
-        // default point texture even while hovering.
-        if (CameraMain_S.Is3D)
-        {
-            if (Lab3D.showModel == "other")
-            {
-                Mouse3D.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetTexture("_MainTex", Mouse3DTexture);
-                Mouse3D.transform.GetChild(1).GetComponent<MeshRenderer>().material.SetTexture("_MainTex", Mouse3DTexture);
-            }
-        }
-        else if (Lab3D.showModel == "other")
-        {
-            Cursor.SetCursor(null, Vector2.zero, cursorMode);
-        }
     }
 }
