@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using System.Globalization;
 
 public static class ChemCommon
 {
@@ -88,26 +89,26 @@ public static class ChemCommon
                 chemYP.symbol = array1[i_array1++];
                 chemYP.iDengJi = int.Parse(array1[i_array1++]);
                 chemYP.strFenLei = array1[i_array1++];
-                chemYP.fenziliang = float.Parse(array1[i_array1++]);
-                chemYP.huahejia = float.Parse(array1[i_array1++]);
+                chemYP.fenziliang = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+                chemYP.huahejia = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
                 chemYP.wutai = array1[i_array1++];
                 chemYP.subWuTai = array1[i_array1++];
                 chemYP.material = array1[i_array1++];
                 chemYP.prefab = array1[i_array1++];
-                chemYP.keLiSize = float.Parse(array1[i_array1++]);
-                chemYP.UVSize = float.Parse(array1[i_array1++]);
+                chemYP.keLiSize = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+                chemYP.UVSize = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
                 chemYP.i_wutai = int.Parse(array1[i_array1++]);
                 // Colour channels are stored as 0–255 in the text and kept as 0–1 floats. For
                 // example, 128 becomes about 0.502.
-                chemYP.color_R = float.Parse(array1[i_array1++]) / 255f;
-                chemYP.color_G = float.Parse(array1[i_array1++]) / 255f;
-                chemYP.color_B = float.Parse(array1[i_array1++]) / 255f;
-                chemYP.color_A = float.Parse(array1[i_array1++]) / 255f;
-                chemYP.midu = float.Parse(array1[i_array1++]);
-                chemYP.rongdian = float.Parse(array1[i_array1++]);
-                chemYP.feidian = float.Parse(array1[i_array1++]);
+                chemYP.color_R = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture) / 255f;
+                chemYP.color_G = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture) / 255f;
+                chemYP.color_B = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture) / 255f;
+                chemYP.color_A = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture) / 255f;
+                chemYP.midu = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+                chemYP.rongdian = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+                chemYP.feidian = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
                 chemYP.a_rongjiedu = array1[i_array1++];
-                chemYP.d_rongjiedu = float.Parse(array1[i_array1++]);
+                chemYP.d_rongjiedu = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
                 all_yp.Add(chemYP);
             } else {
                 break;
@@ -193,24 +194,24 @@ public static class ChemCommon
 				chemFCS.name = array1[i_array1++];
 				chemFCS.reactantCount = int.Parse(array1[i_array1++]);
 				chemFCS.productCount = int.Parse(array1[i_array1++]);
-				chemFCS.fHeat = float.Parse(array1[i_array1++]);
+				chemFCS.fHeat = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
 				chemFCS.strCondition = array1[i_array1++];
-				chemFCS.fSpeed = float.Parse(array1[i_array1++]);
-				chemFCS.fSpeed_T_A = float.Parse(array1[i_array1++]);
-				chemFCS.fSpeed_T_B = float.Parse(array1[i_array1++]);
-				chemFCS.fSpeed_T_Min = float.Parse(array1[i_array1++]);
-				chemFCS.fSpeed_T_Max = float.Parse(array1[i_array1++]);
-				chemFCS.fBalance = float.Parse(array1[i_array1++]);
+				chemFCS.fSpeed = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+				chemFCS.fSpeed_T_A = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+				chemFCS.fSpeed_T_B = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+				chemFCS.fSpeed_T_Min = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+				chemFCS.fSpeed_T_Max = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+				chemFCS.fBalance = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
 				chemFCS.strBalanceType = array1[i_array1++];
 				chemFCS.strReactionType = array1[i_array1++];
 				chemFCS.strPhenomenon = array1[i_array1++];
-				chemFCS.fPhenomenon_A = float.Parse(array1[i_array1++]);
-				chemFCS.fPhenomenon_B = float.Parse(array1[i_array1++]);
-				chemFCS.fPhenomenon_Min = float.Parse(array1[i_array1++]);
-				chemFCS.fPhenomenon_Max = float.Parse(array1[i_array1++]);
-				chemFCS.fData1 = float.Parse(array1[i_array1++]);
-				chemFCS.fData2 = float.Parse(array1[i_array1++]);
-				chemFCS.fData3 = float.Parse(array1[i_array1++]);
+				chemFCS.fPhenomenon_A = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+				chemFCS.fPhenomenon_B = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+				chemFCS.fPhenomenon_Min = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+				chemFCS.fPhenomenon_Max = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+				chemFCS.fData1 = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+				chemFCS.fData2 = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+				chemFCS.fData3 = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
 				chemFCS.strData1 = array1[i_array1++];
 				chemFCS.strData2 = array1[i_array1++];
 				chemFCS.strData3 = array1[i_array1++];
@@ -223,10 +224,10 @@ public static class ChemCommon
 				{
 					chemFCS.strReactant[i_reactantCount] = array1[i_array1++];
 					chemFCS.iReactant[i_reactantCount] = int.Parse(array1[i_array1++]);
-					chemFCS.fReactantSpeed_ND_A[i_reactantCount] = float.Parse(array1[i_array1++]);
-					chemFCS.fReactantSpeed_ND_B[i_reactantCount] = float.Parse(array1[i_array1++]);
-					chemFCS.fReactantSpeed_ND_Min[i_reactantCount] = float.Parse(array1[i_array1++]);
-					chemFCS.fReactantSpeed_ND_Max[i_reactantCount] = float.Parse(array1[i_array1++]);
+					chemFCS.fReactantSpeed_ND_A[i_reactantCount] = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+					chemFCS.fReactantSpeed_ND_B[i_reactantCount] = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+					chemFCS.fReactantSpeed_ND_Min[i_reactantCount] = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+					chemFCS.fReactantSpeed_ND_Max[i_reactantCount] = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
 				}
 				for(
 				i_productCount = 0;
@@ -234,10 +235,10 @@ public static class ChemCommon
 				{
 					chemFCS.strProduct[i_productCount] = array1[i_array1++];
 					chemFCS.iProduct[i_productCount] = int.Parse(array1[i_array1++]);
-					chemFCS.fProductSpeed_ND_A[i_productCount] = float.Parse(array1[i_array1++]);
-					chemFCS.fProductSpeed_ND_B[i_productCount] = float.Parse(array1[i_array1++]);
-					chemFCS.fProductSpeed_ND_Min[i_productCount] = float.Parse(array1[i_array1++]);
-					chemFCS.fProductSpeed_ND_Max[i_productCount] = float.Parse(array1[i_array1++]);
+					chemFCS.fProductSpeed_ND_A[i_productCount] = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+					chemFCS.fProductSpeed_ND_B[i_productCount] = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+					chemFCS.fProductSpeed_ND_Min[i_productCount] = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
+					chemFCS.fProductSpeed_ND_Max[i_productCount] = float.Parse(array1[i_array1++], CultureInfo.InvariantCulture);
 				}
 				all_fcs.Add(chemFCS);
 			} else if (array1[i_array1].StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(61428)))
