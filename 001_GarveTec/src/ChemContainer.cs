@@ -592,8 +592,8 @@ public class ChemContainer
 		isDissolving=from.isDissolving;
 		yp.Clear();
 		int yp_count=from.yp.Count;
-		// Only amounts, labels and bUpdated are copied. Precipitate, gas and type arrays keep
-		// whatever this container already held in those slots.
+		// Amounts, labels, bUpdated, types, precipitate and gas values are copied for each
+		// slot.
 		for(int i=0;i<yp_count;i++)
 		{
 			yp.Add(from.yp[i]);
@@ -604,6 +604,13 @@ public class ChemContainer
 			yp_mol_bl[i]=from.yp_mol_bl[i];
 			bUpdated[i]=from.bUpdated[i];
 			strBL[i]=from.strBL[i];
+			iType[i]=from.iType[i];
+			chendian_mol[i]=from.chendian_mol[i];
+			chendian_mol_add[i]=from.chendian_mol_add[i];
+			chendian_mol_reduce[i]=from.chendian_mol_reduce[i];
+			smoke_mol[i]=from.smoke_mol[i];
+			smoke_mol_add[i]=from.smoke_mol_add[i];
+			smoke_mol_reduce[i]=from.smoke_mol_reduce[i];
 		}
 		fcs.Clear();
 		int fcs_count=from.fcs.Count;
