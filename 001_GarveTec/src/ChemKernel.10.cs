@@ -142,8 +142,8 @@ public static partial class ChemKernel
                 if (text2 == "沸腾")
                 {
                     float t = chemContainer.isMiFeng ? H2O_Pa_T.GetT(chemContainer.fPa) : H2O_Pa_T.GetT(Lab3D.standardAP);
-                    // Passes only when wendu equals exactly t - 10, with no tolerance.
-                    if (chemContainer.wendu > t - 10f || chemContainer.wendu < t - 10f)
+                    // Passes once wendu reaches t - 10, the band where 温度<沸腾 stops passing.
+                    if (chemContainer.wendu < t - 10f)
                     {
                         return false;
                     }
