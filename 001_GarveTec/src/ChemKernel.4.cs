@@ -340,14 +340,14 @@ public static partial class ChemKernel
             //任一端容器不能发送药品时结束发送
             if (labObjChem1 != null && labObjChem1.chemContainer.isCanBeSendYaoPin == false)
             {
-                // This return ends the whole step, not just this tube. Tubes later in the list are
-                // not processed this step once any end container refuses to send.
-                return;
+                // Only this tube is skipped for this step. Tubes later in the list are still
+                // processed.
+                continue;
             }
 
             if (labObjChem2 != null && labObjChem2.chemContainer.isCanBeSendYaoPin == false)
             {
-                return;
+                continue;
             }
 
             //刀管接口1是气体时，取其圈连接的密封容器
@@ -565,10 +565,13 @@ public static partial class ChemKernel
                                  labObjChem2.chemContainer.isMiFeng == false &&
                                  labObjChem2.linkedBys.Count == 0)
                         {
-                            // An inverted, unsealed, unlinked vessel takes only the limited
-                            // amount, so it is not filled past what it can hold.
+                            // An inverted, unsealed, unlinked vessel takes no more than the limited
+                            // amount, so it is not filled past what it can hold. A gas source sends
+                            // its configured amount.
                             LabRongQi.SendYaoPin("YanQi", labObjChem1.chemContainer, labObjChem2.chemContainer,
-                                limitAmount);
+                                labObjChem1.name.StartsWith(GasSourceNamePrefix)
+                                    ? sendAmount
+                                    : Math.Min(sendAmount, limitAmount));
                         }
                         else
                         {
@@ -828,7 +831,9 @@ public static partial class ChemKernel
                                  labObjChem1.linkedBys.Count == 0)
                         {
                             LabRongQi.SendYaoPin("YanQi", labObjChem2.chemContainer, labObjChem1.chemContainer,
-                                limitAmount);
+                                labObjChem2.name.StartsWith(GasSourceNamePrefix)
+                                    ? sendAmount
+                                    : Math.Min(sendAmount, limitAmount));
                         }
                         else
                         {
