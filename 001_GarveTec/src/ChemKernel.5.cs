@@ -184,7 +184,7 @@ public static partial class ChemKernel
             {
                 continue;
             }
-            if (chemContainer.fcs[i].strBalanceType == "#dxjun")
+            if (chemContainer.fcs[i].strBalanceType == "#dxjun" || chemContainer.fcs[i].strReactionType == "#fanying_danxiang")
             {
                 fanying_danxiang(chemContainer, i, chemContainer.fanYingSpeed * ChemCommon.fRunSpeed, fStepTime);
                 continue;
