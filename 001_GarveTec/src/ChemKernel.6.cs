@@ -53,11 +53,14 @@ public static partial class ChemKernel
         {
             string e = cc.fcs[i].strReactant[a];
             float r = 0f;
+            bool pooled = yp_biao_shi(e) == AiVF0Wc6T(25714);
+            int q = pooled ? -1 : ChemCommon.ypname_to_index_in_ChemContainer(cc, e);
             for (int s = 0; s < cc.yp.Count; s++)
             {
-                // Matching drops the last character of the reactant name, so every entry sharing
-                // that prefix is pooled into the available amount r, whatever its state suffix.
-                if (cc.yp[s].symbol.StartsWith(e.Substring(0, e.Length - 1)))
+                // For a marked reactant, matching drops the last character of the reactant name, so
+                // every entry sharing that prefix is pooled into the available amount r, whatever its
+                // state suffix. An unmarked reactant counts only its exact entry.
+                if (pooled ? cc.yp[s].symbol.StartsWith(e.Substring(0, e.Length - 1)) : s == q)
                 {
                     r += cc.yp_mol[s];
                 }
