@@ -224,8 +224,16 @@ public static partial class ChemKernel
                 chemContainer.yp_mol[index1] -= amount;
                 if (chemContainer.yp[index1].i_wutai == ChemCommon.WUTAI_GUTI && chemContainer.liquidV > 0.01)
                 {
-                    chemContainer.chendian_mol[index1] += amount;
-                    chemContainer.chendian_mol_add[index1] += amount;
+                    if (chemContainer.chendian_mol[index1] > amount)
+                    {
+                        chemContainer.chendian_mol[index1] -= amount;
+                        chemContainer.chendian_mol_reduce[index1] += amount;
+                    }
+                    else
+                    {
+                        chemContainer.chendian_mol_reduce[index1] += chemContainer.chendian_mol[index1];
+                        chemContainer.chendian_mol[index1] = 0f;
+                    }
                 }
                 if (chemContainer.yp[index1].i_wutai == ChemCommon.WUTAI_QITI)
                     chemContainer.qi_pao_molB = chemContainer.qi_pao_molB + amount;
