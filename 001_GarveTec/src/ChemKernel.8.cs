@@ -230,6 +230,8 @@ public static partial class ChemKernel
         float y = 0f;
         if (i_end == -1)
             return y;
+        if (i_start < 0)
+            return float.Parse(rongjiedus_list[0]);
 
         // Linear interpolation between the bracketing pairs. For example, with pairs (30 at 20)
         // and (40 at 30), 25 degrees gives (30-40)/(20-30)*(25-20)+30 = 35.
