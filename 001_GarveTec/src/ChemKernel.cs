@@ -236,7 +236,8 @@ public static partial class ChemKernel
                 {
                     logicDaoGuan.isUnderLiquid2 = false;
                 }
-
+                else
+                {
                 Vector3 cutPlanePosition2 =
                     labObjChem2.gmeObj.transform.TransformPoint(
                         labObjChem2.labRongQi.cutPlanePosition);
@@ -265,6 +266,8 @@ public static partial class ChemKernel
                     }
 
                     logicDaoGuan.isUnderLiquid2 = false;
+                }
+
                 }
 
                 isObjectInYeti2 = true;
