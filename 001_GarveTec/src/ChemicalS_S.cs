@@ -190,7 +190,7 @@ public class ChemicalS_S : MonoBehaviour
             }
             else
             {
-                psFireS.Play();
+                psFireS.Stop();
                 labObj.chemContainer.iHeatingType = Chemical_iHeating.Type_None;
             }
         }
