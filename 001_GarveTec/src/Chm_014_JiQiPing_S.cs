@@ -91,6 +91,7 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
 		{
 			gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "SolidKeLi" + i);
 		}
+		gmeCubeBoLiPian = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "CubeBoLiPian");
 		Lab3D.TranslateControl translateControl = new Lab3D.TranslateControl();
 		translateControl.gameObject = gmeCubeBoLiPian;
 		translateControl.type = 3;
@@ -302,17 +303,19 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
 		labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];
 		labObj.labRongQi.HVStep[0, 0] = 0.002f * initMeshScale;
 		labObj.labRongQi.HVStep[0, 1] = 0f;
+		// The nominal size of each type, as the twin bottle _JiQiPing_S gives it.
+		float mlValue = (mlType == "MlTypeA") ? 100f : ((mlType == "MlTypeB") ? 63f : ((mlType == "MlTypeC") ? 200f : 250f));
 		labObj.labRongQi.HVStep[1, 0] = 0.06f * initOtherScale;
-		labObj.labRongQi.HVStep[1, 1] = 60f * float.Parse(mlType) / 60f;
+		labObj.labRongQi.HVStep[1, 1] = 60f * mlValue / 60f;
 		labObj.labRongQi.HVStep[2, 0] = 0.0775f * initOtherScale;
-		labObj.labRongQi.HVStep[2, 1] = 70f * float.Parse(mlType) / 60f;
+		labObj.labRongQi.HVStep[2, 1] = 70f * mlValue / 60f;
 		labObj.labRongQi.QDCount = 2;
 		labObj.labRongQi.QDStep = new float[labObj.labRongQi.QDCount, 3];
 		labObj.labRongQi.QDStep[0, 0] = 90f;
 		labObj.labRongQi.QDStep[0, 1] = 0f;
 		labObj.labRongQi.QDStep[0, 2] = 0f;
 		labObj.labRongQi.QDStep[1, 0] = 28f;
-		labObj.labRongQi.QDStep[1, 1] = 70f * float.Parse(mlType) / 60f;
+		labObj.labRongQi.QDStep[1, 1] = 70f * mlValue / 60f;
 		labObj.labRongQi.QDStep[1, 2] = 0f;
 		labObj.labRongQi.QDSolidCount = 3;
 		labObj.labRongQi.QDSolidStep = new float[labObj.labRongQi.QDSolidCount, 2];
