@@ -308,7 +308,7 @@ public class chm_chu_030_S : MonoBehaviour {
 						// If the Cu amount in the flask is still below 0.0001 mol, the mass lost
 						// since the "before" reading is added back as CuSO4.5H2O so that the total
 						// held matches the earlier total.
-						if (labZhuixingPingP4.chemContainer.yp_mol [labZhuixingPingP4.chemContainer.GetYPIndex ("Cu")] < 0.0001) {
+						if (labZhuixingPingP4.chemContainer.GetYPIndex ("Cu") == -1 || labZhuixingPingP4.chemContainer.yp_mol [labZhuixingPingP4.chemContainer.GetYPIndex ("Cu")] < 0.0001) {
 							fAllYPZL2 = labZhuixingPingP4.chemContainer.all_zhi_liang;
 							// The gap is added back only when mass has gone down, never when it
 							// has gone up.
