@@ -44,5 +44,5 @@ public class Chm_Discovery_S : MonoBehaviour
 		this.isFirstUpdate = false;
 	}
 
-	private bool isFirstUpdate;
+	private bool isFirstUpdate = true;
 }
