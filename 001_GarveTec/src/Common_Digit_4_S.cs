@@ -1,3 +1,4 @@
+using System.Globalization;
 using DG.Tweening;
 using UnityEngine;
 
@@ -214,6 +215,8 @@ public class Common_Digit_4_S : MonoBehaviour
             _showNumber = "9999";
         }
             
+        _showNumber = _showNumber.Replace(NumberFormatInfo.CurrentInfo.NumberDecimalSeparator, ".");
+
         // The slot left of the point decides which point lights. Index 3 lights Point1, 2 lights
         // Point2, 1 lights Point3. Whole numbers have no point, so all are turned off.
         _index = _showNumber.IndexOf('.');
