@@ -91,9 +91,9 @@ public partial class FeiZhi_S : MonoBehaviour
 			}
 			else if (this.iDianRanState == 1)
 			{
-				// The match lights the paper once it is within 0.03 units; until then it is moved
-				// toward the paper at most once a second so tweens do not pile up.
-				if (Vector3.Distance(this.gmeHuoChai.transform.position, base.gameObject.transform.position) < 0.03f)
+				// The match lights the paper once it is within 0.03 units of its spot below the paper;
+				// until then it is moved toward that spot at most once a second so tweens do not pile up.
+				if (Vector3.Distance(this.gmeHuoChai.transform.position, base.gameObject.transform.position + new Vector3(-0.03f, -0.1971936f, 0f)) < 0.03f)
 				{
 					this.labObj.isDianRaning = false;
 					this.gmeHuoChai.SetActive(false);
