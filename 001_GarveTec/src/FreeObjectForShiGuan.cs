@@ -21,7 +21,7 @@ public class FreeObjectForShiGuan : MonoBehaviour
     private GameObject gmePSQiPaoTypeB;
     private GameObject gmePSQiPaoTypeA;
 
-    private float initMeshScale;
+    private float initMeshScale = 1f;
 
     public LabObjectChem labObj;
     [MethodImpl(MethodImplOptions.NoInlining)]
