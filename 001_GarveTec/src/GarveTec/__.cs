@@ -25,7 +25,13 @@ namespace GarveTec
 
         public static List<T> CreateListFromJSON(string jsonString)
         {
-            return JsonUtility.FromJson<List<T>>(jsonString);
+            return JsonUtility.FromJson<ListWrapper>("{\"items\":" + jsonString + "}").items;
+        }
+
+        [System.Serializable]
+        private class ListWrapper
+        {
+            public List<T> items;
         }
     }
 
