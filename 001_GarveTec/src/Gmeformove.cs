@@ -203,9 +203,9 @@ public partial class Gmeformove : MonoBehaviour {
 		{
 			for(int i = 0; i<g.transform.childCount;i++)
 			{
-				// The test reads child 0 on every pass, not child i, so one name check on the
-				// first child enables or skips the whole loop; when skipped, s still flips.
-				if (g.transform.GetChild(0).name != "ChildNamePlaceholder")
+				// The test reads child i on each pass, so only a child with the placeholder name
+				// is skipped; s still flips.
+				if (g.transform.GetChild(i).name != "ChildNamePlaceholder")
 				{
 					g.transform.GetChild(i).tag = "TagPlaceholder";
 					Lab3D.UpdatePlayerAndPlayerControl();
@@ -223,7 +223,7 @@ public partial class Gmeformove : MonoBehaviour {
 		{
 			for(int i = 0; i<g.transform.childCount;i++)
 			{
-				if (g.transform.GetChild(0).name != "ChildNamePlaceholder")
+				if (g.transform.GetChild(i).name != "ChildNamePlaceholder")
 				{
 					g.transform.GetChild(i).tag = "Untagged";
 					Lab3D.UpdatePlayerAndPlayerControl();
@@ -239,8 +239,9 @@ public partial class Gmeformove : MonoBehaviour {
 	public static void DealParent()
 	{
         //拆分子分离
-		foreach(Transform child in g.transform)
+		while (g.transform.childCount > 0)
 		{
+			Transform child = g.transform.GetChild(0);
 			// Detaching every child lets the parent's rotation be zeroed without turning the
 			// parts.
 			child.SetParent(null);
