@@ -233,7 +233,7 @@ public partial class HuangTong_052 : MonoBehaviour
 			// the tool leaves. Drawn scratches stay.
 			foreach (Transform k in other.gameObject.transform.parent)
 			{
-				if (k.name == "Scratch_052" && k.localScale == Vector3.zero)
+				if (k.name.StartsWith("Scratch_052") && k.localScale == Vector3.zero)
 				{
 					Destroy(k.gameObject);
 				}
