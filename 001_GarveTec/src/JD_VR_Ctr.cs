@@ -513,6 +513,7 @@ public partial class JD_VR_Ctr : MonoBehaviour
                     relativeVector3 = ShowLine.VRcontroller_pos - ShowLine.UseObj.transform.position;
                 }
 
+                isHasTCBoxA = false;
                 LabObject lo = Lab3D.FindLabObjectByGameObject(ShowLine.UseObj);
                 if (lo != null)
                 {
@@ -520,8 +521,8 @@ public partial class JD_VR_Ctr : MonoBehaviour
                     {
                         if (link.linkType == sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
                         {
-                            // isHasTCBoxA is only ever set to true here and never cleared in this
-                            // class, so it stays set for later grabs.
+                            // isHasTCBoxA is cleared at the start of each grab and set here only
+                            // while the grabbed object is linked to a control box.
                             isHasTCBoxA = true;
                             break;
                         }
@@ -1025,11 +1026,11 @@ public partial class JD_VR_Ctr : MonoBehaviour
             // Each step moves past one dash and one gap. The loop stops after the first dash whose
             // start passes the hit time, so no dashes are drawn beyond the landing point.
             time += (dir + segmentBreak);
+            Num++;
             if (time > hitTime)
             {
                 break;
             }
-            Num++;
         }
         // Segments from Num onward are turned off so dashes drawn in earlier frames, when the arc
         // was longer, do not linger.
