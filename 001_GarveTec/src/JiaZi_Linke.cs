@@ -163,7 +163,7 @@ public class JiaZi_Linke : MonoBehaviour
                 continue;//如果有多个 上面 仲裁去控制
             }
 
-            GameObject linkToOgjObj = Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj;
+            GameObject linkToOgjObj = Lab3D.FindLabObjectByGuid(linkTo.guid)?.gmeObj;
 
             if (linkToOgjObj == null)
             {
