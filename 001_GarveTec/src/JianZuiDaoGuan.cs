@@ -37,4 +37,14 @@ public class JianZuiDaoGuan : MonoBehaviour
 			dgCollider.isTrigger = false;
 		}
 	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	private void OnTriggerExit(Collider other)
+	{
+		if (other.gameObject.name.StartsWith(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19838)))
+		{
+			// Solid again once the matching object leaves.
+			dgCollider.isTrigger = false;
+		}
+	}
 }
