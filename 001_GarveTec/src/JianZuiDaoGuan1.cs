@@ -652,9 +652,8 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
                 num = 0f;
             }
         }
-        // This rotates by num about the local z axis each frame rather than setting an absolute
-        // angle.
-        transform.Rotate(0f, 0f, num);
+        // This sets the z angle to num as an absolute angle.
+        transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, num);
         // When the mouse is released, a dragged end handle returns to its stored rest position.
         if (linkToCenter1.layer == LayerMask.NameToLayer("3DTransFormCollider") && Lab3D.mouseState == 0)
         {
@@ -752,6 +751,7 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
         labObj.linkToPropertys[1].position = linkToCenter2.transform.position;
         labObj.linkToPropertys[2].position = base.gameObject.transform.position;
         labObj.linkToPropertys[1].isEnable = true;
+        labObj.linkToPropertys[2].isEnable = true;
         foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
         {
             if (linkedBy.linkNameSW == "LinkToCenter1")
