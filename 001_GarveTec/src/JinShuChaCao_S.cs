@@ -182,9 +182,9 @@ public class JinShuChaCao_S :  MonoBehaviour {
 
         if (gmeObjMain.layer == LayerMask.NameToLayer("Grab") && Lab3D.mouseState == 1)
         {
-            // While dragging, the only link searched for is of type "TongGuan", not "TongGuanBig",
-            // so the Z-follow branch runs only when such a link exists.
-            Lab3D.LinkedTo lto = Lab3D.FindLinkedToByType(labObj, "TongGuan");
+            // While dragging, the link searched for is of type "TongGuanBig", so the Z-follow
+            // branch runs only when such a link exists.
+            Lab3D.LinkedTo lto = Lab3D.FindLinkedToByType(labObj, "TongGuanBig");
             if (lto != null)
             {
                 labObj.limitPZType = 1;
