@@ -176,6 +176,9 @@ public class KITestPaper : MonoBehaviour {
                     tillingY -= Time.deltaTime;
                     dotMaterialTop.SetTextureScale("_BaseColorMap", new Vector2(0, tillingY));
                 } else {
+                    if (gmeSurfaceTop.activeSelf) {
+                        tillingY2 = tillingY;
+                    }
                     gmeSurfaceTop.SetActive(false);
                     gmeSurfaceTop2.SetActive(true);
                     if (tillingY2 < -3) {
