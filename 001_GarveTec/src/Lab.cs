@@ -77,7 +77,8 @@ public class PMBZhenDang_S : MonoBehaviour
             GameObject.Find("GmePanelMenu").SetActive(false);
             GameObject.Find("GmePanelMenu").SetActive(false);
         }
-        labObjChem.labMenu.isShowing = false;
+        LabObject labObj = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName);
+        if (labObj != null) labObj.labMenu.isShowing = false;
         Lab3D.isMouseSelected = false;
         Lab3D.isMouseCtrlButton = true;
     }
