@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System;
 using System.IO;
 using static Lab3D;
 using System.Runtime.CompilerServices;
@@ -136,6 +137,18 @@ public partial class LabObject
     {
     }
 
+    private static T CloneItem<T>(Action<BinaryWriter> save, Func<BinaryReader, T> load)
+    {
+        using (MemoryStream ms = new MemoryStream())
+        {
+            BinaryWriter w = new BinaryWriter(ms);
+            save(w);
+            w.Flush();
+            ms.Position = 0;
+            return load(new BinaryReader(ms));
+        }
+    }
+
     /// <summary>
     /// Copy copies every base field from another object and then calls SubCopy, so subclasses copy
     /// their own fields after the base ones. gmeObj, the collider list and the runtime flags such
@@ -205,30 +218,30 @@ public partial class LabObject
         translateControls.Clear();
         foreach (TranslateControl ctrl in from.translateControls)
         {
-            // The item itself is added here, not a newly built one, so both objects hold whatever
-            // this element refers to.
-            translateControls.Add(ctrl);
+            // A newly built item is added here, filled from the source item's saved data, so each
+            // object holds its own element.
+            translateControls.Add(CloneItem(w => ctrl.Save(w), r => { TranslateControl n = new TranslateControl(); n.Load(r); return n; }));
         }
 
         linkByPropertys.Clear();
         foreach (LinkByProperty item in from.linkByPropertys)
         {
-            linkByPropertys.Add(item);
+            linkByPropertys.Add(CloneItem(w => item.Save(w), r => { LinkByProperty n = new LinkByProperty(); n.Load(r); return n; }));
         }
         linkToPropertys.Clear();
         foreach (LinkToProperty item in from.linkToPropertys)
         {
-            linkToPropertys.Add(item);
+            linkToPropertys.Add(CloneItem(w => item.Save(w), r => { LinkToProperty n = new LinkToProperty(); n.Load(r); return n; }));
         }
         linkedBys.Clear();
         foreach (LinkedBy item in from.linkedBys)
         {
-            linkedBys.Add(item);
+            linkedBys.Add(CloneItem(w => item.Save(w), r => { LinkedBy n = new LinkedBy(); n.Load(r); return n; }));
         }
         linkedTos.Clear();
         foreach (LinkedTo item in from.linkedTos)
         {
-            linkedTos.Add(item);
+            linkedTos.Add(CloneItem(w => item.Save(w), r => { LinkedTo n = new LinkedTo(); n.Load(r); return n; }));
         }
 
         isSwitchOn1 = from.isSwitchOn1;
