@@ -37,9 +37,9 @@ public class LabObjectChem:LabObject
     /// </summary>
     public override void SubCopy(LabObject from)
     {
-        // Assigns the same ChemContainer reference, so both beakers then share one chemical
-        // container while labRongQi stays separate and only has its fields copied.
-        chemContainer = ((LabObjectChem)from).chemContainer;
+        // Copies the chemicals into this beaker's own ChemContainer, so each beaker keeps a
+        // separate container, as labRongQi only has its fields copied.
+        chemContainer.Copy(((LabObjectChem)from).chemContainer);
         // Copies the vessel's tilt, pouring, shaking and overflow state field by field onto this
         // beaker's own labRongQi.
         labRongQi.forceDeg = ((LabObjectChem)from).labRongQi.forceDeg;
