@@ -796,6 +796,7 @@ public static class LabProgram
                             }
                             catch
                             {
+                                caval = 0f;
                                 Debug.Log(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(124198));
                             }
 
@@ -867,7 +868,7 @@ public static class LabProgram
                         }
                         else if (myallcaltree.mycaltree[i].cal == 156)
                         {
-                            if (caval > 0)
+                            if (caval >= 0)
                                 caval = Math.Sqrt(caval);
                             else
                                 return false;
