@@ -195,7 +195,7 @@ public partial class LabRongQi : MonoBehaviour
 		container.labObj.labRongQi.solidV = container.all_guti_tiji * 2f;
 		// Solids raise the liquid level in proportion to how full of liquid the container is
 		// relative to fMaxV.
-		container.labObj.labRongQi.liquidV = container.all_yeti_tiji + container.all_guti_tiji * (container.all_yeti_tiji / container.fMaxV * 1e+06f);
+		container.labObj.labRongQi.liquidV = container.all_yeti_tiji + container.all_guti_tiji * (container.all_yeti_tiji / (container.fMaxV * 1e+06f));
 		container.liquidV = container.labObj.labRongQi.liquidV;
 	}
 }
