@@ -68,7 +68,7 @@ public partial class LabRongQi : MonoBehaviour
         if (chemContainer.labObj != null)
         {
             chemContainer.labObj.labRongQi.solidV = chemContainer.all_guti_tiji * 2f;
-            chemContainer.labObj.labRongQi.liquidV = chemContainer.all_yeti_tiji + chemContainer.all_guti_tiji * (chemContainer.all_yeti_tiji / chemContainer.fMaxV * 1E+06f);
+            chemContainer.labObj.labRongQi.liquidV = chemContainer.all_yeti_tiji + chemContainer.all_guti_tiji * (chemContainer.all_yeti_tiji / (chemContainer.fMaxV * 1E+06f));
             chemContainer.liquidV = chemContainer.labObj.labRongQi.liquidV;
         }
         // Once more than 0.1 of the matched substance's mass is present, the temperature is eased
