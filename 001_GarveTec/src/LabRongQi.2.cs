@@ -87,6 +87,10 @@ public partial class LabRongQi : MonoBehaviour
                 {
                     liquidHeight = HVStep[HVCount - 1, 0];
                 }
+                else if (emptyV < HVStep[0, 1])
+                {
+                    liquidHeight = HVStep[0, 0];
+                }
                 else
                 {
                     for (int i = 0; i < HVCount - 1; i++)
