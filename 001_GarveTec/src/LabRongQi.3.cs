@@ -107,9 +107,8 @@ public partial class LabRongQi : MonoBehaviour
                     for (int j = 0; j < solidKLCount; j++)
                         if (solidKLIndex[j] == i)
                             isSelected = true;
-                    // Compared against the doubled value already stored, so a later entry must
-                    // exceed twice the current pick's volume to replace it.
-                    if (!isSelected && chemContainer.yp_tiji[i] > solidKLTiJi[solidKLCount])
+                    // Compared on the same doubled scale as the value already stored.
+                    if (!isSelected && chemContainer.yp_tiji[i] * 2 > solidKLTiJi[solidKLCount])
                     {
                         solidKLTiJi[solidKLCount] = chemContainer.yp_tiji[i] * 2;
                         solidKLIndex[solidKLCount] = i;
@@ -120,9 +119,8 @@ public partial class LabRongQi : MonoBehaviour
             if (isSolidKLNewAdd)
                 solidKLCount++;
         }
-        // Runs to numSolid rather than solidKLCount, so it reads an index for every granule entry
-        // even when fewer were picked.
-        for (int i = 0; i < numSolid; i++)
+        // Runs to solidKLCount, so it reads an index only for granule entries that were picked.
+        for (int i = 0; i < solidKLCount; i++)
             solidKLSymbol[i] = chemContainer.yp[solidKLIndex[i]].symbol;
     }
 
