@@ -153,7 +153,7 @@ public partial class LabRongQi : MonoBehaviour {
 			return 0;
 		}
 
-		float hMe = v.y + labObj.labRongQi.yBottomQD;
+		float hMe = Mathf.Max(0f, labObj.labRongQi.liquidHeight + labObj.labRongQi.fRongQi_y + labObj.gmeObj.transform.position.y - v.y);
 		float yLiquid = otherLabobj.labRongQi.liquidHeight + otherLabobj.labRongQi.fRongQi_y + otherLabobj.gmeObj.transform.position.y;
 		float hOff = 0;
 		bool isUnderLiquid = false;
