@@ -200,7 +200,7 @@ public partial class LabRongQi : MonoBehaviour
                 if (colorIo > 0.5f)
                     colorIo = 0.5f;
 
-                ps.GetComponent<Renderer>().material.color = new Color(colorO.r, colorO.g, colorO.b, colorIo);
+                ps.GetComponent<Renderer>().material.SetColor("_TintColor", new Color(colorO.r, colorO.g, colorO.b, colorIo));
 
                 ps.Play();
             }
