@@ -106,5 +106,5 @@ public class LabroomSet : MonoBehaviour
 
 	public GameObject gmeHeiBan;
 
-	private bool isFirstLateUpdate;
+	private bool isFirstLateUpdate = true;
 }
