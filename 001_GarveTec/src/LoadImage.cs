@@ -30,7 +30,8 @@ public class LoadImage : MonoBehaviour
             if (www.isDone && www.error == null)
             {
                 // 显示图片
-                image.sprite = Sprite.Create(www.texture, new Rect(0, 0, 512, 512), new Vector2(0.5f, 0.5f));
+                Texture2D tex = www.texture;
+                image.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
             }
             else
             {
