@@ -72,6 +72,7 @@ public class LvZhiSP_047 : MonoBehaviour
         gmeGanGuoQian = Lab3D.GetChildGameObjectStartsWith(gameObject, "ganguoqian");
         gmeSmoke = Lab3D.GetChildGameObjectStartsWith(gameObject, "smoke");
         gmeSmoke.GetComponent<ParticleSystem>().Stop();
+        _KongQiStartSize = gmeFire.GetComponent<ParticleSystem>().startSize;
     }
 
     void Update()
