@@ -13,6 +13,8 @@ public class Lv_052 : MonoBehaviour
     private GameObject gmeCarvePoint;
     //
     private GameObject tmpScratch;
+    //本帧是否已累加过联动对象质量
+    private int massPushedFrame = -1;
     //
     void Awake()
     {
@@ -188,7 +190,7 @@ public class Lv_052 : MonoBehaviour
             LabObject l = Lab3D.FindLabObjectByGuid(labObj.linkedBys[i].linkByGuid);
             if (l != null)
             {
-                if (1 == Lab3D.mouseState)
+                if (1 == Lab3D.mouseState && massPushedFrame != Time.frameCount)
                 {
                     if (gmeScratch != null && l.gmeObj.layer == LayerMask.NameToLayer("Glass"))
                     {
@@ -202,6 +204,7 @@ public class Lv_052 : MonoBehaviour
                 }
             }
         }
+        massPushedFrame = Time.frameCount;
         if (this.gameObject.layer != LayerMask.NameToLayer("Glass"))
         {
             labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x,
