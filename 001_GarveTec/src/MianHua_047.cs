@@ -51,6 +51,7 @@ public class MianHua_047 : MonoBehaviour
 		// difference.
 		this.fOldC = 0.05f;
 		this.labObj.chemContainer.iHeatingType = 0;
+		this._KongQiStartSize = this.gmeFire.GetComponent<ParticleSystem>().startSize;
 		this.gmeNieZi = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(82994).ToString());
 		this.gmeSmoke = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(35838).ToString());
 		this.gmeSmoke.GetComponent<ParticleSystem>().Stop();
@@ -223,6 +224,10 @@ public class MianHua_047 : MonoBehaviour
 		if (!this.gmeFire.activeInHierarchy)
 		{
 			this.gmeFire.SetActive(true);
+		}
+		if (!this.gmeFire.GetComponent<ParticleSystem>().isPlaying)
+		{
+			this.gmeFire.GetComponent<ParticleSystem>().Play();
 		}
 		this.labObj.chemContainer.isAutoFanYingNeedUpdate = true;
 	}
