@@ -36,7 +36,7 @@ public class MoreCameras : MonoBehaviour {
 			}
 		}
 
-		Mathf.Clamp(dis, 0.05f, 0.01f);
+		dis = Mathf.Clamp(dis, 0.01f, 0.05f);
 
 		// Gap between eyes is twice dis, e.g. 0.03 gives 0.06.
 		left_C.transform.localPosition = new Vector3(-dis,0,0);
