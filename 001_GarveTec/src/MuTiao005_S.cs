@@ -331,6 +331,17 @@ public partial class MuTiao005_S : MonoBehaviour
 			gameObject.transform.eulerAngles = backupeulerAngles;
 			labObj.labRongQi.isZhenDang = false;
 			_KongQiStartSize = 0f;
+			if (!labObj.labRongQi.isQingDao)
+			{
+				foreach (Lab3D.LinkByProperty linkByProperty in labObj.linkByPropertys)
+				{
+					linkByProperty.isEnable = true;
+				}
+				foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
+				{
+					linkToProperty.isEnable = true;
+				}
+			}
 			return;
 		}
 		if (labObj.labRongQi.boolZD == true)
