@@ -350,7 +350,7 @@ public partial class MuTiao029_S : MonoBehaviour
         }
     }
 
-    bool _zhenDang = false;
+    bool _zhenDang = true;
     float startTimeZD;
     bool isShaking = false;
     void ZhengDangXiMie()
