@@ -131,6 +131,8 @@ public class MuTiaoHuoxin : MonoBehaviour
 
 						((MeshRenderer)gmeHuoXin.GetComponent<MeshRenderer>()).material = Huox;
 						gmeFire.GetComponent<ParticleSystem>().startSize = 0.04f;
+						gmeFire.GetComponent<ParticleSystem>().Play();
+						labObj.chemContainer.iHeatingType = 3;
 
 						iDianRanState = 2;
 						iTween.Stop(gmeHuoChai);
