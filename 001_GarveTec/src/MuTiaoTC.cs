@@ -45,7 +45,7 @@ public partial class MuTiaoTC : MonoBehaviour
 
 		Scene currentScene = SceneManager.GetActiveScene();
 
-		if (currentScene.name == "DianRiqiZhengQi")
+		if (currentScene.name == "DianRiqiZhengQi" || currentScene.name == "OTHER_SCENE_NAME")
 		{
 
 			foreach (var labobj in Lab3D.labObjs)
