@@ -7,7 +7,7 @@ public class NiSanJiao_S : MonoBehaviour {
 	LabObject labObj;
 	// Awake is called when the script instance is being loaded.
 	void Awake(){
-		gmeObjMain = GameObject.Find (name);
+		gmeObjMain = gameObject;
 		// The shared counter gives each instance its own name, such as NiSanJiao_0 and then
 		// NiSanJiao_1.
 		gmeObjMain.name = "NiSanJiao_" + Lab3D.ObjNameNO++;
