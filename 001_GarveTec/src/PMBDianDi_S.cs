@@ -63,6 +63,11 @@ public class PMBDianDi_S : MonoBehaviour
 				}
 			}
 		}
+		else if (ani != null && ani.speed != 0 && ani.GetFloat("speed") < 0f && ani.GetCurrentAnimatorStateInfo(0).normalizedTime <= 0.05f)
+		{
+			ani.SetFloat("speed", 1);
+			ani.speed = 0;
+		}
 
 		// time_TiShi counts down while a hint is shown; at zero it counts as having no active
 		// hint, and the clearing branches below only act while it is above zero.
