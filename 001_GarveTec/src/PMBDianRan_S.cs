@@ -32,8 +32,8 @@ public class PMBDianRan_S : MonoBehaviour
         }
         else
         {
-            GameObject.Find("我的打火机名字").SetActive(false);
-            GameObject.Find("我的打火机名字").SetActive(false);
+            GameObject lighter = GameObject.Find("我的打火机名字");
+            lighter.SetActive(false);
         }
 
         labObj.labMenu.isShowing = false;
