@@ -23,8 +23,7 @@ public class PMBDouDong_S : MonoBehaviour
         if (Lab3D.isShowingDialog) return;
 
         labObj = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) as LabObjectChem;
-        // The shake flag is set only for a chemistry object; the menu cleanup below still reads
-        // labMenu from the same lookup.
+        // The shake flag, like the menu flag below, is set only for a chemistry object.
         if (labObj != null)
         {
             labObj.labRongQi.isZhenDang = true;
@@ -37,11 +36,14 @@ public class PMBDouDong_S : MonoBehaviour
         }
         else
         {
-            GameObject.Find("我的打火机名字").SetActive(false);
-            GameObject.Find("我的打火机名字").SetActive(false);
+            GameObject gmeLighter = GameObject.Find("我的打火机名字");
+            gmeLighter.SetActive(false);
         }
 
-        labObj.labMenu.isShowing = false;
+        if (labObj != null)
+        {
+            labObj.labMenu.isShowing = false;
+        }
         Lab3D.isMouseSelected = false;
         Lab3D.isMouseCtrlButton = true;
     }
