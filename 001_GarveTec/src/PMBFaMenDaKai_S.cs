@@ -29,8 +29,8 @@ public class PMBFaMenDaKai_S : MonoBehaviour
         }
         else
         {
-            GameObject.Find("我的打火机名字").SetActive(false);
-            GameObject.Find("我的打火机名字").SetActive(false);
+            GameObject daHuoJi = GameObject.Find("我的打火机名字");
+            daHuoJi.SetActive(false);
         }
 
         labObj.labMenu.isShowing = false;
