@@ -31,8 +31,8 @@ public class PMBFaMenGuanBi_S : MonoBehaviour
         }
         else
         {
-            GameObject.Find("我的打火机名字").SetActive(false);
-            GameObject.Find("我的打火机名字").SetActive(false);
+            GameObject lighterPanel = GameObject.Find("我的打火机名字");
+            lighterPanel.SetActive(false);
         }
 
         labObj.labMenu.isShowing = false;
