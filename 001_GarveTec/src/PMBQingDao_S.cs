@@ -77,8 +77,8 @@ public class PMBQingDao_S : MonoBehaviour
         }
         else
         {
-            GameObject.Find("我的打火机名字").SetActive(false);
-            GameObject.Find("我的打火机名字").SetActive(false);
+            tmpGme = GameObject.Find("我的打火机名字");
+            tmpGme.SetActive(false);
         }
 
         labObj.labMenu.isShowing = false;
