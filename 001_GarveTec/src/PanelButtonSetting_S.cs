@@ -73,8 +73,8 @@ public class PanelButtonSetting_S : MonoBehaviour {
             GameObject.Find(Lab3D.OBJ_ITEM_UI_CONTROL).SetActive(false);
         }
         else {
-            GameObject.Find(Lab3D.OBJ_ITEM_UI_CONTROL).SetActive(false);
-            GameObject.Find(Lab3D.OBJ_ITEM_UI_CONTROL).SetActive(false);
+            GameObject itemControl = GameObject.Find(Lab3D.OBJ_ITEM_UI_CONTROL);
+            itemControl.SetActive(false);
         }
         // Hides the selected item's own menu once its dialog is shown.
         firstSelectedObj.labMenu.isShowing = false;
