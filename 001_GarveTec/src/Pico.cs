@@ -14,7 +14,7 @@ public class Pico : MonoBehaviour {
     public bool IsShowFps;
 
     /// <summary>
-    /// Never assigned here, so IsShowFps needs it set up first or the text update throws.
+    /// Never assigned here, so IsShowFps needs it set up first or no text is shown.
     /// </summary>
     private GameObject FpsText;
     private float m_lastupdatashowtime;
@@ -48,7 +48,7 @@ public class Pico : MonoBehaviour {
                 m_lastupdatashowtime = Time.realtimeSinceStartup;
             }
 
-            FpsText.GetComponent<TextMesh>().text = m_fps.ToString("f2");
+            if (FpsText != null) FpsText.GetComponent<TextMesh>().text = m_fps.ToString("f2");
         }
     }
 
