@@ -27,15 +27,15 @@ public class PlayMv : MonoBehaviour
     public GameObject ButtonReplay;
     public GameObject ButtonPause;
     private float factor;
-    private bool fullScreenNext;
+    private bool fullScreenNext = true;
     private float mpw;
     private float mph;
     private float bbx;
     private float bby;
     private float bbw;
     private float bbh;
-    private bool Canround1;
-    private bool Canround2;
+    private bool Canround1 = true;
+    private bool Canround2 = true;
     private string oldText;
     private string NewText;
     public Texture2D sp;
