@@ -200,8 +200,8 @@ public class QiNang : MonoBehaviour
                 }
                 if (ChemCommon.logicDaoGuans[i].labObj1.name.StartsWith("气阀"))
                 {
-                    // Even when labObj1 is the valve, labObj2 is what gets stored.
-                    tempLabShiGuan = ChemCommon.logicDaoGuans[i].labObj2 as LabObjectChem;
+                    // When labObj1 is the valve, labObj1 is what gets stored.
+                    tempLabShiGuan = ChemCommon.logicDaoGuans[i].labObj1 as LabObjectChem;
                 }
             }
         }
