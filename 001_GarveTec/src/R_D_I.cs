@@ -36,7 +36,7 @@ public class R_D_I : MonoBehaviour
     private List<GameObject> fuHaos_SYYL = new List<GameObject>();
     /// <summary>
     /// Holds only the overlay for the aim text's first ⇌. Every other overlay goes to fuHaos_SYYL.
-    /// Both lists are emptied of objects only in UI_Btn.
+    /// Both lists are emptied of objects only in UI_Btn and RefreshNotes.
     /// </summary>
     private List<GameObject> fuHaos_SYMD = new List<GameObject>();
     /// <summary>
@@ -176,6 +176,8 @@ public class R_D_I : MonoBehaviour
 
 
         // Each refresh shows the intro. The content height follows the text's preferred height.
+        foreach (GameObject fuHao in fuHaos_SYYL) Destroy(fuHao);
+        foreach (GameObject fuHao in fuHaos_SYMD) Destroy(fuHao);
         gmeTextNote.text = strJianJie;
         //适应性
         gmeContentNote.sizeDelta = new Vector2(0, gmeTextNote.preferredHeight / 2 + 4);
