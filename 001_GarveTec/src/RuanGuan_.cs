@@ -63,8 +63,8 @@ public class RuanGuan_ : MonoBehaviour
         psQiPaoTypeC2 = gmeParticleQiPaoTypeC2.GetComponent<ParticleSystem>();
         emQiPaoTypeC2 = psQiPaoTypeC2.emission;
 
-        // Renaming happens here, so the later StartsWith("广口瓶") test on gmeObjMain.name never
-        // matches, and prefabName falls to "气管_1".
+        // Renaming happens here, so later code tells the "广口瓶" variant apart by isHV rather
+        // than by gmeObjMain.name.
         if (gmeObjMain.name.StartsWith("广口瓶"))
         {
             mlType = "直管";
@@ -175,7 +175,7 @@ public class RuanGuan_ : MonoBehaviour
         labObj.parentName = string.Empty;
         if (mlType == "直管")
         {
-            if (gmeObjMain.name.StartsWith("广口瓶"))
+            if (isHV)
                 labObj.prefabName = "气管3";
             else
                 labObj.prefabName = "气管_1";
