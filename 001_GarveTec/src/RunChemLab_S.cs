@@ -377,6 +377,8 @@ public class RunChemLab_S : MonoBehaviour
             ClearAll(1);
             FileStream fs = new FileStream(strTempFileName, FileMode.Open);
             BinaryReader br = new BinaryReader(fs);
+            try
+            {
             // The read order must mirror SaveToFileKernel field for field, because BinaryReader
             // has no field markers. The type tag and version are read but not checked.
             string fileType = br.ReadString();
@@ -456,8 +458,8 @@ public class RunChemLab_S : MonoBehaviour
                     if (labcChild.prefabName != string.Empty)
                     {
                         gmeObj = Instantiate(Resources.Load(labcChild.prefabName), labcChild.position0, Quaternion.identity) as GameObject;
-                        // A prefab that fails to load ends the method here. The reader stays open,
-                        // isLoading stays true, and the file name is not recorded.
+                        // A prefab that fails to load ends the method here. The reader is closed
+                        // and isLoading is reset, but the file name is not recorded.
                         if (gmeObj == null)
                             return;
                         gmeObj.transform.Rotate(labcChild.eulerAngles0);
@@ -511,6 +513,13 @@ public class RunChemLab_S : MonoBehaviour
             {
                 Lab3D.AddLinkTos(Lab3D.labObjs[iObjectIndex]);
                 Lab3D.FixLinkTosPosition(Lab3D.labObjs[iObjectIndex]);
+            }
+            }
+            finally
+            {
+                br.Close();
+                ((Stream)fs).Close();
+                Lab3D.isLoading = false;
             }
         }
         Lab3D.isLoading = false;
