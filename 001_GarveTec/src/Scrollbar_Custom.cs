@@ -34,6 +34,7 @@ public class Scrollbar_Custom : MonoBehaviour
         {
 
             // Clamped to 0..1, the scrollbar's value range.
+            sbVal = scb.value;
             sbVal -= changeSpeed;
             if (sbVal < 0)
             {
@@ -44,6 +45,7 @@ public class Scrollbar_Custom : MonoBehaviour
         else if (Input.GetKeyDown(KeyCode.RightArrow))
         {
 
+            sbVal = scb.value;
             sbVal += changeSpeed;
             if (sbVal > 1)
             {
