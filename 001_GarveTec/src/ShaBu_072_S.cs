@@ -60,7 +60,7 @@ public class ShaBu_072_S : MonoBehaviour
 		labObj = new LabObjectChem();
 
 		//キャッシュ
-		gmeObjMain = GameObject.Find(name);
+		gmeObjMain = gameObject;
 		// The body child is looked up by name prefix; its renderer material is read later in
 		// Awake, so this child must exist.
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, "Work_Cup_Classroom_01");
