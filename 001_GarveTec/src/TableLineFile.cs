@@ -43,8 +43,9 @@ public class TableLineFile : MonoBehaviour
     //Toggle状态改变（包括被代码改变）
     public void ToggleOnValueChange()
     {
-        // Setting siblings off raises their own value-change handlers, which clear everything
-        // except themselves in turn.
+        // Setting siblings off raises their own value-change handlers, which only clear
+        // others when their own row is on.
+        if (!toggle.isOn) return;
         for(int i=0; i<transform.parent.childCount; i++)
         {
             if(transform.parent.GetChild(i).gameObject != gameObject)
