@@ -95,9 +95,8 @@ public class TieDing_S : MonoBehaviour    //场景Object
         // Awake and Start is overwritten.
         labObj.gmeObj.transform.localScale = labObj.scale0;
         labObj.gmeObj.transform.position = labObj.position0;
-        // Rotate adds to the rotation already on the transform, so the stored angles are applied
-        // on top of the prefab's rotation rather than replacing it.
-        labObj.gmeObj.transform.Rotate(labObj.eulerAngles0);
+        // The stored angles replace the rotation already on the transform.
+        labObj.gmeObj.transform.eulerAngles = labObj.eulerAngles0;
         if (labObj.isRigidbody)
         {
             labObj.gmeObj.GetComponent<Rigidbody>().useGravity = labObj.isUseGravity;
