@@ -37,8 +37,9 @@ public class UI_DownUpClick : VRPointer.IWatcher {
                     ShowLine.TriggerPressedThisFrame = false ;
                 }
 
-                // Still holding: the press is kept because eligibleForClick is still true after
-                // the press check.
+                // Still holding: the press is kept only while the pointer still hovers
+                // the pressed object.
+                pointerData.eligibleForClick = false ;
                 foreach ( var curHovered in pointerData.hovered ) {
                     if ( curHovered.transform.BeToHi( pointerData.pointerPress.transform ) ) {
                         pointerData.eligibleForClick = true ;
