@@ -4,9 +4,9 @@ using System.Collections.Generic ;
 
 public class UI_Drag : VRPointer.IWatcher {
     public void Process( PointerEventData pointerData , List<RaycastResult> raycastResults ) {
-        // Dragging needs the button held and a nonzero pointer movement this frame.
+        // Dragging needs the button held; starting one also needs a nonzero pointer movement this frame.
         pointerData.dragging = ( ShowLine.isTriggerPressed || ShowLine.isAxisPressed ) &&
-                               pointerData.delta != Vector2.zero ; //按键左键按下，或者手柄按下
+                               ( pointerData.pointerDrag != null || pointerData.delta != Vector2.zero ) ; //按键左键按下，或者手柄按下
         if ( pointerData.pointerDrag == null ) {
             if ( pointerData.dragging ) {
                 // Each hit gets initialize, begin drag and drag in turn until one hierarchy
