@@ -81,8 +81,8 @@ public class VRPointer : MonoBehaviour
 
     /// <summary>
     /// The controller pose is passed through pointerCurrentRaycast, with the origin in
-    /// worldPosition and the direction in worldNormal. WorldCanvasRaycast reads the ray back from
-    /// those two fields.
+    /// worldPosition and the direction in worldNormal. WorldCanvasRaycast builds its ray from the
+    /// same controller pose.
     /// </summary>
     private List<RaycastResult> RaycastAll(ref PointerEventData pointData)
     {
@@ -143,10 +143,10 @@ public partial class WorldCanvasRaycast : BaseRaycaster
         // With no hit, the camera far plane is the limit.
         float hitDistance = eventCamera.farClipPlane;
 
-        Ray ray = new Ray(eventData.pointerCurrentRaycast.worldPosition, eventData.pointerCurrentRaycast.worldNormal);
+        Ray ray = new Ray(ShowLine.VRcontroller_pos, ShowLine.VRcontroller_dir);
 
         RaycastHit hitResult;
-        if (Physics.Raycast(ray, out hitResult, 100f, -m_BlockingMask.value))
+        if (Physics.Raycast(ray, out hitResult, 100f, m_BlockingMask.value))
         {
             hitDistance = hitResult.distance;
         }
