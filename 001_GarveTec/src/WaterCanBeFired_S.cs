@@ -94,6 +94,11 @@ public class WaterCanBeFired_S : MonoBehaviour
     void FixedUpdate()
     {
         //加热;
+        if (!isLabObjectChem)
+        {
+            isHeart = false;
+            return;
+        }
         float a = 0;
         // a is written by the lookup; a negative value marks the vessel as sitting inside the
         // surrounding container's liquid, which turns this into a bath heating or cooling the
@@ -119,8 +124,9 @@ public class WaterCanBeFired_S : MonoBehaviour
                 isShuiYu = true;
 
                 // At 20 degrees or more, the bath temperature becomes the target, capped at 90.
-                // Below 20 the value is a signed gap or a fixed -20, so the contents drift toward
-                // the bath. For example, a 10 degree bath and 30 degree contents give -20.
+                // Below 20 the value is the bath temperature when the bath is at least as warm,
+                // otherwise a signed gap or a fixed -20, so the contents drift toward the bath. For
+                // example, a 10 degree bath and 30 degree contents give -20.
                 if (otherLabobj.chemContainer.wendu >= 20f)
                 {
                     fHeart = otherLabobj.chemContainer.wendu;
@@ -134,6 +140,10 @@ public class WaterCanBeFired_S : MonoBehaviour
                     if (otherLabobj.chemContainer.wendu > 0)
                     {
                         fHeart = otherLabobj.chemContainer.wendu - labObjChem.chemContainer.wendu;
+                        if (fHeart >= 0)
+                        {
+                            fHeart = otherLabobj.chemContainer.wendu;
+                        }
                     }
                     else
                     {
@@ -150,8 +160,8 @@ public class WaterCanBeFired_S : MonoBehaviour
             }
         }
 
-        // Runs after the container link is updated, but labObjChem has already been dereferenced
-        // above, so a vessel without LabObjectChem fails before it gets here.
+        // Runs after the container link is updated; a vessel without LabObjectChem has already
+        // returned at the top of this method.
         if (!isLabObjectChem)
         {
             isHeart = false;
