@@ -165,7 +165,7 @@ public class XiangPiSai_S : MonoBehaviour
         // stopper is held at y = 0.04 so it does not sink into the bench.
         if (v.y < 0.04f)
         {
-            gameObject.transform.eulerAngles = Vector3.RotateTowards(gameObject.transform.eulerAngles, new Vector3(0, 0, 180), 0, 10);
+            gameObject.transform.rotation = Quaternion.RotateTowards(gameObject.transform.rotation, Quaternion.Euler(0, 0, 180), 10);
 
             if (gameObject.transform.eulerAngles.z < 179)
             {
@@ -174,7 +174,7 @@ public class XiangPiSai_S : MonoBehaviour
         }
         else
         {
-            gameObject.transform.eulerAngles = Vector3.RotateTowards(gameObject.transform.eulerAngles, new Vector3(0, 0, 0), 0, 10);
+            gameObject.transform.rotation = Quaternion.RotateTowards(gameObject.transform.rotation, Quaternion.Euler(0, 0, 0), 10);
         }
 
         // With mouseState 1 on the TableFloor layer the body is dragged: gravity off, put to sleep
