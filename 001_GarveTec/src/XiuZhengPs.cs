@@ -76,7 +76,7 @@ public class XiuZhengPs : MonoBehaviour
                 if (dy < 0.086f && dy > 0)        //碗的下半部分：水珠贴着碗壁
                 {
                     float x = shZhch[j].position.y - (gmeRlp.transform.position.y - 0.039f);
-                    float angle = Mathf.Acos(x / 0.039f);
+                    float angle = Mathf.Acos(Mathf.Clamp(x / 0.039f, -1f, 1f));
                     float r = 0.039f * Mathf.Sin(angle);
                     // The radial direction is measured in x and y only; z of the axis point is 0.
                     Vector3 axisPoint = new Vector3(gmeRlp.transform.position.x, shZhch[j].position.y, 0);
