@@ -64,7 +64,7 @@ public class ZhiDing : MonoBehaviour
 
         // Flag 0x0040 shows the window; position and size are taken from its current rect, so it
         // is re-applied unchanged.
-        bool result = SetWindowPos(handle, 0, r.left, r.top, (int)sw, (int)sh, 0x0040);
+        bool result = SetWindowPos(handle, -1, r.left, r.top, (int)sw, (int)sh, 0x0040);
 
         StarNum = 1;
     }
