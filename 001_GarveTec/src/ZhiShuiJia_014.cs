@@ -62,6 +62,7 @@ public class ZhiShuiJia_014 : MonoBehaviour
         linkToProperty.isStrong = true;
         labObj.linkToPropertys.Add(linkToProperty);
 
+        linkToProperty = new Lab3D.LinkToProperty();
         linkToProperty.linkType = "LinkType2";
         linkToProperty.linkNameSW = "Desktop";
         linkToProperty.position = gmeObjMain.transform.position;
