@@ -198,7 +198,10 @@ public class ZhiTiao : MonoBehaviour
             {
                 // Non-LinkZ links make the body kinematic and place it at a fixed offset from the
                 // linked object.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                {
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                }
                 labObj.gmeObj.transform.position = item.linkByProperty.position + item.relativePosition;
                 continue;
             }
