@@ -498,7 +498,7 @@ public class ZhuiXingPing_Chem : MonoBehaviour {
 
 		labObj.labRongQi.DrawAll (labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
 		labObj.labRongQi.DrawQiPao (labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-		labObj.labRongQi.DrawFennerelDian(labObj,ref gmePSFennerelDianTypeA,ref gmePSFennerelDianTypeA);
+		labObj.labRongQi.DrawFennerelDian(labObj,ref gmePSFennerelDianTypeA,ref gmePSFennerelDianTypeB);
 		// No steam is shown while the flask is sealed.
 		if (labObj.chemContainer.isMiFeng) {
 			psParticleSteam.Stop ();
