@@ -140,16 +140,16 @@ public class _BoLiPian_S : MonoBehaviour
 				if (!linkedByLabObj.name.StartsWith("关联容器"))
 					continue;
 
-				// Only swaps meshes while the slide's own collider is already off, so the first
-				// branch never changes what is enabled.
-				if ((linkedByLabObj.labRongQi.isDaoZhi || linkedByLabObj.labRongQi.isQingDao) && !GetComponent<BoxCollider>().enabled)
+				// Swaps to the child mesh when the container is inverted or tilted, and back when
+				// it is upright again.
+				if ((linkedByLabObj.labRongQi.isDaoZhi || linkedByLabObj.labRongQi.isQingDao) && GetComponent<BoxCollider>().enabled)
 				{
 					GetComponent<BoxCollider>().enabled = false;
 					GetComponent<MeshRenderer>().enabled = false;
 					transform.GetChild(0).GetComponent<BoxCollider>().enabled = true;
 					transform.GetChild(0).GetComponent<MeshRenderer>().enabled = true;
 				}
-				else if (linkedByLabObj.labRongQi.isDaoZhi && !linkedByLabObj.labRongQi.isQingDao && GetComponent<BoxCollider>().enabled)
+				else if (!linkedByLabObj.labRongQi.isDaoZhi && !linkedByLabObj.labRongQi.isQingDao && !GetComponent<BoxCollider>().enabled)
 				{
 					GetComponent<BoxCollider>().enabled = true;
 					GetComponent<MeshRenderer>().enabled = true;
