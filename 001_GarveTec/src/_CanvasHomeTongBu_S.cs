@@ -1142,7 +1142,7 @@ public class _CanvasHomeTongBu_S : MonoBehaviour
             fuHao_yy.transform.localPosition = TextMoveHelper.GetPosAtText(gameObject.GetComponent<Canvas>(), gmeTextNote.GetComponent<Text>(), "碳", 7) + new Vector3(-0.25f, 3, 0);
             ReplceStr(strSYMD);
         }
-        else if (strSYMD.Contains("钠"))
+        else if (strSYMD.Contains("钠") && !strSYMD.Contains("磷酸氢二钠") && !strSYMD.Contains("硫酸钠"))
         {
 
             Regex reg_yaoHaoSYYL = new Regex("钠");
