@@ -769,6 +769,8 @@ public class _DaoGuan_S : MonoBehaviour
                     {
                         if (Lab3D.iEditStation != 1)
                             ps.Pause();
+                        else
+                        {
 
                         //计算气泡快慢信息
                         if (logicDaoGuan.daoGuan1LinkNO == 1)
@@ -799,6 +801,7 @@ public class _DaoGuan_S : MonoBehaviour
                         em.rate = new ParticleSystem.MinMaxCurve(0f);
                         ps.Play();
                         QiPaoXiuZhengDGInShuiCao(ps, logicDaoGuan.labObj1);
+                        }
                     }
                 }
                 else
@@ -886,6 +889,8 @@ public class _DaoGuan_S : MonoBehaviour
                     {
                         if (Lab3D.iEditStation != 1)
                             ps.Pause();
+                        else
+                        {
 
                         //计算气泡快慢信息
                         if (logicDaoGuan.daoGuan2LinkNO == 1)
@@ -913,6 +918,7 @@ public class _DaoGuan_S : MonoBehaviour
                         em.rate = new ParticleSystem.MinMaxCurve(0f);
                         ps.Play();
                         QiPaoXiuZhengDGInShuiCao(ps, logicDaoGuan.labObj2);
+                        }
                     }
                 }
                 else
