@@ -301,9 +301,12 @@ public partial class _DianDiBan : MonoBehaviour
             // the list wins.
             if (item.linkType != "固定")
             {
-                // This assumes a Rigidbody is present; Awake sets isRigidbody to false, and no
-                // null check guards this line.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                // Awake sets isRigidbody to false, so a Rigidbody may be absent here.
+                Rigidbody linkBody = labObj.gmeObj.GetComponent<Rigidbody>();
+                if (linkBody != null)
+                {
+                    linkBody.isKinematic = true;
+                }
                 labObj.gmeObj.transform.position = item.linkByProperty.position + item.relativePosition;
                 continue;
             }
