@@ -16,11 +16,11 @@ public class _FaMaXiang_S : MonoBehaviour
 
     void Awake()
     {
-        // Looks the object up by its own name before renaming, so a same-named object found first
-        // in the scene would be registered instead of this one.
-        this.gmeObjMain = GameObject.Find(this.name);
+        // Registers this component's own object directly, so a same-named object elsewhere in the
+        // scene is never picked up instead of this one.
+        this.gmeObjMain = this.gameObject;
 
-        // Renames the found object with a shared running number so each weight gets a distinct
+        // Renames this object with a shared running number so each weight gets a distinct
         // name, and labObj.name below copies this numbered name.
         this.gmeObjMain.name = this.name + (Lab3D.ObjNameNO++);
 
