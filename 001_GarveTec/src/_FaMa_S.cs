@@ -103,7 +103,7 @@ public class _FaMa_S : MonoBehaviour
 
 		Lab3D.LinkToProperty lp = new Lab3D.LinkToProperty ();
 
-		if (labObj.name.StartsWith ("水平导向轮")) {
+		if (labObj.type == "水平导向轮") {
 
 			lp.linkType = "水平导向轮";
 			lp.linkNameSW = "水平导向轮";
@@ -118,7 +118,7 @@ public class _FaMa_S : MonoBehaviour
 
 			lp.zRevType = 1;
 			lp.rangeMin.z = 0;
-		} else if (labObj.name.StartsWith ("水平升降按钮A")) {
+		} else if (labObj.type == "水平升降按钮A") {
 
 			lp.linkType = "水平升降按钮A";
 			lp.linkNameSW = "水平升降按钮A";
@@ -133,7 +133,7 @@ public class _FaMa_S : MonoBehaviour
 
 			lp.zRevType = 1;
 			lp.rangeMin.z = 0;
-		} else if (labObj.name.StartsWith ("水平距离调节按钮AB")) {
+		} else if (labObj.type == "水平距离调节按钮AB") {
 
 			lp.linkType = "水平距离调节按钮AB";
 			lp.linkNameSW = "水平距离调节按钮AB";
@@ -148,7 +148,7 @@ public class _FaMa_S : MonoBehaviour
 
 			lp.zRevType = 1;
 			lp.rangeMin.z = 0;
-		} else if (labObj.name.StartsWith ("水平距离调节旋钮")) {
+		} else if (labObj.type == "水平距离调节旋钮") {
 
 			lp.linkType = "水平距离调节旋钮";
 			lp.linkNameSW = "水平距离调节旋钮";
@@ -163,7 +163,7 @@ public class _FaMa_S : MonoBehaviour
 
 			lp.zRevType = 1;
 			lp.rangeMin.z = 0;
-		} else if (labObj.name.StartsWith ("转轴顶部")) {
+		} else if (labObj.type == "转轴顶部") {
 
 			lp.linkType = "转轴顶部";
 			lp.linkNameSW = "转轴顶部";
@@ -188,7 +188,7 @@ public class _FaMa_S : MonoBehaviour
 
 		lp.position = new Vector3 (0, 0, 0);
 
-		if (labObj.name.StartsWith ("水平导向轮")) {
+		if (labObj.type == "水平导向轮") {
 
 			lp.linkNameSW = "水平导向轮";
 
@@ -201,7 +201,7 @@ public class _FaMa_S : MonoBehaviour
 
 			lp.zRevType = 1;
 			lp.rangeMin.z = 0.01f;
-		} else if (labObj.name.StartsWith ("水平升降按钮A")) {
+		} else if (labObj.type == "水平升降按钮A") {
 
 			lp.linkNameSW = "水平升降按钮A";
 
@@ -214,7 +214,7 @@ public class _FaMa_S : MonoBehaviour
 
 			lp.zRevType = 1;
 			lp.rangeMin.z = 0.01f;
-		} else if (labObj.name.StartsWith ("水平距离调节按钮AB")) {
+		} else if (labObj.type == "水平距离调节按钮AB") {
 
 			lp.linkNameSW = "水平距离调节按钮AB";
 
@@ -227,7 +227,7 @@ public class _FaMa_S : MonoBehaviour
 
 			lp.zRevType = 1;
 			lp.rangeMin.z = 0;
-		} else if (labObj.name.StartsWith ("水平距离调节旋钮")) {
+		} else if (labObj.type == "水平距离调节旋钮") {
 
 			lp.linkNameSW = "水平距离调节旋钮";
 
@@ -240,7 +240,7 @@ public class _FaMa_S : MonoBehaviour
 
 			lp.zRevType = 1;
 			lp.rangeMin.z = -0.01f;
-		} else if (labObj.name.StartsWith ("转轴顶部")) {
+		} else if (labObj.type == "转轴顶部") {
 
 			lp.linkNameSW = "转轴顶部";
 
@@ -257,19 +257,19 @@ public class _FaMa_S : MonoBehaviour
 
 		labObj.linkToPropertys.Add (lp);
 
-		if (labObj.name.StartsWith ("水平导向轮")) {
+		if (labObj.type == "水平导向轮") {
 
 			Lab3D.AddTCBoxA (labObj, "水平导向轮");
-		} else if (labObj.name.StartsWith ("水平升降按钮A")) {
+		} else if (labObj.type == "水平升降按钮A") {
 
 			Lab3D.AddTCBoxA (labObj, "水平升降按钮A");
-		} else if (labObj.name.StartsWith ("水平距离调节按钮AB")) {
+		} else if (labObj.type == "水平距离调节按钮AB") {
 
 			Lab3D.AddTCBoxA (labObj, "水平距离调节按钮AB");
-		} else if (labObj.name.StartsWith ("水平距离调节旋钮")) {
+		} else if (labObj.type == "水平距离调节旋钮") {
 
 			Lab3D.AddTCBoxA (labObj, "水平距离调节旋钮");
-		} else if (labObj.name.StartsWith ("转轴顶部")) {
+		} else if (labObj.type == "转轴顶部") {
 
 			Lab3D.AddTCBoxA (labObj, "转轴顶部");
 		}
