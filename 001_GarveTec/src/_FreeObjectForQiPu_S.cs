@@ -158,8 +158,11 @@ public class _FreeObjectForQiPu_S : MonoBehaviour
     }
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] void LateUpdate()
 {
-        // Unlike Update, this does not check for a missing parentLabObj. It needs a parent lab
-        // object on every frame.
+        // Like Update, this skips the work when there is no parentLabObj.
+        if (labObj.chemContainer.parentLabObj == null)
+        {
+            return;
+        }
         UnityEngine.Vector3 psGmePos = labObj.chemContainer.parentLabObj.gmeObj.transform.InverseTransformPoint(
             gmePSQiPaoTypeA.transform.position);
         LabRongQi.PSXiuZheng(labObj.labRongQi.psSolidQiPao,
