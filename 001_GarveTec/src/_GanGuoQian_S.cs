@@ -140,7 +140,9 @@ public class _GanGuoQian_S : MonoBehaviour {
             else {
 			    // Any other link type makes the body kinematic, so physics cannot pull it off the
 			    // linked position.
-			    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+			    if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
+			        labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+			    }
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			}
 		}
