@@ -246,6 +246,11 @@ public class _GanGuo_S : MonoBehaviour
         labObj.labRongQi.shapeFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.shape;
         labObj.labRongQi.psFennerelDianTypeA.Stop();
 
+        labObj.labRongQi.psFennerelDianTypeB = gmePSFennerelDianTypeB.GetComponent<ParticleSystem>();
+        labObj.labRongQi.emFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.emission;
+        labObj.labRongQi.shapeFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.shape;
+        labObj.labRongQi.psFennerelDianTypeB.Stop();
+
         // Reapplies the pose recorded in Awake. Rotation is rebuilt from identity, so the Euler
         // angles are not added on top of any existing rotation.
         labObj.gmeObj.transform.position = labObj.position0;
@@ -337,7 +342,7 @@ public class _GanGuo_S : MonoBehaviour
 
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeA);
+        labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeB);
         if (!labObj.chemContainer.isMiFeng)
         {
             labObj.labRongQi.DrawZhengQi(psParticleSteam);
