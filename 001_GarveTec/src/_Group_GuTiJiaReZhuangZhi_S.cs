@@ -14,7 +14,7 @@ public class _Group_GuTiJiaReZhuangZhi_S : MonoBehaviour
     GameObject gmeDaoGuan;
     LabObjectChem labShiGuan;
 
-    Vector3[] pYToShuiCao;
+    Vector3[] pYToShuiCao = new Vector3[4];
     float timeJS;
     bool isFirstUpdate;
 
