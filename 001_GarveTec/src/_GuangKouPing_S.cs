@@ -48,6 +48,7 @@ public class _GuangKouPing_S : MonoBehaviour
         // The root is found by name in the scene, so this object's name must still be the prefab
         // clone name when Awake runs.
         gmeObjMain = GameObject.Find(this.name);
+        string cloneName = gmeObjMain.name;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Body");
         gmeLinkByCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LinkByCenter");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "〇〇气泡Type A");
@@ -126,7 +127,7 @@ public class _GuangKouPing_S : MonoBehaviour
             // prefabName is the name up to "(Clone)". IndexOf returns -1 if that text is absent,
             // and Substring then throws, so this needs a cloned instance.
             labObj.prefabName =
-                "3DScPre_ML_" + gmeObjMain.name.Substring(0, gmeObjMain.name.IndexOf("(Clone)"));
+                "3DScPre_ML_" + cloneName.Substring(0, cloneName.IndexOf("(Clone)"));
             labObj.type = "MLPeiFang";
             // halfR shrinks the desktop limits in x and z so the container keeps this margin from
             // the desktop edge.
@@ -135,21 +136,21 @@ public class _GuangKouPing_S : MonoBehaviour
         else if (this.mlType == "高锰酸钾")
         {
             labObj.prefabName =
-                "3DScPre_ML_" + gmeObjMain.name.Substring(0, gmeObjMain.name.IndexOf("(Clone)"));
+                "3DScPre_ML_" + cloneName.Substring(0, cloneName.IndexOf("(Clone)"));
             labObj.type = "UnknownType2";
             halfR = 0.025f;
         }
         else if (this.mlType == "UnknownMl3")
         {
             labObj.prefabName =
-                "3DScPre_ML_" + gmeObjMain.name.Substring(0, gmeObjMain.name.IndexOf("(Clone)"));
+                "3DScPre_ML_" + cloneName.Substring(0, cloneName.IndexOf("(Clone)"));
             labObj.type = "UnknownType3";
             halfR = 0.03f;
         }
         else if (this.mlType == "UnknownMl4")
         {
             labObj.prefabName =
-                "3DScPre_ML_" + gmeObjMain.name.Substring(0, gmeObjMain.name.IndexOf("(Clone)"));
+                "3DScPre_ML_" + cloneName.Substring(0, cloneName.IndexOf("(Clone)"));
             labObj.type = "UnknownType4";
             halfR = 0.04f;
         }
