@@ -9,9 +9,8 @@ public class _HuoChaiHe_S : MonoBehaviour
     GameObject Dot; 
 	void Awake()
     {
-        // The object is found by its own name before being renamed, so a name shared with another
-        // object in the scene may pick the wrong one.
-        gmeObjMain = GameObject.Find(name);
+        // The object is this script's own game object, taken before it is renamed.
+        gmeObjMain = gameObject;
         labObj = new LabObject();
         labObj.gmeObj = gmeObjMain;
         // The shared counter gives each box a unique name, e.g. "HuoChai3" and then "HuoChai4".
