@@ -13,7 +13,7 @@ public class _JianDao_S : MonoBehaviour {
 
 	public List<GameObject> lvZhi;
 
-	private List<GameObject> lvzhiCJ;
+	private List<GameObject> lvzhiCJ = new List<GameObject> ();
 
 
 	private GameObject CaiJianPos;
