@@ -186,7 +186,7 @@ public class _JiuJingDengZhao_S : MonoBehaviour {
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos) {
 
-            if (linkedTo.linkType != "S.Soul") {
+            if (linkedTo.linkType != "Soul_S") {
 
                 // Non-soul links switch the body to kinematic so physics cannot pull it away from
                 // its anchor; nothing here turns it back off.
