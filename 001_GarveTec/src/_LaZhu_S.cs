@@ -120,6 +120,7 @@ public partial class _LaZhu_S : MonoBehaviour
                     // anything while hidden.
                     gmeHuoChai.transform.position = new Vector3(1e+08f, 1e+08f, 1e+08f);
                     gmeFire.SetActive(true);
+                    gmeFire.GetComponent<ParticleSystem>().Play();
                     iDianRanState = 2;
                     iTween.Stop(gmeHuoChai);
                 }
@@ -209,6 +210,7 @@ public partial class _LaZhu_S : MonoBehaviour
         else
         {
             int indexO2 = labRongQi.chemContainer.GetYPIndex("O2");
+            fO2mol = 0f;
             if (indexO2 != -1)
             {
                 fO2mol = labRongQi.chemContainer.yp_mol[indexO2];
