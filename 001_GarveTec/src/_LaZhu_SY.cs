@@ -183,11 +183,12 @@ public class _LaZhu_SY : MonoBehaviour
             }
             else
             {
-                // If the vessel holds no "YP_NAME" entry, fO2mol keeps the value from an earlier
-                // frame.
+                // If the vessel holds no "YP_NAME" entry, fO2mol counts as zero.
                 int iYP = daoGuangLO.chemContainer.GetYPIndex(strYPName);
                 if (iYP != -1)
                     fO2mol = daoGuangLO.chemContainer.yp_mol[iYP];
+                else
+                    fO2mol = 0f;
 
                 // Below 1E-10 mol total gas the share counts as zero instead of dividing by almost
                 // nothing.
