@@ -357,6 +357,7 @@ public class _LabSettingDialog_S : MonoBehaviour
         // apply changes to the scene at once.
         Lab3D.labSetting = oldLabSetting;
         RefreshNow();
+        this.enabled = false;
         GameObject.Destroy(this.gameObject);
     }
 
