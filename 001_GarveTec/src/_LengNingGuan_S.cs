@@ -224,7 +224,7 @@ public class _LengNingGuan_S : MonoBehaviour
             labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeObjFWJ.transform.position.z);
 
 
-            if (labObj.linkedTos.Count == 1)
+            if (labObj.linkedTos.Count == 1 && labObj.gmeObj.GetComponent<Rigidbody>() != null)
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 
 
