@@ -305,7 +305,7 @@ public class _MaoXiGuan_S : MonoBehaviour
         // Stored after both the edge check and the drop timer have used the previous value.
         lastMouseState = Lab3D.mouseState;
 
-        if (Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) != null)
+        if ((Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) as LabObjectChem) != null)
         {
             //	搜索场景中上一个选中的物体
             labObjSelected = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) as LabObjectChem;
