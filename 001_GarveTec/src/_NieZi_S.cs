@@ -282,8 +282,8 @@ public class _NieZi_S : MonoBehaviour {
 	{
 		yield return new WaitForSeconds (1);
 
-		// Lifts to 0.09 above the container's Collider1, with z set to 0 instead of being kept.
-		iTween.MoveTo (gmeObjMain, new Vector3 (transform.position.x, gmeRongQi.transform.Find ("Collider1").position.y + 0.09f, 0), 1);
+		// Lifts to 0.09 above the container's Collider1, keeping the current z.
+		iTween.MoveTo (gmeObjMain, new Vector3 (transform.position.x, gmeRongQi.transform.Find ("Collider1").position.y + 0.09f, transform.position.z), 1);
 
 		LabObjectChem ly = Lab3D.FindLabObjectByGameObject (gmeRongQi.gameObject) as LabObjectChem;
 
