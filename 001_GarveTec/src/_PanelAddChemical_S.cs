@@ -12,7 +12,7 @@ public class _PanelAddChemical_S : MonoBehaviour
     public GameObject gmeDropDown,gmeLabelDropdown,gmePanelZhiLiangAdd,
         gmePanelMolAdd,gmePanelTiJiAdd,gmePanelZhiLiangFenShuAdd,
         gmePanelMolNongDuAdd,gmeTextForSearch;
-    string strSearch;
+    string strSearch = string.Empty;
     int iSearchType;//0 模糊搜索，1整字搜索
     public GameObject gmeParent;
     public ChemContainer tmpChemContainer = null;
@@ -44,7 +44,7 @@ public class _PanelAddChemical_S : MonoBehaviour
         }
         if (labobj != null && labobj.name.StartsWith("Chem_LabRongQi"))
         {
-            isLiquidEnable = false;
+            isLiquidEnable = true;
         }
         // The panel is renamed to a fixed name so it can be found by that name, whatever the
         // prefab's own name is.
@@ -502,6 +502,8 @@ public class _PanelAddChemical_S : MonoBehaviour
                 tmpChemContainer.yp_tiji[tmpChemContainer.yp.Count - 1] = tmpVolumn;
                 tmpChemContainer.isAutoFanYingNeedUpdate = true;
             }
+            LabRongQi.UpdateChemContainer(tmpChemContainer, 0f);
+            SendMessageToParent();
         }
 
         //气体，按标准状况 22.4L/mol 计算
@@ -545,6 +547,8 @@ public class _PanelAddChemical_S : MonoBehaviour
                 tmpChemContainer.yp_tiji[tmpChemContainer.yp.Count - 1] = tmpVolumn;
                 tmpChemContainer.isAutoFanYingNeedUpdate = true;
             }
+            LabRongQi.UpdateChemContainer(tmpChemContainer, 0f);
+            SendMessageToParent();
         }
     }
 
