@@ -111,7 +111,7 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
 
             if (showCount < FCSCount)
             {
-                int removeCount = FCSCount - chemContainer.fcs.Count;
+                int removeCount = FCSCount - showCount;
                 for (int i = 0; i < removeCount; i++)
                 {
                     Destroy(gmeTableContent.transform.GetChild(i).gameObject);
@@ -146,6 +146,7 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
             }
             else
             {
+                Lab3D.GetChildGameObjectStartsWith(gmeTableContent.transform.GetChild(0).gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(26416)).SetActive(true);
                 int row = 0;
                 for (int i = 0; i < chemContainer.fcs.Count; i++)
                 {
