@@ -294,8 +294,9 @@ public class _PanelChemContainerYP_S : MonoBehaviour
                     textYPName.text = chemContainer.yp[i].name + strWuTai;
 
                     // The formula is cut at the last "↑" before conversion. A symbol with no "↑"
-                    // gives LastIndexOf = -1, and Substring then throws.
-                    textYPSymbol.text = ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.yp[i].symbol.Substring(0, chemContainer.yp[i].symbol.LastIndexOf("↑")));
+                    // is converted whole.
+                    int upIndex = chemContainer.yp[i].symbol.LastIndexOf("↑");
+                    textYPSymbol.text = ChemCommon.NormalSymbol_To_UpDownSymbol(upIndex >= 0 ? chemContainer.yp[i].symbol.Substring(0, upIndex) : chemContainer.yp[i].symbol);
 
                     textYPZhiLiang.text = chemContainer.yp_zhiliang[i].ToString(Lab3D.strNumberRule);
 
