@@ -89,6 +89,7 @@ public class _PanelCurveObjectSetting_S : MonoBehaviour {
     // With no curves, the link lists are filled with table columns, matching data source 0.
     if (curves.Count == 0)
     {
+      index = -1;
       dropdownDataSource.value = 0;
 
       //--- 坐标轴、单个图形X/Y的名称和链接的表格控制的下拉菜单--------------------------
