@@ -495,6 +495,9 @@ public class _PanelTableObjectSetting_S : MonoBehaviour {
     /// 选择匹配的渲染方式
     /// </summary>
     public void OnValueChangeFordropDownBL() {
+        if (isSelectingGme) {
+            return;
+        }
         string sValue = dropDownBL.options[dropDownBL.value].text;
         // The blank entry leaves the name and unit fields unchanged.
         if (sValue == "") {
