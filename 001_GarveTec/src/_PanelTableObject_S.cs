@@ -514,6 +514,10 @@ public class _PanelTableObject_S : MonoBehaviour
             Lab3D.GetChildGameObjectByName(gmeTableContent.transform.GetChild(j).gameObject, "BlockLineXuHao").GetComponent<Text>().text = (j + 1).ToString();
             Lab3D.GetChildGameObjectByName(gmeTableContent.transform.GetChild(j).gameObject, "BlockLineXuHao").GetComponent<Text>().color = labObjTable.ColXuHaoFont;
             gmeTableContent.transform.GetChild(j).GetComponent<PanelTableObjectLine_S>().index = j;
+            foreach (PanelTableLine_TextData_S cell in gmeTableContent.transform.GetChild(j).GetComponentsInChildren<PanelTableLine_TextData_S>(true))
+            {
+                cell.iRow = j;
+            }
         }
 
         // Only the content height shrinks. The grid cell width is left unchanged.
