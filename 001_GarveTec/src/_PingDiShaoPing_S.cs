@@ -47,7 +47,7 @@ public class _PingDiShaoPing_S : MonoBehaviour
 
         // The prefix picks the size code and gives the object a fresh numbered name. ObjNameNO is
         // bumped here and read back when showName is built.
-        if (gmeObjMain.name.StartsWith("燃烧匙"))
+        if (gmeObjMain.name.StartsWith("燃烧匙") && !gmeObjMain.name.StartsWith("燃烧匙-气体") && !gmeObjMain.name.StartsWith("燃烧匙-液体") && !gmeObjMain.name.StartsWith("燃烧匙-氮气") && !gmeObjMain.name.StartsWith("燃烧匙-固体"))
         {
             mlType = "38222";
             gmeObjMain.name = "匙_" + Lab3D.ObjNameNO++;
@@ -658,7 +658,7 @@ public class _PingDiShaoPing_S : MonoBehaviour
 
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeA);
+        labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeB);
         // Steam is only drawn while the flask is open. Sealing stops any steam that is already
         // running.
         if (labObj.chemContainer.isMiFeng)
@@ -773,7 +773,7 @@ public class _PingDiShaoPing_S : MonoBehaviour
     }
 
     /// <summary>
-    /// This depends on the order in which Awake added the properties. Entries 0 and 1 follow the
+    /// This depends on the order in which Awake added the properties. Entries 0 and 2 follow the
     /// gas marker, and every later entry follows the object's own position. Reordering the list in
     /// Awake changes which entry follows which point.
     /// </summary>
@@ -785,7 +785,7 @@ public class _PingDiShaoPing_S : MonoBehaviour
         {
             if (i == 0)
                 linkToProperty.position = linkToCenter.transform.position;
-            else if (i == 1)
+            else if (i == 2)
                 linkToProperty.position = linkToCenter.transform.position;
             else
                 linkToProperty.position = labObj.gmeObj.transform.position;
