@@ -140,7 +140,7 @@ public class _PlaneBlackboard_S : MonoBehaviour {
 				} else {
 					noteText.text = string.Empty;
 				}
-				ReplceStr (noteText.text);
+				ReplceSYYL (noteText.text);
 			}
 
 		} else if (gmeSYQC.layer == LayerMask.NameToLayer ("Default")) {
@@ -354,11 +354,18 @@ public class _PlaneBlackboard_S : MonoBehaviour {
 		#region //* SYYL   //zhenzhuMID_YLyellow
 		gmeTextNote.GetComponent<Text>().text = strSYYL;
 
+		// "#SYYLzhenzhu0" is how a line break gets back into the text after line breaks were
+		// stripped during loading.
+		if (strSYYL.Contains ("#SYYLzhenzhu0"))
+		{
+			Regex regex1 = new Regex( "#SYYLzhenzhu0" );
+			strSYYL = regex1.Replace( strSYYL, "\n", 1 );
+			gmeTextNote.GetComponent<Text>().text = strSYYL;
+		}
         if (strSYYL.Contains("#SYYLzhenzhu1"))
 		{
             Regex regex1 = new Regex( "#SYYLzhenzhu1" );
             strSYYL = regex1.Replace( strSYYL, "[II]", 1 );
-			ReplceStr(strSYYL);
 
             GameObject tmpg1 = GameObject.Instantiate( Resources.Load<GameObject>( "SYYLzhenzhu1yellow" ) );
             //
@@ -368,12 +375,12 @@ public class _PlaneBlackboard_S : MonoBehaviour {
             tmpg1.transform.localPosition = TextMoveHelper.GetPosAtText(gmeCanvasNotesSub1.GetComponent<Canvas>(), gmeTextNote.GetComponent<Text>(), "#SYYLzhenzhu1", 1) + new Vector3(0, 0,0 );
             tmpg1.transform.localScale = Vector3.one;
 			tmpg1.transform.localEulerAngles = Vector3.zero;
+			gmeTextNote.GetComponent<Text>().text = strSYYL;
 		}
 		if (strSYYL.Contains ("#SYYLzhenzhu2"))
 		{
 			Regex regex2 = new Regex( "#SYYLzhenzhu2" );
 			strSYYL = regex2.Replace( strSYYL, "[II]", 1 );
-			ReplceStr(strSYYL);
             
             GameObject tmpg = GameObject.Instantiate( Resources.Load<GameObject>( "SYYLzhenzhu1yellow" ) );
             //
@@ -383,15 +390,10 @@ public class _PlaneBlackboard_S : MonoBehaviour {
 			tmpg.transform.localPosition = TextMoveHelper.GetPosAtText(gmeCanvasNotesSub1.GetComponent<Canvas>(), gmeTextNote.GetComponent<Text>(), "#SYYLzhenzhu2", 1) + new Vector3(0, 0,0 );
             tmpg.transform.localScale = Vector3.one;
 			tmpg.transform.localEulerAngles = Vector3.zero;
-		}
-		// "#SYYLzhenzhu0" is how a line break gets back into the text after line breaks were
-		// stripped during loading.
-		if (strSYYL.Contains ("#SYYLzhenzhu0"))
-		{
-			Regex regex1 = new Regex( "#SYYLzhenzhu0" );
-			strSYYL = regex1.Replace( strSYYL, "\n", 1 );
 			gmeTextNote.GetComponent<Text>().text = strSYYL;
-		}				
+		}
+		// ReplceStr then deals with the other markers.
+		ReplceStr(strSYYL);
 		#endregion
 	}
 	#endregion
@@ -415,7 +417,10 @@ public class _PlaneBlackboard_S : MonoBehaviour {
 			fuHaos_SYMD.Add(tmpgg);
 			//
 			gmeTextNote.GetComponent<Text>().text = strSYMD;
+			int countSYYL = fuHaos_SYYL.Count;
 			ReplceStr(strSYMD);
+			fuHaos_SYMD.AddRange(fuHaos_SYYL.GetRange(countSYYL, fuHaos_SYYL.Count - countSYYL));
+			fuHaos_SYYL.RemoveRange(countSYYL, fuHaos_SYYL.Count - countSYYL);
 		}
 		#endregion
 	}
