@@ -409,7 +409,10 @@ public class _PlaneBlackboard_S_C : MonoBehaviour
             goMD.transform.localPosition = TextMoveHelper.GetPosAtText(gmeCanvasNotesSub1.GetComponent<Canvas>(), gmeTextNote.GetComponent<Text>(), sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(7668), 1) + new Vector3(0f, 3f, 0f);
             fuHaos_SYMD.Add(goMD);
             gmeTextNote.GetComponent<Text>().text = strSYMD;
+            int firstYL = fuHaos_SYYL.Count;
             ReplceStr(strSYMD);
+            fuHaos_SYMD.AddRange(fuHaos_SYYL.GetRange(firstYL, fuHaos_SYYL.Count - firstYL));
+            fuHaos_SYYL.RemoveRange(firstYL, fuHaos_SYYL.Count - firstYL);
         }
     }
 
