@@ -309,6 +309,7 @@ public class _RS_MeiTiao_S : MonoBehaviour {
                         psSparks.startSpeed = 0.15f;
 
                         isPSStarting = true;
+                        isPSStoping = false;
 
                         gmePointLight.GetComponent<Light>().enabled = true;
                     }
