@@ -318,13 +318,13 @@ public partial class _RS_TieSi_S : MonoBehaviour
         else
         {
             float fmol1 = 0;
-            int iIndex = labObjOther.chemContainer.GetYPIndex("CO2");
+            int iIndex = labObjOther.chemContainer.GetYPIndex("O2");
             if (iIndex != -1)
             {
                 fmol1 = labObjOther.chemContainer.yp_mol[iIndex];
             }
             float fmol2 = 0;
-            iIndex = labObjOther.chemContainer.GetYPIndex("ZnSO4");
+            iIndex = labObjOther.chemContainer.GetYPIndex("Cl2");
             if (iIndex != -1)
             {
                 fmol2 = labObjOther.chemContainer.yp_mol[iIndex];
