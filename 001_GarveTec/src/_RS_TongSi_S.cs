@@ -265,7 +265,7 @@ public class _RS_TongSi_S : MonoBehaviour
             float mol_qiti = 0f;
             // Ratio of this species to all gas moles in the parent container. It is guarded
             // against near-zero totals to avoid a division by zero.
-            int index_qiti = parentGraidient.chemContainer.GetYPIndex("Fe3O4");
+            int index_qiti = parentGraidient.chemContainer.GetYPIndex("O2");
             if (index_qiti != -1)
             {
                 mol_qiti = parentGraidient.chemContainer.yp_mol[index_qiti];
