@@ -878,7 +878,7 @@ public class _RongQiSetting_S : MonoBehaviour
 
         for (i = 0; i < chemContainer.yp.Count; i++)
         {
-            gmeNew = GameObject.Instantiate(Resources.Load("RongQiSetting/Panel_ChemYPInRongQiSetting"),
+            gmeNew = GameObject.Instantiate(Resources.Load("RongQiSetting/Panel_ChemYPLineInRongQiSetting"),
             new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
 
 
