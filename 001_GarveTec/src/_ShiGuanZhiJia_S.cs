@@ -236,10 +236,11 @@ public class _ShiGuanZhiJia_S : MonoBehaviour {
         
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos) {
             // Any link other than the stand type pins the rack at the linked slot plus its stored
-            // offset and makes the body kinematic. The Rigidbody must exist here, since
-            // isRigidbody is false and there is no null check.
+            // offset and makes the body kinematic when a Rigidbody is present, since
+            // isRigidbody is false and the component may be missing.
             if (linkedTo.linkType != Lab3D.linkType20_CeCaiDan) {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
             } else {
                 // Off the lab-object layer, a stand link is only followed when it is the sole
