@@ -760,7 +760,7 @@ public partial class _ShiGuan_031 : MonoBehaviour
 
 			for (int i = 0; i < labObj.linkToPropertys.Count; i++)
 			{
-				labObj.linkToPropertys[i].isEnable = true;
+				labObj.linkToPropertys[i].isEnable = i != 0 || labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
 			}
 		}
 
