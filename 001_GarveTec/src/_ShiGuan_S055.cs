@@ -768,9 +768,10 @@ public partial class _ShiGuan_S055 : MonoBehaviour
                         LabRongQi.SendYPBySymbol(liquidYPs[0].symbol, labShiGuanLayer.chemContainer, labTiDaiShiGuan.chemContainer, labShiGuanLayer.chemContainer.yp_mol[labShiGuanLayer.chemContainer.GetYPIndex(liquidYPs[0].symbol)], true);
                     }
 
-                    // The index lookup assumes the lightest liquid now exists in the TiDai
+                    // The slice is drawn only if the lightest liquid exists in the TiDai
                     // container.
-                    if (labTiDaiShiGuan.chemContainer.yp_tiji[labTiDaiShiGuan.chemContainer.GetYPIndex(liquidYPs[0].symbol)] > 0.001f)
+                    if (labTiDaiShiGuan.chemContainer.GetYPIndex(liquidYPs[0].symbol) != -1
+                        && labTiDaiShiGuan.chemContainer.yp_tiji[labTiDaiShiGuan.chemContainer.GetYPIndex(liquidYPs[0].symbol)] > 0.001f)
                     {
                         Mesh cutMesh = LabMesh.CreatCutMesh(1, -labTiDaiShiGuan.labRongQi.forceDeg, labTiDaiShiGuan.labRongQi.cutPlanePosition, labTiDaiShiGuan.labRongQi.initMesh, gmeOtherLiquidMesh.GetComponent<MeshFilter>().mesh);
                         // The second cut uses this tube's cut plane raised by 8e-05, so the clone
