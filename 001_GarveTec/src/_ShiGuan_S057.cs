@@ -710,8 +710,8 @@ public partial class _ShiGuan_S057 : MonoBehaviour
                 // Shaking with more than 2 units of liquid sends the top layer back into the main
                 // container and starts the droplet effect. Layering then stays off until the
                 // droplets stop. tarYP here is the value from the last separation, so this branch
-                // expects a split to have happened earlier.
-                if (labObj.labRongQi.isZhenDang == true && labObj.chemContainer.all_yeti_tiji > 2f)
+                // runs only after a split, while the layered tube holds that liquid.
+                if (labObj.labRongQi.isZhenDang == true && labObj.chemContainer.all_yeti_tiji > 2f && tarYP != null && layeredObj.chemContainer.GetYPIndex(tarYP.symbol) != -1)
                 {
                     LabRongQi.SendYPBySymbol(tarYP.symbol, layeredObj.chemContainer, labObj.chemContainer, layeredObj.chemContainer.yp_mol[layeredObj.chemContainer.GetYPIndex(tarYP.symbol)], true);
 
