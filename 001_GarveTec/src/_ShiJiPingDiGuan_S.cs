@@ -385,7 +385,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour
         // A hint still counting down is cleared when the selected object is over a different
         // target than the last one dripped on, or when it hangs inside another vessel whose liquid
         // surface shows.
-        if (Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) != null)
+        if ((Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) as LabObjectChem) != null)
         {
             LabObjectChem labObjSelected = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) as LabObjectChem;
             if (labObjSelected == null)
