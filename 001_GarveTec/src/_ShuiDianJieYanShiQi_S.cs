@@ -42,6 +42,7 @@ public class _ShuiDianJieYanShiQi_S : MonoBehaviour
         gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, "PSQiPaoTypeB");//液体所产生的气泡
 
         initMeshScale = 1;
+        initOtherScale = 1;
 
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LiquidMesh");
         gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "GasMesh");
@@ -331,7 +332,7 @@ public class _ShuiDianJieYanShiQi_S : MonoBehaviour
             if (labObj.labMenu.iMenuState[1] != -1)
             {
                 labObj.labMenu.iMenuState[1] = 1;
-                // Entry 1 is only enabled while the container is upright and not being poured.
+                // Entry 1 stays enabled only while the container is tilted or inverted.
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isQingDao)
                 {
                     labObj.labMenu.iMenuState[1] = 0;
