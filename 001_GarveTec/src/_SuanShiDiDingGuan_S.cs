@@ -490,12 +490,12 @@ public class _SuanShiDiDingGuan_S : MonoBehaviour {
                     objHit = Lab3D.FindLabObjectByGameObject(m) as LabObjectChem;
                     // The receiving vessel's bottom in world space, used to check that the drop
                     // falls no farther than that vessel's pour height allows.
-                    maxY = m.transform.TransformPoint(0, objHit.labRongQi.yBottomQD, 0).y;
+                    maxY = objHit != null ? m.transform.TransformPoint(0, objHit.labRongQi.yBottomQD, 0).y : 0f;
 
                     // A drop is made only when the tip is above the receiver's cut plane, the fall
                     // to its bottom is within its maxHeightQD, and more than 0.001 of liquid is
                     // left here.
-                    if (v3.y > objHit.gmeObj.transform.TransformPoint(objHit.labRongQi.cutPlanePosition).y
+                    if (objHit != null && v3.y > objHit.gmeObj.transform.TransformPoint(objHit.labRongQi.cutPlanePosition).y
                         && v3.y - maxY < objHit.labRongQi.maxHeightQD
                         && labObj.chemContainer.all_yeti_tiji > 0.001f)
                     {
