@@ -235,6 +235,10 @@ public class _TieJiaTaiV_S : MonoBehaviour
 			gmeShapeTieQuanBig.SetActive(false);
 		}
 
+		labObj.linkByPropertys[3].isEnable = labObj.intDates[0] == 1;
+		labObj.linkByPropertys[1].isEnable = labObj.intDates[1] == 1;
+		labObj.linkByPropertys[2].isEnable = labObj.intDates[2] == 1;
+
 		gmeShapeTieJia.transform.localPosition = labObj.vector3Dates[0];
 		gmeShapeTieQuanSmall.transform.localPosition = labObj.vector3Dates[1];
 		gmeShapeTieQuanBig.transform.localPosition = labObj.vector3Dates[2];
@@ -270,9 +274,12 @@ public class _TieJiaTaiV_S : MonoBehaviour
 				labObj.limitPZType = 1;
 				// While linked to a LabResource, z is locked to that object's z and the minimum z
 				// limit follows it.
-				labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.FindLabObjectByGuid(lt.guid).gmeObj.transform.position.z);
-				Vector3 pos = this.gameObject.transform.position;
-				this.gameObject.transform.position = new Vector3(pos.x, pos.y, Lab3D.FindLabObjectByGuid(lt.guid).gmeObj.transform.position.z);
+				if (Lab3D.FindLabObjectByGuid(lt.guid) != null)
+				{
+					labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.FindLabObjectByGuid(lt.guid).gmeObj.transform.position.z);
+					Vector3 pos = this.gameObject.transform.position;
+					this.gameObject.transform.position = new Vector3(pos.x, pos.y, Lab3D.FindLabObjectByGuid(lt.guid).gmeObj.transform.position.z);
+				}
 			}
 
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -292,8 +299,8 @@ public class _TieJiaTaiV_S : MonoBehaviour
 			else
 			{
 				labObj.limitPZType = 1;
-				// Unlike the drag branch, this checks the guid still resolves, since the linked
-				// object may have been deleted.
+				// The guid is checked to still resolve, since the linked object may have been
+				// deleted.
 				if (Lab3D.FindLabObjectByGuid(lt.guid) != null)
 				{
 					labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.FindLabObjectByGuid(lt.guid).gmeObj.transform.position.z);
@@ -509,9 +516,15 @@ public class _TieJiaTaiV_S : MonoBehaviour
 		}
 
 		Lab3D.UpdatePlayerAndPlayerControl();
-		// Throws if no link point starts with linkNameSW; the three names passed in are all
-		// registered in Awake.
-		Lab3D.FindLinkByPropertyBylinkNameSW(labObj, linkNameSW).isEnable = isShown;
+		// The link point whose name equals linkNameSW is switched; the three names passed in are
+		// all registered in Awake.
+		foreach (Lab3D.LinkByProperty lbp in labObj.linkByPropertys)
+		{
+			if (lbp.linkNameSW == linkNameSW)
+			{
+				lbp.isEnable = isShown;
+			}
+		}
 		Lab3D.RemoveAllLinkeds();
 		foreach (LabObject lo in Lab3D.labObjs)
 		{
