@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class _Time : MonoBehaviour
 {
@@ -12,9 +13,12 @@ public class _Time : MonoBehaviour
     public float _Speed;
     public float _ShiJian;
     public bool _Show;
+    Dictionary<UnityEngine.UI.Image, float> _Alphas = new Dictionary<UnityEngine.UI.Image, float>();
 
     void Awake() {
-
+        foreach (UnityEngine.UI.Image img in transform.parent.GetComponentsInChildren<UnityEngine.UI.Image>(true)) {
+            _Alphas[img] = img.color.a;
+        }
     }
 
     void Start() {
@@ -39,6 +43,11 @@ public class _Time : MonoBehaviour
         GmeS.transform.localEulerAngles = new Vector3(0, 0, 0);
         GmeH.transform.localEulerAngles = new Vector3(0, 0, 0);
         _Show = true;
+        foreach (KeyValuePair<UnityEngine.UI.Image, float> pair in _Alphas) {
+            Color c = pair.Key.color;
+            c.a = pair.Value;
+            pair.Key.color = c;
+        }
     }
 
     void OnDisable()
