@@ -352,7 +352,7 @@ public class _WaiZhao_S : MonoBehaviour
 
         //画出相关话粒子
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeA);
+        labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeB);
 
         labObj.labRongQi.DealYiChu(labObj);
 
