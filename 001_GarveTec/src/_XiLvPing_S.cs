@@ -372,7 +372,7 @@ public class _XiLvPing_S : MonoBehaviour
             // linked at the mouth are not checked.
             if (Vector3.Distance(labObjTemp.gmeObj.transform.position, linkByCenter.transform.position) < 0.001)
             {
-                if (labObjTemp.name.StartsWith("Lab_XiLvPing"))
+                if (labObjTemp.name.StartsWith("LabXiLvPing"))
                 {
                     labObj.chemContainer.isMiFeng = true;
                     break;
