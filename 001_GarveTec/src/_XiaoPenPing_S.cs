@@ -271,6 +271,10 @@ public class _XiaoPenPing_S : MonoBehaviour
             // Whoever sets it must set it again for a continuous spray.
             labObj.labRongQi.isFaMenOpen = false;
         }
+        else if (psPenShui.isPlaying)
+        {
+            psPenShui.Stop();
+        }
 
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
