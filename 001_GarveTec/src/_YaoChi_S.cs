@@ -342,9 +342,9 @@ public class _YaoChi_S : MonoBehaviour
             isFirstChangePosition = false;
             // A zero mass marks the first frame of a pour. The held mass is captured once here and
             // reused by every later frame, and DelYP and DelYPToShaoBei reset it to zero when the
-            // pour ends. If the held reagent cannot be found, GetYPIndex returns -1 and this
-            // indexing fails before the guard below is reached.
-            if (YPZhiLiangInYC == 0)
+            // pour ends. If the held reagent cannot be found, GetYPIndex returns -1 and no mass
+            // is captured or added.
+            if (YPZhiLiangInYC == 0 && labObj.chemContainer.GetYPIndex(YPname) != -1)
             {
                 YPZhiLiangInYC = labObj.chemContainer.yp_zhiliang[labObj.chemContainer.GetYPIndex(YPname)];
             }
@@ -360,13 +360,15 @@ public class _YaoChi_S : MonoBehaviour
             {
                 // Adds mass to the target vessel in proportion to frame time. With YPZhiLiangInYC
                 // = 2 g and a 1 s pour, about 2 g arrives in total.
-                labAddYPByYC.chemContainer.AddYP_By_g(YPname, YPZhiLiangInYC * Time.deltaTime);
+                if (YPZhiLiangInYC > 0)
+                    labAddYPByYC.chemContainer.AddYP_By_g(YPname, YPZhiLiangInYC * Time.deltaTime);
             }
             else
             {
                 // Other vessels take the reagent at twice the beaker rate, per second of particle
                 // play. For example, 2 g held over a 0.5 s pour adds about 2 × 0.5 × 2 = 2 g.
-                labAddYPByYC.chemContainer.AddYP_By_g(YPname, YPZhiLiangInYC * Time.deltaTime * 2);
+                if (YPZhiLiangInYC > 0)
+                    labAddYPByYC.chemContainer.AddYP_By_g(YPname, YPZhiLiangInYC * Time.deltaTime * 2);
                 // Rocks the child in the direction that matches the target's tilt, at 70 degrees
                 // per second, while the powder falls.
                 if (gmeRongQi.transform.eulerAngles.z < 90)
@@ -440,14 +442,15 @@ private IEnumerator GetYP()
         if (obj.chemContainer.yp[i].wutai == "wutai")
         {
             YPname = obj.chemContainer.yp[i].symbol;
-            // A scoop needs at least 1 g of the first solid. It removes 2 ml worth of moles from
-            // the source, since moles = ml × density / molar mass, while it puts 1.5 ml into the
+            // A scoop needs at least 1 g of the first solid. It removes up to 2 ml worth of moles
+            // from the source, never more than the source holds, since moles = ml × density /
+            // molar mass, while it puts 1.5 ml into the
             // spatula. That amount is replaced by 3 ml after the tilt.
             if (obj.chemContainer.yp_zhiliang[i] >= 1f)
             {
                 isHaveYP = true;
                 labObj.chemContainer.AddYP_By_ml(YPname, 1.5f);
-                obj.chemContainer.yp_mol[i] -= 2f * obj.chemContainer.yp[i].midu / obj.chemContainer.yp[i].fenziliang;
+                obj.chemContainer.yp_mol[i] -= Mathf.Min(2f * obj.chemContainer.yp[i].midu / obj.chemContainer.yp[i].fenziliang, obj.chemContainer.yp_mol[i]);
                 LabRongQi.UpdateChemContainer(obj.chemContainer, 0);
             }
             // Only the first solid in the source is considered. YPname is set even when the scoop
