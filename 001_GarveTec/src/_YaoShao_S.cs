@@ -40,8 +40,8 @@ public class _YaoShao_S : MonoBehaviour
 	private void Start()
 	{
 		_Link = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Link");
-		_LinkByCenter1 = Lab3D.GetChildGameObjectStartsWith(YaoPing, "LinkByCenter");
-		_LinkByCenter2 = Lab3D.GetChildGameObjectStartsWith(YaoPing, "LinkByCenter");
+		_LinkByCenter1 = Lab3D.GetChildGameObjectStartsWith(YaoPing, "LinkByCenter1");
+		_LinkByCenter2 = Lab3D.GetChildGameObjectStartsWith(YaoPing, "LinkByCenter2");
 		_gmeYan = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Yan");
 		YsPos = Lab3D.GetChildGameObjectStartsWith(_ShiGuang, "YsPos");
 		YsMovepos = Lab3D.GetChildGameObjectStartsWith(_ShiGuang, "YsMove");
