@@ -533,8 +533,8 @@ public partial class _ZhuiXingPing_S : MonoBehaviour
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
         //气泡、滴落、沉淀效果绘制
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        // The same A object is passed for both precipitate systems.
-        labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeA);
+        // The A and B objects are passed for the two precipitate systems.
+        labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeB);
         // A sealed flask never shows steam; the steam system is stopped rather than drawn.
         if (labObj.chemContainer.isMiFeng)
         {
