@@ -436,14 +436,16 @@ public class chm_ShaoBei_50ml : MonoBehaviour
         // the larger the volume in column 1 that can stay inside.
         labObj.labRongQi.QDCount = 8;
         labObj.labRongQi.QDStep = new float[labObj.labRongQi.QDCount, 3];//起于3维
+        // The nominal size stands in the row below the brim: 50 for the 70 ml brim of the smallest size.
+        float mlValue = labObj.labRongQi.HVStep[labObj.labRongQi.HVCount - 2, 1];
         labObj.labRongQi.QDStep[0, 0] = 90.0f; labObj.labRongQi.QDStep[0, 1] = 0.0f; labObj.labRongQi.QDStep[0, 2] = 0.0f;
-        labObj.labRongQi.QDStep[1, 0] = 70.0f; labObj.labRongQi.QDStep[1, 1] = 20.0f * float.Parse(mlType) / 500.0f; labObj.labRongQi.QDStep[1, 2] = 0.0f;
-        labObj.labRongQi.QDStep[2, 0] = 60.0f; labObj.labRongQi.QDStep[2, 1] = 100.0f * float.Parse(mlType) / 500.0f; labObj.labRongQi.QDStep[2, 2] = 0.0f;
-        labObj.labRongQi.QDStep[3, 0] = 50.0f; labObj.labRongQi.QDStep[3, 1] = 250.0f * float.Parse(mlType) / 500.0f; labObj.labRongQi.QDStep[3, 2] = 0.0f;
-        labObj.labRongQi.QDStep[4, 0] = 40.0f; labObj.labRongQi.QDStep[4, 1] = 350.0f * float.Parse(mlType) / 500.0f; labObj.labRongQi.QDStep[4, 2] = 0.0f;
-        labObj.labRongQi.QDStep[5, 0] = 30.0f; labObj.labRongQi.QDStep[5, 1] = 400.0f * float.Parse(mlType) / 500.0f; labObj.labRongQi.QDStep[5, 2] = 0.0f;
-        labObj.labRongQi.QDStep[6, 0] = 20.0f; labObj.labRongQi.QDStep[6, 1] = 500.0f * float.Parse(mlType) / 500.0f; labObj.labRongQi.QDStep[6, 2] = 0.0f;
-        labObj.labRongQi.QDStep[7, 0] = 15.0f; labObj.labRongQi.QDStep[7, 1] = 650.0f * float.Parse(mlType) / 500.0f; labObj.labRongQi.QDStep[7, 2] = 0.0f;
+        labObj.labRongQi.QDStep[1, 0] = 70.0f; labObj.labRongQi.QDStep[1, 1] = 20.0f * mlValue / 500.0f; labObj.labRongQi.QDStep[1, 2] = 0.0f;
+        labObj.labRongQi.QDStep[2, 0] = 60.0f; labObj.labRongQi.QDStep[2, 1] = 100.0f * mlValue / 500.0f; labObj.labRongQi.QDStep[2, 2] = 0.0f;
+        labObj.labRongQi.QDStep[3, 0] = 50.0f; labObj.labRongQi.QDStep[3, 1] = 250.0f * mlValue / 500.0f; labObj.labRongQi.QDStep[3, 2] = 0.0f;
+        labObj.labRongQi.QDStep[4, 0] = 40.0f; labObj.labRongQi.QDStep[4, 1] = 350.0f * mlValue / 500.0f; labObj.labRongQi.QDStep[4, 2] = 0.0f;
+        labObj.labRongQi.QDStep[5, 0] = 30.0f; labObj.labRongQi.QDStep[5, 1] = 400.0f * mlValue / 500.0f; labObj.labRongQi.QDStep[5, 2] = 0.0f;
+        labObj.labRongQi.QDStep[6, 0] = 20.0f; labObj.labRongQi.QDStep[6, 1] = 500.0f * mlValue / 500.0f; labObj.labRongQi.QDStep[6, 2] = 0.0f;
+        labObj.labRongQi.QDStep[7, 0] = 15.0f; labObj.labRongQi.QDStep[7, 1] = 650.0f * mlValue / 500.0f; labObj.labRongQi.QDStep[7, 2] = 0.0f;
 
         // The capacity comes from the last volume row, converted from ml by 1e-6, so 70 ml becomes
         // 7e-5.
