@@ -822,6 +822,10 @@ public partial class chm_ShiGuan_S : MonoBehaviour
             {
                 linkToProperty2.isEnable = true;
             }
+            if (this.labObj.intDates[0] != 0 && this.labObj.intDates[0] != 180)
+            {
+                this.labObj.linkToPropertys[0].isEnable = false;
+            }
         }
         // Link positions are refreshed before the links are resolved, then again after FixPosition
         // clamps the tube, so stored positions match the final pose.
