@@ -510,7 +510,7 @@ public class chm_YaoChi_S_082 : MonoBehaviour {
             yield return new WaitForSeconds(0.5f);
         }
         //容器归位
-        gmeRongQi.transform.position += new Vector3(0.01f, 0, 0);
+        gmeRongQi.transform.position += new Vector3(0.01f, -0.02f, 0);
         gmeRongQi.transform.eulerAngles = Vector3.zero;
         ji.isKinematic = false;
         iTween.RotateTo(gmeObjMain, new Vector3(0, 0, 13), 0.5f);
