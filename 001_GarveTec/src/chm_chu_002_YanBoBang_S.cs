@@ -20,7 +20,11 @@ public class chm_chu_002_YanBoBang_S : MonoBehaviour
             if (lo.gmeObj == gmeYanBo)
             {
                 labYanBo = lo as LabObjectChem;
-                labYanBo.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81434), 1.5f);
+                // The scene script may have added the starting reagent already.
+                if (labYanBo.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81434)) == -1)
+                {
+                    labYanBo.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81434), 1.5f);
+                }
             }
         }
 
