@@ -113,7 +113,7 @@ public class chm_chu_004_S : MonoBehaviour
             {
                 if (labCaOH.chemContainer.yp_mol[i] > 4e-6f)
                 {
-                    _QinChu = false;
+                    _QinChu = true;
                 }
             }
         }
