@@ -121,6 +121,10 @@ public class chm_chu_010_S : MonoBehaviour
             BianSe(Lab3D.GetChildGameObjectStartsWith(gmeShiGuan, sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29774)));
             YanSe(labObjShiGuan.chemContainer,gmeShiGuan);
         }
+        else
+        {
+            RonQi_PH(labObjShiGuan.chemContainer, gmeShiGuan);
+        }
         if (YiQiColor(labObjShiGuanNa2CO3.chemContainer))
         {
             BianSe(Lab3D.GetChildGameObjectStartsWith(gmeShiGuanNa2CO3, sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29774)));
@@ -254,9 +258,9 @@ public class chm_chu_010_S : MonoBehaviour
         {
             if (num3 > 0f)
             {
-                // The pH is -log10 of the H+ moles divided by all_yeti_tiji times 0.001; for
-                // example 0.001 mol in a volume of 1 gives -log10(0.000001) = 6.
-                num5 = -Mathf.Log10(num3 / chemContainer.all_yeti_tiji * 0.001f);
+                // The pH is -log10 of the H+ moles divided by the product of all_yeti_tiji and 0.001;
+                // for example 0.001 mol in a volume of 1000 gives -log10(0.001) = 3.
+                num5 = -Mathf.Log10(num3 / (chemContainer.all_yeti_tiji * 0.001f));
             }
             else if (num4 > 0f)
             {
