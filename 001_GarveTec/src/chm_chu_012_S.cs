@@ -53,7 +53,7 @@ public class chm_chu_012_S : MonoBehaviour
             if (labObj.gmeObj == gmeShiJiPingCuSO4)
             {
                 labObjShiJiPingCuSO4 = labObj as LabObjectChem;
-                labObjShiJiPingCuSO4.chemContainer.AddYP("H2O", 2f);
+                labObjShiJiPingCuSO4.chemContainer.AddYP("CuSO4", 2f);
                 labObjShiJiPingCuSO4.chemContainer.AddYP("H2O", 3f);
                 labObjShiJiPingCuSO4.labRongQi.speedXiShuQD = 1;
                 labObjShiJiPingCuSO4.chemContainer.isDissolving = false;
