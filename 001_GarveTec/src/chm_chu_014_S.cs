@@ -29,8 +29,8 @@ public class chm_chu_014_S : MonoBehaviour
     GameObject gmeDaoGuanRuan;
 
     /// <summary>
-    /// Starts at 0 and is only ever set to 2, so the mark layout below the step check runs only if
-    /// something outside this class sets it to 1.
+    /// Starts at 0, becomes 1 once NextPos has looked up the marks, and is set to 2 when the second
+    /// reagent appears; the mark layout below the step check runs only while it is 1.
     /// </summary>
     int step;
 
@@ -329,6 +329,10 @@ public class chm_chu_014_S : MonoBehaviour
                     JiQiPingXian[i].transform.localPosition = new Vector3(JiQiPingXian[i].transform.localPosition.x, deltay, JiQiPingXian[i].transform.localPosition.z);
                 }
             }
+        }
+        if (step == 0)
+        {
+            step = 1;
         }
     }
     /// <summary>
