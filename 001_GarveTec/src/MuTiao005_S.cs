@@ -17,7 +17,7 @@ public partial class MuTiao005_S : MonoBehaviour
 	private float _KongQiStartSize;
 	private GameObject parentObj;
 	private LabObjectChem parentLabObjChem;
-	private bool _zhenDang = false;
+	private bool _zhenDang = true;
 	private float startTimeZD;
 	private bool isShaking;
 	void Awake()
