@@ -419,6 +419,17 @@ public partial class MuTiao029_S : MonoBehaviour
             gameObject.transform.eulerAngles = backupeulerAngles;
             labObj.labRongQi.isZhenDang = false;
             _KongQiStartSize = 0;
+            if (!labObj.labRongQi.isQingDao)
+            {
+                foreach (Lab3D.LinkByProperty byProperty in labObj.linkByPropertys)
+                {
+                    byProperty.isEnable = true;
+                }
+                foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
+                {
+                    linkToProperty.isEnable = true;
+                }
+            }
             return;
         }
 
