@@ -153,7 +153,7 @@ public class KITestPaper : MonoBehaviour {
             } else {
                 // A Link3 link only copies z. It is skipped off the lab layer unless it is the
                 // only link.
-                if (labObj.gmeObj.layer != LayerMask.NameToLayer("objsInLab") && labObj.linkedTos.Count != 1) {
+                if ((labObj.gmeObj.layer != LayerMask.NameToLayer("objsInLab") && labObj.linkedTos.Count != 1) || Lab3D.FindLabObjectByGuid(lt.guid) == null) {
                     continue;
                 }
                 var linkByObj = Lab3D.FindLabObjectByGuid(lt.guid).gmeObj;
