@@ -337,7 +337,7 @@ public class MuTiaoHuoxin : MonoBehaviour
 			{
 				// Fixed links only align the Z coordinate, and only in the flow layer or with a
 				// single link.
-				if(labObj.gmeObj.layer == LayerMask.NameToLayer("LabObjFlow") || labObj.linkedTos.Count == 1)
+				if((labObj.gmeObj.layer == LayerMask.NameToLayer("LabObjFlow") || labObj.linkedTos.Count == 1) && Lab3D.FindLabObjectByGuid(lt.guid) != null)
 				{
 					GameObject linkByGObj = Lab3D.FindLabObjectByGuid(lt.guid).gmeObj;
 					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkByGObj.transform.position.z);
