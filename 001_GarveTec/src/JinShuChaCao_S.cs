@@ -185,12 +185,10 @@ public class JinShuChaCao_S :  MonoBehaviour {
             // While dragging, the link searched for is of type "TongGuanBig", so the Z-follow
             // branch runs only when such a link exists.
             Lab3D.LinkedTo lto = Lab3D.FindLinkedToByType(labObj, "TongGuanBig");
-            if (lto != null)
+            if (lto != null && Lab3D.FindLabObjectByGuid(lto.guid) != null)
             {
                 labObj.limitPZType = 1;
 
-                // FindLabObjectByGuid is dereferenced without a null check here, unlike the loop
-                // in UpdateTransFormForLink.
                 GameObject gmeOther = Lab3D.FindLabObjectByGuid(lto.guid).gmeObj;
 
                 // Z is unlocked and its minimum set to the other object's Z, so the clamp in
