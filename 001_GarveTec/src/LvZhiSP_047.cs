@@ -269,9 +269,10 @@ public class LvZhiSP_047 : MonoBehaviour
         {
             labObj.chemContainer.iHeatingType = 3;
             smokeTime += Time.deltaTime;
-            if (smokeTime >= 1f && !gmeFire.activeInHierarchy)
+            if (smokeTime >= 1f && (!gmeFire.activeInHierarchy || !gmeFire.GetComponent<ParticleSystem>().isPlaying))
             {
                 gmeFire.SetActive(true);
+                gmeFire.GetComponent<ParticleSystem>().Play();
                 labObj.chemContainer.isAutoFanYingNeedUpdate = true;
                 smokeTime = 0f;
             }
