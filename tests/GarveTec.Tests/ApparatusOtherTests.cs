@@ -120,6 +120,132 @@ public class ApparatusOtherTests
         }
     }
 
+    // The alcohol burner of scene 029 as its prefab holds it, standing on the desk. Its fuel is
+    // in the chemicals table.
+    static MuTiao029_S Burner()
+    {
+        if (ChemCommon.allyp_symbol_to_index("甲烷") == -1)
+            ChemCommon.all_yp.Add(new ChemYP { symbol = "甲烷", wutai = "QI" });
+        GameObject burner = new GameObject("JiuJingDeng");
+        burner.SetActive(false);
+        burner.transform.position = new Vector3(0.1f, 0.1f, 0f);
+        MuTiao029_S lamp = burner.AddComponent<MuTiao029_S>();
+        Child(burner, "烟雾", Vector3.zero).AddComponent<ParticleSystem>();
+        lamp.gmeFire = Child(burner, "Fire", new Vector3(0f, -0.1975f, 0f));
+        lamp.gmeFire.AddComponent<ParticleSystem>();
+        lamp.gmeFire.SetActive(false);
+        lamp.gmeHuoXin = Child(burner, "HuoXin", new Vector3(0f, -0.1975f, 0f));
+        lamp.gmeHuoXin.AddComponent<MeshRenderer>();
+        lamp.gmeBodyCube = Child(burner, "BodyCube", Vector3.zero);
+        lamp.gmeHuoChai = Child(burner, "HuoChai", Vector3.zero);
+        burner.SetActive(true);
+        return lamp;
+    }
+
+    [Fact]
+    public void ShakeFromTheMenuShakesTheBurnerForTwoSecondsAndGivesItsLinksBack()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            MuTiao029_S lamp = Burner();
+            host.Frames(1);
+            LabObjectChem labObj = lamp.labObj;
+            Vector3 place = lamp.transform.position;
+            // Its one link point, to a control box.
+            Lab3D.LinkToProperty boxLink = labObj.linkToPropertys[0];
+            Assert.True(boxLink.isEnable);
+
+            // The user picks "shake" on its menu the first time.
+            GameObject menuLayer = new GameObject("菜单层名字");
+            PMBDouDong_S shake = Child(menuLayer, "DouDong", Vector3.zero).AddComponent<PMBDouDong_S>();
+            Lab3D.lastSelectedGmeObjName = lamp.name;
+            shake.OnPointDown();
+            Assert.True(labObj.labRongQi.isZhenDang);
+
+            // While it shakes, its links are off.
+            host.Frames(5);
+            Assert.False(boxLink.isEnable);
+
+            // After two seconds it stands where it stood, the request is done and it links again.
+            host.Frames((int)(2.5f / Time.deltaTime));
+            Assert.False(labObj.labRongQi.isZhenDang);
+            Assert.Equal(place, lamp.transform.position);
+            Assert.True(boxLink.isEnable);
+        }
+    }
+
+    [Fact]
+    public void TubeTiltedOffARightAngleHoldsItsAngle()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            // The tube with a pointed end as its prefab holds it: an end handle at each end of its
+            // axis, a bubble emitter at each end, its shadow and its end pieces.
+            GameObject tube = new GameObject("DaoGuan");
+            tube.SetActive(false);
+            Child(tube, "LinkToCenter1", new Vector3(0.05f, 0f, 0f)).AddComponent<BoxCollider>();
+            Child(tube, "LinkToCenter2", new Vector3(-0.05f, 0f, 0f)).AddComponent<BoxCollider>();
+            Child(tube, "ParticleQiPaoTypeC1", new Vector3(0.05f, 0f, 0f)).AddComponent<ParticleSystem>();
+            Child(tube, "ParticleQiPaoTypeC2", new Vector3(-0.05f, 0f, 0f)).AddComponent<ParticleSystem>();
+            Child(tube, "ShapesH", Vector3.zero);
+            foreach (string part in new[] { "ShapeH", "Cylinder1", "Cylinder2", "Sphere1", "Sphere2" })
+                Child(tube, part, Vector3.zero).AddComponent<MeshRenderer>();
+            tube.AddComponent<JianZuiDaoGuan1>();
+            // Placed on the desk at 30 degrees, which is no right angle to snap to.
+            tube.transform.position = new Vector3(0f, 0.1f, 0f);
+            tube.transform.eulerAngles = new Vector3(0f, 0f, 30f);
+            tube.SetActive(true);
+
+            host.Frames(10);
+            Assert.Equal(30f, tube.transform.eulerAngles.z, 3);
+        }
+    }
+
+    [Fact]
+    public void FourDigitDisplayLightsItsPointUnderACultureWithADecimalComma()
+    {
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        try
+        {
+            using (var host = new TestHost())
+            {
+                System.Globalization.CultureInfo comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+                comma.NumberFormat.NumberDecimalSeparator = ",";
+                System.Globalization.CultureInfo.CurrentCulture = comma;
+
+                // The display as its prefab holds it: four seven-segment digits and three points.
+                GameObject display = new GameObject("Digit4");
+                display.SetActive(false);
+                Common_Digit_4_S digits = display.AddComponent<Common_Digit_4_S>();
+                Common_Digit_Number_S[] numbers = new Common_Digit_Number_S[5];
+                for (int n = 1; n <= 4; n++)
+                {
+                    GameObject number = Child(display, "Number" + n, Vector3.zero);
+                    for (int s = 1; s <= 7; s++) Child(number, "Slice" + s, Vector3.zero);
+                    numbers[n] = number.AddComponent<Common_Digit_Number_S>();
+                }
+                GameObject point1 = Child(display, "Point1", Vector3.zero);
+                GameObject point2 = Child(display, "Point2", Vector3.zero);
+                GameObject point3 = Child(display, "Point3", Vector3.zero);
+                digits.Value = 4.5f;
+                display.SetActive(true);
+                host.Frames(2);
+
+                // 4.5 shows as 4.500: digits 4 5 0 0 with the point after the first.
+                Assert.Equal("4500", new string(new[] { numbers[4].Value, numbers[3].Value, numbers[2].Value, numbers[1].Value }));
+                Assert.True(point3.activeSelf);
+                Assert.False(point2.activeSelf);
+                Assert.False(point1.activeSelf);
+            }
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
+    }
+
     [Fact]
     public void MenuBlockSetsTheSelectedVesselUprightUnlessADialogIsOpen()
     {
