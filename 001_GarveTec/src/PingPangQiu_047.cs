@@ -95,6 +95,7 @@ public class PingPangQiu_047 : MonoBehaviour
         gmeSmokePingPang = Lab3D.GetChildGameObjectStartsWith(gameObject, "smoke_pingpang");
         // The plain smoke stays stopped until oxygen runs out during combustion.
         gmeSmoke.GetComponent<ParticleSystem>().Stop();
+        _KongQiStartSize = gmeFire.GetComponent<ParticleSystem>().startSize;
     }
     float smokeTime=0;
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
