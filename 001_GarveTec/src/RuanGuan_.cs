@@ -52,7 +52,7 @@ public class RuanGuan_ : MonoBehaviour
         isFirstUpdate = true;
 
         //obj & comp
-        gmeObjMain = GameObject.Find(transform.name);
+        gmeObjMain = gameObject;
 
         // The child lookups here and below go by name prefix. A prefab missing one of these
         // children leaves the field null and fails on first use.
