@@ -13,9 +13,7 @@ public class ZhiShuiJia_014 : MonoBehaviour
     {
 
         labObj = new LabObject();
-        // Find runs before the rename below, so it looks up the object by the name it had in the
-        // scene.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = gameObject;
         Lab3D.LinkToProperty linkToProperty;
 
         name = "GmeObj" + Lab3D.ObjNameNO++;
