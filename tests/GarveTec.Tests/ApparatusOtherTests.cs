@@ -297,6 +297,55 @@ public class ApparatusOtherTests
     }
 
     [Fact]
+    public void MenuButtonsOnTheLighterPanelHideItAndGiveTheMouseBack()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            GameObject flask = new GameObject("ZhuiXingPing0");
+            LabObjectChem labObj = new LabObjectChem();
+            labObj.gmeObj = flask;
+            labObj.name = flask.name;
+            labObj.labMenu = new LabMenu();
+            Lab3D.labObjs.Add(labObj);
+            Lab3D.lastSelectedGmeObjName = flask.name;
+
+            // Outside the pop-up menu layer the buttons sit on the lighter panel, which a press hides.
+            GameObject panel = new GameObject("我的打火机名字");
+            System.Action[] presses =
+            {
+                Child(panel, "DianRan").AddComponent<PMBDianRan_S>().OnPointDown,
+                Child(panel, "DouDong").AddComponent<PMBDouDong_S>().OnPointDown,
+                Child(panel, "FaMenDaKai").AddComponent<PMBFaMenDaKai_S>().OnPointDown,
+                Child(panel, "FaMenGuanBi").AddComponent<PMBFaMenGuanBi_S>().OnPointDown,
+                Child(panel, "QingDao").AddComponent<PMBQingDao_S>().OnPointDown,
+            };
+            foreach (System.Action press in presses)
+            {
+                panel.SetActive(true);
+                labObj.labMenu.isShowing = true;
+                Lab3D.isMouseCtrlButton = false;
+                press();
+                Assert.False(panel.activeSelf);
+                Assert.False(labObj.labMenu.isShowing);
+                Assert.True(Lab3D.isMouseCtrlButton);
+            }
+
+            // Shaking with anything but a chemistry vessel selected still closes the panel.
+            LabObject stand = new LabObject();
+            stand.gmeObj = new GameObject("TieJiaTai0");
+            stand.name = stand.gmeObj.name;
+            Lab3D.labObjs.Add(stand);
+            Lab3D.lastSelectedGmeObjName = stand.name;
+            panel.SetActive(true);
+            Lab3D.isMouseCtrlButton = false;
+            presses[1]();
+            Assert.False(panel.activeSelf);
+            Assert.True(Lab3D.isMouseCtrlButton);
+        }
+    }
+
+    [Fact]
     public void HeatSourceWarmsAVesselUpToItsOwnHeatAndAirCoolsItToRoomTemperature()
     {
         using (var host = new TestHost())
@@ -350,4 +399,5 @@ public class ApparatusOtherTests
             Assert.Equal(Lab3D.environmentT - Lab3D.standardT, labObj.chemContainer.wendu, 4);
         }
     }
+
 }
