@@ -400,4 +400,48 @@ public class ApparatusOtherTests
         }
     }
 
+    [Fact]
+    public void BathBelowTwentyDegreesWarmsColderContentsUpToItsOwnTemperature()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            GameObject canvas = new GameObject("Canvas");
+            Child(Child(Child(Child(canvas, "Camera_Right_Up"), "CanvasUI"), "Layer_Water"), "Tishi");
+
+            // A water bath at 15 degrees, a tube of radius 0.5 and height 1, filled half way.
+            GameObject trough = new GameObject("ShuiCao0");
+            LabObjectChem bath = new LabObjectChem();
+            bath.gmeObj = trough;
+            bath.name = trough.name;
+            bath.labRongQi.daoGuanAxisMax = new Vector3(0f, 1f, 0f);
+            bath.labRongQi.HRStep = new float[,] { { 0f, 0.5f }, { 1f, 0.5f } };
+            bath.labRongQi.HRCount = 2;
+            bath.labRongQi.cutPlanePosition = new Vector3(0f, 0.5f, 0f);
+            bath.chemContainer.wendu = 15f;
+            Lab3D.labObjs.Add(bath);
+
+            // A tube standing in it below the water line: 0.1 of glass counts as 25, contents 75.
+            GameObject tube = new GameObject("ShiGuan0");
+            tube.transform.position = new Vector3(0f, 0.2f, 0f);
+            LabObjectChem labObj = new LabObjectChem();
+            labObj.gmeObj = tube;
+            labObj.name = tube.name;
+            labObj.mass = 0.1f;
+            labObj.chemContainer.all_zhi_liang = 75f;
+            labObj.chemContainer.wendu = 12f;
+            Lab3D.labObjs.Add(labObj);
+            Child(tube, "Bottom").AddComponent<WaterCanBeFired_S>();
+
+            // Each physics step adds the bath's 15 / total mass 100 per second ...
+            host.Frames(1);
+            Assert.True(labObj.chemContainer.isInParentLiquid);
+            Assert.Equal(12f + 0.15f * Time.deltaTime, labObj.chemContainer.wendu, 4);
+
+            // ... up to the bath's own temperature, where it stays.
+            labObj.chemContainer.wendu = 15f;
+            host.Frames(1);
+            Assert.Equal(15f, labObj.chemContainer.wendu);
+        }
+    }
 }
