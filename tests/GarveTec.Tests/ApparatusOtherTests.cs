@@ -444,4 +444,22 @@ public class ApparatusOtherTests
             Assert.Equal(15f, labObj.chemContainer.wendu);
         }
     }
+
+    [Fact]
+    public void NailPlacedTurnedKeepsItsTurnOnceStarted()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            // As a loaded lab places it: turned 90 degrees about y before it wakes.
+            GameObject nail = new GameObject("TieDing");
+            nail.SetActive(false);
+            nail.AddComponent<Rigidbody>();
+            nail.transform.eulerAngles = new Vector3(0f, 90f, 0f);
+            nail.AddComponent<TieDing_S>();
+            nail.SetActive(true);
+            host.Frames(1);
+            Assert.Equal(0f, Quaternion.Angle(Quaternion.Euler(0f, 90f, 0f), nail.transform.rotation), 3);
+        }
+    }
 }
