@@ -43,7 +43,7 @@ public partial class _Bottle_S : MonoBehaviour {
                 }
             }
         }
-        gmeObjMain = GameObject.Find(base.name);
+        gmeObjMain = base.gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "_Body");
         gmeLinkByCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LinkByCenter");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "XiTu/typeA");
