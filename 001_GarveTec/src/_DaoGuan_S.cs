@@ -37,8 +37,8 @@ public class _DaoGuan_S : MonoBehaviour
         isHV = false;
         isFirstUpdate = true;
 
-        // The lookup uses the scene name before it is renamed below, so it must run first.
-        gmeObjMain = GameObject.Find(this.name);
+        // The object is this script's own game object, taken before it is renamed below.
+        gmeObjMain = this.gameObject;
 
         // "ParticleQiPaoTypeC1" also starts with this prefix, so which child is returned depends
         // on the helper's search order. The second lookup uses the longer prefix to pick out the
