@@ -33,9 +33,8 @@ public class _GanGuo_S : MonoBehaviour
 
     void Awake()
     {
-        // Looks the root up by its own name, so this must run before the rename further down gives
-        // it a new name.
-        gmeObjMain = GameObject.Find(gameObject.name);
+        // The root is this script's own game object, taken before the rename further down.
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "_ganguo1");
         gmeRongQi = Lab3D.GetChildGameObjectByName(gmeObjMain, "_rongqi");
         gmeJiaChi = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "gongjuJiaChi_");
