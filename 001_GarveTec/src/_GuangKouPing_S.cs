@@ -45,9 +45,8 @@ public class _GuangKouPing_S : MonoBehaviour
             }
         }
 
-        // The root is found by name in the scene, so this object's name must still be the prefab
-        // clone name when Awake runs.
-        gmeObjMain = GameObject.Find(this.name);
+        // The root is this script's own game object; its name is still the prefab clone name here.
+        gmeObjMain = this.gameObject;
         string cloneName = gmeObjMain.name;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Body");
         gmeLinkByCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LinkByCenter");
