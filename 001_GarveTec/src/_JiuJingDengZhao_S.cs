@@ -11,9 +11,9 @@ public class _JiuJingDengZhao_S : MonoBehaviour {
     LabObject labObj;
 
     void Awake() {
-        // Finds the scene object by this object's own name, so this must run before the rename
-        // below or another object with the same name could be matched.
-        gmeObjMain = GameObject.Find(this.name);
+        // The object is this script's own game object, so another object with the same name is
+        // never matched.
+        gmeObjMain = this.gameObject;
         // The shared counter gives each instance a unique name, for example JiuJingDengZhao_0,
         // then JiuJingDengZhao_1.
         gmeObjMain.name = "JiuJingDengZhao_" + Lab3D.ObjNameNO++;
