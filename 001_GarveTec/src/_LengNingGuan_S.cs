@@ -14,9 +14,8 @@ public class _LengNingGuan_S : MonoBehaviour
     {
 
 
-        // The object is looked up by its current name before line 39 renames it, so the child
-        // lookups below still match.
-        gmeObjMain = GameObject.Find(this.name);
+        // The object is this script's own game object, taken before line 39 renames it.
+        gmeObjMain = this.gameObject;
 
         linkToCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LightMotionLink");
         Top = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Top");
