@@ -236,7 +236,8 @@ public class _DiDingGuanZhiJia_S : MonoBehaviour
             {
                 // For any link other than an equipment support, the object becomes kinematic and
                 // is placed at the partner's link point plus the stored offset.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 continue;
             }
