@@ -329,7 +329,8 @@ public partial class _LaZhu_S : MonoBehaviour
             if (lt.linkType != Lab3D.Link_Property)
             {
                 //set to kinematic property
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 // For links that are not property links, the candle snaps to the linking object's
                 // position plus its stored offset and turns kinematic, so physics does not pull it
                 // away.
