@@ -634,7 +634,8 @@ public class _LvZhiPian_S : MonoBehaviour
             {
                 // Any non-Matter link makes the body kinematic and pins it to the linked point
                 // plus its offset. Later links in the list override earlier ones.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 continue;
             }
