@@ -200,4 +200,125 @@ public class ApparatusAToLTests
             Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
         }
     }
+
+    /// <summary>A jar on the desk at x whose gas holds o2 mol of oxygen in gas mol in all.</summary>
+    static LabObjectChem Jar(string name, float x, float o2, float gas)
+    {
+        LabObjectChem jar = new LabObjectChem { name = name, gmeObj = new GameObject(name) };
+        jar.gmeObj.transform.position = new Vector3(x, 0f, 0f);
+        jar.labRongQi.daoGuanAxisMax = new Vector3(0f, 0.3f, 0f);
+        jar.labRongQi.HRCount = 2;
+        jar.labRongQi.HRStep = new float[,] { { 0f, 0.05f }, { 0.3f, 0.05f } };
+        if (o2 > 0f) jar.chemContainer.AddYP(new ChemYP { type = 1, symbol = "O2" }, o2);
+        jar.chemContainer.AddYP(new ChemYP { type = 1, symbol = "N2" }, gas - o2);
+        jar.chemContainer.all_qiti_mol = gas;
+        Lab3D.labObjs.Add(jar);
+        return jar;
+    }
+
+    [Fact]
+    public void BurningCandleGoesOutInAJarWithoutOxygenAndBurnsAgainWhenRelit()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            Jar("JarAir", 0f, 0.004f, 0.02f);
+            Jar("JarNitrogen", 0.5f, 0f, 0.02f);
+            // The candle as its prefab holds it: match, flame and smoke.
+            GameObject candle = new GameObject("LaZhu");
+            candle.SetActive(false);
+            _LaZhu_S s = candle.AddComponent<_LaZhu_S>();
+            s.gmeHuoChai = Child(candle, "HuoChai");
+            s.gmeFire = Child(candle, "Fire", new Vector3(0f, 0.1f, 0f));
+            s.gmeFire.AddComponent<ParticleSystem>();
+            s.gmeSmoke = Child(candle, "Smoke");
+            s.gmeSmoke.AddComponent<ParticleSystem>();
+            candle.SetActive(true);
+
+            // Burning in the jar of air: a fifth of its gas is oxygen, so the flame stays.
+            s.iDianRanState = 2;
+            host.Frames(1);
+            Assert.Equal(2, s.iDianRanState);
+
+            // Moved into the jar that holds no oxygen at all, it goes out.
+            candle.transform.position = new Vector3(0.5f, 0f, 0f);
+            host.Frames(1);
+            Assert.Equal(0, s.iDianRanState);
+            Assert.False(s.gmeFire.GetComponent<ParticleSystem>().isPlaying);
+
+            // Back in the air and lit again with a match, the flame burns again. The match is set
+            // at the wick, where its tween (reissued every frame) ends.
+            candle.transform.position = Vector3.zero;
+            Lab3D.FindLabObjectByGameObject(candle).isDianRaning = true;
+            host.Frames(1);
+            Assert.Equal(1, s.iDianRanState);
+            s.gmeHuoChai.transform.position = new Vector3(0.025f, 0.0372f, 0f) * 3f;
+            host.Frames(1);
+            Assert.Equal(2, s.iDianRanState);
+            Assert.True(s.gmeFire.GetComponent<ParticleSystem>().isPlaying);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+        }
+    }
+
+    [Fact]
+    public void WideMouthBottleIsRegisteredWithThePrefabItWasClonedFrom()
+    {
+        string prefab = "烧杯";
+        using (var host = new TestHost())
+        {
+            NewLab();
+            GameObject bottle = new GameObject(prefab + "(Clone)");
+            bottle.SetActive(false);
+            bottle.AddComponent<Rigidbody>().mass = 0.3f;
+            Child(bottle, "Body").transform.localScale = new Vector3(0.95f, 0.95f, 0.95f);
+            bottle.AddComponent<_GuangKouPing_S>();
+            bottle.SetActive(true);
+
+            LabObject lab = Lab3D.FindLabObjectByGameObject(bottle);
+            Assert.NotNull(lab);
+            Assert.StartsWith(prefab, lab.name);
+            Assert.Equal("3DScPre_ML_" + prefab, lab.prefabName);
+            Assert.Equal("MLPeiFang", lab.type);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+        }
+    }
+
+    [Fact]
+    public void ScissorsDroppedOverAStripCutIt()
+    {
+        using (var host = new TestHost())
+        try
+        {
+            NewLab();
+            // A filter paper strip on the desk, not cut yet.
+            GameObject strip = new GameObject("LvZhi");
+            strip.transform.position = new Vector3(0.3f, 0f, 0f);
+            Child(strip, "Mesh").AddComponent<MeshFilter>();
+            Child(strip, "default");
+            chm_zenvano_058_isCJ cut = strip.AddComponent<chm_zenvano_058_isCJ>();
+            // The scissors as their prefab holds them: two blades and the cutting point.
+            GameObject scissors = new GameObject("JianDao");
+            scissors.SetActive(false);
+            scissors.transform.position = new Vector3(0.3f, 0f, 0f);
+            Child(scissors, "BladeA");
+            Child(scissors, "BladeB");
+            Child(scissors, "<caijian-pos-child>", new Vector3(0f, 0.02f, 0f));
+            scissors.AddComponent<_JianDao_S>().lvZhi = new System.Collections.Generic.List<GameObject> { strip };
+            scissors.SetActive(true);
+            host.Frames(1);
+
+            // Dragged over the strip and let go.
+            scissors.layer = LayerMask.NameToLayer("Bounds");
+            Lab3D.mouseState = 1;
+            host.Frames(1);
+            Lab3D.mouseState = 0;
+            for (int i = 0; i < 600 && !cut.isCaiJian; i++) host.Frames(1);
+            Assert.True(cut.isCaiJian);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+        }
+        finally
+        {
+            Lab3D.mouseState = 0;
+        }
+    }
 }
