@@ -344,6 +344,8 @@ public class _ZhuiXingPing_C : MonoBehaviour
         labObj.labRongQi.CreatInitMesh(true,true,true);
 
         labObj.labRongQi.HVCount = 10;
+        // The type names are not numbers; the volume tables scale by each type's size in ml.
+        float mlValue = mlType == "MlTypeA" ? 100f : mlType == "MlTypeB" ? 150f : mlType == "MlTypeC" ? 250f : 500f;
         // HVStep maps a liquid height to a volume; the volume column is rescaled by the same ratio
         // for every row, so the last row's value sets the full capacity.
         labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];
@@ -352,31 +354,31 @@ public class _ZhuiXingPing_C : MonoBehaviour
         labObj.labRongQi.HVStep[0, 1] = 0f;
 
         labObj.labRongQi.HVStep[1, 0] = 0.0203f * initOtherScale;
-        labObj.labRongQi.HVStep[1, 1] = 100f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.HVStep[1, 1] = 100f * mlValue / 500f;
 
         labObj.labRongQi.HVStep[2, 0] = 0.0372f * initOtherScale;
-        labObj.labRongQi.HVStep[2, 1] = 200f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.HVStep[2, 1] = 200f * mlValue / 500f;
 
         labObj.labRongQi.HVStep[3, 0] = 0.0474f * initOtherScale;
-        labObj.labRongQi.HVStep[3, 1] = 250f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.HVStep[3, 1] = 250f * mlValue / 500f;
 
         labObj.labRongQi.HVStep[4, 0] = 0.0603f * initOtherScale;
-        labObj.labRongQi.HVStep[4, 1] = 300f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.HVStep[4, 1] = 300f * mlValue / 500f;
 
         labObj.labRongQi.HVStep[5, 0] = 0.0732f * initOtherScale;
-        labObj.labRongQi.HVStep[5, 1] = 350f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.HVStep[5, 1] = 350f * mlValue / 500f;
 
         labObj.labRongQi.HVStep[6, 0] = 0.0889f * initOtherScale;
-        labObj.labRongQi.HVStep[6, 1] = 400f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.HVStep[6, 1] = 400f * mlValue / 500f;
 
         labObj.labRongQi.HVStep[7, 0] = 0.1041f * initOtherScale;
-        labObj.labRongQi.HVStep[7, 1] = 450f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.HVStep[7, 1] = 450f * mlValue / 500f;
 
         labObj.labRongQi.HVStep[8, 0] = 0.1232f * initOtherScale;
-        labObj.labRongQi.HVStep[8, 1] = 500f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.HVStep[8, 1] = 500f * mlValue / 500f;
 
         labObj.labRongQi.HVStep[9, 0] = 0.172f * initOtherScale;
-        labObj.labRongQi.HVStep[9, 1] = 580f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.HVStep[9, 1] = 580f * mlValue / 500f;
 
         labObj.labRongQi.QDCount = 7;
         // QDStep lists a tilt angle in degrees against the volume that starts to pour at that
@@ -388,27 +390,27 @@ public class _ZhuiXingPing_C : MonoBehaviour
         labObj.labRongQi.QDStep[0, 2] = 0;
 
         labObj.labRongQi.QDStep[1, 0] = 92;
-        labObj.labRongQi.QDStep[1, 1] = 100f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.QDStep[1, 1] = 100f * mlValue / 500f;
         labObj.labRongQi.QDStep[1, 2] = 0;
 
         labObj.labRongQi.QDStep[2, 0] = 83.43069f;
-        labObj.labRongQi.QDStep[2, 1] = 200f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.QDStep[2, 1] = 200f * mlValue / 500f;
         labObj.labRongQi.QDStep[2, 2] = 0;
 
         labObj.labRongQi.QDStep[3, 0] = 76.8317f;
-        labObj.labRongQi.QDStep[3, 1] = 300f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.QDStep[3, 1] = 300f * mlValue / 500f;
         labObj.labRongQi.QDStep[3, 2] = 0;
 
         labObj.labRongQi.QDStep[4, 0] = 70.9f;
-        labObj.labRongQi.QDStep[4, 1] = 400f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.QDStep[4, 1] = 400f * mlValue / 500f;
         labObj.labRongQi.QDStep[4, 2] = 0;
 
         labObj.labRongQi.QDStep[5, 0] = 61;
-        labObj.labRongQi.QDStep[5, 1] = 500f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.QDStep[5, 1] = 500f * mlValue / 500f;
         labObj.labRongQi.QDStep[5, 2] = 0;
 
         labObj.labRongQi.QDStep[6, 0] = 30;
-        labObj.labRongQi.QDStep[6, 1] = 580f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.QDStep[6, 1] = 580f * mlValue / 500f;
         labObj.labRongQi.QDStep[6, 2] = 0;
 
         labObj.labRongQi.QDSolidCount = 3;
