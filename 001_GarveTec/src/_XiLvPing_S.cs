@@ -453,9 +453,7 @@ public class _XiLvPing_S : MonoBehaviour
             labObj.labRongQi.psLiquidQiPaoPosition = new Vector3(0, 0.005F, 0);
         }
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        // The same object is passed for both precipitate arguments, so the TypeB object given to
-        // DrawFennerelDian is always the TypeA one.
-        labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeA);
+        labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeB);
         // A sealed flask shows no steam.
         if (labObj.chemContainer.isMiFeng)
         {
