@@ -52,6 +52,7 @@ public class _WaiZhao_S : MonoBehaviour
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LiquidMesh");
         gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "GasMesh");
         initMeshScale = 1.0f;
+        initOtherScale = 1.0f;
         gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "xiti_waibu");
         gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "xiti_mofen");
         for (int i = 0; i < 10; i++)
@@ -173,8 +174,6 @@ public class _WaiZhao_S : MonoBehaviour
 
         labObj.labRongQi.QDSolidCount = 3;
         labObj.labRongQi.QDSolidStep = new float[labObj.labRongQi.QDSolidCount, 2];
-        // initOtherScale is never assigned, so it stays 0 and these solid offsets and daoGuanAxisR
-        // are 0.
         labObj.labRongQi.QDSolidStep[0, 0] = -105; labObj.labRongQi.QDSolidStep[0, 1] = 0.04f * initOtherScale;
         labObj.labRongQi.QDSolidStep[1, 0] = 0; labObj.labRongQi.QDSolidStep[1, 1] = 0;
         labObj.labRongQi.QDSolidStep[2, 0] = 105; labObj.labRongQi.QDSolidStep[2, 1] = -0.04f * initOtherScale;
