@@ -476,11 +476,12 @@ public class _WaiZhao_S : MonoBehaviour
 
         foreach (Lab3D.LinkedTo l in labObj.linkedTos)
         {
-            // A non-center link on a flipped vessel makes the body kinematic. If there is no
-            // Rigidbody this call throws.
+            // A non-center link on a flipped vessel makes the body kinematic when it has a
+            // Rigidbody.
             if (l.linkType != "LinkTypeCenter" && labObj.labRongQi.isDaoZhi)
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
             }
             else if (labObj.gmeObj.layer == LayerMask.NameToLayer("layerLabObject") || labObj.linkedTos.Count == 1)
             {
