@@ -224,6 +224,65 @@ public class ApparatusSToZTests
         }
     }
 
+    [Theory]
+    [InlineData("WaterA", 125f, 100f)]
+    [InlineData("WaterE", 650f, 500f)]
+    public void SizedBeakerStartsWithItsCapacityAndPourTable(string name, float topMark, float size)
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            Resources.Provide("71328", Mesh(new GameObject("LiuShui")));   // the pouring stream
+            _ShaoBei_C beaker = Prefab<_ShaoBei_C>(name, Vector3.zero, (b, s) => b.psParticleSteam = s, "SolidMeshKeLi",
+                "Body", "Screen2DCenter", "PSSolidQiPao", "PSLiquidQiPao", "PSFennerelDianTypeA", "PSFennerelDianTypeB", "PointText", "LiquidMesh", "GasMesh", "SolidMesh", "SolidMeshFenMo");
+            host.Frames(1);
+            LabObjectChem cup = (LabObjectChem)Lab3D.FindLabObjectByGameObject(beaker.gameObject);
+            Assert.Equal(topMark * 1e-6f, cup.chemContainer.fMaxV, 9);
+            // Tilted to 20 degrees, it keeps its nominal size.
+            Assert.Equal(size, cup.labRongQi.QDStep[6, 1], 3);
+            Assert.True(cup.labRongQi.QDStep[7, 1] > cup.labRongQi.QDStep[6, 1]);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("_ShaoBei_C."));
+        }
+    }
+
+    /// <summary>The V stand as its prefab holds it: clamp, two rings, label cubes and link points.</summary>
+    static _TieJiaTaiV_S StandV(Vector3 position)
+    {
+        GameObject stand = new GameObject("TieJiaTaiV");
+        stand.transform.position = position;
+        foreach (string part in new[] { "model_jiaziX_Mesh", "model_tieshangX_Mesh", "model_tiexiaX_Mesh", "jiazi_root", "Cube_jiazi", "Cube_tieshang", "Cube_tiexia" })
+            Child(stand, part);
+        Child(stand, "KeyPointJia", new Vector3(0.1f, 0.3f, 0f));
+        Child(stand, "KeyPointS", new Vector3(0.06f, 0.2f, 0f));
+        Child(stand, "KeyPointB", new Vector3(0.08f, 0.1f, 0f));
+        Child(stand, "KeyPointBase", new Vector3(0f, 0.01f, 0f));
+        return stand.AddComponent<_TieJiaTaiV_S>();
+    }
+
+    [Fact]
+    public void VStandSwitchesOnlyTheLinkPointOfEachShownOrHiddenPart()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            LabObject lab = Lab3D.FindLabObjectByGameObject(StandV(Vector3.zero).gameObject);
+            host.Frames(1);
+
+            // A new stand hides its small ring, so a ring set at that ring's link point is not taken.
+            Assert.False(lab.linkByPropertys[1].isEnable);
+            LabObject ring = Linker("TieQuan_1", "LABSCENE_GME_LabResource", lab.linkByPropertys[1].position);
+            Lab3D.UpdateLinkTos(ring);
+            Assert.Empty(ring.linkedTos);
+
+            // Hiding the big ring switches its own link point off; the base keeps taking power cubes.
+            lab.intDates[2] = 0;
+            host.Frames(1);
+            Assert.False(lab.linkByPropertys[2].isEnable);
+            Assert.True(lab.linkByPropertys[0].isEnable);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("_TieJiaTaiV_S."));
+        }
+    }
+
     /// <summary>A 6 ml test tube as its prefab holds it: body, bubble and precipitate systems, meshes.</summary>
     static _ShiGuan_L Tube(Vector3 position)
     {
