@@ -290,6 +290,32 @@ public class CoreTests
         }
     }
 
+    [Fact]
+    public void AChemistryObjectLoadedOntoItsPrefabsObjectShowsTheSavedChemicalsInItsOwnContainer()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            ChemCommon.Init();
+            // A saved beaker with water in it, as RunChemLab_S reads its record from the file.
+            LabObjectChem record = new LabObjectChem { name = "ShaoBei1" };
+            record.chemContainer.fMaxV = 0.0001f;
+            record.chemContainer.AddYP("H2O_(l)", 2f);
+
+            // The beaker its prefab made already holds gas; the record is copied onto it.
+            LabObjectChem beaker = (LabObjectChem)Make(new LabObjectChem(), "ShaoBei1", Vector3.zero);
+            beaker.chemContainer.AddYP("H2_(g)", 0.01f);
+            beaker.Copy(record);
+            LabRongQi.UpdateChemContainer(beaker.chemContainer, 0f);
+
+            Assert.Equal(new[] { "H2O_(l)" }, beaker.chemContainer.yp.Select(y => y.symbol).ToArray());
+            Assert.Equal(2f, beaker.chemContainer.yp_mol[0]);
+            // The beaker's own vessel shows the water.
+            Assert.True(beaker.labRongQi.liquidV > 0f);
+            Assert.Equal(0f, record.labRongQi.liquidV);
+        }
+    }
+
     // Writes blocks and their program lines in LabProgram.Save's layout and loads them.
     static void LoadProgram(string[][] blocks, string[][] lines)
     {
