@@ -1,3 +1,6 @@
+using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -25,6 +28,27 @@ public class StartTests
             Assert.Equal(new[] { "Loaded scene " + demo, "Loaded scene Lab_Start" },
                 host.Log.Where(l => l.StartsWith("Loaded scene")).ToArray());
             Assert.Equal("Lab_Start", SceneManager.GetActiveScene().name);
+        }
+    }
+
+    [Fact]
+    public void StartWithADemoLabIdOnTheCommandLineOpensThatLab()
+    {
+        Chm_Chu_Labs.init();
+        string demo = Chm_Chu_Labs.strUnityNO[3];
+        // The README's start: the Player runs BeforeStart with the lab id on its command line.
+        var start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
+        {
+            RedirectStandardOutput = true,
+            ArgumentList = { Path.Combine(AppContext.BaseDirectory, "Player.dll"), "BeforeStart", "3", demo },
+        };
+        using (Process player = Process.Start(start))
+        {
+            string output = player.StandardOutput.ReadToEnd();
+            player.WaitForExit();
+            Assert.Contains("Loaded scene " + demo, output);
+            Assert.DoesNotContain("Loaded scene Lab_Start", output);
+            Assert.Contains("active scene '" + demo + "'", output);
         }
     }
 
