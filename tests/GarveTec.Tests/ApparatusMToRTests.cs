@@ -101,6 +101,25 @@ public class ApparatusMToRTests
     }
 
     [Theory]
+    [InlineData("燃烧匙", "PingDiShaoPing", "匙_")]
+    [InlineData("燃烧匙-气体", "PingDiShaoPingB", "匙B_")]
+    [InlineData("燃烧匙-固体", "PingDiShaoPingE", "匙E_")]
+    public void EachFlaskVariantTakesItsOwnPrefabBySize(string name, string prefabName, string newName)
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            GameObject flask = new GameObject(name);
+            Child(flask, "BodyM", Vector3.zero);
+            Child(flask, "气体属性", Vector3.zero);
+            flask.AddComponent<_PingDiShaoPing_S>();
+            LabObjectChem lab = (LabObjectChem)Lab3D.FindLabObjectByGameObject(flask);
+            Assert.Equal(prefabName, lab.prefabName);
+            Assert.StartsWith(newName, flask.name);
+        }
+    }
+
+    [Theory]
     [InlineData(false, false, ShadowCastingMode.Off)]
     [InlineData(false, true, ShadowCastingMode.Off)]
     [InlineData(true, false, ShadowCastingMode.On)]
