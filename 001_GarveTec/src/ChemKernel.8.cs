@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -213,8 +214,8 @@ public static partial class ChemKernel
             // The exact-match test compares the temperature against the integer value of the
             // entry.
             if (int.Parse(rongjiedus_list[k]) == a)
-                return float.Parse(rongjiedus_list[k - 1]);
-            if (float.Parse(rongjiedus_list[k]) > a)
+                return float.Parse(rongjiedus_list[k - 1], CultureInfo.InvariantCulture);
+            if (float.Parse(rongjiedus_list[k], CultureInfo.InvariantCulture) > a)
             {
                 i_start = k - 2;
                 i_end = k;
@@ -224,18 +225,18 @@ public static partial class ChemKernel
             // The temperature lies beyond the last listed point, so the last listed solubility is
             // used rather than extrapolating.
             if (k > rongjiedus_list.Count)
-                return float.Parse(rongjiedus_list[rongjiedus_list.Count - 2]);
+                return float.Parse(rongjiedus_list[rongjiedus_list.Count - 2], CultureInfo.InvariantCulture);
         }
 
         float y = 0f;
         if (i_end == -1)
             return y;
         if (i_start < 0)
-            return float.Parse(rongjiedus_list[0]);
+            return float.Parse(rongjiedus_list[0], CultureInfo.InvariantCulture);
 
         // Linear interpolation between the bracketing pairs. For example, with pairs (30 at 20)
         // and (40 at 30), 25 degrees gives (30-40)/(20-30)*(25-20)+30 = 35.
-        y = (float.Parse(rongjiedus_list[i_start - 1]) - float.Parse(rongjiedus_list[i_end - 1])) / (float.Parse(rongjiedus_list[i_start]) - float.Parse(rongjiedus_list[i_end])) * (a - float.Parse(rongjiedus_list[i_start])) + float.Parse(rongjiedus_list[i_start - 1]);
+        y = (float.Parse(rongjiedus_list[i_start - 1], CultureInfo.InvariantCulture) - float.Parse(rongjiedus_list[i_end - 1], CultureInfo.InvariantCulture)) / (float.Parse(rongjiedus_list[i_start], CultureInfo.InvariantCulture) - float.Parse(rongjiedus_list[i_end], CultureInfo.InvariantCulture)) * (a - float.Parse(rongjiedus_list[i_start], CultureInfo.InvariantCulture)) + float.Parse(rongjiedus_list[i_start - 1], CultureInfo.InvariantCulture);
         return y;
     }
 }
