@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public static partial class ChemKernel
@@ -93,7 +94,7 @@ public static partial class ChemKernel
                 {
                     try
                     {
-                        result = float.Parse(text2);
+                        result = float.Parse(text2, CultureInfo.InvariantCulture);
                     }
                     catch (System.FormatException)
                     {
@@ -123,7 +124,7 @@ public static partial class ChemKernel
                 {
                     try
                     {
-                        result = float.Parse(text2);
+                        result = float.Parse(text2, CultureInfo.InvariantCulture);
                     }
                     catch (System.FormatException)
                     {
@@ -152,7 +153,7 @@ public static partial class ChemKernel
                 {
                     try
                     {
-                        result = float.Parse(text2);
+                        result = float.Parse(text2, CultureInfo.InvariantCulture);
                     }
                     catch (System.FormatException)
                     {
@@ -184,7 +185,7 @@ public static partial class ChemKernel
                     text2 = cond.Substring(gt + 1, cond.Length - gt - 1);
                     try
                     {
-                        result = float.Parse(text2);
+                        result = float.Parse(text2, CultureInfo.InvariantCulture);
                     }
                     catch (System.FormatException)
                     {
@@ -211,7 +212,7 @@ public static partial class ChemKernel
                     text2 = cond.Substring(lt + 1, cond.Length - lt - 1);
                     try
                     {
-                        result = float.Parse(text2);
+                        result = float.Parse(text2, CultureInfo.InvariantCulture);
                     }
                     catch (System.FormatException)
                     {
