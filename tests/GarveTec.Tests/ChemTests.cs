@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -291,6 +292,56 @@ public class ChemTests
             ChemKernel.Run(empty, 0.1f);
             Assert.Empty(empty.fcs);
             Assert.Empty(empty.yp);
+        }
+    }
+
+    [Fact]
+    public void TheTablesReadTheSameOnASystemThatWritesDecimalCommas()
+    {
+        using (new TestHost())
+        {
+            // A reaction at fSpeed 0.5, written with a decimal point as the tables are.
+            string slow = Reaction("slow silver chloride", "", 0.5f, "#dxjun",
+                new[] { (AgNO3, 1), (NaCl, 1) }, new[] { (AgCl, 1), ("NaNO3_(aq)", 1) });
+            CultureInfo keep = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                LoadTables(slow);
+                Assert.Equal(58.5f, ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(NaCl)].fenziliang);
+                Assert.Equal(0.97f, ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(Na)].midu);
+                // Coefficient 1 x fSpeed 0.5 x step 0.1 x container speed 0.1.
+                ChemContainer cc = Loose(20f, (AgNO3, 1f), (NaCl, 1f));
+                ChemKernel.Run(cc, 0.1f);
+                Assert.Equal(0.005f, Mol(cc, AgCl), 5);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = keep;
+                ChemCommon.Init();
+            }
+        }
+    }
+
+    [Fact]
+    public void WaterPouredOntoASolidInABeakerStandsAtItsOwnLevel()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.labObjs.Clear();
+            ChemCommon.Init();
+            LabObjectChem beaker = ShaoBei();
+            host.Frames(1);
+            ChemContainer cc = beaker.chemContainer;
+            Add(cc, CuO, 0.1f);
+
+            // 50 ml of water poured in from a jug; the 8 g of copper oxide (about 1.3 ml) raise the
+            // level by the share of the beaker's 125 ml that the water fills: 50 + 1.3 x 0.4.
+            ChemContainer jug = Loose(20f, (Water, 50f / 18f));
+            LabRongQi.SendYPBySymbol(Water, jug, cc, 50f / 18f);
+            Assert.Equal(50f / 18f, Mol(cc, Water), 4);
+            Assert.Equal(50.51f, beaker.labRongQi.liquidV, 2);
+            Lab3D.labObjs.Clear();
         }
     }
 
