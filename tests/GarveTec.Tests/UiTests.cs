@@ -293,7 +293,7 @@ public class UiTests : System.IDisposable
     {
         List<ChemYP> keep = new List<ChemYP>(ChemCommon.all_yp);
         ChemCommon.all_yp.Clear();
-        ChemCommon.all_yp.Add(new ChemYP { name = "二氧化碳", symbol = "CO2_g", wutai = "气", fenziliang = 44f, strFenLei = "氧化物" });
+        ChemCommon.all_yp.Add(new ChemYP { name = "二氧化碳", symbol = "CO2_g", wutai = "气", i_wutai = ChemCommon.WUTAI_QITI, fenziliang = 44f, strFenLei = "氧化物" });
         ChemCommon.all_yp.Add(new ChemYP { name = "氯化钠", symbol = "NaCl_s", wutai = "固", fenziliang = 58.5f, strFenLei = "盐" });
         try
         {
