@@ -120,6 +120,7 @@ public class _PanelTableObjectSetting_S : MonoBehaviour {
                 imageBGColor.color = colums[i].ColBG;
                 imageFontColor.color = colums[i].ColFont;
                 // If no option matches strBLName, the selection stays on the blank entry.
+                isSelectingGme = true;
                 dropDownBL.value = 0;
                 for (int j = 0; j < dropDownBL.options.Count; j++) {
                     if (dropDownBL.options[j].text == colums[i].strBLName) {
@@ -127,6 +128,7 @@ public class _PanelTableObjectSetting_S : MonoBehaviour {
                         break;
                     }
                 }
+                isSelectingGme = false;
             }
             #endregion
         }
