@@ -353,12 +353,47 @@ public class UiTests : System.IDisposable
             add.AddTiJi();
             Assert.Contains(host.Log, l => l.Contains("The volume is non value, unable to calculate!"));
             Assert.Equal(0.2f, container.yp_mol[0], 5);
+
+            // The show-all category, with no search typed yet, lists every chemical.
+            filter.GetComponent<Text>().text = "Zhi liang";
+            add.OnDropDownChange();
+            Assert.Equal(2, table.transform.childCount);
         }
         finally
         {
             ChemCommon.all_yp.Clear();
             ChemCommon.all_yp.AddRange(keep);
         }
+    }
+
+    [Fact]
+    public void ContainerPanelListsWhatTheSelectedVesselHolds()
+    {
+        LabObjectChem beaker = new LabObjectChem { name = "ShaoBei1", showName = "烧杯1" };
+        beaker.chemContainer.yp.Add(new ChemYP { name = "氯化钠", symbol = "NaCl_(aq)", wutai = "溶液", fenziliang = 58.5f });
+        beaker.chemContainer.yp_mol[0] = 0.1f;
+        beaker.chemContainer.yp_zhiliang[0] = 5.85f;
+        Lab3D.labObjs.Add(beaker);
+        Lab3D.lastSelectedGmeObjName = "ShaoBei1";
+
+        // One table row and the panel as their prefabs ship them.
+        GameObject row = Prefab("TableRow_Item", "Row", typeof(RectTransform));
+        foreach (string cell in new[] { "名称", "分子式", "m(g)", "n(mol)" })
+            Child(row, cell, typeof(RectTransform), typeof(Text));
+        GameObject panel = new GameObject("PanelChemContainerYP", typeof(RectTransform));
+        panel.SetActive(false);
+        foreach (string part in new[] { "Content", "TextWenDu", "TextYaQiang", "PanelForControlTable", "PanelForControlScroll", "ScrollViewTableBody", "表头" })
+            Child(panel, part, typeof(RectTransform), typeof(Text));
+        Wire(panel.AddComponent<_PanelChemContainerYP_S>());
+        panel.SetActive(true);
+        host.Frames(1);
+
+        // The salt, which has no gas arrow in its symbol, gets its row filled.
+        Transform content = panel.transform.Find("Content");
+        Assert.Equal(1, content.childCount);
+        Assert.Equal("NaCl_(aq)", content.GetChild(0).name);
+        Assert.Equal("5.85", content.GetChild(0).Find("m(g)").GetComponent<Text>().text);
+        Assert.Equal("0.10", content.GetChild(0).Find("n(mol)").GetComponent<Text>().text);
     }
 
     [Fact]
@@ -621,6 +656,44 @@ public class UiTests : System.IDisposable
     }
 
     [Fact]
+    public void BlackboardPutsTheSymbolsOfEachSectionOverItsMarkers()
+    {
+        Provide("Notes/O2", new TextAsset(
+            "#SYMDzhuban1:学习#实验室●制取氧气。:#SYMDzhuban2\r\n" +
+            "#SYYLzhuban1:加热#SYYLzhenzhu1高锰酸钾●分解#SYYLzhenzhu0放出氧气。:#SYYLzhuban2"));
+        foreach (string icon in new[] { "SYMD-shu", "SYMD-dot", "SYYLzhenzhu1yellow" })
+            Prefab(icon, icon, typeof(RectTransform));
+        Lab3D.currentSceneNotesName = "Notes/O2";
+        Lab3D.currentSceneTitleName = "氧气的制取";
+        GameObject board = new GameObject("PlaneBlackboard");
+        _PlaneBlackboard_S blackboard = board.AddComponent<_PlaneBlackboard_S>();
+        foreach (string tab in new[] { "gmeSYMD", "gmeSYYL", "gmeSYQC", "gmeSYBZ", "gmeSYJL", "gmeBack" })
+        {
+            GameObject go = Child(board, tab, typeof(MeshRenderer));
+            go.layer = LayerMask.NameToLayer("UI");
+            typeof(_PlaneBlackboard_S).GetField(tab).SetValue(blackboard, go);
+        }
+        blackboard.gme3DTextNameOfShiYan = Child(board, "Title", typeof(TextMesh));
+        blackboard.gmeTextNote = Child(board, "TextNote", typeof(RectTransform), typeof(Text));
+        blackboard.gmeRawImageMask = Child(board, "Mask", typeof(RectTransform));
+        blackboard.gmeScrollBar = Child(board, "Scrollbar", typeof(RectTransform), typeof(Scrollbar));
+        Child(board, "CanvasNotesSub1", typeof(RectTransform), typeof(Canvas));
+        Text note = blackboard.gmeTextNote.GetComponent<Text>();
+
+        // The aim's symbols, the first "#" and the dot, stay on the board after the frame.
+        host.Frames(2);
+        Assert.Equal("学习[II]实验室  制取氧气。", note.text);
+        Assert.Equal(2, note.transform.childCount);
+
+        // The principle's own markers: a symbol, and the line break put back, besides the dot.
+        blackboard.gmeSYMD.layer = LayerMask.NameToLayer("UI");
+        blackboard.gmeSYYL.layer = LayerMask.NameToLayer("Default");
+        host.Frames(2);
+        Assert.Equal("加热[II]高锰酸钾  分解\n放出氧气。", note.text);
+        Assert.Equal(2, note.transform.childCount);
+    }
+
+    [Fact]
     public void FilePanelListsTheSavedLabsAndOpensTheOneTicked()
     {
         string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "GarveTecUiTests");
@@ -672,6 +745,28 @@ public class UiTests : System.IDisposable
         Assert.Equal("我的记录", ChemCommon.chemDiscoveryNotes.strTitle);
         Assert.False(Lab3D.isLoading);
         Assert.True(panel == null);
+    }
+
+    [Fact]
+    public void TickingAnotherFileLineMovesTheTickToIt()
+    {
+        // Three lines of the file list; each toggle reports its changes to its line, as the prefab wires it.
+        GameObject list = new GameObject("Content", typeof(RectTransform));
+        List<TableLineFile> lines = new List<TableLineFile>();
+        for (int i = 0; i < 3; i++)
+        {
+            TableLineFile line = Child(list, "_TableLineFile", typeof(RectTransform)).AddComponent<TableLineFile>();
+            line.toggle = Child(line.gameObject, "Toggle", typeof(RectTransform), typeof(Toggle)).GetComponent<Toggle>();
+            line.toggle.onValueChanged.AddListener(on => line.ToggleOnValueChange());
+            lines.Add(line);
+        }
+        host.Frames(1);
+
+        lines[0].toggle.OnPointerClick(null);
+        lines[1].toggle.OnPointerClick(null);
+        Assert.False(lines[0].toggle.isOn);
+        Assert.True(lines[1].toggle.isOn);
+        Assert.False(lines[2].toggle.isOn);
     }
 
     [Fact]
