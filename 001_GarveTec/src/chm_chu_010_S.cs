@@ -130,10 +130,18 @@ public class chm_chu_010_S : MonoBehaviour
             BianSe(Lab3D.GetChildGameObjectStartsWith(gmeShiGuanNa2CO3, sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29774)));
             YanSe(labObjShiGuanNa2CO3.chemContainer,gmeShiGuanNa2CO3);
         }
+        else
+        {
+            RonQi_PH(labObjShiGuanNa2CO3.chemContainer, gmeShiGuanNa2CO3);
+        }
         if (YiQiColor(labObjLiangTong.chemContainer))
         {
             BianSe(Lab3D.GetChildGameObjectStartsWith(gmeLiangTong, sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29774)));
             YanSe(labObjLiangTong.chemContainer,gmeLiangTong);
+        }
+        else
+        {
+            RonQi_PH(labObjLiangTong.chemContainer, gmeLiangTong);
         }
         if (YiQiColor(labObjFenTai.chemContainer))
         {
