@@ -237,4 +237,45 @@ public class ExperimentsChuTests
             Assert.Equal("97564", tip.message.text);
         }
     }
+
+    [Fact]
+    public void Scene010IndicatorInTheTubeTurnsPinkWithBaseAndPaleOnceAcidOutweighsIt()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            foreach (string s in new[] { "82378", "29556", "83446", "71142", "82396" })
+                ChemCommon.all_yp.Add(new ChemYP { symbol = s, wutai = "l", fenziliang = 100f, midu = 1f });
+            new GameObject("238", typeof(Camera));
+            var sceneGo = new GameObject("chm_chu_010");
+            sceneGo.SetActive(false);
+            var scene = sceneGo.AddComponent<chm_chu_010_S>();
+            Vessel("ShiJiPing", out scene.gmeShiJiPing);
+            Vessel("ShiGuanNa2CO3", out scene.gmeShiGuanNa2CO3);
+            Vessel("LiangTong", out scene.gmeLiangTong);
+            Vessel("FenTai", out scene.gmeFenTai);
+            LabObjectChem tube = Vessel("ShiGuan", out scene.gmeShiGuan);
+            Vessel("XiKouPing", out scene.gmeXiKouPing);
+            foreach (GameObject bottle in new[] { scene.gmeShiJiPing, scene.gmeShiGuanNa2CO3, scene.gmeFenTai, scene.gmeXiKouPing })
+                new GameObject("BiaoQian").transform.SetParent(bottle.transform);
+            var liquidMesh = new GameObject("29774", typeof(MeshRenderer));
+            liquidMesh.transform.SetParent(scene.gmeShiGuan.transform);
+            Material liquid = liquidMesh.GetComponent<MeshRenderer>().material;
+            sceneGo.SetActive(true);
+            host.Frames(1);
+
+            // 100 ml in the tube: the indicator with 1 mmol of hydroxide shows pink.
+            ChemYP ion(string symbol) => new ChemYP { symbol = symbol, wutai = "23890" };
+            tube.chemContainer.AddYP("71142", 0.01f);
+            tube.chemContainer.AddYP(ion("62056"), 0.001f);
+            tube.chemContainer.all_yeti_tiji = 100f;
+            host.Frames(90);
+            Assert.Equal((Color)new Color32(208, 89, 141, 95), liquid.GetColor("6670"));
+
+            // 2 mmol of acid in the 100 ml is pH 1.7: the liquid turns pale.
+            tube.chemContainer.AddYP(ion("62040"), 0.002f);
+            host.Frames(2);
+            Assert.Equal((Color)new Color32(180, 198, 204, 50), liquid.GetColor("6670"));
+        }
+    }
 }
