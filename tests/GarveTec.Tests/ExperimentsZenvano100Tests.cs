@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -82,6 +83,71 @@ public class ExperimentsZenvano100Tests
             host.Frames(1);
             Assert.False(power.isON);
             Assert.Equal(Color.black, light.color);
+        }
+    }
+
+    /// <summary>A vessel as its prefab holds it: a Rigidbody, the body at the given scale, the
+    /// named parts with meshes or particle systems, and its steam system.</summary>
+    static GameObject Vessel(string name, string body, float bodyScale, string[] meshes, string[] systems, params string[] others)
+    {
+        GameObject stream = new GameObject("LiuShui", typeof(MeshFilter), typeof(MeshRenderer));
+        Resources.Provide("71328", stream);   // the pouring stream every vessel takes
+        GameObject go = new GameObject(name, typeof(Rigidbody));
+        go.SetActive(false);
+        TestHost.Child(go, body).AddComponent<MeshRenderer>().transform.localScale = Vector3.one * bodyScale;
+        foreach (string mesh in meshes)
+            TestHost.Child(go, mesh).AddComponent<MeshRenderer>().gameObject.AddComponent<MeshFilter>();
+        foreach (string ps in systems)
+            TestHost.Child(go, ps).AddComponent<ParticleSystem>();
+        foreach (string other in others)
+            TestHost.Child(go, other);
+        return go;
+    }
+
+    static readonly string[] Systems = { "PSQiPaoTypeA", "PSQiPaoTypeB", "PSFennerelDianTypeA", "PSFennerelDianTypeB" };
+
+    [Fact]
+    public void SmallBeakerHoldsSeventyMlAndKeepsItsFiftyMlUpToTwentyDegreesOfTilt()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            string[] meshes = new[] { "LiquidMesh", "GasMesh", "SolidMesh", "SolidMeshFenMo" }
+                .Concat(Enumerable.Range(0, 10).Select(i => "SolidMeshKeLi" + i)).ToArray();
+            GameObject go = Vessel("ShaoBeiSizeA", "mesh", 0.3f, meshes, Systems, "LinkByCenter", "Screen2DCenter", "PointText");
+            go.AddComponent<chm_ShaoBei_50ml>().psParticleSteam = TestHost.Child(go, "Steam").AddComponent<ParticleSystem>();
+            go.SetActive(true);
+            host.Frames(1);
+
+            LabObjectChem beaker = (LabObjectChem)Lab3D.FindLabObjectByGameObject(go);
+            Assert.Equal(70e-6f, beaker.chemContainer.fMaxV, 9);
+            Assert.Equal(50f, beaker.labRongQi.QDStep[6, 1], 4);
+            Assert.Equal(65f, beaker.labRongQi.QDStep[7, 1], 4);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+        }
+    }
+
+    [Fact]
+    public void GasBottleSlidesItsGlassPlateAndHoldsItsNominalHundredMl()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            string[] meshes = new[] { "LiquidMesh", "Gas", "Solid", "SolidFenMo" }
+                .Concat(Enumerable.Range(0, 10).Select(i => "SolidKeLi" + i)).ToArray();
+            GameObject go = Vessel("JiQiPing_", "BoLiPing_1", 0.95f, meshes, Systems, "LinkByCenter");
+            GameObject plate = TestHost.Child(go, "CubeBoLiPian");
+            go.AddComponent<Chm_014_JiQiPing_S>().psParticleSteam = TestHost.Child(go, "Steam").AddComponent<ParticleSystem>();
+            go.SetActive(true);
+            host.Frames(1);
+
+            // The plate slides along the mouth of the bottle.
+            Lab3D.TranslateControl rail = Assert.Single(Lab3D.tranCtrls, c => c.gameObject == plate);
+            Assert.Equal(new Vector3(0.039f, 0.0793f, 0f), rail.lineEnd);
+            LabObjectChem bottle = (LabObjectChem)Lab3D.FindLabObjectByGameObject(go);
+            Assert.Equal(100f, bottle.labRongQi.HVStep[1, 1], 4);
+            Assert.Equal(70f * 100f / 60f * 1e-6f, bottle.chemContainer.fMaxV, 9);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
         }
     }
 }
