@@ -402,7 +402,7 @@ public partial class MuTiao_S : MonoBehaviour
     public float _KongQiStartSize = 0.03f;
     //variables for shake effect
     float fKongQiConstant;
-    bool _zhenDang;
+    bool _zhenDang = true;
     float startTimeZD;
     bool isShaking = false;
 
@@ -505,6 +505,17 @@ public partial class MuTiao_S : MonoBehaviour
             base.gameObject.transform.eulerAngles = backupeulerAngles;
             labObj.labRongQi.isZhenDang = false;
             this._KongQiStartSize = 0f;
+            if (!labObj.labRongQi.isQingDao)
+            {
+                foreach (Lab3D.LinkByProperty linkByProperty in this.labObj.linkByPropertys)
+                {
+                    linkByProperty.isEnable = true;
+                }
+                foreach (Lab3D.LinkToProperty linkToProperty in this.labObj.linkToPropertys)
+                {
+                    linkToProperty.isEnable = true;
+                }
+            }
             return;
         }
 
