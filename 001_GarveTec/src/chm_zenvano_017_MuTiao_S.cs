@@ -396,6 +396,18 @@ public partial class chm_zenvano_017_MuTiao_S : MonoBehaviour
 			base.gameObject.transform.eulerAngles = this.backupeulerAngles;
 			this.labObj.labRongQi.isZhenDang = false;
 			this._KongQiStartSize = 0f;
+			if (!this.labObj.labRongQi.isQingDao)
+			{
+				foreach (Lab3D.LinkByProperty linkByProperty2 in this.labObj.linkByPropertys)
+				{
+					linkByProperty2.isEnable = true;
+				}
+
+				foreach (Lab3D.LinkToProperty linkToProperty2 in this.labObj.linkToPropertys)
+				{
+					linkToProperty2.isEnable = true;
+				}
+			}
 			return;
 		}
 
@@ -492,7 +504,7 @@ public partial class chm_zenvano_017_MuTiao_S : MonoBehaviour
 	private float _KongQiStartSize;
 	private bool isFirstSelected;
 	private bool isFirstDianRan;
-	private bool _zhenDang;
+	private bool _zhenDang = true;
 	private float startTimeZD;
 	private bool isShaking;
 }
