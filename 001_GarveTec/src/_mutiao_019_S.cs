@@ -19,7 +19,7 @@ public partial class _mutiao_019_S : MonoBehaviour
 	float _KongQiStartSize;
 	float fpersent=0;
 	float fO2mol = 0;
-	bool _zhenDang;
+	bool _zhenDang = true;
 	float startTimeZD;
 	bool isShaking;
 
@@ -372,6 +372,14 @@ public partial class _mutiao_019_S : MonoBehaviour
 			gameObject.transform.eulerAngles = backupeulerAngles;
 			labObj.labRongQi.isZhenDang = false;
 			_KongQiStartSize = 0f;
+			if (!labObj.labRongQi.isQingDao) {
+				foreach (Lab3D.LinkByProperty lbpTmp in labObj.linkByPropertys) {
+					lbpTmp.isEnable = true;
+				}
+				foreach (Lab3D.LinkToProperty ltpTmp in labObj.linkToPropertys) {
+					ltpTmp.isEnable = true;
+				}
+			}
 			return;
 		}
 
