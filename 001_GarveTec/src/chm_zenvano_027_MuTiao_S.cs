@@ -34,7 +34,7 @@ public partial class chm_zenvano_027_MuTiao_S : MonoBehaviour {
 	private float			_KongQiStartSize;
 	private string			number;
 	private string			rongYe;
-	private bool			_zhenDang=false;
+	private bool			_zhenDang=true;
 
 	private float startTimeZD;
 	private bool isShaking=false;
@@ -444,6 +444,14 @@ public partial class chm_zenvano_027_MuTiao_S : MonoBehaviour {
 				base.gameObject.transform.eulerAngles = backupeulerAngles;
 				labObj.labRongQi.isZhenDang = false;
 				_KongQiStartSize = 0;
+				if (!labObj.labRongQi.isQingDao) {
+					foreach (Lab3D.LinkByProperty lbp in labObj.linkByPropertys) {
+						lbp.isEnable = true;
+					}
+					foreach (Lab3D.LinkToProperty ltp in labObj.linkToPropertys) {
+						ltp.isEnable = true;
+					}
+				}
 				return;
 			}
 
