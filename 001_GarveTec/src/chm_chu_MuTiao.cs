@@ -77,7 +77,7 @@ public partial class chm_chu_MuTiao : MonoBehaviour {
     }
 
     float fO2mol = 0;   //容器内O2的量
-    bool _zhenDang = false;
+    bool _zhenDang = true;
     float startTimeZD;
     bool isShaking = false;
     void Update()
@@ -374,6 +374,17 @@ public partial class chm_chu_MuTiao : MonoBehaviour {
             gameObject.transform.eulerAngles = backupeulerAngles;
             labObj.labRongQi.isZhenDang = false;
             _KongQiStartSize = 0;
+            if (!labObj.labRongQi.isQingDao)
+            {
+                foreach (Lab3D.LinkByProperty linkBy in labObj.linkByPropertys)
+                {
+                    linkBy.isEnable = true;
+                }
+                foreach (Lab3D.LinkToProperty linkTo in labObj.linkToPropertys)
+                {
+                    linkTo.isEnable = true;
+                }
+            }
             return;
         }
         if (labObj.labRongQi.boolZD)
