@@ -31,7 +31,7 @@ public partial class chm_zenvano_058_MuTiao : MonoBehaviour
 
     private float _KongQiStartSize;
 
-    private bool _zhenDang;
+    private bool _zhenDang = true;
     private float startTimeZD;
 
     private bool isShaking;
@@ -463,6 +463,17 @@ public partial class chm_zenvano_058_MuTiao : MonoBehaviour
             gameObject.transform.eulerAngles = backupeulerAngles;
             labObj.labRongQi.isZhenDang = false;
             _KongQiStartSize = 0f;
+            if (!labObj.labRongQi.isQingDao)
+            {
+                foreach (Lab3D.LinkByProperty val in labObj.linkByPropertys)
+                {
+                    val.isEnable = true;
+                }
+                foreach (Lab3D.LinkToProperty val2 in labObj.linkToPropertys)
+                {
+                    val2.isEnable = true;
+                }
+            }
             return;
         }
 
