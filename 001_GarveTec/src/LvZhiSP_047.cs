@@ -249,9 +249,10 @@ public class LvZhiSP_047 : MonoBehaviour
                 {
                     labObj.chemContainer.wendu = labChem.chemContainer.wendu;
                 }
-                if (labObj.chemContainer.wendu > 220f && !gmeFire.activeInHierarchy)
+                if (labObj.chemContainer.wendu > 220f && (!gmeFire.activeInHierarchy || !gmeFire.GetComponent<ParticleSystem>().isPlaying))
                 {
                     gmeFire.SetActive(true);
+                    gmeFire.GetComponent<ParticleSystem>().Play();
                     labObj.chemContainer.iHeatingType = 3;
                     labObj.chemContainer.isAutoFanYingNeedUpdate = true;
                 }
