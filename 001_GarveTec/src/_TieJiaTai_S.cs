@@ -225,6 +225,10 @@ public class _TieJiaTai_S : MonoBehaviour
             gmeShapeTieQuanBig.SetActive(false);
         }
 
+        labObj.linkByPropertys[3].isEnable = labObj.intDates[0] == 1;
+        labObj.linkByPropertys[1].isEnable = labObj.intDates[1] == 1;
+        labObj.linkByPropertys[2].isEnable = labObj.intDates[2] == 1;
+
         gmeShapeTieJia.transform.localPosition = labObj.vector3Dates[0];
 
         gmeShapeTieQuanSmall.transform.localPosition = labObj.vector3Dates[1];
