@@ -300,6 +300,7 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
                     psFlare.gravityModifier = -0.21000001f;
                     psSparks.startSpeed = 0.15f;
                     isPSStarting = true;
+                    isPSStoping = false;
                     gmePointLight.GetComponent<Light>().enabled = true;
                 }
                 // This must be set after the check above so the start block runs only once per
