@@ -434,7 +434,7 @@ private IEnumerator GetYP()
     // This waits for the 1 s MoveTo started in Update to finish before the spatula lifts out.
     yield return new WaitForSeconds(1.0f);
 
-    iTween.MoveTo(gmeObjMain, new Vector3(transform.position.x, gmeRongQi.transform.Find(PositionChildName).position.y + 0.07f, 0f), 1);
+    iTween.MoveTo(gmeObjMain, new Vector3(transform.position.x, gmeRongQi.transform.Find(PositionChildName).position.y + 0.07f, transform.position.z), 1);
     obj = Lab3D.FindLabObjectByGameObject(gmeRongQi.gameObject) as LabObjectChem;
 
     for (int i = 0; i < obj.chemContainer.yp.Count; i++)
