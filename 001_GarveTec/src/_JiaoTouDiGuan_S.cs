@@ -341,7 +341,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
         // release are missed or repeated.
         lastMouseState = Lab3D.mouseState;
 
-        if (Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) != null)
+        if ((Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) as LabObjectChem) != null)
         {
             LabObjectChem selected = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) as LabObjectChem;
             if (selected == null)
