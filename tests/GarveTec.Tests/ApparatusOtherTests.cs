@@ -176,6 +176,32 @@ public class ApparatusOtherTests
     }
 
     [Fact]
+    public void ShakeFromTheMenuShakesTheSplintAndGivesItsLinksBack()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            MuTiao_S muTiao = Splint();
+            host.Frames(1);
+            LabObjectChem labObj = muTiao.labObj;
+            Lab3D.LinkToProperty boxLink = labObj.linkToPropertys[0];
+
+            // The user picks "shake" on its menu the first time; while it shakes, its links are off.
+            GameObject menuLayer = new GameObject("菜单层名字");
+            PMBDouDong_S shake = Child(menuLayer, "DouDong", Vector3.zero).AddComponent<PMBDouDong_S>();
+            Lab3D.lastSelectedGmeObjName = muTiao.name;
+            shake.OnPointDown();
+            host.Frames(5);
+            Assert.False(boxLink.isEnable);
+
+            // After two seconds the request is done and it links again.
+            host.Frames((int)(2.5f / Time.deltaTime));
+            Assert.False(labObj.labRongQi.isZhenDang);
+            Assert.True(boxLink.isEnable);
+        }
+    }
+
+    [Fact]
     public void TubeTiltedOffARightAngleHoldsItsAngle()
     {
         using (var host = new TestHost())
