@@ -283,16 +283,20 @@ void Start()
     labObj.labRongQi.psLiquidQiPao = gmePSQiPaoTypeB.GetComponent<ParticleSystem>();
     labObj.labRongQi.psSolidQiPao = gmePSQiPaoTypeA.GetComponent<ParticleSystem>();
     labObj.labRongQi.psFennerelDianTypeA = gmePSFennerelDianTypeA.GetComponent<ParticleSystem>();
+    labObj.labRongQi.psFennerelDianTypeB = gmePSFennerelDianTypeB.GetComponent<ParticleSystem>();
 
     labObj.labRongQi.emLiquidQiPao = labObj.labRongQi.psLiquidQiPao.emission;
     labObj.labRongQi.emSolidQiPao = labObj.labRongQi.psSolidQiPao.emission;
     labObj.labRongQi.emFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.emission;
+    labObj.labRongQi.emFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.emission;
     labObj.labRongQi.shapeLiquidQiPao = labObj.labRongQi.psLiquidQiPao.shape;
     labObj.labRongQi.shapeSolidQiPao = labObj.labRongQi.psSolidQiPao.shape;
     labObj.labRongQi.shapeFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.shape;
+    labObj.labRongQi.shapeFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.shape;
     labObj.labRongQi.psSolidQiPao.Stop();
     labObj.labRongQi.psLiquidQiPao.Stop();
     labObj.labRongQi.psFennerelDianTypeA.Stop();
+    labObj.labRongQi.psFennerelDianTypeB.Stop();
 
 
     labObj.labRongQi.QDCount = 2;
@@ -651,7 +655,7 @@ void Update()
     //绘制液体和气体
     labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
     labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-    labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeA);
+    labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeB);
     if (labObj.labRongQi.isQingDao)
     {
         labObj.labRongQi.DealQingDao(labObj, 0);
