@@ -196,6 +196,11 @@ public class _ChangJingLouDou_S : MonoBehaviour
 		labObj.labRongQi.shapeFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.shape;
 		labObj.labRongQi.psFennerelDianTypeA.Stop();
 
+		labObj.labRongQi.psFennerelDianTypeB = gmePSFennerelDianTypeB.GetComponent<ParticleSystem>();
+		labObj.labRongQi.emFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.emission;
+		labObj.labRongQi.shapeFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.shape;
+		labObj.labRongQi.psFennerelDianTypeB.Stop();
+
 		// The pose is reapplied from the values captured in Awake, then clamped to limits before
 		// the link point copies the final position.
 		labObj.gmeObj.transform.position = labObj.position0;
@@ -441,7 +446,7 @@ public class _ChangJingLouDou_S : MonoBehaviour
 		labObj.chemContainer.isMiFeng = false;
 		labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
 		labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-		labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeA);
+		labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeB);
 
 		if (labObj.labRongQi.isQingDao) labObj.labRongQi.DealQingDao(labObj, 0);
 		// Outflow through the stem runs only while not pouring, so the two paths never both move
