@@ -263,6 +263,10 @@ public partial class chm_FenCeng_FenYeLouDou_S : MonoBehaviour
 		labObj.labRongQi.emFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.emission;
 		labObj.labRongQi.shapeFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.shape;
 		labObj.labRongQi.psFennerelDianTypeA.Stop();
+		labObj.labRongQi.psFennerelDianTypeB = gmePSFennerelDianTypeB.GetComponent<ParticleSystem>();
+		labObj.labRongQi.emFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.emission;
+		labObj.labRongQi.shapeFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.shape;
+		labObj.labRongQi.psFennerelDianTypeB.Stop();
 		dropTime = Time.time;
 		// Restores the saved placement from labObj, because it may have been changed after Awake
 		// recorded it.
@@ -481,7 +485,7 @@ public partial class chm_FenCeng_FenYeLouDou_S : MonoBehaviour
 		}
 		labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
 		labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-		labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeA);
+		labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeB);
 		if (labObj.labRongQi.isQingDao == true)
 		{
 			labObj.labRongQi.DealQingDao(labObj, 0);
