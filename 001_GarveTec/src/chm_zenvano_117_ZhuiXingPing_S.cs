@@ -551,9 +551,7 @@ public partial class chm_zenvano_117_ZhuiXingPing_S : MonoBehaviour
         }
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        // Type A is passed for both precipitate arguments, so the type B object is not given to
-        // DrawFennerelDian.
-        labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeA);
+        labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeB);
         // A sealed flask gives off no steam.
         if (labObj.chemContainer.isMiFeng)
         {
