@@ -454,6 +454,10 @@ public class _ShiJiPing_S : MonoBehaviour {
 		labObj.labRongQi.emFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.emission;
 		labObj.labRongQi.shapeFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.shape;
 		labObj.labRongQi.psFennerelDianTypeA.Stop ();
+		labObj.labRongQi.psFennerelDianTypeB = gmePSFennerelDianTypeB.GetComponent<ParticleSystem> ();
+		labObj.labRongQi.emFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.emission;
+		labObj.labRongQi.shapeFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.shape;
+		labObj.labRongQi.psFennerelDianTypeB.Stop ();
 
 		if (labObj.isRigidbody) {
 			labObj.gmeObj.GetComponent<Rigidbody> ().useGravity = labObj.isUseGravity;
@@ -524,7 +528,7 @@ public class _ShiJiPing_S : MonoBehaviour {
 
 		labObj.labRongQi.DrawAll (labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
 		labObj.labRongQi.DrawQiPao (labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-		labObj.labRongQi.DrawFennerelDian (labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeA);
+		labObj.labRongQi.DrawFennerelDian (labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeB);
 		labObj.labRongQi.DealQingDao (labObj, 0f);
 		labObj.labRongQi.DealYiChu (labObj);
 
