@@ -413,6 +413,10 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 		this.labObj.labRongQi.emFennerelDianTypeA = this.labObj.labRongQi.psFennerelDianTypeA.emission;
 		this.labObj.labRongQi.shapeFennerelDianTypeA = this.labObj.labRongQi.psFennerelDianTypeA.shape;
 		this.labObj.labRongQi.psFennerelDianTypeA.Stop();
+		this.labObj.labRongQi.psFennerelDianTypeB = this.gmePSFennerelDianTypeB.GetComponent<ParticleSystem>();
+		this.labObj.labRongQi.emFennerelDianTypeB = this.labObj.labRongQi.psFennerelDianTypeB.emission;
+		this.labObj.labRongQi.shapeFennerelDianTypeB = this.labObj.labRongQi.psFennerelDianTypeB.shape;
+		this.labObj.labRongQi.psFennerelDianTypeB.Stop();
 		// The transform is reset to the values captured in Awake, then clamped, before the first
 		// link positions are published.
 		this.labObj.gmeObj.transform.position = this.labObj.position0;
@@ -485,7 +489,7 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 		}
 		this.labObj.labRongQi.DrawAll(this.labObj, ref this.gmeLiquidMesh, ref this.gmeGasMesh, ref this.gmeSolidMeshFenMo, ref this.gmeSolidMeshKeLi);
 		this.labObj.labRongQi.DrawQiPao(this.labObj, ref this.gmePSQiPaoTypeA, ref this.gmePSQiPaoTypeB);
-		this.labObj.labRongQi.DrawFennerelDian(this.labObj, ref this.gmePSFennerelDianTypeA, ref this.gmePSFennerelDianTypeA);
+		this.labObj.labRongQi.DrawFennerelDian(this.labObj, ref this.gmePSFennerelDianTypeA, ref this.gmePSFennerelDianTypeB);
 		this.labObj.labRongQi.DealQingDao(this.labObj, 0f);
 		this.labObj.labRongQi.DealYiChu(this.labObj);
 		this.gmeShapeKaiGuan.transform.localRotation = Quaternion.identity;
