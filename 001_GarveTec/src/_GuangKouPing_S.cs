@@ -418,6 +418,11 @@ public class _GuangKouPing_S : MonoBehaviour
         labObj.labRongQi.shapeFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.shape;
         labObj.labRongQi.psFennerelDianTypeA.Stop();
 
+        labObj.labRongQi.psFennerelDianTypeB = gmePSFennerelDianTypeB.GetComponent<ParticleSystem>();
+        labObj.labRongQi.emFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.emission;
+        labObj.labRongQi.shapeFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.shape;
+        labObj.labRongQi.psFennerelDianTypeB.Stop();
+
         // The saved transform is applied again here, and gravity settings are restored before
         // FixPosition clamps the position to the limits.
         labObj.gmeObj.transform.position = labObj.position0;
@@ -519,7 +524,7 @@ public class _GuangKouPing_S : MonoBehaviour
 
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeA);
+        labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeB);
         labObj.labRongQi.DealQingDao(labObj, 0f);
         labObj.labRongQi.DealYiChu(labObj);
 
