@@ -495,6 +495,10 @@ public class _XiKouPingZ_019 : MonoBehaviour
         labObj.labRongQi.emFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.emission;
         labObj.labRongQi.shapeFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.shape;
         labObj.labRongQi.psFennerelDianTypeA.Stop();
+        labObj.labRongQi.psFennerelDianTypeB = gmePSFennerelDianTypeB.GetComponent<ParticleSystem>();
+        labObj.labRongQi.emFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.emission;
+        labObj.labRongQi.shapeFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.shape;
+        labObj.labRongQi.psFennerelDianTypeB.Stop();
         // Position, rotation and scale are reapplied from the values saved in Awake. The rotation
         // is rebuilt from identity, so eulerAngles0 is the absolute orientation.
         labObj.gmeObj.transform.position = labObj.position0;
@@ -569,7 +573,7 @@ public class _XiKouPingZ_019 : MonoBehaviour
         }
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeA);
+        labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeB);
         labObj.labRongQi.DealQingDao(labObj, 0f);
         labObj.labRongQi.DealYiChu(labObj);
         // Mass is rebuilt from zero every frame, so the additions below never accumulate across
