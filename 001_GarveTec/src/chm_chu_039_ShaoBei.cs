@@ -427,29 +427,31 @@ public class chm_chu_039_ShaoBei : MonoBehaviour
 		labObj.labRongQi.QDCount = 8;
 
 		labObj.labRongQi.QDStep = new float[labObj.labRongQi.QDCount, 3];
+		// The nominal size is the mark below the brim, as the twin _ShaoBei_S gives it.
+		float mlValue = labObj.labRongQi.HVStep[labObj.labRongQi.HVCount - 2, 1];
 		labObj.labRongQi.QDStep[0, 0] = 90;
 		labObj.labRongQi.QDStep[0, 1] = 0;
 		labObj.labRongQi.QDStep[0, 2] = 0;
 		labObj.labRongQi.QDStep[1, 0] = 70;
-		labObj.labRongQi.QDStep[1, 1] = 20 * float.Parse(mlType) / 500;
+		labObj.labRongQi.QDStep[1, 1] = 20 * mlValue / 500;
 		labObj.labRongQi.QDStep[1, 2] = 0;
 		labObj.labRongQi.QDStep[2, 0] = 60;
-		labObj.labRongQi.QDStep[2, 1] = 100 * float.Parse(mlType) / 500;
+		labObj.labRongQi.QDStep[2, 1] = 100 * mlValue / 500;
 		labObj.labRongQi.QDStep[2, 2] = 0;
 		labObj.labRongQi.QDStep[3, 0] = 50;
-		labObj.labRongQi.QDStep[3, 1] = 250 * float.Parse(mlType) / 500;
+		labObj.labRongQi.QDStep[3, 1] = 250 * mlValue / 500;
 		labObj.labRongQi.QDStep[3, 2] = 0;
 		labObj.labRongQi.QDStep[4, 0] = 40;
-		labObj.labRongQi.QDStep[4, 1] = 350 * float.Parse(mlType) / 500;
+		labObj.labRongQi.QDStep[4, 1] = 350 * mlValue / 500;
 		labObj.labRongQi.QDStep[4, 2] = 0;
 		labObj.labRongQi.QDStep[5, 0] = 30;
-		labObj.labRongQi.QDStep[5, 1] = 400 * float.Parse(mlType) / 500;
+		labObj.labRongQi.QDStep[5, 1] = 400 * mlValue / 500;
 		labObj.labRongQi.QDStep[5, 2] = 0;
 		labObj.labRongQi.QDStep[6, 0] = 20;
-		labObj.labRongQi.QDStep[6, 1] = 500 * float.Parse(mlType) / 500;
+		labObj.labRongQi.QDStep[6, 1] = 500 * mlValue / 500;
 		labObj.labRongQi.QDStep[6, 2] = 0;
 		labObj.labRongQi.QDStep[7, 0] = 15;
-		labObj.labRongQi.QDStep[7, 1] = 650 * float.Parse(mlType) / 500;
+		labObj.labRongQi.QDStep[7, 1] = 650 * mlValue / 500;
 		labObj.labRongQi.QDStep[7, 2] = 0;
 
 		// The last HVStep row gives the capacity. For example, a top volume of 650 times 1e-06
