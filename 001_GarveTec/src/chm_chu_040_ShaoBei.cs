@@ -437,29 +437,31 @@ public class chm_chu_040_ShaoBei : MonoBehaviour
         // threshold rises.
         labObj.labRongQi.QDCount = 8;
         labObj.labRongQi.QDStep = new float[labObj.labRongQi.QDCount, 3];
+        // The nominal size is the mark below the brim, as the twin _ShaoBei_S gives it.
+        float mlValue = labObj.labRongQi.HVStep[labObj.labRongQi.HVCount - 2, 1];
         labObj.labRongQi.QDStep[0, 0] = 90f;
         labObj.labRongQi.QDStep[0, 1] = 0f;
         labObj.labRongQi.QDStep[0, 2] = 0f;
         labObj.labRongQi.QDStep[1, 0] = 70f;
-        labObj.labRongQi.QDStep[1, 1] = 20f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.QDStep[1, 1] = 20f * mlValue / 500f;
         labObj.labRongQi.QDStep[1, 2] = 0f;
         labObj.labRongQi.QDStep[2, 0] = 60f;
-        labObj.labRongQi.QDStep[2, 1] = 100f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.QDStep[2, 1] = 100f * mlValue / 500f;
         labObj.labRongQi.QDStep[2, 2] = 0f;
         labObj.labRongQi.QDStep[3, 0] = 50f;
-        labObj.labRongQi.QDStep[3, 1] = 250f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.QDStep[3, 1] = 250f * mlValue / 500f;
         labObj.labRongQi.QDStep[3, 2] = 0f;
         labObj.labRongQi.QDStep[4, 0] = 40f;
-        labObj.labRongQi.QDStep[4, 1] = 350f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.QDStep[4, 1] = 350f * mlValue / 500f;
         labObj.labRongQi.QDStep[4, 2] = 0f;
         labObj.labRongQi.QDStep[5, 0] = 30f;
-        labObj.labRongQi.QDStep[5, 1] = 400f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.QDStep[5, 1] = 400f * mlValue / 500f;
         labObj.labRongQi.QDStep[5, 2] = 0f;
         labObj.labRongQi.QDStep[6, 0] = 20f;
-        labObj.labRongQi.QDStep[6, 1] = 500f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.QDStep[6, 1] = 500f * mlValue / 500f;
         labObj.labRongQi.QDStep[6, 2] = 0f;
         labObj.labRongQi.QDStep[7, 0] = 15f;
-        labObj.labRongQi.QDStep[7, 1] = 650f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.QDStep[7, 1] = 650f * mlValue / 500f;
         labObj.labRongQi.QDStep[7, 2] = 0f;
 
         // The capacity is taken from the last HVStep volume and converted from mL to m³. For
