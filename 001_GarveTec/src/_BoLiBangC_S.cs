@@ -154,7 +154,7 @@ public class _BoLiBangC_S : MonoBehaviour
         labObj.labRongQi.MixYeTi(labObj.chemContainer);
         // Solids only add to the level when some liquid is present. With no liquid the solid term
         // is multiplied by zero, so liquidV equals all_yeti_tiji.
-        labObj.labRongQi.liquidV = labObj.chemContainer.all_yeti_tiji + labObj.chemContainer.all_guti_tiji * (labObj.chemContainer.all_yeti_tiji / labObj.chemContainer.fMaxV * 1000 * 1000);
+        labObj.labRongQi.liquidV = labObj.chemContainer.all_yeti_tiji + labObj.chemContainer.all_guti_tiji * (labObj.chemContainer.all_yeti_tiji / (labObj.chemContainer.fMaxV * 1000 * 1000));
         labObj.chemContainer.liquidV = labObj.labRongQi.liquidV;
         // The stream object is hidden once the held volume drops below this small threshold. It is
         // never switched back on here.
