@@ -278,4 +278,39 @@ public class ExperimentsChuTests
             Assert.Equal((Color)new Color32(180, 198, 204, 50), liquid.GetColor("6670"));
         }
     }
+
+    [Fact]
+    public void SizedBeakerOfSceneChu039StartsWithItsCapacityAndPourTable()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            Resources.Provide("71328", new GameObject("LiuShui", typeof(MeshFilter), typeof(MeshRenderer)));   // the pouring stream
+            // The largest beaker as its prefab holds it: body, particle systems and meshes.
+            var go = new GameObject("ShaoBeiE");
+            go.SetActive(false);
+            go.AddComponent<Rigidbody>();
+            TestHost.Child(go, "leaf_interface").AddComponent<MeshRenderer>().transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
+            TestHost.Child(go, "screen2DCenter");
+            foreach (string ps in new[] { "PS_QiPaoTypeA", "PS_QiPaoTypeB", "PS_FennerelDianTypeA", "PS_FennerelDianTypeB" })
+                TestHost.Child(go, ps).AddComponent<ParticleSystem>();
+            foreach (string mesh in new[] { "LiquidMesh", "GasMesh", "SolidMesh", "SolidMeshFenMo", "SolidMeshKeLi0", "SolidMeshKeLi1", "SolidMeshKeLi2",
+                "SolidMeshKeLi3", "SolidMeshKeLi4", "SolidMeshKeLi5", "SolidMeshKeLi6", "SolidMeshKeLi7", "SolidMeshKeLi8", "SolidMeshKeLi9" })
+            {
+                GameObject m = TestHost.Child(go, mesh);
+                m.AddComponent<MeshFilter>();
+                m.AddComponent<MeshRenderer>();
+            }
+            go.AddComponent<chm_chu_039_ShaoBei>().psParticleSteam = TestHost.Child(go, "Steam").AddComponent<ParticleSystem>();
+            go.SetActive(true);
+            host.Frames(1);
+
+            LabObjectChem cup = (LabObjectChem)Lab3D.FindLabObjectByGameObject(go);
+            Assert.Equal(650e-6f, cup.chemContainer.fMaxV, 9);
+            // Tilted to 20 degrees, the 500 ml beaker keeps its nominal 500 ml.
+            Assert.Equal(500f, cup.labRongQi.QDStep[6, 1], 3);
+            Assert.True(cup.labRongQi.QDStep[7, 1] > cup.labRongQi.QDStep[6, 1]);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("chm_chu_039_ShaoBei."));
+        }
+    }
 }
