@@ -32,9 +32,11 @@ public class chm_chu_002_S : MonoBehaviour
             if (lo.gmeObj == gmeYanBo)
             {
                 labYanBo = lo as LabObjectChem;
-                // The starting reagent is added here and also in the rod script's Start, so the
-                // container gets it twice when both run.
-                labYanBo.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81434), 1.5f);
+                // The rod script may have added the starting reagent already.
+                if (labYanBo.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81434)) == -1)
+                {
+                    labYanBo.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81434), 1.5f);
+                }
             }
         }
     }
