@@ -290,9 +290,9 @@ public class chm_chu_023_S : MonoBehaviour
         {
             if (Num_h_ion > 0)
             {
-                // Moles over volume, scaled by 0.001, give the concentration; for example 0.001
-                // mol in 1 unit of volume gives 1e-6 and a pH of 6.
-                PH = -Mathf.Log10(Num_h_ion / chemContainer.all_yeti_tiji * 0.001f);
+                // Moles over the volume times 0.001 give the concentration; for example 0.001
+                // mol in a volume of 1000 gives 0.001 and a pH of 3.
+                PH = -Mathf.Log10(Num_h_ion / (chemContainer.all_yeti_tiji * 0.001f));
                 if (PH > 14)
                     PH = 14;
             }
