@@ -244,9 +244,10 @@ public class chm_zenvano_009_PanelChemContainerYP_S : MonoBehaviour
 
                     gme.name = chemContainer.yp[i].symbol;
                     t1.text = chemContainer.yp[i].name + texiao;
-                    // The formula is the symbol up to its last space. A symbol with no space gives
-                    // LastIndexOf -1, and Substring throws.
-                    t2.text = ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.yp[i].symbol.Substring(0, chemContainer.yp[i].symbol.LastIndexOf(" ")));
+                    // The formula is the symbol up to its last space. A symbol with no space is
+                    // converted whole.
+                    int spaceIndex = chemContainer.yp[i].symbol.LastIndexOf(" ");
+                    t2.text = ChemCommon.NormalSymbol_To_UpDownSymbol(spaceIndex >= 0 ? chemContainer.yp[i].symbol.Substring(0, spaceIndex) : chemContainer.yp[i].symbol);
                     // Mass and amount use the shared number format, so all panels read alike.
                     t3.text = chemContainer.yp_zhiliang[i].ToString(Lab3D.strNumberRule);
                     t4.text = chemContainer.yp_mol[i].ToString(Lab3D.strNumberRule);
