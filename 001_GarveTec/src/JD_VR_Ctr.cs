@@ -829,7 +829,7 @@ public partial class JD_VR_Ctr : MonoBehaviour
                 }
                 else if (ShowLine.UsedByTrigger)
                 {
-                    Vector3 footPoint = Math3D.GetFootOfPlane3D(ShowLine.VRcontroller_pos, TCControlPlane.transform.TransformDirection(0, 1, 0), TCControlPlane.transform.TransformPoint(control.position));
+                    Vector3 footPoint = Math3D.GetFootOfPlane3D(ShowLine.VRcontroller_pos, TCControlPlane.transform.TransformDirection(0, 1, 0), TCControlPlane.transform.position);
                     tmpGmeObj.transform.position = footPoint - relativeVector3;
                 }
 
