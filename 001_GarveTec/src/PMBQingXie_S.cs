@@ -39,7 +39,6 @@ public class PMBQingXie_S : MonoBehaviour
         else
         {
             UnityEngine.GameObject.Find("Panel_Menu").SetActive(false);
-            UnityEngine.GameObject.Find("Panel_Menu").SetActive(false);
         }
         // Clearing the selection name here means later handlers cannot look this object up again
         // until something is reselected.
