@@ -62,7 +62,6 @@ public class PMBShowYP_S : MonoBehaviour {
         else
         {
             UnityEngine.GameObject.Find("Panel_Menu").SetActive(false);
-            UnityEngine.GameObject.Find("Panel_Menu").SetActive(false);
         }
         Lab3D.isMouseCtrlButton = true;
     }
