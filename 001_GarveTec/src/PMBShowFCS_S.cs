@@ -63,7 +63,6 @@ public class PMBShowFCS_S : MonoBehaviour {
         else
         {
             UnityEngine.GameObject.Find("Panel_Menu").SetActive(false);
-            UnityEngine.GameObject.Find("Panel_Menu").SetActive(false);
         }
         Lab3D.isMouseCtrlButton = true;
     }
