@@ -25,7 +25,6 @@ public class PMBXiMie_S : MonoBehaviour
         else
         {
             GameObject.Find("GmePanelMenu").SetActive(false);
-            GameObject.Find("GmePanelMenu").SetActive(false);
         }
         labObj.labMenu.isShowing = false;
         Lab3D.isMouseSelected = false;
@@ -74,7 +73,6 @@ public class PMBZhenDang_S : MonoBehaviour
         if (gameObject.transform.parent.name == "GmePanelPopMenu") GameObject.Find("GmePanelPopMenu").SetActive(false);
         else
         {
-            GameObject.Find("GmePanelMenu").SetActive(false);
             GameObject.Find("GmePanelMenu").SetActive(false);
         }
         LabObject labObj = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName);
@@ -144,7 +142,6 @@ public class PMBXiQu_S : MonoBehaviour
         else
         {
             GameObject.Find("GmePanelMenu").SetActive(false);
-            GameObject.Find("GmePanelMenu").SetActive(false);
         }
         labObj.labMenu.isShowing = false;
         Lab3D.isMouseSelected = false;
@@ -182,7 +179,6 @@ public class PMBZhuShui_S : MonoBehaviour
         if (gameObject.transform.parent.name == "GmePanelPopMenu") GameObject.Find("GmePanelPopMenu").SetActive(false);
         else
         {
-            GameObject.Find("GmePanelMenu").SetActive(false);
             GameObject.Find("GmePanelMenu").SetActive(false);
         }
         Lab3D.lastSelectedGmeObjName = string.Empty;
@@ -238,7 +234,6 @@ public class PMBZhengZhi_S : MonoBehaviour
         if (gameObject.transform.parent.name == "GmePanelPopMenu") GameObject.Find("GmePanelPopMenu").SetActive(false);
         else
         {
-            GameObject.Find("GmePanelMenu").SetActive(false);
             GameObject.Find("GmePanelMenu").SetActive(false);
         }
         Lab3D.lastSelectedGmeObjName = string.Empty;
