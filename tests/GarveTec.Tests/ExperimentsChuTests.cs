@@ -56,6 +56,24 @@ public class ExperimentsChuTests
     }
 
     [Fact]
+    public void Scene002MortarHoldsItsStartingReagentOnceWhenTheRodStartsBeforeTheSceneScript()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            LabObjectChem mortar = Mortar(out GameObject yanBo);
+            new GameObject("238", typeof(Camera));
+            Rod(yanBo);
+            var sceneGo = new GameObject("chm_chu_002");
+            sceneGo.SetActive(false);
+            sceneGo.AddComponent<chm_chu_002_S>().gmeYanBo = yanBo;
+            sceneGo.SetActive(true);
+            host.Frames(1);
+            Assert.Equal(1.5f, Mol(mortar, "81434"), 4);
+        }
+    }
+
+    [Fact]
     public void TeaBurnerLightsWhenTheUserPressesLightAndGoesOutWhenSomethingIsLinkedOnIt()
     {
         using (var host = new TestHost())
