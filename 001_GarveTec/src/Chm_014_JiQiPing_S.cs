@@ -47,9 +47,8 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Awake()
 	{
-		// The scene lookup depends on this object's name being unique when Awake runs. The rename
-		// below keeps later bottles apart.
-		gmeObjMain = GameObject.Find(base.name);
+		// The rename below keeps later bottles apart.
+		gmeObjMain = base.gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "BoLiPing_1");
 		gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "PSQiPaoTypeA");
 		gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "PSQiPaoTypeB");
