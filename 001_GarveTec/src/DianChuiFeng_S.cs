@@ -18,7 +18,7 @@ public class DianChuiFeng_S : MonoBehaviour
 
 	private void Awake()
 	{
-		gmeMain = GameObject.Find(name);
+		gmeMain = gameObject;
 		labObj = new LabObject();
 		labObj.gmeObj = base.gameObject;
 		base.gameObject.name = "Lab_" + Lab3D.ObjNameNO++;
