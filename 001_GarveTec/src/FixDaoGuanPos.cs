@@ -16,9 +16,7 @@ public class FixDaoGuanPos : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Looks the object up by its own name, so if several scene objects share that name, the
-        // first match is used.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         linkToCenter1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LinkToCenter1");
         linkToCenter2 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LinkToCenter2");
         // Requires a direct child named exactly "LinkToCenter2", or Start throws.
