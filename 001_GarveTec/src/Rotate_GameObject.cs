@@ -35,9 +35,7 @@ public partial class Rotate_GameObject : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Start()
     {
-        // GameObject.Find returns the first active object with this name, which need not be this
-        // one.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         labObj = new LabObjectChem();
         labObj.gmeObj = gmeObjMain;
         labObj.name = gmeObjMain.name;
