@@ -20,7 +20,7 @@ public partial class ShuiCao : MonoBehaviour
 
 	private void Awake()
 	{
-		gmeObjMain = GameObject.Find(base.name);
+		gmeObjMain = base.gameObject;
 		labObj = new LabObjectChem();
 		labObj.name = gmeObjMain.name;
 		labObj.showName = sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(52110) + (Lab3D.ObjNameNO - 1);
