@@ -7,7 +7,7 @@ public class ZhiHua_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Awake()
 	{
-		this.gmeMain = GameObject.Find(base.name);
+		this.gmeMain = base.gameObject;
 		this.gmeBody = Lab3D.GetChildGameObjectByName(this.gmeMain, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(103498));
 		// The shared counter is read and then incremented, so showName below uses ObjNameNO - 1 to
 		// match this suffix.
