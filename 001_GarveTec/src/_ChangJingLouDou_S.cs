@@ -19,7 +19,7 @@ public class _ChangJingLouDou_S : MonoBehaviour
 	LabObjectChem labObj;
 	void Awake()
 	{
-		gmeObjMain = GameObject.Find(name);
+		gmeObjMain = gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Body");
 		// Each instance gets a unique name from a shared counter, which is post-incremented here.
 		// The showName below reads the counter minus one to reuse the same number.
