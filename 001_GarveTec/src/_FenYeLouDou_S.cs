@@ -40,14 +40,13 @@ private float initOtherScale;
 void Awake()
 {
     //获取本物体
-    gmeObjMain = GameObject.Find(this.name);
+    gmeObjMain = this.gameObject;
     gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Body");
     gmeGaiZi = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Ding");
     gmeInnerMeshGuan = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "EnclosedLiquidMesh");
     linkToCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LinkToCenter");
     // The name is taken with a post-increment, so showName below uses ObjNameNO-1 to carry the
-    // same number as the object name. The rename comes after Find(this.name) and the child
-    // lookups, which still use the name the object had when it was placed.
+    // same number as the object name.
     gmeObjMain.name = "FenYeLouDou_" + Lab3D.ObjNameNO++;
 
     gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "PSQiPaoTypeA");
