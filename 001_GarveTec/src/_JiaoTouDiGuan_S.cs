@@ -45,7 +45,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
     {
         // Renames the object with a running counter so several droppers in one scene get distinct
         // names; later lookups by name depend on this.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeObjMain.name = Str(36424) + Lab3D.ObjNameNO++;
         jiaoTou = Lab3D.GetChildGameObjectByName(gmeObjMain, Str(36456));
         JiaoTouClip = GetComponentInChildren<Animator>();
