@@ -11,8 +11,7 @@ public class _JiuJingDengGai_S : MonoBehaviour
 
 	void Awake()
 	{
-		// Find must run before the rename, because it looks the object up by its current name.
-		gmeObjMain = GameObject.Find(name);	
+		gmeObjMain = gameObject;	
 		// The counter is post-incremented, so a value of 5 names this cap "shenshu5" and leaves 6
 		// for the next instance.
 		gmeObjMain.name = "shenshu" + Lab3D.ObjNameNO ++;	
