@@ -39,9 +39,7 @@ public class _JiuJingDeng_S : MonoBehaviour {
             }
         }
 
-        // Finds the object by its current name, so this must run before the rename below, which
-        // gives each instance a unique name from the shared counter.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = base.gameObject;
         linkByCenter = Lab3D.GetChildGameObjectStartsWith(this.gmeObjMain, "linkByCenter");
 
         this.gmeFlare_JJD.SetActive(false);
