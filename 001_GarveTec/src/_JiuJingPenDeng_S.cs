@@ -19,7 +19,7 @@ public class _JiuJingPenDeng_S : MonoBehaviour {
 	void Awake () {
 		Lab3D.LinkToProperty linkToProperty;
 
-		gmeObjMain = GameObject.Find (name);
+		gmeObjMain = gameObject;
 		gmeObjMain.name = "Oil-Lamp" + Lab3D.ObjNameNO++;
 
 		gmeFire.SetActive (false);
