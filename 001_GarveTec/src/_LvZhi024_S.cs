@@ -24,9 +24,7 @@ public class _LvZhi024_S : MonoBehaviour
     private Material objMainMat;
     void Awake()
     {
-        // The lookup by name must run before the rename to object_N below. Afterwards the original
-        // name no longer matches.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, "body");
         objMainMat = gmeBody.GetComponent<MeshRenderer>().material;
 
