@@ -5,7 +5,7 @@ public class _MuKuai_S : MonoBehaviour {
   private LabObject labObj;
 
   private void Awake() {
-    gmeObjMain = GameObject.Find(name);
+    gmeObjMain = gameObject;
     gmeObjMain.name = "MuKuai_" + Lab3D.ObjNameNO++;
     linkByCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, @"LinkByCenter");
 
