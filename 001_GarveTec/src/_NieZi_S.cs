@@ -35,7 +35,7 @@ public class _NieZi_S : MonoBehaviour {
 
 		// Renamed with a running counter so each instance stays unique; the new name is also the
 		// name registered on labObj.
-		gmeObjMain = GameObject.Find (name);
+		gmeObjMain = gameObject;
 		gmeObjMain.name = "ChemicalL" + Lab3D.ObjNameNO++;
 
 		CanAddYPByNZ[0]="W1_Substance1";
