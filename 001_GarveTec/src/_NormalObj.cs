@@ -9,7 +9,7 @@ public class _NormalObj : MonoBehaviour
     LabObject labObj;
     
     void Awake (){
-        gmeObjMain = GameObject.Find (this.name); 
+        gmeObjMain = gameObject; 
         
         labObj = new LabObject();
         
