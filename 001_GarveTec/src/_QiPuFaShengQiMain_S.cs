@@ -57,7 +57,7 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 
 	private void Awake()
 	{
-		this.gmeObjMain = GameObject.Find(base.name);
+		this.gmeObjMain = base.gameObject;
 		this.gmeBody = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(32486));
 		this.gmeLinkByCenterDaoGuan = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(41346));
 		this.gmeXiangPiGuan = Lab3D.GetChildGameObjectStartsWith(this.gmeLinkByCenterDaoGuan, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(41388));
