@@ -7,7 +7,7 @@ public class _SanJiaoJia_S : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
 
         labObj = new LabObject();
         labObj.type = "组件";
