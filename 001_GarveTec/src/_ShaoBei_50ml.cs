@@ -40,9 +40,7 @@ public class _ShaoBei_50ml : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        // This runs before the rename further down, so the lookup uses the name the object had
-        // when it was placed.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         //
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28966));
         gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(46164));
