@@ -36,9 +36,7 @@ public class _ShaoBei_C : MonoBehaviour {
 
 	void Awake()
 	{
-		// Looks up by this component's own object name, so the name must still be the scene's
-		// unrenamed name here; the renaming below changes it.
-		gmeObjMain = GameObject.Find (name);
+		gmeObjMain = gameObject;
 
 		gmeBody = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, "Body");
 		gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, "Screen2DCenter");
