@@ -38,7 +38,7 @@ public class _ShaoBei_S : MonoBehaviour {
 	void Awake ()
 	{
 
-		gmeObjMain = GameObject.Find (this.name);
+		gmeObjMain = this.gameObject;
 
 		gmeBody = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, "body");
 		gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, "Screen2DCenter");
