@@ -44,8 +44,7 @@ public class _ShiJiPing_S : MonoBehaviour {
 			}
 		}
 
-		// The object is looked up by its current name, and this happens before the renaming below.
-		this.gmeObjMain = GameObject.Find (base.name);
+		this.gmeObjMain = base.gameObject;
 
 		gmeBody = Lab3D.GetChildGameObjectStartsWith (gameObject, "Xp_Body");
 		gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith (gameObject, "PS_QiPaoA");
