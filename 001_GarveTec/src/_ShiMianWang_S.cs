@@ -9,7 +9,7 @@ public class _ShiMianWang_S : MonoBehaviour
 	LabObject labObj;
 
 	void Awake(){
-		gmeObjMain = GameObject.Find (name);
+		gmeObjMain = gameObject;
 		// The shared counter gives every instance a unique name, which is then copied into
 		// labObj.name.
 		gmeObjMain.name = "_ShiMianWang_S" + Lab3D.ObjNameNO++;
