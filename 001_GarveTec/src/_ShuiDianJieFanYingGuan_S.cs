@@ -44,7 +44,7 @@ public class _ShuiDianJieFanYingGuan_S : MonoBehaviour
 	private void Awake()
 	{
 		Lab3D.LinkByProperty linkByProperty;
-		gmeObjMain = GameObject.Find(base.name);
+		gmeObjMain = base.gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "RongQi");
 		// ObjNameNO is read and then incremented, so each instance gets the next number; showName
 		// below uses ObjNameNO - 1 to show that same number.
