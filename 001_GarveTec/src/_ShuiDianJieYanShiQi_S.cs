@@ -30,7 +30,7 @@ public class _ShuiDianJieYanShiQi_S : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Awake()
     {
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeObjMain.name = "ShuiDianJieYanShiQi" + Lab3D.ObjNameNO++;
 
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Body");
