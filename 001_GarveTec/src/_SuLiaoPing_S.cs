@@ -52,9 +52,7 @@ public class _SuLiaoPing_S : MonoBehaviour
 
 	private void Awake()
 	{
-		// GameObject.Find returns the first object with this name, so the bottle's name must be
-		// unique in the scene when Awake runs. It is renamed a few lines below.
-		gmeObjMain = GameObject.Find(base.name);
+		gmeObjMain = base.gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "体");
 		gmeLinkByCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "出线/中心");
 		gmeLinkToCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "出线/中心-右");
