@@ -6,9 +6,8 @@ public class _TCBoxA_S : MonoBehaviour {
     private GameObject gmeObjMain;
     private LabObject labObj;
     void Awake() {
-        // This looks up the first scene object with this name before it is renamed, then gives it
-        // a unique name from the shared counter.
-        gmeObjMain = GameObject.Find(this.name);
+        // This gives the object a unique name from the shared counter.
+        gmeObjMain = this.gameObject;
         ((UnityEngine.Object)gmeObjMain).name = "_TCBox_Z_Frame" + Lab3D.ObjNameNO++;
 
         labObj = new LabObject();
