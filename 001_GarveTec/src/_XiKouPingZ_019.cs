@@ -64,9 +64,7 @@ public class _XiKouPingZ_019 : MonoBehaviour
                 }
             }
         }
-        // The object is looked up by its current name, before the renames below add a counter
-        // suffix.
-        gmeObjMain = GameObject.Find(base.name);
+        gmeObjMain = base.gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Cylinder");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "PSQiPaoTypeA");
         gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "PSQiPaoTypeB");
