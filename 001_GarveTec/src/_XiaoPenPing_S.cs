@@ -28,9 +28,7 @@ public class _XiaoPenPing_S : MonoBehaviour
 
     void Awake()
     {
-        // Looks the root up by this object's own name, so this must run before line 45 renames it;
-        // two scene objects sharing a name would resolve to the wrong one.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "body");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "psguPQmpA_hj");
         gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, "psgbPQmpB_hj");
