@@ -35,7 +35,7 @@ public class _YaoChi_C : MonoBehaviour {
         CanAddYPByYC[6] = "ConnectTube";
         // The object is renamed with a global counter right away, so later lookups by name find
         // one instance only.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         gmeObjMain.name = "_YaoChi_C" + Lab3D.ObjNameNO++;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Body");
         // The effect is stopped at start, because Update reads isPlaying to decide whether to
