@@ -42,7 +42,7 @@ public class _YaoChi_S : MonoBehaviour
     {
         // The object is renamed with a running counter so that each instance gets a unique name
         // for lookups.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeObjMain.name = "ChemRongQi" + Lab3D.ObjNameNO++;
         CanAddYPByYC[0] = RongQiName0;
         CanAddYPByYC[1] = RongQiName1;
