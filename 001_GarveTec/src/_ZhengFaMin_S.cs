@@ -39,9 +39,7 @@ public class _ZhengFaMin_S : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void Awake()
     {
-        // This looks up by the object's current name, so it must run before the rename below gives
-        // the object a numbered name.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "body");
         gmeRongQi = Lab3D.GetChildGameObjectByName(gmeObjMain, "rongqi");
         gmeJiaChi = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "jiachi");
