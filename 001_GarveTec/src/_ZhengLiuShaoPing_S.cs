@@ -19,9 +19,7 @@ public class _ZhengLiuShaoPing_S : MonoBehaviour
 	void Awake()
 	{
 
-		// The lookup uses the scene name before it is replaced below. Child lookups therefore
-		// happen first.
-		gmeObjMain = GameObject.Find(name);
+		gmeObjMain = gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Body");
 		linkToCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "ZhengLiuShaoPing-Center");
 
