@@ -28,9 +28,7 @@ public class _LvZhi_S : MonoBehaviour
 
     private void Awake()
     {
-        // This must run before the rename below, because Find looks the object up by its current
-        // name.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, "xsq_poao");
         objMainMat = gmeBody.GetComponent<MeshRenderer>().material;
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Sub-Mesh_Liquid");
