@@ -29,7 +29,7 @@ public partial class chm_FenCeng_FenYeLouDou_S : MonoBehaviour
 	{
 		initMeshScale = 1.0f;
 		initOtherScale = 1.0f;
-		gmeObjMain = GameObject.Find(this.name);
+		gmeObjMain = this.gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Body");
 		gmeGaiZi = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "GaiZi");
 		gmeInnerMeshGuan = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "InnerMeshGuan");
