@@ -49,7 +49,7 @@ public class chm_ShaoBei_50ml : MonoBehaviour
     void Awake()
     {
         //声明变量
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
 
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "mesh");//mesh名称也是个特征参考
         gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Screen2DCenter");//方便缩放时scale
