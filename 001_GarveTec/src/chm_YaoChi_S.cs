@@ -47,7 +47,7 @@ public class chm_YaoChi_S : MonoBehaviour
     void Awake()
     {
         // 场景中的物体的名字
-        gmeObjMain = GameObject.Find(base.name);
+        gmeObjMain = base.gameObject;
         gmeObjMain.name = "YaoChi_" + Lab3D.ObjNameNO++;
 
         #region 可用于容器添加药剂的碰撞体名称
