@@ -45,7 +45,7 @@ public class chm_YaoChi_S_082 : MonoBehaviour {
     void Awake()
     {
         //设置Obj
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeObjMain.name = "chm_YaoChi_S_082" + Lab3D.ObjNameNO++;
 
         //药匙可接触的容器
