@@ -40,7 +40,7 @@ public class chm_chu_006_ShaoBei : MonoBehaviour
         Lab3D.LinkToProperty linkToProperty;
         Rigidbody rigidBody;
 
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "圆柱");
         gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Screen2DCenter");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "PSQiPao");
