@@ -14,7 +14,7 @@ public partial class chm_chu_038_NieZi : MonoBehaviour
 
     void Awake()
     {
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         gmeObjMain.name = "化工实验_" + Lab3D.ObjNameNO++;
         labObj = new LabObject();
         labObj.name = gmeObjMain.name;
