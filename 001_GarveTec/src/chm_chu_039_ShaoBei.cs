@@ -40,9 +40,7 @@ public class chm_chu_039_ShaoBei : MonoBehaviour
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	void Awake(){
 
-		// This lookup by name must run before the renames below, which append a counter to
-		// gmeObjMain's name.
-		gmeObjMain = GameObject.Find (this.name);
+		gmeObjMain = this.gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, "leaf_interface");
 
 		gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "screen2DCenter");
