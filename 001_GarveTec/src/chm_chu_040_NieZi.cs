@@ -19,7 +19,7 @@ public class chm_chu_040_NieZi : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Awake()
     {
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeObjMain.name = "LabObject" + Lab3D.ObjNameNO++;
 
         labObj = new LabObjectChem();
