@@ -43,9 +43,7 @@ public class chm_chu_040_ShaoBei : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void Awake()
     {
-        // Looked up by name rather than by using gameObject directly, so the renamed object below
-        // is the one the record holds.
-        gmeObjMain = GameObject.Find(gameObject.name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "str_28966");
         gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "str_46164");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "str_29574");
