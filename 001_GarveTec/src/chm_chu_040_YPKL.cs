@@ -13,9 +13,7 @@ public class chm_chu_040_YPKL : MonoBehaviour{
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Awake()
     {
-        // Find looks the object up by its current name, so it runs before the rename; two objects
-        // already sharing that name may make Find return another one.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         gmeObjMain.name = this.name + Lab3D.ObjNameNO++;
 
     }
