@@ -45,7 +45,7 @@ public class chm_chu_040_YaoChi : MonoBehaviour
         void Awake()
 		{
 			{//……物体系统成员
-				gmeObjMain=GameObject.Find(name);
+				gmeObjMain=gameObject;
                 // The scene object is renamed with a running counter so that copies of the spoon
                 // have distinct names.
                 gmeObjMain.name = "OBJ_NAME_HEAD" + Lab3D.ObjNameNO++;
