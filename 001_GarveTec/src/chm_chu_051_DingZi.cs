@@ -57,9 +57,8 @@ public class chm_chu_051_DingZi : MonoBehaviour
 
 	private void Start()
 	{
-		// The object is looked up before it is renamed. The name then gets a running counter so
-		// each nail's name is unique.
-		gmeObjMain = GameObject.Find(base.name);
+		// The name gets a running counter so each nail's name is unique.
+		gmeObjMain = base.gameObject;
 		base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(99220) + Lab3D.ObjNameNO++;
 		labObj = new LabObject();
 		labObj.gmeObj = gmeObjMain;
