@@ -11,8 +11,7 @@ public class chm_chu_051_MianHua : MonoBehaviour {
     LabObject labObj;
     // Use this for initialization
     void Start () {
-        // Looked up by the scene name before the rename below, so the find must run first.
-        gmeObjMain= GameObject.Find(this.name);
+        gmeObjMain= this.gameObject;
 
         // Each instance gets a unique name from the shared counter; labObj.name copies this new
         // name.
