@@ -27,7 +27,7 @@ public partial class chm_chu_051_ShaoBeiFengCeng : MonoBehaviour {
 	float halfR;
 	//=================================LifeCycle
 	void Awake () {
-		gmeObjMain	= GameObject.Find(this.name);
+		gmeObjMain	= this.gameObject;
 		gmeBody 	= Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Body");
 		gmeScreen2DCenter	= Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Screen2DCenter");
 		
