@@ -28,7 +28,7 @@ public class chm_chu_059_YaoShao : MonoBehaviour {
 	void Awake(){
 		// A running counter is appended so that every spoon in the scene gets a unique name for
 		// lookups.
-		gmeObjMain = GameObject.Find (name);
+		gmeObjMain = gameObject;
 		gmeObjMain.name = "chm_chu_059_YaoShao" + Lab3D.ObjNameNO++;
 		CanAddYPByYC [0] = "H2SO4";
 		CanAddYPByYC [1] = "H2SO4";
