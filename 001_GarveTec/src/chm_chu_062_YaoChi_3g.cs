@@ -27,7 +27,7 @@ public class chm_chu_062_YaoChi_3g : MonoBehaviour {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void Awake()
     {
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeObjMain.name = "chm_chu_062_YaoChi_3g_" + Lab3D.ObjNameNO++;
         CanAddYPByYC[0] = "yaochi60";
         CanAddYPByYC[1] = "CanAddYP_1";
