@@ -28,9 +28,7 @@ public partial class chm_chu_067_FenCeng : MonoBehaviour {
     float halfR;
     void Awake()
     {
-        // The lookup uses the name the object has before the renaming below, so it must run first.
-        // It returns whichever object Find reaches first with that name.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Body");
         gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, @"Screen2DCenter");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, @"PSQiPaoTypeA");
