@@ -47,7 +47,7 @@ public class chm_chu_ShaoBei_S : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
 
         gmeBody = Lab3D.GetChildGameObjectStartsWith(
             gmeObjMain, "body");
