@@ -45,7 +45,7 @@ public class chm_zenvano_004_FenCeng : MonoBehaviour
 
 	private void Awake()
 	{
-		gmeObjMain = GameObject.Find(base.name);
+		gmeObjMain = base.gameObject;
 		// Rename first so the registered name is unique; ObjNameNO is post-incremented, so
 		// showName below uses ObjNameNO - 1 to match this number.
 		gmeObjMain.name = "化学容器" + Lab3D.ObjNameNO++;
