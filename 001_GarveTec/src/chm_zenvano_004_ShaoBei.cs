@@ -45,7 +45,7 @@ public class chm_zenvano_004_ShaoBei : MonoBehaviour
     // Awake is called when the script instance is being loaded.
     void Awake()
     {
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "yqDao_Body");
         gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "I_2Dlab_Screen_2DCenter");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "ps_QiPao_TypeA");
