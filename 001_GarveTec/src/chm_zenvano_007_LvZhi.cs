@@ -28,9 +28,7 @@ public class chm_zenvano_007_LvZhi : MonoBehaviour
 
     void Awake()
     {        
-        // This lookup runs before the rename below, so it still finds the object by its prefab
-        // name; moving the rename above it would break every child lookup that uses gmeObjMain.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "чаша"); //烧杯整体      
         objMainMat = gmeBody.GetComponent<MeshRenderer>().material;
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "yeti");    //液体    
