@@ -7,9 +7,9 @@ public class chm_zenvano_012_ZhengFaMin_S : MonoBehaviour {
     LabObjectChem labObj = null;
     // Use this for initialization
     void Awake() {
-        // The lookup uses this object's own name, and then renames it "LinkedBox" plus a running
-        // counter so each registered object gets a unique name.
-        gmeObjMain = GameObject.Find(name);
+        // The object is renamed "LinkedBox" plus a running counter so each registered object gets
+        // a unique name.
+        gmeObjMain = gameObject;
         gmeObjMain.name = "LinkedBox" + (Lab3D.ObjNameNO++).ToString();
         labObj = new LabObjectChem();
         labObj.gmeObj = gmeObjMain;
