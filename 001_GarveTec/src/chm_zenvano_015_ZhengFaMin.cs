@@ -23,8 +23,7 @@ public class chm_zenvano_015_ZhengFaMin : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Awake()
     {
-        // The lookup uses the current name, so it has to run before the rename below.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, string.Empty);
         gmeRongQi = Lab3D.GetChildGameObjectByName(gmeObjMain, "清导轴线参考点");
         gmeJiaChi = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "钢制加持");
