@@ -44,7 +44,7 @@ public class chm_zenvano_035_DaoGuan : MonoBehaviour
     {
         isHV = false;
         isFirstUpdate = true;
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = gameObject;
         gmeParticleQiPaoTypeC1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "ParticleQiPaoTypeC1");
         psQiPaoTypeC1 = gmeParticleQiPaoTypeC1.GetComponent<ParticleSystem>();
         emQiPaoTypeC1 = psQiPaoTypeC1.emission;
