@@ -21,9 +21,7 @@ public class chm_zenvano_035_DiGuan : MonoBehaviour
 
     void Awake()
     {
-        // Must run before the rename below; once renamed, Find by the old name would no longer
-        // locate this object.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeObjMain.name = "scene_chem_DiGuan" + Lab3D.ObjNameNO++;
         meshRenderJiaoTou = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "JiaoTouP").GetComponent<MeshRenderer>();
         LinkToCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LinkTo");
