@@ -17,7 +17,7 @@ public class chm_zenvano_035_MaoJin : MonoBehaviour
     void Awake()
     {
         Lab3D.LinkToProperty linkToProperty;
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         heartPs = Lab3D.GetChildGameObjectByName(gmeObjMain, "fencengTexiao").GetComponent<ParticleSystem>();
 
         labObj = new LabObject();
