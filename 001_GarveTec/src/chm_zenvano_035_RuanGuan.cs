@@ -41,7 +41,7 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
     {
         isHV = false;
         isFirstUpdate = true;
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
 
         gmeParticleQiPaoTypeC1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "particleQiPaoTypeC1");
         psQiPaoTypeC1 = gmeParticleQiPaoTypeC1.GetComponent<ParticleSystem>();
