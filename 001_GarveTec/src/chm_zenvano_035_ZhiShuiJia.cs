@@ -13,9 +13,7 @@ public class chm_zenvano_035_ZhiShuiJia : MonoBehaviour
     {
 
         #region 物体初始化
-        // Looks up the object by its current name before the rename below, so the lookup must stay
-        // first.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = gameObject;
         // The shared counter gives every spawned copy a distinct name.
         gameObject.name = "正常加的protype" + Lab3D.ObjNameNO++;
 
