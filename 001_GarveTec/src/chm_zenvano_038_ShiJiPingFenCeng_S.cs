@@ -43,7 +43,7 @@ public class chm_zenvano_038_ShiJiPingFenCeng_S : MonoBehaviour {
 
     void Awake()
     {
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
 
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, "Body_");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "QiPao_TypeA_");
