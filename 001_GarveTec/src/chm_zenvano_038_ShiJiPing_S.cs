@@ -59,7 +59,7 @@ public class chm_zenvano_038_ShiJiPing_S : MonoBehaviour
             }
         }
         //生成游戏对象
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         //主网格体
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, "Body");
         //气泡
