@@ -35,7 +35,7 @@ public class chm_zenvano_050_DaoGuan : MonoBehaviour
     {
         isHV = false;
         isFirstUpdate = true;
-        gmeObjMain = UnityEngine.GameObject.Find(this.name);
+        gmeObjMain = gameObject;
         dot1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Dot1");
         dot2 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Dot2");
 
