@@ -45,7 +45,7 @@ public class chm_zenvano_051_ShiJiPingFenCeng_S : MonoBehaviour
 
 	private void Awake()
 	{
-		gmeObjMain = GameObject.Find(base.name);
+		gmeObjMain = base.gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "body");
 		gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "PS_QiPao_TypeA");
 		gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "PS_QiPao_TypeB");
