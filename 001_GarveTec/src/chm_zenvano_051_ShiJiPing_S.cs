@@ -50,9 +50,7 @@ public class chm_zenvano_051_ShiJiPing_S : MonoBehaviour
             }
         }
 
-        // The lookup uses the prefab name before it is renamed below, so it must run before any
-        // renaming.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, "小口");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "PSQiPaoTypeA");
         gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, "PSQiPaoTypeB");
