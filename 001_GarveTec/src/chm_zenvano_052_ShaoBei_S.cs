@@ -27,9 +27,7 @@ public class chm_zenvano_052_ShaoBei_S : MonoBehaviour
     // Lab3D::SetLabObject()
     void Awake()
     {
-        // Looks the object up by its own name, so it has to run before the renaming below gives
-        // this beaker a numbered name.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = base.gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "body");
         gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Screen2DCenter");//显示文字坐标
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "PSQiPaoTypeA");
