@@ -47,9 +47,7 @@ public class chm_zenvano_058_GKP : MonoBehaviour
             }
         }
 
-        // GameObject.Find matches by name, so the object is looked up before the renaming below
-        // changes its name.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "容器");
         gmeLinkByCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "parentCenter");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "QiPaoTypeA");
