@@ -44,7 +44,7 @@ public class chm_zenvano_058_YaoChi : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Awake()
     {
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         // The name gets a global counter so that saved objects stay distinct.
         gmeObjMain.name = "Reagent Bottle" + Lab3D.ObjNameNO++;
 
