@@ -31,8 +31,7 @@ public class chm_zenvano_066_LouDou_S : MonoBehaviour
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	void Awake()
 	{
-		// Finds the root object by its current name, so this must run before the rename below.
-		gmeObjMain = GameObject.Find(base.name);
+		gmeObjMain = base.gameObject;
 
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, "Body");
 		gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "PSQiPaoTypeA");
