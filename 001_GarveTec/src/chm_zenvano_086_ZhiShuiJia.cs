@@ -11,9 +11,9 @@ public class chm_zenvano_086_ZhiShuiJia : MonoBehaviour
 
 	private void Awake()
 	{
-		this.gmeObjMain = GameObject.Find(base.name);
+		this.gmeObjMain = base.gameObject;
 		// The object is renamed with a counter that increases on every Awake, which keeps names
-		// unique among lab objects; gmeObjMain was looked up before the rename.
+		// unique among lab objects.
 		base.gameObject.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(84678) + Lab3D.ObjNameNO++;
 		this.labObj = new LabObject();
 		this.labObj.gmeObj = this.gmeObjMain;
