@@ -43,9 +43,9 @@ public class chm_zenvano_YaoChi_S : MonoBehaviour
     void Awake()
 	{
         //获取药匙主体对象
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         // Renaming with a shared counter makes the name unique, so later name lookups and prefix
-        // tests find this spoon and not a copy. The Find just above it runs before the rename.
+        // tests find this spoon and not a copy.
         gmeObjMain.name = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54308) + Lab3D.ObjNameNO++;
         //药匙可以碰撞的物体名称保存下来用于判断是否可以取药。
         CanAddYPByYC[0] = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28966);
