@@ -56,9 +56,7 @@ public class chm_zenvano_NiuJiaoGuan : MonoBehaviour
 
 	void Awake()										// Awake
 	{
-		// Looks the object up by its own name before renaming, so the name must be unique in the
-		// scene at Awake.
-		gmeObjMain = GameObject.Find(this.name);
+		gmeObjMain = this.gameObject;
 
 		linkToCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain,"tengbanfeizhuan");
 
