@@ -146,4 +146,25 @@ public class ApparatusMToRTests
             Lab3D.isAlwaysShowShadow = false;
         }
     }
+
+    [Fact]
+    public void TwoBlocksOfOnePrefabEachRegisterThemselvesNotTheOtherCopy()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            GameObject[] blocks = new GameObject[2];
+            for (int i = 0; i < 2; i++)
+            {
+                blocks[i] = new GameObject("MuKuai(Clone)");
+                blocks[i].AddComponent<Rigidbody>();
+                Child(blocks[i], "LinkByCenter");
+            }
+            // The second copy wakes first, while both still carry the clone name.
+            blocks[1].AddComponent<_MuKuai_S>();
+            Assert.Equal("MuKuai(Clone)", blocks[0].name);
+            Assert.Same(blocks[1], Lab3D.labObjs[Lab3D.labObjs.Count - 1].gmeObj);
+            Assert.Equal(blocks[1].name, Lab3D.labObjs[Lab3D.labObjs.Count - 1].name);
+        }
+    }
 }
