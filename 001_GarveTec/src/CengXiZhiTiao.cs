@@ -220,9 +220,9 @@ public class CengXiZhiTiao : MonoBehaviour
         {
             if (link.linkType != "mouse")
             {
-                // Non-mouse links make the body kinematic and snap it to the holder. This throws
-                // if no Rigidbody is present.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                // Non-mouse links make the body kinematic and snap it to the holder.
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = link.linkByProperty.position + link.relativePosition;
                 continue;
             }
