@@ -174,9 +174,10 @@ public class JiaZi_Linke : MonoBehaviour
             // whole position.
             labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkToOgjObj.transform.position.z);
 
-            // The rigidbody becomes kinematic so physics does not pull the part away from the
-            // linked part; this line assumes a Rigidbody is present.
-            labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+            // A Rigidbody, when present, becomes kinematic so physics does not pull the part away
+            // from the linked part.
+            if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 
             labObj.gmeObj.transform.position = linkTo.linkByProperty.position + linkTo.relativePosition;
         }
