@@ -305,8 +305,9 @@ public class JinShuChaCao_S :  MonoBehaviour {
             if (lt.linkType != "TongGuanBig")
             {
                 // A non-"TongGuanBig" link makes the piece kinematic and pins it at the partner's
-                // point plus its stored offset. This assumes a Rigidbody is present.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                // point plus its stored offset.
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 
                 labObj.gmeObj.transform.position = lt.linkByProperty.position + lt.relativePosition;
                 continue;
