@@ -148,7 +148,8 @@ public class KITestPaper : MonoBehaviour {
 
         foreach (Lab3D.LinkedTo lt in labObj.linkedTos) {
             if (lt.linkType != "Link3") {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = lt.linkByProperty.position + lt.relativePosition;
             } else {
                 // A Link3 link only copies z. It is skipped off the lab layer unless it is the
