@@ -180,9 +180,9 @@ public class KITestPaper_065 : MonoBehaviour {
                     labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeRef.transform.position.z);
                 }
             } else {
-                // A non-Minor link needs a Rigidbody, because GetComponent's result is used
-                // without a null check here.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                // A non-Minor link makes the paper kinematic when it has a Rigidbody.
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = link.linkByProperty.position + link.relativePosition;
             }
             //------
