@@ -61,10 +61,10 @@ public class LvZhi_SY : MonoBehaviour
         {
             if (link.linkType != "LinkAll")
             {
-                // Rigidbody is made kinematic so physics does not pull the piece away from the
-                // position copied from the linked object; GetComponent throws if no Rigidbody is
-                // attached.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                // A Rigidbody, when present, is made kinematic so physics does not pull the piece
+                // away from the position copied from the linked object.
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 
                 //绑定以link引用的物体为准
                 labObj.gmeObj.transform.position = gameObject.transform.position = labObj.gmeObj.transform.position =
