@@ -295,7 +295,8 @@ public class ShiRuiTestPaper_zenvano_042 : MonoBehaviour
       // link.
       if (current.linkType != "禁止碰撞")
       {
-        this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+        if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
+          this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
         this.labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition;
       }
       else if (this.labObj.gmeObj.layer == LayerMask.NameToLayer("ItemHand") || this.labObj.linkedTos.Count == 1)
