@@ -166,7 +166,8 @@ public partial class ShuiCao : MonoBehaviour
 				{
 					// A non-kinematic body would let physics move the trough away from the linked
 					// position.
-					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+					if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+						labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 					labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition;
 				}
 				else if ((labObj.gmeObj.layer == LayerMask.NameToLayer(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) || labObj.linkedTos.Count == 1) && Lab3D.FindLabObjectByGuid(current.guid) != null)
