@@ -146,7 +146,8 @@ public class ShuiCao_023_S : MonoBehaviour
 			{
 				// Any non-Surface link makes the body kinematic and places it at the linked
 				// position plus the stored offset.
-				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				continue;
 			}
