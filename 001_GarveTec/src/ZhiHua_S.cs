@@ -170,9 +170,8 @@ public class ZhiHua_S : MonoBehaviour
 		{
 			if (linkedTo.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
 			{
-				// This needs a Rigidbody on the object, or GetComponent returns null and the
-				// access throws.
-				this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				Vector3 position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				this.labObj.gmeObj.transform.position = position;
 			}
