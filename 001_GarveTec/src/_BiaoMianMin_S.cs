@@ -463,7 +463,8 @@ public class _BiaoMianMin_S : MonoBehaviour
 			// partner's anchor plus the stored relative offset.
 			if (linkedTo.linkType != "waizhu")
 			{
-				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			}
 			else if ((labObj.gmeObj.layer == LayerMask.NameToLayer("FixOn")) || (labObj.linkedTos.Count == 1))
