@@ -377,10 +377,11 @@ public class _BoLiBangC_S : MonoBehaviour
         foreach (Lab3D.LinkedTo labLinkedTo in labObj.linkedTos)
         {
             // Any link type other than "-" pins the rod to the linked position at its stored
-            // offset and makes the rigidbody kinematic. This requires a Rigidbody component.
+            // offset and makes the rigidbody kinematic when there is one.
             if (labLinkedTo.linkType != "-")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = labLinkedTo.linkByProperty.position + labLinkedTo.relativePosition;
             }
             else if (labObj.gmeObj.layer == LayerMask.NameToLayer("Tran") || labObj.linkedTos.Count == 1)
