@@ -234,7 +234,8 @@ public class _BoLiBangYL_S : MonoBehaviour
 			// offset.
 			if(linkedTo.linkType != "JC")
 			{
-				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if(labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position+linkedTo.relativePosition;
 				continue;
 			}
