@@ -377,7 +377,8 @@ public class _FenTaiTestPaper_S : MonoBehaviour {
             // or when it is the sole link.
             if (linkedTo.linkType != "link")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
             }
             else if (labObj.gmeObj.layer == LayerMask.NameToLayer("Ignore Raycast") || 1 == labObj.linkedTos.Count)
