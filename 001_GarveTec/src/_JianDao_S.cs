@@ -239,7 +239,8 @@ public class _JianDao_S : MonoBehaviour {
 			// Other link types pin the scissors at an offset from the linked object. For "ltt_css"
 			// links only z is copied.
 			if ( lt.linkType != "ltt_css" ) {
-				labObj.gmeObj.GetComponent<Rigidbody> ().isKinematic = true;
+				if (labObj.gmeObj.GetComponent<Rigidbody> () != null)
+					labObj.gmeObj.GetComponent<Rigidbody> ().isKinematic = true;
 				labObj.gmeObj.transform.position = lt.linkByProperty.position + lt.relativePosition;
 				continue;
 			}
