@@ -647,7 +647,8 @@ public class _LiangTong_S : MonoBehaviour
             {
                 // A non-Up link pins this object kinematically at the partner's point plus the
                 // stored offset.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 continue;
             }
