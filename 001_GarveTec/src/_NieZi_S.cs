@@ -401,7 +401,8 @@ public class _NieZi_S : MonoBehaviour {
 			else {
 				// Any other link makes the body kinematic and pins it at the linked position plus
 				// the offset.
-				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				labObj.gmeObj.transform.position = labObj.gmeObj.transform.position = a.linkByProperty.position + a.relativePosition;
 			}
 		}
