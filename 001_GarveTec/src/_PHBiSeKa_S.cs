@@ -165,7 +165,8 @@ public class _PHBiSeKa_S : MonoBehaviour
             {
                 // A non-matching link type makes the body kinematic so physics cannot pull it away
                 // from the anchor position set on the next line.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 // The position is the linked item's stored position plus the saved offset. With
                 // several such links, the last one in the list wins.
                 labObj.gmeObj.transform.position = link.linkByProperty.position + link.relativePosition;
