@@ -434,7 +434,8 @@ public class _PHTestPaper_S : MonoBehaviour
             // linked point plus its stored offset.
             if (linkedTo.linkType != "onBoard")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 
