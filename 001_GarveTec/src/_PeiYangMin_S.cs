@@ -509,11 +509,11 @@ public class _PeiYangMin_S : MonoBehaviour
     foreach (Lab3D.LinkedTo lb in this.labObj.linkedTos)
     {
       // For any link other than LinkType_Create, the bottle becomes kinematic and snaps to the
-      // linking point plus its stored offset. This path calls GetComponent<Rigidbody>() directly,
-      // so the object needs a Rigidbody here.
+      // linking point plus its stored offset.
       if (lb.linkType != LinkMode.LinkType_Create)
       {
-        this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+        if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
+          this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 
         this.labObj.gmeObj.transform.position
           = lb.linkByProperty.position + lb.relativePosition;
