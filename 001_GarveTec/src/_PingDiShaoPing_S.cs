@@ -819,7 +819,8 @@ public class _PingDiShaoPing_S : MonoBehaviour
             {
                 // Any other link makes the body kinematic so physics does not fight the position
                 // set here.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 // For these two link types, the marker's local offset is subtracted so the marker,
                 // not the pivot, lands on the partner's point.
                 if (linkedTo.linkToProperty.linkType == Lab3D.DingYi.Cylinder4_Rotating)
