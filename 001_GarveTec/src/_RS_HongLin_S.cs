@@ -482,9 +482,10 @@ public class _RS_HongLin_S : MonoBehaviour
         {
             if (thisLTo.linkType != "无约束")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 // For a constrained link the object follows the linked part with a 0.02 offset
-                // along -x and becomes kinematic, which assumes a Rigidbody is present.
+                // along -x and becomes kinematic when it has a Rigidbody.
                 labObj.gmeObj.transform.position = thisLTo.linkByProperty.position + thisLTo.relativePosition - new Vector3(0.02f, 0.0f, 0);
                 // If that pushes the object below y 0, the offset is raised: by 0.035 when the
                 // linked part is more than 0.05 above, else just enough to lift the object back to
