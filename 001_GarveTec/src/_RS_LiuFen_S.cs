@@ -478,7 +478,8 @@ public class _RS_LiuFen_S : MonoBehaviour
             {
                 // Other link types make the body kinematic and place the object at the linked
                 // position plus its stored offset.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
             }
