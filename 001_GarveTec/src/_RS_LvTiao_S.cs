@@ -375,7 +375,8 @@ public class _RS_LvTiao_S : MonoBehaviour
             {
                 // A link other than "K" makes the body kinematic and places it at a fixed offset
                 // from the linked position.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 continue;
             }
