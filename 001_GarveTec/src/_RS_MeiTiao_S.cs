@@ -459,7 +459,8 @@ public class _RS_MeiTiao_S : MonoBehaviour {
             // Links of any other type carry the object along with the linking object and make its
             // body kinematic.
             if (lt.linkType != Lab3D.LINK_TO_PROP) {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 
                 labObj.gmeObj.transform.position = lt.linkByProperty.position + lt.relativePosition;
                 continue;
