@@ -504,7 +504,8 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
             {
                 // A non-avatar link makes the ribbon kinematic and fixes its position and
                 // orientation to the link point.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 labObj.gmeObj.transform.localEulerAngles = new Vector3(90f, 0f, 90f);
             }
