@@ -487,7 +487,8 @@ public partial class _RS_MuTan_S : MonoBehaviour
             // the offset. "tieqiu" links only copy the z coordinate.
             if (link.linkType != "tieqiu")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 
                 labObj.gmeObj.transform.position
                     = link.linkByProperty.position
