@@ -621,7 +621,8 @@ public partial class _RS_TieSi_HC_S : MonoBehaviour
 
 			if (lt.linkType != Lab3D.LINK_NONE)             // 连接类型（半/全连接）
 			{
-				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				labObj.gmeObj.transform.position = lt.linkByProperty.position + lt.relativePosition;
 			}
 			else if (labObj.gmeObj.layer == LayerMask.NameToLayer("ObjSelectShow") || labObj.linkedTos.Count == 1)
