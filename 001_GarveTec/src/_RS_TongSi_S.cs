@@ -385,7 +385,8 @@ public class _RS_TongSi_S : MonoBehaviour
             // linked object.
             if (lt.linkType != "Top")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = lt.linkByProperty.position + lt.relativePosition;
                 continue;
             }
