@@ -311,7 +311,8 @@ public class _RanShaoChi_S : MonoBehaviour
             {
                 // For links other than FixRotate the object becomes kinematic and is placed at the
                 // linked position plus its stored offset.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = ltp.linkByProperty.position + ltp.relativePosition;
             }
             else if (labObj.gmeObj.layer == LayerMask.NameToLayer("Default") || labObj.linkedTos.Count == 1)
