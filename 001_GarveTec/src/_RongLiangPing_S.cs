@@ -823,8 +823,8 @@ public partial class _RongLiangPing_S : MonoBehaviour
             // flask is on that layer or has exactly one link.
             if (l.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
             {
-                // This assumes a Rigidbody is present.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 
                 labObj.gmeObj.transform.position = l.linkByProperty.position + l.relativePosition;
             }
