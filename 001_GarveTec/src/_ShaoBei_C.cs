@@ -701,8 +701,9 @@ public class _ShaoBei_C : MonoBehaviour {
 
 			if (linkedTo.linkType != "LinkFixed") {
 				// For any link other than LinkFixed, this object is made kinematic and snapped to
-				// the linked property's position plus its offset. This needs a Rigidbody.
-				labObj.gmeObj.GetComponent<Rigidbody> ().isKinematic = true;
+				// the linked property's position plus its offset.
+				if (labObj.gmeObj.GetComponent<Rigidbody> () != null)
+					labObj.gmeObj.GetComponent<Rigidbody> ().isKinematic = true;
 				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				continue;
 			}
