@@ -852,7 +852,8 @@ public class _ShaoBei_S : MonoBehaviour {
 			{
 				// A non-"fixed" link makes the beaker kinematic and pins it at the partner's link
 				// position plus the stored offset.
-				labObj.gmeObj.GetComponent<Rigidbody> ().isKinematic = true;
+				if (labObj.gmeObj.GetComponent<Rigidbody> () != null)
+					labObj.gmeObj.GetComponent<Rigidbody> ().isKinematic = true;
 				labObj.gmeObj.transform.position = lt.linkByProperty.position + lt.relativePosition;
 				continue;
 			}
