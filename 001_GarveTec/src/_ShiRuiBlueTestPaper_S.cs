@@ -359,9 +359,10 @@ public class _ShiRuiBlueTestPaper_S : MonoBehaviour
         {
             if (linkedTo.linkType != "只跟随方向")
             {
-                // Assumes a Rigidbody is attached. Following a target places the paper at the
+                // Following a target places the paper at the
                 // target's position plus the stored offset.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
             }
             else if (labObj.gmeObj.layer == LayerMask.NameToLayer("卡位") || labObj.linkedTos.Count == 1)
