@@ -373,7 +373,8 @@ public class _ShiRuiRedTestPaper_S : MonoBehaviour
             // offset from the object it is linked to.
             if (lk.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = lk.linkByProperty.position + lk.relativePosition;
                 continue;
             }
