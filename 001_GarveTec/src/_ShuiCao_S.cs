@@ -143,7 +143,8 @@ public class _ShuiCao_S : MonoBehaviour
 			// it kinematic.
 			if (linkedTo.linkType != "Ke64H")
 			{
-				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				continue;
 			}
