@@ -481,7 +481,8 @@ public class _ShuiDianJieYanShiQi_S : MonoBehaviour
                 // Following another object's position is done by setting the transform directly,
                 // so the rigidbody is made kinematic first to keep physics from pulling it away
                 // again.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
             }
         }
