@@ -641,11 +641,11 @@ public class _TieJiaTai_S : MonoBehaviour
         foreach (Lab3D.LinkedTo linkTo in labObj.linkedTos)
         {
             // Links of any other type place the stand at the link point plus its offset and make
-            // it kinematic. This assumes a Rigidbody is present, since the result of GetComponent
-            // is not checked here.
+            // it kinematic when it has a Rigidbody.
             if (linkTo.linkType != sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkTo.linkByProperty.position + linkTo.relativePosition;
                 continue;
             }
