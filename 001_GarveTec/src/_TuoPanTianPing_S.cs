@@ -375,7 +375,8 @@ public class _TuoPanTianPing_S : MonoBehaviour {
             // For links that are not HuaGui_, the base snaps to the linked attach point plus its
             // stored offset and becomes kinematic.
             if (linkedTo.linkType != "HuaGui_") {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 continue;
             }
