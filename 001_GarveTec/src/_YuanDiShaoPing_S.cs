@@ -771,7 +771,8 @@ public class _YuanDiShaoPing_S : MonoBehaviour
             // so that the centre point, not the pivot, lands on the link.
             if (linkedTo.linkType != "Car")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 if (linkedTo.linkToProperty.linkType == "GravityUp" || linkedTo.linkToProperty.linkType == "TransFormAppend")
                 {
                     labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition - linkToCenter.transform.localPosition;
