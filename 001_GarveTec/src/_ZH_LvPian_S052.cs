@@ -289,7 +289,8 @@ public class _ZH_LvPian_S052 : MonoBehaviour
             {
                 // Any link other than MBOXA pins the slice rigidly to the tray offset and turns
                 // off physics.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 if (linkedTo.linkType == Lab3D.LinkedTo.TYPE.MBOX)
                 {
