@@ -258,7 +258,8 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour
 				GameObject gmeObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 				if (labObj.gmeObj.layer != LayerMask.NameToLayer("Default"))
 				{
-					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+					if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+						labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 					// While this strip is off the Default layer it is made kinematic and turned to
 					// this fixed orientation.
 					labObj.gmeObj.transform.localEulerAngles = new Vector3(90f, 0f, 90f);
