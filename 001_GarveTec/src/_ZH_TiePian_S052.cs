@@ -263,7 +263,8 @@ public class _ZH_TiePian_S052 : MonoBehaviour
 			}
 			// Any link that is not a position link makes the body kinematic and places the sheet
 			// at the link point plus the stored offset.
-			labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 			labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			if (linkedTo.linkType == "localPosition")
 			{
