@@ -239,7 +239,8 @@ public class _ZH_TongPian_S052 : MonoBehaviour
                 }
                 continue;
             }
-            labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+            if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
             labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
             if (linkedTo.linkType == "left")
             {
