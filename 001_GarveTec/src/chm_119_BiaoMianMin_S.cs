@@ -525,10 +525,10 @@ public class chm_119_BiaoMianMin_S : MonoBehaviour
         {
             // Any link other than the Z-alignment link snaps this object onto the linking point
             // plus the stored offset and makes it kinematic so physics cannot pull it away.
-            // GetComponent<Rigidbody> here assumes a Rigidbody exists.
             if (iLinked.linkType != "isChem_LinkAlignZ")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = iLinked.linkByProperty.position + iLinked.relativePosition;
                 continue;
             }
