@@ -713,7 +713,8 @@ public class chm_ShaoBei_50ml : MonoBehaviour
             // offset and makes it kinematic so gravity does not pull it off.
             if (linkedTo.linkType != "fixedLink")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 continue;
             }
