@@ -497,7 +497,8 @@ public class chm_chu_006_LvZhiPian : MonoBehaviour {
             // the stored offset, and makes the body kinematic.
             if (lt.linkType != "脚本")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = lt.linkByProperty.position + lt.relativePosition;
                 continue;
             }
