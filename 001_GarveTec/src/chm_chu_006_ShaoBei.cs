@@ -740,7 +740,8 @@ public class chm_chu_006_ShaoBei : MonoBehaviour
             // the beaker at the linked position plus its offset.
             if (linkedTo.linkType != "绝对偏移")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 continue;
             }
