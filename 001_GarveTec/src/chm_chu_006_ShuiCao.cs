@@ -181,7 +181,8 @@ public class chm_chu_006_ShuiCao : MonoBehaviour
 			{
 				// A link to anything other than another trough makes this object kinematic and
 				// snaps it to the link point plus its offset.
-				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if(labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				
 				labObj.gmeObj.transform.position = linkedTo1.linkByProperty.position + linkedTo1.relativePosition;
 				continue;
