@@ -388,7 +388,8 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 				bool flag2 = linkedTo.linkType != Lab3D.LinkType.Bang;
 				if (flag2)
 				{
-					this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+					if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
+						this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 					this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				}
 				else
