@@ -668,7 +668,8 @@ public class chm_chu_039_ShaoBei : MonoBehaviour
 				// it kinematic. A jieLink only aligns z with the linked object, and only when
 				// dragging or when it is the sole link.
 				if (linkedTo.linkType != "jieLink") {
-					labObj.gmeObj.GetComponent<Rigidbody> ().isKinematic = true;
+					if (labObj.gmeObj.GetComponent<Rigidbody> () != null)
+						labObj.gmeObj.GetComponent<Rigidbody> ().isKinematic = true;
 					labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				} else if (labObj.gmeObj.layer == LayerMask.NameToLayer ("Ghost") || labObj.linkedTos.Count == 1) {
 					if (Lab3D.FindLabObjectByGuid (linkedTo.guid) != null) {
