@@ -268,7 +268,8 @@ public partial class chm_chu_040_QiNang : MonoBehaviour
             }
             else
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = item.linkByProperty.position + item.relativePosition;
             }
         }
