@@ -772,7 +772,8 @@ public class chm_chu_040_ShaoBei : MonoBehaviour
             // is the sole link.
             if (lto.linkType != "dynkl")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = lto.linkByProperty.position + lto.relativePosition;
             }
             else if (labObj.gmeObj.layer == LayerMask.NameToLayer("Default") || labObj.linkedTos.Count == 1)
