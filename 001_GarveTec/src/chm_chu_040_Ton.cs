@@ -112,7 +112,8 @@ public class chm_chu_040_Ton : MonoBehaviour
         {
             if (ooo.linkType != "基座向量")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 // Non-base links snap to the linked item's position plus the stored offset, raised
                 // 0.1248 on y, and make the body kinematic so physics does not pull it away.
                 labObj.gmeObj.transform.position = ooo.linkByProperty.position + ooo.relativePosition + new Vector3(0f, 0.1248f, 0f);
