@@ -502,7 +502,8 @@ public class chm_chu_040_TonPian : MonoBehaviour
             // link.
             if (lto.linkType != "LinkedByRigid")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = lto.linkByProperty.position + lto.relativePosition;
                 continue;
             }
