@@ -500,9 +500,9 @@ public partial class chm_chu_050_Al_S : MonoBehaviour
 			if (linkedTo.linkType != "property")
 			{
 				// Non-property links make the body kinematic and pin it at an offset from the
-				// linking property's position. This needs a Rigidbody, even though isRigidbody is
-				// false in Awake.
-				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				// linking property's position.
+				if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			}
 			else
