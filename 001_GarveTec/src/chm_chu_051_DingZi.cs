@@ -361,7 +361,8 @@ public class chm_chu_051_DingZi : MonoBehaviour
 			{
 				// While attached, the nail is kinematic, takes a fixed pose offset from its
 				// holder, and has its collider off so it cannot push against it.
-				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				Vector3 position7 = current.linkByProperty.position + current.relativePosition;
 				labObj.gmeObj.transform.position = position7;
 				labObj.gmeObj.transform.eulerAngles = new Vector3(273f, 270f, 90f);
