@@ -118,7 +118,8 @@ public class chm_chu_051_MianHua : MonoBehaviour {
 			{
 				// Non-liquid links hold the item at the link position plus its offset, with
 				// physics switched off.
-				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 
 				Vector3 v1 = linkedTo.linkByProperty.position+linkedTo.relativePosition;
 
