@@ -689,7 +689,8 @@ public class chm_chu_051_ShaoBei : MonoBehaviour
             // move it away again.
             if (linkedTo.linkType != "ControlLiquid")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 continue;
             }
