@@ -548,7 +548,8 @@ public partial class chm_chu_051_ShaoBeiFengCeng : MonoBehaviour {
 			{
 				// A non-relative link pins the beaker at the linker's position plus its offset and
 				// makes it kinematic.
-				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if(labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				continue;
 			}
