@@ -320,7 +320,8 @@ public class chm_chu_066_Cloth : MonoBehaviour
             {
                 // Any link other than "ExcludedLinkType" makes the body kinematic and places it at
                 // the linked object's position plus the stored offset.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position +
                                                    linkedTo.relativePosition;
             }
