@@ -323,7 +323,8 @@ public class chm_chu_066_Paper : MonoBehaviour
 		
 		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos) {
 			if (linkedTo.linkType != "velocity") {				
-				labObj.gmeObj.GetComponent<Rigidbody> ().isKinematic = true;
+				if (labObj.gmeObj.GetComponent<Rigidbody> () != null)
+					labObj.gmeObj.GetComponent<Rigidbody> ().isKinematic = true;
 				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			} else {
 				// Velocity links only copy the partner's z, and only when dragged or when this is
