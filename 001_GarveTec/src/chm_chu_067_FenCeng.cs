@@ -674,8 +674,9 @@ public partial class chm_chu_067_FenCeng : MonoBehaviour {
             if (lt.linkType != "LabContainerScreen2DCenter")
             {
                 // A link of any other kind makes the body kinematic and snaps it to the parent
-                // link point plus its offset. This requires a Rigidbody.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                // link point plus its offset.
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = lt.linkByProperty.position + lt.relativePosition;
                 continue;
             }
