@@ -208,7 +208,8 @@ public class chm_chu_068_MeiTiao : MonoBehaviour {
 
             // Other link types pin the wick to the linked position, so physics is made kinematic
             // first to keep it from pushing the object off that spot.
-            labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+            if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
             labObj.gmeObj.transform.position = linkTo.linkByProperty.position + linkTo.relativePosition;
         }
     }
