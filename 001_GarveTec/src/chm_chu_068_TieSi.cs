@@ -190,7 +190,8 @@ using UnityEngine;
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos) {
             if (linkedTo.linkType != "refs")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 continue;
             }
