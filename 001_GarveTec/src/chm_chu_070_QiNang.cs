@@ -250,7 +250,8 @@ public partial class chm_chu_070_QiNang : MonoBehaviour
             {
                 // Other link types pin the bag at a fixed offset from the linked object, so
                 // physics is switched off.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = labLinkTo.linkByProperty.position + labLinkTo.relativePosition;
             }
         }
