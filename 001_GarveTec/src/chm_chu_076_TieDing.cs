@@ -377,9 +377,8 @@ public partial class chm_chu_076_TieDing : MonoBehaviour
 		{
 			if (linkedTo.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
 			{
-				// Assumes a Rigidbody is attached, even though labObj.isRigidbody is false. If
-				// none exists, this throws.
-				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			}
 			else if ((labObj.gmeObj.layer == layerX || labObj.linkedTos.Count == 1) && Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
