@@ -187,7 +187,8 @@ public class chm_chu_BoLiBang : MonoBehaviour
 			{
 				// A non-glassing link makes the rod kinematic and pins it at a fixed offset from
 				// the object it is linked to.
-				this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			}
 			else if (this.labObj.gmeObj.layer == LayerMask.NameToLayer("Cui") || this.labObj.linkedTos.Count == 1)
