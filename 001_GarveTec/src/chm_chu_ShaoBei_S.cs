@@ -856,7 +856,8 @@ public class chm_chu_ShaoBei_S : MonoBehaviour
             // makes the rigidbody kinematic so physics does not pull it away.
             if (linkedTo.linkType != Lab3D.LINK_TYPE_TEXT)
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position =
                     linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 continue;
