@@ -357,7 +357,8 @@ public class chm_zenvano_006_BoLiBang : MonoBehaviour
             }
 
             // Property links make the rod kinematic and keep it at a fixed offset from the source.
-            labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+            if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
             labObj.gmeObj.transform.position = s.linkByProperty.position + s.relativePosition;
         }
 
