@@ -159,9 +159,8 @@ public class chm_zenvano_011_Knife : MonoBehaviour
         {
             if (linkedTo.linkType != "Free")
             {
-                // This needs a Rigidbody on the object; without one, GetComponent returns null and
-                // this line throws.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
             }
             else
