@@ -115,9 +115,9 @@ public class chm_zenvano_011_LvZhi : MonoBehaviour
         {
             if (linkedTo.linkType != "Free")
             {
-                // A non-Free link sets the object kinematic, so it requires a Rigidbody; a missing
-                // one throws here.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                // A non-Free link sets the object kinematic when it has a Rigidbody.
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
             }
             else
