@@ -193,8 +193,8 @@ public class chm_zenvano_011_Na : MonoBehaviour
         {
             if (a.linkType != "parentChild")
             {
-                // Assumes a Rigidbody exists whenever a non-parentChild link is present.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = a.linkByProperty.position + a.relativePosition;
             }
             else if (labObj.gmeObj.layer == LayerMask.NameToLayer("CanMove") || labObj.linkedTos.Count == 1)
