@@ -243,7 +243,8 @@ public class chm_zenvano_011_NieZi : MonoBehaviour {
                 default:
                     // Any other link makes the body kinematic and pins it to the linked object at
                     // its relative offset.
-                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                    if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                        labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                     labObj.gmeObj.transform.position = lto.linkByProperty.position + lto.relativePosition;
                     break;
             }
