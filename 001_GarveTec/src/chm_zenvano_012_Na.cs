@@ -247,8 +247,8 @@ public class chm_zenvano_012_Na : MonoBehaviour
             if (linkedTo.linkType != "PositionAndRotateAndVelocity")
             {
                 // Partial links snap the lump to the linked object's position plus the offset.
-                // This needs a Rigidbody on the object.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 continue;
             }
