@@ -164,9 +164,9 @@ public class chm_zenvano_012_NieZi : MonoBehaviour
         {
             if (linkedTo.linkType != Lab3D.POSITION)
             {
-                // Assumes a Rigidbody, but Awake sets isRigidbody false; a non-POSITION link snaps
-                // the tool to the linked object plus its offset.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                // A non-POSITION link snaps the tool to the linked object plus its offset.
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 continue;
             }
