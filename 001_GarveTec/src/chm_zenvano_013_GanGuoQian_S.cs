@@ -233,10 +233,11 @@ public class chm_zenvano_013_GanGuoQian_S : MonoBehaviour
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
             // Any link other than BandTransformScale moves this object to the linked position and
-            // makes it kinematic. This requires a Rigidbody to be present.
+            // makes it kinematic when it has a Rigidbody.
             if (linkedTo.linkType != "BandTransformScale")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
             }
             else if (labObj.gmeObj.layer == LayerMask.NameToLayer("IgnoreRaycast") || labObj.linkedTos.Count == 1)
