@@ -248,9 +248,9 @@ public class chm_zenvano_013_LvBo : MonoBehaviour
                     }
                     continue;
                 }
-                // A full link pins the object to the other object's position plus an offset, and
-                // requires a Rigidbody on this object.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                // A full link pins the object to the other object's position plus an offset.
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = tos.linkByProperty.position + tos.relativePosition;
             }
         }
