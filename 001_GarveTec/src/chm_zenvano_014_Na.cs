@@ -302,7 +302,8 @@ public partial class chm_zenvano_014_Na : MonoBehaviour
 		{
 			if (linkedTo.linkType != "Link")
 			{
-				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			}
 			else if (labObj.gmeObj.layer == LayerMask.NameToLayer("Unselectable") || labObj.linkedTos.Count == 1)
