@@ -195,7 +195,8 @@ public class chm_zenvano_014_NieZi : MonoBehaviour
             {
                 // Non-matching links pin the tweezers rigidly at the linked property's position
                 // plus the stored offset.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 continue;
             }
