@@ -270,7 +270,8 @@ public class chm_zenvano_019_JinShu : MonoBehaviour
             {
                 // Any non-Other1 link makes the pot kinematic and snaps it to the linked object's
                 // position plus the stored offset.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkTo.linkByProperty.position + linkTo.relativePosition;
                 continue;
             }
