@@ -420,9 +420,9 @@ public partial class chm_zenvano_019_TiSi : MonoBehaviour
             if (linkedTo.linkType != "TieLink")
             {
                 // For every link type other than TieLink, the wire is made kinematic and snapped
-                // to the linked object's position plus the stored offset. This requires a
-                // Rigidbody on the object.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                // to the linked object's position plus the stored offset.
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 continue;
             }
