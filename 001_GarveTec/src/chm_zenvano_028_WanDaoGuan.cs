@@ -206,7 +206,8 @@ public class chm_zenvano_028_WanDaoGuan : MonoBehaviour
 		{
 			if (linkTo.linkType != "配合操作")
 			{
-				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				labObj.gmeObj.transform.position = linkTo.linkByProperty.position + linkTo.relativePosition;
 				continue;
 			}
