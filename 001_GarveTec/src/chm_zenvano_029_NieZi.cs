@@ -193,7 +193,8 @@ public class chm_zenvano_029_NieZi : MonoBehaviour
             // and makes them kinematic so physics does not fight it.
             if (y.linkType != "Lid")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = y.linkByProperty.position + y.relativePosition;
                 continue;
             }
