@@ -469,8 +469,9 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
             GameObject gmeObj2;
             if (item.linkType != string.Empty) {
                 // A typed link makes the body kinematic and fixes it at the offset from the link
-                // point. This needs a Rigidbody.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                // point.
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = item.linkByProperty.position + item.relativePosition;
                 continue;
             }
