@@ -163,7 +163,8 @@ public class chm_zenvano_034_PHJi : MonoBehaviour {
 			
 			// Links other than "贴紧" pin the meter to the linking point plus its offset.
 			if(linkTo.linkType != "贴紧"){
-				labObj.gmeObj.GetComponent<Rigidbody> ().isKinematic = true;
+				if (labObj.gmeObj.GetComponent<Rigidbody> () != null)
+					labObj.gmeObj.GetComponent<Rigidbody> ().isKinematic = true;
 				labObj.gmeObj.transform.position = linkTo.linkByProperty.position+linkTo.relativePosition;
 				continue;
 			}
