@@ -234,9 +234,8 @@ public class chm_zenvano_035_DiGuan : MonoBehaviour
         {
             if (linkedTo.linkType != "LinkMove")
             {
-                // Sets isKinematic on a Rigidbody even though isRigidbody is false, so such a
-                // component is expected to be there.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 
                 Vector3 angle = labObj.gmeObj.transform.eulerAngles;
 
