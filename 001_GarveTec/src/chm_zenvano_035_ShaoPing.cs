@@ -819,7 +819,8 @@ public class chm_zenvano_035_ShaoPing : MonoBehaviour
         {
             if (linkedTo.linkType != sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 if (linkedTo.linkToProperty.linkType == sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19124)
                     || linkedTo.linkToProperty.linkType == sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19748))
                 {
