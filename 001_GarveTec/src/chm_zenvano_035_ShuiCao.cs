@@ -185,7 +185,8 @@ public class chm_zenvano_035_ShuiCao : MonoBehaviour {
             if (linkTo.linkType != "0")
             {
                 //物件链接时，设置其为无刚体
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 // A non-"0" link pins this object to the linked property's position plus the
                 // stored offset and forces it kinematic, so physics cannot pull it away; the
                 // kinematic flag is restored from labObj.isKinematic on the next frame it is not
