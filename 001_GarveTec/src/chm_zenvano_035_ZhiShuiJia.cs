@@ -153,7 +153,8 @@ public class chm_zenvano_035_ZhiShuiJia : MonoBehaviour
             {
                 // A non-assembly link pins the part to its parent's position plus the stored
                 // offset, under kinematic control.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = lt.linkByProperty.position + lt.relativePosition;
                 continue;
             }
