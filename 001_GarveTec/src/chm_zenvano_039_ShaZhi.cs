@@ -146,7 +146,8 @@ public class chm_zenvano_039_ShaZhi : MonoBehaviour
 			{
 				// Other link types pin the object kinematically at the linked position plus its
 				// offset.
-				this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			}
 		}
