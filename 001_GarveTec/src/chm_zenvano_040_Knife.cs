@@ -144,8 +144,8 @@ public class chm_zenvano_040_Knife : MonoBehaviour
 		{
 			if (linkedTo.linkType != sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
 			{
-				// Assumes a Rigidbody is attached; GetComponent returning null would throw here.
-				this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				continue;
 			}
