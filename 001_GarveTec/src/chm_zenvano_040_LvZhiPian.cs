@@ -128,7 +128,8 @@ public class chm_zenvano_040_LvZhiPian : MonoBehaviour
 			{
 				// Any link type other than "revolution" makes the body kinematic and pins it at
 				// the link's position plus its offset.
-				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			}
 			else if (labObj.gmeObj.layer == LayerMask.NameToLayer("Default") || labObj.linkedTos.Count == 1)
