@@ -131,9 +131,8 @@ public class chm_zenvano_040_Na : MonoBehaviour
         {
             if (linkedTo.linkType != "8")
             {
-                // This needs a Rigidbody on the object, even though isRigidbody is false in the
-                // registration.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 continue;
             }
