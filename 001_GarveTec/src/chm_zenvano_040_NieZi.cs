@@ -315,7 +315,8 @@ public class chm_zenvano_040_NieZi : MonoBehaviour {
             // the stored offset and makes the body kinematic.
             if (a.linkType != "tailLiquid")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = a.linkByProperty.position + a.relativePosition;
                 continue;
             }
