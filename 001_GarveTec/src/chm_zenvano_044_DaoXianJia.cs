@@ -129,9 +129,9 @@ public class chm_zenvano_044_DaoXianJia : MonoBehaviour
 		{
 			if (linkedTo.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
 			{
-				// Following another part switches the Rigidbody to kinematic; GetComponent returns
-				// null without a Rigidbody, which would throw here.
-				this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				// Following another part switches the Rigidbody, if any, to kinematic.
+				if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				continue;
 			}
