@@ -124,7 +124,8 @@ public class chm_zenvano_044_DaoXianJiaFan : MonoBehaviour
 			// relative offset.
 			if (linkedTo.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
 			{
-				this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				continue;
 			}
