@@ -285,9 +285,9 @@ public class chm_zenvano_044_MgTiao : MonoBehaviour
             GameObject gmeLast;
             if (linkedTo.linkType != "connector")
             {
-                // Non-connector links hold the strip at a fixed offset from the linked point and
-                // need a Rigidbody on this object.
-                this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                // Non-connector links hold the strip at a fixed offset from the linked point.
+                if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position
                         + linkedTo.relativePosition;
                 continue;
