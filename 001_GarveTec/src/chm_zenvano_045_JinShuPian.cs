@@ -210,8 +210,8 @@ public class chm_zenvano_045_JinShuPian : MonoBehaviour
 		{
 			if (linkedTo.linkType != "妓女儿")
 			{
-				// Requires a Rigidbody on the object, or GetComponent returns null here.
-				this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			}
 			else if (this.labObj.gmeObj.layer == LayerMask.NameToLayer("ChouQu") || this.labObj.linkedTos.Count == 1)
