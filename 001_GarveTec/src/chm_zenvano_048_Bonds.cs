@@ -106,9 +106,10 @@ public class chm_zenvano_048_Bonds : MonoBehaviour
         {
             if (linkedTo.linkType != "attached")
             {
-                // A non-attached link uses a Rigidbody that must exist; the object follows the
+                // A non-attached link makes the object follow the
                 // linked position plus its offset with physics off.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 continue;
