@@ -123,7 +123,8 @@ public class chm_zenvano_048_C : MonoBehaviour
 			}
 			// Any non-Fixed link makes the Rigidbody kinematic and snaps the object to the link
 			// position plus its offset.
-			labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 			labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 		}
 	}
