@@ -105,7 +105,8 @@ public class chm_zenvano_048_H : MonoBehaviour
 				}
 				continue;
 			}
-			labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 			labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 		}
 	}
