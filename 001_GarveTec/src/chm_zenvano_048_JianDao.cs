@@ -121,9 +121,10 @@ public class chm_zenvano_048_JianDao : MonoBehaviour
         {
             if (lded.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
             {
-                // Needs a Rigidbody on this object; a link of another type snaps the scissors to the
+                // A link of another type snaps the scissors to the
                 // linked position plus its offset.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = lded.linkByProperty.position + lded.relativePosition;
             }
             else if (labObj.gmeObj.layer == LayerMask.NameToLayer("LabMove") || labObj.linkedTos.Count == 1)
