@@ -110,9 +110,8 @@ public class chm_zenvano_048_ZheZhi : MonoBehaviour
 		
 		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos) {
 			if (linkedTo.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648)) {
-				// Non-matching link types assume a Rigidbody is present, even though isRigidbody
-				// is false here.
-				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				continue;
 			}
