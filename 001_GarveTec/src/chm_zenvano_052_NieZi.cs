@@ -182,8 +182,9 @@ public class chm_zenvano_052_NieZi : MonoBehaviour
 				if (linkedTo.linkType != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(648))
 				{
 					// Non-matching link types pin the object to the source position plus offset
-					// and make it kinematic; this needs a Rigidbody on the object.
-					this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+					// and make it kinematic.
+					if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
+						this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 					this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				}
 				else if (this.labObj.gmeObj.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) || this.labObj.linkedTos.Count == 1)
