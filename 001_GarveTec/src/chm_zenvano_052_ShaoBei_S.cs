@@ -898,7 +898,8 @@ public class chm_zenvano_052_ShaoBei_S : MonoBehaviour
             {
                 // A non-van link makes the body kinematic and pins it to the parent with a fixed
                 // offset.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkTo.linkByProperty.position + linkTo.relativePosition;
             }
             else if (labObj.gmeObj.layer == LayerMask.NameToLayer("Selected") || labObj.linkedTos.Count == 1)
