@@ -499,7 +499,8 @@ public class chm_zenvano_058_MeiTiao : MonoBehaviour
             {
                 // Linking by any type other than "LinkType" makes the object kinematic and pins it
                 // at the offset from its link.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = ltt.linkByProperty.position + ltt.relativePosition;
             }
             else if (labObj.gmeObj.layer == LayerMask.NameToLayer("LinkLayer") || labObj.linkedTos.Count == 1)
