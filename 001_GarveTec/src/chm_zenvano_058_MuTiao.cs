@@ -372,7 +372,8 @@ public partial class chm_zenvano_058_MuTiao : MonoBehaviour
         {
             if (linko.linkType != "TC_DinDi")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 Vector3 vector3 = linko.linkByProperty.position + linko.relativePosition;
                 labObj.gmeObj.transform.position = vector3;
             }
