@@ -184,11 +184,11 @@ public class chm_zenvano_059_NieZi : MonoBehaviour
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
             // Any link type other than "TransformForLinkOne" snaps the position to the linked
-            // property plus the offset and makes the body kinematic, which assumes a Rigidbody is
-            // present.
+            // property plus the offset and makes the body kinematic.
             if (linkedTo.linkType != "TransformForLinkOne")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 continue;
             }
