@@ -209,7 +209,8 @@ public class chm_zenvano_085_PHJi : MonoBehaviour
 			{
 				// A link that is not a hinge makes the body kinematic and snaps it to the parent's
 				// position plus the stored offset.
-				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				labObj.gmeObj.transform.position = link.linkByProperty.position + link.relativePosition;
 				continue;
 			}
