@@ -313,11 +313,11 @@ public class chm_zenvano_086_NieZi : MonoBehaviour
         foreach (Lab3D.LinkedTo linkTo in labObj.linkedTos)
         {
             // Any link other than juZhiShiGuan pins the tweezers at the linked object's position
-            // plus the stored offset, and makes the body kinematic. This assumes a Rigidbody is
-            // present.
+            // plus the stored offset, and makes the body kinematic.
             if (linkTo.linkType != "juZhiShiGuan")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkTo.linkByProperty.position + linkTo.relativePosition;
                 continue;
             }
