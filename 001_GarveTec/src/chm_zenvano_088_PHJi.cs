@@ -189,7 +189,8 @@ public class chm_zenvano_088_PHJi : MonoBehaviour
             GameObject gmeObjLinedBy = null;
             if (item.linkType != LabScene.LINKTYPE_BUBBLE)
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = item.linkByProperty.position + item.relativePosition;
             }
             else if (labObj.gmeObj.layer == LayerMask.NameToLayer("UsingTool") || labObj.linkedTos.Count == 1)
