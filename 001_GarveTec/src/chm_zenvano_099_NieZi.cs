@@ -242,7 +242,8 @@ public class chm_zenvano_099_NieZi : MonoBehaviour
             {
                 // A non-Click link makes the tweezers follow their parent at a fixed offset.
                 // Kinematic mode stops physics from pulling them away.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = link.linkByProperty.position + link.relativePosition;
             }
             else if (labObj.gmeObj.layer == LayerMask.NameToLayer("hm_zenvano_099_NieZi") || labObj.linkedTos.Count == 1)
