@@ -290,7 +290,8 @@ public class chm_zenvano_119_NieZi : MonoBehaviour
                 default:
                     // Any other link type makes the body kinematic and places it at the linked
                     // property's position plus the stored offset.
-                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                    if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                        labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                     labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                     break;
             }
