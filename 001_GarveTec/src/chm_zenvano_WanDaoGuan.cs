@@ -201,7 +201,8 @@ public class chm_zenvano_WanDaoGuan : MonoBehaviour
                     {
                         // Other link types fix the tube at the link point plus its offset;
                         // kinematic stops physics from pulling it away.
-                        labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                        if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                            labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                         labObj.gmeObj.transform.position = linkTo.linkByProperty.position + linkTo.relativePosition;
                     }
                 }
