@@ -859,9 +859,9 @@ public class chm_zenvano_ZhengLiuShaoPing_S : MonoBehaviour
             {
                 // A link that is not LinkBy makes the body kinematic and snaps it to the host
                 // point. For the centre links, linkToCenter's local offset is subtracted so that
-                // the centre, not the origin, lands on the point. This assumes a Rigidbody is
-                // present.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                // the centre, not the origin, lands on the point.
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 if (linkedTo.linkToProperty.linkType == "linkToCenter" || linkedTo.linkToProperty.linkType == "linkToCenter2")
                 {
                     labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition - linkToCenter.transform.localPosition;
