@@ -208,7 +208,8 @@ public partial class tieDing : MonoBehaviour
             {
                 // Any other link makes the body kinematic so physics does not pull it away from
                 // the position set on the next line.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = lt.linkByProperty.position + lt.relativePosition;
             }
         }
