@@ -160,14 +160,6 @@ public class WaterCanBeFired_S : MonoBehaviour
             }
         }
 
-        // Runs after the container link is updated; a vessel without LabObjectChem has already
-        // returned at the top of this method.
-        if (!isLabObjectChem)
-        {
-            isHeart = false;
-            return;
-        }
-
         // The vessel's own mass, scaled, is added to the contents' mass so the heat-up rate is
         // never divided by zero. A mass of 0.2 gives 0.2 / 4 * 1000 = 50. A non-positive result is
         // logged and replaced with 0.1.
