@@ -67,8 +67,6 @@ public class chm_chu_016_S : MonoBehaviour
                     // the factor 0.9317755.
                     labObjChem.chemContainer.AddYP(Lab3D.STR_O2, 0.29166666f / Lab3D.standardV * 0.9317755f);   //  标况下体积换算成摩尔
 
-                    labObjChem.chemContainer.AddYP(Lab3D.STR_H2, 1.3f);
-
 
                 }
             }
