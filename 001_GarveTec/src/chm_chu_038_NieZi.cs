@@ -102,7 +102,7 @@ public partial class chm_chu_038_NieZi : MonoBehaviour
             LabObjectChem lo = Lab3D.FindLabObjectByGameObject(gme) as LabObjectChem;
             // Tilt to 270 only over an unsealed beaker; a sealed one leaves the tweezers as they
             // are.
-            if (lo.name.StartsWith("TI_bolibei") && !lo.chemContainer.isMiFeng)
+            if (lo != null && lo.name.StartsWith("TI_bolibei") && !lo.chemContainer.isMiFeng)
             {
                 this.transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, 270);
             }
