@@ -237,13 +237,16 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 		}
 		else
 		{
-			// If the vessel has no O2 entry, fO2mol keeps the value from the last frame it was
-			// found.
+			// If the vessel has no O2 entry, fO2mol is zero.
 			int index = labObjectChem.chemContainer.GetYPIndex("O2");
 			bool flag14 = index != -1;
 			if (flag14)
 			{
 				this.fO2mol = labObjectChem.chemContainer.yp_mol[index];
+			}
+			else
+			{
+				this.fO2mol = 0f;
 			}
 			// Near-zero total gas counts as no oxygen, which also avoids dividing by zero.
 			bool flag15 = labObjectChem.chemContainer.all_qiti_mol < 1E-10;
