@@ -227,6 +227,8 @@ public class chm_chu_039_MuTiao : MonoBehaviour
                         labObj.parentName = g.name;
                         break;
                     }
+                    labObj.parentName = string.Empty;
+                    g = null;
                     continue;
                 }
 
@@ -240,7 +242,7 @@ public class chm_chu_039_MuTiao : MonoBehaviour
             if (g != null)
             {
                 float fMol = 0;
-                int n_NH3Idx = g.chemContainer.GetYPIndex("NH3");
+                int n_NH3Idx = g.chemContainer.GetYPIndex("O2");
                 if (n_NH3Idx != -1)
                 {
                     fMol = g.chemContainer.yp_mol[n_NH3Idx];
