@@ -599,7 +599,8 @@ public partial class chm_chu_039_ShiGuan : MonoBehaviour
                 // The pose is saved so it can be restored exactly when the shake time runs out.
                 backupPosition = gameObject.transform.position;
                 backupeulerAngles = gameObject.transform.eulerAngles;
-                Vector3 shakePosition = gameObject.transform.position + new Vector3(0f, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0f);
+                // The pivot is raised 0.0075 per whole millilitre of the tube's size, as the twin tubes do.
+                Vector3 shakePosition = gameObject.transform.position + new Vector3(0f, (int)fml * 0.0075f, 0f);
                 gmeShake = Instantiate(Resources.Load(""), shakePosition, Quaternion.identity) as GameObject;
                 gameObject.transform.parent = gmeShake.transform;
                 isShaking = true;
