@@ -6,6 +6,7 @@ using UnityEngine;
 public class chm_chu_039_WaterSC : MonoBehaviour
 {
 	public bool isInWater=false;
+	private int waterCount=0;
 
 	public chm_chu_039_WaterSC()
 	{
@@ -26,9 +27,9 @@ public class chm_chu_039_WaterSC : MonoBehaviour
 	{
 		if(other.gameObject.name=="Water" || other.gameObject.name=="WaterLie")
 		{
-			// Toggled rather than set, so overlapping both names at once, or a missed exit, leaves
-			// the flag inverted.
-			isInWater=!isInWater;
+			// Counts overlapping water colliders so the flag stays set until the last one is left.
+			waterCount++;
+			isInWater=true;
 		}
 	}
 
@@ -36,7 +37,8 @@ public class chm_chu_039_WaterSC : MonoBehaviour
 	{
 		if(other.gameObject.name=="Water" || other.gameObject.name=="WaterLie")
 		{
-			isInWater=!isInWater;
+			waterCount--;
+			isInWater=waterCount>0;
 		}
 	}
 	#endregion
