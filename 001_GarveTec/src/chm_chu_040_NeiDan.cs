@@ -51,8 +51,8 @@ public partial class chm_chu_040_NeiDan : MonoBehaviour {
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, "Body");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "pao");
         gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, "doTaoAB");
-        gmePSFennerelDianTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "fennerelDianB");
-        gmePSFennerelDianTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, "fennerelDianA");
+        gmePSFennerelDianTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "fennerelDianA");
+        gmePSFennerelDianTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, "fennerelDianB");
         linkToCenter = Lab3D.GetChildGameObjectStartsWith(gameObject, "bodyCenter");
         linkByCenterShiGuanKou = Lab3D.GetChildGameObjectStartsWith(gameObject, "ShiGuanKou");
 
