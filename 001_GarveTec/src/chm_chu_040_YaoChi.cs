@@ -269,7 +269,7 @@ public class chm_chu_040_YaoChi : MonoBehaviour
                                     gmeRongQi = gmeHit;
                                 }
                             }
-                            else if (gmeHit.name.StartsWith("Shaobei") || gmeHit.name.StartsWith("ShiguanYongyaoguanInYaochi") || gmeHit.name.StartsWith("YaochiRongqi"))
+                            else if ((gmeHit.name.StartsWith("Shaobei") && !gmeHit.name.StartsWith("ShaobeiInYaochi")) || gmeHit.name.StartsWith("ShiguanYongyaoguanInYaochi") || gmeHit.name.StartsWith("YaochiRongqi"))
                             {
                                 //倒入直立的容器
                                 Vector3 angles = hit.transform.localEulerAngles;
@@ -356,7 +356,7 @@ public class chm_chu_040_YaoChi : MonoBehaviour
                 }
                 if (isDelYP)
                 {
-                    if (gmeRongQi.name.StartsWith("Shaobei") || gmeRongQi.name.StartsWith("ShiguanYongyaoguanInYaochi") || gmeRongQi.name.StartsWith("YaochiRongqi"))
+                    if ((gmeRongQi.name.StartsWith("Shaobei") && !gmeRongQi.name.StartsWith("ShaobeiInYaochi")) || gmeRongQi.name.StartsWith("ShiguanYongyaoguanInYaochi") || gmeRongQi.name.StartsWith("YaochiRongqi"))
                     {
                         // Tilting to -40 degrees on x tips the spoon over an upright beaker;
                         // DelYPToShaoBei starts the powder at once, without the 1 s wait DelYP
@@ -386,7 +386,7 @@ public class chm_chu_040_YaoChi : MonoBehaviour
                 // the next pour reads afresh.
                 if (YPZhiLiangInYC == 0)
                     YPZhiLiangInYC = labObj.chemContainer.yp_zhiliang[labObj.chemContainer.GetYPIndex(YPname)];
-                if (gmeRongQi.name.StartsWith("Shaobei") || gmeRongQi.name.StartsWith("ShiguanYongyaoguanInYaochi") || gmeRongQi.name.StartsWith("YaochiRongqi"))
+                if ((gmeRongQi.name.StartsWith("Shaobei") && !gmeRongQi.name.StartsWith("ShaobeiInYaochi")) || gmeRongQi.name.StartsWith("ShiguanYongyaoguanInYaochi") || gmeRongQi.name.StartsWith("YaochiRongqi"))
                 {
                     // Per-frame transfer is the cached mass times Time.deltaTime, so roughly the
                     // whole cached mass moves over one second of playing, independent of frame
