@@ -30,6 +30,7 @@ public class chm_chu_042_S : MonoBehaviour
     private GameObject gmeXLPPenShui;
     public GameObject gmeCanvas;
     private GameObject gmeBtnDZFY;
+    private bool isXLPTweenStarted;
 
     void Start()
     {
@@ -153,10 +154,13 @@ public class chm_chu_042_S : MonoBehaviour
                 }
             }
             labXiLvPing.isKinematic = true;
-            // iTween calls are issued every frame in this state; each new call restarts the tween
-            // toward the same target.
-            iTween.MoveTo(gmeXiLvPing, new Vector3(gmeXiLvPing.transform.position.x, 0.22f, gmeXiLvPing.transform.position.z), 2);
-            iTween.RotateTo(gmeXiLvPing, new Vector3(0, 0, 180), 2);//倒置动画(2秒完成)
+            // The flask tweens are issued once on entering this state and then run to their end.
+            if (!isXLPTweenStarted)
+            {
+                isXLPTweenStarted = true;
+                iTween.MoveTo(gmeXiLvPing, new Vector3(gmeXiLvPing.transform.position.x, 0.22f, gmeXiLvPing.transform.position.z), 2);
+                iTween.RotateTo(gmeXiLvPing, new Vector3(0, 0, 180), 2);//倒置动画(2秒完成)
+            }
             // The tube ends start moving only once the flask is almost fully turned (z > 179), so
             // they follow the finished inversion rather than the moving one.
             if (gmePenShuiKou != null && gmeXiLvPing.transform.eulerAngles.z > 179)
@@ -189,9 +193,9 @@ public class chm_chu_042_S : MonoBehaviour
                 labShiGuan.chemContainer.AddYP_By_g("NI", -dz);
                 labShiGuan.chemContainer.AddYP_By_g("H2ZN", -dz / 72.1f * 100f);
             }
-            // The state leaves 1 only when the flask reaches the MoveTo target height; if that
-            // height is never reached the tween and transfer keep running.
-            if (gmeXiLvPing.transform.position.y >= 0.22f)
+            // The state leaves 1 when the flask reaches the MoveTo target height or its tweens
+            // have finished.
+            if (gmeXiLvPing.transform.position.y >= 0.22f || gmeXiLvPing.GetComponent<iTween>() == null)
             {
                 XiLvPingState = 2;
             }
