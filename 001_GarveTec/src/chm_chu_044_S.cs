@@ -160,9 +160,8 @@ public class chm_chu_044_S : MonoBehaviour
         {
             if (labShiGuan.chemContainer.wendu > 20.0f)
             {
-                // Cooling rate grows as the temperature falls: at 60 degrees and 0.02 s it drops
-                // 0.8, at 30 degrees 1.4.
-                labShiGuan.chemContainer.wendu -= (100 - labShiGuan.chemContainer.wendu) * Time.deltaTime;
+                // Eases toward 20: at 60 degrees and 0.02 s per frame, it drops by 0.8 degrees.
+                labShiGuan.chemContainer.wendu -= (labShiGuan.chemContainer.wendu - 20.0f) * Time.deltaTime;
             }
             else
             {
