@@ -190,7 +190,7 @@ public class chm_chu_045_S : MonoBehaviour
                 {
                     labShaoBei.isKinematic = false;
                 }
-                if (gmeShaoBei.transform.eulerAngles != Vector3.zero)
+                if (gmeShaoBei.transform.eulerAngles == Vector3.zero)
                 {
                     iTween.Stop();
                 }
