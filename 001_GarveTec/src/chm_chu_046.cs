@@ -60,8 +60,8 @@ public class chm_chu_046 : MonoBehaviour
             if (Lab3D.labObjs[i].gmeObj == gameShiJiPing)
             {
                 LabShiJiPing = Lab3D.labObjs[i] as LabObjectChem;
-                LabShiJiPing.chemContainer.AddYP_By_g("H2SO4", 56f);
-                LabShiJiPing.chemContainer.AddYP_By_g("SO4(2-)", 24f);
+                LabShiJiPing.chemContainer.AddYP_By_g("H2O", 56f);
+                LabShiJiPing.chemContainer.AddYP_By_g("CuSO4", 24f);
             }
 
         }
