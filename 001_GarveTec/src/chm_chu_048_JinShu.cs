@@ -146,9 +146,9 @@ public class chm_chu_048_JinShu : MonoBehaviour
             }
 
             // Scratching needs both a harder metal below and the sample tilted to the 148 degree z
-            // angle set while held; within 1 degree counts. hit keeps last frame's value when this
-            // frame's ray misses.
-            if (_CanBeHuaheng == true && Mathf.Abs(transform.localEulerAngles.z - 148f) < 1)
+            // angle set while held; within 1 degree counts. A frame whose ray misses leaves the
+            // scratch as it is.
+            if (_CanBeHuaheng == true && hit.transform != null && Mathf.Abs(transform.localEulerAngles.z - 148f) < 1)
             {
                 if (hit.transform.gameObject != null)
                 {
@@ -170,6 +170,8 @@ public class chm_chu_048_JinShu : MonoBehaviour
 
                     // Both ends start at the contact point; Dot2 is moved out later.
                     Lab3D.GetChildGameObjectStartsWith(gmehh, "Dot1").transform.position = new Vector3(hit.point.x, 0.0026f, hit.point.z);
+                    EndDot1 = new Vector3(hit.point.x, 0.0026f, hit.point.z);
+                    EndDot2 = EndDot1;
 
                     if (gmehh != null)
                     {
