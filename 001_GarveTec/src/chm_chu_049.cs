@@ -47,7 +47,7 @@ public class chm_chu_049 : MonoBehaviour
             {
                 LabShiJiPingHCl = obj as LabObjectChem;
                 LabShiJiPingHCl.chemContainer.AddYP("H+", 2);
-                LabShiJiPingHCl.chemContainer.AddYP("H2SO4", 0.568f);
+                LabShiJiPingHCl.chemContainer.AddYP("Cl-", 0.568f);
                 // Both acid bottles pour with a speed factor of 2.
                 LabShiJiPingHCl.labRongQi.speedXiShuQD = 2;
             }
