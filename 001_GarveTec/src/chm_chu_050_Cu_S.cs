@@ -234,13 +234,15 @@ public partial class chm_chu_050_Cu_S : MonoBehaviour {
 
         if (labObj.chemContainer.isInParentLiquid) {
             if (tankLab != null && tankLab.chemContainer.GetYPIndex("FeCl2") != -1 && tankLab.chemContainer.GetYPIndex("al") != -1) {
+                bool reactionStarted = startNum == 0;
                 if (startNum == 0) {
                     startNum = 1;
                 }
                 Color32 color = Lab3D.GetChildGameObjectStartsWith(gameObject, "body").GetComponent<MeshRenderer>().material.GetColor("_EmissionColor");
-                // The tween starts only while the emission colour is exactly (150,150,150,255).
+                // The tween starts on the frame the reaction starts, and only while the emission
+                // colour is exactly (150,150,150,255).
                 // This gates the colour change on the body's untouched material.
-                if (color.r == 150 && color.g == 150 && color.b == 150 && color.a == 255) {
+                if (reactionStarted && color.r == 150 && color.g == 150 && color.b == 150 && color.a == 255) {
                     iTween.ValueTo(gameObject, iTween.Hash("from", Lab3D.GetChildGameObjectStartsWith(gameObject, "body").GetComponent<MeshRenderer>().material.color,
                         "to", new Color(0.40784314f, 0.2f, 0.1254902f, 1f), "time", 3, "onupdate", "fun"));
                 }
