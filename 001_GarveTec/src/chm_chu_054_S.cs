@@ -85,7 +85,7 @@ public class chm_chu_054_S : MonoBehaviour {
 
     private void Update() {
         foreach (LabObject labObj in Lab3D.labObjs) {
-            if (labObj.name.StartsWith("yaochi")) {
+            if (labObj.name.StartsWith("yaoChi")) {
                 LabObjectChem labobjchem = labObj as LabObjectChem;
                 if (labobjchem != null) {
                     RongJieGasonline(labobjchem);
