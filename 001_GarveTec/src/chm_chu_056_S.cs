@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -28,9 +29,9 @@ public class chm_chu_056_S : MonoBehaviour
 
 	public LabObjectChem LabGuanKouPingC;
 
-	private float OldNaOH;
+	private readonly Dictionary<LabObjectChem, float> oldNH4NO3ByBeaker = new Dictionary<LabObjectChem, float>();
 
-	private float OldNH4NO3;
+	private readonly Dictionary<LabObjectChem, float> oldNaOHByBeaker = new Dictionary<LabObjectChem, float>();
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public chm_chu_056_S()
@@ -114,15 +115,17 @@ public class chm_chu_056_S : MonoBehaviour
 		{
 			float num = labobj.chemContainer.yp_mol[labobj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100392))];
 			float num2 = 0f;
+			float oldNH4NO3Amount;
+			oldNH4NO3ByBeaker.TryGetValue(labobj, out oldNH4NO3Amount);
 			// The first reading only records a baseline. No change is computed until a previous
 			// amount is stored.
-			if (OldNH4NO3 != 0f)
+			if (oldNH4NO3Amount != 0f)
 			{
-				num2 = num - OldNH4NO3;
+				num2 = num - oldNH4NO3Amount;
 			}
-			// OldNH4NO3 is one field shared by all three beakers, so each call compares against
-			// the amount the previous beaker recorded.
-			OldNH4NO3 = num;
+			// Each beaker keeps its own previous amount, so each call compares against
+			// the amount this beaker last recorded.
+			oldNH4NO3ByBeaker[labobj] = num;
 			if (num2 != 0f)
 			{
 				// Stirring cools fastest, at 20 per second. Without stirring it cools at 6 above
@@ -147,11 +150,13 @@ public class chm_chu_056_S : MonoBehaviour
 		{
 			float num3 = labobj.chemContainer.yp_mol[labobj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81728))];
 			float num4 = 0f;
-			if (OldNaOH != 0f)
+			float oldNaOHAmount;
+			oldNaOHByBeaker.TryGetValue(labobj, out oldNaOHAmount);
+			if (oldNaOHAmount != 0f)
 			{
-				num4 = num3 - OldNaOH;
+				num4 = num3 - oldNaOHAmount;
 			}
-			OldNaOH = num3;
+			oldNaOHByBeaker[labobj] = num3;
 			if (num4 != 0f)
 			{
 				if (labobj.labRongQi.isJiaoBan)
