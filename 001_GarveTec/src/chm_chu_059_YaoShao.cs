@@ -278,7 +278,7 @@ public class chm_chu_059_YaoShao : MonoBehaviour {
 			isFirstChangePosition = false;
 			// The spoon's reagent mass is captured once, on the first pouring frame. Both pour
 			// coroutines reset it to 0, so the next pour captures a fresh value.
-			if (YPZhiLiangInYC == 0) {
+			if (YPZhiLiangInYC == 0 && labObj.chemContainer.GetYPIndex (YPname) != -1) {
 				YPZhiLiangInYC = labObj.chemContainer.yp_zhiliang [labObj.chemContainer.GetYPIndex (YPname)];
 			}
 			if (labObj.chemContainer.GetYPIndex (YPname) != -1) {
@@ -359,11 +359,11 @@ public class chm_chu_059_YaoShao : MonoBehaviour {
 		bool isGetYP = false;
 		for (int i = 0; i < srcLabObj.chemContainer.yp.Count; i++) {
 			if (srcLabObj.chemContainer.yp [i].wutai == "固体") {
-				YPname = srcLabObj.chemContainer.yp [i].symbol;
 				// Reagent is taken only if the source's first solid has at least 1 g. Only that
 				// first solid is considered, because the loop breaks after it, whether or not it
 				// had enough.
 				if (srcLabObj.chemContainer.yp_zhiliang [i] >= 1.00f) {
+					YPname = srcLabObj.chemContainer.yp [i].symbol;
 					isGetYP = true;
 					labObj.chemContainer.AddYP_By_g (YPname, 5);
 					// Converts 5 g into moles of the source reagent. For example, with a molar
