@@ -211,6 +211,7 @@ public class chm_chu_066_Paper : MonoBehaviour
 		if (labObj.intDates [0] == 1) {
 			if (DGOrBLB == 1) {
 				DGOrBLB = 0;
+				labObj.intDates [0] = 0;
 				return;
 			}
 			
