@@ -348,10 +348,9 @@ public class chm_chu_070_S : MonoBehaviour
 
                labShaoBei.chemContainer.AddYP_By_g("O2", 3);
 
-               // The second beaker arms addTime, not addTime_2, so its own add branch keeps
-               // running on addTime_2 while the reduce branch for the second beaker counts down
-               // the shared addTime.
-               addTime = 54;
+               // The second beaker arms its own addTime_2, which its add branch and its reduce
+               // branch both count down.
+               addTime_2 = 54;
            }
        }
 
@@ -377,9 +376,9 @@ public class chm_chu_070_S : MonoBehaviour
        if (GmePsChengDian_2.activeSelf && !GmeTime.activeSelf)
        {
            int r = labShaoBei.chemContainer.GetYPIndex("R-OH");
-           if (r >= 0 && addTime >= 0)
+           if (r >= 0 && addTime_2 >= 0)
            {
-               addTime--;
+               addTime_2--;
                labShaoBei.chemContainer.chendian_mol_reduce[r] = 0.00004f;
            }
        }
