@@ -155,7 +155,7 @@ public class chm_chu_081_S : MonoBehaviour
         if (labTiePian.chemContainer.GetYPIndex("NH3") != -1 && labTiePian.chemContainer.GetYPIndex("NH4OH") != -1)
         {
             molNH3 = labTiePian.chemContainer.yp_mol[labTiePian.chemContainer.GetYPIndex("NH3")];
-            molNH4CL = labTiePian.chemContainer.yp_mol[labTiePian.chemContainer.GetYPIndex("NH4Cl")];
+            molNH4CL = labTiePian.chemContainer.GetYPIndex("NH4Cl") != -1 ? labTiePian.chemContainer.yp_mol[labTiePian.chemContainer.GetYPIndex("NH4Cl")] : 0f;
             if (molNH4CL > 0) {
                 smokeNH4Cl.SetActive(true);
                 // Stops the plain ammonia particles so that only the white smoke is shown once
