@@ -88,6 +88,7 @@ public partial class chm_chu_083_S : MonoBehaviour
 	//su liao wendu
 	private void SuLiaoChange()
 	{
+		isHaveQiPao = false;
 		// Above 135 the solid shrinks first. At 165 its z scale falls by 30/3000 = 0.01 per
 		// second, and it is hidden the frame after z reaches zero.
 		if (labShiGuan.chemContainer.wendu > 135)
@@ -123,7 +124,7 @@ public partial class chm_chu_083_S : MonoBehaviour
 			{
 				labShiGuan.chemContainer.AddYP(CalSheet.GuiLiZAHISO, -((135 - labShiGuan.chemContainer.wendu) / 135) * Time.deltaTime * molZhao);
 				labShiGuan.chemContainer.AddYP(CalSheet.K_NaISO, (135 - labShiGuan.chemContainer.wendu) / 135 * Time.deltaTime * molZhao / 1.5f);
-				// The flag is cleared only here, so otherwise it keeps its last value.
+				// The flag is cleared at the start of each call and set again only while reacting.
 				isHaveQiPao = false;
 			}
 		}
