@@ -36,6 +36,7 @@ public class chm_chu_087_RsPs : MonoBehaviour {
 			// While playing, the capsule becomes solid. When stopped it is a trigger again so
 			// OnTriggerStay can fire.
 			GetComponent<CapsuleCollider> ().isTrigger = false;
+			isPlay = false;
 		} else {
             GetComponent<CapsuleCollider>().isTrigger = true;
 		}
