@@ -244,7 +244,7 @@ public class chm_chu_BiaoQian : MonoBehaviour
 
         // Only a single link gets the typed follow behaviour. With several links, only the loop
         // above applies.
-        if (labObj.linkedTos.Count == 1)//只可能是一条连接关系
+        if (labObj.linkedTos.Count == 1 && Lab3D.FindLabObjectByGuid(labObj.linkedTos[0].guid) != null)//只可能是一条连接关系
         {
             GameObject sonObj = Lab3D.FindLabObjectByGuid(labObj.linkedTos[0].guid).gmeObj;
 
