@@ -201,6 +201,7 @@ public partial class chm_chu_MuTiao : MonoBehaviour {
         if (chemObje != null)
         {
             int iO2_NO = chemObje.chemContainer.GetYPIndex("O2");
+            fO2mol = 0;
             if (iO2_NO != -1)
             {
                 fO2mol = chemObje.chemContainer.yp_mol[iO2_NO];
