@@ -41,14 +41,17 @@ public partial class chm_chu_SGTC : MonoBehaviour
 				this._chaMousePosition = mousePosition - this._oldMousePosition;
 			}
 			this._oldMousePosition = mousePosition;
+			bool isPress = Lab3D.mouseState == 1 && !this._wasMouseDown;
+			this._wasMouseDown = Lab3D.mouseState == 1;
 			if (base.gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) && Lab3D.mouseState == 1)
 			{
 				Ray dragRay = this._camera.ScreenPointToRay(Input.mousePosition);
 				if (Physics.Raycast(dragRay, out this.hit) && !this._InZhiJia)
 				{
-					// Pressing farther than _H from the tube pivot starts a rotate. Pressing
-					// nearer than _H restores the normal tag so the tube can be moved instead.
-					if (Vector3.Distance(this.hit.point, base.transform.position) > this._H)
+					// Pressing on the tube farther than _H from its pivot starts a rotate, which
+					// goes on while the drag slides onto other colliders. Pressing nearer than _H
+					// restores the normal tag so the tube can be moved instead.
+					if (Vector3.Distance(this.hit.point, base.transform.position) > this._H && (this.hit.transform.name == base.name || (!isPress && base.transform.tag == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(86016))))
 					{
 						base.transform.tag = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(86016);
 						Lab3D.UpdatePlayerAndPlayerControl();
@@ -497,6 +500,8 @@ public partial class chm_chu_SGTC : MonoBehaviour
 	private Vector2 hotSpot;
 
 	private bool _tc;
+
+	private bool _wasMouseDown;
 
 	public bool _InZhiJia;
 
