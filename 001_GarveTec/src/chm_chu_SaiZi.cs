@@ -257,7 +257,9 @@ public class chm_chu_SaiZi : MonoBehaviour {
 				// When snapped, the position comes from the partner's link point plus the stored
 				// offset, and the partner's angle is copied into intDates[0].
 				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
-				labObj.intDates[0] = Lab3D.FindLabObjectByGuid(linkedTo.guid).intDates[0];
+				if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null) {
+					labObj.intDates[0] = Lab3D.FindLabObjectByGuid(linkedTo.guid).intDates[0];
+				}
 				labObj.gmeObj.transform.rotation = Quaternion.identity;
 				if(linkedTo.linkByProperty.linkNameSW=="DaoGuanLink"){
 					labObj.gmeObj.transform.Rotate(0, 0, -labObj.intDates[0]);
