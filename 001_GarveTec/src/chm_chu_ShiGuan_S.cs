@@ -658,6 +658,9 @@ public partial class chm_chu_ShiGuan_S : MonoBehaviour {//模型
             foreach (var property in labObj.linkToPropertys) {
                 property.isEnable = true;
             }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180) {
+                labObj.linkToPropertys[0].isEnable = false;
+            }
         }
 
         // Positions are refreshed before UpdateLinkTos reads them. They are refreshed again after
