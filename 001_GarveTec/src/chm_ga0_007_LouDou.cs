@@ -35,7 +35,7 @@ public class chm_ga0_007_LouDou : MonoBehaviour
     public GameObject gmeLvZhi;
     private LabObjectChem labLvZhi;
 
-    private bool canGuoLv;//能不能过滤
+    private bool canGuoLv = true;//能不能过滤
     private bool isFirstTiShi;//是不是第一次提示 
 
     void Awake()
