@@ -260,7 +260,8 @@ public class chm_zenvano_001_S : MonoBehaviour
                 LabShaoBei100.chemContainer.chendian_mol_reduce[LabShaoBei100.chemContainer.GetYPIndex("NaHCO3_chendian_mol_76.888")] = 0.000002f;
             }
         }
-        else if (psShaoBeiFennerelDianTypeB.particleCount > 0)
+        else if (psShaoBeiFennerelDianTypeB.particleCount > 0
+            && LabShaoBei100.chemContainer.GetYPIndex("NaHCO3_chendian_mol_76.888") != -1)
         {
             LabShaoBei100.chemContainer.chendian_mol_reduce[LabShaoBei100.chemContainer.GetYPIndex("NaHCO3_chendian_mol_76.888")] = 0.000002f;
         }
