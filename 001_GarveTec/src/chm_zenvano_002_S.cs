@@ -19,7 +19,7 @@ public class chm_zenvano_002_S : MonoBehaviour
     ParticleSystem.MainModule main;
     ParticleSystem psFennerelDianTypeB;
 
-    int index_BaSO4;
+    int index_BaSO4 = -1;
 
     public GameObject buttonCXSY;
 
