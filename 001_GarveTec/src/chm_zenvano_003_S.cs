@@ -207,29 +207,32 @@ public class chm_zenvano_003_S : MonoBehaviour
                 LabObject labObj2 = ChemCommon.logicDaoGuans[i].labObj2;
 
                 // A tube counts only when it joins an object whose name starts with "SX" to one
-                // whose name starts with "Chem", in either order. Every tube in the list moves the
-                // counter up or down by one in the same tick.
+                // whose name starts with "Chem", in either order. The counter moves up or down by
+                // one per tick, depending on whether any tube matched.
                 if (labObj1 != null && labObj2 != null
                     && ((labObj1.gmeObj.name.StartsWith("SX") && labObj2.gmeObj.name.StartsWith("Chem"))
                     || (labObj2.gmeObj.name.StartsWith("SX") && labObj1.gmeObj.name.StartsWith("Chem"))))
                 {
                     isLinkedTo = true;
-                    // The counter is kept between 0 and 5, in 0.8-second ticks. Five matched ticks
-                    // in a row (about 4 seconds) are needed before the first drop, and a broken
-                    // link drains it one step per tick.
-                    timeForToLink += 1;
-                    if (timeForToLink >= 5)
-                    {
-                        timeForToLink = 5;
-                    }
                 }
-                else
+            }
+            if (isLinkedTo)
+            {
+                // The counter is kept between 0 and 5, in 0.8-second ticks. Five matched ticks
+                // in a row (about 4 seconds) are needed before the first drop, and a broken
+                // link drains it one step per tick.
+                timeForToLink += 1;
+                if (timeForToLink >= 5)
                 {
-                    timeForToLink -= 1;
-                    if (timeForToLink <= 0)
-                    {
-                        timeForToLink = 0;
-                    }
+                    timeForToLink = 5;
+                }
+            }
+            else
+            {
+                timeForToLink -= 1;
+                if (timeForToLink <= 0)
+                {
+                    timeForToLink = 0;
                 }
             }
         }
