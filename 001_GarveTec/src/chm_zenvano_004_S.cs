@@ -44,11 +44,11 @@ public partial class chm_zenvano_004_S : MonoBehaviour
 
 	public GameObject buttonCXSY;
 
-	private int num_CCl4;
+	private int num_CCl4 = -1;
 
-	private int num_I2;
+	private int num_I2 = -1;
 
-	private int num_H2O;
+	private int num_H2O = -1;
 
 	private float old_LiquidV;
 
@@ -78,7 +78,7 @@ public partial class chm_zenvano_004_S : MonoBehaviour
 
 	private int isZheng;
 
-	private int num;
+	private int num = -1;
 
 	/// <summary>
 	/// Description:初始化
