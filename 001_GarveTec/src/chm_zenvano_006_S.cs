@@ -60,7 +60,7 @@ public class chm_zenvano_006_S : MonoBehaviour
 
     int isZheng = 0;//1.01.向左摇晃  2.顺时针摇晃
 
-    int num = 0;
+    int num = -1;
 
     bool isShake = false;//摇晃
 
