@@ -181,7 +181,7 @@ public class chm_zenvano_009_PanelChemContainerYP_S : MonoBehaviour
 
             if (count < YPCount)
             {
-                int diff = YPCount - chemContainer.yp.Count;
+                int diff = YPCount - count;
                 for (int k = 0; k < diff; k++)
                 {
                     Destroy(gmeTableContent.transform.GetChild(k).gameObject);
@@ -189,7 +189,7 @@ public class chm_zenvano_009_PanelChemContainerYP_S : MonoBehaviour
             }
             else if (count > YPCount)
             {
-                int diff = chemContainer.yp.Count - YPCount;
+                int diff = count - YPCount;
 
                 // 增加气体
                 for (int k = 0; k < diff; k++)
