@@ -122,9 +122,9 @@ public class chm_zenvano_011_Na : MonoBehaviour
                 showQieMian.transform.position.z);
         }
 
-        if (isCaShi)
+        if (!isCaShi)
         {
-            // Detaches from an "SP-" parent every frame once isCaShi is set.
+            // Detaches from an "SP-" parent every frame while isCaShi is not set.
             if (this.transform.parent != null && this.transform.parent.name.StartsWith("SP-"))
             {
                 transform.parent = null;
