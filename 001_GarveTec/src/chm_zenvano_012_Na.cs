@@ -348,6 +348,7 @@ public class chm_zenvano_012_Na : MonoBehaviour
         fire.GetComponent<Light>().range = 0.06f;
 
         isChangeColor = true; //开始变色
+        canCreatNa2O2 = true;
 
         // In Unity, `.material` returns this renderer's own material instance, so colour changes
         // affect only this lump.
