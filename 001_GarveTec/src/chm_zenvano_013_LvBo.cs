@@ -326,7 +326,6 @@ public class chm_zenvano_013_LvBo : MonoBehaviour
             {
                 // 燃烧
                 animator.SetFloat("animtion", 1);
-                _MessageTiShi_S._instance.ShowMessage("纸张点燃失败，请重来", "确认");
                 animaTimer += Time.deltaTime;
                 hasRanShao = true;
 
