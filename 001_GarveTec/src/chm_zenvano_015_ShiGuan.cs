@@ -687,10 +687,9 @@ public class chm_zenvano_015_ShiGuan : MonoBehaviour
                 backupPosition = gameObject.transform.position;
                 backupeulerAngles = gameObject.transform.eulerAngles;
 
-                // The shake pivot is raised by a value taken from the first two characters of
-                // mlType, parsed as a number. float.Parse throws on a one-letter type such as "E"
-                // or "C" and on any non-numeric pair.
-                Vector3 pos = gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0);
+                // The shake pivot is raised 0.0075 per whole millilitre of the tube's size, as the
+                // twin tubes do from their "06ml" to "98ml" types.
+                Vector3 pos = gameObject.transform.position + new Vector3(0, (int)fml * 0.0075f, 0);
                 gmeShake = Instantiate(Resources.Load("Prefabs/gmeShake"), pos, Quaternion.identity) as GameObject;
                 gameObject.transform.parent = gmeShake.transform;
 
