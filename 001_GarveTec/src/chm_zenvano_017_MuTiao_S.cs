@@ -41,7 +41,6 @@ public partial class chm_zenvano_017_MuTiao_S : MonoBehaviour
 		this.labObj.labMenu.iMenuState = new int[2];
 		this.labObj.labMenu.iMenuState[0] = 2;
 		Lab3D.labObjs.Add(this.labObj);
-		Lab3D.labObjs.Add(this.labObj);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
