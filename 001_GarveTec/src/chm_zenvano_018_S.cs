@@ -23,15 +23,15 @@ public class chm_zenvano_018_S : MonoBehaviour
     LabObjectChem labShui;//水
     LabObjectChem labFenTai;//分台
 
-    float[] timers;
+    float[] timers = new float[4];
 
     Text tiShi;
 
     public GameObject buttonCXSY;//重新实验
 
-    bool[] isAddH2o;
-    float[] zhiLiang_Solid;
-    float[] timeForTiShi;
+    bool[] isAddH2o = new bool[4];
+    float[] zhiLiang_Solid = new float[4];
+    float[] timeForTiShi = new float[4];
 
     void Awake()
     {
