@@ -28,7 +28,7 @@ public class chm_zenvano_027_MuTiaoMove : MonoBehaviour
         {
             // Snaps the splint root 0.4 units above the tube's pivot, keeping the tube's x and z.
             mutiao.gameObject.transform.position = new Vector3(other.transform.position.x, other.transform.position.y + 0.4f, other.transform.position.z);
-            iTween.MoveTo(mutiao.gameObject, new Vector3(), 1);
+            iTween.MoveTo(mutiao.gameObject, mutiao.gameObject.transform.position, 1);
             shapes.transform.localEulerAngles = Vector3.zero;
         }
     }
@@ -38,7 +38,7 @@ public class chm_zenvano_027_MuTiaoMove : MonoBehaviour
         if (collision.gameObject.name.StartsWith("试管"))
         {
             mutiao.gameObject.transform.position = new Vector3(collision.transform.position.x, collision.transform.position.y + 0.4f, collision.transform.position.z);
-            iTween.MoveTo(mutiao.gameObject, new Vector3(), 1);
+            iTween.MoveTo(mutiao.gameObject, mutiao.gameObject.transform.position, 1);
             shapes.transform.localEulerAngles = Vector3.zero;
         }
     }
