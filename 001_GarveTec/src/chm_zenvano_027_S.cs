@@ -90,7 +90,7 @@ public class chm_zenvano_027_S : MonoBehaviour {
             _MessageTiShi_S._instance.ShowMessage("气体收集错误", "左试管请放大理石加盐酸");
             state = 1;
         }
-        else if (labMuTiao2.chemContainer.GetYPIndex("大理石") != -1 && labMuTiao1.chemContainer.GetYPIndex("盐酸") != -1)
+        else if (state == 0 && labMuTiao2.chemContainer.GetYPIndex("大理石") != -1 && labMuTiao1.chemContainer.GetYPIndex("盐酸") != -1)
         {
             _MessageTiShi_S._instance.ShowMessage("气体收集错误", "左试管请放大理石加盐酸");
             state = 1;
