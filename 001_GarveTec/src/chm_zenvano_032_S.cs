@@ -154,7 +154,7 @@ public class chm_zenvano_032_S : MonoBehaviour
 					this.labShiGuan.isMenuEnable = false;
 					if (this.labShiGuan.linkedBys.Count == 0)
 					{
-						if (this.labShiGuan.chemContainer.yp_tiji[this.labShiGuan.chemContainer.GetYPIndex("SO2")] > 0f)
+						if (this.labShiGuan.chemContainer.GetYPIndex("SO2") != -1 && this.labShiGuan.chemContainer.yp_tiji[this.labShiGuan.chemContainer.GetYPIndex("SO2")] > 0f)
 						{
 							if (this.labShiGuan.chemContainer.all_yeti_tiji < this.labShiGuan.chemContainer.fMaxV * 2f / 3f * 1E+06f)
 							{
@@ -194,7 +194,7 @@ public class chm_zenvano_032_S : MonoBehaviour
 							this.state = 3;
 						}
 					}
-					else if (this.labShiGuan.chemContainer.all_yeti_tiji < 0.001f && this.labShiGuan.linkedBys.Count > 0 && this.labShiGuan.chemContainer.yp_tiji[this.labShiGuan.chemContainer.GetYPIndex("SO2")] > 0f && num <= -0.01f)
+					else if (this.labShiGuan.chemContainer.all_yeti_tiji < 0.001f && this.labShiGuan.linkedBys.Count > 0 && this.labShiGuan.chemContainer.GetYPIndex("SO2") != -1 && this.labShiGuan.chemContainer.yp_tiji[this.labShiGuan.chemContainer.GetYPIndex("SO2")] > 0f && num <= -0.01f)
 					{
 						global::_MessageTiShi_S._instance.ShowMessage("试管", "正在加热中，为防止意外，已锁住试管！");
 						if (this.state == 0)
