@@ -679,7 +679,7 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
             {
                 labObj.labMenu.iMenuState[0] = -1;
             }
-            else
+            else if (labObj.labMenu.iMenuState[0] == -1)
             {
                 labObj.labMenu.iMenuState[0] = 1;
             }
