@@ -69,9 +69,8 @@ public class chm_zenvano_035_DiGuan : MonoBehaviour
         labObj.limitVYType = 1;
         labObj.limitVZType = 2;
         labObj.limitMinVelocity = Vector3.zero;
-        // This assigns limitMaxEulerAngles a second time, so the z limit that remains is 180, not
-        // the 360 set above.
-        labObj.limitMaxEulerAngles = new Vector3(0f, 0f, 180f);
+        // Sets the upper velocity limit, with z at 180.
+        labObj.limitMaxVelocity = new Vector3(0f, 0f, 180f);
 
         Lab3D.LinkToProperty linkPropertyTo;
         linkPropertyTo = new Lab3D.LinkToProperty();
