@@ -112,6 +112,7 @@ public class chm_zenvano_035_MaoJin : MonoBehaviour
                 if (labObj.linkedTos[i].linkNameSW == "BaoGuoGeZi")
                 {
                     LabObjectChem lbObjCh = Lab3D.FindLabObjectByGuid(labObj.linkedTos[i].guid) as LabObjectChem;
+                    ChangeWenDu(lbObjCh);
                     pingPuMaoJin.SetActive(false);
                     baoGuoMaoJin.SetActive(true);
                 }
@@ -125,7 +126,7 @@ public class chm_zenvano_035_MaoJin : MonoBehaviour
         }
 
         // Passive drift only runs while isZhanShui is false; trigger contact sets it true and it
-        // is cleared only on leaving an object whose name starts with "BaoGuoGeZi_".
+        // is cleared on leaving "MaoJinGeZi", "ZhanShui" or an object whose name starts with "BaoGuoGeZi_".
         if (!isZhanShui)
         {
             // The offset from the resting value is the temperature above environment, so the towel
@@ -213,7 +214,7 @@ public class chm_zenvano_035_MaoJin : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        if (other.gameObject.name.StartsWith("BaoGuoGeZi_"))
+        if (other.gameObject.name.StartsWith("BaoGuoGeZi_") || other.gameObject.name == "MaoJinGeZi" || other.gameObject.name == "ZhanShui")
         {
             isZhanShui = false;
         }
