@@ -151,10 +151,10 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
         labObj.name = gmeObjMain.name;
         labObj.parentName = string.Empty;
         // This check runs after the rename, so the object already starts with "040_chm_RuanGuan".
-        // The "_V" branch cannot match at this point, and the plain prefab name is stored.
+        // The V variant is therefore told apart by isHV, which was set before the rename.
         if (mlType == "040_chm_RuanGuan")
         {
-            if (gmeObjMain.name.StartsWith("chm_zenvano_035_RuanGuan_V"))
+            if (isHV)
             {
                 labObj.prefabName = "chm_zenvano_035_RuanGuan_V";
             }
