@@ -411,6 +411,11 @@ public partial class chm_zenvano_035_S : MonoBehaviour
                     }
                 }
 
+                if (k < labMaoJin.linkedTos.Count - 1)
+                {
+                    continue;
+                }
+
                 // Once a towel link has been seen and flask pressure is at or above standard,
                 // water keeps draining while the towel is unlinked or neutral, until the pressure
                 // falls below standard.
