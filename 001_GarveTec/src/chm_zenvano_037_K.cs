@@ -104,7 +104,11 @@ public partial class chm_zenvano_037_K : MonoBehaviour
                 // transform.parent still points at it.
                 if (transform.parent != labParent.gmeObj.transform)
                 {
-                    transform.parent.GetComponent<chm_zenvano_037_NieZi>().isHaveK = false;
+                    chm_zenvano_037_NieZi nieZi = transform.parent != null ? transform.parent.GetComponent<chm_zenvano_037_NieZi>() : null;
+                    if (nieZi != null)
+                    {
+                        nieZi.isHaveK = false;
+                    }
                     transform.SetParent(labParent.gmeObj.transform);
                 }
                 cube.transform.localScale = new Vector3(0.0045f, 0.0045f, 0.0045f);
