@@ -598,10 +598,9 @@ public partial class chm_zenvano_038_ShiGuanFenCeng_S : MonoBehaviour
             {
                 backupPosition = gameObject.transform.position;
                 backupeulerAngles = gameObject.transform.eulerAngles;
-                // mlType always starts with "ml", so Substring(0, 2) is "ml" and float.Parse
-                // throws a FormatException here; the shake branch cannot run until that parse is
-                // given a numeric string.
-                Vector3 shakePosition = gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0);
+                // The shake pivot is raised 0.0075 per whole millilitre of the tube's size, as the
+                // twin tubes do.
+                Vector3 shakePosition = gameObject.transform.position + new Vector3(0, (int)fml * 0.0075f, 0);
                 gmeShake = Instantiate(Resources.Load("gmeShake"), shakePosition, Quaternion.identity) as GameObject;
                 gameObject.transform.parent = gmeShake.transform;
                 isShaking = true;
