@@ -81,11 +81,11 @@ public class chm_zenvano_039_ShaZhi : MonoBehaviour
 			// lift and color tweens are stopped.
 			if (this.timeToMoCa > 4f)
 			{
-				if (this.meiTiao.name.StartsWith("conical"))
+				if (this.meiTiao.GetComponent<chm_zenvano_044_LvTiao>() != null)
 				{
 					this.meiTiao.GetComponent<chm_zenvano_044_LvTiao>().hasMoCa = true;
 				}
-				else if (this.meiTiao.name.StartsWith("wet_tissue"))
+				else if (this.meiTiao.GetComponent<chm_zenvano_044_MgTiao>() != null)
 				{
 					this.meiTiao.GetComponent<chm_zenvano_044_MgTiao>().hasMoCa = true;
 				}
@@ -167,11 +167,11 @@ public class chm_zenvano_039_ShaZhi : MonoBehaviour
 		}
 		this.meiTiao = other.gameObject;
 		// A strip already marked as rubbed is ignored, so it is never rubbed twice.
-		if (this.meiTiao.name.StartsWith("conical") && this.meiTiao.GetComponent<chm_zenvano_044_LvTiao>().hasMoCa)
+		if (this.meiTiao.GetComponent<chm_zenvano_044_LvTiao>() != null && this.meiTiao.GetComponent<chm_zenvano_044_LvTiao>().hasMoCa)
 		{
 			return;
 		}
-		if (this.meiTiao.name.StartsWith("wet_tissue") && this.meiTiao.GetComponent<chm_zenvano_044_MgTiao>().hasMoCa)
+		if (this.meiTiao.GetComponent<chm_zenvano_044_MgTiao>() != null && this.meiTiao.GetComponent<chm_zenvano_044_MgTiao>().hasMoCa)
 		{
 			return;
 		}
