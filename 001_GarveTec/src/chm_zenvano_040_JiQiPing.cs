@@ -649,13 +649,13 @@ public class chm_zenvano_040_JiQiPing : MonoBehaviour
                 //盖回瓶口
                 Vector3 v2 = gmeCubeBoLiPian.transform.position;
                 // The cover snaps back only when it lies within 0.045 horizontally of the bottle
-                // and within 0.001 of the link centre's height, then takes the fixed local height
-                // 0.0793.
+                // and within 0.001 of the link centre's height, then takes the mouth's local height
+                // for this size.
                 if (Mathf.Abs(v2.x - transform.position.x) < 0.045f
                     && Mathf.Abs(v2.y - linkByCenter.transform.position.y) < 0.001f)
                 {
                     gmeCubeBoLiPian.transform.parent = gmeObjMain.transform;
-                    gmeCubeBoLiPian.transform.localPosition = new Vector3(gmeCubeBoLiPian.transform.localPosition.x, 0.0793f, gmeCubeBoLiPian.transform.localPosition.z);
+                    gmeCubeBoLiPian.transform.localPosition = new Vector3(gmeCubeBoLiPian.transform.localPosition.x, TC.position.y, gmeCubeBoLiPian.transform.localPosition.z);
                     TC.type = 3;
                     TC.isCheckMinMax = false;
                     labObj.chemContainer.isMiFeng = true;
@@ -680,7 +680,7 @@ public class chm_zenvano_040_JiQiPing : MonoBehaviour
             // Precipitate grains are capped at 100. Each step of more than 0.00005 mol adds or
             // removes one grain, and fFe3O4 tracks the amount last acted on so small jitter is
             // ignored.
-            if (gmeFe3O4s.Count < 100)
+            if (gmeFe3O4s.Count < 100 || fFe3O4 - r > 0.00005f)
             {
                 if (r - fFe3O4 > 0.00005f)
                 {
@@ -798,7 +798,7 @@ public class chm_zenvano_040_JiQiPing : MonoBehaviour
             if (labObj.labMenu.iMenuState[2] != -1)
             {
                 labObj.labMenu.iMenuState[2] = 1;
-                if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isQingDao) labObj.labMenu.iMenuState[2] = 0;
+                if (labObj.labRongQi.isDaoZhi || labObj.labRongQi.isQingDao) labObj.labMenu.iMenuState[2] = 0;
             }
             if (labObj.labMenu.iMenuState[3] != -1)
             {
