@@ -364,7 +364,7 @@ public class chm_zenvano_040_NieZi : MonoBehaviour {
                 StartCoroutine(PutDownNaForGuangKouPing());
             }
         }
-        else if (other.name.StartsWith("Na") && other.transform.parent == null)
+        else if (other.name.StartsWith("Na") && !other.name.StartsWith("NaCube") && other.transform.parent == null)
         {
             other.transform.SetParent(this.transform);
             isHaveNa = true;
