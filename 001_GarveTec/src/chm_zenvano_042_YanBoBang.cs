@@ -109,11 +109,11 @@ public class chm_zenvano_042_YanBoBang : MonoBehaviour {
         }
 
         // Only fires on a frame where the beaker's solid volume has grown since the last frame.
-        // The timer is set from the volume recorded before this update, e.g. a stored 5 gives 2
+        // The timer is set from the beaker's current volume, e.g. a volume of 5 gives 2
         // seconds.
         if (solidTiJi < labYanBo.labRongQi.solidV)
         {
-            yanMoTime = solidTiJi / 2.5f;
+            yanMoTime = labYanBo.labRongQi.solidV / 2.5f;
         }
         // Stores this frame's volume, so unchanged or shrinking volume never restarts the timer.
         solidTiJi = labYanBo.labRongQi.solidV;
