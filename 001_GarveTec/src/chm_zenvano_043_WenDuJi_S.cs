@@ -294,7 +294,7 @@ public class chm_zenvano_043_WenDuJi_S : MonoBehaviour
 				{
 					index = tmpLabObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(95454));
 					float molNaCl = tmpLabObj.chemContainer.yp_mol[tmpLabObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(95454))];
-					if (timer < 10)
+					if (timer < 10 || molNaCl > maxNaCl)
 					{
 						// Adds the heat of neutralization for the salt formed since the last peak:
 						// 57.3 per mol, divided by 4.18 and by all_yeti_tiji, times 1000. For
@@ -362,7 +362,7 @@ public class chm_zenvano_043_WenDuJi_S : MonoBehaviour
 
 		// Scale 10.2028 is the top of the column. Past it, the scale is held there. Below it, 0
 		// degrees gives 4.25 and each degree adds 0.05958.
-		if (gmeKeDu.transform.localScale.y < 10.2028f)
+		if (4.25f + fWenDu * 5.958f / 100 < 10.2028f)
 		{
 			gmeKeDu.transform.localScale = new Vector3(1, 4.25f + fWenDu * 5.958f / 100, 1);
 		}
