@@ -330,7 +330,7 @@ public class chm_zenvano_044_JinShuPian : MonoBehaviour
                     else
                     {
                         Vector3 pMax = new Vector3(px, m.labRongQi.HRStep[0, 0] + fixSize, pz);
-                        ds[i].position = m.gmeObj.transform.TransformPoint(pMax);
+                        ds[i].position = ps.transform.InverseTransformPoint(m.gmeObj.transform.TransformPoint(pMax));
                     }
                     ds[i].velocity = new Vector3(ds[i].velocity.x, 0f, ds[i].velocity.z);
                 }
