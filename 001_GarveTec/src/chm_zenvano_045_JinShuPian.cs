@@ -311,7 +311,7 @@ public class chm_zenvano_045_JinShuPian : MonoBehaviour
 				else
 				{
 					Vector3 position = new Vector3(x, labObjectChem.labRongQi.HRStep[0, 0] + 0.0025f, z);
-					array[i].position = labObjectChem.gmeObj.transform.TransformPoint(position);
+					array[i].position = ps.transform.InverseTransformPoint(labObjectChem.gmeObj.transform.TransformPoint(position));
 				}
 				array[i].velocity = new Vector3(array[i].velocity.x, 0f, array[i].velocity.z);
 			}
