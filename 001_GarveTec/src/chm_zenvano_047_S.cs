@@ -127,11 +127,10 @@ public class chm_zenvano_047_S : MonoBehaviour
     {
         if (labShiGuan.labRongQi.liquidV > 0)
         {
-            // Entries 0 and 1 are both read when the list is non-empty, so a single-entry list
-            // throws here.
+            // A list with a single entry counts as only the first reaction running.
             if (labShiGuan.chemContainer.fcs.Count > 0)
             {
-                if (labShiGuan.chemContainer.fcs[0].fLastMol > 0 && labShiGuan.chemContainer.fcs[1].fLastMol == 0)
+                if (labShiGuan.chemContainer.fcs[0].fLastMol > 0 && (labShiGuan.chemContainer.fcs.Count == 1 || labShiGuan.chemContainer.fcs[1].fLastMol == 0))
                 {
                     labShiGuan.chemContainer.fanYingSpeed = 0.03f;
                     // This multiplies rather than assigns, so the factor is applied again every
@@ -139,7 +138,7 @@ public class chm_zenvano_047_S : MonoBehaviour
                     // 0.03³ ≈ 2.7e-5.
                     labShiGuan.chemContainer.qi_pao_molB *= 0.03f;
                 }
-                else if (labShiGuan.chemContainer.fcs[1].fLastMol > 0)
+                else if (labShiGuan.chemContainer.fcs.Count > 1 && labShiGuan.chemContainer.fcs[1].fLastMol > 0)
                 {
                     if (labShiGuan.chemContainer.fcs[0].fLastMol == 0)
                     {
