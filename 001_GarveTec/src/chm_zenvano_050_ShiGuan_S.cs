@@ -792,9 +792,9 @@ public partial class chm_zenvano_050_ShiGuan_S : MonoBehaviour
             {
                 backupPosition = base.gameObject.transform.position;
                 backupeulerAngles = base.gameObject.transform.eulerAngles;
-                // Raises the shake pivot above the tube by the first two characters of the size
-                // times 0.0075. For "25ml" that is 25 * 0.0075 = 0.1875.
-                Vector3 shakePosition = base.gameObject.transform.position + new Vector3(0f, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0f);
+                // Raises the shake pivot above the tube by the number in the first two characters
+                // of the size times 0.0075. For "25ml" that is 25 * 0.0075 = 0.1875.
+                Vector3 shakePosition = base.gameObject.transform.position + new Vector3(0f, float.Parse(mlType.Substring(0, 2).TrimEnd('m')) * 0.0075f, 0f);
                 gmeShake = Instantiate(Resources.Load("Prefabs/ShakeRoot"), shakePosition, Quaternion.identity) as GameObject;
                 // Parenting to the pivot makes the pivot's z rotation swing the whole tube about
                 // that raised point.
