@@ -441,12 +441,12 @@ public class chm_zenvano_051_ShiJiPing_S : MonoBehaviour
         labObj.labRongQi.HVStep[h, 1] = 0f;
         h++;
         labObj.labRongQi.HVStep[h, 0] = 0.0582f * initOtherScale;
-        // The unit letter is stripped and the rest is parsed as a number. For "2L" that gives 2,
+        // The unit letters are stripped and the rest is parsed as a number. For "2L" that gives 2,
         // so this row is 60 × 2 / 60 = 2 and the next row is 62 × 2 / 60 ≈ 2.067.
-        labObj.labRongQi.HVStep[h, 1] = 60f * float.Parse(mlType.Substring(0, mlType.Length - 1)) / 60f;
+        labObj.labRongQi.HVStep[h, 1] = 60f * float.Parse(mlType.TrimEnd('m', 'l', 'L')) / 60f;
         h++;
         labObj.labRongQi.HVStep[h, 0] = 0.07719f * initOtherScale;
-        labObj.labRongQi.HVStep[h, 1] = 62f * float.Parse(mlType.Substring(0, mlType.Length - 1)) / 60f;
+        labObj.labRongQi.HVStep[h, 1] = 62f * float.Parse(mlType.TrimEnd('m', 'l', 'L')) / 60f;
         h++;
 
         labObj.labRongQi.QDCount = 2;
@@ -459,7 +459,7 @@ public class chm_zenvano_051_ShiJiPing_S : MonoBehaviour
         labObj.labRongQi.QDStep[h, 2] = 0f;
         h++;
         labObj.labRongQi.QDStep[h, 0] = 30f;
-        labObj.labRongQi.QDStep[h, 1] = 62f * float.Parse(mlType.Substring(0, mlType.Length - 1)) / 60f;
+        labObj.labRongQi.QDStep[h, 1] = 62f * float.Parse(mlType.TrimEnd('m', 'l', 'L')) / 60f;
         labObj.labRongQi.QDStep[h, 2] = 0f;
 
         labObj.labRongQi.QDSolidCount = 3;
@@ -575,11 +575,11 @@ public class chm_zenvano_051_ShiJiPing_S : MonoBehaviour
                 labFenCengShape.chemContainer.AddYP_By_ml("油", labObj.chemContainer.yp_tiji[labObj.chemContainer.GetYPIndex("油")] - vFenCeng);
                 if (labObj.chemContainer.GetYPIndex("油") != -1)
                 {
-                    labFenCengShape.chemContainer.AddYP("油", labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("油")]);
+                    SyncFenCengYP("油");
                 }
                 if (labObj.chemContainer.GetYPIndex("气") != -1)
                 {
-                    labFenCengShape.chemContainer.AddYP("气", labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("气")]);
+                    SyncFenCengYP("气");
                 }
                 // This records how much oil has been mirrored so far. It also serves as the
                 // comparison value for the mesh cut below.
@@ -764,6 +764,12 @@ public class chm_zenvano_051_ShiJiPing_S : MonoBehaviour
     public void UpdateLinkByPropertys()
     {
         labObj.linkByPropertys[0].position = linkByCenter.transform.position;
+    }
+
+    private void SyncFenCengYP(string ypName)
+    {
+        int i = labFenCengShape.chemContainer.GetYPIndex(ypName);
+        labFenCengShape.chemContainer.AddYP(ypName, labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex(ypName)] - (i != -1 ? labFenCengShape.chemContainer.yp_mol[i] : 0f));
     }
 
     public void UpdateLinkToPropertys()
