@@ -221,9 +221,11 @@ private void Update()
             }
         }
 
-        // Unlike tube 1, this branch has no check that the amounts are above zero, so they keep
-        // falling below zero while tube 2 stays heated.
-        if (liuSuanIndex2 != -1 && yiChunIndex2 != -1 && yiSuanIndex2 != -1)
+        // As with tube 1, all three reagents must be present with a positive amount.
+        if (liuSuanIndex2 != -1 && yiChunIndex2 != -1 && yiSuanIndex2 != -1 &&
+            labShiGuan_2.chemContainer.yp_mol[liuSuanIndex2] > 0 &&
+            labShiGuan_2.chemContainer.yp_mol[yiChunIndex2] > 0 &&
+            labShiGuan_2.chemContainer.yp_mol[yiSuanIndex2] > 0)
         {
             labShiGuan_2.chemContainer.yp_mol[yiChunIndex2] -= Time.deltaTime * 0.001f;
             labShiGuan_2.chemContainer.yp_mol[yiSuanIndex2] -= Time.deltaTime * 0.001f;
