@@ -5,7 +5,7 @@ public class chm_zenvano_056_JiPi : MonoBehaviour
     LabObjectChem labObj;
     Material jiPiMaterial;
 
-    bool changeColor;
+    bool changeColor = true;
     /// <summary>
     /// Registers this specimen with the lab: names, initial transform, physics flags, motion limits
     /// and one boolean link point.
