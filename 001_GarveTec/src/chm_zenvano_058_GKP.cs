@@ -62,7 +62,7 @@ public class chm_zenvano_058_GKP : MonoBehaviour
         if (gmeObjMain.name.StartsWith("zenvano_059_K2S"))
         {
             mlType = "100";
-            gmeObjMain.name = "zenvano_055_H2S" + (Lab3D.ObjNameNO++);
+            gmeObjMain.name = "zenvano_059_K2S" + (Lab3D.ObjNameNO++);
         }
         else if (gmeObjMain.name.StartsWith("zenvano_4_2"))
         {
@@ -447,7 +447,7 @@ public class chm_zenvano_058_GKP : MonoBehaviour
                 }
                 break;
             }
-            if (tbj.name.StartsWith("_LvJingBu"))
+            if (tbj.name.IndexOf("_LvJingBu") != -1)
             {
                 labObj.chemContainer.isMiFeng = true;
                 break;
