@@ -238,10 +238,10 @@ public class chm_zenvano_058_MeiTiao : MonoBehaviour
             O2_qr_mol = 0;
             liti_qr_mol = 0;
 
-            iIndex_Mg = LRQOut.chemContainer.GetYPIndex("Mg");
+            iIndex_Mg = LRQOut.chemContainer.GetYPIndex("O2");
             if (iIndex_Mg != -1)
             {
-                // The share of reactive gas is read from the "Mg" entry of the container and the
+                // The share of reactive gas is read from the "O2" entry of the container and the
                 // share of the other gas from "liti". Both are fractions of all gas in the
                 // container.
                 O2_qr_mol = LRQOut.chemContainer.yp_mol[iIndex_Mg];
