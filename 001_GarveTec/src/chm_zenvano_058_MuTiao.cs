@@ -268,11 +268,11 @@ public partial class chm_zenvano_058_MuTiao : MonoBehaviour
                 }
             }
 
-            // Above 22% oxygen the flame grows linearly; e.g. pure O2 (1.0) gives 0.05*0.79+0.03 =
-            // 0.0695, larger than the 0.06 air size.
+            // Above 22% oxygen the flame grows linearly; e.g. pure O2 (1.0) gives 0.05*0.79+0.06 =
+            // 0.0995, larger than the 0.06 air size.
             if (count > 0.22)
             {
-                gmeFire.GetComponent<ParticleSystem>().startSize = 0.05f * (count - 0.21f) + 0.03f;
+                gmeFire.GetComponent<ParticleSystem>().startSize = 0.05f * (count - 0.21f) + 0.06f;
                 iHeatingType_HC = 3f;
             }
             else if (count > 0.03)
