@@ -318,9 +318,9 @@ public class chm_zenvano_058_S : MonoBehaviour {
 		labMo.gmeObj.transform.GetChild (0).gameObject.SetActive (true);
 		labMo.gmeObj.transform.Find ("Plane001").gameObject.SetActive (false);
 		labMo.gmeObj.transform.position = smallQuan.transform.position + new Vector3 (0.08f, -0.02f, 0);
-		// Deleting inside this forward loop shifts later entries down, so a copy right after a
-		// deleted one can be skipped.
-		for (int i = 0; i < Lab3D.labObjs.Count; i++) {
+		// The loop runs backwards so that deleting an entry does not shift the ones still to be
+		// checked.
+		for (int i = Lab3D.labObjs.Count - 1; i >= 0; i--) {
 			if (Lab3D.labObjs [i].name.StartsWith ("CopyChek_jiaban")) {
 				Lab3D.DeleteLabObject (Lab3D.labObjs[i].name);
 			}
@@ -387,7 +387,7 @@ public class chm_zenvano_058_S : MonoBehaviour {
 		lab_magno.gmeObj.transform.GetChild (0).gameObject.SetActive (true);
 		lab_magno.gmeObj.transform.Find ("Plane001").gameObject.SetActive (false);
 		lab_magno.gmeObj.transform.position = smallQuan.transform.position + new Vector3 (0.08f, -0.02f, 0);
-		for (int i = 0; i < Lab3D.labObjs.Count; i++) {
+		for (int i = Lab3D.labObjs.Count - 1; i >= 0; i--) {
 			if (Lab3D.labObjs [i].name.StartsWith ("CopyChek_jiaban")) {
 				Lab3D.DeleteLabObject (Lab3D.labObjs[i].name);
 			}
