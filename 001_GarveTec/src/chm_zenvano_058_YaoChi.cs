@@ -533,19 +533,19 @@ public class chm_zenvano_058_YaoChi : MonoBehaviour
                 if (labRongQiObj.chemContainer.yp_zhiliang[i] >= 1)
                 {
                     // 添加药品
+                    float taken = 3f;
                     if (YPname == "chemical/chm_zenvano_067")
-                        labObj.chemContainer.AddYP_By_g("chemical/chm_zenvano_067", 4f);
+                        taken = 4f;
                     else if (YPname == "chemical/chm_zenvano_068")
-                        labObj.chemContainer.AddYP_By_g("chemical/chm_zenvano_068", 4f);
+                        taken = 4f;
                     else if (YPname == "chemical/chm_zenvano_069")
-                        labObj.chemContainer.AddYP_By_g("chemical/chm_zenvano_069", 5f);
-                    else
-                        labObj.chemContainer.AddYP_By_g(YPname, 3);
+                        taken = 5f;
+                    taken = Mathf.Min(taken, labRongQiObj.chemContainer.yp_zhiliang[i]);
+                    labObj.chemContainer.AddYP_By_g(YPname, taken);
 
-                    // Twice the density over the molar mass is taken off the jar, whatever amount
-                    // was put on the spatula above. The jar's moles and the spatula's grams are
-                    // therefore not kept in step.
-                    labRongQiObj.chemContainer.yp_mol[i] -= 2f * labRongQiObj.chemContainer.yp[i].midu / labRongQiObj.chemContainer.yp[i].fenziliang;
+                    // The same mass that was put on the spatula above is taken off the jar, so
+                    // the jar's moles and the spatula's grams are kept in step.
+                    labRongQiObj.chemContainer.yp_mol[i] -= taken / labRongQiObj.chemContainer.yp[i].fenziliang;
                     LabRongQi.UpdateChemContainer(labRongQiObj.chemContainer, 0);
                     isQingLi = false;
                 }
