@@ -219,7 +219,7 @@ public class chm_zenvano_059_NieZi : MonoBehaviour
 
         // Touching a sibling of haiDai under its parent starts an animated pickup: the object
         // jumps to that parent's "DownNode", then descends 0.0037 above the collider over 1 s.
-        if (other.transform.parent == haiDai.transform.parent && canGetChild == true && isHaveChild == false)
+        if (other.transform.parent != null && other.transform.parent == haiDai.transform.parent && canGetChild == true && isHaveChild == false)
         {
             ShowLine.UseObj = null;
             gameObject = Lab3D.GetChildGameObjectByName(other.transform.parent.gameObject, "DownNode");
