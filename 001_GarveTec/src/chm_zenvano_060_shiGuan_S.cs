@@ -643,7 +643,7 @@ public partial class chm_zenvano_060_ShiGuan_S : MonoBehaviour
             {
                 for (int a = 0; a < labObj.linkToPropertys.Count; a++)
                 {
-                    if (labObj.linkToPropertys[a].linkType == "链接到中点|0")
+                    if (labObj.linkToPropertys[a].linkType == "中点" || labObj.linkToPropertys[a].linkType == "竖直")
                     {
                         Lab3D.RemoveLinkTosByLinkToProperty(labObj, labObj.linkToPropertys[a]);
                     }
@@ -658,7 +658,7 @@ public partial class chm_zenvano_060_ShiGuan_S : MonoBehaviour
         {
             for (int b = 0; b < labObj.linkToPropertys.Count; b++)
             {
-                if (labObj.linkToPropertys[b].linkType == "链接到中点|0")
+                if (labObj.linkToPropertys[b].linkType == "中点" || labObj.linkToPropertys[b].linkType == "竖直")
                 {
                     Lab3D.RemoveLinkTosByLinkToProperty(labObj, labObj.linkToPropertys[b]);
                 }
