@@ -82,15 +82,14 @@ public class chm_zenvano_061_S : MonoBehaviour {
         LabRongQi.PSXiuZheng(psShiGuanFennerelDianTypeA, labShiGuan2, psShiGuanFennerelDianTypeA.transform.localPosition, 1);
     }
 
-    int indexNa2SO4_ShiGuan1;
-    int indexNa2SO4_ShiGuan2;
-    int indexC12H22O11_ShiGuan2;
+    int indexNa2SO4_ShiGuan1 = -1;
+    int indexNa2SO4_ShiGuan2 = -1;
+    int indexC12H22O11_ShiGuan2 = -1;
     void Update () {
         // The emitter is lowered by its start size below the cut plane so new particles start
         // under the surface.
         psShaoBeiFennerelDianTypeA.transform.localPosition = new Vector3(0f, labShiGuan.labRongQi.cutPlanePosition.y - psShaoBeiFennerelDianTypeA.startSize, 0f);
-        // Fields start at 0, not -1, so this lookup branch only runs after an index has been set
-        // to -1.
+        // Fields start at -1, so this lookup branch runs until the substance is found.
         if (indexNa2SO4_ShiGuan1 == -1) {
             indexNa2SO4_ShiGuan1 = labShiGuan.chemContainer.GetYPIndex("CaCO3");
         } else if (labShiGuan.labRongQi.liquidV > 0.00001f) {
