@@ -29,7 +29,7 @@ public class chm_zenvano_063_S : MonoBehaviour
 
     private float timer;
 
-    private int index_DBZ;
+    private int index_DBZ = -1;
     private bool isHeart;
     private Color color;
 
@@ -121,8 +121,8 @@ public class chm_zenvano_063_S : MonoBehaviour
         psShiGuanFennerelDianTypeA.transform.localPosition = new Vector3(0,
             labShiGuan.labRongQi.cutPlanePosition.y - psShiGuanFennerelDianTypeA.startSize, 0);
 
-        // index_DBZ starts at 0 and only becomes -1 after a lookup misses, so the first frame
-        // reads slot 0 before any lookup.
+        // index_DBZ starts at -1, so the lookup below runs each frame until the precipitate
+        // reagent is found.
         if (index_DBZ != -1)
         {
             if (!psShiGuanFennerelDianTypeA.isPlaying)
