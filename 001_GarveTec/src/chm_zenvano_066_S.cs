@@ -91,8 +91,8 @@ public class chm_zenvano_066_S : MonoBehaviour
                 labZhengFaMin.isMenuEnable = false;
             }
         }
-        // Reloads the scene one second after Start.
-        Invoke("CXSY", 1f);
+        // Fills the gas cylinders one second after Start.
+        Invoke("TianChongYP", 1f);
         Lab3D.mouseState = 0;
         _MessageTiShi_S._instance.ShowMessage("补倒药品：碰撞药品即可", "");
     }
@@ -107,9 +107,9 @@ public class chm_zenvano_066_S : MonoBehaviour
         {
             if (labShaoBei1.chemContainer.GetYPIndex("KMnO4") != -1)
             {
-                if (labShaoBei1.chemContainer.yp_mol[labShaoBei1.chemContainer.GetYPIndex("KMnO4")] >= 0.21765915f)
+                state = 1;
+                if (labShaoBei1.chemContainer.yp_mol[labShaoBei1.chemContainer.GetYPIndex("KMnO4")] < 0.21765915f)
                 {
-                    state = 1;
                     _MessageTiShi_S._instance.ShowMessage("KM/nO4实验量不足！高锰酸钾的质量必须不少于0.6g", "Calcium permanganate amount of experimental is insufficient! amount is not less than 0.6g.");
                 }
             }
@@ -118,7 +118,7 @@ public class chm_zenvano_066_S : MonoBehaviour
         {
             if (labShaoBei1.chemContainer.GetYPIndex("O2") != -1)
             {
-                if (labShaoBei1.chemContainer.yp_mol[labShaoBei1.chemContainer.GetYPIndex("Fe2O3")] <= 0f)
+                if (labShaoBei1.chemContainer.GetYPIndex("Fe2O3") == -1 || labShaoBei1.chemContainer.yp_mol[labShaoBei1.chemContainer.GetYPIndex("Fe2O3")] <= 0f)
                 {
                     state = 2;
                     _MessageTiShi_S._instance.ShowMessage("实验结束，生成的氧气在右边烧杯内", "Experiment over, oxygen gas at right beaker.");
