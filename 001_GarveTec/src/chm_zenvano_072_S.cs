@@ -45,17 +45,17 @@ public class chm_zenvano_072_S : MonoBehaviour
 
     private int state;
 
-    private int index_NaOH;
+    private int index_NaOH = -1;
 
-    private int index_ZWY;
+    private int index_ZWY = -1;
 
-    private int index_YC;
+    private int index_YC = -1;
 
-    private int index_NaCl;
+    private int index_NaCl = -1;
 
-    private int index_C3H8O3;
+    private int index_C3H8O3 = -1;
 
-    private int index_ZZFZYT;
+    private int index_ZZFZYT = -1;
 
     private Material liquid_ZFM;
 
@@ -73,7 +73,7 @@ public class chm_zenvano_072_S : MonoBehaviour
 
     private ParticleSystem.MainModule mainPS;
 
-    private int index_ZZFZYT_2;
+    private int index_ZZFZYT_2 = -1;
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void Awake()
@@ -266,7 +266,7 @@ public class chm_zenvano_072_S : MonoBehaviour
                 if (heartTimer > 15f && gmeBoLiBangJiaoBan.activeSelf)
                 {
                     gmeBoLiBangJiaoBan.SetActive(false);
-                    gmeBoLiBang.transform.position = new Vector3(gmeBoLiBang.transform.position.x, 0.002f, 0f);
+                    gmeBoLiBang.transform.position = new Vector3(gmeBoLiBang.transform.position.x - 100f, 0.002f, 0f);
                 }
             }
             else if (index_ZZFZYT != -1 && labZhengFaMin.labRongQi.liquidV > 20f && psFeiZao.particleCount < (int)(labZhengFaMin.chemContainer.yp_mol[index_ZZFZYT] * 100000f))
@@ -286,7 +286,7 @@ public class chm_zenvano_072_S : MonoBehaviour
             else if (gmeBoLiBangJiaoBan.activeSelf)
             {
                 gmeBoLiBangJiaoBan.SetActive(false);
-                gmeBoLiBang.transform.position = new Vector3(gmeBoLiBang.transform.position.x, 0.002f, 0f);
+                gmeBoLiBang.transform.position = new Vector3(gmeBoLiBang.transform.position.x - 100f, 0.002f, 0f);
             }
         }
 
