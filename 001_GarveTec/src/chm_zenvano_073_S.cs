@@ -442,11 +442,11 @@ public class chm_zenvano_073_S : MonoBehaviour
 
 	/// <summary>
 	/// timers and colors need six entries each, one per tube, indexed 0 to 5 in LateUpdate; they
-	/// are not allocated in the code shown here.
+	/// are allocated here with six entries each.
 	/// </summary>
-	private float[] timers;
+	private float[] timers = new float[6];
 
-	private Color[] colors;
+	private Color[] colors = new Color[6];
 
 	private int state;
 }
