@@ -239,19 +239,19 @@ public class chm_zenvano_090_S : MonoBehaviour
         // twice. For example, 0.00005 mol AgCl gives 50 particles.
         main.maxParticles = (int)((Ag2S * 2 + AgCl + AgI) / 0.000001f);
 
-        // Top-ups run from the Ag2S count, then AgI, then AgCl, and each only tops up to its own
-        // target. The live count ends at the largest of the three targets, not their sum.
+        // Top-ups run from the Ag2S count, then AgI, then AgCl, each stacked on the targets before
+        // it. The live count ends at the sum of the three targets.
         if (psFennerelDian_Add.particleCount < Ag2S * 2 / 0.000001f)
         {
             psFennerelDian_Add.Emit((int)(Ag2S * 2 / 0.000001f) - psFennerelDian_Add.particleCount);
         }
-        if (psFennerelDian_Add.particleCount < AgI / 0.000001f)
+        if (psFennerelDian_Add.particleCount < (Ag2S * 2 + AgI) / 0.000001f)
         {
-            psFennerelDian_Add.Emit((int)(AgI / 0.000001f) - psFennerelDian_Add.particleCount);
+            psFennerelDian_Add.Emit((int)((Ag2S * 2 + AgI) / 0.000001f) - psFennerelDian_Add.particleCount);
         }
-        if (psFennerelDian_Add.particleCount < AgCl / 0.000001f)
+        if (psFennerelDian_Add.particleCount < (Ag2S * 2 + AgI + AgCl) / 0.000001f)
         {
-            psFennerelDian_Add.Emit((int)(AgCl / 0.000001f) - psFennerelDian_Add.particleCount);
+            psFennerelDian_Add.Emit((int)((Ag2S * 2 + AgI + AgCl) / 0.000001f) - psFennerelDian_Add.particleCount);
         }
     }
 
