@@ -47,6 +47,7 @@ public class chm_zenvano_090_YanBoBang : UnityEngine.MonoBehaviour
 		labObj.limitMinEulerAngles = new UnityEngine.Vector3(0f, 0f, 0f);
 		Lab3D.AddTCBoxA(labObj, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(106374));
 		Lab3D.labObjs.Add(labObj);
+		isFirstMove = true;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -58,8 +59,8 @@ public class chm_zenvano_090_YanBoBang : UnityEngine.MonoBehaviour
 	private void Update()
 	{
 		Lab3D.FixPosition(labObj);
-		// isFirstMove is never set true in the shown code, so this block runs only if something
-		// else sets it.
+		// isFirstMove is set true in Awake, so this block runs once, on the first grab after
+		// spawning.
 		if (isFirstMove && base.gameObject.layer == UnityEngine.LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) && Lab3D.mouseState == 1)
 		{
 			// After the first grab the body is set upright and the raised y minimum is dropped
