@@ -584,7 +584,8 @@ public partial class chm_zenvano_092_ShiGuan_S : MonoBehaviour {
 			// it tracks this tube without adding the same volume twice.
 			labFenCengShape.chemContainer.AddYP_By_ml("l",labObj.chemContainer.yp_tiji[labObj.chemContainer.GetYPIndex("l")] - vFenCeng);
 			if(labObj.chemContainer.GetYPIndex("0") != -1){
-				labFenCengShape.chemContainer.AddYP("0",labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("0")]);
+				int idxFenCeng0 = labFenCengShape.chemContainer.GetYPIndex("0");
+				labFenCengShape.chemContainer.AddYP("0",labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("0")] - (idxFenCeng0 != -1 ? labFenCengShape.chemContainer.yp_mol[idxFenCeng0] : 0));
 			}
 			// vFenCeng remembers the "l" volume already passed on, which makes the step above a
 			// no-op until the volume changes again.
@@ -837,6 +838,9 @@ public partial class chm_zenvano_092_ShiGuan_S : MonoBehaviour {
 			}
 			foreach(Lab3D.LinkToProperty l in labObj.linkToPropertys){
 				l.isEnable = true;
+			}
+			if(labObj.intDates[0] != 0 && labObj.intDates[0] != 180){
+				labObj.linkToPropertys[0].isEnable = false;
 			}
 		}
 		//
