@@ -115,7 +115,7 @@ public partial class chm_zenvano_094_S : MonoBehaviour
                     }
                     // This shrinks the z scale by 0.0005 per second, so a drop of 0.01 takes 20
                     // seconds of on-time.
-                    waterUpL.transform.localScale -= new Vector3(0f, 0f, 0.0005f) * Time.deltaTime;
+                    waterDown.transform.localScale -= new Vector3(0f, 0f, 0.0005f) * Time.deltaTime;
                 }
                 else
                 {
