@@ -30,7 +30,7 @@ public class chm_zenvano_099_NieZi : MonoBehaviour
 
     private int indexChild;
 
-    private bool isHaveLvYe;
+    private bool isHaveLvYe = true;
 
     #region override
     private void Awake()
