@@ -177,9 +177,9 @@ public class chm_zenvano_099_S : MonoBehaviour
                         gmeTimePanel.SetActive(true);
                         hasShow = true;
                     }
-                    if (offsetY > 1)
+                    if (offsetY < 1)
                     {
-                        offsetY -= 0.1f * Time.deltaTime;
+                        offsetY += 0.1f * Time.deltaTime;
                     }
                     else
                     {
