@@ -30,7 +30,7 @@ public class chm_zenvano_099_YanBo : MonoBehaviour {
                     if (hitRoot.name == labObj.name)
                         return;
                     LabObjectChem labChem = Lab3D.FindLabObjectByGameObject(hitRoot) as LabObjectChem;
-                    if (labChem.gmeObj.name.StartsWith("chm_zenvano_022_HuoYanJiao"))
+                    if (labChem != null && labChem.gmeObj.name.StartsWith("chm_zenvano_022_HuoYanJiao"))
                     {
                         GameObject huoYan = Lab3D.GetChildGameObjectByName(hitRoot, "huo_yan");
                         if (huoYan != null)
