@@ -155,8 +155,8 @@ public class chm_zenvano_105_S : MonoBehaviour
 
         if (state == 1)
         {
-            // indexC6H6O is not checked for -1 here, even though LateUpdate does check it.
-            if (labShiGuan.chemContainer.yp_mol[indexC6H6O] <= 0.0f)
+            // An indexC6H6O of -1 means no O2 is present, which counts as used up.
+            if (indexC6H6O == -1 || labShiGuan.chemContainer.yp_mol[indexC6H6O] <= 0.0f)
             {
                 // The liquid message needs O2 to be used up and NO3- to be present.
                 if (labShiGuan.chemContainer.GetYPIndex("NO3-") != -1)
