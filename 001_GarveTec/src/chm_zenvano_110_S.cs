@@ -206,8 +206,8 @@ public class chm_zenvano_110_S : MonoBehaviour
             if (labShiGuan.chemContainer.GetPH() > 7)
             {
                 // GetYPIndex can return -1 here because only HCl and water were checked above, so
-                // this indexing relies on the tube already holding NaOH.
-                if (labShiGuan.chemContainer.yp_mol[labShiGuan.chemContainer.GetYPIndex("NaOH")] > 0)
+                // the NaOH index is checked before it is used.
+                if (labShiGuan.chemContainer.GetYPIndex("NaOH") != -1 && labShiGuan.chemContainer.yp_mol[labShiGuan.chemContainer.GetYPIndex("NaOH")] > 0)
                 {
                     // Every species moves by the same amount, a twentieth of the current HCl moles
                     // scaled by frame time, so the step shrinks as HCl runs out. Example: 0.2 mol
@@ -222,7 +222,7 @@ public class chm_zenvano_110_S : MonoBehaviour
             else if (labShiGuan.chemContainer.GetPH() < 7)
             {
                 // The same -1 index case applies to NaCl as to NaOH in the basic branch.
-                if (labShiGuan.chemContainer.yp_mol[labShiGuan.chemContainer.GetYPIndex("NaCl")] > 0)
+                if (labShiGuan.chemContainer.GetYPIndex("NaCl") != -1 && labShiGuan.chemContainer.yp_mol[labShiGuan.chemContainer.GetYPIndex("NaCl")] > 0)
                 {
                     labShiGuan.chemContainer.AddYP("HCl", -labShiGuan.chemContainer.yp_mol[k] / 20 * Time.deltaTime);
                     labShiGuan.chemContainer.AddYP("HâO", -labShiGuan.chemContainer.yp_mol[k] / 20 * Time.deltaTime);
