@@ -239,6 +239,7 @@ public class chm_zenvano_113_S : MonoBehaviour
         // The mouse mode is reset after all objects are configured.
         Lab3D.mouseState = 0;
 
+        isFirstZhengDangs = new bool[4];
         // Every reactor starts out in the "first shake" state.
         for (int i = 0; i < isFirstZhengDangs.Length; i++)
         {
