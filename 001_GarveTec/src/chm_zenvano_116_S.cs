@@ -223,7 +223,7 @@ public class chm_zenvano_116_S : MonoBehaviour
             labShiGuan.chemContainer.fanYingSpeed = 1;
         }
 
-        int indexKClO3 = labShiGuan.chemContainer.GetYPIndex("MnO2");
+        int indexKClO3 = labShiGuan.chemContainer.GetYPIndex("KClO3");
         int indexKCl = labShiGuan.chemContainer.GetYPIndex("KClO3");
 
         // state is shared by both tubes and only moves forward, from 0 to 1 to 2. Each hint is
