@@ -21,8 +21,8 @@ public class chm_zenvano_119_BigBoLi : MonoBehaviour
 		linkByCenter = Lab3D.GetChildGameObjectStartsWith(gameObject, "LinkByCenter");
 		gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "YeTi_Mesh_Obj");
 		gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "QiTi_Mesh_Obj");
-		gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "ZenvanoBoLi_FenMo_Mesh");
-		gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gameObject, "ZenvanoBoLi_JinShu_Mesh");
+		gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "ZenvanoBoLi_JinShu_Mesh");
+		gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gameObject, "ZenvanoBoLi_FenMo_Mesh");
 		// Up to ten granule meshes named KeLi0 to KeLi9 are looked up; any that are absent stay
 		// null in the array.
 		gmeSolidMeshKeLi = new GameObject[10];
