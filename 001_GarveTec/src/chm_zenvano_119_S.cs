@@ -40,7 +40,7 @@ public class chm_zenvano_119_S : MonoBehaviour
 	private List<LabObjectChem> diGuans = new List<LabObjectChem>();
 	private GameObject gmePutGame;
 
-	private int index_HCl;
+	private int index_HCl = -1;
 
 	private int state;
 
