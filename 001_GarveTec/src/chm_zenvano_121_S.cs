@@ -29,7 +29,7 @@ public class chm_zenvano_121_S : MonoBehaviour
     GameObject gmeShuiBan;
     GameObject gmeCengXi, gmeFeCl3, gmeCuCl2;
     bool isNeedCXSY;
-    int index_FeCl3, index_CuCl2, index_CH3COCH3, index_HCl;
+    int index_FeCl3 = -1, index_CuCl2 = -1, index_CH3COCH3 = -1, index_HCl = -1;
     LabObjectChem parentLabObjectChem;
     float fWater;
     GameObject gmeDot;
@@ -217,7 +217,7 @@ public class chm_zenvano_121_S : MonoBehaviour
                 {
                     // The liquid volume must be a whole number of 0.0347 drop units, within 1e-05;
                     // anything else counts as a wrong amount.
-                    if (labLvZhiTiao.chemContainer.all_yeti_tiji % 0.0347f < 1e-05)
+                    if (labLvZhiTiao.chemContainer.all_yeti_tiji % 0.0347f < 1e-05 || 0.0347f - labLvZhiTiao.chemContainer.all_yeti_tiji % 0.0347f < 1e-05)
                     {
                         // The mole ratio must lie strictly between 0.47 and 0.5. For example, 0.48
                         // mol over 1 mol passes, but exactly 0.5 fails.
@@ -227,14 +227,14 @@ public class chm_zenvano_121_S : MonoBehaviour
                             // Volume divided by 0.0347 gives the drop count. 0.1041 gives 3, which
                             // passes, and 0.1388 gives 4, which is too much. A count under 3 gives
                             // neither result, so the step just waits for more drops.
-                            if (labLvZhiTiao.chemContainer.all_yeti_tiji / 0.0347f >= 3f && labLvZhiTiao.chemContainer.all_yeti_tiji / 0.0347f < 4f)
+                            if (Mathf.Round(labLvZhiTiao.chemContainer.all_yeti_tiji / 0.0347f) >= 3f && Mathf.Round(labLvZhiTiao.chemContainer.all_yeti_tiji / 0.0347f) < 4f)
                             {
                                 state = 1;
                                 _MessageTiShi_S._instance.ShowMessage("反应完成", "营养层已成功折射(通过点)。");
                                 // The strip may be stood up only after a correct mix.
                                 labLvZhiTiao.gmeObj.GetComponent<CengXiZhiTiao>().canStand = true;
                             }
-                            else if (labLvZhiTiao.chemContainer.all_yeti_tiji / 0.0347f >= 4f)
+                            else if (Mathf.Round(labLvZhiTiao.chemContainer.all_yeti_tiji / 0.0347f) >= 4f)
                             {
                                 isNeedCXSY = true;
                                 WaringMessage._instance.ShowWarningMesssage("液体用量有误，请重新实验。", 0, 4f);
