@@ -157,6 +157,7 @@ public class chm_zenvano_136_S : MonoBehaviour
             else
             {
                 isRunXiJianGuaning = false;
+                isRunXiJianGuaned = true;
                 gmeJianShiDiDingGuan.transform.localEulerAngles = Vector3.zero;
                 labJianShiDiDingGuan.labRongQi.isForceDeg = true;
                 labJianShiDiDingGuan.labRongQi.forceDeg = 0;
