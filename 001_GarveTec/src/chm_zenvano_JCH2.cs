@@ -73,14 +73,15 @@ public class chm_zenvano_JCH2 : MonoBehaviour {
         {
             if (labShiGuan.chemContainer.GetYPIndex("水") != -1)
             {
-                // yp is cleared here but yp_tiji is still indexed below; GetYPIndex is called
-                // again after the clear.
+                // yp is cleared here but yp_tiji is still indexed below, using the index taken
+                // before the clear.
+                int shuiIndex = labShiGuan.chemContainer.GetYPIndex("水");
                 labShiGuan.chemContainer.yp.Clear();
                 collider.isTrigger = true;
                 audio.clip = clip_Pu;
                 // Hand effect with the soft clip only when the gas volume minus the "水" entry is
                 // at most 0.00001; otherwise the sharp clip plays instead.
-                if (labShiGuan.chemContainer.all_qiti_tiji- labShiGuan.chemContainer.yp_tiji[labShiGuan.chemContainer.GetYPIndex("水")] <= 0.00001f )
+                if (labShiGuan.chemContainer.all_qiti_tiji- labShiGuan.chemContainer.yp_tiji[shuiIndex] <= 0.00001f )
                 {
                     gmeShou.SetActive(true);
                     gmeShou.transform.localEulerAngles = new Vector3(302.2945f, 112.8128f, 291.9605f);
