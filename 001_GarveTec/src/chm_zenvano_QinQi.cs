@@ -164,6 +164,7 @@ public class chm_zenvano_QinQi : MonoBehaviour
 		if (other.name == ShaoBei.name && labShaoBei != null && labShaoBei.labRongQi.isDaoZhi && gmeFire.activeSelf)
 		{
 			_InShaoBei = true;
+			_CurrentTime = Time.time;
 			ShuiDi.SetActive(true);
 			PsShuiDi.Play();
 		}
@@ -202,8 +203,8 @@ public class chm_zenvano_QinQi : MonoBehaviour
 	{
 		if (other.name == ShaoBei.name && labShaoBei != null && labShaoBei.labRongQi.isDaoZhi)
 		{
-			// _stayState is set to 2 only once, so the start time and the Play call happen on the
-			// first qualifying stay only.
+			// _stayState is set to 2 only once, so the start time here and the Play call happen on
+			// the first qualifying stay only; OnTriggerEnter sets the start time on each re-entry.
 			if (_stayState == 0)
 			{
 				_CurrentTime = Time.time;
