@@ -599,7 +599,7 @@ public class chm_zenvano_YaoChi_S : MonoBehaviour
         PS.Play();
         // The particles are made tiny, so this pour hardly shows.
         PS.startSize = 0.0001f;
-        yield return new WaitForSeconds(0.5f);
+        yield return new WaitForSeconds(1f);
         PS.Stop();
         PS.Clear();
         //清空药匙中的药品
