@@ -270,8 +270,8 @@ public class chm_zenvano_ZhengLiuShaoPing_S : MonoBehaviour
         }
         {
             Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();
-            // The entries at index 0 and 1 must stay the two linkToCenter entries, because
-            // UpdateLinkToPropertys moves only the first two to linkToCenter.
+            // UpdateLinkToPropertys moves the entries whose linkNameSW is "linkToCenter" to
+            // linkToCenter.
             linkToProperty.linkType = "linkToCenter";
             linkToProperty.linkNameSW = "linkToCenter";
             linkToProperty.position = linkToCenter.transform.position;
@@ -831,9 +831,9 @@ public class chm_zenvano_ZhengLiuShaoPing_S : MonoBehaviour
         int i = 0;
         foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
         {
-            // The first two entries follow linkToCenter, and all the others follow the object
-            // origin.
-            if (i < 2)
+            // The entries named linkToCenter follow linkToCenter, and all the others follow the
+            // object origin.
+            if (linkToProperty.linkNameSW == "linkToCenter")
             {
                 linkToProperty.position = linkToCenter.transform.position;
             }
