@@ -22,7 +22,6 @@ public partial class chm_chu_033_S : MonoBehaviour {
     private float _mol;
     private bool _XifuXin;
     private int _istime;
-    private string mlType;
     private float startTimeZD;
     private GameObject gmeShake;
     private bool isShaking;
@@ -177,9 +176,8 @@ public partial class chm_chu_033_S : MonoBehaviour {
             if (needShake) {
                 backupPosition = gameObject.transform.position;
                 backupeulerAngles = gameObject.transform.eulerAngles;
-                // The rig is raised by the first two characters of mlType read as a number, times
-                // 0.0075, so mlType must begin with two digits.
-                Vector3 shakePosition = gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0);
+                // The rig is raised by the height of the flask's pour point.
+                Vector3 shakePosition = gameObject.transform.position + new Vector3(0, labObj.labRongQi.qingDaoPoint.y, 0);
                 gmeShake = Instantiate(Resources.Load("Models/chm/TMLTMBSJ_S"), shakePosition, Quaternion.identity) as GameObject;
                 gameObject.transform.parent = gmeShake.transform;
                 isShaking = true;
