@@ -331,4 +331,42 @@ public class ExperimentsChuTests
             Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("chm_chu_039_ShaoBei."));
         }
     }
+
+    [Fact]
+    public void Scene042FlaskInvertsOnTheButtonAndThenStartsItsSprayState()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            foreach (string s in new[] { "QI", "H2ZN", "NI" })
+                ChemCommon.all_yp.Add(new ChemYP { symbol = s, wutai = "l", fenziliang = 100f, midu = 1f });
+            TestHost.Child(new GameObject("LabTransformPackage3.06"), "Main Camera").AddComponent<Camera>();
+            var sceneGo = new GameObject("chm_chu_042_S");
+            sceneGo.SetActive(false);
+            var scene = sceneGo.AddComponent<chm_chu_042_S>();
+            LabObjectChem flask = Vessel("XiLvPing", out scene.gmeXiLvPing);
+            TestHost.Child(scene.gmeXiLvPing, "Huxi");
+            TestHost.Child(scene.gmeXiLvPing, "PenShui");
+            scene.gmeXiLvPing.transform.position = new Vector3(0f, 0.05f, 0f);
+            LabObjectChem tube = Vessel("ShiGuan", out scene.gmeShiGuan);
+            Vessel("FeiZhi", out scene.gmeFeiZhi);
+            Vessel("ZhengFaMin", out scene.gmeZhengFaMin);
+            scene.gmeZhengFaMin.AddComponent<ParticleTestLiquid>();
+            scene.gmeDaoGuanXiangPi = new GameObject("DaoGuanXiangPi");
+            scene.gmeCanvas = new GameObject("Canvas");
+            TestHost.Child(scene.gmeCanvas, "BtnDZFY");
+            scene.gmePenShui = new GameObject("PenShui", typeof(ParticleSystem));
+            sceneGo.SetActive(true);
+            host.Frames(1);
+
+            // The user presses the invert button: the flask turns over and rises to 0.22 in two
+            // seconds, then the scene moves on to its spray state.
+            scene.DZFY();
+            host.Frames(150);
+            Assert.Equal(0.22f, scene.gmeXiLvPing.transform.position.y, 4);
+            Assert.Equal(180f, scene.gmeXiLvPing.transform.eulerAngles.z, 2);
+            Assert.True(tube.labRongQi.isDaoZhiAndInWater);
+            Assert.Null(scene.gmeXiLvPing.GetComponent<iTween>());
+        }
+    }
 }
