@@ -369,4 +369,42 @@ public class ExperimentsChuTests
             Assert.Null(scene.gmeXiLvPing.GetComponent<iTween>());
         }
     }
+
+    [Fact]
+    public void Scene044TubeHeatedToTheBoilCoolsOnceTheReactionEndsAndItsHintHides()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            foreach (string s in new[] { "C6H12O6", "H2O" })
+                ChemCommon.all_yp.Add(new ChemYP { symbol = s, wutai = "l", fenziliang = 100f, midu = 1f });
+            new GameObject("Camera", typeof(Camera));
+            var sceneGo = new GameObject("chm_chu_044_S");
+            sceneGo.SetActive(false);
+            var scene = sceneGo.AddComponent<chm_chu_044_S>();
+            LabObjectChem tube = Vessel("ShiGuan", out scene.gmeShiGuan);
+            Vessel("JiaoTouDiGuan", out scene.gmeJiaoTouDiGuan);
+            Vessel("GuangKouPing", out scene.gmeGuangKouPing);
+            Vessel("ShaoBei", out scene.gmeShaoBei);
+            scene.Canvas = new GameObject("Canvas");
+            GameObject hint = TestHost.Child(scene.Canvas, "Tishi");
+            hint.AddComponent<Text>();
+            sceneGo.SetActive(true);
+            host.Frames(1);
+            hint.SetActive(false);
+
+            // Both reagents in the tube, heated to 100 degrees: the hint shows.
+            tube.chemContainer.AddYP("C6H12O6", 0.01f);
+            tube.chemContainer.AddYP("H2O", 0.1f);
+            tube.chemContainer.wendu = 100f;
+            host.Frames(2);
+            Assert.True(hint.activeSelf);
+
+            // The sugar is used up: the tube cools below 50 within two seconds and the hint hides.
+            tube.chemContainer.yp_mol[tube.chemContainer.GetYPIndex("C6H12O6")] = 0f;
+            host.Frames(120);
+            Assert.True(tube.chemContainer.wendu < 50f);
+            Assert.False(hint.activeSelf);
+        }
+    }
 }
