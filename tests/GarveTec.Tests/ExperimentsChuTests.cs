@@ -407,4 +407,22 @@ public class ExperimentsChuTests
             Assert.False(hint.activeSelf);
         }
     }
+
+    [Fact]
+    public void Scene039ObjectStaysInWaterUntilItLeavesTheLastOfTwoOverlappingWaterColliders()
+    {
+        using (var host = new TestHost())
+        {
+            var sensor = TestHost.Spawn<chm_chu_039_WaterSC>();
+            var water = new GameObject("Water", typeof(BoxCollider)).GetComponent<BoxCollider>();
+            var lying = new GameObject("WaterLie", typeof(BoxCollider)).GetComponent<BoxCollider>();
+            sensor.SendMessage("OnTriggerEnter", water);
+            sensor.SendMessage("OnTriggerEnter", lying);
+            Assert.True(sensor.isInWater);
+            sensor.SendMessage("OnTriggerExit", water);
+            Assert.True(sensor.isInWater);
+            sensor.SendMessage("OnTriggerExit", lying);
+            Assert.False(sensor.isInWater);
+        }
+    }
 }
