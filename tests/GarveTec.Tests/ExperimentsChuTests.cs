@@ -425,4 +425,24 @@ public class ExperimentsChuTests
             Assert.False(sensor.isInWater);
         }
     }
+
+    [Fact]
+    public void Scene016OxygenJarHoldsOnlyItsOxygenAfterTheFirstFrame()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            foreach (string s in new[] { "O2", "H2" })
+                ChemCommon.all_yp.Add(new ChemYP { symbol = s, wutai = "g", fenziliang = 32f, midu = 1f });
+            new GameObject("Main Camera", typeof(Camera));
+            var sceneGo = new GameObject("chm_chu_016");
+            sceneGo.SetActive(false);
+            var scene = sceneGo.AddComponent<chm_chu_016_S>();
+            LabObjectChem jar = Vessel("JiQiPingO2", out scene.gmeJiQiPingO2);
+            sceneGo.SetActive(true);
+            host.Frames(1);
+            Assert.Equal(0.29166666f / 22.4f * 0.9317755f, Mol(jar, "O2"), 6);
+            Assert.Equal(-1, jar.chemContainer.GetYPIndex("H2"));
+        }
+    }
 }
