@@ -445,4 +445,27 @@ public class ExperimentsChuTests
             Assert.Equal(-1, jar.chemContainer.GetYPIndex("H2"));
         }
     }
+
+    [Fact]
+    public void Scene046CopperTestBottleStartsWithCopperSulfateSolution()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            foreach (string s in new[] { "NaOH", "H2O", "CuSO4", "H2SO4", "SO4(2-)" })
+                ChemCommon.all_yp.Add(new ChemYP { symbol = s, wutai = "l", fenziliang = 160f, midu = 1f });
+            new GameObject("mainCamera", typeof(Camera));
+            var sceneGo = new GameObject("chm_chu_046");
+            sceneGo.SetActive(false);
+            var scene = sceneGo.AddComponent<chm_chu_046>();
+            Vessel("ShiGuanA", out scene.gameShiGuanA);
+            Vessel("ShiGuanB", out scene.gameShiGuanB).labMenu.strMenu = new string[12];
+            LabObjectChem bottle = Vessel("ShiJiPing", out scene.gameShiJiPing);
+            TestHost.Child(scene.gameShiJiPing, "BiaoQian");
+            sceneGo.SetActive(true);
+            host.Frames(1);
+            Assert.Equal(24f / 160f, Mol(bottle, "CuSO4"), 5);
+            Assert.Equal(0f, Mol(bottle, "H2SO4"));
+        }
+    }
 }
