@@ -468,4 +468,49 @@ public class ExperimentsChuTests
             Assert.Equal(0f, Mol(bottle, "H2SO4"));
         }
     }
+
+    [Fact]
+    public void Scene039TubeStartsItsShakeAboutAPivotAboveIt()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            Resources.Provide("71328", new GameObject("LiuShui", typeof(MeshFilter), typeof(MeshRenderer)));   // the pouring stream
+            Resources.Provide("", new GameObject("Shake"));   // the shake pivot
+            // The tube as its prefab holds it: body, particle systems, link points and meshes.
+            var go = new GameObject("ShiGuan");
+            go.SetActive(false);
+            go.AddComponent<Rigidbody>();
+            TestHost.Child(go, "硬质玻璃试管").AddComponent<MeshRenderer>().transform.localScale = new Vector3(0.024f, 0.02146f, 0.024f);
+            foreach (string ps in new[] { "水试管粒子气泡", "酒精试管粒子气泡", "水试管粒子沉淀", "酒精试管粒子沉淀" })
+                TestHost.Child(go, ps).AddComponent<ParticleSystem>();
+            TestHost.Child(go, "中心");
+            TestHost.Child(go, "试管口");
+            foreach (string mesh in new[] { "液体Mesh", "气体Mesh", "固体Mesh", "固气爆炸式混合Mesh", "碘与碘颗粒共容Mesh0", "碘与碘颗粒共容Mesh1", "碘与碘颗粒共容Mesh2",
+                "碘与碘颗粒共容Mesh3", "碘与碘颗粒共容Mesh4", "碘与碘颗粒共容Mesh5", "碘与碘颗粒共容Mesh6", "碘与碘颗粒共容Mesh7", "碘与碘颗粒共容Mesh8", "碘与碘颗粒共容Mesh9" })
+            {
+                GameObject m = TestHost.Child(go, mesh);
+                m.AddComponent<MeshFilter>();
+                m.AddComponent<MeshRenderer>();
+            }
+            go.AddComponent<chm_chu_039_ShiGuan>().psParticleSteam = TestHost.Child(go, "Steam").AddComponent<ParticleSystem>();
+            go.SetActive(true);
+            host.Frames(1);
+
+            // The user shakes the tube for a second: it swings under a pivot raised by its size
+            // above it, then stands back where it was.
+            LabObjectChem tube = (LabObjectChem)Lab3D.FindLabObjectByGameObject(go);
+            Vector3 start = go.transform.position;
+            tube.labRongQi.lifeTimeZD = 1f;
+            tube.labRongQi.isZhenDang = true;
+            host.Frames(10);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("chm_chu_039_ShiGuan."));
+            Assert.True(tube.labRongQi.isZhenDang);
+            Assert.Equal(start + new Vector3(0f, 6 * 0.0075f, 0f), GameObject.Find("Shake(Clone)").transform.position);
+            host.Frames(60);
+            Assert.False(tube.labRongQi.isZhenDang);
+            Assert.Equal(start, go.transform.position);
+            Resources.Provide("", null);
+        }
+    }
 }
