@@ -332,14 +332,27 @@ public class ExperimentsChuTests
         }
     }
 
+    // Chemicals a test adds to the table, taken out again when the test ends.
+    sealed class Table : System.IDisposable
+    {
+        readonly ChemYP[] yps;
+
+        public Table(string wutai, float fenziliang, params string[] symbols)
+        {
+            yps = System.Array.ConvertAll(symbols, s => new ChemYP { symbol = s, wutai = wutai, fenziliang = fenziliang, midu = 1f });
+            ChemCommon.all_yp.AddRange(yps);
+        }
+
+        public void Dispose() { ChemCommon.all_yp.RemoveAll(yp => System.Array.IndexOf(yps, yp) >= 0); }
+    }
+
     [Fact]
     public void Scene042FlaskInvertsOnTheButtonAndThenStartsItsSprayState()
     {
         using (var host = new TestHost())
+        using (new Table("l", 100f, "QI", "H2ZN", "NI"))
         {
             Lab3D.Init1();
-            foreach (string s in new[] { "QI", "H2ZN", "NI" })
-                ChemCommon.all_yp.Add(new ChemYP { symbol = s, wutai = "l", fenziliang = 100f, midu = 1f });
             TestHost.Child(new GameObject("LabTransformPackage3.06"), "Main Camera").AddComponent<Camera>();
             var sceneGo = new GameObject("chm_chu_042_S");
             sceneGo.SetActive(false);
@@ -374,10 +387,9 @@ public class ExperimentsChuTests
     public void Scene044TubeHeatedToTheBoilCoolsOnceTheReactionEndsAndItsHintHides()
     {
         using (var host = new TestHost())
+        using (new Table("l", 100f, "C6H12O6", "H2O"))
         {
             Lab3D.Init1();
-            foreach (string s in new[] { "C6H12O6", "H2O" })
-                ChemCommon.all_yp.Add(new ChemYP { symbol = s, wutai = "l", fenziliang = 100f, midu = 1f });
             new GameObject("Camera", typeof(Camera));
             var sceneGo = new GameObject("chm_chu_044_S");
             sceneGo.SetActive(false);
@@ -430,10 +442,9 @@ public class ExperimentsChuTests
     public void Scene016OxygenJarHoldsOnlyItsOxygenAfterTheFirstFrame()
     {
         using (var host = new TestHost())
+        using (new Table("g", 32f, "O2", "H2"))
         {
             Lab3D.Init1();
-            foreach (string s in new[] { "O2", "H2" })
-                ChemCommon.all_yp.Add(new ChemYP { symbol = s, wutai = "g", fenziliang = 32f, midu = 1f });
             new GameObject("Main Camera", typeof(Camera));
             var sceneGo = new GameObject("chm_chu_016");
             sceneGo.SetActive(false);
@@ -450,10 +461,9 @@ public class ExperimentsChuTests
     public void Scene046CopperTestBottleStartsWithCopperSulfateSolution()
     {
         using (var host = new TestHost())
+        using (new Table("l", 160f, "NaOH", "H2O", "CuSO4", "H2SO4", "SO4(2-)"))
         {
             Lab3D.Init1();
-            foreach (string s in new[] { "NaOH", "H2O", "CuSO4", "H2SO4", "SO4(2-)" })
-                ChemCommon.all_yp.Add(new ChemYP { symbol = s, wutai = "l", fenziliang = 160f, midu = 1f });
             new GameObject("mainCamera", typeof(Camera));
             var sceneGo = new GameObject("chm_chu_046");
             sceneGo.SetActive(false);
