@@ -523,4 +523,55 @@ public class ExperimentsChuTests
             Resources.Provide("", null);
         }
     }
+
+    // A gas jar whose inside runs from its foot up to 0.3 within 0.05 of its axis, holding one gas.
+    static LabObjectChem Jar(string name, string gas, float mol)
+    {
+        LabObjectChem jar = Vessel(name, out GameObject go);
+        jar.labRongQi.daoGuanAxisMax = new Vector3(0f, 0.3f, 0f);
+        jar.labRongQi.HRCount = 2;
+        jar.labRongQi.HRStep = new float[,] { { 0f, 0.05f }, { 0.3f, 0.05f } };
+        jar.chemContainer.AddYP(gas, mol);
+        jar.chemContainer.all_qiti_mol = mol;
+        return jar;
+    }
+
+    [Fact]
+    public void Scene039CandleBurnsInOxygenAndGoesOutInAJarWithoutAny()
+    {
+        using (var host = new TestHost())
+        using (new Table("g", 28f, "O2", "N2"))
+        {
+            Lab3D.Init1();
+            LabObjectChem oxygen = Jar("JiQiPingO2", "O2", 0.01f);
+            var go = new GameObject("LaZhu");
+            go.SetActive(false);
+            var candle = go.AddComponent<chm_chu_039_LaZhu_S>();
+            candle.gmeHuoChai = new GameObject("HuoChai");
+            candle.gmeFire = TestHost.Child(go, "Fire", new Vector3(0f, 0.1f, 0f));
+            candle.gmeFire.AddComponent<ParticleSystem>();
+            candle.gmeSmoke = TestHost.Child(go, "Smoke");
+            candle.gmeSmoke.AddComponent<ParticleSystem>();
+            go.SetActive(true);
+            host.Frames(1);
+
+            // The lit candle stands in the oxygen jar and burns on.
+            LabObjectChem lab = (LabObjectChem)Lab3D.FindLabObjectByGameObject(go);
+            candle.iDianRanState = 2;
+            lab.chemContainer.iHeatingType = 3;
+            ParticleSystem fire = candle.gmeFire.GetComponent<ParticleSystem>();
+            fire.Play();
+            host.Frames(2);
+            Assert.Equal(oxygen.name, lab.parentName);
+            Assert.True(fire.isPlaying);
+
+            // Moved into a jar of nitrogen, it goes out.
+            Lab3D.labObjs.Remove(oxygen);
+            LabObjectChem nitrogen = Jar("JiQiPingN2", "N2", 0.01f);
+            host.Frames(2);
+            Assert.Equal(nitrogen.name, lab.parentName);
+            Assert.False(fire.isPlaying);
+            Assert.Equal(0, lab.chemContainer.iHeatingType);
+        }
+    }
 }
