@@ -574,4 +574,45 @@ public class ExperimentsChuTests
             Assert.Equal(0, lab.chemContainer.iHeatingType);
         }
     }
+
+    [Fact]
+    public void Scene039SplintBurnsBrightInTheOxygenJarAndSmallInTheAirAboveIt()
+    {
+        using (var host = new TestHost())
+        using (new Table("g", 17f, "O2", "NH3"))
+        {
+            Lab3D.Init1();
+            LabObjectChem jar = Vessel("JiQiPing", out GameObject jarGo);
+            jar.chemContainer.AddYP("O2", 0.01f);
+            jar.chemContainer.all_qiti_mol = 0.01f;
+            var go = new GameObject("MuTiao");
+            go.SetActive(false);
+            var splint = go.AddComponent<chm_chu_039_MuTiao>();
+            splint.gmeJiQiPing = jarGo;
+            splint.gmeHuoChai = new GameObject("HuoChai");
+            splint.gmeHuoXin = TestHost.Child(go, "HuoXin");
+            splint.gmeHuoXin.AddComponent<MeshRenderer>();
+            splint.gmeBodyCube = TestHost.Child(go, "Body");
+            splint.gmeFire = TestHost.Child(go, "Fire");
+            splint.gmeFire.AddComponent<ParticleSystem>();
+            TestHost.Child(go, "D9_gas02").AddComponent<ParticleSystem>();
+            go.SetActive(true);
+            host.Frames(1);
+            LabObjectChem lab = (LabObjectChem)Lab3D.FindLabObjectByGameObject(go);
+
+            // Lit and held with its tip low in the jar of pure oxygen, it burns bright.
+            splint.iDianRanState = 2;
+            go.transform.position = new Vector3(0f, 0.2f, 0f);
+            host.Frames(2);
+            Assert.Equal(jar.name, lab.parentName);
+            Assert.Equal(2, splint.iDianRanState);
+            Assert.Equal(1f, lab.chemContainer.fanYingSpeed);
+
+            // Lifted with its tip above the jar, it burns small in the air.
+            go.transform.position = new Vector3(0f, 0.5f, 0f);
+            host.Frames(2);
+            Assert.Equal(string.Empty, lab.parentName);
+            Assert.Equal(0.3f, lab.chemContainer.fanYingSpeed);
+        }
+    }
 }
