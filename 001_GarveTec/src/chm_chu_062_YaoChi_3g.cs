@@ -332,7 +332,7 @@ public class chm_chu_062_YaoChi_3g : MonoBehaviour {
             isFirstChangePosition = false;
             // The starting mass is cached once per pour, so the drain rate stays constant while
             // the amount falls. DelYP and DelYPToShaoBei reset it to 0 for the next pour.
-            if (YPZhiLiangInYC == 0)
+            if (YPZhiLiangInYC == 0 && labObj.chemContainer.GetYPIndex(YPname) != -1)
             {
                 YPZhiLiangInYC = labObj.chemContainer.yp_zhiliang[labObj.chemContainer.GetYPIndex(YPname)];
             }
@@ -438,11 +438,11 @@ public class chm_chu_062_YaoChi_3g : MonoBehaviour {
             if (labRongQi.chemContainer.yp[i].wutai != "s")
                 continue;
 
-            YPname = labRongQi.chemContainer.yp[i].symbol;
             // A scoop happens only when at least 1 g is present. It still removes 3 g worth of
             // moles, as 3 / fenziliang.
             if (labRongQi.chemContainer.yp_zhiliang[i] >= 1f)
             {
+                YPname = labRongQi.chemContainer.yp[i].symbol;
                 isGot = true;
                 labObj.chemContainer.AddYP_By_g(YPname, 3f);
                 labRongQi.chemContainer.yp_mol[i] -= 3f / labRongQi.chemContainer.yp[i].fenziliang;
