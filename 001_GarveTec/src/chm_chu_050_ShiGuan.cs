@@ -549,8 +549,7 @@ public partial class chm_chu_050_ShiGuan : MonoBehaviour
         }
 
         // Any stored angle other than 0 or 180 disables the first link-to property, the rotation
-        // contact. The enabling loop further down sets it back to enabled in the same frame unless
-        // the tube is pouring or shaking.
+        // contact. The enabling loop further down disables it again after enabling the rest.
         if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
         {
             labObj.linkToPropertys[0].isEnable = false;
@@ -772,6 +771,10 @@ public partial class chm_chu_050_ShiGuan : MonoBehaviour
             foreach (Lab3D.LinkToProperty ltp in labObj.linkToPropertys)
             {
                 ltp.isEnable = true;
+            }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+            {
+                labObj.linkToPropertys[0].isEnable = false;
             }
         }
 
