@@ -857,6 +857,10 @@ public partial class chm_chu_051_ShiGuan : MonoBehaviour
 			{
 				item.isEnable = true;
 			}
+			if(labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+			{
+				labObj.linkToPropertys[0].isEnable = false;
+			}
 		}
 
 		// Anchors are refreshed both before and after link resolution and the position clamp,
