@@ -4,6 +4,84 @@ using Xunit;
 
 public class ExperimentsChuTests
 {
+    [Fact]
+    public void Scene054DishNamedAsTheSceneNamesItUsesUpItsBaseIntoCopperIons()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            foreach (string s in new[] { "CuO", "NaOH", "Al2S3", "HCl", "Cu2+" })
+                ChemCommon.all_yp.Add(new ChemYP { symbol = s, wutai = "s", fenziliang = 100f, midu = 1f });
+            new GameObject("CameraPrefab1", typeof(Camera));
+            var sceneGo = new GameObject("chm_chu_054");
+            sceneGo.SetActive(false);
+            var scene = sceneGo.AddComponent<chm_chu_054_S>();
+            Vessel("ShiGuanZhiJia", out scene.gmeShiGuanZhiJia);
+            Vessel("GuangKouPing1", out scene.gmeGuangKouPing1);
+            Vessel("GuangKouPing2", out scene.gmeGuangKouPing2);
+            Vessel("ShaoBei1", out scene.gmeShaoBei1);
+            Vessel("ShaoBei2", out scene.gmeShaoBei2);
+            Vessel("ShiGuan1", out scene.gmeShiGuan1);
+            Vessel("ShiGuan2", out scene.gmeShiGuan2);
+            Vessel("ShiGuan3", out scene.gmeShiGuan3);
+            Vessel("ShiGuan4", out scene.gmeShiGuan4);
+            LabObjectChem dish = Vessel("yaoChi1", out scene.gmeYaoChi);
+            dish.chemContainer.AddYP("Al2S3", 0.4f);
+            dish.chemContainer.AddYP("NaOH", 0.5f);
+            sceneGo.SetActive(true);
+
+            // The dish the scene finds by its "yaoChi" name turns 0.01 mol of base a second into Cu2+.
+            host.Frames(60);
+            Assert.True(Mol(dish, "NaOH") < 0.5f);
+            Assert.Equal(0.5f, Mol(dish, "NaOH") + Mol(dish, "Cu2+"), 4);
+            Assert.False(dish.chemContainer.isDissolving);
+        }
+    }
+
+    [Fact]
+    public void Scene056BeakersHoldingSteadySolidsKeepTheirTemperatureAndOneWhoseSolidDissolvesCools()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            foreach (string s in new[] { "29556", "93002", "100368", "22564", "100392", "81728" })
+                ChemCommon.all_yp.Add(new ChemYP { symbol = s, wutai = "s", fenziliang = 100f, midu = 1f });
+            new GameObject("238", typeof(Camera));
+            var sceneGo = new GameObject("chm_chu_056");
+            sceneGo.SetActive(false);
+            var scene = sceneGo.AddComponent<chm_chu_056_S>();
+            LabObjectChem a = Vessel("ShaoBeiA", out scene.gmeShaoBeiA);
+            LabObjectChem b = Vessel("ShaoBeiB", out scene.gmeShaoBeiB);
+            LabObjectChem c = Vessel("ShaoBeiC", out scene.gmeShaoBeiC);
+            Vessel("GuanKouPingA", out scene.gmeGuanKouPingA);
+            Vessel("GuanKouPingB", out scene.gmeGuanKouPingB);
+            Vessel("GuanKouPingC", out scene.gmeGuanKouPingC);
+            sceneGo.SetActive(true);
+            host.Frames(1);
+
+            // Two beakers hold the cooling solid and two the warming one, in different amounts
+            // that do not change: each beaker stays at room temperature.
+            a.chemContainer.AddYP("100392", 0.1f);
+            b.chemContainer.AddYP("100392", 0.2f);
+            b.chemContainer.AddYP("81728", 0.1f);
+            c.chemContainer.AddYP("81728", 0.3f);
+            foreach (LabObjectChem beaker in new[] { a, b, c })
+                beaker.chemContainer.wendu = 20f;
+            host.Frames(60);
+            foreach (LabObjectChem beaker in new[] { a, b, c })
+                Assert.Equal(20f, beaker.chemContainer.wendu, 3);
+
+            // The cooling solid dissolving in the first beaker cools that beaker alone.
+            for (int i = 0; i < 30; i++)
+            {
+                a.chemContainer.yp_mol[a.chemContainer.GetYPIndex("100392")] -= 0.001f;
+                host.Frames(1);
+            }
+            Assert.True(a.chemContainer.wendu < 19.5f);
+            Assert.Equal(20f, c.chemContainer.wendu, 3);
+        }
+    }
+
     // The mortar and the grinding rod of scene chm_chu_002 as the scene holds them: the mortar's
     // lab object (its apparatus script registers it), the rod carrying chm_chu_002_YanBoBang_S, and
     // the reagent and product in the chemicals table. Names are the hidden-strings keys as text.
