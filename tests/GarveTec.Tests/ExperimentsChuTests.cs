@@ -5,6 +5,31 @@ using Xunit;
 public class ExperimentsChuTests
 {
     [Fact]
+    public void Scene087BurnerEffectPlaysWhileItsSourceStaysAndStaysOffOnceTheSourceLeftDuringAPlay()
+    {
+        using (var host = new TestHost())
+        {
+            var go = new GameObject("rs", typeof(ParticleSystem), typeof(CapsuleCollider), typeof(chm_chu_087_RsPs));
+            ParticleSystem ps = go.GetComponent<ParticleSystem>();
+            var source = new GameObject("SelfXieLv", typeof(BoxCollider)).GetComponent<BoxCollider>();
+            host.Frames(1);
+
+            // The source inside the trigger starts the effect after 0.3 s; playing, the capsule is solid.
+            go.SendMessage("OnTriggerStay", source);
+            host.Frames(30);
+            Assert.True(ps.isPlaying);
+            Assert.False(go.GetComponent<CapsuleCollider>().isTrigger);
+
+            // The source is taken away while the capsule is solid, so no exit message comes. Once
+            // the effect ends it stays off.
+            ps.Stop();
+            host.Frames(60);
+            Assert.False(ps.isPlaying);
+            Assert.True(go.GetComponent<CapsuleCollider>().isTrigger);
+        }
+    }
+
+    [Fact]
     public void Scene054DishNamedAsTheSceneNamesItUsesUpItsBaseIntoCopperIons()
     {
         using (var host = new TestHost())
