@@ -5,6 +5,50 @@ using Xunit;
 public class ExperimentsChuTests
 {
     [Fact]
+    public void Scene081PlateShowsTheWhiteSmokeOnlyOnceAmmoniumChlorideForms()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            foreach (string s in new[] { "NH4HCO3", "NH4Cl", "(NH4)2SO4", "KCl", "K2SO4", "Ca[PO4] F", "Ca(H2PO4)2", "Ca(OH)2", "水", "NH3", "NH4OH" })
+                ChemCommon.all_yp.Add(new ChemYP { symbol = s, wutai = "s", fenziliang = 100f, midu = 1f });
+            new GameObject("Main Camera", typeof(Camera));
+            var sceneGo = new GameObject("chm_chu_081");
+            sceneGo.SetActive(false);
+            var scene = sceneGo.AddComponent<chm_chu_081_S>();
+            Vessel("NH4HCO3", out scene.gmeGuangKouPingNH4HCO3);
+            Vessel("NH4CL", out scene.gmeGuangKouPingNH4CL);
+            Vessel("NH42SO4", out scene.gmeGuangKouPingNH42SO4);
+            Vessel("KCl", out scene.gmeGuangKouPingKCl);
+            Vessel("K2SO4", out scene.gmeGuangKouPingK2SO4);
+            Vessel("Ca10PO46F2", out scene.gmeGuangKouPingCa10PO46F2);
+            Vessel("CaH2PO42", out scene.gmeGuangKouPingCaH2PO42);
+            Vessel("CaOH2", out scene.gmeGuangKouPing60mlCaOH2);
+            Vessel("ShaoBei", out scene.gmeShaoBei);
+            Vessel("YanBo", out scene.gmeYanBo);
+            LabObjectChem plate = Vessel("TiePian", out scene.gmeTiePian);
+            var smoke = new GameObject("氯化铵", typeof(ParticleSystem));
+            smoke.transform.SetParent(scene.gmeTiePian.transform);
+            new GameObject("氨", typeof(ParticleSystem)).transform.SetParent(scene.gmeTiePian.transform);
+            scene.gmeMessage = new GameObject("Message");
+            new GameObject("txtMessage", typeof(Text)).transform.SetParent(scene.gmeMessage.transform);
+            sceneGo.SetActive(true);
+            host.Frames(1);
+
+            // Ammonia and ammonia water on the plate, no ammonium chloride yet: no smoke.
+            plate.chemContainer.AddYP("NH3", 0.002f);
+            plate.chemContainer.AddYP("NH4OH", 0.002f);
+            host.Frames(3);
+            Assert.False(smoke.activeSelf);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("chm_chu_081_S."));
+
+            plate.chemContainer.AddYP("NH4Cl", 0.001f);
+            host.Frames(1);
+            Assert.True(smoke.activeSelf && smoke.GetComponent<ParticleSystem>().isPlaying);
+        }
+    }
+
+    [Fact]
     public void Scene087BurnerEffectPlaysWhileItsSourceStaysAndStaysOffOnceTheSourceLeftDuringAPlay()
     {
         using (var host = new TestHost())
