@@ -5,6 +5,39 @@ using Xunit;
 public class ExperimentsChuTests
 {
     [Fact]
+    public void Scene083TubeBubblesWhileItsSolidMeltsAboveTheThresholdAndStopsOnceItCools()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            foreach (string s in new[] { "GuiLiZAHISO", "K_NaISO" })
+                ChemCommon.all_yp.Add(new ChemYP { symbol = s, wutai = "s", fenziliang = 100f, midu = 1f });
+            new GameObject("CameraChem", typeof(Camera));
+            var sceneGo = new GameObject("chm_chu_083");
+            sceneGo.SetActive(false);
+            var scene = sceneGo.AddComponent<chm_chu_083_S>();
+            LabObjectChem tube = Vessel("ShiGuan", out scene.gmeShiGuan);
+            tube.intDates.Add(0);
+            Vessel("TieJiaTai", out scene.gmeTieJiaTaiV).intDates.AddRange(new[] { 0, 0, 0 });
+            var bubbles = new GameObject("gmeQiPaoBuLiao", typeof(ParticleSystem));
+            bubbles.transform.SetParent(scene.gmeShiGuan.transform);
+            new GameObject("gmeChemGui1").transform.SetParent(scene.gmeShiGuan.transform);
+            sceneGo.SetActive(true);
+            host.Frames(1);
+
+            tube.chemContainer.all_yeti_tiji = 1f;
+            tube.chemContainer.wendu = 165f;
+            host.Frames(2);
+            Assert.True(bubbles.GetComponent<ParticleSystem>().isPlaying);
+
+            // Cooled below the threshold with the solid still there: the bubbling ends.
+            tube.chemContainer.wendu = 100f;
+            host.Frames(2);
+            Assert.False(bubbles.GetComponent<ParticleSystem>().isPlaying);
+        }
+    }
+
+    [Fact]
     public void Scene081PlateShowsTheWhiteSmokeOnlyOnceAmmoniumChlorideForms()
     {
         using (var host = new TestHost())
