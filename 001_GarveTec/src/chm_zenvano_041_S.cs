@@ -73,7 +73,7 @@ public class chm_zenvano_041_S : MonoBehaviour {
 			index = labShiGuan.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(122506));
 			return;
 		}
-		if (timer < 10f) {
+		if (timer < 10f || labShiGuan.chemContainer.yp_mol[index] > maxAlCl3) {
 			// While product is still forming, each frame adds 3000 degrees per mole gained since
 			// the last recorded peak, so 0.001 mol more raises the temperature by 3. This must run
 			// before maxAlCl3 is updated below, or the difference is always zero.
