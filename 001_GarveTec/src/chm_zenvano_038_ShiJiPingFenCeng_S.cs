@@ -353,7 +353,7 @@ public class chm_zenvano_038_ShiJiPingFenCeng_S : MonoBehaviour {
         labObj.labRongQi.psLiquidQiPaoPosition = new Vector3(0, 0.005f, 0);
         labObj.labRongQi.psFennerelDianTypeAPosition = new Vector3(0, 0.05f, 0);
 
-        // The three particle systems are cached and stopped before the first Update. Update draws
+        // The four particle systems are cached and stopped before the first Update. Update draws
         // them every frame afterwards.
         labObj.labRongQi.psSolidQiPao = gmePSQiPaoTypeA.GetComponent<ParticleSystem>();
         labObj.labRongQi.emSolidQiPao = labObj.labRongQi.psSolidQiPao.emission;
@@ -369,6 +369,11 @@ public class chm_zenvano_038_ShiJiPingFenCeng_S : MonoBehaviour {
         labObj.labRongQi.emFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.emission;
         labObj.labRongQi.shapeFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.shape;
         labObj.labRongQi.psFennerelDianTypeA.Stop();
+
+        labObj.labRongQi.psFennerelDianTypeB = gmePSFennerelDianTypeB.GetComponent<ParticleSystem>();
+        labObj.labRongQi.emFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.emission;
+        labObj.labRongQi.shapeFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.shape;
+        labObj.labRongQi.psFennerelDianTypeB.Stop();
 
         // The transform is reset to the values captured in Awake. Rotation is rebuilt from
         // identity plus the stored Euler angles.
@@ -450,9 +455,7 @@ public class chm_zenvano_038_ShiJiPingFenCeng_S : MonoBehaviour {
 
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        // FennerelDian TypeA is passed as both sediment targets. TypeB is found in Awake but never
-        // drawn here.
-        labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeA);
+        labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeB);
 
         labObj.labRongQi.DealQingDao(labObj, 0);
         labObj.labRongQi.DealYiChu(labObj);
