@@ -412,7 +412,7 @@ public class chm_zenvano_044_LvTiao : MonoBehaviour
 				else
 				{
 					local = new Vector3(x, labObjectChem.labRongQi.HRStep[0, 0] + margin, z);
-					particles[i].position = labObjectChem.gmeObj.transform.TransformPoint(local);
+					particles[i].position = ps.transform.InverseTransformPoint(labObjectChem.gmeObj.transform.TransformPoint(local));
 				}
 				Vector3 velocity = particles[i].velocity;
 				particles[i].velocity = new Vector3(velocity.x, 0f, velocity.z);
