@@ -416,7 +416,7 @@ public class chm_zenvano_044_MgTiao : MonoBehaviour
                     else
                     {
                         Vector3 ph = new Vector3(x, parentLabObj.labRongQi.HRStep[0, 0] + pszy, z);
-                        psParticles[i].position = parentLabObj.gmeObj.transform.TransformPoint(ph);
+                        psParticles[i].position = ps.transform.InverseTransformPoint(parentLabObj.gmeObj.transform.TransformPoint(ph));
                     }
                     psParticles[i].velocity = new Vector3(psParticles[i].velocity.x, 0, psParticles[i].velocity.z);
                 }
