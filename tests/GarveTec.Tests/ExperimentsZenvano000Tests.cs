@@ -7,6 +7,83 @@ using static TestHost;
 /// <summary>The ready-made experiment scenes chm_zenvano_000 to chm_zenvano_049.</summary>
 public class ExperimentsZenvano000Tests
 {
+    [Fact]
+    public void Scene041HeatsTheTubeAgainWhenAlCl3FormsAfterTheTenSecondWindow()
+    {
+        using (TestHost host = new TestHost())
+        {
+            float frame = Time.unscaledDeltaTime;
+            Time.unscaledDeltaTime = 1f;
+            try
+            {
+                var (scene, tube, thermometer, camera) = Scene041();
+                tube.chemContainer.wendu = 20f;
+                FormAlCl3(tube, 0.002f);
+                host.Frames(2);
+                // Ten quiet seconds, then one second of cooling.
+                host.Frames(11);
+                Assert.Equal(25.7f, tube.chemContainer.wendu, 3);
+
+                // 0.001 mol more forms late: its 3 degrees are added on the next frame.
+                FormAlCl3(tube, 0.001f);
+                host.Frames(1);
+                Assert.Equal(28.7f, tube.chemContainer.wendu, 3);
+            }
+            finally
+            {
+                Time.unscaledDeltaTime = frame;
+            }
+        }
+    }
+
+    [Fact]
+    public void Scene042RodGoesIntoTheBeakerAndSpeedsTheReactionOnTheFirstSolid()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init1();
+            LabObjectChem beaker = Container("YanBo");
+            GameObject rodInBeaker = Child(beaker.gmeObj, "yanMoBangInYanBo");
+            rodInBeaker.SetActive(false);
+            GameObject rod = new GameObject("YanBoBang");
+            rod.SetActive(false);
+            rod.AddComponent<chm_zenvano_042_YanBoBang>().gmeYanBo = beaker.gmeObj;
+            Child(rod, "gmeBody");
+            rod.SetActive(true);
+            host.Frames(1);
+            Assert.False(rodInBeaker.activeSelf);
+
+            // The first solid, 5 in volume, while the stored volume is still zero.
+            beaker.labRongQi.solidV = 5f;
+            host.Frames(1);
+            Assert.True(rodInBeaker.activeSelf);
+            Assert.Equal(10f, beaker.chemContainer.fanYingSpeed);
+        }
+    }
+
+    [Fact]
+    public void Scene047SlowsATubeWhoseOnlyReactionIsRunning()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init1();
+            new GameObject("Camera", typeof(Camera));
+            chm_zenvano_047_S scene = TestHost.Spawn<chm_zenvano_047_S>();
+            scene.buttonCXSY = new GameObject("buttonCXSY", typeof(RectTransform));
+            LabObjectChem[] tubes = { Container("ShiGuan1"), Container("ShiGuan2"), Container("ShiGuan3") };
+            scene.gmeShiGuan_1 = tubes[0].gmeObj;
+            scene.gmeShiGuan_2 = tubes[1].gmeObj;
+            scene.gmeShiGuan_3 = tubes[2].gmeObj;
+            // The first tube holds liquid and a single reaction, still running.
+            tubes[0].labRongQi.liquidV = 1f;
+            tubes[0].chemContainer.fcs.Add(new ChemFCS { fLastMol = 0.01f });
+            host.Frames(1);
+
+            Assert.Equal(0.03f, tubes[0].chemContainer.fanYingSpeed);
+            Assert.Empty(host.Log);
+        }
+    }
+
     static T Register<T>(T labObj, string name) where T : LabObject
     {
         labObj.gmeObj = new GameObject(name);
