@@ -8,6 +8,56 @@ using static TestHost;
 public class ExperimentsZenvano000Tests
 {
     [Fact]
+    public void Scene032RefusesWaterToATubeInvertedInTheBeakerBeforeItHoldsSO2()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init1();
+            string environment = Lab3D.environmentQiTi;
+            // The beaker's solution, named as the scene names it.
+            ChemYP solution = new ChemYP { symbol = "硫酸亚铁", fenziliang = 152f, midu = 1f, wutai = "l" };
+            ChemCommon.all_yp.Add(solution);
+            try
+            {
+                new GameObject("Camera", typeof(Camera));
+                _MessageTiShi_S tip = new GameObject("MessageTiShi", typeof(_MessageTiShi_S)).GetComponent<_MessageTiShi_S>();
+                tip.buZhou = new GameObject("buZhou", typeof(Text)).GetComponent<Text>();
+                // A beaker at the origin, water up to 0.05 in a 0.05-wide column.
+                LabObjectChem beaker = Container("ShaoBei");
+                beaker.labRongQi.daoGuanAxisMax = new Vector3(0f, 0.1f, 0f);
+                beaker.labRongQi.HRCount = 2;
+                beaker.labRongQi.HRStep = new float[,] { { 0f, 0.05f }, { 0.1f, 0.05f } };
+                beaker.labRongQi.cutPlanePosition = new Vector3(0f, 0.05f, 0f);
+                // The empty tube upside down, its mouth at 0.02, under the water.
+                LabObjectChem tube = Container("ShiGuan");
+                tube.gmeObj.transform.position = new Vector3(0f, 0.15f, 0f);
+                Child(tube.gmeObj, "koubu", new Vector3(0f, -0.13f, 0f));
+                tube.labRongQi.isDaoZhi = true;
+                LabObjectChem paper = Container("PHShiZhi");
+                GameObject go = new GameObject("chm_zenvano_032_S");
+                go.SetActive(false);
+                chm_zenvano_032_S scene = go.AddComponent<chm_zenvano_032_S>();
+                scene.gmeShiGuan = tube.gmeObj;
+                scene.gmeShaoBei = beaker.gmeObj;
+                scene.gmePHShiZhi = paper.gmeObj;
+                scene.buttonCXSY = new GameObject("buttonCXSY", typeof(RectTransform));
+                go.SetActive(true);
+                host.Frames(2);
+
+                Assert.True(tube.labRongQi.isDaoZhiAndInWater);
+                Assert.False(tube.isMenuEnable);
+                Assert.Equal("操作失败", tip.buZhou.text);
+                Assert.Empty(host.Log);
+            }
+            finally
+            {
+                ChemCommon.all_yp.Remove(solution);
+                Lab3D.environmentQiTi = environment;
+            }
+        }
+    }
+
+    [Fact]
     public void Scene041HeatsTheTubeAgainWhenAlCl3FormsAfterTheTenSecondWindow()
     {
         using (TestHost host = new TestHost())
