@@ -480,14 +480,15 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
             && this.vFenCeng != this.labObj.chemContainer.yp_tiji[this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556))])
         {
             this.labFenCengShape.chemContainer.AddYP_By_ml(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), this.labObj.chemContainer.yp_tiji[this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556))] - this.vFenCeng);
-            // The two dissolved substances are forwarded as their full mole amounts.
+            // The two dissolved substances are brought up to this tube's mole amounts, so only the
+            // change since the last sync is added.
             if (this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(120786)) != -1)
             {
-                this.labFenCengShape.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(120786), this.labObj.chemContainer.yp_mol[this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(120786))]);
+                this.labFenCengShape.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(120786), this.labObj.chemContainer.yp_mol[this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(120786))] - (this.labFenCengShape.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(120786)) != -1 ? this.labFenCengShape.chemContainer.yp_mol[this.labFenCengShape.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(120786))] : 0f));
             }
             if (this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(108814)) != -1)
             {
-                this.labFenCengShape.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(108814), this.labObj.chemContainer.yp_mol[this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(108814))]);
+                this.labFenCengShape.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(108814), this.labObj.chemContainer.yp_mol[this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(108814))] - (this.labFenCengShape.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(108814)) != -1 ? this.labFenCengShape.chemContainer.yp_mol[this.labFenCengShape.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(108814))] : 0f));
             }
             this.vFenCeng = this.labObj.chemContainer.yp_tiji[this.labObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556))];
         }
@@ -763,7 +764,8 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
             }
         }
         // While pouring, shaking or at -45, every link slot except the excepted type is disabled.
-        // In all other states every slot is enabled again.
+        // In all other states every slot is enabled again, but for the first holder slot while
+        // tilted.
         if (this.labObj.labRongQi.isQingDao || this.labObj.labRongQi.isZhenDang || this.labObj.intDates[0] == -45)
         {
             foreach (Lab3D.LinkByProperty linkByProperty in this.labObj.linkByPropertys)
@@ -787,6 +789,10 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
             foreach (Lab3D.LinkToProperty linkToProperty in this.labObj.linkToPropertys)
             {
                 linkToProperty.isEnable = true;
+            }
+            if (this.labObj.intDates[0] != 0 && this.labObj.intDates[0] != 180)
+            {
+                this.labObj.linkToPropertys[0].isEnable = false;
             }
         }
         // The link points are refreshed before linking and again after the position fixes, so
