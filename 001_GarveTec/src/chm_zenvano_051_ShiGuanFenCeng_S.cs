@@ -487,8 +487,8 @@ public partial class chm_zenvano_051_ShiGuanFenCeng_S : MonoBehaviour
             }
         }
 
-        // Any tilt other than 0 or 180 turns off the first link-to property every frame. It comes
-        // back on only through the enable loop further down.
+        // Any tilt other than 0 or 180 turns off the first link-to property every frame, here and
+        // again after the enable loop further down.
         if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
         {
             labObj.linkToPropertys[0].isEnable = false;
@@ -772,7 +772,8 @@ public partial class chm_zenvano_051_ShiGuanFenCeng_S : MonoBehaviour
         }
 
         // While pouring, shaking or at -45, every link-by property is turned off, and so is every
-        // link-to property that is not a plain "link". Otherwise all are turned back on.
+        // link-to property that is not a plain "link". Otherwise all are turned back on, but for the
+        // first link-to property at a tilt other than 0 or 180.
         if (labObj.labRongQi.isQingDao || labObj.labRongQi.isZhenDang || labObj.intDates[0] == -45)
         {
             foreach (var linkByProperty in labObj.linkByPropertys)
@@ -796,6 +797,10 @@ public partial class chm_zenvano_051_ShiGuanFenCeng_S : MonoBehaviour
             foreach (var linkToProperty in labObj.linkToPropertys)
             {
                 linkToProperty.isEnable = true;
+            }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+            {
+                labObj.linkToPropertys[0].isEnable = false;
             }
         }
 
