@@ -850,6 +850,8 @@ public partial class chm_zenvano_052_ShiGuan_S : MonoBehaviour
 			{
 				foreach(Lab3D.LinkToProperty lp in labObj.linkToPropertys)
 					lp.isEnable = true;
+				if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+					labObj.linkToPropertys[0].isEnable = false;
 			}
 		}
 
