@@ -974,6 +974,10 @@ public partial class chm_zenvano_057_ShiGuan_S : MonoBehaviour
             {
                 linkTo.isEnable = true;
             }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+            {
+                labObj.linkToPropertys[0].isEnable = false;
+            }
         }
 
         // Link positions are refreshed before and after the link solve and position fix, because
