@@ -594,8 +594,8 @@ public partial class chm_zenvano_093_ShiGuan_S : MonoBehaviour
 			}
 		}
 
-		// Outside the 0 and 180 tilts, the first link-to entry is disabled here. The block below
-		// may enable it again.
+		// Outside the 0 and 180 tilts, the first link-to entry is disabled here, and again after
+		// the block below enables the rest.
 		if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
 		{
 			labObj.linkToPropertys[0].isEnable = false;
@@ -933,6 +933,11 @@ public partial class chm_zenvano_093_ShiGuan_S : MonoBehaviour
 			foreach (Lab3D.LinkToProperty lp in labObj.linkToPropertys)
 			{
 				lp.isEnable = true;
+			}
+
+			if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+			{
+				labObj.linkToPropertys[0].isEnable = false;
 			}
 		}
 
