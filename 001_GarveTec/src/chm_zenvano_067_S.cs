@@ -22,8 +22,8 @@ public class chm_zenvano_067_S : MonoBehaviour
     int state;
     float time_ZhenDang = 0, preTime_ZhenDang = 0;
 
-    int[] isZhenDang;
-    float[] timers;
+    int[] isZhenDang = new int[3];
+    float[] timers = new float[3];
     #region 场景基础脚本
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Awake()
