@@ -129,4 +129,62 @@ public class ExperimentsZenvano050Tests
             finally { lab.Dispose(); }
         }
     }
+
+    // Scene 066 as its scene holds it: two beakers, two gas cylinders, the peroxide bottle, the
+    // funnel, the filter paper, the dish and the camera, with the scene's chemicals and reactions
+    // in the tables.
+    [Fact]
+    public void Scene066FillsItsCylindersInsteadOfReloadingAndWarnsOfNoShortageWithEnoughPermanganate()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            var yps = new System.Collections.Generic.List<ChemYP>();
+            foreach (string symbol in new[] { "H2O2", "Fe2O3", "CO", "NaOH", "KMnO4", "O2" })
+                yps.Add(new ChemYP { symbol = symbol, fenziliang = 100f, midu = 1f, wutai = "s" });
+            var fcs = new System.Collections.Generic.List<ChemFCS>();
+            foreach (string name in new[] { "KMnO4", "MnO2", "H2O2" }) fcs.Add(new ChemFCS { name = name });
+            ChemCommon.all_yp.AddRange(yps);
+            ChemCommon.all_fcs.AddRange(fcs);
+            try
+            {
+                new GameObject("CameraMouseDragTest", typeof(Camera));
+                Text message = Tip();
+                var scene = Spawn<chm_zenvano_066_S>();
+                LabObjectChem beaker = Register(new LabObjectChem(), "ShaoBei1");
+                LabObjectChem cylinder1 = Register(new LabObjectChem(), "YaSuoQiPing1");
+                LabObjectChem cylinder2 = Register(new LabObjectChem(), "YaSuoQiPing2");
+                cylinder1.floatDates.Add(0f);
+                cylinder2.floatDates.Add(0f);
+                scene.gmeShaoBei1 = beaker.gmeObj;
+                scene.gmeShaoBei2 = Register(new LabObjectChem(), "ShaoBei2").gmeObj;
+                scene.gmeYaSuoQiPing1 = cylinder1.gmeObj;
+                scene.gmeYaSuoQiPing2 = cylinder2.gmeObj;
+                scene.gmeShiJiPing = Register(new LabObjectChem(), "ShiJiPing").gmeObj;
+                scene.gmeLouDou = Register(new LabObjectChem(), "LouDou").gmeObj;
+                scene.gmeLvZhi = Register(new LabObjectChem(), "LvZhi").gmeObj;
+                scene.gmeZhengFaMin = Register(new LabObjectChem(), "ZhengFaMin").gmeObj;
+                // 0.3 mol is more than the 0.21765915 mol the shortage warning asks for.
+                beaker.chemContainer.AddYP("KMnO4", 0.3f);
+
+                // A second after the start the cylinders are filled and the scene is not reloaded.
+                host.Frames(70);
+                Assert.Equal("Test", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+                Assert.Equal(1f, cylinder1.chemContainer.yp_mol[cylinder1.chemContainer.GetYPIndex("CO")]);
+                Assert.Equal(1f, cylinder2.chemContainer.yp_mol[cylinder2.chemContainer.GetYPIndex("NaOH")]);
+                Assert.Equal("", message.text);
+
+                // Oxygen given off once the iron oxide is used up ends the experiment.
+                beaker.chemContainer.yp_mol[beaker.chemContainer.GetYPIndex("Fe2O3")] = 0f;
+                beaker.chemContainer.AddYP("O2", 0.01f);
+                host.Frames(1);
+                Assert.Equal("Experiment over, oxygen gas at right beaker.", message.text);
+            }
+            finally
+            {
+                ChemCommon.all_yp.RemoveAll(yp => yps.Contains(yp));
+                ChemCommon.all_fcs.RemoveAll(f => fcs.Contains(f));
+            }
+        }
+    }
 }
