@@ -187,4 +187,49 @@ public class ExperimentsZenvano050Tests
             }
         }
     }
+
+    // Scene 073 as its scene holds it: six tubes, each with its dropper, glass and bubbles, the six
+    // pH tests and the camera; the reagent bottles are left out.
+    [Fact]
+    public void Scene073SetsUpAndTurnsAShakenTubeOfSulphuricAndNitricAcidWhite()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            var yps = new System.Collections.Generic.List<ChemYP>();
+            foreach (string symbol in new[] { "硫酸", "硝酸" })
+                yps.Add(new ChemYP { symbol = symbol, fenziliang = 100f, midu = 1f, wutai = "l" });
+            ChemCommon.all_yp.AddRange(yps);
+            try
+            {
+                new GameObject("Main Camera", typeof(Camera));
+                Tip();
+                var scene = Spawn<chm_zenvano_073_S>();
+                LabObjectChem[] tubes = new LabObjectChem[6];
+                for (int i = 0; i < 6; i++)
+                {
+                    tubes[i] = Register(new LabObjectChem(), "ShiGuan" + (i + 1));
+                    GameObject dropper = Child(tubes[i].gmeObj, "滴管");
+                    dropper.AddComponent<MeshRenderer>();
+                    dropper.SetActive(false);
+                    Child(tubes[i].gmeObj, "材质1").AddComponent<MeshRenderer>();
+                    Child(tubes[i].gmeObj, "有色气泡").AddComponent<ParticleSystem>();
+                    typeof(chm_zenvano_073_S).GetField("gmeShiGuan" + (i + 1)).SetValue(scene, tubes[i].gmeObj);
+                    typeof(chm_zenvano_073_S).GetField("gmePHTest" + (i + 1)).SetValue(scene, Register(new LabObjectChem(), "PHTest" + (i + 1)).gmeObj);
+                }
+                tubes[0].chemContainer.AddYP("硫酸", 0.001f);
+                tubes[0].chemContainer.AddYP("硝酸", 0.001f);
+                tubes[0].labRongQi.isZhenDang = true;
+
+                // Shaken for over two seconds, the tube reacts and its glass fades to white.
+                host.Frames(130);
+                Assert.Equal(1f, tubes[0].chemContainer.fanYingSpeed);
+                Color glass = tubes[0].gmeObj.transform.Find("材质1").GetComponent<MeshRenderer>().material.color;
+                Assert.Equal(1f, glass.r, 3);
+                Assert.Equal(0.5882353f, glass.a, 3);
+                Assert.Equal(0f, tubes[1].chemContainer.fanYingSpeed);
+            }
+            finally { ChemCommon.all_yp.RemoveAll(yp => yps.Contains(yp)); }
+        }
+    }
 }
