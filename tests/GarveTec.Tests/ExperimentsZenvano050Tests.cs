@@ -232,4 +232,41 @@ public class ExperimentsZenvano050Tests
             finally { ChemCommon.all_yp.RemoveAll(yp => yps.Contains(yp)); }
         }
     }
+
+    // Scene 061 as its scene holds it: the two tubes with their precipitate effects, the restart
+    // button and the camera; the acid bottle and its dropper are left out.
+    [Fact]
+    public void Scene061KeepsTheAcidOfTheSecondTubeWhenItIsShakenWithoutPrecipitate()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            var yps = new System.Collections.Generic.List<ChemYP>();
+            foreach (string symbol in new[] { "HCl", "Na2SO4", "CaCO3" })
+                yps.Add(new ChemYP { symbol = symbol, fenziliang = 100f, midu = 1f, wutai = "l" });
+            ChemCommon.all_yp.AddRange(yps);
+            try
+            {
+                new GameObject("Main Camera", typeof(Camera));
+                Tip();
+                var scene = Spawn<chm_zenvano_061_S>();
+                scene.buttonCXSY = new GameObject("buttonCXSY", typeof(RectTransform));
+                LabObjectChem tube1 = Register(new LabObjectChem(), "ShiGuan");
+                LabObjectChem tube2 = Register(new LabObjectChem(), "ShiGuan2");
+                Child(tube1.gmeObj, "psSGChendian").AddComponent<ParticleSystem>();
+                Child(tube2.gmeObj, "psSGChendian").AddComponent<ParticleSystem>();
+                scene.gmeShiGuan = tube1.gmeObj;
+                scene.gmeShiGuan2 = tube2.gmeObj;
+                host.Frames(1);
+
+                // The second tube holds only the 5 ml of acid the scene put in: shaking it leaves
+                // the acid as it was and shows no precipitate.
+                tube2.labRongQi.isZhenDang = true;
+                host.Frames(2);
+                Assert.Equal(0.05f, tube2.chemContainer.yp_mol[tube2.chemContainer.GetYPIndex("HCl")], 5);
+                Assert.False(tube2.gmeObj.transform.Find("psSGChendian").GetComponent<ParticleSystem>().isPlaying);
+            }
+            finally { ChemCommon.all_yp.RemoveAll(yp => yps.Contains(yp)); }
+        }
+    }
 }
