@@ -150,4 +150,58 @@ public class ExperimentsZenvano100Tests
             Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
         }
     }
+
+    static Text TipMessage()
+    {
+        GameObject tip = new GameObject("MessageTiShi", typeof(_MessageTiShi_S));
+        Text message = new GameObject("message", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+        tip.GetComponent<_MessageTiShi_S>().message = message;
+        return message;
+    }
+
+    static LabObjectChem Register(string name)
+    {
+        LabObjectChem labObj = new LabObjectChem { gmeObj = new GameObject(name), name = name };
+        labObj.labMenu = new LabMenu { iCount = 4, iMenuState = new int[4] };
+        Lab3D.labObjs.Add(labObj);
+        return labObj;
+    }
+
+    [Fact]
+    public void Scene105ReportsTheLiquidOnceTheCopperIsUsedUpInATubeWithoutOxygen()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            ChemYP copper = new ChemYP { symbol = "铜", fenziliang = 64f, midu = 8.9f, wutai = "s" };
+            ChemYP nitrate = new ChemYP { symbol = "NO3-", fenziliang = 62f, midu = 1f, wutai = "l" };
+            ChemCommon.all_yp.Add(copper);
+            ChemCommon.all_yp.Add(nitrate);
+            try
+            {
+                new GameObject("CameraLook", typeof(Camera));
+                Text message = TipMessage();
+                LabObjectChem tube = Register("ShiGuan");
+                TestHost.Child(tube.gmeObj, "2_re_EditAndYeMian").AddComponent<MeshRenderer>();
+                chm_zenvano_105_S scene = TestHost.Spawn<chm_zenvano_105_S>();
+                scene.gmeShiGuan = tube.gmeObj;
+                scene.buttonCXSY = new GameObject("CXSY", typeof(RectTransform));
+                host.Frames(1);
+
+                // The copper is used up; the tube never held O2, which counts as used up too.
+                tube.chemContainer.yp_mol[tube.chemContainer.GetYPIndex("铜")] = 0f;
+                host.Frames(1);
+                Assert.Equal("氮气正在产生...", message.text);
+                tube.chemContainer.AddYP("NO3-", 0.01f);
+                host.Frames(1);
+                Assert.Equal("有液体生成", message.text);
+                Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+            }
+            finally
+            {
+                ChemCommon.all_yp.Remove(copper);
+                ChemCommon.all_yp.Remove(nitrate);
+            }
+        }
+    }
 }
