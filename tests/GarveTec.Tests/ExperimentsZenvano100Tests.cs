@@ -255,4 +255,61 @@ public class ExperimentsZenvano100Tests
             Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
         }
     }
+
+    [Fact]
+    public void Scene110NeutralisesAHotBasicTubeWithNaOHBesideTubesWithoutTheSaltOrTheBase()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            // The scene's own symbols, and the H+ and OH- entries and liquid state as the
+            // chemistry tables key them.
+            ChemYP[] table =
+            {
+                new ChemYP { symbol = "HâO", fenziliang = 18f, midu = 1f, wutai = "23882" },
+                new ChemYP { symbol = "HCl", fenziliang = 36.5f, midu = 1f, wutai = "23882" },
+                new ChemYP { symbol = "NaOH", fenziliang = 40f, midu = 1f, wutai = "23882" },
+                new ChemYP { symbol = "Na+", fenziliang = 23f, midu = 1f, wutai = "23882" },
+                new ChemYP { symbol = "Clâ»", fenziliang = 35.5f, midu = 1f, wutai = "23882" },
+            };
+            ChemCommon.all_yp.AddRange(table);
+            try
+            {
+                new GameObject("MainCamera", typeof(Camera));
+                TipMessage();
+                LabObjectChem acid = Register("ShiGuan1"), bare = Register("ShiGuan2"), basic = Register("ShiGuan3");
+                LabObjectChem bath = Register("ShaoBei");
+                chm_zenvano_110_S scene = TestHost.Spawn<chm_zenvano_110_S>();
+                scene.gmeShiGuan1 = acid.gmeObj;
+                scene.gmeShiGuan2 = bare.gmeObj;
+                scene.gmeShiGuan3 = basic.gmeObj;
+                scene.gmeShaoBei = bath.gmeObj;
+                host.Frames(1);
+
+                // Three hot tubes of acid in water: the first is acidic and holds no NaCl, the
+                // second is basic and holds no NaOH, the third is basic and holds NaOH.
+                foreach (LabObjectChem tube in new[] { acid, bare, basic })
+                {
+                    tube.chemContainer.AddYP("HCl", 0.01f);
+                    tube.chemContainer.AddYP("HâO", 0.5f);
+                    tube.chemContainer.all_yeti_tiji = 10f;
+                    tube.chemContainer.wendu = 80f;
+                }
+                acid.chemContainer.AddYP(new ChemYP { symbol = "62040", wutai = "23882" }, 0.001f);
+                bare.chemContainer.AddYP(new ChemYP { symbol = "62056", wutai = "23882" }, 0.001f);
+                basic.chemContainer.AddYP(new ChemYP { symbol = "62056", wutai = "23882" }, 0.001f);
+                basic.chemContainer.AddYP("NaOH", 0.01f);
+                host.Frames(1);
+                Assert.Equal(0.01f, acid.chemContainer.yp_mol[acid.chemContainer.GetYPIndex("HCl")]);
+                Assert.Equal(0.01f, bare.chemContainer.yp_mol[bare.chemContainer.GetYPIndex("HCl")]);
+                Assert.True(basic.chemContainer.yp_mol[basic.chemContainer.GetYPIndex("HCl")] < 0.01f);
+                Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+            }
+            finally
+            {
+                foreach (ChemYP yp in table)
+                    ChemCommon.all_yp.Remove(yp);
+            }
+        }
+    }
 }
