@@ -173,6 +173,7 @@ public class ExperimentsZenvano100Tests
         using (var host = new TestHost())
         {
             Lab3D.Init1();
+            string environment = Lab3D.environmentQiTi;   // the scene sets its surrounding gas
             ChemYP copper = new ChemYP { symbol = "铜", fenziliang = 64f, midu = 8.9f, wutai = "s" };
             ChemYP nitrate = new ChemYP { symbol = "NO3-", fenziliang = 62f, midu = 1f, wutai = "l" };
             ChemCommon.all_yp.Add(copper);
@@ -201,6 +202,7 @@ public class ExperimentsZenvano100Tests
             {
                 ChemCommon.all_yp.Remove(copper);
                 ChemCommon.all_yp.Remove(nitrate);
+                Lab3D.environmentQiTi = environment;
             }
         }
     }
@@ -211,48 +213,53 @@ public class ExperimentsZenvano100Tests
         using (var host = new TestHost())
         {
             Lab3D.Init1();
-            new GameObject("Lab-Scene", typeof(Camera));
-            TipMessage();
-            GameObject panel = new GameObject("WaringPanel");
-            GameObject warning = new GameObject("WaringMessage");
-            warning.SetActive(false);
-            WaringMessage warn = warning.AddComponent<WaringMessage>();
-            warn.waringPanel = panel;
-            warn.waringText = new GameObject("text", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
-            warn.TiShi = new GameObject("TiShi", typeof(RectTransform));
-            warn.JinZenvano = new GameObject("JinZenvano", typeof(RectTransform));
-            warning.SetActive(true);
+            string environment = Lab3D.environmentQiTi;   // the scene sets its surrounding gas
+            try
+            {
+                new GameObject("Lab-Scene", typeof(Camera));
+                TipMessage();
+                GameObject panel = new GameObject("WaringPanel");
+                GameObject warning = new GameObject("WaringMessage");
+                warning.SetActive(false);
+                WaringMessage warn = warning.AddComponent<WaringMessage>();
+                warn.waringPanel = panel;
+                warn.waringText = new GameObject("text", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+                warn.TiShi = new GameObject("TiShi", typeof(RectTransform));
+                warn.JinZenvano = new GameObject("JinZenvano", typeof(RectTransform));
+                warning.SetActive(true);
 
-            // The strip as its prefab holds it: its glass with the coloured and the water layer,
-            // the layer model with its two bands, the bubble point and its particles.
-            GameObject strip = new GameObject("LvZhiTiao");
-            GameObject glass = TestHost.Child(strip, "玻璃片");
-            TestHost.Child(glass, "RongZhi").AddComponent<MeshRenderer>();
-            TestHost.Child(glass, "ShuiBan");
-            GameObject layers = TestHost.Child(strip, "营养层折射模拟");
-            TestHost.Child(layers, "FeCl3");
-            TestHost.Child(layers, "CuCl2");
-            TestHost.Child(strip, "活塞气泡点1");
-            TestHost.Child(strip, "PS_CuCl2").AddComponent<ParticleSystem>();
-            CengXiZhiTiao holder = strip.AddComponent<CengXiZhiTiao>();
-            LabObjectChem tube = Register("ShiGuan2");
-            chm_zenvano_121_S scene = TestHost.Spawn<chm_zenvano_121_S>();
-            scene.gmeLvZhiTiao = strip;
-            scene.gmeShiGuan2 = tube.gmeObj;
-            scene.gmeMaoXiGuan = new GameObject("MaoXiGuan");
-            host.Frames(1);
+                // The strip as its prefab holds it: its glass with the coloured and the water layer,
+                // the layer model with its two bands, the bubble point and its particles.
+                GameObject strip = new GameObject("LvZhiTiao");
+                GameObject glass = TestHost.Child(strip, "玻璃片");
+                TestHost.Child(glass, "RongZhi").AddComponent<MeshRenderer>();
+                TestHost.Child(glass, "ShuiBan");
+                GameObject layers = TestHost.Child(strip, "营养层折射模拟");
+                TestHost.Child(layers, "FeCl3");
+                TestHost.Child(layers, "CuCl2");
+                TestHost.Child(strip, "活塞气泡点1");
+                TestHost.Child(strip, "PS_CuCl2").AddComponent<ParticleSystem>();
+                CengXiZhiTiao holder = strip.AddComponent<CengXiZhiTiao>();
+                LabObjectChem tube = Register("ShiGuan2");
+                chm_zenvano_121_S scene = TestHost.Spawn<chm_zenvano_121_S>();
+                scene.gmeLvZhiTiao = strip;
+                scene.gmeShiGuan2 = tube.gmeObj;
+                scene.gmeMaoXiGuan = new GameObject("MaoXiGuan");
+                host.Frames(1);
 
-            // Three drops of 0.0347 ml, each running in over 50 steps, with the two reagents at
-            // 0.48 to 1: the summed volume ends a hair short of three whole drops.
-            LabObjectChem labStrip = (LabObjectChem)Lab3D.FindLabObjectByGameObject(strip);
-            labStrip.chemContainer.AddYP(new ChemYP { symbol = "Fe", wutai = "l" }, 0.001f);
-            labStrip.chemContainer.AddYP(new ChemYP { symbol = "C3H8O", wutai = "l" }, 0.00048f);
-            for (int step = 0; step < 150; step++)
-                labStrip.chemContainer.all_yeti_tiji += 0.0347f / 50f;
-            host.Frames(1);
-            Assert.True(holder.canStand);
-            Assert.False(panel.activeSelf);
-            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+                // Three drops of 0.0347 ml, each running in over 50 steps, with the two reagents at
+                // 0.48 to 1: the summed volume ends a hair short of three whole drops.
+                LabObjectChem labStrip = (LabObjectChem)Lab3D.FindLabObjectByGameObject(strip);
+                labStrip.chemContainer.AddYP(new ChemYP { symbol = "Fe", wutai = "l" }, 0.001f);
+                labStrip.chemContainer.AddYP(new ChemYP { symbol = "C3H8O", wutai = "l" }, 0.00048f);
+                for (int step = 0; step < 150; step++)
+                    labStrip.chemContainer.all_yeti_tiji += 0.0347f / 50f;
+                host.Frames(1);
+                Assert.True(holder.canStand);
+                Assert.False(panel.activeSelf);
+                Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+            }
+            finally { Lab3D.environmentQiTi = environment; }
         }
     }
 
@@ -262,6 +269,7 @@ public class ExperimentsZenvano100Tests
         using (var host = new TestHost())
         {
             Lab3D.Init1();
+            string environment = Lab3D.environmentQiTi;   // the scene sets its surrounding gas
             // The scene's own symbols, and the H+ and OH- entries and liquid state as the
             // chemistry tables key them.
             ChemYP[] table =
@@ -309,6 +317,7 @@ public class ExperimentsZenvano100Tests
             {
                 foreach (ChemYP yp in table)
                     ChemCommon.all_yp.Remove(yp);
+                Lab3D.environmentQiTi = environment;
             }
         }
     }
