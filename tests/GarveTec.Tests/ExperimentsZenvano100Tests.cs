@@ -321,4 +321,37 @@ public class ExperimentsZenvano100Tests
             }
         }
     }
+
+    [Fact]
+    public void Scene116ShowsItsFirstHintOnceTheChlorateIsUsedUp()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            string environment = Lab3D.environmentQiTi;   // the scene sets its surrounding gas
+            try
+            {
+                new GameObject("Lab3DMainCamera", typeof(Camera));
+                GameObject tip = new GameObject("MessageTiShi", typeof(_MessageTiShi_S));
+                Text title = new GameObject("title", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+                tip.GetComponent<_MessageTiShi_S>().buZhou = title;
+                LabObjectChem tube1 = Register("ShiGuan1"), tube2 = Register("ShiGuan2"), dropper = Register("JiaoTouDiGuan");
+                foreach (LabObjectChem tube in new[] { tube1, tube2 })
+                    TestHost.Child(tube.gmeObj, "psFennerelDian").AddComponent<ParticleSystem>();
+                chm_zenvano_116_S scene = TestHost.Spawn<chm_zenvano_116_S>();
+                scene.gmeShiGuan1 = tube1.gmeObj;
+                scene.gmeShiGuan2 = tube2.gmeObj;
+                scene.gmeJiaoTouDiGuan = dropper.gmeObj;
+                host.Frames(1);
+
+                // The first tube's chlorate is used up; its catalyst stays.
+                tube1.chemContainer.AddYP(new ChemYP { symbol = "MnO2", wutai = "s" }, 0.002f);
+                tube1.chemContainer.AddYP(new ChemYP { symbol = "KClO3", wutai = "s" }, 0f);
+                host.Frames(1);
+                Assert.Equal("硫需要加热至100-110℃后反应。", title.text);
+                Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+            }
+            finally { Lab3D.environmentQiTi = environment; }
+        }
+    }
 }
