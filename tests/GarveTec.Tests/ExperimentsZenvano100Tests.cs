@@ -354,4 +354,32 @@ public class ExperimentsZenvano100Tests
             finally { Lab3D.environmentQiTi = environment; }
         }
     }
+
+    [Fact]
+    public void TubeOfWaterPopsSoftlyAndShowsTheHandOnTheSecondTrigger()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            LabObjectChem tube = Register("ShiGuan");
+            GameObject hand = TestHost.Child(tube.gmeObj, "10");
+            hand.SetActive(false);
+            GameObject mouth = TestHost.Child(tube.gmeObj, "JCH2");
+            mouth.AddComponent<AudioSource>();
+            mouth.AddComponent<BoxCollider>();
+            chm_zenvano_JCH2 pop = mouth.AddComponent<chm_zenvano_JCH2>();
+            pop.clip_Pu = new AudioClip();
+            pop.clip_JianRui = new AudioClip();
+            host.Frames(1);
+
+            // The tube holds only its water, whose volume is all the gas volume it has.
+            tube.chemContainer.AddYP(new ChemYP { symbol = "水", wutai = "l" }, 0.01f);
+            tube.chemContainer.yp_tiji[0] = 2f;
+            tube.chemContainer.all_qiti_tiji = 2f;
+            mouth.SendMessage("OnTriggerEnter", new GameObject("163").AddComponent<BoxCollider>());
+            Assert.True(hand.activeSelf);
+            Assert.Same(pop.clip_Pu, mouth.GetComponent<AudioSource>().clip);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+        }
+    }
 }
