@@ -602,6 +602,8 @@ public partial class JuZhiShiGuan : MonoBehaviour {
 				l0.isEnable = true;
 			foreach (Lab3D.LinkToProperty l0 in labObj.linkToPropertys)
 				l0.isEnable = true;
+			if (labObj.intDates [0] != 0 && labObj.intDates [0] != 180)
+				labObj.linkToPropertys [0].isEnable = false;
 		}
 
 		// Link positions are refreshed before links are resolved and again after the transform is
