@@ -772,9 +772,12 @@ public partial class ShiGuang_Link : MonoBehaviour
             }
             foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
             {
-                // This re-enables index 0 every frame, which undoes the disable above while the
-                // tilt is off 0 and 180.
                 linkToProperty.isEnable = true;
+            }
+            // Index 0 stays off while the tilt is off 0 and 180, as set above.
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+            {
+                labObj.linkToPropertys[0].isEnable = false;
             }
         }
 
