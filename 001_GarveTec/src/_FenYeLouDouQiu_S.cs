@@ -265,6 +265,11 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
 		labObj.labRongQi.emFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.emission;
 		labObj.labRongQi.shapeFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.shape;
 		labObj.labRongQi.psFennerelDianTypeA.Stop();
+
+		labObj.labRongQi.psFennerelDianTypeB = gmePSFennerelDianTypeB.GetComponent<ParticleSystem>();
+		labObj.labRongQi.emFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.emission;
+		labObj.labRongQi.shapeFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.shape;
+		labObj.labRongQi.psFennerelDianTypeB.Stop();
 		
 		dropTime = Time.time;
 		labObj.gmeObj.transform.position = labObj.position0;
@@ -517,8 +522,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
 		// the mesh built from the current contents.
 		labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
 		labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-		// Fennerel dian type A is passed in both slots; type B is never drawn here.
-		labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeA);
+		labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeB);
 		if (labObj.labRongQi.isQingDao) {
 			labObj.labRongQi.DealQingDao(labObj, 0f);
 		}
