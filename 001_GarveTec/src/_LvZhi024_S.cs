@@ -199,6 +199,11 @@ public class _LvZhi024_S : MonoBehaviour
         labObj.labRongQi.emFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.emission;
         labObj.labRongQi.psFennerelDianTypeA.Stop();
 
+        labObj.labRongQi.psFennerelDianTypeB = gmePSFennerelDianTypeB.GetComponent<ParticleSystem>();
+        labObj.labRongQi.shapeFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.shape;
+        labObj.labRongQi.emFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.emission;
+        labObj.labRongQi.psFennerelDianTypeB.Stop();
+
         //LabObjectChem
         labObj.gmeObj.transform.position = labObj.position0;
         labObj.gmeObj.transform.rotation = Quaternion.identity;
@@ -464,7 +469,7 @@ public class _LvZhi024_S : MonoBehaviour
 
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeA);
+        labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeB);
 
         if (labObj.labRongQi.isQingDao)
             labObj.labRongQi.DealQingDao(labObj, 0f);
