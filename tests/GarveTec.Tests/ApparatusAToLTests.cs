@@ -321,4 +321,56 @@ public class ApparatusAToLTests
             Lab3D.mouseState = 0;
         }
     }
+
+    [Fact]
+    public void TiltedTubeKeepsItsFirstLinkOff()
+    {
+        using (var host = new TestHost())
+        try
+        {
+            NewLab();
+            // The tube as its prefab holds it: link points, meshes and particle systems.
+            GameObject tube = new GameObject("JuZhiShiGuan");
+            tube.SetActive(false);
+            tube.AddComponent<Rigidbody>();
+            foreach (string name in new[] { "A-to-2", "A-by-3", "A-by-1", "hitPoint" })
+                Child(tube, name);
+            foreach (string name in new[] { "A-by-0", "Cylinder" })
+                Child(tube, name).AddComponent<MeshRenderer>();
+            foreach (string name in new[] { "LiquidMesh", "GasMesh", "SolidMesh", "SolidMeshFenMo", "SolidMeshKeLi0", "SolidMeshKeLi1", "SolidMeshKeLi2",
+                "SolidMeshKeLi3", "SolidMeshKeLi4", "SolidMeshKeLi5", "SolidMeshKeLi6", "SolidMeshKeLi7", "SolidMeshKeLi8", "SolidMeshKeLi9" })
+            {
+                GameObject m = Child(tube, name);
+                m.AddComponent<MeshFilter>();
+                m.AddComponent<MeshRenderer>();
+            }
+            foreach (string name in new[] { "PSQiPaoTypeA", "PSQiPaoTypeB", "PSFennerelDianTypeA", "PSFennerelDianTypeB" })
+                Child(tube, name).AddComponent<ParticleSystem>();
+            GameObject stream = new GameObject("LiuShui");   // the pouring stream the vessels take
+            stream.AddComponent<MeshFilter>();
+            stream.AddComponent<MeshRenderer>();
+            Resources.Provide("71328", stream);
+            JuZhiShiGuan s = tube.AddComponent<JuZhiShiGuan>();
+            s.psParticleSteam = Child(tube, "Steam").AddComponent<ParticleSystem>();
+            tube.SetActive(true);
+            host.Frames(1);
+            LabObject lab = Lab3D.FindLabObjectByGameObject(tube);
+            Assert.True(lab.linkToPropertys[0].isEnable);
+
+            // The menu's -45 tilt, neither pouring nor shaking: the first link stays off, the others on.
+            lab.intDates[0] = -45;
+            host.Frames(1);
+            Assert.False(lab.linkToPropertys[0].isEnable);
+            Assert.True(lab.linkToPropertys[1].isEnable);
+            // Upright again, it is on again.
+            lab.intDates[0] = 0;
+            host.Frames(1);
+            Assert.True(lab.linkToPropertys[0].isEnable);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+        }
+        finally
+        {
+            Resources.Provide("71328", null);
+        }
+    }
 }
