@@ -380,9 +380,9 @@ public class _JiQiPing_S : MonoBehaviour
             // The index is looked up again here, but it equals iFe3O4, which is already known not
             // to be -1.
             float f = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("Fe3O4")];
-            // At most 100 particles are shown. Past that, mol changes are not followed, except for
-            // the full clear below.
-            if (gmeFe3O4s.Count < 100)
+            // At most 100 particles are shown. Past that, only a falling amount is followed, by
+            // the removal step below and the full clear.
+            if (gmeFe3O4s.Count < 100 || fFe3O4 - f > 0.00005f)
             {
                 // Each frame adds or removes at most one particle when the amount changes by more
                 // than 0.00005 mol since the last change. A large jump therefore catches up over
