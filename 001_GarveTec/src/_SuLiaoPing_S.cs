@@ -229,6 +229,10 @@ public class _SuLiaoPing_S : MonoBehaviour
 		labObj.labRongQi.emFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.emission;
 		labObj.labRongQi.shapeFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.shape;
 		labObj.labRongQi.psFennerelDianTypeA.Stop();
+		labObj.labRongQi.psFennerelDianTypeB = gmePSFennerelDianTypeB.GetComponent<ParticleSystem>();
+		labObj.labRongQi.emFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.emission;
+		labObj.labRongQi.shapeFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.shape;
+		labObj.labRongQi.psFennerelDianTypeB.Stop();
 		// The transform is reset from the values captured in Awake before physics flags and
 		// position limits are applied.
 		labObj.gmeObj.transform.position = labObj.position0;
@@ -280,7 +284,7 @@ public class _SuLiaoPing_S : MonoBehaviour
 		}
 		labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
 		labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-		labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeA);
+		labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeB);
 		labObj.labRongQi.DealQingDao(labObj, 0f);
 		labObj.labRongQi.DealYiChu(labObj);
 		// Mass is recomputed every frame: body mass plus contents times 0.001, minus buoyancy,
