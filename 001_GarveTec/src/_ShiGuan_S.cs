@@ -586,8 +586,8 @@ public class _ShiGuan_S : MonoBehaviour
 		}
 
 		// At any preset angle other than 0 or 180, the "Ball" link point is disabled. The block
-		// near the end of this method enables it again when the tube is neither pouring nor
-		// shaking.
+		// near the end of this method, which enables the link points again when the tube is
+		// neither pouring nor shaking, keeps it disabled.
 		if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
 		{
 			labObj.linkToPropertys[0].isEnable = false;
@@ -889,6 +889,10 @@ public class _ShiGuan_S : MonoBehaviour
 			foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
 			{
 				linkToProperty.isEnable = true;
+			}
+			if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+			{
+				labObj.linkToPropertys[0].isEnable = false;
 			}
 		}
 
