@@ -703,7 +703,7 @@ public class _QiPuFaBelraRiaGuan_S : MonoBehaviour {
         }
 
         // During a pour or a shake every link slot is disabled so nothing attaches mid-motion,
-        // then all are re-enabled afterwards.
+        // then all are re-enabled afterwards, except the first link target while tilted.
         if (labObj.labRongQi.isQingDao || labObj.labRongQi.isZhenDang) {
             foreach (Lab3D.LinkByProperty linkByProperty in labObj.linkByPropertys) {
                 linkByProperty.isEnable = false;
@@ -719,6 +719,9 @@ public class _QiPuFaBelraRiaGuan_S : MonoBehaviour {
             }
             foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys) {
                 linkToProperty.isEnable = true;
+            }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180) {
+                labObj.linkToPropertys[0].isEnable = false;
             }
         }
 
