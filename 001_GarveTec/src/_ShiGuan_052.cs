@@ -896,6 +896,10 @@ public partial class _ShiGuan_052 : MonoBehaviour
             {
                 m.isEnable = true;
             }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+            {
+                labObj.linkToPropertys[0].isEnable = false;
+            }
         }
 
         // Link positions are refreshed before the links are resolved. After the follow step moves
