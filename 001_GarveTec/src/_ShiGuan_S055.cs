@@ -1006,6 +1006,10 @@ public partial class _ShiGuan_S055 : MonoBehaviour
             {
                 item.isEnable = true;
             }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+            {
+                labObj.linkToPropertys[0].isEnable = false;
+            }
         }
 
         // Link points are refreshed before and after snapping and clamping, so they always match
