@@ -949,6 +949,10 @@ public partial class _ShiGuan_S057 : MonoBehaviour
             {
                 item.isEnable = true;
             }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+            {
+                labObj.linkToPropertys[0].isEnable = false;
+            }
         }
 
         // Link points are refreshed before and after links are resolved and the position is
