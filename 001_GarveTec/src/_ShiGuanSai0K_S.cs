@@ -259,9 +259,12 @@ public class _ShiGuanSai0K_S : MonoBehaviour
                 // Non-WenduJi links pin the stopper to the linked point plus its stored offset and
                 // copy that object's Z tilt from its intDates[0].
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
-                // FindLabObjectByGuid is used here without a null check, unlike the WenduJi branch
-                // below.
-                labObj.intDates[0] = Lab3D.FindLabObjectByGuid(linkedTo.guid).intDates[0];
+                // As in the WenduJi branch below, a linked object that can no longer be found is
+                // skipped, and the last tilt is kept.
+                if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
+                {
+                    labObj.intDates[0] = Lab3D.FindLabObjectByGuid(linkedTo.guid).intDates[0];
+                }
                 labObj.gmeObj.transform.rotation = Quaternion.identity;
 
                 labObj.gmeObj.transform.Rotate(0.0f, 0.0f, labObj.intDates[0]);
