@@ -280,9 +280,12 @@ public class _ShiGuanSaiAndDaoGuan_S : MonoBehaviour
 			{
 				labObj.gmeObj.transform.position = to.linkByProperty.position + to.relativePosition;
 				labObj.gmeObj.transform.rotation = Quaternion.identity;
-				// Assumes the object behind this guid still exists; the bind branch below checks
-				// for null, this one does not.
-				labObj.intDates[0] = Lab3D.FindLabObjectByGuid(to.guid).intDates[0];
+				// As in the bind branch below, a linked object that can no longer be found is
+				// skipped, and the last tilt is kept.
+				if (Lab3D.FindLabObjectByGuid(to.guid) != null)
+				{
+					labObj.intDates[0] = Lab3D.FindLabObjectByGuid(to.guid).intDates[0];
+				}
 
 				labObj.gmeObj.transform.Rotate(0, 0, labObj.intDates[0]);
 				continue;
