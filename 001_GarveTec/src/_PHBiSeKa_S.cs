@@ -171,10 +171,9 @@ public class _PHBiSeKa_S : MonoBehaviour
                 // several such links, the last one in the list wins.
                 labObj.gmeObj.transform.position = link.linkByProperty.position + link.relativePosition;
             }
-            else if (labObj.gmeObj.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) || labObj.linkedTos.Count == 1)
+            else if ((labObj.gmeObj.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) || labObj.linkedTos.Count == 1) && Lab3D.FindLabObjectByGuid(link.guid) != null)
             {
-                // This assumes the guid resolves to a registered item. A lookup that returns null
-                // would throw here.
+                // Only a guid that still resolves to a registered item is followed.
                 var gmeObj = Lab3D.FindLabObjectByGuid(link.guid).gmeObj;
                 labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeObj.transform.position.z);
             }
