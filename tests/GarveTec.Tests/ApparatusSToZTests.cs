@@ -391,4 +391,40 @@ public class ApparatusSToZTests
             Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
         }
     }
+
+    [Fact]
+    public void TubeAtARestAngleKeepsItsBallLinkPointOffUntilUprightAgain()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            Resources.Provide("71328", Mesh(new GameObject("LiuShui")));   // the pouring stream
+            // A 20 ml tube as its prefab holds it; its bubble and precipitate systems are "yqp" and "vfjcd".
+            GameObject go = new GameObject("A_ShiGuan20");
+            go.SetActive(false);
+            go.AddComponent<Rigidbody>();
+            foreach (string part in new[] { "b", "yqp", "yqp2", "vfjcd", "vfjcd2", "p", "s", "h", "dyml", "xianian", "fenmo", "fenmoxian" }.Concat(Enumerable.Range(0, 10).Select(i => "keli" + i)))
+            {
+                if (part.StartsWith("yqp") || part.StartsWith("vfjcd")) Child(go, part).AddComponent<ParticleSystem>();
+                else Mesh(Child(go, part));
+            }
+            _ShiGuan_S tube = go.AddComponent<_ShiGuan_S>();
+            tube.psParticleSteam = Child(go, "Steam").AddComponent<ParticleSystem>();
+            go.SetActive(true);
+            host.Frames(1);
+            LabObjectChem lab = (LabObjectChem)Lab3D.FindLabObjectByGameObject(tube.gameObject);
+            Assert.True(lab.linkToPropertys[0].isEnable);
+
+            // Set to rest at -45 from its menu, neither pouring nor shaking: nothing may snap to its ball point.
+            lab.intDates[0] = -45;
+            host.Frames(2);
+            Assert.False(lab.linkToPropertys[0].isEnable);
+            Assert.True(lab.linkToPropertys[1].isEnable);
+
+            lab.intDates[0] = 0;
+            host.Frames(2);
+            Assert.True(lab.linkToPropertys[0].isEnable);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("_ShiGuan_S."));
+        }
+    }
 }
