@@ -373,4 +373,46 @@ public class ExperimentsZenvano000Tests
             }
         }
     }
+
+    [Fact]
+    public void Scene027WarnsOnceWhenTheSplintsHoldTheReagentsSwapped()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init1();
+            new GameObject("camera1", typeof(Camera));
+            _MessageTiShi_S tip = new GameObject("MessageTiShi", typeof(_MessageTiShi_S)).GetComponent<_MessageTiShi_S>();
+            tip.buZhou = new GameObject("buZhou", typeof(Text)).GetComponent<Text>();
+            LabObjectChem splint1 = Container("MuTiao1");
+            LabObjectChem splint2 = Container("MuTiao2");
+            chm_zenvano_027_S scene = TestHost.Spawn<chm_zenvano_027_S>();
+            scene.gmeMuTiao1 = splint1.gmeObj;
+            scene.gmeMuTiao2 = splint2.gmeObj;
+            scene.buttonCXSY = new GameObject("buttonCXSY", typeof(RectTransform));
+            host.Frames(1);
+            tip.gameObject.SetActive(false);
+
+            // Marble on the second splint and acid on the first: the warning, once; closed, it
+            // stays closed.
+            splint2.chemContainer.yp.Add(new ChemYP { symbol = "大理石" });
+            splint1.chemContainer.yp.Add(new ChemYP { symbol = "盐酸" });
+            host.Frames(1);
+            Assert.True(tip.gameObject.activeSelf);
+            Assert.Equal("气体收集错误", tip.buZhou.text);
+            tip.gameObject.SetActive(false);
+            host.Frames(2);
+            Assert.False(tip.gameObject.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void Scene017SplintIsRegisteredOnceAsALabObject()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init1();
+            chm_zenvano_017_MuTiao_S splint = TestHost.Spawn<chm_zenvano_017_MuTiao_S>();
+            Assert.Single(Lab3D.labObjs, o => o.gmeObj == splint.gameObject);
+        }
+    }
 }
