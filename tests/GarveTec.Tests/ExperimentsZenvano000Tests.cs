@@ -415,4 +415,42 @@ public class ExperimentsZenvano000Tests
             Assert.Single(Lab3D.labObjs, o => o.gmeObj == splint.gameObject);
         }
     }
+
+    [Fact]
+    public void Scene002PlaysItsPrecipitateOnlyOnceTheProductForms()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init1();
+            // The two solids weighed into the tube at the start.
+            List<ChemYP> yps = new List<ChemYP>();
+            foreach (string symbol in new[] { "YP_93002", "YP_22650" }) yps.Add(new ChemYP { symbol = symbol, fenziliang = 100f, midu = 2f, wutai = "s" });
+            ChemCommon.all_yp.AddRange(yps);
+            try
+            {
+                new GameObject("MainCamera", typeof(Camera));
+                LabObjectChem tube = Container("ShiGuan");
+                tube.labRongQi = tube.gmeObj.AddComponent<LabRongQi>();
+                ParticleSystem precipitate = Child(tube.gmeObj, "psFennerelDian").AddComponent<ParticleSystem>();
+                Child(tube.gmeObj, "psFennerelDianTypeB").AddComponent<ParticleSystem>();
+                chm_zenvano_002_S scene = TestHost.Spawn<chm_zenvano_002_S>();
+                scene.gmeShiGuan = tube.gmeObj;
+                scene.buttonCXSY = new GameObject("buttonCXSY", typeof(RectTransform));
+
+                // No product yet: the precipitate stays still however long the scene runs.
+                host.Frames(3);
+                Assert.False(precipitate.isPlaying);
+
+                // The product forms: one frame finds it, the next plays the precipitate.
+                tube.chemContainer.yp.Add(new ChemYP { symbol = "HAlSi2O5" });
+                host.Frames(2);
+                Assert.True(precipitate.isPlaying);
+                Assert.Empty(host.Log);
+            }
+            finally
+            {
+                ChemCommon.all_yp.RemoveAll(yps.Contains);
+            }
+        }
+    }
 }
