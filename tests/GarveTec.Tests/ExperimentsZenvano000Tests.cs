@@ -453,4 +453,76 @@ public class ExperimentsZenvano000Tests
             }
         }
     }
+
+    [Fact]
+    public void Scene003DripsOnceTheCondenserTubeHasBeenLinkedForFiveTicks()
+    {
+        using (TestHost host = new TestHost())
+        {
+            float frame = Time.unscaledDeltaTime;
+            Time.unscaledDeltaTime = 1f;
+            Lab3D.Init1();
+            List<ChemYP> yps = new List<ChemYP>();
+            foreach (string symbol in new[] { "h2o", "H2O", "H2" }) yps.Add(new ChemYP { symbol = symbol, fenziliang = 18f, midu = 1f, wutai = "l" });
+            ChemCommon.all_yp.AddRange(yps);
+            // The distillation tube joins the flask's outlet to the condenser; a second tube in
+            // the lab joins two other things.
+            List<ChemCommon.LogicDaoGuan> tubes = new List<ChemCommon.LogicDaoGuan>
+            {
+                new ChemCommon.LogicDaoGuan { labObj1 = new LabObject { gmeObj = new GameObject("SX_out") }, labObj2 = new LabObject { gmeObj = new GameObject("Chem_in") } },
+                new ChemCommon.LogicDaoGuan { labObj1 = new LabObject { gmeObj = new GameObject("A") }, labObj2 = new LabObject { gmeObj = new GameObject("B") } },
+            };
+            ChemCommon.logicDaoGuans.AddRange(tubes);
+            try
+            {
+                new GameObject("MainCamera", typeof(Camera));
+                new GameObject("MessageTiShi", typeof(_MessageTiShi_S));
+                chm_zenvano_003_S scene = TestHost.Spawn<chm_zenvano_003_S>();
+                LabObjectChem flask = Container("ShaoPing");
+                // The lamp's heat part, off: only its speeds are set here.
+                GameObject lamp = Child(Child(Child(flask.gmeObj, "SX_BoLi_JingTouShangSi"), "Model"), "AnimModel");
+                lamp.SetActive(false);
+                lamp.AddComponent<CanBeFired_S>();
+                LabObjectChem condenser = Container("LengNingGuan");
+                LabObjectChem flask2 = Container("ZhuiXingPing");
+                flask2.labRongQi = flask2.gmeObj.AddComponent<LabRongQi>();
+                LabObjectChem tube1 = Container("ShiGuanWeiZhengLiu");
+                Child(tube1.gmeObj, "Psyin").AddComponent<ParticleSystem>();
+                LabObjectChem tube2 = Container("ShiGuanZhengLiu");
+                Child(tube2.gmeObj, "Psruan").AddComponent<ParticleSystem>();
+                Child(tube2.gmeObj, "Rposition");
+                scene.gmeShaoPing = flask.gmeObj;
+                scene.gmeLengNingGuan = condenser.gmeObj;
+                scene.gmeZhuiXingPing = flask2.gmeObj;
+                scene.gmeShiGuanWeiZhengLiu = tube1.gmeObj;
+                scene.gmeShiGuanZhengLiu = tube2.gmeObj;
+                scene.gmeShaoBei = Container("ShaoBei").gmeObj;
+                scene.gmeWater = new GameObject("Water");
+                scene.gmeOutPutWater = new GameObject("OutPutWater");
+                scene.gmeShuiDi = new GameObject("ShuiDi", typeof(chm_zenvano_003_ShuiDi));
+                scene.gmeShuiDi.SetActive(false);
+                scene.gmeShuiHen = new GameObject("ShuiHen");
+                scene.gmeShuiHen.SetActive(false);
+                scene.buttonCXSY = new GameObject("buttonCXSY", typeof(RectTransform));
+                host.Frames(1);
+
+                // The flask boils, joined to the condenser, which is joined at both ends.
+                flask.chemContainer.wendu = 100f;
+                flask.linkedBys.Add(new Lab3D.LinkedBy());
+                condenser.linkedBys.Add(new Lab3D.LinkedBy());
+                condenser.linkedBys.Add(new Lab3D.LinkedBy());
+                // Four 0.8-second ticks are not enough; the fifth drips.
+                host.Frames(8);
+                Assert.False(scene.gmeShuiHen.activeSelf);
+                host.Frames(2);
+                Assert.True(scene.gmeShuiHen.activeSelf);
+            }
+            finally
+            {
+                Time.unscaledDeltaTime = frame;
+                ChemCommon.all_yp.RemoveAll(yps.Contains);
+                ChemCommon.logicDaoGuans.RemoveAll(tubes.Contains);
+            }
+        }
+    }
 }
