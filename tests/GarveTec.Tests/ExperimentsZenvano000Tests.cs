@@ -525,4 +525,59 @@ public class ExperimentsZenvano000Tests
             }
         }
     }
+
+    [Fact]
+    public void Scene015TubeShakesForItsTimeAndStandsBackWhereItWas()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init();
+            Lab3D.labObjs.Clear();
+            // The shake pivot and the pouring stream the tube takes.
+            Resources.Provide("Prefabs/gmeShake", new GameObject("gmeShake"));
+            Resources.Provide(S(71328), new GameObject("LiuShui", typeof(MeshFilter), typeof(MeshRenderer)));
+            try
+            {
+                // The 6 ml tube as its prefab holds it: body, particle systems and meshes.
+                GameObject go = new GameObject("ShiGuanA");
+                go.SetActive(false);
+                go.transform.position = new Vector3(0.1f, 0.2f, 0f);
+                go.AddComponent<Rigidbody>();
+                Child(go, "body").AddComponent<MeshRenderer>();
+                Child(go, "guan_break").SetActive(false);
+                foreach (string part in new[] { "psSolidQiPao", "psLiquidQiPao", "psFennerelDianTypeA", "psFennerelDianTypeB" })
+                    Child(go, part).AddComponent<ParticleSystem>();
+                foreach (string part in new[] { "qieJieLiquid", "qieJieGas", "qieJieSolid", "SolidMeshFenMo", "SolidMeshKeLi0", "SolidMeshKeLi1", "SolidMeshKeLi2",
+                    "SolidMeshKeLi3", "SolidMeshKeLi4", "SolidMeshKeLi5", "SolidMeshKeLi6", "SolidMeshKeLi7", "SolidMeshKeLi8", "SolidMeshKeLi9" })
+                {
+                    GameObject mesh = Child(go, part);
+                    mesh.AddComponent<MeshFilter>();
+                    mesh.AddComponent<MeshRenderer>();
+                }
+                Child(go, "center");
+                Child(go, "shiGuanKou");
+                chm_zenvano_015_ShiGuan tube = go.AddComponent<chm_zenvano_015_ShiGuan>();
+                tube.psParticleSteam = Child(go, "Steam").AddComponent<ParticleSystem>();
+                go.SetActive(true);
+                host.Frames(1);
+                LabObjectChem labObj = (LabObjectChem)Lab3D.FindLabObjectByGameObject(go);
+                Vector3 place = go.transform.position;
+
+                // The user asks for a one-second shake: it runs, then the tube stands where it stood.
+                labObj.labRongQi.lifeTimeZD = 1f;
+                labObj.labRongQi.isZhenDang = true;
+                host.Frames(2);
+                Assert.True(labObj.labRongQi.isZhenDang);
+                host.Frames((int)(1.5f / Time.deltaTime));
+                Assert.False(labObj.labRongQi.isZhenDang);
+                Assert.Equal(place, go.transform.position);
+                Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+            }
+            finally
+            {
+                Resources.Provide("Prefabs/gmeShake", null);
+                Resources.Provide(S(71328), null);
+            }
+        }
+    }
 }
