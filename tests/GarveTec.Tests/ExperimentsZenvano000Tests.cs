@@ -580,4 +580,36 @@ public class ExperimentsZenvano000Tests
             }
         }
     }
+
+    [Fact]
+    public void Scene011BlottedSodiumStaysInItsDishAndTheKnifeCutsIt()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init();
+            GameObject cut = Child(new GameObject("NA"), "CutNa");
+            cut.SetActive(false);
+            GameObject go = new GameObject("Na", typeof(Animation));
+            go.SetActive(false);
+            chm_zenvano_011_Na sodium = go.AddComponent<chm_zenvano_011_Na>();
+            sodium.qieMian = new Material((Shader)null);
+            sodium.cutNa = new AnimationClip { length = 0.5f };
+            sodium.NaShape = Child(go, "NaShape");
+            go.SetActive(true);
+            host.Frames(1);
+
+            // Blotted dry and put into the dish, it stays there.
+            sodium.isCaShi = true;
+            Transform dish = new GameObject("SP-dish").transform;
+            go.transform.parent = dish;
+            host.Frames(2);
+            Assert.Same(dish, go.transform.parent);
+
+            // The knife comes down on it: once the cut has played, the cut face shows.
+            go.SendMessage("OnTriggerEnter", new GameObject("sp-knife").AddComponent<BoxCollider>());
+            host.Frames((int)(0.6f / Time.deltaTime));
+            Assert.True(sodium.isQieGe);
+            Assert.True(cut.activeSelf);
+        }
+    }
 }
