@@ -612,4 +612,47 @@ public class ExperimentsZenvano000Tests
             Assert.True(cut.activeSelf);
         }
     }
+
+    [Fact]
+    public void Scene029TweezersCarryTheStripToTheWeighingDish()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init();
+            Vector3 desktopMin = Lab3D.labScene.desktopMin, desktopMax = Lab3D.labScene.desktopMax;
+            Lab3D.labScene.desktopMin = new Vector3(-1f, 0f, -0.5f);
+            Lab3D.labScene.desktopMax = new Vector3(1f, 0f, 0.5f);
+            try
+            {
+                GameObject go = new GameObject("NieZi");
+                go.SetActive(false);
+                go.transform.position = new Vector3(-0.2f, 0.1f, -0.1f);
+                chm_zenvano_029_NieZi tweezers = go.AddComponent<chm_zenvano_029_NieZi>();
+                tweezers.bigNieZi = Child(go, "big");
+                tweezers.smallNieZi = Child(go, "small");
+                go.SetActive(true);
+                LabObject strip = Register(new LabObject(), "ZhiTiao");
+                BoxCollider stripCollider = strip.gmeObj.AddComponent<BoxCollider>();
+                GameObject dish = new GameObject("ChiMaPan");
+                dish.transform.position = new Vector3(0.3f, 0f, 0.2f);
+                GameObject pad = Child(dish, "dianzi");
+                host.Frames(1);
+
+                // The tweezers take the strip, then touch the dish: they carry it over the dish and
+                // its pad slides to 0.045 left of the dish's centre.
+                go.SendMessage("OnTriggerEnter", stripCollider);
+                go.SendMessage("OnTriggerEnter", dish.AddComponent<BoxCollider>());
+                host.Frames((int)(2.5f / Time.deltaTime));
+                Assert.Same(dish.transform, strip.gmeObj.transform.parent);
+                Assert.Equal(0.3f, go.transform.position.x, 4);
+                Assert.Equal(0.2f, go.transform.position.z, 4);
+                Assert.Equal(0.3f - 0.045f, pad.transform.position.x, 4);
+            }
+            finally
+            {
+                Lab3D.labScene.desktopMin = desktopMin;
+                Lab3D.labScene.desktopMax = desktopMax;
+            }
+        }
+    }
 }
