@@ -655,4 +655,26 @@ public class ExperimentsZenvano000Tests
             }
         }
     }
+
+    [Fact]
+    public void Scene027SplintTouchingATubeStaysAboveIt()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init();
+            chm_zenvano_027_MuTiao_S splint = TestHost.Spawn<chm_zenvano_027_MuTiao_S>();
+            // Only the splint's tube-touch part runs here, not the splint's own burning.
+            splint.enabled = false;
+            chm_zenvano_027_MuTiaoMove touch = Child(splint.gameObject, "Touch").AddComponent<chm_zenvano_027_MuTiaoMove>();
+            touch.shapes = Child(splint.gameObject, "shapes");
+            host.Frames(1);
+
+            // It touches a tube: it is held 0.4 above the tube and stays there.
+            Collider tube = new GameObject("试管9").AddComponent<BoxCollider>();
+            tube.transform.position = new Vector3(0.3f, 0.1f, 0.2f);
+            touch.gameObject.SendMessage("OnTriggerEnter", tube);
+            host.Frames((int)(1.5f / Time.deltaTime));
+            Assert.Equal(new Vector3(0.3f, 0.5f, 0.2f), splint.transform.position);
+        }
+    }
 }
