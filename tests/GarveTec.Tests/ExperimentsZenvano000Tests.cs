@@ -677,4 +677,52 @@ public class ExperimentsZenvano000Tests
             Assert.Equal(new Vector3(0.3f, 0.5f, 0.2f), splint.transform.position);
         }
     }
+
+    [Fact]
+    public void Scene009ContainerTableHasOneRowPerShownSubstance()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init1();
+            const string rowPath = "Prefabs/UI_lab3d/ContainerHR/CHModel_Container";
+            // A table row as its prefab holds it: four text cells.
+            GameObject row = new GameObject("Row", typeof(RectTransform));
+            for (int i = 0; i < 4; i++) Child(row, "Text_Title" + i).AddComponent<Text>();
+            Resources.Provide(rowPath, row);
+            try
+            {
+                LabObjectChem flask = Container("ShaoPing");
+                foreach (string symbol in new[] { "A", "B", "C" }) flask.chemContainer.yp.Add(new ChemYP { symbol = symbol, name = symbol, wutai = "L" });
+                flask.chemContainer.yp_mol[0] = 0.1f;
+                flask.chemContainer.yp_mol[1] = 0.2f;
+                Lab3D.lastSelectedGmeObjName = flask.name;
+
+                GameObject go = new GameObject("Panel", typeof(RectTransform));
+                go.SetActive(false);
+                GameObject content = Child(go, "Table_Content");
+                content.AddComponent<RectTransform>();
+                foreach (string name in new[] { "Text_Title", "Text_Titlewendu", "Text_TitleYaQiang" }) Child(go, name).AddComponent<Text>();
+                foreach (string name in new[] { "PanelForControlTable", "PanelForControlScroll", "Scroll View_TableBody" }) Child(go, name).AddComponent<RectTransform>();
+                chm_zenvano_009_PanelChemContainerYP_S panel = go.AddComponent<chm_zenvano_009_PanelChemContainerYP_S>();
+                panel.gmePanelTable = new GameObject("PanelTable", typeof(RectTransform));
+                panel.gmePanelTableTitle = new GameObject("PanelTableTitle", typeof(RectTransform));
+                panel.gmeWenDuYaQiang = new GameObject("WenDuYaQiang");
+                go.SetActive(true);
+
+                // Two of the three substances are there: two rows.
+                host.Frames(2);
+                Assert.Equal(2, content.transform.childCount);
+
+                // One is used up: its row goes.
+                flask.chemContainer.yp_mol[1] = 0f;
+                host.Frames(2);
+                Assert.Equal(1, content.transform.childCount);
+                Assert.Equal("A", content.transform.GetChild(0).name);
+            }
+            finally
+            {
+                Resources.Provide(rowPath, null);
+            }
+        }
+    }
 }
