@@ -725,4 +725,40 @@ public class ExperimentsZenvano000Tests
             }
         }
     }
+
+    [Fact]
+    public void Scene012BurningSodiumFormsNa2O2()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init();
+            // The lump as its prefab holds it: its cube, flame, light and smoke.
+            GameObject go = new GameObject("Na");
+            go.SetActive(false);
+            go.transform.parent = new GameObject("_kuang").transform;
+            GameObject cube = Child(go, "Cube");
+            cube.AddComponent<MeshRenderer>();
+            cube.AddComponent<DrawOctahedronSphere>();
+            chm_zenvano_012_Na sodium = go.AddComponent<chm_zenvano_012_Na>();
+            sodium.fire = Child(go, "Fire");
+            sodium.fire.AddComponent<Light>();
+            sodium.firePS = sodium.fire.AddComponent<ParticleSystem>();
+            sodium.smokePS = Child(go, "Smoke").AddComponent<ParticleSystem>();
+            sodium.Na2O2Prefab = new GameObject("Na2O2Prefab");
+            sodium.xiMieTime = 10f;
+            go.SetActive(true);
+            host.Frames(1);
+
+            // Held in the water for six seconds it catches fire; three seconds later the Na2O2
+            // pieces form on it.
+            Collider water = new GameObject("File_::qgbm_g0029_zzb0012::1").AddComponent<BoxCollider>();
+            for (float t = 0f; t < 6.1f; t += Time.deltaTime)
+            {
+                go.SendMessage("OnTriggerStay", water);
+                host.Frames(1);
+            }
+            host.Frames((int)(3.2f / Time.deltaTime));
+            Assert.Contains(go.GetComponentsInChildren<Transform>(), t => t.name == "Na2O2");
+        }
+    }
 }
