@@ -307,6 +307,10 @@ public class chm_zenvano_051_ShiJiPingFenCeng_S : MonoBehaviour
 		labObj.labRongQi.emFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.emission;
 		labObj.labRongQi.shapeFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.shape;
 		labObj.labRongQi.psFennerelDianTypeA.Stop();
+		labObj.labRongQi.psFennerelDianTypeB = gmePSFennerelDianTypeB.GetComponent<ParticleSystem>();
+		labObj.labRongQi.emFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.emission;
+		labObj.labRongQi.shapeFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.shape;
+		labObj.labRongQi.psFennerelDianTypeB.Stop();
 		// The rotation is reset to identity before Rotate, so the stored angles are applied from
 		// zero and not added to the prefab's rotation.
 		labObj.gmeObj.transform.position = labObj.position0;
@@ -379,7 +383,7 @@ public class chm_zenvano_051_ShiJiPingFenCeng_S : MonoBehaviour
 		}
 		labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
 		labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-		labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeA);
+		labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeB);
 		labObj.labRongQi.DealQingDao(labObj, 0f);
 		labObj.labRongQi.DealYiChu(labObj);
 		// Mass is rebuilt from zero every frame so totals never pile up. If there is no Rigidbody,
