@@ -606,7 +606,7 @@ public class chm_YaoChi_S : MonoBehaviour
             // YPZhiLiangInYC is read once, from the spoon's mass of the reagent when pouring
             // starts. It is then reset to 0 when the pour coroutine ends, so the next pour reads a
             // fresh value.
-            if (YPZhiLiangInYC == 0f)
+            if (YPZhiLiangInYC == 0f && labObj.chemContainer.GetYPIndex(YPname) != -1)
             {
                 YPZhiLiangInYC = labObj.chemContainer.yp_zhiliang[labObj.chemContainer.GetYPIndex(YPname)];
             }
@@ -785,9 +785,9 @@ public class chm_YaoChi_S : MonoBehaviour
         {
             if (labObjRQ.chemContainer.yp[i].wutai == "guti")
             {
-                YPname = labObjRQ.chemContainer.yp[i].symbol;
                 if (labObjRQ.chemContainer.yp_zhiliang[i] >= 1f)
                 {
+                    YPname = labObjRQ.chemContainer.yp[i].symbol;
                     if (Lab3D.currentSceneName == "timePlusSystem_Ball")
                         labObj.chemContainer.AddYP_By_ml(YPname, 0.5f);
                     else if (Lab3D.currentSceneName == "ChemScene01")
