@@ -384,7 +384,7 @@ public class chm_chu_040_YaoChi : MonoBehaviour
                 // not been cached for this pour, so it is read once from the spoon's own container
                 // and kept fixed while the effect plays. DelYP and DelYPToShaoBei reset it to 0 so
                 // the next pour reads afresh.
-                if (YPZhiLiangInYC == 0)
+                if (YPZhiLiangInYC == 0 && labObj.chemContainer.GetYPIndex(YPname) != -1)
                     YPZhiLiangInYC = labObj.chemContainer.yp_zhiliang[labObj.chemContainer.GetYPIndex(YPname)];
                 if ((gmeRongQi.name.StartsWith("Shaobei") && !gmeRongQi.name.StartsWith("ShaobeiInYaochi")) || gmeRongQi.name.StartsWith("ShiguanYongyaoguanInYaochi") || gmeRongQi.name.StartsWith("YaochiRongqi"))
                 {
@@ -547,12 +547,12 @@ public class chm_chu_040_YaoChi : MonoBehaviour
             {
                 if (labOther.chemContainer.yp[i].wutai == "固")
                 {
-                    YPname = labOther.chemContainer.yp[i].symbol;
                     // Reagent is taken only when the bottle holds at least 1 g. The spoon receives
                     // 0.5 ml, while the bottle loses the moles of 2 ml (2 × density / molar mass).
                     // Only the first solid found is considered.
                     if (labOther.chemContainer.yp_zhiliang[i] >= 1f)
                     {
+                        YPname = labOther.chemContainer.yp[i].symbol;
                         isGetSolid = true;
                         labObj.chemContainer.AddYP_By_ml(YPname, 0.5f);
                         labOther.chemContainer.yp_mol[i] -= 2f * labOther.chemContainer.yp[i].midu / labOther.chemContainer.yp[i].fenziliang;
