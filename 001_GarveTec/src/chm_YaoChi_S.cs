@@ -772,8 +772,8 @@ public class chm_YaoChi_S : MonoBehaviour
     #region 从容器中取药
     /// <summary>
     /// After the approach, the spoon takes a scene-specific amount of the first solid in the
-    /// source. The source always loses 2 * midu / fenziliang moles. It only takes anything if that
-    /// solid has at least 1 g. Only the first solid found is used.
+    /// source, at most what the source holds, and the source loses that amount. It only takes
+    /// anything if that solid has at least 1 g. Only the first solid found is used.
     /// </summary>
     IEnumerator GetYP()
     {
@@ -788,6 +788,8 @@ public class chm_YaoChi_S : MonoBehaviour
                 if (labObjRQ.chemContainer.yp_zhiliang[i] >= 1f)
                 {
                     YPname = labObjRQ.chemContainer.yp[i].symbol;
+                    int spoonIndex = labObj.chemContainer.GetYPIndex(YPname);
+                    float molBefore = spoonIndex == -1 ? 0f : labObj.chemContainer.yp_mol[spoonIndex];
                     if (Lab3D.currentSceneName == "timePlusSystem_Ball")
                         labObj.chemContainer.AddYP_By_ml(YPname, 0.5f);
                     else if (Lab3D.currentSceneName == "ChemScene01")
@@ -825,7 +827,11 @@ public class chm_YaoChi_S : MonoBehaviour
                     else
                         labObj.chemContainer.AddYP_By_ml(YPname, 5f);
 
-                    labObjRQ.chemContainer.yp_mol[i] -= 2f * labObjRQ.chemContainer.yp[i].midu / labObjRQ.chemContainer.yp[i].fenziliang;
+                    // The jar loses what the spoon got, and the spoon gets no more than the jar held.
+                    spoonIndex = labObj.chemContainer.GetYPIndex(YPname);
+                    float molTaken = Mathf.Min(labObj.chemContainer.yp_mol[spoonIndex] - molBefore, labObjRQ.chemContainer.yp_mol[i]);
+                    labObj.chemContainer.yp_mol[spoonIndex] = molBefore + molTaken;
+                    labObjRQ.chemContainer.yp_mol[i] -= molTaken;
                     LabRongQi.UpdateChemContainer(labObjRQ.chemContainer, 0f);
                     isQingLi = false;
                 }
