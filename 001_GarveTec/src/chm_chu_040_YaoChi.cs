@@ -548,14 +548,14 @@ public class chm_chu_040_YaoChi : MonoBehaviour
                 if (labOther.chemContainer.yp[i].wutai == "固")
                 {
                     // Reagent is taken only when the bottle holds at least 1 g. The spoon receives
-                    // 0.5 ml, while the bottle loses the moles of 2 ml (2 × density / molar mass).
+                    // 0.5 ml, and the bottle loses the same 0.5 ml (0.5 × density / molar mass).
                     // Only the first solid found is considered.
                     if (labOther.chemContainer.yp_zhiliang[i] >= 1f)
                     {
                         YPname = labOther.chemContainer.yp[i].symbol;
                         isGetSolid = true;
                         labObj.chemContainer.AddYP_By_ml(YPname, 0.5f);
-                        labOther.chemContainer.yp_mol[i] -= 2f * labOther.chemContainer.yp[i].midu / labOther.chemContainer.yp[i].fenziliang;
+                        labOther.chemContainer.yp_mol[i] -= 0.5f * labOther.chemContainer.yp[i].midu / labOther.chemContainer.yp[i].fenziliang;
                         LabRongQi.UpdateChemContainer(labOther.chemContainer, 0f);
                     }
                     break;
