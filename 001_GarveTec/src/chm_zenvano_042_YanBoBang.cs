@@ -61,6 +61,7 @@ public class chm_zenvano_042_YanBoBang : MonoBehaviour {
         labObj.limitEZType = 1;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
         Lab3D.labObjs.Add(labObj);
+        isFirstMove = true;
     }
 
     /// <summary>
