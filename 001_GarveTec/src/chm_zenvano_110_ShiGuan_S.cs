@@ -917,10 +917,10 @@ public partial class chm_zenvano_110_ShiGuan_S : MonoBehaviour
             {
                 backupPosition = gameObject.transform.position;
                 backupeulerAngles = gameObject.transform.eulerAngles;
-                // The shake pivot is raised in proportion to the first two characters of mlType,
-                // parsed as a number. These characters must be digits, or float.Parse throws.
+                // The shake pivot is raised 0.0075 per whole millilitre of the tube's size, as the
+                // twin tubes do.
                 Vector3 shakePosition = gameObject.transform.position
-                    + new Vector3(0f, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0f);
+                    + new Vector3(0f, (int)fml * 0.0075f, 0f);
                 gmeShake = Instantiate(Resources.Load("Shake"), shakePosition, Quaternion.identity) as GameObject;
                 gameObject.transform.parent = gmeShake.transform;
                 isShaking = true;
