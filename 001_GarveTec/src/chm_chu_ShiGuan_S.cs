@@ -588,7 +588,7 @@ public partial class chm_chu_ShiGuan_S : MonoBehaviour {//模型
             if (labObj.linkedBys.Count == 0 && (labObj.linkedTos.Count == 0 || (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType == "H"))) {
                 backupPosition = gameObject.transform.position;
                 backupeulerAngles = gameObject.transform.eulerAngles;
-                Vector3 shakePosition = gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0);
+                Vector3 shakePosition = gameObject.transform.position + new Vector3(0, (int)fml * 0.0075f, 0);
                 gmeShake = Instantiate(Resources.Load("Model3DLab/PrefabHuaXue/shakingCenter"), shakePosition, Quaternion.identity) as GameObject;
                 // The tube is parented to a pivot instantiated above it, so rotating the pivot
                 // swings the tube.
