@@ -753,7 +753,7 @@ public partial class chm_zenvano_052_ShiGuan_S : MonoBehaviour
 				// nothing, or only to a single LINK_TYPE_5 link. The pose is saved so it can be
 				// restored when the shake ends. The tube is then parented to a freshly spawned
 				// pivot placed above it.
-				v3ShakePosition = gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0);
+				v3ShakePosition = gameObject.transform.position + new Vector3(0, (int)fml * 0.0075f, 0);
 				gmeShake = Instantiate(Resources.Load("zhuizhuang"), v3ShakePosition, Quaternion.identity) as GameObject;
 				gameObject.transform.parent = gmeShake.transform;
 				isShaking = true;
