@@ -320,7 +320,7 @@ public class chm_zenvano_120_JinShuPian : MonoBehaviour
 				else
 				{
 					Vector3 bottomPos = new Vector3(x, rongQi.labRongQi.HRStep[0, 0] + margin, z);
-					array[i].position = rongQi.gmeObj.transform.TransformPoint(bottomPos);
+					array[i].position = ps.transform.InverseTransformPoint(rongQi.gmeObj.transform.TransformPoint(bottomPos));
 				}
 				Vector3 velocity = array[i].velocity;
 				array[i].velocity = new Vector3(velocity.x, 0f, velocity.z);
