@@ -761,4 +761,32 @@ public class ExperimentsZenvano000Tests
             Assert.Contains(go.GetComponentsInChildren<Transform>(), t => t.name == "Na2O2");
         }
     }
+
+    [Fact]
+    public void Scene042RodTurnsUprightAndDropsItsRaisedFloorOnTheFirstGrab()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init1();
+            LabObjectChem beaker = Container("YanBo");
+            Child(beaker.gmeObj, "yanMoBangInYanBo").SetActive(false);
+            GameObject rod = new GameObject("YanBoBang");
+            rod.SetActive(false);
+            rod.AddComponent<chm_zenvano_042_YanBoBang>().gmeYanBo = beaker.gmeObj;
+            GameObject body = Child(rod, "gmeBody");
+            rod.SetActive(true);
+            LabObject labRod = Lab3D.labObjs.Find(l => l.gmeObj == rod);
+            try
+            {
+                Lab3D.mouseState = 1;
+                host.Frames(1);
+                Assert.Equal(180f, body.transform.localEulerAngles.y, 3);
+                Assert.Equal(Lab3D.labScene.desktopMin.y, labRod.limitMinPosition.y, 5);
+            }
+            finally
+            {
+                Lab3D.mouseState = 0;
+            }
+        }
+    }
 }
