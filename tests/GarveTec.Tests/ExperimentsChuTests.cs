@@ -795,4 +795,47 @@ public class ExperimentsChuTests
             Assert.Equal(0.3f, lab.chemContainer.fanYingSpeed);
         }
     }
+
+    [Fact]
+    public void ChuTubeStartsItsShakeAboutAPivotRaisedByItsVolume()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            Resources.Provide("71328", new GameObject("LiuShui", typeof(MeshFilter), typeof(MeshRenderer)));   // the pouring stream
+            Resources.Provide("Model3DLab/PrefabHuaXue/shakingCenter", new GameObject("Shake"));   // the shake pivot
+            // The 6.28 ml tube as its prefab holds it: body, particle systems, link points, meshes.
+            var go = new GameObject("ShiGuanS_A");
+            go.SetActive(false);
+            go.AddComponent<Rigidbody>();
+            TestHost.Child(go, "ShiGuanBody").AddComponent<MeshRenderer>().transform.localScale = new Vector3(0.024f, 0.02146f, 0.024f);
+            foreach (string ps in new[] { "PS_FenMo", "PS_Steam", "PS_XiaoLiuA", "PS_XiaoLiuB" })
+                TestHost.Child(go, ps).AddComponent<ParticleSystem>();
+            TestHost.Child(go, "LinkToCenter");
+            TestHost.Child(go, "ByCenterExit");
+            foreach (string mesh in new[] { "shuimian", "qitilongzhao", "FenMo", "FenMoP", "FenMoParticle0", "FenMoParticle1", "FenMoParticle2",
+                "FenMoParticle3", "FenMoParticle4", "FenMoParticle5", "FenMoParticle6", "FenMoParticle7", "FenMoParticle8", "FenMoParticle9" })
+            {
+                GameObject m = TestHost.Child(go, mesh);
+                m.AddComponent<MeshFilter>();
+                m.AddComponent<MeshRenderer>();
+            }
+            go.AddComponent<chm_chu_ShiGuan_S>().psParticleSteam = TestHost.Child(go, "Steam").AddComponent<ParticleSystem>();
+            go.SetActive(true);
+            host.Frames(1);
+
+            LabObjectChem tube = (LabObjectChem)Lab3D.FindLabObjectByGameObject(go);
+            Vector3 start = go.transform.position;
+            tube.labRongQi.lifeTimeZD = 1f;
+            tube.labRongQi.isZhenDang = true;
+            host.Frames(10);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("chm_chu_ShiGuan_S."));
+            Assert.Equal(start + new Vector3(0f, 6 * 0.0075f, 0f), GameObject.Find("Shake(Clone)").transform.position);
+            host.Frames(60);
+            Assert.False(tube.labRongQi.isZhenDang);
+            Assert.Equal(start, go.transform.position);
+            Resources.Provide("Model3DLab/PrefabHuaXue/shakingCenter", null);
+            Resources.Provide("71328", null);
+        }
+    }
 }
