@@ -1,4 +1,4 @@
-// Stand-in for the obfuscator's string holder Strings.Ins (named constants used by CameraMain_S.4).
+// Stand-in for the obfuscator's string holder Strings.Ins (named constants used by CameraMain_S.MouseMoveAndButtons.cs).
 // No twin file names a key for these, so each member answers with its own name as text.
 public sealed class Strings
 {
