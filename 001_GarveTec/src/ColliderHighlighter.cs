@@ -31,14 +31,14 @@ public class ColliderHighlighter : MonoBehaviour
 	private void Solver_OnCollision(object sender, ObiSolver.ObiCollisionEventArgs e)
 	{
 		Oni.Contact[] contacts = e.contacts;
-		for (int num = 0; num < contacts.Length; num++)
+		for (int i = 0; i < contacts.Length; i++)
 		{
-			Oni.Contact value = contacts[num];
+			Oni.Contact contact = contacts[i];
 			// Only contacts closer than 0.01 count as touches; farther ones are skipped.
-			if (value.distance < 0.01f)
+			if (contact.distance < 0.01f)
 			{
-				Collider collider = ObiColliderBase.idToCollider[value.other] as Collider;
-				Blinker blinker = ((Component)collider).GetComponent<Blinker>();
+				Collider collider = ObiColliderBase.idToCollider[contact.other] as Collider;
+				Blinker blinker = collider.GetComponent<Blinker>();
 				if (blinker)
 				{
 					blinker.Blink();
