@@ -25,8 +25,7 @@ public class VRInputModule : BaseInputModule
         VRPointer[] controllers = m_Controllers;
         for (int i = 0; i < controllers.Length; i++)
         {
-            VRPointer item = controllers[i];
-            item.Process();
+            controllers[i].Process();
         }
     }
 }
