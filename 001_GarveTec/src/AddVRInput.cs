@@ -12,8 +12,8 @@ public class AddVRInput : MonoBehaviour {
 	void Start () {
 		
 			t = this.gameObject;
-			InputField[] m = t.GetComponentsInChildren<InputField> ();
-			foreach (var item in m) {
+			InputField[] inputFields = t.GetComponentsInChildren<InputField> ();
+			foreach (var item in inputFields) {
 				// Each InputField under this object, including inactive ones, gets the keyboard
 				// opener.
 				if (item.GetComponent<InputFieldMagnger> () == null)
