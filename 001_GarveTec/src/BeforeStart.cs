@@ -37,11 +37,11 @@ public class BeforeStart : MonoBehaviour
         UnityEngine.SceneManagement.SceneManager.LoadScene("Lab_Start");
     }
 
-    public void LoadLabScence(string t)
+    public void LoadLabScence(string sceneName)
     {
         UnityEngine.SceneManagement.Scene scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene();
         // Returns early if the scene is already active, which avoids clearing the lab state.
-        if (scene.name == t)
+        if (scene.name == sceneName)
             return;
 
         Lab3D.RemoveAllLinkeds();
@@ -50,8 +50,8 @@ public class BeforeStart : MonoBehaviour
         // Only names flagged as demos are loaded; anything else leaves the current scene as it is.
         for (int i = 0; i < yanShiName.Count; i++)
         {
-            if (t == yanShiName[i])
-                UnityEngine.SceneManagement.SceneManager.LoadScene(t);
+            if (sceneName == yanShiName[i])
+                UnityEngine.SceneManagement.SceneManager.LoadScene(sceneName);
         }
     }
 }
