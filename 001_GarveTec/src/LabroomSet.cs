@@ -50,11 +50,11 @@ public class LabroomSet : MonoBehaviour
 		}
 	}
 
-	private void HandleQualityChanged(int i)
+	private void HandleQualityChanged(int qualityLevel)
 	{
 		// Only quality level 2 swaps the desk surface to the Diffuse shader; every other level
 		// keeps the current shader.
-		if (i != 2)
+		if (qualityLevel != 2)
 		{
 			return;
 		}
