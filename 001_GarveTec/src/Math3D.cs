@@ -127,17 +127,17 @@ public static class Math3D
                 rad = 0;
             }
             else if (y > 0)
-                rad = 3.1415927f / 2;
+                rad = Mathf.PI / 2;
             else
-                rad = 3.1415927f * 3 / 2;
+                rad = Mathf.PI * 3 / 2;
         }
         else
         {
             rad = Mathf.Atan(y / x);
             if (x < 0)
-                rad += 3.1415927f;
+                rad += Mathf.PI;
             else if (rad < 0)
-                rad += 3.1415927f * 2;
+                rad += Mathf.PI * 2;
         }
         return (rad);
     }
