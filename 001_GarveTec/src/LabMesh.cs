@@ -333,7 +333,7 @@ public static partial class LabMesh
 			n = wide * 0.5f;
 		}
 		int no = (int)(360f / degStep + 0.00001f);
-		float deg = degStep * 0.017453292f;
+		float deg = degStep * Mathf.Deg2Rad;
 		float t = Mathf.Sqrt((1f + m * m * d) * a);
 
 		// There is one row per step from m down to about 0, plus one slot of slack. The loop stops
@@ -578,7 +578,7 @@ public static partial class LabMesh
 		Vector2[] newUVs = initMesh.uv;
 		int[] newTriangles = initMesh.triangles;
 		int no = (int)(360 / degStep + 0.00001f);
-		float deg = degStep * 0.017453292f;
+		float deg = degStep * Mathf.Deg2Rad;
 		// Integer division drops the bottom fan's vertices, since there are fewer than no*6 of
 		// them. This recovers the row count used at creation.
 		var heightcount = initMesh.vertexCount / (no * 6) + 1;
