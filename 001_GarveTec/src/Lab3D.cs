@@ -509,7 +509,7 @@ public static partial class Lab3D
     /// <summary>True while the user drags labObj (left button held on the selected object).</summary>
     static bool IsDragged(LabObject labObj)
     {
-        return mouseState == 1 && labObj.name == lastSelectedGmeObjName;
+        return mouseState == MouseState_DRAG && labObj.name == lastSelectedGmeObjName;
     }
 
     /// <summary>The place of a linking point relative to the point it links to, per axis by its RevType.</summary>
@@ -844,7 +844,7 @@ public static partial class Lab3D
         ObjNameNO = 0;
         QJXBtnNO = 0;
         lastSelectedGmeObjName = "";
-        mouseState = 0;
+        mouseState = mouseStateNone;
         isMouseSelected = false;
         isMouseCtrlButton = false;
         isPanelControlDown = false;
