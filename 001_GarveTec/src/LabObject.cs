@@ -275,8 +275,7 @@ public partial class LabObject
         foreach(Vector3 item in from.vector3Dates)
         {
             // Vector3 is a struct, so each entry is an independent value.
-            Vector3 v3= new Vector3(item.x, item.y, item.z);
-            vector3Dates.Add(v3);
+            vector3Dates.Add(new Vector3(item.x, item.y, item.z));
         }
 
         SubCopy(from);
