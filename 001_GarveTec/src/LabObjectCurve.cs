@@ -50,13 +50,13 @@ public class LabObjectCurve : LabObject
             item.curveDatas.Clear();
             for (int j = 0; j < labObjectCurve.curves[i].curveDatas.Count; j++)
             {
-                LabObjectCurve.Curve.CurveData item2 = new LabObjectCurve.Curve.CurveData
+                LabObjectCurve.Curve.CurveData curveData = new LabObjectCurve.Curve.CurveData
                 {
                     fTime = labObjectCurve.curves[i].curveDatas[j].fTime,
                     fDataX = labObjectCurve.curves[i].curveDatas[j].fDataX,
                     fDataY = labObjectCurve.curves[i].curveDatas[j].fDataY
                 };
-                item.curveDatas.Add(item2);
+                item.curveDatas.Add(curveData);
             }
             this.curves.Add(item);
         }
@@ -148,11 +148,11 @@ public class LabObjectCurve : LabObject
         float x = br.ReadSingle();
         float y = br.ReadSingle();
         this.anchoredPosition = new Vector2(x, y);
-        int num = br.ReadInt32();
+        int curveCount = br.ReadInt32();
         // Clearing before reading makes a load replace the existing curves instead of appending to
         // them.
         this.curves.Clear();
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < curveCount; i++)
         {
             LabObjectCurve.Curve curve = new LabObjectCurve.Curve();
             curve.strShowName = br.ReadString();
@@ -165,8 +165,8 @@ public class LabObjectCurve : LabObject
             curve.curveDatas.Clear();
             // Each curve carries its own point count, so curves can hold different numbers of
             // points, including zero.
-            int num2 = br.ReadInt32();
-            for (int j = 0; j < num2; j++)
+            int pointCount = br.ReadInt32();
+            for (int j = 0; j < pointCount; j++)
             {
                 LabObjectCurve.Curve.CurveData item = new LabObjectCurve.Curve.CurveData
                 {
