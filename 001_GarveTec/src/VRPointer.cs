@@ -224,7 +224,7 @@ public partial class WorldCanvasRaycast : BaseRaycaster
                 continue;
 
             Vector3 point = ray.GetPoint(dis);
-            Vector2 pos = (Vector2)((Camera)eventCamera).WorldToScreenPoint(point);
+            Vector2 pos = ((Camera)eventCamera).WorldToScreenPoint(point);
 
             if (RectTransformUtility.RectangleContainsScreenPoint(graphic.rectTransform, pos, ((Camera)eventCamera)) == false)
                 continue;
@@ -237,7 +237,7 @@ public partial class WorldCanvasRaycast : BaseRaycaster
 
         // Results go deepest first. The shared static list is cleared afterwards so the next call
         // starts empty.
-        s_SortedGraphices.Sort(fn);
+        s_SortedGraphices.Sort(CompareByDepthDescending);
         for (int i = 0; i < s_SortedGraphices.Count; i++)
         {
             results.Add(s_SortedGraphices[i]);
@@ -260,7 +260,7 @@ public partial class WorldCanvasRaycast : BaseRaycaster
         }
     }
 
-    private static int fn(TGraphicRaycastResult g1, TGraphicRaycastResult g2)
+    private static int CompareByDepthDescending(TGraphicRaycastResult g1, TGraphicRaycastResult g2)
     {
         return g2.graphic.depth.CompareTo(g1.graphic.depth);
     }
