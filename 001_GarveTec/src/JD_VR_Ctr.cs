@@ -1000,13 +1000,13 @@ public partial class JD_VR_Ctr : MonoBehaviour
 
         // Each dash covers arcDuration / segmentCount seconds of flight. If segmentCount is 0 this
         // divides by zero, and the loops below draw nothing.
-        float dir = arcDuration / segmentCount;
+        float dashDuration = arcDuration / segmentCount;
         arcSpeed = HandModel.transform.forward * startVelocity;
 
         // The 0.2 factor makes the dashes creep along the arc at a fifth of real time. Once the
         // offset passes one dash plus one gap, it wraps to zero so the pattern repeats seamlessly.
         currentTimeOffset = (Time.time - arcTimeOffset) * 0.2f;
-        if (currentTimeOffset > dir + segmentBreak)
+        if (currentTimeOffset > dashDuration + segmentBreak)
         {
             currentTimeOffset = 0;
             arcTimeOffset = Time.time;
@@ -1019,13 +1019,13 @@ public partial class JD_VR_Ctr : MonoBehaviour
         while (Num < segmentCount)
         {
             Vector3 startPos = GetTimePosition(time);
-            Vector3 endPos = GetTimePosition(time + dir);
+            Vector3 endPos = GetTimePosition(time + dashDuration);
 
             SetPostion(Num, startPos, endPos);
 
             // Each step moves past one dash and one gap. The loop stops after the first dash whose
             // start passes the hit time, so no dashes are drawn beyond the landing point.
-            time += (dir + segmentBreak);
+            time += (dashDuration + segmentBreak);
             Num++;
             if (time > hitTime)
             {
@@ -1053,8 +1053,7 @@ public partial class JD_VR_Ctr : MonoBehaviour
         // Projectile position at time t: start + v·t + ½·g·t². With gravity off the arc is a
         // straight ray; for example t = 0.5 s, v = (0,0,4) and g = (0,-9.81,0) gives an offset of
         // (0,-1.23,2).
-        Vector3 position = HandModel.transform.position + time * arcSpeed + 0.5f * time * time * G;
-        return position;
+        return HandModel.transform.position + time * arcSpeed + 0.5f * time * time * G;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
