@@ -182,17 +182,17 @@ public static class LabProgram
 
             bl.strYpName = br.ReadString();
 
-            bool flag = true;
+            bool isKept = true;
             // A block is dropped when its name starts with a scene object's showName plus a fixed
             // separator. Only blocks that are not tied to objects already in the scene are
             // restored.
             foreach (LabObject obj in Lab3D.labObjs)
             {
                 if (bl.name.StartsWith(obj.showName + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(5376)))
-                    flag = false;
+                    isKept = false;
             }
 
-            if (flag)
+            if (isKept)
                 BLs.Add(bl);
         }
 
@@ -265,8 +265,7 @@ public static class LabProgram
         for (i = 0; i < j; i++)
             str[i] = c[i];
 
-        string str0 = new string(str);
-        return str0;
+        return new string(str);
     }
 
     //当通过Inspector修改一个对象名时，连带程序中涉及的各处都要更名
@@ -394,8 +393,7 @@ public static class LabProgram
     private static bool panisdouble(object str)
     {
         double resultDouble = 0.0f;
-        bool result = double.TryParse((string)str, out resultDouble);
-        return result;
+        return double.TryParse((string)str, out resultDouble);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
