@@ -1627,13 +1627,13 @@ public class _CanvasHomeTongBu_S : MonoBehaviour
         // new one.
         OnJianJieDown();
 
-        int tempLab = Chm_Chu_Labs.SceneNameToIndex(Chm_Chu_Labs.currentScene);
+        int currentLabIndex = Chm_Chu_Labs.SceneNameToIndex(Chm_Chu_Labs.currentScene);
 
         gmeArrowRight.GetComponent<Button>().interactable = true;
 
         // SceneNameToIndex returns -1 for an unknown scene. The arrows then only log and leave the
         // scene unchanged.
-        if (tempLab == -1)
+        if (currentLabIndex == -1)
         {
             UnityEngine.Debug.LogError("加载失败");
             return;
@@ -1642,7 +1642,7 @@ public class _CanvasHomeTongBu_S : MonoBehaviour
         // Walks back through the full lab table, not the filtered list, to the nearest earlier
         // entry whose node has the current topic's prefix. The left arrow is disabled only when no
         // such entry exists. Pressing either arrow re-enables the other.
-        int labIndex = tempLab - 1;
+        int labIndex = currentLabIndex - 1;
 
         while (labIndex >= 0)
         {
@@ -1680,11 +1680,11 @@ public class _CanvasHomeTongBu_S : MonoBehaviour
     {
         OnJianJieDown();
 
-        int tempLab = Chm_Chu_Labs.SceneNameToIndex(Chm_Chu_Labs.currentScene);
+        int currentLabIndex = Chm_Chu_Labs.SceneNameToIndex(Chm_Chu_Labs.currentScene);
 
         gmeArrowLeft.GetComponent<Button>().interactable = true;
 
-        if (tempLab == -1)
+        if (currentLabIndex == -1)
         {
             UnityEngine.Debug.LogError("加载失败");
             return;
@@ -1692,7 +1692,7 @@ public class _CanvasHomeTongBu_S : MonoBehaviour
 
         // Mirror of the left arrow: searches forward up to labCount for the next entry under the
         // current topic prefix.
-        int labIndex = tempLab + 1;
+        int labIndex = currentLabIndex + 1;
 
         while (labIndex < Chm_Chu_Labs.labCount)
         {
