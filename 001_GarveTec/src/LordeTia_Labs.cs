@@ -72,15 +72,15 @@ public static class LordeTia_Labs
 
 		{
 
-				TextAsset textAsset = (TextAsset)Resources.Load("allLabsQC");
+				TextAsset qcAsset = (TextAsset)Resources.Load("allLabsQC");
 
-				TextAsset textAsset2 = (TextAsset)Resources.Load("allLabsYP");
+				TextAsset ypAsset = (TextAsset)Resources.Load("allLabsYP");
 
-				TextAsset textAsset3 = (TextAsset)Resources.Load("labsName");
+				TextAsset labsNameAsset = (TextAsset)Resources.Load("labsName");
 
 				// Splits only on "\r\n"; a trailing line break adds an empty last entry that is
 				// counted too.
-				string[] array = textAsset.text.Split(new string[]
+				string[] qcLines = qcAsset.text.Split(new string[]
 
 				{
 
@@ -88,7 +88,7 @@ public static class LordeTia_Labs
 
 				}, StringSplitOptions.None);
 
-				string[] array2 = textAsset2.text.Split(new string[]
+				string[] ypLines = ypAsset.text.Split(new string[]
 
 				{
 
@@ -96,7 +96,7 @@ public static class LordeTia_Labs
 
 				}, StringSplitOptions.None);
 
-				string[] array3 = textAsset3.text.Split(new string[]
+				string[] labsNameLines = labsNameAsset.text.Split(new string[]
 
 				{
 
@@ -104,11 +104,11 @@ public static class LordeTia_Labs
 
 				}, StringSplitOptions.None);
 
-				LordeTia_Labs.conutAllK = array.Length;
+				LordeTia_Labs.conutAllK = qcLines.Length;
 
-				LordeTia_Labs.conutSELSALOR = array2.Length;
+				LordeTia_Labs.conutSELSALOR = ypLines.Length;
 
-				LordeTia_Labs.conutYPK = array3.Length;
+				LordeTia_Labs.conutYPK = labsNameLines.Length;
 
 				// Any currentNode other than the three handled values leaves the arrays and
 				// labCount unchanged.
@@ -120,7 +120,7 @@ public static class LordeTia_Labs
 
 						{
 
-								LordeTia_Labs.strLabName[i] = array[i];
+								LordeTia_Labs.strLabName[i] = qcLines[i];
 
 								LordeTia_Labs.strLabNode[i] = "";
 
@@ -140,7 +140,7 @@ public static class LordeTia_Labs
 
 						{
 
-								LordeTia_Labs.strLabName[i] = array2[i];
+								LordeTia_Labs.strLabName[i] = ypLines[i];
 
 								LordeTia_Labs.strLabNode[i] = "";
 
@@ -161,7 +161,7 @@ public static class LordeTia_Labs
 
 						{
 
-								LordeTia_Labs.strLabName[i] = array3[i];
+								LordeTia_Labs.strLabName[i] = labsNameLines[i];
 
 								LordeTia_Labs.strLabNode[i] = "未知关键词";
 
