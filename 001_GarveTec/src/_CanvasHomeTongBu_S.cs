@@ -265,9 +265,9 @@ public class _CanvasHomeTongBu_S : MonoBehaviour
             if (Chm_Chu_Labs.isDemo[i])
             {
                 var image = gmeButtonRun.GetComponent<Image>();
-                var spriteUnavailable = Resources.Load("20180628_img_home_button_run_default", typeof(Sprite)) as Sprite;
+                var spriteEnabled = Resources.Load("20180628_img_home_button_run_default", typeof(Sprite)) as Sprite;
 
-                image.sprite = spriteUnavailable;
+                image.sprite = spriteEnabled;
                 image.color = new Color(1, 1, 1, 1);
 
                 gmeButtonRun.GetComponent<Button>().enabled = true;
@@ -275,9 +275,9 @@ public class _CanvasHomeTongBu_S : MonoBehaviour
             else
             {
                 var image = gmeButtonRun.GetComponent<Image>();
-                var spriteNormal = Resources.Load("20180628_img_home_button_run", typeof(Sprite)) as Sprite;
+                var spriteDisabled = Resources.Load("20180628_img_home_button_run", typeof(Sprite)) as Sprite;
 
-                image.sprite = spriteNormal;
+                image.sprite = spriteDisabled;
                 image.color = new Color32(255, 255, 255, 127);
 
                 gmeButtonRun.GetComponent<Button>().enabled = false;
@@ -776,19 +776,19 @@ public class _CanvasHomeTongBu_S : MonoBehaviour
                 continue;
             }
 
-            GameObject labItem2 = Instantiate(Resources.Load("Prefabs/LabNameButton"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+            GameObject newLabItem = Instantiate(Resources.Load("Prefabs/LabNameButton"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
 
             // SetParent keeps world space by default, so scale and rotation are reset to local
             // identity afterwards.
-            labItem2.transform.SetParent(gmeContentItems.transform);
-            labItem2.transform.localScale = new Vector3(1, 1, 1);
-            labItem2.transform.localRotation = Quaternion.identity;
+            newLabItem.transform.SetParent(gmeContentItems.transform);
+            newLabItem.transform.localScale = new Vector3(1, 1, 1);
+            newLabItem.transform.localRotation = Quaternion.identity;
 
-            labItem2.name = Chm_Chu_Labs.strUnityNO[i];
-            labItem2.GetComponent<TextTongBuShiYanName_S>().GmeCanvasHomeTongBu = gameObject;
-            labItem2.GetComponent<TextTongBuShiYanName_S>().otherScript = gameObject.GetComponent<_CanvasHomeTongBu_S>();
+            newLabItem.name = Chm_Chu_Labs.strUnityNO[i];
+            newLabItem.GetComponent<TextTongBuShiYanName_S>().GmeCanvasHomeTongBu = gameObject;
+            newLabItem.GetComponent<TextTongBuShiYanName_S>().otherScript = gameObject.GetComponent<_CanvasHomeTongBu_S>();
 
-            GameObject labNameGo = Lab3D.GetChildGameObjectStartsWith(labItem2, "index:");
+            GameObject labNameGo = Lab3D.GetChildGameObjectStartsWith(newLabItem, "index:");
 
             // The first three characters of the stored name are dropped. A name shorter than three
             // characters makes Substring throw, and a name of exactly three leaves an empty label.
@@ -803,9 +803,9 @@ public class _CanvasHomeTongBu_S : MonoBehaviour
 
             // The button is half the text's preferred width and one 21-unit row high. Rows start
             // at y = -11 and step down by 21.
-            labItem2.GetComponent<RectTransform>().sizeDelta = new Vector2(labNameGo.GetComponent<Text>().preferredWidth / 2, 21);
+            newLabItem.GetComponent<RectTransform>().sizeDelta = new Vector2(labNameGo.GetComponent<Text>().preferredWidth / 2, 21);
 
-            labItem2.transform.localPosition = new Vector2(labNameGo.GetComponent<Text>().preferredWidth / 4, 10 - 21 * iRowCount);
+            newLabItem.transform.localPosition = new Vector2(labNameGo.GetComponent<Text>().preferredWidth / 4, 10 - 21 * iRowCount);
 
         }
 
