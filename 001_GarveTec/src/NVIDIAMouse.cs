@@ -32,12 +32,12 @@ public class NVIDIAMouse : MonoBehaviour
         //射线与碰撞体碰撞检测。如果没有射中，将预制体放在鼠标所在屏幕位置、深度0.82f的地方。
         if (Physics.Raycast(ray, out hit))
         {
-            Vector3 temp;
-            // temp.z is the hit point's depth along the camera's view, so the cursor lands on the
-            // hit point under the mouse.
-            temp = gameObject.GetComponent<Camera>().WorldToScreenPoint(hit.point);
+            Vector3 hitScreenPoint;
+            // hitScreenPoint.z is the hit point's depth along the camera's view, so the cursor lands
+            // on the hit point under the mouse.
+            hitScreenPoint = gameObject.GetComponent<Camera>().WorldToScreenPoint(hit.point);
             //虚拟鼠标三维位置赋值：x、y取鼠标屏幕坐标，z取碰撞点的屏幕深度。
-            biaojil.transform.position = gameObject.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, temp.z));
+            biaojil.transform.position = gameObject.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, hitScreenPoint.z));
             //每一帧计算当前碰撞点到摄像机的距离。
             d1 = Vector3.Distance(gameObject.transform.position, biaojil.transform.position);
             // Guards the division below; the cursor is already moved but keeps its previous scale.
