@@ -50,7 +50,7 @@ public static partial class ChemKernel
 					}
 					((ChemCommon.LogicDaoGuan)newLogicDaoGuan).daoGuan1 = (LabObject)labObjDaoGuan;
 					((ChemCommon.LogicDaoGuan)newLogicDaoGuan).daoGuan1LinkNO = 1;
-					((ChemCommon.LogicDaoGuan)newLogicDaoGuan).labObj1 = (object)linkedObject as LabObjectChem;
+					((ChemCommon.LogicDaoGuan)newLogicDaoGuan).labObj1 = linkedObject as LabObjectChem;
 					((LabObject)labObjDaoGuan).intDates[0] = 1;
 					firstEndSet = true;
 				}
@@ -99,7 +99,7 @@ public static partial class ChemKernel
 						}
 						((ChemCommon.LogicDaoGuan)newLogicDaoGuan).daoGuan2 = (LabObject)labObjDaoGuan;
 						((ChemCommon.LogicDaoGuan)newLogicDaoGuan).daoGuan2LinkNO = 2;
-						((ChemCommon.LogicDaoGuan)newLogicDaoGuan).labObj2 = (object)linkedObject as LabObjectChem;
+						((ChemCommon.LogicDaoGuan)newLogicDaoGuan).labObj2 = linkedObject as LabObjectChem;
 						ChemCommon.logicDaoGuans.Add((ChemCommon.LogicDaoGuan)newLogicDaoGuan);
 						return true;
 					}
@@ -153,7 +153,7 @@ public static partial class ChemKernel
 						newLogicDaoGuan = new ChemCommon.LogicDaoGuan();
 						((ChemCommon.LogicDaoGuan)newLogicDaoGuan).daoGuan1 = (LabObject)labObjDaoGuan;
 						((ChemCommon.LogicDaoGuan)newLogicDaoGuan).daoGuan1LinkNO = 2;
-						((ChemCommon.LogicDaoGuan)newLogicDaoGuan).labObj1 = (object)linkedObject as LabObjectChem;
+						((ChemCommon.LogicDaoGuan)newLogicDaoGuan).labObj1 = linkedObject as LabObjectChem;
 						((LabObject)labObjDaoGuan).intDates[0] = 1;
 						secondEndSet = true;
 					}
@@ -194,7 +194,7 @@ public static partial class ChemKernel
 							}
 							((ChemCommon.LogicDaoGuan)newLogicDaoGuan).daoGuan2 = (LabObject)labObjDaoGuan;
 							((ChemCommon.LogicDaoGuan)newLogicDaoGuan).daoGuan2LinkNO = 1;
-							((ChemCommon.LogicDaoGuan)newLogicDaoGuan).labObj2 = (object)linkedObject as LabObjectChem;
+							((ChemCommon.LogicDaoGuan)newLogicDaoGuan).labObj2 = linkedObject as LabObjectChem;
 							ChemCommon.logicDaoGuans.Add((ChemCommon.LogicDaoGuan)newLogicDaoGuan);
 							return true;
 						}
@@ -253,7 +253,7 @@ public static partial class ChemKernel
 				}
 				((ChemCommon.LogicDaoGuan)newLogicDaoGuan).daoGuan2 = (LabObject)labObjDaoGuan;
 				((ChemCommon.LogicDaoGuan)newLogicDaoGuan).daoGuan2LinkNO = 1;
-				((ChemCommon.LogicDaoGuan)newLogicDaoGuan).labObj2 = (object)linkedObject as LabObjectChem;
+				((ChemCommon.LogicDaoGuan)newLogicDaoGuan).labObj2 = linkedObject as LabObjectChem;
 				// Apparatus reached at the exit end completes the connection. The connection is
 				// added to logicDaoGuans exactly once per successful walk.
 				ChemCommon.logicDaoGuans.Add((ChemCommon.LogicDaoGuan)newLogicDaoGuan);
@@ -303,7 +303,7 @@ public static partial class ChemKernel
 				}
 				((ChemCommon.LogicDaoGuan)newLogicDaoGuan).daoGuan2 = (LabObject)labObjDaoGuan;
 				((ChemCommon.LogicDaoGuan)newLogicDaoGuan).daoGuan2LinkNO = 2;
-				((ChemCommon.LogicDaoGuan)newLogicDaoGuan).labObj2 = (object)linkedObject as LabObjectChem;
+				((ChemCommon.LogicDaoGuan)newLogicDaoGuan).labObj2 = linkedObject as LabObjectChem;
 				ChemCommon.logicDaoGuans.Add((ChemCommon.LogicDaoGuan)newLogicDaoGuan);
 				return true;
 			}
