@@ -30,12 +30,12 @@ public static partial class ChemKernel
             for (i = 0; i < ((ChemContainer)chemContainer).fcs[j].reactantCount; i++)
             {
                 s = ((ChemContainer)chemContainer).fcs[j].strReactant[i];
-                ((ChemContainer)chemContainer).AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index((string)s)]);
+                ((ChemContainer)chemContainer).AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(s)]);
             }
             for (i = 0; i < ((ChemContainer)chemContainer).fcs[j].productCount; i++)
             {
                 s = ((ChemContainer)chemContainer).fcs[j].strProduct[i];
-                ((ChemContainer)chemContainer).AddYP_Ignore_SubWuTai(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index((string)s)]);
+                ((ChemContainer)chemContainer).AddYP_Ignore_SubWuTai(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(s)]);
             }
         }
     }
@@ -48,12 +48,12 @@ public static partial class ChemKernel
         for (i = 0; i < ChemCommon.all_fcs[j].reactantCount; i++)
         {
             s = ChemCommon.all_fcs[j].strReactant[i];
-            ((ChemContainer)chemContainer).AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index((string)s)]);
+            ((ChemContainer)chemContainer).AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(s)]);
         }
         for (i = 0; i < ChemCommon.all_fcs[j].productCount; i++)
         {
             s = ChemCommon.all_fcs[j].strProduct[i];
-            ((ChemContainer)chemContainer).AddYP_Ignore_SubWuTai(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index((string)s)]);
+            ((ChemContainer)chemContainer).AddYP_Ignore_SubWuTai(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(s)]);
         }
     }
     #endregion
