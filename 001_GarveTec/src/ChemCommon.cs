@@ -250,7 +250,7 @@ public static class ChemCommon
 			}
         }
         strLog = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(61462);
-        Debug.Log((object)strLog);
+        Debug.Log(strLog);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
