@@ -121,7 +121,7 @@ public static class ChemCommon
         water_color_r = yp_shui.color_R;
         water_color_g = yp_shui.color_G;
         water_color_b = yp_shui.color_B;
-        Debug.Log((object)JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(61444));
+        Debug.Log(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(61444));
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -578,7 +578,7 @@ public static class ChemCommon
         string strPlus;
         string strMinus;
         string strMark;
-        int type;
+        int digit;
         bool isLast;
         bool isNextCharge;
         bool isAfterSubscript;
@@ -621,7 +621,7 @@ public static class ChemCommon
                 continue;
             }
             // Characters that are neither a sign nor a decimal digit are copied unchanged.
-            if (!digitValues.TryGetValue(strUpDown, out type)) {
+            if (!digitValues.TryGetValue(strUpDown, out digit)) {
                 continue;
             }
             if (i == 0)
@@ -645,17 +645,17 @@ public static class ChemCommon
                     && strPrev != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(61806)
                     && strPrev != JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(61812))
                 {
-                    strSymbol = strSymbol.Substring(0, i) + superscriptDigits[type] + strSymbol.Substring(i + 1, strSymbol.Length - i - 1);
+                    strSymbol = strSymbol.Substring(0, i) + superscriptDigits[digit] + strSymbol.Substring(i + 1, strSymbol.Length - i - 1);
                 } else
                 {
-                    strSymbol = strSymbol.Substring(0, i) + subscriptDigits[type] + strSymbol.Substring(i + 1, strSymbol.Length - i - 1);
+                    strSymbol = strSymbol.Substring(0, i) + subscriptDigits[digit] + strSymbol.Substring(i + 1, strSymbol.Length - i - 1);
                 }
             } else if (isLast)
             {
-                strSymbol = strSymbol.Substring(0, i) + subscriptDigits[type] + strSymbol.Substring(i + 1, strSymbol.Length - i - 1);
+                strSymbol = strSymbol.Substring(0, i) + subscriptDigits[digit] + strSymbol.Substring(i + 1, strSymbol.Length - i - 1);
             } else if (isNextCharge)
             {
-                strSymbol = strSymbol.Substring(0, i) + superscriptDigits[type] + strSymbol.Substring(i + 1, strSymbol.Length - i - 1);
+                strSymbol = strSymbol.Substring(0, i) + superscriptDigits[digit] + strSymbol.Substring(i + 1, strSymbol.Length - i - 1);
             } else
             {
                 // A digit that follows a converted subscript continues that subscript. Only the
@@ -672,7 +672,7 @@ public static class ChemCommon
                 }
                 if (isAfterSubscript)
                 {
-                    strSymbol = strSymbol.Substring(0, i) + subscriptDigits[type] + strSymbol.Substring(i + 1, strSymbol.Length - i - 1);
+                    strSymbol = strSymbol.Substring(0, i) + subscriptDigits[digit] + strSymbol.Substring(i + 1, strSymbol.Length - i - 1);
                 }
             }
         }
