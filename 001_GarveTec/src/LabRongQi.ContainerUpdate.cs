@@ -11,14 +11,14 @@ public partial class LabRongQi : MonoBehaviour
         chemContainer.all_qiti_tiji = 0f;
         chemContainer.all_qiti_mol = 0f;
         chemContainer.all_zhi_liang = 0f;
-        float num = 0f;
-        float num2 = 0f;
+        float sonVolume = 0f;
+        float matchedMass = 0f;
         if (chemContainer.sonLabObj != null)
         {
             // The child vessel is updated first so its totals are fresh when they are read on the
             // next line.
             UpdateChemContainer(chemContainer.sonLabObj.chemContainer, fStepTime);
-            num = chemContainer.sonLabObj.chemContainer.all_yeti_tiji + chemContainer.sonLabObj.chemContainer.all_guti_tiji;
+            sonVolume = chemContainer.sonLabObj.chemContainer.all_yeti_tiji + chemContainer.sonLabObj.chemContainer.all_guti_tiji;
         }
         for (int i = 0; i < chemContainer.yp.Count; i++)
         {
@@ -58,7 +58,7 @@ public partial class LabRongQi : MonoBehaviour
             }
             if (chemContainer.yp[i].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556))
             {
-                num2 += chemContainer.yp_zhiliang[i];
+                matchedMass += chemContainer.yp_zhiliang[i];
             }
             // Buoyancy is the displaced free volume times 1.293, so 1 L of fMaxV with nothing
             // inside gives 1000 cm³ × 1E-06 × 1.293 = 0.001293. This runs inside the loop, so only
@@ -75,23 +75,23 @@ public partial class LabRongQi : MonoBehaviour
         // down toward its boiling point at 10 degrees per second and stops 0.1 above it. A sealed
         // vessel uses its own pressure for the boiling point. An open vessel uses standard
         // pressure.
-        if (num2 > 0.1f)
+        if (matchedMass > 0.1f)
         {
-            float num3;
+            float boilingT;
             if (chemContainer.isMiFeng)
             {
-                num3 = H2O_Pa_T.GetT(chemContainer.fPa);
+                boilingT = H2O_Pa_T.GetT(chemContainer.fPa);
             }
             else
             {
-                num3 = H2O_Pa_T.GetT(Lab3D.standardAP);
+                boilingT = H2O_Pa_T.GetT(Lab3D.standardAP);
             }
-            if (chemContainer.wendu > num3 + 0.1f)
+            if (chemContainer.wendu > boilingT + 0.1f)
             {
                 chemContainer.wendu -= 10f * fStepTime;
-                if (chemContainer.wendu < num3 + 0.1f)
+                if (chemContainer.wendu < boilingT + 0.1f)
                 {
-                    chemContainer.wendu = num3 + 0.1f;
+                    chemContainer.wendu = boilingT + 0.1f;
                 }
             }
         }
@@ -117,12 +117,12 @@ public partial class LabRongQi : MonoBehaviour
             return;
         }
         // Gas space in m³: fMaxV is in m³ while the summed solid and liquid volumes are in cm³, so
-        // they are scaled by 1E-06. The nested child's solid and liquid volume (num) also takes
-        // room here. If solids and liquids fill fMaxV, num4 reaches zero or below and fPa becomes
-        // infinite or negative.
-        float num4 = chemContainer.fMaxV - (chemContainer.all_guti_tiji + chemContainer.all_yeti_tiji + num) * 1E-06f;
+        // they are scaled by 1E-06. The nested child's solid and liquid volume (sonVolume) also
+        // takes room here. If solids and liquids fill fMaxV, gasSpace reaches zero or below and fPa
+        // becomes infinite or negative.
+        float gasSpace = chemContainer.fMaxV - (chemContainer.all_guti_tiji + chemContainer.all_yeti_tiji + sonVolume) * 1E-06f;
         // Ideal gas law, p = nRT / V, with the temperature in kelvin from wenduK.
-        chemContainer.fPa = chemContainer.all_qiti_mol * Lab3D.standardR * chemContainer.wenduK / num4;
+        chemContainer.fPa = chemContainer.all_qiti_mol * Lab3D.standardR * chemContainer.wenduK / gasSpace;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -133,19 +133,19 @@ public partial class LabRongQi : MonoBehaviour
             // Moles of gas that fill fMaxV at the current temperature: fMaxV / molar volume,
             // scaled by standardT / T. If standardV is 22.4 (L), then 0.001 m³ at standardT gives
             // 1 / 22.4 ≈ 0.0446 mol.
-            float num = chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
-            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54832))], num);
+            float fillMol = chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
+            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54832))], fillMol);
         }
         else if (Lab3D.environmentQiTi == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(13794))
         {
-            float num8 = chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
+            float fillMol = chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
             // The mix fractions 0.78 / 0.21 / 0.0094 / 0.00031 / 0.00029 add up to 1.0006, so the
-            // total is a little over num8.
-            float val2 = num8 * 0.78f;
-            float val3 = num8 * 0.21f;
-            float val4 = num8 * 0.0094f;
-            float val5 = num8 * 0.00031f;
-            float val6 = num8 * 0.00029f;
+            // total is a little over fillMol.
+            float val2 = fillMol * 0.78f;
+            float val3 = fillMol * 0.21f;
+            float val4 = fillMol * 0.0094f;
+            float val5 = fillMol * 0.00031f;
+            float val6 = fillMol * 0.00029f;
             chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62294))], val2);
             chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(36002))], val3);
             chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54832))], val4);
@@ -166,17 +166,17 @@ public partial class LabRongQi : MonoBehaviour
         }
         if (Lab3D.environmentQiTi == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62276))
         {
-            float num2 = chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
-            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54832))], num2);
+            float fillMol = chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
+            chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54832))], fillMol);
         }
         else if (Lab3D.environmentQiTi == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(13794))
         {
-            float num = chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
-            float value = num * 0.78f;
-            float value2 = num * 0.21f;
-            float value3 = num * 0.0094f;
-            float value4 = num * 0.00031f;
-            float value6 = num * 0.00029f;
+            float fillMol = chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
+            float value = fillMol * 0.78f;
+            float value2 = fillMol * 0.21f;
+            float value3 = fillMol * 0.0094f;
+            float value4 = fillMol * 0.00031f;
+            float value6 = fillMol * 0.00029f;
             chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62294))], value);
             chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(36002))], value2);
             chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54832))], value3);
@@ -193,39 +193,39 @@ public partial class LabRongQi : MonoBehaviour
         UpdateChemContainer(chemContainer, 0f);
         if (chemContainer.fPa > Lab3D.standardAP)
         {
-            float num4 = chemContainer.fMaxV - (chemContainer.all_guti_tiji + chemContainer.all_yeti_tiji) * 1E-06f;
-            // num is the volume the present gas would take at standard pressure. num2 is the share
-            // of it that does not fit in the free space num4.
-            float num = chemContainer.all_qiti_mol * Lab3D.standardR * chemContainer.wenduK / Lab3D.standardAP;
-            float num2 = (num - num4) / num;
-            float num14 = chemContainer.all_qiti_mol * num2;
+            float freeSpace = chemContainer.fMaxV - (chemContainer.all_guti_tiji + chemContainer.all_yeti_tiji) * 1E-06f;
+            // standardGasV is the volume the present gas would take at standard pressure.
+            // excessShare is the share of it that does not fit in freeSpace.
+            float standardGasV = chemContainer.all_qiti_mol * Lab3D.standardR * chemContainer.wenduK / Lab3D.standardAP;
+            float excessShare = (standardGasV - freeSpace) / standardGasV;
+            float excessMol = chemContainer.all_qiti_mol * excessShare;
             // The excess moles are turned into a volume at standard T and P, scaled by 1E+06,
             // before being handed to SendYaoPin.
-            float num3 = num14 * Lab3D.standardR * Lab3D.standardT / Lab3D.standardAP * 1000000f;
-            SendYaoPin(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62266), chemContainer, null, num3);
+            float excessV = excessMol * Lab3D.standardR * Lab3D.standardT / Lab3D.standardAP * 1000000f;
+            SendYaoPin(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62266), chemContainer, null, excessV);
         }
         else if (chemContainer.fPa < Lab3D.standardAP)
         {
-            float num11 = chemContainer.fMaxV - (chemContainer.all_guti_tiji + chemContainer.all_yeti_tiji) * 1E-06f;
-            float num12 = chemContainer.all_qiti_mol * Lab3D.standardR * chemContainer.wenduK / Lab3D.standardAP;
+            float freeSpace = chemContainer.fMaxV - (chemContainer.all_guti_tiji + chemContainer.all_yeti_tiji) * 1E-06f;
+            float standardGasV = chemContainer.all_qiti_mol * Lab3D.standardR * chemContainer.wenduK / Lab3D.standardAP;
             // Gas is added only when there is free space left after the existing gas is brought to
             // standard pressure. The missing volume is then turned into moles at the current
             // temperature.
-            if (num11 > num12)
+            if (freeSpace > standardGasV)
             {
-                float num13 = num11 - num12;
-                float value4 = num13 / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
+                float missingV = freeSpace - standardGasV;
+                float missingMol = missingV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
                 if (Lab3D.environmentQiTi == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62276))
                 {
-                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54832))], value4);
+                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54832))], missingMol);
                 }
                 else if (Lab3D.environmentQiTi == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(13794))
                 {
-                    float val5 = value4 * 0.78f;
-                    float val4 = value4 * 0.21f;
-                    float val6 = value4 * 0.0094f;
-                    float val7 = value4 * 0.00031f;
-                    float val9 = value4 * 0.00029f;
+                    float val5 = missingMol * 0.78f;
+                    float val4 = missingMol * 0.21f;
+                    float val6 = missingMol * 0.0094f;
+                    float val7 = missingMol * 0.00031f;
+                    float val9 = missingMol * 0.00029f;
                     chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62294))], val5);
                     chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(36002))], val4);
                     chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54832))], val6);
