@@ -13,28 +13,28 @@ public static partial class ChemKernel
     {
         // Holds at most ten conditions. A string with more than ten comma-separated entries throws
         // IndexOutOfRangeException.
-        string[] array = new string[10];
-        string text = fcs.strCondition;
-        int num = 0;
+        string[] conds = new string[10];
+        string rest = fcs.strCondition;
+        int condCount = 0;
 
         // Parsing stops once one character or less remains, so a trailing one-character condition
         // is never checked. An empty or null-free empty string yields no conditions, and the
         // method returns true.
-        while (text.Length > 1)
+        while (rest.Length > 1)
         {
-            int sep = text.IndexOf(",");
+            int sep = rest.IndexOf(",");
             if (sep == -1)
             {
-                array[num++] = text;
+                conds[condCount++] = rest;
                 break;
             }
-            array[num++] = text.Substring(0, sep);
-            text = text.Substring(sep + 1, text.Length - sep - 1);
+            conds[condCount++] = rest.Substring(0, sep);
+            rest = rest.Substring(sep + 1, rest.Length - sep - 1);
         }
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < condCount; i++)
         {
-            string cond = array[i];
+            string cond = conds[i];
 
             // All three heating conditions share a 90-degree floor. The checks below then raise it
             // to 600 for 点燃 and 800 for 冶炼.
@@ -68,17 +68,17 @@ public static partial class ChemKernel
                 return false;
             }
 
-            string text2 = string.Empty;
-            // If the number fails to parse, result stays at 0 (or keeps the value from an earlier
+            string valueText = string.Empty;
+            // If the number fails to parse, limit stays at 0 (or keeps the value from an earlier
             // branch), and the comparison uses that.
-            float result = 0f;
+            float limit = 0f;
 
             if (cond.StartsWith("温度>"))
             {
                 // Skips the three-character prefix such as "温度>". The rest is either 沸腾 or a
                 // number.
-                text2 = cond.Substring(3, cond.Length - 3);
-                if (text2 == "沸腾")
+                valueText = cond.Substring(3, cond.Length - 3);
+                if (valueText == "沸腾")
                 {
                     // A sealed vessel boils at the temperature for its own pressure. An open
                     // vessel uses standard atmospheric pressure.
@@ -94,14 +94,14 @@ public static partial class ChemKernel
                 {
                     try
                     {
-                        result = float.Parse(text2, CultureInfo.InvariantCulture);
+                        limit = float.Parse(valueText, CultureInfo.InvariantCulture);
                     }
                     catch (System.FormatException)
                     {
                         UnityEngine.Debug.LogError("反应释放的气体体积大于0");
                     }
 
-                    if (chemContainer.wendu <= result)
+                    if (chemContainer.wendu <= limit)
                     {
                         return false;
                     }
@@ -109,8 +109,8 @@ public static partial class ChemKernel
             }
             else if (cond.StartsWith("温度<"))
             {
-                text2 = cond.Substring(3, cond.Length - 3);
-                if (text2 == "沸腾")
+                valueText = cond.Substring(3, cond.Length - 3);
+                if (valueText == "沸腾")
                 {
                     float t = chemContainer.isMiFeng ? H2O_Pa_T.GetT(chemContainer.fPa) : H2O_Pa_T.GetT(Lab3D.standardAP);
                     // The vessel must stay at least ten degrees below boiling. For example, with t
@@ -124,14 +124,14 @@ public static partial class ChemKernel
                 {
                     try
                     {
-                        result = float.Parse(text2, CultureInfo.InvariantCulture);
+                        limit = float.Parse(valueText, CultureInfo.InvariantCulture);
                     }
                     catch (System.FormatException)
                     {
                         UnityEngine.Debug.LogError("反应释放的气体体积大于0");
                     }
 
-                    if (chemContainer.wendu >= result)
+                    if (chemContainer.wendu >= limit)
                     {
                         return false;
                     }
@@ -139,8 +139,8 @@ public static partial class ChemKernel
             }
             else if (cond.StartsWith("温度="))
             {
-                text2 = cond.Substring(3, cond.Length - 3);
-                if (text2 == "沸腾")
+                valueText = cond.Substring(3, cond.Length - 3);
+                if (valueText == "沸腾")
                 {
                     float t = chemContainer.isMiFeng ? H2O_Pa_T.GetT(chemContainer.fPa) : H2O_Pa_T.GetT(Lab3D.standardAP);
                     // Passes once wendu reaches t - 10, the band where 温度<沸腾 stops passing.
@@ -153,7 +153,7 @@ public static partial class ChemKernel
                 {
                     try
                     {
-                        result = float.Parse(text2, CultureInfo.InvariantCulture);
+                        limit = float.Parse(valueText, CultureInfo.InvariantCulture);
                     }
                     catch (System.FormatException)
                     {
@@ -161,7 +161,7 @@ public static partial class ChemKernel
                     }
 
                     // Passes only on an exact float match with the parsed value.
-                    if (chemContainer.wendu > result || chemContainer.wendu < result)
+                    if (chemContainer.wendu > limit || chemContainer.wendu < limit)
                     {
                         return false;
                     }
@@ -170,22 +170,22 @@ public static partial class ChemKernel
 
             if (cond.StartsWith("浓度") || cond.StartsWith("压强") || cond.StartsWith("质量"))
             {
-                float[] array2 = new float[10];
-                float[] array3 = new float[10];
+                float[] reactantConc = new float[10];
+                float[] productConc = new float[10];
 
-                // Fills array2 with one value per reactant index, in the same order as
+                // Fills reactantConc with one value per reactant index, in the same order as
                 // fcs.strReactant.
-                fcs_nd(chemContainer, fcs, array2, array3, 10);
+                fcs_nd(chemContainer, fcs, reactantConc, productConc, 10);
 
                 int gt = cond.IndexOf(">");
                 int lt = cond.IndexOf("<");
                 // If a condition contains both signs, only '>' is applied.
                 if (gt != -1)
                 {
-                    text2 = cond.Substring(gt + 1, cond.Length - gt - 1);
+                    valueText = cond.Substring(gt + 1, cond.Length - gt - 1);
                     try
                     {
-                        result = float.Parse(text2, CultureInfo.InvariantCulture);
+                        limit = float.Parse(valueText, CultureInfo.InvariantCulture);
                     }
                     catch (System.FormatException)
                     {
@@ -201,7 +201,7 @@ public static partial class ChemKernel
                         bool match = (reactant.IndexOf("(aq)") != -1 && cond.StartsWith("浓度"))
                             || (reactant.IndexOf("(g)") != -1 && cond.StartsWith("压强"))
                             || (reactant.IndexOf("(s)") != -1 && cond.StartsWith("质量"));
-                        if (match && array2[j] < result)
+                        if (match && reactantConc[j] < limit)
                         {
                             return false;
                         }
@@ -209,10 +209,10 @@ public static partial class ChemKernel
                 }
                 else if (lt != -1)
                 {
-                    text2 = cond.Substring(lt + 1, cond.Length - lt - 1);
+                    valueText = cond.Substring(lt + 1, cond.Length - lt - 1);
                     try
                     {
-                        result = float.Parse(text2, CultureInfo.InvariantCulture);
+                        limit = float.Parse(valueText, CultureInfo.InvariantCulture);
                     }
                     catch (System.FormatException)
                     {
@@ -225,7 +225,7 @@ public static partial class ChemKernel
                         bool match = (reactant.IndexOf("(aq)") != -1 && cond.StartsWith("浓度"))
                             || (reactant.IndexOf("(g)") != -1 && cond.StartsWith("压强"))
                             || (reactant.IndexOf("(s)") != -1 && cond.StartsWith("质量"));
-                        if (match && array2[j] > result)
+                        if (match && reactantConc[j] > limit)
                         {
                             return false;
                         }
