@@ -24,12 +24,12 @@ public partial class LabRongQi : MonoBehaviour {
 			float dx = xXi - vPSMainPos.x;
 			float dz = zXi - vPSMainPos.z;
 			float rad = Mathf.Sqrt(dx * dx + dz * dz);
-			float rad2 = Math3D.XYToRad(dx, dz);
+			float angle = Math3D.XYToRad(dx, dz);
 			// Radius grows by 0.01 per second around the emitter axis, so bubbles spread outward
 			// at a constant rate regardless of frame rate.
 			rad += 0.01f * Time.deltaTime;
-			xXi = vPSMainPos.x + rad * Mathf.Cos(rad2);
-			zXi = vPSMainPos.z + rad * Mathf.Sin(rad2);
+			xXi = vPSMainPos.x + rad * Mathf.Cos(angle);
+			zXi = vPSMainPos.z + rad * Mathf.Sin(angle);
 			bool isDone = false;
 
 			//超出液面了
