@@ -123,26 +123,26 @@ public static partial class ChemKernel
                                 }
                                 else if (Lab3D.environmentQiTi == "现实态")
                                 {
-                                    // These fractions sum to 0.9999, so almost the whole intake is
-                                    // added.
-                                    float shui_mo = fu_yp_mo * 0.78f;
-                                    float n2_mo = fu_yp_mo * 0.21f;
-                                    float o2_mo = fu_yp_mo * 0.0094f;
-                                    float co2_mo = fu_yp_mo * 0.00031f;
-                                    float ar_mo = fu_yp_mo * 0.00029f;
+                                    // The four fractions added sum to 0.99969 (ar_mo is never
+                                    // added), so almost the whole intake is added.
+                                    float n2_mo = fu_yp_mo * 0.78f;
+                                    float o2_mo = fu_yp_mo * 0.21f;
+                                    float h2o_mo = fu_yp_mo * 0.0094f;
+                                    float ar_mo = fu_yp_mo * 0.00031f;
+                                    float co2_mo = fu_yp_mo * 0.00029f;
 
                                     supplyQtpLabObj.chemContainer.AddYP(
                                         ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("N2")],
-                                        shui_mo);
-                                    supplyQtpLabObj.chemContainer.AddYP(
-                                        ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("O2")],
                                         n2_mo);
                                     supplyQtpLabObj.chemContainer.AddYP(
-                                        ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("H2O")],
+                                        ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("O2")],
                                         o2_mo);
                                     supplyQtpLabObj.chemContainer.AddYP(
+                                        ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("H2O")],
+                                        h2o_mo);
+                                    supplyQtpLabObj.chemContainer.AddYP(
                                         ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("CO2")],
-                                        ar_mo);
+                                        co2_mo);
                                 }
                             }
                         }
@@ -210,24 +210,24 @@ public static partial class ChemKernel
                                 }
                                 else if (Lab3D.environmentQiTi == "现实态")
                                 {
-                                    float shui_mo = fu_yp_mo * 0.78f;
-                                    float n2_mo = fu_yp_mo * 0.21f;
-                                    float o2_mo = fu_yp_mo * 0.0094f;
-                                    float co2_mo = fu_yp_mo * 0.00031f;
-                                    float ar_mo = fu_yp_mo * 0.00029f;
+                                    float n2_mo = fu_yp_mo * 0.78f;
+                                    float o2_mo = fu_yp_mo * 0.21f;
+                                    float h2o_mo = fu_yp_mo * 0.0094f;
+                                    float ar_mo = fu_yp_mo * 0.00031f;
+                                    float co2_mo = fu_yp_mo * 0.00029f;
 
                                     supplyQtpLabObj.chemContainer.AddYP(
                                         ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("N2")],
-                                        shui_mo);
-                                    supplyQtpLabObj.chemContainer.AddYP(
-                                        ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("O2")],
                                         n2_mo);
                                     supplyQtpLabObj.chemContainer.AddYP(
-                                        ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("H2O")],
+                                        ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("O2")],
                                         o2_mo);
                                     supplyQtpLabObj.chemContainer.AddYP(
+                                        ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("H2O")],
+                                        h2o_mo);
+                                    supplyQtpLabObj.chemContainer.AddYP(
                                         ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("CO2")],
-                                        ar_mo);
+                                        co2_mo);
                                 }
                             }
                         }
@@ -299,24 +299,24 @@ public static partial class ChemKernel
                                 }
                                 else if (Lab3D.environmentQiTi == "现实态")
                                 {
-                                    float shui_mo = fu_yp_mo * 0.78f;
-                                    float n2_mo = fu_yp_mo * 0.21f;
-                                    float o2_mo = fu_yp_mo * 0.0094f;
-                                    float co2_mo = fu_yp_mo * 0.00031f;
-                                    float ar_mo = fu_yp_mo * 0.00029f;
+                                    float n2_mo = fu_yp_mo * 0.78f;
+                                    float o2_mo = fu_yp_mo * 0.21f;
+                                    float h2o_mo = fu_yp_mo * 0.0094f;
+                                    float ar_mo = fu_yp_mo * 0.00031f;
+                                    float co2_mo = fu_yp_mo * 0.00029f;
 
                                     supplyQtpLabObj.chemContainer.AddYP(
                                         ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("N2")],
-                                        shui_mo);
-                                    supplyQtpLabObj.chemContainer.AddYP(
-                                        ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("O2")],
                                         n2_mo);
                                     supplyQtpLabObj.chemContainer.AddYP(
-                                        ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("H2O")],
+                                        ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("O2")],
                                         o2_mo);
                                     supplyQtpLabObj.chemContainer.AddYP(
+                                        ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("H2O")],
+                                        h2o_mo);
+                                    supplyQtpLabObj.chemContainer.AddYP(
                                         ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("CO2")],
-                                        ar_mo);
+                                        co2_mo);
                                 }
                             }
                         }
@@ -717,20 +717,20 @@ public static partial class ChemKernel
                     }
                     else if (Lab3D.environmentQiTi == "现实态")
                     {
-                        float shui_mo = airMol * 0.78f;
-                        float n2_mo = airMol * 0.21f;
-                        float o2_mo = airMol * 0.0094f;
-                        float co2_mo = airMol * 0.00031f;
-                        float ar_mo = airMol * 0.00029f;
+                        float n2_mo = airMol * 0.78f;
+                        float o2_mo = airMol * 0.21f;
+                        float h2o_mo = airMol * 0.0094f;
+                        float ar_mo = airMol * 0.00031f;
+                        float co2_mo = airMol * 0.00029f;
 
                         labObjChem2.chemContainer.AddYP(
-                            ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("N2")], shui_mo);
+                            ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("N2")], n2_mo);
                         labObjChem2.chemContainer.AddYP(
-                            ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("O2")], n2_mo);
+                            ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("O2")], o2_mo);
                         labObjChem2.chemContainer.AddYP(
-                            ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("H2O")], o2_mo);
+                            ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("H2O")], h2o_mo);
                         labObjChem2.chemContainer.AddYP(
-                            ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("CO2")], ar_mo);
+                            ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("CO2")], co2_mo);
                     }
                 }
             }
@@ -964,20 +964,20 @@ public static partial class ChemKernel
                     }
                     else if (Lab3D.environmentQiTi == "现实态")
                     {
-                        float shui_mo = airMol * 0.78f;
-                        float n2_mo = airMol * 0.21f;
-                        float o2_mo = airMol * 0.0094f;
-                        float co2_mo = airMol * 0.00031f;
-                        float ar_mo = airMol * 0.00029f;
+                        float n2_mo = airMol * 0.78f;
+                        float o2_mo = airMol * 0.21f;
+                        float h2o_mo = airMol * 0.0094f;
+                        float ar_mo = airMol * 0.00031f;
+                        float co2_mo = airMol * 0.00029f;
 
                         labObjChem1.chemContainer.AddYP(
-                            ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("N2")], shui_mo);
+                            ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("N2")], n2_mo);
                         labObjChem1.chemContainer.AddYP(
-                            ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("O2")], n2_mo);
+                            ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("O2")], o2_mo);
                         labObjChem1.chemContainer.AddYP(
-                            ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("H2O")], o2_mo);
+                            ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("H2O")], h2o_mo);
                         labObjChem1.chemContainer.AddYP(
-                            ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("CO2")], ar_mo);
+                            ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("CO2")], co2_mo);
                     }
                 }
             }
