@@ -23,12 +23,12 @@ public static partial class ChemKernel
         // Scratch values shared by the balancing branches below. They are recomputed in every
         // branch before use.
         LabObjectChem supplyQtpLabObj;
-        float receivePlvl;
-        float supply_qi_p;
-        float air_p;
-        float low_p;
-        float has_yp_v;
-        float wave_p;
+        float sonVolume;
+        float gasSpace;
+        float standardGasV;
+        float missingV;
+        float excessMol;
+        float excessMl;
         float fu_yp_mo;
 
         //遍历所有容器，与外界大气平衡压强
@@ -74,43 +74,43 @@ public static partial class ChemKernel
                         {
                             // Free gas space in m³: fMaxV minus the liquid and solid volumes (in
                             // ml, ×1e-6).
-                            supply_qi_p = supplyQtpLabObj.chemContainer.fMaxV -
+                            gasSpace = supplyQtpLabObj.chemContainer.fMaxV -
                                           (supplyQtpLabObj.chemContainer.all_guti_tiji +
                                            supplyQtpLabObj.chemContainer.all_yeti_tiji +
                                            supplyYadongMl) * 0.000001f;
                             // This is the volume the gas would fill at atmospheric pressure,
                             // nRT/P₀.
-                            air_p = supplyQtpLabObj.chemContainer.all_qiti_mol * Lab3D.standardR *
+                            standardGasV = supplyQtpLabObj.chemContainer.all_qiti_mol * Lab3D.standardR *
                                     supplyQtpLabObj.chemContainer.wenduK / Lab3D.standardAP;
                             // The fraction of the gas that does not fit. Example: 0.00044 m³
                             // needed against 0.0004 m³ of space gives about 9% to vent.
-                            fu_yp_mo = (air_p - supply_qi_p) / air_p;
-                            has_yp_v = supplyQtpLabObj.chemContainer.all_qiti_mol * fu_yp_mo;
+                            fu_yp_mo = (standardGasV - gasSpace) / standardGasV;
+                            excessMol = supplyQtpLabObj.chemContainer.all_qiti_mol * fu_yp_mo;
                             // The vented moles are converted to ml at standard conditions, the
                             // unit SendYaoPin expects.
-                            wave_p = has_yp_v * Lab3D.standardR * Lab3D.standardT / Lab3D.standardAP *
+                            excessMl = excessMol * Lab3D.standardR * Lab3D.standardT / Lab3D.standardAP *
                                      1000000;
                             // A null receiver means the gas leaves to the air.
-                            LabRongQi.SendYaoPin("YanQi", supplyQtpLabObj.chemContainer, null, wave_p);
+                            LabRongQi.SendYaoPin("YanQi", supplyQtpLabObj.chemContainer, null, excessMl);
                         }
                         else if (supplyQtpLabObj.chemContainer.fPa < Lab3D.standardAP)
                         {
-                            supply_qi_p = supplyQtpLabObj.chemContainer.fMaxV -
+                            gasSpace = supplyQtpLabObj.chemContainer.fMaxV -
                                           (supplyQtpLabObj.chemContainer.all_guti_tiji +
                                            supplyQtpLabObj.chemContainer.all_yeti_tiji +
                                            supplyYadongMl) * 0.000001f;
-                            air_p = supplyQtpLabObj.chemContainer.all_qiti_mol * Lab3D.standardR *
+                            standardGasV = supplyQtpLabObj.chemContainer.all_qiti_mol * Lab3D.standardR *
                                     supplyQtpLabObj.chemContainer.wenduK / Lab3D.standardAP;
 
                             // Air is drawn in only if the space is larger than the gas needs at
                             // atmospheric pressure.
-                            if (supply_qi_p > air_p)
+                            if (gasSpace > standardGasV)
                             {
-                                low_p = supply_qi_p - air_p;
+                                missingV = gasSpace - standardGasV;
                                 // The missing volume is converted to moles. It is divided by
                                 // standardV×0.001 and scaled by standardT/wenduK, so a hotter
                                 // container draws in fewer moles.
-                                fu_yp_mo = low_p / (Lab3D.standardV * 0.001f) *
+                                fu_yp_mo = missingV / (Lab3D.standardV * 0.001f) *
                                     (Lab3D.standardT / supplyQtpLabObj.chemContainer.wenduK);
 
                                 // The intake composition depends on Lab3D.environmentQiTi. Any
@@ -152,25 +152,25 @@ public static partial class ChemKernel
                     {
                         // An inverted container is balanced the same way, but vents vapour while
                         // it still holds liquid.
-                        receivePlvl = 0;
+                        sonVolume = 0;
                         if (supplyQtpLabObj.chemContainer.sonLabObj != null)
                         {
                             LabRongQi.UpdateChemContainer(
                                 supplyQtpLabObj.chemContainer.sonLabObj.chemContainer);
-                            receivePlvl = supplyQtpLabObj.chemContainer.sonLabObj.chemContainer.all_yeti_tiji +
+                            sonVolume = supplyQtpLabObj.chemContainer.sonLabObj.chemContainer.all_yeti_tiji +
                                           supplyQtpLabObj.chemContainer.sonLabObj.chemContainer.all_guti_tiji;
                         }
 
                         if (supplyQtpLabObj.chemContainer.fPa > Lab3D.standardAP)
                         {
-                            supply_qi_p = supplyQtpLabObj.chemContainer.fMaxV -
+                            gasSpace = supplyQtpLabObj.chemContainer.fMaxV -
                                           (supplyQtpLabObj.chemContainer.all_guti_tiji +
                                            supplyQtpLabObj.chemContainer.all_yeti_tiji +
-                                           receivePlvl) * 0.000001f;
-                            air_p = supplyQtpLabObj.chemContainer.all_qiti_mol * Lab3D.standardR *
+                                           sonVolume) * 0.000001f;
+                            standardGasV = supplyQtpLabObj.chemContainer.all_qiti_mol * Lab3D.standardR *
                                     supplyQtpLabObj.chemContainer.wenduK / Lab3D.standardAP;
                             //如果供气管气的压强大于初始气体，排出剩余的气体
-                            float getExceedFenZiMol = (air_p - supply_qi_p) / air_p;
+                            float getExceedFenZiMol = (standardGasV - gasSpace) / standardGasV;
                             float getExceedFenZiV =
                                 supplyQtpLabObj.chemContainer.all_qiti_mol * getExceedFenZiMol;
                             float getExceedFenZiP =
@@ -190,16 +190,16 @@ public static partial class ChemKernel
                         else if (supplyQtpLabObj.chemContainer.fPa < Lab3D.standardAP &&
                                  supplyQtpLabObj.labRongQi.isDaoZhiAndInWater == false)
                         {
-                            supply_qi_p = supplyQtpLabObj.chemContainer.fMaxV -
+                            gasSpace = supplyQtpLabObj.chemContainer.fMaxV -
                                           (supplyQtpLabObj.chemContainer.all_guti_tiji +
                                            supplyQtpLabObj.chemContainer.all_yeti_tiji +
-                                           receivePlvl) * 0.000001f;
-                            air_p = supplyQtpLabObj.chemContainer.all_qiti_mol * Lab3D.standardR *
+                                           sonVolume) * 0.000001f;
+                            standardGasV = supplyQtpLabObj.chemContainer.all_qiti_mol * Lab3D.standardR *
                                     supplyQtpLabObj.chemContainer.wenduK / Lab3D.standardAP;
-                            if (supply_qi_p > air_p)
+                            if (gasSpace > standardGasV)
                             {
-                                low_p = supply_qi_p - air_p;
-                                fu_yp_mo = low_p / (Lab3D.standardV * 0.001f) *
+                                missingV = gasSpace - standardGasV;
+                                fu_yp_mo = missingV / (Lab3D.standardV * 0.001f) *
                                     (Lab3D.standardT / supplyQtpLabObj.chemContainer.wenduK);
 
                                 if (Lab3D.environmentQiTi == "标准态")
@@ -248,25 +248,25 @@ public static partial class ChemKernel
                     //如果实验物是线下Qi状态
                     if (isQiOnLine == false)
                     {
-                        receivePlvl = 0;
+                        sonVolume = 0;
                         if (supplyQtpLabObj.chemContainer.sonLabObj != null)
                         {
                             LabRongQi.UpdateChemContainer(
                                 supplyQtpLabObj.chemContainer.sonLabObj.chemContainer);
-                            receivePlvl = supplyQtpLabObj.chemContainer.sonLabObj.chemContainer.all_yeti_tiji +
+                            sonVolume = supplyQtpLabObj.chemContainer.sonLabObj.chemContainer.all_yeti_tiji +
                                           supplyQtpLabObj.chemContainer.sonLabObj.chemContainer.all_guti_tiji;
                         }
 
                         if (supplyQtpLabObj.chemContainer.fPa > Lab3D.standardAP)
                         {
-                            supply_qi_p = supplyQtpLabObj.chemContainer.fMaxV -
+                            gasSpace = supplyQtpLabObj.chemContainer.fMaxV -
                                           (supplyQtpLabObj.chemContainer.all_guti_tiji +
                                            supplyQtpLabObj.chemContainer.all_yeti_tiji +
-                                           receivePlvl) * 0.000001f;
-                            air_p = supplyQtpLabObj.chemContainer.all_qiti_mol * Lab3D.standardR *
+                                           sonVolume) * 0.000001f;
+                            standardGasV = supplyQtpLabObj.chemContainer.all_qiti_mol * Lab3D.standardR *
                                     supplyQtpLabObj.chemContainer.wenduK / Lab3D.standardAP;
                             //如果供气管气的压强大于初始气体，排出剩余的气体
-                            float getExceedFenZiMol = (air_p - supply_qi_p) / air_p;
+                            float getExceedFenZiMol = (standardGasV - gasSpace) / standardGasV;
                             float getExceedFenZiV =
                                 supplyQtpLabObj.chemContainer.all_qiti_mol * getExceedFenZiMol;
                             float getExceedFenZiP =
@@ -279,16 +279,16 @@ public static partial class ChemKernel
                         }
                         else if (supplyQtpLabObj.chemContainer.fPa < Lab3D.standardAP)
                         {
-                            supply_qi_p = supplyQtpLabObj.chemContainer.fMaxV -
+                            gasSpace = supplyQtpLabObj.chemContainer.fMaxV -
                                           (supplyQtpLabObj.chemContainer.all_guti_tiji +
                                            supplyQtpLabObj.chemContainer.all_yeti_tiji +
-                                           receivePlvl) * 0.000001f;
-                            air_p = supplyQtpLabObj.chemContainer.all_qiti_mol * Lab3D.standardR *
+                                           sonVolume) * 0.000001f;
+                            standardGasV = supplyQtpLabObj.chemContainer.all_qiti_mol * Lab3D.standardR *
                                     supplyQtpLabObj.chemContainer.wenduK / Lab3D.standardAP;
-                            if (supply_qi_p > air_p)
+                            if (gasSpace > standardGasV)
                             {
-                                low_p = supply_qi_p - air_p;
-                                fu_yp_mo = low_p / (Lab3D.standardV * 0.001f) *
+                                missingV = gasSpace - standardGasV;
+                                fu_yp_mo = missingV / (Lab3D.standardV * 0.001f) *
                                     (Lab3D.standardT / supplyQtpLabObj.chemContainer.wenduK);
 
                                 if (Lab3D.environmentQiTi == "标准态")
