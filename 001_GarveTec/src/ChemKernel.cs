@@ -11,9 +11,9 @@ public static partial class ChemKernel
         // never carry over.
         ChemCommon.logicDaoGuans.Clear();
 
-        for (int i2 = 0; i2 < Lab3D.labObjs.Count; i2++)
+        for (int i = 0; i < Lab3D.labObjs.Count; i++)
         {
-            if (!Lab3D.labObjs[i2].name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(0x7CBC)))
+            if (!Lab3D.labObjs[i].name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(0x7CBC)))
             {
                 continue;
             }
@@ -21,16 +21,16 @@ public static partial class ChemKernel
             // Reset the flag on every object whose name starts with the prefix from
             // hidden string 0x7CBC; the next loop skips any whose flag is 1 by the
             // time it is reached, so each object starts a link at most once per pass.
-            Lab3D.labObjs[i2].intDates[0] = 0;
+            Lab3D.labObjs[i].intDates[0] = 0;
         }
 
         ChemCommon.LogicDaoGuan noDaoGuan = null;
 
-        for (int j2 = 0; j2 < Lab3D.labObjs.Count; j2++)
+        for (int j = 0; j < Lab3D.labObjs.Count; j++)
         {
-            if (!Lab3D.labObjs[j2].name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(0x7CBC))) continue;
+            if (!Lab3D.labObjs[j].name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(0x7CBC))) continue;
 
-            LabObject labObjE = Lab3D.labObjs[j2];
+            LabObject labObjE = Lab3D.labObjs[j];
 
             if (labObjE.intDates[0] == 1)
             {
@@ -203,9 +203,9 @@ public static partial class ChemKernel
                         logicDaoGuan.daoGuan2LinkNO - 1]
                     .position;
 
-            foreach (var chemObj1 in Lab3D.labObjs)
+            foreach (var labObj in Lab3D.labObjs)
             {
-                LabObjectChem labObjChem2 = chemObj1 as LabObjectChem;
+                LabObjectChem labObjChem2 = labObj as LabObjectChem;
                 if (labObjChem2 == null)
                 {
                     continue;
