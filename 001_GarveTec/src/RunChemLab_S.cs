@@ -166,9 +166,9 @@ public class RunChemLab_S : MonoBehaviour
                             int index = labParent.chemContainer.GetFCSIndex(labChild.chemContainer.fcs[i].name);
                             if (index == -1)
                             {
-                                ChemFCS rCFCS = new ChemFCS();
-                                rCFCS.Copy(labChild.chemContainer.fcs[i]);
-                                labParent.chemContainer.fcs.Add(rCFCS);
+                                ChemFCS fcsCopy = new ChemFCS();
+                                fcsCopy.Copy(labChild.chemContainer.fcs[i]);
+                                labParent.chemContainer.fcs.Add(fcsCopy);
                             }
                             else
                             {
@@ -202,10 +202,10 @@ public class RunChemLab_S : MonoBehaviour
             // current, but no reactions run and nothing moves between containers.
             foreach (LabObject labObj in Lab3D.labObjs)
             {
-                LabObjectChem labChild01 = labObj as LabObjectChem;
-                if (null == labChild01)
+                LabObjectChem labChild = labObj as LabObjectChem;
+                if (null == labChild)
                     continue;
-                LabRongQi.UpdateChemContainer(labChild01.chemContainer, fStepTime);
+                LabRongQi.UpdateChemContainer(labChild.chemContainer, fStepTime);
             }
         }
         // Gas transfer through the logical tubes runs only in edit station 1, and it does so
@@ -480,7 +480,7 @@ public class RunChemLab_S : MonoBehaviour
                 }
             }
             br.Close();
-            ((Stream)fs).Close();
+            fs.Close();
             // The counter is restored only after all objects exist, so instantiation during the
             // load cannot overwrite the saved value.
             Lab3D.ObjNameNO = iObjNameNO;
@@ -518,7 +518,7 @@ public class RunChemLab_S : MonoBehaviour
             finally
             {
                 br.Close();
-                ((Stream)fs).Close();
+                fs.Close();
                 Lab3D.isLoading = false;
             }
         }
@@ -549,7 +549,7 @@ public class RunChemLab_S : MonoBehaviour
         if (fileName != string.Empty)
         {
             FileStream fileStream = new FileStream(fileName, FileMode.Create);
-            BinaryWriter writer = new BinaryWriter((Stream)fileStream);
+            BinaryWriter writer = new BinaryWriter(fileStream);
             // The header is a type tag and a version, and LoadFromFile reads them in the same
             // order.
             writer.Write("C/");
@@ -594,7 +594,7 @@ public class RunChemLab_S : MonoBehaviour
 
             writer.Flush();
             writer.Close();
-            ((Stream)fileStream).Close();
+            fileStream.Close();
         }
     }
 }
