@@ -15,7 +15,7 @@ public partial class LabRongQi : MonoBehaviour {
         bool isPlay;
         bool isOpenEm;
         int i;
-        int ccCount;
+        int emitType;
         int reduceType;
         ParticleSystem.MainModule main_ps;
         ParticleSystem.VelocityOverLifetimeModule velo_ps;
@@ -64,15 +64,15 @@ public partial class LabRongQi : MonoBehaviour {
                     || labObj.chemContainer.yp[i].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71266)
                     || labObj.chemContainer.yp[i].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71282)
                     || labObj.chemContainer.yp[i].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71302)) {
-                    ccCount = 2;
+                    emitType = 2;
                 }
                 else {
-                    ccCount = 1;
+                    emitType = 1;
                 }
 
                 // Each emitting substance resets start size, culling and z velocity, and zeroes
                 // the emission rate. Particles come only from the explicit Emit calls.
-                if (ccCount == 1) {
+                if (emitType == 1) {
                     isPlay = true;
                     gmePSFennerelDianTypeA.transform.localPosition = new Vector3(labObj.labRongQi.psFennerelDianTypeAPosition.x + labObj.labRongQi.psFennerelDianTypeAXPianYi,labObj.labRongQi.psFennerelDianTypeAPosition.y + fScale,labObj.labRongQi.psFennerelDianTypeAPosition.z);
                     main_ps = labObj.labRongQi.psFennerelDianTypeA.main;
@@ -95,7 +95,7 @@ public partial class LabRongQi : MonoBehaviour {
                         psFennerelDianTypeA.Emit(emitParams,emitCountFennerelDianA);
                     }
                 }
-                else if (ccCount == 2) {
+                else if (emitType == 2) {
                     isOpenEm = true;
                     gmePSFennerelDianTypeB.transform.localPosition = new Vector3(labObj.labRongQi.psFennerelDianTypeBPosition.x + labObj.labRongQi.psFennerelDianTypeBXPianYi,labObj.labRongQi.psFennerelDianTypeBPosition.y + fScale,labObj.labRongQi.psFennerelDianTypeBPosition.z);
                     main_em = labObj.labRongQi.psFennerelDianTypeB.main;
@@ -196,7 +196,7 @@ public partial class LabRongQi : MonoBehaviour {
             // Amount of gas in the frame, scaled by standardV and fQiPaoRate, turned into
             // particles per second by dividing by deltaTime, so the rate stays steady whatever the
             // frame time.
-            solidV = (float)labObj.chemContainer.qi_pao_molA * Lab3D.standardV / 1e-6f * ChemCommon.fQiPaoRate / Time.deltaTime;
+            solidV = labObj.chemContainer.qi_pao_molA * Lab3D.standardV / 1e-6f * ChemCommon.fQiPaoRate / Time.deltaTime;
             psSolidScale = 0.0012407f;
             // Above 500 per second the rate is capped and the bubble size grows with the cube root
             // of the excess, so the visible gas volume keeps growing. E.g. 4000/s gives 500/s at
@@ -238,7 +238,7 @@ public partial class LabRongQi : MonoBehaviour {
         }
 
         if (labObj.chemContainer.qi_pao_molB > 1e-8 && labObj.labRongQi.liquidV > 0.1f) {
-            liquidV = (float)labObj.chemContainer.qi_pao_molB * Lab3D.standardV / 1e-6f * ChemCommon.fQiPaoRate / Time.deltaTime;
+            liquidV = labObj.chemContainer.qi_pao_molB * Lab3D.standardV / 1e-6f * ChemCommon.fQiPaoRate / Time.deltaTime;
             psLiquidScale = 0.0012407f;
             if (liquidV > 500f ) {
                 psLiquidScale = psLiquidScale * Mathf.Pow(liquidV / 500f,0.33333334f);
