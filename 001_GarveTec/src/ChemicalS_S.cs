@@ -104,7 +104,7 @@ public class ChemicalS_S : MonoBehaviour
 
 
         float sFire = 0.0f ;
-        float temp;
+        float waterDistance;
 
 
 
@@ -120,16 +120,16 @@ public class ChemicalS_S : MonoBehaviour
         }
 
 
-        LabObjectChem isLabBelongRQ = null;
+        LabObjectChem labBelongRQ = null;
         string oldParentName = labObj.parentName;
-        // temp is the height of the inlet relative to the container's liquid; zero or below means
-        // the inlet is submerged.
-        isLabBelongRQ = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gmeIn.transform.position, out temp);
-        if (isLabBelongRQ != null)
+        // waterDistance is the height of the inlet relative to the container's liquid; zero or
+        // below means the inlet is submerged.
+        labBelongRQ = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gmeIn.transform.position, out waterDistance);
+        if (labBelongRQ != null)
         {
-            labObj.parentName = isLabBelongRQ.name;
-            labObj.chemContainer.parentLabObj = isLabBelongRQ;
-            labObj.chemContainer.isInParentLiquid = !(temp > 0.0f);
+            labObj.parentName = labBelongRQ.name;
+            labObj.chemContainer.parentLabObj = labBelongRQ;
+            labObj.chemContainer.isInParentLiquid = !(waterDistance > 0.0f);
         }
         else
         {
@@ -146,23 +146,23 @@ public class ChemicalS_S : MonoBehaviour
         }
 
 
-        if (isLabBelongRQ != null)
+        if (labBelongRQ != null)
         {
             float molO2 = 0.0f;
-            int indexO2 = isLabBelongRQ.chemContainer.GetYPIndex(Lab3D.STR_O2);
+            int indexO2 = labBelongRQ.chemContainer.GetYPIndex(Lab3D.STR_O2);
             if (indexO2 != -1)
             {
-                molO2 = isLabBelongRQ.chemContainer.yp_mol[indexO2];
+                molO2 = labBelongRQ.chemContainer.yp_mol[indexO2];
             }
 
             // Guards the division below; an empty container counts as having no oxygen.
-            if (isLabBelongRQ.chemContainer.all_qiti_mol < 1e-10)
+            if (labBelongRQ.chemContainer.all_qiti_mol < 1e-10)
             {
                 sFire = 0.0f;
             }
             else
             {
-                sFire = molO2 / isLabBelongRQ.chemContainer.all_qiti_mol;
+                sFire = molO2 / labBelongRQ.chemContainer.all_qiti_mol;
             }
         }
         else
