@@ -13,7 +13,7 @@ public partial class LabRongQi : MonoBehaviour
         float[] fR = new float[300];
         float[] fG = new float[300];
         float[] fB = new float[300];
-        float fhps = 0f, fsps = 0f, fvps = 0f;
+        float mixR = 0f, mixG = 0f, mixB = 0f;
         float tempPsH = 0f, tempPsS = 0f, tempPsV = 0f, sumPsV = 0f;
         for (int i = 0; i < chemContainer.yp.Count; i++)
         {
@@ -36,12 +36,12 @@ public partial class LabRongQi : MonoBehaviour
         {
             // If no entry matches, sumPsV is zero and this loop does not run, so the result is
             // black with alpha 0.5.
-            float temp = fTiJi[i] / sumPsV;
-            fhps += fR[i] * temp;
-            fsps += fG[i] * temp;
-            fvps += fB[i] * temp;
+            float weight = fTiJi[i] / sumPsV;
+            mixR += fR[i] * weight;
+            mixG += fG[i] * weight;
+            mixB += fB[i] * weight;
         }
-        fmColl = new Color(fhps, fsps, fvps, 0.5f);
+        fmColl = new Color(mixR, mixG, mixB, 0.5f);
         return fmColl;
     }
 
@@ -70,7 +70,7 @@ public partial class LabRongQi : MonoBehaviour
                 numYouSe++;
             }
         }
-        float fhps = 0, fsps = 0, fvps = 0;
+        float mixR = 0, mixG = 0, mixB = 0;
         numYouSe = 0;
         for (int i = 0; i < chemContainer.yp.Count; i++)
         {
@@ -78,13 +78,13 @@ public partial class LabRongQi : MonoBehaviour
             {
                 // Plain volume-weighted average; when there is no powder sumSolidMix is 0 and each
                 // term is NaN, but the loop body then never runs.
-                fhps += fR[numYouSe] * chemContainer.yp_tiji[i] / sumSolidMix;
-                fsps += fG[numYouSe] * chemContainer.yp_tiji[i] / sumSolidMix;
-                fvps += fB[numYouSe] * chemContainer.yp_tiji[i] / sumSolidMix;
+                mixR += fR[numYouSe] * chemContainer.yp_tiji[i] / sumSolidMix;
+                mixG += fG[numYouSe] * chemContainer.yp_tiji[i] / sumSolidMix;
+                mixB += fB[numYouSe] * chemContainer.yp_tiji[i] / sumSolidMix;
                 numYouSe++;
             }
         }
-        solidFMColor = new Color(fhps, fsps, fvps, 1f);
+        solidFMColor = new Color(mixR, mixG, mixB, 1f);
         // Stored doubled, matching solidV = all_guti_tiji * 2 in DrawSolid, so the two compare on
         // one scale.
         solidFMTiJi = sumSolidMix * 2;
