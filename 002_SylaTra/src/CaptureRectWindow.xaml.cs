@@ -49,10 +49,10 @@ namespace SylaTra
         /// <summary>
         /// 设置文件名
         /// </summary>
-        /// <param name="aa"></param>
-        public void SetFileName(string aa)
+        /// <param name="fileName"></param>
+        public void SetFileName(string fileName)
         {
-            FileNameTB.Text = aa;
+            FileNameTB.Text = fileName;
         }
 
         /// <summary>
@@ -83,13 +83,11 @@ namespace SylaTra
                     try
                     {
                         //截取选择的区域
-                        System.Windows.Int32Rect rect = new System.Windows.Int32Rect((int)AreaLeft,
-                                    (int)AreaTop,
-                                    (int)(AreaRight - AreaLeft),
-                                    (int)(AreaBottom - AreaTop));
-                        var cu = BitmapHelper.SplitImage(sourceImage, rect);
-
-                        return cu;
+                        System.Windows.Int32Rect rect = new System.Windows.Int32Rect(AreaLeft,
+                                    AreaTop,
+                                    AreaRight - AreaLeft,
+                                    AreaBottom - AreaTop);
+                        return BitmapHelper.SplitImage(sourceImage, rect);
                     }
                     catch (Exception e)
                     {
