@@ -90,7 +90,7 @@ public partial class LabRongQi : UnityEngine.MonoBehaviour {
 		UnityEngine.Vector3 vp;
         foreach (LabObject labObj in Lab3D.labObjs) {
 			// Skips objects without a scene object before the cast.
-			if ((UnityEngine.Object)labObj.gmeObj == (UnityEngine.Object)null)
+			if (labObj.gmeObj == null)
 				continue;
 			
 			LabObjectChem lObjChem = labObj as LabObjectChem;
