@@ -7,7 +7,7 @@ public partial class LabRongQi : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public int DealLvZhiGuoLv(LabObjectChem labObj, float fixedHeight,int iType=1)
     {
-        float k_PA, xj, maxXj, h7, cx, xl, by, dx;
+        float k_PA, xj, maxXj, liquidHead, cx, xl, by, dx;
         float fMaxHeight, yBottom;
         bool isUnderLiquid;
         RaycastHit hit;
@@ -18,7 +18,7 @@ public partial class LabRongQi : MonoBehaviour
         // stream stays visible.
         if (labObj.gmeLiuShui == null)
         {
-            labObj.gmeLiuShui = GameObject.Instantiate(Resources.Load<GameObject>("3DModel/Environment/Chem/Global/LiuShui/LiuShui"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+            labObj.gmeLiuShui = GameObject.Instantiate(Resources.Load<GameObject>("3DModel/Environment/Chem/Global/LiuShui/LiuShui"), new Vector3(0, 0, 0), Quaternion.identity);
             labObj.gmeLiuShui.SetActive(false);
         }
         if (Lab3D.iPlayStation != 1 || labObj.labRongQi.isQingDao)
@@ -64,21 +64,21 @@ public partial class LabRongQi : MonoBehaviour
         // submerged, the outside liquid column cancels part of it, clamped at zero.
         if (point.y > fMaxHeight)
         {
-            h7 = labObj.labRongQi.liquidHeight;
+            liquidHead = labObj.labRongQi.liquidHeight;
             isUnderLiquid = false;
         }
         else
         {
-            h7 = labObj.labRongQi.liquidHeight - (fMaxHeight - point.y);
+            liquidHead = labObj.labRongQi.liquidHeight - (fMaxHeight - point.y);
             isUnderLiquid = true;
-            if (h7 < 0)
-                h7 = 0;
+            if (liquidHead < 0)
+                liquidHead = 0;
         }
 
         if (labObj.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(39540)))
-            k_PA = 9800 * h7 + Lab3D.standardAP;
+            k_PA = 9800 * liquidHead + Lab3D.standardAP;
         else
-            k_PA = 9800 * h7 + labObj.chemContainer.fPa;
+            k_PA = 9800 * liquidHead + labObj.chemContainer.fPa;
         if (Lab3D.currentSceneName == "OCT_CZXLGReaction")
             k_PA = 1E+10f;
 
