@@ -23,15 +23,15 @@ public class ChemYP_SC
             YP_SC[i] = br.ReadString();
         }
     }
-    void Save(BinaryWriter br)
+    void Save(BinaryWriter bw)
     {
-        br.Write(YP_symbol);
+        bw.Write(YP_symbol);
 
-        br.Write(iDengJi);
+        bw.Write(iDengJi);
 
         for (int i = 0; i < 5; i++)
         {
-            br.Write(YP_SC[i]);
+            bw.Write(YP_SC[i]);
         }
     }
 
