@@ -75,7 +75,7 @@ public static partial class ChemKernel
 
             if (cond.StartsWith("温度>"))
             {
-                // Skips the three-character prefix such as "温度>". The rest is either 沸腾 or a
+                // Skips the three-character prefix such as "温度>". valueText is either 沸腾 or a
                 // number.
                 valueText = cond.Substring(3, cond.Length - 3);
                 if (valueText == "沸腾")
