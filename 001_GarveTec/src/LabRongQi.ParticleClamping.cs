@@ -21,9 +21,9 @@ public partial class LabRongQi : MonoBehaviour
         float angle = 0;
         // Degrees to radians (pi/180); a forced angle overrides the vessel's own tilt.
         if (labObj.labRongQi.isForceDeg)
-            angle = labObj.labRongQi.forceDeg * 0.017453292f;
+            angle = labObj.labRongQi.forceDeg * Mathf.Deg2Rad;
         else
-            angle = labObj.labRongQi.oldQingDaoDeg * 0.017453292f;
+            angle = labObj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
 
         for (int iii = 0; iii < numParticlesAlive; iii++)
         {
@@ -115,14 +115,14 @@ public partial class LabRongQi : MonoBehaviour
                 // skipped.
                 if (particleList[iii].remainingLifetime >= 0.98f)
                 {
-                    for (int to = 0; to < labObj.labRongQi.psReduceCountA; to++)
+                    for (int j = 0; j < labObj.labRongQi.psReduceCountA; j++)
                     {
-                        if (labObj.labRongQi.psReducePSCountA[to] <= 0)
+                        if (labObj.labRongQi.psReducePSCountA[j] <= 0)
                             continue;
-                        if (particleList[iii].startColor == labObj.labRongQi.psReducePSColorA[to])
+                        if (particleList[iii].startColor == labObj.labRongQi.psReducePSColorA[j])
                         {
                             particleList[iii].remainingLifetime = labObj.chemContainer.psLeftTime;
-                            labObj.labRongQi.psReducePSCountA[to]--;
+                            labObj.labRongQi.psReducePSCountA[j]--;
                         }
                     }
                 }
