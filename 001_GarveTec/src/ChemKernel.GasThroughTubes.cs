@@ -123,12 +123,12 @@ public static partial class ChemKernel
                                 }
                                 else if (Lab3D.environmentQiTi == "现实态")
                                 {
-                                    // The four fractions added sum to 0.99969 (ar_mo is never
+                                    // The four fractions added sum to 0.99969 (unused_mo is never
                                     // added), so almost the whole intake is added.
                                     float n2_mo = fu_yp_mo * 0.78f;
                                     float o2_mo = fu_yp_mo * 0.21f;
                                     float h2o_mo = fu_yp_mo * 0.0094f;
-                                    float ar_mo = fu_yp_mo * 0.00031f;
+                                    float unused_mo = fu_yp_mo * 0.00031f;
                                     float co2_mo = fu_yp_mo * 0.00029f;
 
                                     supplyQtpLabObj.chemContainer.AddYP(
@@ -213,7 +213,7 @@ public static partial class ChemKernel
                                     float n2_mo = fu_yp_mo * 0.78f;
                                     float o2_mo = fu_yp_mo * 0.21f;
                                     float h2o_mo = fu_yp_mo * 0.0094f;
-                                    float ar_mo = fu_yp_mo * 0.00031f;
+                                    float unused_mo = fu_yp_mo * 0.00031f;
                                     float co2_mo = fu_yp_mo * 0.00029f;
 
                                     supplyQtpLabObj.chemContainer.AddYP(
@@ -302,7 +302,7 @@ public static partial class ChemKernel
                                     float n2_mo = fu_yp_mo * 0.78f;
                                     float o2_mo = fu_yp_mo * 0.21f;
                                     float h2o_mo = fu_yp_mo * 0.0094f;
-                                    float ar_mo = fu_yp_mo * 0.00031f;
+                                    float unused_mo = fu_yp_mo * 0.00031f;
                                     float co2_mo = fu_yp_mo * 0.00029f;
 
                                     supplyQtpLabObj.chemContainer.AddYP(
@@ -720,7 +720,7 @@ public static partial class ChemKernel
                         float n2_mo = airMol * 0.78f;
                         float o2_mo = airMol * 0.21f;
                         float h2o_mo = airMol * 0.0094f;
-                        float ar_mo = airMol * 0.00031f;
+                        float unused_mo = airMol * 0.00031f;
                         float co2_mo = airMol * 0.00029f;
 
                         labObjChem2.chemContainer.AddYP(
@@ -967,7 +967,7 @@ public static partial class ChemKernel
                         float n2_mo = airMol * 0.78f;
                         float o2_mo = airMol * 0.21f;
                         float h2o_mo = airMol * 0.0094f;
-                        float ar_mo = airMol * 0.00031f;
+                        float unused_mo = airMol * 0.00031f;
                         float co2_mo = airMol * 0.00029f;
 
                         labObjChem1.chemContainer.AddYP(
