@@ -233,7 +233,7 @@ public partial class LabRongQi : MonoBehaviour
                                 }
                                 if (isSend)
                                 {
-                                    LabObjectChem him = null;
+                                    LabObjectChem linkedTarget = null;
                                     if (labObjTar.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(28738)) && labObjTar.linkedBys.Count > 0)
                                     {
                                         // Only the first link is examined, because the loop breaks
@@ -242,16 +242,16 @@ public partial class LabRongQi : MonoBehaviour
                                         {
                                             if (link.linkByNameSW == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(39540))
                                             {
-                                                him = Lab3D.FindLabObjectByGuid(link.linkByGuid) as LabObjectChem;
+                                                linkedTarget = Lab3D.FindLabObjectByGuid(link.linkByGuid) as LabObjectChem;
                                             }
                                             break;
                                         }
                                     }
                                     // When a matching link exists, the liquid goes to the linked
                                     // object instead of the hit target.
-                                    if (him != null)
+                                    if (linkedTarget != null)
                                     {
-                                        SendYaoPin(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29132), labObj.chemContainer, him.chemContainer, fLQ);
+                                        SendYaoPin(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29132), labObj.chemContainer, linkedTarget.chemContainer, fLQ);
                                     }
                                     else
                                     {
@@ -274,14 +274,14 @@ public partial class LabRongQi : MonoBehaviour
                                     {
                                         LiquidY = labObjTar.labRongQi.HRStep[0, 0];
                                     }
-                                    float XX = qdPoint.x - labObjTar.gmeObj.transform.position.x;
-                                    float YY = 0;
+                                    float offsetX = qdPoint.x - labObjTar.gmeObj.transform.position.x;
+                                    float wallRadius = 0;
                                     int stepIndex = 0;
                                     // This walks the level up in 0.001 steps until the
-                                    // interpolated radius YY covers the horizontal offset XX of
-                                    // the pour point. It also stops at the top of the profile, so
-                                    // the stream ends where it meets the liquid surface or the
-                                    // vessel wall.
+                                    // interpolated radius wallRadius covers the horizontal offset
+                                    // offsetX of the pour point. It also stops at the top of the
+                                    // profile, so the stream ends where it meets the liquid
+                                    // surface or the vessel wall.
                                     while (true)
                                     {
                                         for (; stepIndex < labObjTar.labRongQi.HRCount - 1; stepIndex++)
@@ -290,15 +290,15 @@ public partial class LabRongQi : MonoBehaviour
                                             {
                                                 // This is a linear interpolation of the radius
                                                 // between two profile rows. For example, rows (0,
-                                                // 0.02) and (0.1, 0.04) at level 0.05 give YY = 0.02
-                                                // + 0.5 × 0.02 = 0.03.
-                                                YY = labObjTar.labRongQi.HRStep[stepIndex, 1]
+                                                // 0.02) and (0.1, 0.04) at level 0.05 give
+                                                // wallRadius = 0.02 + 0.5 × 0.02 = 0.03.
+                                                wallRadius = labObjTar.labRongQi.HRStep[stepIndex, 1]
                                                     + (1 - (labObjTar.labRongQi.HRStep[stepIndex + 1, 0] - LiquidY) / (labObjTar.labRongQi.HRStep[stepIndex + 1, 0] - labObjTar.labRongQi.HRStep[stepIndex, 0]))
                                                     * (labObjTar.labRongQi.HRStep[stepIndex + 1, 1] - labObjTar.labRongQi.HRStep[stepIndex, 1]);
                                                 break;
                                             }
                                         }
-                                        if (!(Mathf.Abs(XX) > YY) || stepIndex >= labObjTar.labRongQi.HRCount - 1)
+                                        if (!(Mathf.Abs(offsetX) > wallRadius) || stepIndex >= labObjTar.labRongQi.HRCount - 1)
                                             break;
                                         LiquidY += 0.001f;
                                     }
