@@ -7,13 +7,13 @@ public partial class LabRongQi : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public int DealLvZhiGuoLv(LabObjectChem labObj, float fixedHeight,int iType=1)
     {
-        float k_PA, xj, maxXj, liquidHead, cx, xl, by, dx;
+        float k_PA, xj, maxXj, liquidHead, wallRadius, xl, liquidY, offsetX;
         float fMaxHeight, yBottom;
         bool isUnderLiquid;
         RaycastHit hit;
         LabObjectChem objChem_he = null;
         GameObject otherObj;
-        Vector3 dt;
+        Vector3 maxPoint;
         // The stream object is created once and reused; every early exit hides it so no stale
         // stream stays visible.
         if (labObj.gmeLiuShui == null)
@@ -97,11 +97,11 @@ public partial class LabRongQi : MonoBehaviour
                 return 1;
             }
 
-            by = objChem_he.labRongQi.cutPlanePosition.y;
-            if (by < objChem_he.labRongQi.HRStep[0, 0])
-                by = objChem_he.labRongQi.HRStep[0, 0];
-            dx = point.x - objChem_he.gmeObj.transform.position.x;
-            cx = 0;
+            liquidY = objChem_he.labRongQi.cutPlanePosition.y;
+            if (liquidY < objChem_he.labRongQi.HRStep[0, 0])
+                liquidY = objChem_he.labRongQi.HRStep[0, 0];
+            offsetX = point.x - objChem_he.gmeObj.transform.position.x;
+            wallRadius = 0;
             int i = 0;
             // Raise the stream end in 0.001 steps until the pour point's horizontal offset falls
             // inside the receiver's interpolated radius, so the stream lands on the wall rather
@@ -110,20 +110,20 @@ public partial class LabRongQi : MonoBehaviour
             {
                 for (; i < objChem_he.labRongQi.HRCount - 1; i++)
                 {
-                    if (by >= objChem_he.labRongQi.HRStep[i, 0] && by <= objChem_he.labRongQi.HRStep[i + 1, 0])
+                    if (liquidY >= objChem_he.labRongQi.HRStep[i, 0] && liquidY <= objChem_he.labRongQi.HRStep[i + 1, 0])
                     {
-                        cx = objChem_he.labRongQi.HRStep[i, 1] + (1 - (objChem_he.labRongQi.HRStep[i + 1, 0] - by) / (objChem_he.labRongQi.HRStep[i + 1, 0] - objChem_he.labRongQi.HRStep[i, 0])) * (objChem_he.labRongQi.HRStep[i + 1, 1] - objChem_he.labRongQi.HRStep[i, 1]);//当前液面对应的半径
+                        wallRadius = objChem_he.labRongQi.HRStep[i, 1] + (1 - (objChem_he.labRongQi.HRStep[i + 1, 0] - liquidY) / (objChem_he.labRongQi.HRStep[i + 1, 0] - objChem_he.labRongQi.HRStep[i, 0])) * (objChem_he.labRongQi.HRStep[i + 1, 1] - objChem_he.labRongQi.HRStep[i, 1]);//当前液面对应的半径
                         break;
                     }
                 }
-                if (Mathf.Abs(dx) > cx && i < objChem_he.labRongQi.HRCount - 1)
-                    by += 0.001f;
+                if (Mathf.Abs(offsetX) > wallRadius && i < objChem_he.labRongQi.HRCount - 1)
+                    liquidY += 0.001f;
                 else
                     break;
             }
 
-            dt = objChem_he.gmeObj.transform.TransformPoint(new Vector3(objChem_he.labRongQi.cutPlanePosition.x, by, objChem_he.labRongQi.cutPlanePosition.z) + new Vector3(0, objChem_he.labRongQi.yRongQi, 0));
-            labObj.gmeLiuShui.transform.position = new Vector3(point.x, (point.y + dt.y) / 2, point.z);
+            maxPoint = objChem_he.gmeObj.transform.TransformPoint(new Vector3(objChem_he.labRongQi.cutPlanePosition.x, liquidY, objChem_he.labRongQi.cutPlanePosition.z) + new Vector3(0, objChem_he.labRongQi.yRongQi, 0));
+            labObj.gmeLiuShui.transform.position = new Vector3(point.x, (point.y + maxPoint.y) / 2, point.z);
             // Width scales with pour speed: speed 10 gives 0.005; it is kept within 0.001 to
             // 0.005.
             xl = labObj.labRongQi.speedXiShuQD / 10f * 0.005f;
@@ -132,7 +132,7 @@ public partial class LabRongQi : MonoBehaviour
             if (xl > 0.005f)
                 xl = 0.005f;
             // A unit-height mesh centred at the midpoint needs half the span as its y scale.
-            labObj.gmeLiuShui.transform.localScale = new Vector3(xl, (point.y - dt.y) / 2f, xl);
+            labObj.gmeLiuShui.transform.localScale = new Vector3(xl, (point.y - maxPoint.y) / 2f, xl);
             labObj.gmeLiuShui.GetComponent<MeshRenderer>().material.color = labObj.labRongQi.liquidColor;
             if (!labObj.gmeLiuShui.activeSelf)
                 labObj.gmeLiuShui.SetActive(true);
