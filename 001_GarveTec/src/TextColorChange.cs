@@ -55,15 +55,15 @@ public class TextColorChange : MonoBehaviour
     void ChangeTextColor(GameObject T)
     {
         // Orange highlight at full opacity, components scaled to 0..1, e.g. 241/255 ≈ 0.945.
-        T.GetComponent<Text>().color = new Color(241 / (float)255, 143 / (float)255, 55 / (float)255, 1);
+        T.GetComponent<Text>().color = new Color(241 / 255f, 143 / 255f, 55 / 255f, 1);
     }
     void HuiFuColor()
     {
         // Dimmed grey; alpha is also 184/255 ≈ 0.72, so dimmed labels are partly transparent.
-        tt1.GetComponent<Text>().color = new Color(184 / (float)255, 184 / (float)255, 184 / (float)255, 184 / (float)255);
-        tt2.GetComponent<Text>().color = new Color(184 / (float)255, 184 / (float)255, 184 / (float)255, 184 / (float)255);
-        tt3.GetComponent<Text>().color = new Color(184 / (float)255, 184 / (float)255, 184 / (float)255, 184 / (float)255);
-        tt4.GetComponent<Text>().color = new Color(184 / (float)255, 184 / (float)255, 184 / (float)255, 184 / (float)255);
-        tt5.GetComponent<Text>().color = new Color(184 / (float)255, 184 / (float)255, 184 / (float)255, 184 / (float)255);
+        tt1.GetComponent<Text>().color = new Color(184 / 255f, 184 / 255f, 184 / 255f, 184 / 255f);
+        tt2.GetComponent<Text>().color = new Color(184 / 255f, 184 / 255f, 184 / 255f, 184 / 255f);
+        tt3.GetComponent<Text>().color = new Color(184 / 255f, 184 / 255f, 184 / 255f, 184 / 255f);
+        tt4.GetComponent<Text>().color = new Color(184 / 255f, 184 / 255f, 184 / 255f, 184 / 255f);
+        tt5.GetComponent<Text>().color = new Color(184 / 255f, 184 / 255f, 184 / 255f, 184 / 255f);
     }
 }

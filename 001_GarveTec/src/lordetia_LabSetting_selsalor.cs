@@ -13,7 +13,7 @@ public class lordetia_LabSetting_selsalor : MonoBehaviour {
     void Start()
     {
         //场景的背景颜色
-        Lab3D.labScene.backGroundColor1 = new Color(80f / (float)255, 80f / (float)255, 80f / (float)255, 1f);
+        Lab3D.labScene.backGroundColor1 = new Color(80f / 255f, 80f / 255f, 80f / 255f, 1f);
         // The three scene names are cleared after the switch, so this Start reads them once; a
         // second Start in the same scene falls to the default case.
         Lab3D.titleNamePY = "";

@@ -55,8 +55,8 @@ public class lordetia_RulesSetting : MonoBehaviour
         isEnter = false;
         // The alpha here is also 184/255, so the idle text colour is partly transparent, unlike
         // the highlight.
-        color01 = new Color(184f / (float)255, 184f / (float)255, 184f / (float)255, 184f / (float)255);
-        color02 = new Color(241f / (float)255, 143f / (float)255, 55f / (float)255, 1);
+        color01 = new Color(184f / 255f, 184f / 255f, 184f / 255f, 184f / 255f);
+        color02 = new Color(241f / 255f, 143f / 255f, 55f / 255f, 1);
         // Other scripts reach this through instance, which stays null until this Start has run.
         instance = this;
     }
