@@ -307,7 +307,7 @@ public partial class CameraMain_S : MonoBehaviour {
                         }
                         else
                         {
-                            gmePanelPopMenu.transform.position = UnityEngine.Input.mousePosition + new UnityEngine.Vector3((float)15, 0f, 0f);
+                            gmePanelPopMenu.transform.position = UnityEngine.Input.mousePosition + new UnityEngine.Vector3(15f, 0f, 0f);
                             // Stores the panel position relative to the object's screen position
                             // so later frames can re-anchor the panel with the same offset.
                             tmpPopMenuPosition = gmePanelPopMenu.transform.position - cameraMain.WorldToScreenPoint(lo.gmeObj.transform.position);
@@ -423,7 +423,7 @@ public partial class CameraMain_S : MonoBehaviour {
                         }
                         else
                         {
-                            gmePanelPopMenu.transform.position = UnityEngine.Input.mousePosition + new UnityEngine.Vector3((float)15, 0f, 0f);
+                            gmePanelPopMenu.transform.position = UnityEngine.Input.mousePosition + new UnityEngine.Vector3(15f, 0f, 0f);
                             tmpPopMenuPosition = gmePanelPopMenu.transform.position - cameraMain.WorldToScreenPoint(lo.gmeObj.transform.position);
                         }
                     }
@@ -526,7 +526,7 @@ public partial class CameraMain_S : MonoBehaviour {
                         }
                         else
                         {
-                            gmePanelPopMenu.transform.position = UnityEngine.Input.mousePosition + new UnityEngine.Vector3((float)15, 0f, 0f);
+                            gmePanelPopMenu.transform.position = UnityEngine.Input.mousePosition + new UnityEngine.Vector3(15f, 0f, 0f);
                             tmpPopMenuPosition = gmePanelPopMenu.transform.position - cameraMain.WorldToScreenPoint(lo.gmeObj.transform.position);
                         }
 
