@@ -88,7 +88,7 @@ public partial class CameraMain_S : MonoBehaviour
     // rendering.
     yield return new WaitForEndOfFrame();
     Texture2D ss = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
-    ss.ReadPixels(new Rect(0.0f, 0.0f, (float) Screen.width, (float) Screen.height), 0, 0, false);
+    ss.ReadPixels(new Rect(0.0f, 0.0f, Screen.width, Screen.height), 0, 0, false);
     ss.Apply();
     byte[] bytes = ss.EncodeToPNG();
     File.WriteAllBytes(fileName, bytes);
@@ -125,9 +125,9 @@ public partial class CameraMain_S : MonoBehaviour
         {
             // This is the average over the elapsed real time, for example 90 frames over 1.5
             // seconds gives 60 fps.
-            this.fps = (float)((double)this.frames / ((double)Time.realtimeSinceStartup - this.lastInterval));
+            this.fps = (float)(this.frames / (Time.realtimeSinceStartup - this.lastInterval));
             this.frames = 0;
-            this.lastInterval = (double)Time.realtimeSinceStartup;
+            this.lastInterval = Time.realtimeSinceStartup;
             if (changeFrameHandler != null)
             {
                 changeFrameHandler(this.fps);
@@ -156,16 +156,16 @@ public partial class CameraMain_S : MonoBehaviour
     if (this.curCount_Frame >= this.updateCount_Frame)
       this.curCount_Frame = 0;
 
-    float num1 = 0.0f;
+    float sumFps = 0.0f;
     for (int index = 0; index < this.list_fps.Count; ++index)
-      num1 += this.list_fps[index];
-    float num2 = num1 / this.updateCount_Frame;
+      sumFps += this.list_fps[index];
+    float averageFps = sumFps / this.updateCount_Frame;
 
     if (this.curState_Frame == 0)
     {
       // If the average falls to 30 or below, quality drops one step and checking pauses for 5
       // seconds so the new settings can take effect before the next judgement.
-      if (num2 <= 30f)
+      if (averageFps <= 30f)
       {
         this.isCheck_Frame = false;
         this.curState_Frame = 1;
@@ -180,7 +180,7 @@ public partial class CameraMain_S : MonoBehaviour
     {
       // In the second state, an average of 20 or below moves to state 2 and turns checking off.
       // Nothing here turns it back on.
-      if (num2 <= 20f)
+      if (averageFps <= 20f)
       {
         this.isCheck_Frame = false;
         this.curState_Frame = 2;
