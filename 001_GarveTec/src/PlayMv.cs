@@ -184,9 +184,9 @@ public class PlayMv : MonoBehaviour
             this.bbh = this.BigBackg.GetComponent<RectTransform>().sizeDelta.y;
             this.ButtonClose1.GetComponent<Image>().sprite = this.sp1;
             this.mp.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
-            this.mp.GetComponent<RectTransform>().sizeDelta = new Vector2((float)Screen.width, (float)Screen.height);
-            this.BigBackg.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, (float)Screen.height / 2f);
-            this.BigBackg.GetComponent<RectTransform>().sizeDelta = new Vector2((float)Screen.width, 30f);
+            this.mp.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
+            this.BigBackg.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, Screen.height / 2f);
+            this.BigBackg.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, 30f);
             this.BigBackg.GetComponent<RawImage>().color = new Color(0.07450981f, 0.07450981f, 0.07450981f, 0.11764706f);
             this.SmallBackg.SetActive(false);
             this.tb.SetActive(false);
