@@ -151,12 +151,12 @@ public class _LabSettingDialog_S : MonoBehaviour
             isPureColor.isOn = true;
         }
         
-        ((Graphic)gmeBGColor.GetComponent<Image>()).color = Lab3D.labSetting.colGB;
+        gmeBGColor.GetComponent<Image>().color = Lab3D.labSetting.colGB;
 
 
 
         //设置玻璃瓶参数
-        ((Graphic)gmeglassColor.GetComponent<Image>()).color = Lab3D.labSetting.colGlass;
+        gmeglassColor.GetComponent<Image>().color = Lab3D.labSetting.colGlass;
         glassMetallic.value = Lab3D.labSetting.fMetallicGlass;
         glassSmoothness.value = Lab3D.labSetting.fSmoothnessGlass;
 
@@ -198,17 +198,17 @@ public class _LabSettingDialog_S : MonoBehaviour
         }
 
         //确认玻璃瓶颜色是否有改变
-        if (Lab3D.labSetting.colGlass != ((Graphic)gmeglassColor.GetComponent<Image>()).color)
+        if (Lab3D.labSetting.colGlass != gmeglassColor.GetComponent<Image>().color)
         {
-            Lab3D.labSetting.colGlass = ((Graphic)gmeglassColor.GetComponent<Image>()).color;
+            Lab3D.labSetting.colGlass = gmeglassColor.GetComponent<Image>().color;
             //需要更改瓶子颜色
             isChanged = true;
         }
 
         //确认白板颜色是否有改变
-        if (Lab3D.labSetting.colGB != ((Graphic)gmeBGColor.GetComponent<Image>()).color)
+        if (Lab3D.labSetting.colGB != gmeBGColor.GetComponent<Image>().color)
         {
-            Lab3D.labSetting.colGB = ((Graphic)gmeBGColor.GetComponent<Image>()).color;
+            Lab3D.labSetting.colGB = gmeBGColor.GetComponent<Image>().color;
             isChanged = true;
         }
 
@@ -484,7 +484,7 @@ public class _LabSettingDialog_S : MonoBehaviour
         GameObject test = Instantiate(Resources.Load("DllPrefabs/ColorSetting_S"), new Vector3(Screen.width / 2, Screen.height / 2, 0), Quaternion.identity) as GameObject;
         test.transform.SetParent(gmePanel.transform);
         test.transform.localScale = new Vector3(1, 1, 1);
-        test.GetComponent<_ColorSetting_S>().color = ((Graphic)gmeglassColor.GetComponent<Image>()).color;
+        test.GetComponent<_ColorSetting_S>().color = gmeglassColor.GetComponent<Image>().color;
         test.GetComponent<_ColorSetting_S>().gmeReturn = gmeglassColor;
     }
     public void SetBGColor()
@@ -496,7 +496,7 @@ public class _LabSettingDialog_S : MonoBehaviour
         GameObject test = Instantiate(Resources.Load("DllPrefabs/ColorSetting_S"), new Vector3(Screen.width / 2, Screen.height / 2, 0), Quaternion.identity) as GameObject;
         test.transform.SetParent(gmePanel.transform);
         test.transform.localScale = new Vector3(1, 1, 1);
-        test.GetComponent<_ColorSetting_S>().color = ((Graphic)gmeBGColor.GetComponent<Image>()).color;
+        test.GetComponent<_ColorSetting_S>().color = gmeBGColor.GetComponent<Image>().color;
         test.GetComponent<_ColorSetting_S>().gmeReturn = gmeBGColor;
     }
 
