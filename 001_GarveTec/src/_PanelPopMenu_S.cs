@@ -20,34 +20,34 @@ public class _PanelPopMenu_S : MonoBehaviour
         {
             UnityEngine.Object.Destroy(base.gameObject.transform.GetChild(i).gameObject);
         }
-        int num = 0;
+        int shownCount = 0;
         if (this.labObj != null)
         {
             for (int j = 0; j < this.labObj.labMenu.iCount; j++)
             {
-                GameObject gameObject;
+                GameObject entry;
                 // Show type 1 keeps entries in state 1 or 3, show type 2 keeps states 1 or 2; any
                 // other show type shows nothing.
                 if (this.labObj.labMenu.iShowType == 1)
                 {
                     if (this.labObj.labMenu.iMenuState[j] == 1 || this.labObj.labMenu.iMenuState[j] == 3)
                     {
-                        gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(this.labObj.labMenu.strMenu[j]), Vector3.zero, Quaternion.identity);
-                        gameObject.transform.SetParent(base.transform);
-                        gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-                        gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y, 0f);
-                        num++;
+                        entry = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(this.labObj.labMenu.strMenu[j]), Vector3.zero, Quaternion.identity);
+                        entry.transform.SetParent(base.transform);
+                        entry.transform.localScale = new Vector3(1f, 1f, 1f);
+                        entry.transform.localPosition = new Vector3(entry.transform.localPosition.x, entry.transform.localPosition.y, 0f);
+                        shownCount++;
                     }
                 }
                 else if (this.labObj.labMenu.iShowType == 2)
                 {
                     if (this.labObj.labMenu.iMenuState[j] == 1 || this.labObj.labMenu.iMenuState[j] == 2)
                     {
-                        gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(this.labObj.labMenu.strMenu[j]), Vector3.zero, Quaternion.identity);
-                        gameObject.transform.SetParent(base.transform);
-                        gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-                        gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y, 0f);
-                        num++;
+                        entry = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(this.labObj.labMenu.strMenu[j]), Vector3.zero, Quaternion.identity);
+                        entry.transform.SetParent(base.transform);
+                        entry.transform.localScale = new Vector3(1f, 1f, 1f);
+                        entry.transform.localPosition = new Vector3(entry.transform.localPosition.x, entry.transform.localPosition.y, 0f);
+                        shownCount++;
                     }
                 }
             }
@@ -55,19 +55,19 @@ public class _PanelPopMenu_S : MonoBehaviour
         this.RT = base.gameObject.GetComponent<RectTransform>();
         // Entries lay out four to a 50-unit row, e.g. 3 entries give 150x50 and 6 give 200x100.
         // Above 12 the previous size is kept.
-        if (num == 0)
+        if (shownCount == 0)
         {
             this.RT.sizeDelta = new Vector2(0f, 0f);
         }
-        else if (num <= 4)
+        else if (shownCount <= 4)
         {
-            this.RT.sizeDelta = new Vector2((float)(50 * num), 50f);
+            this.RT.sizeDelta = new Vector2(50 * shownCount, 50f);
         }
-        else if (num <= 8)
+        else if (shownCount <= 8)
         {
             this.RT.sizeDelta = new Vector2(200f, 100f);
         }
-        else if (num <= 12)
+        else if (shownCount <= 12)
         {
             this.RT.sizeDelta = new Vector2(200f, 150f);
         }
