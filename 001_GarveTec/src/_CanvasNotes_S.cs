@@ -148,7 +148,7 @@ public partial class _CanvasNotes_S : MonoBehaviour
 		// sub-panel finished opening, 2 means the top panel finished hiding, and 3 means idle.
 		// Every settle state ends in 3.
 		float x;
-		float num2;
+		float y;
 		if (iState == 3)
 		{
 			// While idle, Update does nothing, so the cached sizes and positions below are
@@ -169,9 +169,9 @@ public partial class _CanvasNotes_S : MonoBehaviour
 			// at (x0, y0) and arrives at the panel centre (x1, y1) at full size, and it shrinks
 			// back the same way.
 			x = x0 + (x1 - x0) * Mathf.Sin(radStep);
-			num2 = y0 + (y1 - y0) * Mathf.Sin(radStep);
+			y = y0 + (y1 - y0) * Mathf.Sin(radStep);
 			rectTransformCanvasNotesSub1.localScale = new Vector3(Mathf.Sin(radStep), Mathf.Sin(radStep), 1f);
-			rectTransformCanvasNotesSub1.position = new Vector3(x, num2, initPosition0.z);
+			rectTransformCanvasNotesSub1.position = new Vector3(x, y, initPosition0.z);
 			// A comparison is used instead of equality because float steps of pi/36 do not land
 			// exactly on 0. The last frame may apply a tiny negative scale before the flag clears.
 			if (radStep <= 0f)
@@ -184,9 +184,9 @@ public partial class _CanvasNotes_S : MonoBehaviour
 		{
 			radStep += littleStep;
 			x = x0 + (x1 - x0) * Mathf.Sin(radStep);
-			num2 = y0 + (y1 - y0) * Mathf.Sin(radStep);
+			y = y0 + (y1 - y0) * Mathf.Sin(radStep);
 			rectTransformCanvasNotesSub1.localScale = new Vector3(Mathf.Sin(radStep), Mathf.Sin(radStep), 1f);
-			rectTransformCanvasNotesSub1.position = new Vector3(x, num2, initPosition0.z);
+			rectTransformCanvasNotesSub1.position = new Vector3(x, y, initPosition0.z);
 			// With float steps, radStep may pass pi/2 slightly. sin stays close to 1 there, and
 			// state 1 then snaps the position to the panel centre.
 			if (radStep >= (float)Math.PI / 2f)
@@ -199,16 +199,15 @@ public partial class _CanvasNotes_S : MonoBehaviour
 				{
 					Rect rect = gmePanelSYQC.GetComponent<RectTransform>().rect;
 					float height = rect.height;
-					float num = gmePanelSYQCMask.GetComponent<LayoutGroup>().preferredHeight;
-					if (num > height)
+					float contentHeight = gmePanelSYQCMask.GetComponent<LayoutGroup>().preferredHeight;
+					if (contentHeight > height)
 					{
 						// The thumb size is the visible share of the content. For example, a view
 						// 300 high with content 600 gives a thumb of 0.5.
-						gmeScrollbar1.GetComponent<Scrollbar>().size = height / num;
-						RectTransform component = gmePanelSYQCMask.GetComponent<RectTransform>();
+						gmeScrollbar1.GetComponent<Scrollbar>().size = height / contentHeight;
 						// The offset uses the last stored scroll value. The value is set to 1 only
 						// afterwards, so the position is not recomputed to the top in this frame.
-						component.localPosition = new Vector3(0f, height / 2f + (1f - scrollVValue1) * (num - height / 3f * 2f), 0f);
+						gmePanelSYQCMask.GetComponent<RectTransform>().localPosition = new Vector3(0f, height / 2f + (1f - scrollVValue1) * (contentHeight - height / 3f * 2f), 0f);
 						gmeScrollbar1.SetActive(true);
 						gmeScrollbar1.GetComponent<Scrollbar>().value = 1f;
 					}
@@ -230,10 +229,10 @@ public partial class _CanvasNotes_S : MonoBehaviour
 				iState = 2;
 				// Both canvases are looked up by name on every close. They must exist, or
 				// GetComponent is called on null.
-				GameObject gameObject = GameObject.Find("canvas_notes");
-				GameObject gameObject2 = GameObject.Find("canvas_notes_top");
-				gameObject.GetComponent<Canvas>().enabled = false;
-				gameObject2.GetComponent<Canvas>().enabled = true;
+				GameObject canvasNotes = GameObject.Find("canvas_notes");
+				GameObject canvasNotesTop = GameObject.Find("canvas_notes_top");
+				canvasNotes.GetComponent<Canvas>().enabled = false;
+				canvasNotesTop.GetComponent<Canvas>().enabled = true;
 				// Hide already clears the freeze when closing starts. Clearing it again here keeps
 				// the flag released even if closing was started some other way.
 				Lab3D.isFreeze = false;
@@ -277,46 +276,46 @@ public partial class _CanvasNotes_S : MonoBehaviour
 		rectTransformCanvasNotesSub1.position = initPosition0;
 		gmePanelSYQC.GetComponent<Image>().enabled = false;
 		strSub = "zfka";
-		GameObject gameObject = Lab3D.GetChildGameObjectStartsWith(gmeCanvasNotes, "Text_syfp");
-		x0 = gameObject.transform.position.x;
-		y0 = gameObject.transform.position.y;
+		GameObject startLabel = Lab3D.GetChildGameObjectStartsWith(gmeCanvasNotes, "Text_syfp");
+		x0 = startLabel.transform.position.x;
+		y0 = startLabel.transform.position.y;
 		x1 = gmeCanvasNotes.transform.position.x;
 		y1 = gmeCanvasNotes.transform.position.y;
 		isSubShowing = true;
 		radStep = 0f;
 		// Setting iState to -1 wakes Update out of its idle state so the animation runs.
 		iState = -1;
-		Text text = gmeTextNote.GetComponent<Text>();
+		Text textNote = gmeTextNote.GetComponent<Text>();
 		// The notes resource is reloaded and converted with ToString on every call. It must exist
 		// under Lab3D.currentSceneNotesName.
-		string s = Resources.Load(Lab3D.currentSceneNotesName).ToString();
+		string notes = Resources.Load(Lab3D.currentSceneNotesName).ToString();
 		// Each section lies between two markers. The cut starts 13 characters after the first
 		// marker's index and ends one character before the second marker. For example, markers at
 		// 100 and 400 give Substring(113, 286), which covers characters 113 to 398.
-		int num = s.IndexOf("#zfka");
-		int num2 = s.IndexOf("czxx");
-		string result;
+		int startIndex = notes.IndexOf("#zfka");
+		int endIndex = notes.IndexOf("czxx");
+		string section;
 		// Only the start marker is checked. If it is missing, the section text is empty.
-		if (num != -1)
+		if (startIndex != -1)
 		{
-			result = s.Substring(num + 13, num2 - num - 14);
+			section = notes.Substring(startIndex + 13, endIndex - startIndex - 14);
 		}
 		else
 		{
-			result = "";
+			section = "";
 		}
-		text.text = result;
+		textNote.text = section;
 		Rect rect = gmeRawImageMask.GetComponent<RectTransform>().rect;
-		float num4 = rect.height;
-		float num3 = text.preferredHeight;
+		float viewHeight = rect.height;
+		float textHeight = textNote.preferredHeight;
 		// The text starts 20 units below the top. The same 20 is added to the content height in
 		// the overflow test and in the scroll formula.
 		rectTransformTextNote.anchoredPosition = new Vector2(0f, -20f);
-		if (num3 + 20f > num4)
+		if (textHeight + 20f > viewHeight)
 		{
 			// The thumb size is the view height divided by the text height plus its 20-unit
 			// margin. For example, a mask 300 high and text 580 high give 300/600 = 0.5.
-			gmeScrollbar1.GetComponent<Scrollbar>().size = num4 / (num3 + 20f);
+			gmeScrollbar1.GetComponent<Scrollbar>().size = viewHeight / (textHeight + 20f);
 			gmeScrollbar1.SetActive(true);
 			// A value of 1 is the top of the text in Srollbar1Changed.
 			gmeScrollbar1.GetComponent<Scrollbar>().value = 1f;
@@ -336,34 +335,34 @@ public partial class _CanvasNotes_S : MonoBehaviour
 		rectTransformCanvasNotesSub1.position = initPosition0;
 		gmePanelSYQC.GetComponent<Image>().enabled = false;
 		strSub = "zyyl";
-		GameObject gameObject = Lab3D.GetChildGameObjectStartsWith(gmeCanvasNotes, "Text_syks");
-		x0 = gameObject.transform.position.x;
-		y0 = gameObject.transform.position.y;
+		GameObject startLabel = Lab3D.GetChildGameObjectStartsWith(gmeCanvasNotes, "Text_syks");
+		x0 = startLabel.transform.position.x;
+		y0 = startLabel.transform.position.y;
 		x1 = gmeCanvasNotes.transform.position.x;
 		y1 = gmeCanvasNotes.transform.position.y;
 		isSubShowing = true;
 		radStep = 0f;
 		iState = -1;
-		Text text3 = gmeTextNote.GetComponent<Text>();
-		string text = Resources.Load(Lab3D.currentSceneNotesName).ToString();
-		int num4 = text.IndexOf("ksms");
-		int num5 = text.IndexOf("#zyyl");
-		if (num4 != -1)
+		Text textNote = gmeTextNote.GetComponent<Text>();
+		string notes = Resources.Load(Lab3D.currentSceneNotesName).ToString();
+		int startIndex = notes.IndexOf("ksms");
+		int endIndex = notes.IndexOf("#zyyl");
+		if (startIndex != -1)
 		{
-			text = text.Substring(num4 + 13, num5 - num4 - 14);
+			notes = notes.Substring(startIndex + 13, endIndex - startIndex - 14);
 		}
 		else
 		{
-			text = "";
+			notes = "";
 		}
-		text3.text = text;
+		textNote.text = notes;
 		Rect rect = gmeRawImageMask.GetComponent<RectTransform>().rect;
-		float num6 = rect.height;
-		float num3 = text3.preferredHeight;
+		float viewHeight = rect.height;
+		float textHeight = textNote.preferredHeight;
 		rectTransformTextNote.anchoredPosition = new Vector2(0f, -20f);
-		if (num3 + 20f > num6)
+		if (textHeight + 20f > viewHeight)
 		{
-			gmeScrollbar1.GetComponent<Scrollbar>().size = num6 / (num3 + 20f);
+			gmeScrollbar1.GetComponent<Scrollbar>().size = viewHeight / (textHeight + 20f);
 			gmeScrollbar1.SetActive(true);
 			gmeScrollbar1.GetComponent<Scrollbar>().value = 1f;
 			Debug.Log("ShowSYYL");
@@ -383,34 +382,34 @@ public partial class _CanvasNotes_S : MonoBehaviour
 		rectTransformCanvasNotesSub1.position = initPosition0;
 		gmePanelSYQC.GetComponent<Image>().enabled = false;
 		strSub = "zyfp";
-		GameObject gameObject = Lab3D.GetChildGameObjectStartsWith(gmeCanvasNotes, "Text_syfp");
-		x0 = gameObject.transform.position.x;
-		y0 = gameObject.transform.position.y;
+		GameObject startLabel = Lab3D.GetChildGameObjectStartsWith(gmeCanvasNotes, "Text_syfp");
+		x0 = startLabel.transform.position.x;
+		y0 = startLabel.transform.position.y;
 		x1 = gmeCanvasNotes.transform.position.x;
 		y1 = gmeCanvasNotes.transform.position.y;
 		isSubShowing = true;
 		radStep = 0f;
 		iState = -1;
-		Text component = gmeTextNote.GetComponent<Text>();
-		string text = Resources.Load(Lab3D.currentSceneNotesName).ToString();
-		int num4 = text.IndexOf("zyfp");
-		int num5 = text.IndexOf("#syfp");
-		if (num4 != -1)
+		Text textNote = gmeTextNote.GetComponent<Text>();
+		string notes = Resources.Load(Lab3D.currentSceneNotesName).ToString();
+		int startIndex = notes.IndexOf("zyfp");
+		int endIndex = notes.IndexOf("#syfp");
+		if (startIndex != -1)
 		{
-			text = text.Substring(num4 + 13, num5 - num4 - 14);
+			notes = notes.Substring(startIndex + 13, endIndex - startIndex - 14);
 		}
 		else
 		{
-			text = "";
+			notes = "";
 		}
-		component.text = text;
+		textNote.text = notes;
 		Rect rect = gmeRawImageMask.GetComponent<RectTransform>().rect;
-		float num2 = rect.height;
-		float num3 = component.preferredHeight;
+		float viewHeight = rect.height;
+		float textHeight = textNote.preferredHeight;
 		rectTransformTextNote.anchoredPosition = new Vector2(0f, -20f);
-		if (num3 + 20f > num2)
+		if (textHeight + 20f > viewHeight)
 		{
-			gmeScrollbar1.GetComponent<Scrollbar>().size = num2 / (num3 + 20f);
+			gmeScrollbar1.GetComponent<Scrollbar>().size = viewHeight / (textHeight + 20f);
 			gmeScrollbar1.SetActive(true);
 			gmeScrollbar1.GetComponent<Scrollbar>().value = 1f;
 		}
@@ -429,34 +428,34 @@ public partial class _CanvasNotes_S : MonoBehaviour
 		rectTransformCanvasNotesSub1.position = initPosition0;
 		gmePanelSYQC.GetComponent<Image>().enabled = false;
 		strSub = "zyjl";
-		GameObject gameObject = Lab3D.GetChildGameObjectStartsWith(gmeCanvasNotes, "Text_syfp");
-		x0 = gameObject.transform.position.x;
-		y0 = gameObject.transform.position.y;
+		GameObject startLabel = Lab3D.GetChildGameObjectStartsWith(gmeCanvasNotes, "Text_syfp");
+		x0 = startLabel.transform.position.x;
+		y0 = startLabel.transform.position.y;
 		x1 = gmeCanvasNotes.transform.position.x;
 		y1 = gmeCanvasNotes.transform.position.y;
 		isSubShowing = true;
 		radStep = 0f;
 		iState = -1;
-		Text text = gmeTextNote.GetComponent<Text>();
-		string s2 = Resources.Load(Lab3D.currentSceneNotesName).ToString();
-		int num5 = s2.IndexOf("exyy");
-		int num6 = s2.IndexOf("jlsm");
-		if (num5 != -1)
+		Text textNote = gmeTextNote.GetComponent<Text>();
+		string notes = Resources.Load(Lab3D.currentSceneNotesName).ToString();
+		int startIndex = notes.IndexOf("exyy");
+		int endIndex = notes.IndexOf("jlsm");
+		if (startIndex != -1)
 		{
-			s2 = s2.Substring(num5 + 13, num6 - num5 - 14);
+			notes = notes.Substring(startIndex + 13, endIndex - startIndex - 14);
 		}
 		else
 		{
-			s2 = "";
+			notes = "";
 		}
-		text.text = s2;
+		textNote.text = notes;
 		Rect rect = gmeRawImageMask.GetComponent<RectTransform>().rect;
-		float num7 = rect.height;
-		float preferredHeight = text.preferredHeight;
+		float viewHeight = rect.height;
+		float textHeight = textNote.preferredHeight;
 		rectTransformTextNote.anchoredPosition = new Vector2(0f, -20f);
-		if (preferredHeight + 20f > num7)
+		if (textHeight + 20f > viewHeight)
 		{
-			gmeScrollbar1.GetComponent<Scrollbar>().size = num7 / (preferredHeight + 20f);
+			gmeScrollbar1.GetComponent<Scrollbar>().size = viewHeight / (textHeight + 20f);
 			gmeScrollbar1.SetActive(true);
 			gmeScrollbar1.GetComponent<Scrollbar>().value = 1f;
 		}
@@ -475,34 +474,34 @@ public partial class _CanvasNotes_S : MonoBehaviour
 		rectTransformCanvasNotesSub1.position = initPosition0;
 		gmePanelSYQC.GetComponent<Image>().enabled = false;
 		strSub = "zmd";
-		GameObject gameObject = Lab3D.GetChildGameObjectStartsWith(gmeCanvasNotes, "Text_syfp");
-		x0 = gameObject.transform.position.x;
-		y0 = gameObject.transform.position.y;
+		GameObject startLabel = Lab3D.GetChildGameObjectStartsWith(gmeCanvasNotes, "Text_syfp");
+		x0 = startLabel.transform.position.x;
+		y0 = startLabel.transform.position.y;
 		x1 = gmeCanvasNotes.transform.position.x;
 		y1 = gmeCanvasNotes.transform.position.y;
 		isSubShowing = true;
 		radStep = 0f;
 		iState = -1;
-		Text text3 = gmeTextNote.GetComponent<Text>();
-		string text2 = Resources.Load(Lab3D.currentSceneNotesName).ToString();
-		int num7 = text2.IndexOf("xmdk");
-		int num8 = text2.IndexOf("#zmd");
-		if (num7 != -1)
+		Text textNote = gmeTextNote.GetComponent<Text>();
+		string notes = Resources.Load(Lab3D.currentSceneNotesName).ToString();
+		int startIndex = notes.IndexOf("xmdk");
+		int endIndex = notes.IndexOf("#zmd");
+		if (startIndex != -1)
 		{
-			text2 = text2.Substring(num7 + 13, num8 - num7 - 14);
+			notes = notes.Substring(startIndex + 13, endIndex - startIndex - 14);
 		}
 		else
 		{
-			text2 = "";
+			notes = "";
 		}
-		text3.text = text2;
+		textNote.text = notes;
 		Rect rect = gmeRawImageMask.GetComponent<RectTransform>().rect;
-		float num5 = rect.height;
-		float num4 = text3.preferredHeight;
+		float viewHeight = rect.height;
+		float textHeight = textNote.preferredHeight;
 		rectTransformTextNote.anchoredPosition = new Vector2(0f, -20f);
-		if (num4 + 20f > num5)
+		if (textHeight + 20f > viewHeight)
 		{
-			gmeScrollbar1.GetComponent<Scrollbar>().size = num5 / (num4 + 20f);
+			gmeScrollbar1.GetComponent<Scrollbar>().size = viewHeight / (textHeight + 20f);
 			gmeScrollbar1.SetActive(true);
 			gmeScrollbar1.GetComponent<Scrollbar>().value = 1f;
 		}
@@ -573,16 +572,16 @@ public partial class _CanvasNotes_S : MonoBehaviour
 	public void Srollbar1Changed()
 	{
 		scrollVValue1 = gmeScrollbar1.GetComponent<Scrollbar>().value;
-		Text component = gmeTextNote.GetComponent<Text>();
+		Text textNote = gmeTextNote.GetComponent<Text>();
 		Rect rect = gmeRawImageMask.GetComponent<RectTransform>().rect;
-		float height = rect.height;
-		float height2 = component.preferredHeight;
-		if (height2 + 20f > height)
+		float viewHeight = rect.height;
+		float textHeight = textNote.preferredHeight;
+		if (textHeight + 20f > viewHeight)
 		{
-			// A value of 1 places the text top at height/2 - 20. Each step toward 0 shifts it up
+			// A value of 1 places the text top at viewHeight/2 - 20. Each step toward 0 shifts it up
 			// by the overflow. For example, a mask 300 high and text 580 high with a value of 0.5
 			// give 130 + 0.5 × 300 = 280.
-			rectTransformTextNote.localPosition = new Vector3(0f, height / 2f - 20f + (1f - scrollVValue1) * (height2 + 20f - height), 0f);
+			rectTransformTextNote.localPosition = new Vector3(0f, viewHeight / 2f - 20f + (1f - scrollVValue1) * (textHeight + 20f - viewHeight), 0f);
 		}
 	}
 
