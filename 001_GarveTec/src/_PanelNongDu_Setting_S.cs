@@ -51,9 +51,9 @@ public class _PanelNongDu_Setting_S : MonoBehaviour
 			Canvas_VR_1 = GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(74026));
 			Canvas_VR_2 = GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(74052));
 		}
-		int num3 = ChemCommon.allyp_symbol_to_index(chemName);
-		RongJieDu = ChemCommon.all_yp[num3].d_rongjiedu;
-		FenZiLiang = ChemCommon.all_yp[num3].fenziliang;
+		int ypIndex = ChemCommon.allyp_symbol_to_index(chemName);
+		RongJieDu = ChemCommon.all_yp[ypIndex].d_rongjiedu;
+		FenZiLiang = ChemCommon.all_yp[ypIndex].fenziliang;
 		// Upper bound as a mass fraction, taking 0.9 of the solubility per 90 g of solvent; for
 		// RongJieDu 36 that gives 32.4 / 122.4 ≈ 0.265.
 		maxNongDu = RongJieDu * 0.9f / (RongJieDu * 0.9f + 90f);
@@ -118,22 +118,22 @@ public class _PanelNongDu_Setting_S : MonoBehaviour
 		}
 		if (gmeRelative != null && !CameraMain_S.Is3D && !CameraMain_S.IsVR)
 		{
-			Vector3 vector = Camera.main.WorldToScreenPoint(gmeRelative.transform.position);
-			base.transform.position = new Vector3(vector.x + relativePosition.x, vector.y + relativePosition.y, 0f);
+			Vector3 screenPoint = Camera.main.WorldToScreenPoint(gmeRelative.transform.position);
+			base.transform.position = new Vector3(screenPoint.x + relativePosition.x, screenPoint.y + relativePosition.y, 0f);
 		}
 		else if (CameraMain_S.Is3D)
 		{
 			// Projects a point 0.1 units above the object through one camera, then shifts it by
 			// the offset between the two cameras.
-			Vector3 vector2 = L_E.GetComponent<Camera>().WorldToScreenPoint(gmeRelative.transform.position + new Vector3(0f, 0.1f, 0f));
-			Vector3 vector4 = L_E.transform.position - L_UI.transform.position;
-			Vector3 vector3 = vector2 - vector4;
-			Vector3 worldPos = L_UI.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(vector3.x, vector3.y, vector2.z));
+			Vector3 screenPoint = L_E.GetComponent<Camera>().WorldToScreenPoint(gmeRelative.transform.position + new Vector3(0f, 0.1f, 0f));
+			Vector3 cameraOffset = L_E.transform.position - L_UI.transform.position;
+			Vector3 shiftedPoint = screenPoint - cameraOffset;
+			Vector3 worldPos = L_UI.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(shiftedPoint.x, shiftedPoint.y, screenPoint.z));
 			base.transform.position = worldPos;
 			// Shrinks the panel as it moves away from the camera, capped at 0.8 so it never grows
 			// past that.
-			float num3 = Mathf.Clamp(0.6f * Vector3.Distance(L_UI.transform.position, base.transform.position) / Vector3.Distance(L_UI.transform.position, base.transform.parent.position), 0f, 0.8f);
-			base.transform.localScale = new Vector3(num3, num3, 1f);
+			float scale = Mathf.Clamp(0.6f * Vector3.Distance(L_UI.transform.position, base.transform.position) / Vector3.Distance(L_UI.transform.position, base.transform.parent.position), 0f, 0.8f);
+			base.transform.localScale = new Vector3(scale, scale, 1f);
 		}
 	}
 
@@ -164,26 +164,26 @@ public class _PanelNongDu_Setting_S : MonoBehaviour
 	public void OnEndZhiLiangTextExit()
 	{
 		Lab3D.iShowModalLevel = 0;
-		float num3 = 0f;
-		if (!float.TryParse(gmeTextZhiLiang.text, out num3))
+		float percent = 0f;
+		if (!float.TryParse(gmeTextZhiLiang.text, out percent))
 		{
 			TiShi.SetActive(value: true);
 			Invoke(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72810), 1f);
 		}
-		else if (num3 >= minNongDu * 100f && num3 <= maxNongDu * 100f)
+		else if (percent >= minNongDu * 100f && percent <= maxNongDu * 100f)
 		{
-			gmeSlider.value = num3 / ((maxNongDu - minNongDu) * 100f);
+			gmeSlider.value = percent / ((maxNongDu - minNongDu) * 100f);
 			// Grams of solute that give this percent in 90 g of solvent: 10% gives 90 * 10 / 90 =
 			// 10 g.
-			float num2 = (float)Math.Round(90f * num3 / (100f - num3), 2);
+			float soluteGrams = (float)Math.Round(90f * percent / (100f - percent), 2);
 			LabObjectChem labObjectChem = Lab3D.FindLabObjectByGameObject(gmeRelative) as LabObjectChem;
-			labObjectChem.chemContainer.AddYP_By_g(chemName, num2);
+			labObjectChem.chemContainer.AddYP_By_g(chemName, soluteGrams);
 			Lab3D.iShowModalLevel = 0;
 			Destroy(base.gameObject, 0.01f);
 			// Marks the panel as applied so further slider or pointer events have no effect.
 			changeBy = 1;
 		}
-		else if (num3 < minNongDu * 100f)
+		else if (percent < minNongDu * 100f)
 		{
 			gmeTextZhiLiang.text = (minNongDu * 100f).ToString();
 			gmeSlider.value = 0f;
@@ -199,26 +199,26 @@ public class _PanelNongDu_Setting_S : MonoBehaviour
 	public void OnEndtMolTextExit()
 	{
 		Lab3D.iShowModalLevel = 0;
-		float num3 = 0f;
-		if (!float.TryParse(gmeTextMol.text, out num3))
+		float molValue = 0f;
+		if (!float.TryParse(gmeTextMol.text, out molValue))
 		{
 			TiShi.SetActive(value: true);
 			Invoke(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(72810), 1f);
 		}
-		else if (num3 >= minNongDu * 1000f / FenZiLiang && num3 <= maxNongDu * 1000f / FenZiLiang)
+		else if (molValue >= minNongDu * 1000f / FenZiLiang && molValue <= maxNongDu * 1000f / FenZiLiang)
 		{
-			gmeSlider.value = num3 * FenZiLiang / (1000f * (maxNongDu - minNongDu));
+			gmeSlider.value = molValue * FenZiLiang / (1000f * (maxNongDu - minNongDu));
 			// Turns the molar value back into a percent, the inverse of the slider display
 			// formula.
-			float num5 = num3 * FenZiLiang / 10f;
-			float num4 = (float)Math.Round(90f * num5 / (100f - num5), 2);
+			float percent = molValue * FenZiLiang / 10f;
+			float soluteGrams = (float)Math.Round(90f * percent / (100f - percent), 2);
 			LabObjectChem labObjectChem = Lab3D.FindLabObjectByGameObject(gmeRelative) as LabObjectChem;
-			labObjectChem.chemContainer.AddYP_By_g(chemName, num4);
+			labObjectChem.chemContainer.AddYP_By_g(chemName, soluteGrams);
 			Destroy(base.gameObject, 0.01f);
 			Lab3D.iShowModalLevel = 0;
 			changeBy = 2;
 		}
-		else if (num3 < minNongDu * 1000f / FenZiLiang)
+		else if (molValue < minNongDu * 1000f / FenZiLiang)
 		{
 			gmeTextMol.text = (minNongDu * 1000f / FenZiLiang).ToString();
 			gmeSlider.value = 0f;
