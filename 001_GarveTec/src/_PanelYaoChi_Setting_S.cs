@@ -43,21 +43,19 @@ public class _PanelYaoChi_Setting_S : MonoBehaviour
         {
             return;
         }
-        Vector3 vector = global::UnityEngine.Camera.main.WorldToScreenPoint(this.gmeRelative.transform.position);
+        Vector3 screenPos = global::UnityEngine.Camera.main.WorldToScreenPoint(this.gmeRelative.transform.position);
         // Screen position plus a fixed pixel offset; z is zeroed so the panel stays on the canvas
         // plane.
-        base.transform.position = new Vector3(vector.x + this.relativePosition.x, vector.y + this.relativePosition.y, 0f);
+        base.transform.position = new Vector3(screenPos.x + this.relativePosition.x, screenPos.y + this.relativePosition.y, 0f);
     }
 
     public void OnValueChangeSlide()
     {
         // Example: slider 0.5 with density 2 gives 0.5 * 6 = 3 mass, and with fenziliang 60 shows
         // 0.05 mol.
-        float num = this.gmeSlider.value * this.maxZhiLing;
-        this.gmeTextZhiLiang.text = num.ToString(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(6380)) + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(27004);
-        Text text2 = this.gmeTextMol;
-        float num2 = num / this.FenZiLiang;
-        text2.text = num2.ToString(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(6398)) + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(27010);
+        float mass = this.gmeSlider.value * this.maxZhiLing;
+        this.gmeTextZhiLiang.text = mass.ToString(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(6380)) + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(27004);
+        this.gmeTextMol.text = (mass / this.FenZiLiang).ToString(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(6398)) + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(27010);
         // Clears first so the bottle holds only the slider's amount rather than adding to what was
         // there.
         this.labObject.chemContainer.ClearYP();
