@@ -34,17 +34,13 @@ public class _Switch_S : MonoBehaviour
         {
             this.oldValue = 1f;
             base.gameObject.GetComponent<Scrollbar>().value = 1f;
-            Image component = base.gameObject.GetComponent<Image>();
-            Color color = new Color(0.3882353f, 0.79607844f, 1f);
-            component.color = color;
+            base.gameObject.GetComponent<Image>().color = new Color(0.3882353f, 0.79607844f, 1f);
         }
         else
         {
             this.oldValue = 0f;
             base.gameObject.GetComponent<Scrollbar>().value = 0f;
-            Image component2 = base.gameObject.GetComponent<Image>();
-            Color color = new Color(0.8f, 0.8f, 0.8f);
-            component2.color = color;
+            base.gameObject.GetComponent<Image>().color = new Color(0.8f, 0.8f, 0.8f);
         }
         this.oldValue = base.gameObject.GetComponent<Scrollbar>().value;
     }
@@ -56,15 +52,11 @@ public class _Switch_S : MonoBehaviour
         if (base.gameObject.GetComponent<Scrollbar>().value >= 0.5)
         {
             this.switchState = true;
-            Image component = base.gameObject.GetComponent<Image>();
-            Color color = new Color(0.3882353f, 0.79607844f, 1f);
-            component.color = color;
+            base.gameObject.GetComponent<Image>().color = new Color(0.3882353f, 0.79607844f, 1f);
             return;
         }
         this.switchState = false;
-        Image component2 = base.gameObject.GetComponent<Image>();
-        Color color2 = new Color(0.8f, 0.8f, 0.8f);
-        component2.color = color2;
+        base.gameObject.GetComponent<Image>().color = new Color(0.8f, 0.8f, 0.8f);
     }
 
     /// <summary>
@@ -79,18 +71,14 @@ public class _Switch_S : MonoBehaviour
         {
             this.oldValue = 0f;
             base.gameObject.GetComponent<Scrollbar>().value = 0f;
-            Image component = base.gameObject.GetComponent<Image>();
-            Color color = new Color(0.8f, 0.8f, 0.8f);
-            component.color = color;
+            base.gameObject.GetComponent<Image>().color = new Color(0.8f, 0.8f, 0.8f);
             return;
         }
         if (base.gameObject.GetComponent<Scrollbar>().value > this.oldValue)
         {
             this.oldValue = 1f;
             base.gameObject.GetComponent<Scrollbar>().value = 1f;
-            Image component2 = base.gameObject.GetComponent<Image>();
-            Color color = new Color(0.3882353f, 0.79607844f, 1f);
-            component2.color = color;
+            base.gameObject.GetComponent<Image>().color = new Color(0.3882353f, 0.79607844f, 1f);
         }
     }
 
@@ -103,16 +91,12 @@ public class _Switch_S : MonoBehaviour
         // stores that state so the next OnDown can compare against it.
         if (base.gameObject.GetComponent<Scrollbar>().value > 0.5)
         {
-            Image component = base.gameObject.GetComponent<Image>();
-            Color color = new Color(0.3882353f, 0.79607844f, 1f);
-            component.color = color;
+            base.gameObject.GetComponent<Image>().color = new Color(0.3882353f, 0.79607844f, 1f);
             this.oldValue = 1f;
             base.gameObject.GetComponent<Scrollbar>().value = 1f;
             return;
         }
-        Image component2 = base.gameObject.GetComponent<Image>();
-        Color color2 = new Color(0.8f, 0.8f, 0.8f);
-        component2.color = color2;
+        base.gameObject.GetComponent<Image>().color = new Color(0.8f, 0.8f, 0.8f);
         this.oldValue = 0f;
         base.gameObject.GetComponent<Scrollbar>().value = 0f;
     }
