@@ -79,29 +79,29 @@ public class _PanelQiJianXiang_S : MonoBehaviour
                 continue;
             }
             Lab3D.labQJX.left += 20f;
-            GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(qjxbutton.prefabBtnName), Vector3.zero, Quaternion.identity);
+            GameObject button = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(qjxbutton.prefabBtnName), Vector3.zero, Quaternion.identity);
             // Object name is the prefab name after its last '-', plus a global running number so
             // repeated rebuilds never reuse a name.
             qjxbutton.gmeObjBtnName = qjxbutton.prefabBtnName.Substring(qjxbutton.prefabBtnName.LastIndexOf("-") + 1) + Lab3D.QJXBtnNO++;
-            gameObject.name = qjxbutton.gmeObjBtnName;
-            gameObject.transform.SetParent(this.gmePanelQJXButtons.transform);
-            gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-            GameObject gameObject2 = Lab3D.GetChildGameObjectByName(gameObject, "_ImageBG");
-            if (gameObject2 != null)
+            button.name = qjxbutton.gmeObjBtnName;
+            button.transform.SetParent(this.gmePanelQJXButtons.transform);
+            button.transform.localScale = new Vector3(1f, 1f, 1f);
+            GameObject imageBG = Lab3D.GetChildGameObjectByName(button, "_ImageBG");
+            if (imageBG != null)
             {
                 if (qjxbutton.type == -1)
                 {
-                    gameObject2.GetComponent<Image>().enabled = true;
+                    imageBG.GetComponent<Image>().enabled = true;
                 }
                 else
                 {
-                    gameObject2.GetComponent<Image>().enabled = false;
+                    imageBG.GetComponent<Image>().enabled = false;
                 }
             }
-            RectTransform component = gameObject.GetComponent<RectTransform>();
-            component.anchoredPosition = new Vector2(Lab3D.labQJX.left + component.rect.width / 2f, 53f);
-            qjxbutton.anchoredPosition = component.anchoredPosition;
-            Lab3D.labQJX.left += component.rect.width;
+            RectTransform buttonRT = button.GetComponent<RectTransform>();
+            buttonRT.anchoredPosition = new Vector2(Lab3D.labQJX.left + buttonRT.rect.width / 2f, 53f);
+            qjxbutton.anchoredPosition = buttonRT.anchoredPosition;
+            Lab3D.labQJX.left += buttonRT.rect.width;
         }
         // Content width adds back the half-width offset plus a trailing 20-unit margin, e.g. width
         // 400 with two 100-wide buttons gives 260.
@@ -148,9 +148,7 @@ public class _PanelQiJianXiang_S : MonoBehaviour
     public void OnPanelQJXButtonsMouseDown()
     {
         Debug.Log("场景中没有‘Main Camera’对象!!!");
-        GameObject gameObject = GameObject.Find("Main Camera");
-        CameraMain_S component = gameObject.GetComponent<CameraMain_S>();
-        component.OnPanelQJXButtonsMouseDown();
+        GameObject.Find("Main Camera").GetComponent<CameraMain_S>().OnPanelQJXButtonsMouseDown();
     }
 
     public void OnScrollBarMouseDown()
