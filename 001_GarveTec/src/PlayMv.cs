@@ -235,11 +235,9 @@ public class PlayMv : MonoBehaviour
     public void RePlay()
     {
         this.ButtonReplay.SetActive(false);
-        Animator component = this.ani.GetComponent<Animator>();
         // Replay sets the same parameter as Start and clears it again after the same 0.5 second
         // delay.
-        int num = ButtonMovies.num + 1;
-        component.SetBool(num.ToString(), true);
+        this.ani.GetComponent<Animator>().SetBool((ButtonMovies.num + 1).ToString(), true);
         base.Invoke(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(9288), 0.5f);
     }
 
