@@ -42,12 +42,10 @@ public partial class testimag : MonoBehaviour
 		_3DCanvasX = rect.width * 0.0035f;
 		Rect rect2 = gmeCanvas.GetComponent<RectTransform> ().rect;
 		_3DCanvasY = rect2.height * 0.0035f;
-		Vector3 vector = Input.mousePosition;
 		// Mouse pixels scale to that span. On a 1920-wide screen, x = 960 gives 1.75 when the span
 		// is 3.5.
-		float x = vector.x * _3DCanvasX / _CanvasX;
-		Vector3 position = Input.mousePosition;
-		float y = position.y * _3DCanvasY / _CanvasY;
+		float x = Input.mousePosition.x * _3DCanvasX / _CanvasX;
+		float y = Input.mousePosition.y * _3DCanvasY / _CanvasY;
 		Vector3 vector2 = Camera1.transform.position - Cameramain.transform.position;
 		// Depth is held at 0.584 whatever the mouse does.
 		this.transform.position = new Vector3 (x, y, 0.584f);
