@@ -125,7 +125,7 @@ public class _PlaneBlackboard_Discovery_S : MonoBehaviour
 
 	public void Refresh()
 	{
-		bool flag = false;
+		bool firstLabelSet = false;
 		// The title and all six labels are rewritten from the shared notes, so calling Refresh
 		// again shows new content.
 		this.gme3DTextNameOfShiYan.GetComponent<TextMesh>().text = ChemCommon.chemDiscoveryNotes.strTitle;
@@ -146,7 +146,7 @@ public class _PlaneBlackboard_Discovery_S : MonoBehaviour
 		this.gmeText4.layer = LayerMask.NameToLayer("Unselected");
 		this.gmeText5.layer = LayerMask.NameToLayer("Unselected");
 		this.gmeText6.layer = LayerMask.NameToLayer("Unselected");
-		flag = false;
+		firstLabelSet = false;
 		// An empty label is hidden, and Update's activeSelf check then never makes it current,
 		// even on "Default".
 		if (ChemCommon.chemDiscoveryNotes.strText1 == string.Empty)
@@ -156,10 +156,10 @@ public class _PlaneBlackboard_Discovery_S : MonoBehaviour
 		else
 		{
 			this.gmeText1.SetActive(true);
-			// The flag lets only the first filled label among these marks switch to "Default".
-			if (!flag)
+			// firstLabelSet lets only the first filled label among these marks switch to "Default".
+			if (!firstLabelSet)
 			{
-				flag = true;
+				firstLabelSet = true;
 				this.gmeText1.layer = LayerMask.NameToLayer("Default");
 			}
 		}
@@ -170,9 +170,9 @@ public class _PlaneBlackboard_Discovery_S : MonoBehaviour
 		else
 		{
 			this.gmeText2.SetActive(true);
-			if (!flag)
+			if (!firstLabelSet)
 			{
-				flag = true;
+				firstLabelSet = true;
 				this.gmeText2.layer = LayerMask.NameToLayer("Default");
 			}
 		}
@@ -183,9 +183,9 @@ public class _PlaneBlackboard_Discovery_S : MonoBehaviour
 		else
 		{
 			this.gmeText3.SetActive(true);
-			if (!flag)
+			if (!firstLabelSet)
 			{
-				flag = true;
+				firstLabelSet = true;
 				this.gmeText3.layer = LayerMask.NameToLayer("Default");
 			}
 		}
