@@ -76,7 +76,7 @@ public class ButtonMovies : MonoBehaviour
         lordetia_RulesSetting.numButton = (int)numButton-1;
 
         canvasTongbu.gme_CanvasMain = GameObject.Find("CanvasMain");
-        GameObject b = GameObject.Find("RelaxCamera");
+        GameObject relaxCamera = GameObject.Find("RelaxCamera");
 
         if (canvasTongbu.gme_CanvasMain != null)//销毁之前的场景
         {
@@ -102,7 +102,7 @@ public class ButtonMovies : MonoBehaviour
                 canvasTongbu.gme_CanvasMain.transform.position = new Vector3(0f, 0.43f, 0.584f);
                 canvasTongbu.gme_CanvasMain.transform.localScale = new Vector3(0.0035f, 0.0035f, 1f);
                 // Throws if no RelaxCamera object exists in the scene.
-                canvasTongbu.gme_CanvasMain.GetComponent<Canvas>().worldCamera = b.GetComponent<Camera>();
+                canvasTongbu.gme_CanvasMain.GetComponent<Canvas>().worldCamera = relaxCamera.GetComponent<Camera>();
             }
 
             if (CameraMain_S.IsVR)
@@ -121,7 +121,7 @@ public class ButtonMovies : MonoBehaviour
                 //切换射线
                 canvasTongbu.gme_CanvasMain.GetComponent<WorldCanvasRaycast>().enabled = CameraMain_S.IsChange;
                 canvasTongbu.gme_CanvasMain.GetComponent<GraphicRaycaster>().enabled = !CameraMain_S.IsChange;
-                canvasTongbu.gme_CanvasMain.GetComponent<Canvas>().worldCamera = b.GetComponent<Camera>();
+                canvasTongbu.gme_CanvasMain.GetComponent<Canvas>().worldCamera = relaxCamera.GetComponent<Camera>();
 
                 if (canvasTongbu.gme_CanvasMain.GetComponent<WorldCanvasRaycast>() == null)
                 {
