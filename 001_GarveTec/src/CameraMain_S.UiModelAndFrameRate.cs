@@ -65,9 +65,9 @@ public partial class CameraMain_S : MonoBehaviour
     }
     // The marker is created only after every child is handled, so an exception partway through
     // leaves the panel unmarked and it can be processed again.
-    GameObject gameObject = new GameObject();
-    gameObject.transform.parent = Tar.transform;
-    gameObject.name = "ColliderObj_Rule";
+    GameObject marker = new GameObject();
+    marker.transform.parent = Tar.transform;
+    marker.name = "ColliderObj_Rule";
   }
 
     private void AddBox(GameObject target, string type)
@@ -100,8 +100,8 @@ public partial class CameraMain_S : MonoBehaviour
 
     private IEnumerator getCameraTransform(string fileName)
   {
-    FileInfo t = new FileInfo(fileName + "/Camera_Transform.txt");
-    StreamWriter Sr = t.CreateText();
+    FileInfo fileInfo = new FileInfo(fileName + "/Camera_Transform.txt");
+    StreamWriter Sr = fileInfo.CreateText();
     GameObject sphere = UnityEngine.Object.Instantiate(Resources.Load("Cylinder")) as GameObject;
     yield return null;
   }
