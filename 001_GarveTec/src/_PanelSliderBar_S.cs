@@ -40,17 +40,17 @@ public class _PanelSliderBar_S : MonoBehaviour
 
     private void Update()
     {
-        Vector3 vector = new Vector3(0f, 0f, 0f);
+        Vector3 screenPos = new Vector3(0f, 0f, 0f);
         if (this.gmeRelative != null)
         {
             // Without a target the base point stays at the screen origin, so the slider sits at
             // relativePosition in pixels.
-            vector = Camera.main.WorldToScreenPoint(this.gmeRelative.transform.position);
+            screenPos = Camera.main.WorldToScreenPoint(this.gmeRelative.transform.position);
         }
         // Screen point plus a pixel offset; e.g. a target at (400, 300) with offset (20, -15) puts
         // the slider at (420, 285). Z is zeroed because the depth from WorldToScreenPoint is not
         // wanted for a UI position.
-        base.transform.position = new Vector3(vector.x + this.relativePosition.x, vector.y + this.relativePosition.y, 0f);
+        base.transform.position = new Vector3(screenPos.x + this.relativePosition.x, screenPos.y + this.relativePosition.y, 0f);
     }
 
     public void OnSliderDown()
