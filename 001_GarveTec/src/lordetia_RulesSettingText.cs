@@ -12,24 +12,24 @@ public class lordetia_RulesSettingText : MonoBehaviour
 
     private void Start()
     {
-        string t = Resources.Load("Texts/RuleChemi").ToString();
+        string ruleText = Resources.Load("Texts/RuleChemi").ToString();
         // numButton is zero-based, while the resource marks sections from 1, as in "3Title" ...
         // "SectionEnd3".
-        int n = lordetia_RulesSetting.numButton + 1;
-        int startIndex = t.IndexOf(n.ToString() + "Title");
-        int endIndex = t.IndexOf("SectionEnd" + n.ToString());
+        int ruleNumber = lordetia_RulesSetting.numButton + 1;
+        int startIndex = ruleText.IndexOf(ruleNumber.ToString() + "Title");
+        int endIndex = ruleText.IndexOf("SectionEnd" + ruleNumber.ToString());
         // If either marker is missing, IndexOf returns -1 and Substring throws, so every rule
         // number needs both markers.
-        t = t.Substring(startIndex, endIndex - startIndex);//√
+        ruleText = ruleText.Substring(startIndex, endIndex - startIndex);//√
 
         // Rules are grouped by how many paragraphs they have: this group shows four, then groups
         // with two, three, one and five follow.
-        if (n == 1 || n == 2 || n == 6 || n == 11 || n == 15)
+        if (ruleNumber == 1 || ruleNumber == 2 || ruleNumber == 6 || ruleNumber == 11 || ruleNumber == 15)
         {
-            string[] mb = t.Split('\n');
+            string[] mb = ruleText.Split('\n');
             // The title line begins with the rule number and one more character, so one-digit
             // rules skip 2 characters and two-digit rules skip 3, e.g. "12Title..." drops "12T".
-            if (n < 10)
+            if (ruleNumber < 10)
             {
                 Ttitle.GetComponent<Text>().text = mb[0].Substring(2, mb[0].Length - 2);//√
             }
@@ -43,10 +43,10 @@ public class lordetia_RulesSettingText : MonoBehaviour
             tt4.GetComponent<Text>().text = mb[4];
             tt5.SetActive(false);
         }
-        else if (n == 9 || n == 10 || n == 13 || n == 14)
+        else if (ruleNumber == 9 || ruleNumber == 10 || ruleNumber == 13 || ruleNumber == 14)
         {
-            string[] ks = t.Split('\n');
-            if (n < 10)
+            string[] ks = ruleText.Split('\n');
+            if (ruleNumber < 10)
             {
                 Ttitle.GetComponent<Text>().text = ks[0].Substring(2, ks[0].Length - 2);//√
             }
@@ -60,9 +60,9 @@ public class lordetia_RulesSettingText : MonoBehaviour
             tt4.SetActive(false);
             tt5.SetActive(false);
         }
-        else if (n == 4 || n == 7 || n == 8)
+        else if (ruleNumber == 4 || ruleNumber == 7 || ruleNumber == 8)
         {
-            string[] cs = t.Split('\n');
+            string[] cs = ruleText.Split('\n');
             Ttitle.GetComponent<Text>().text = cs[0].Substring(2, cs[0].Length - 2);//√
             tt1.GetComponent<Text>().text = cs[1];
             tt2.GetComponent<Text>().text = cs[2];
@@ -70,9 +70,9 @@ public class lordetia_RulesSettingText : MonoBehaviour
             tt4.SetActive(false);
             tt5.SetActive(false);
         }
-        else if (n == 3)
+        else if (ruleNumber == 3)
         {
-            string[] am = t.Split('\n');
+            string[] am = ruleText.Split('\n');
             Ttitle.GetComponent<Text>().text = am[0].Substring(2, am[0].Length - 2);//√
             tt1.GetComponent<Text>().text = am[1];
             tt2.SetActive(false);
@@ -80,10 +80,10 @@ public class lordetia_RulesSettingText : MonoBehaviour
             tt4.SetActive(false);
             tt5.SetActive(false);
         }
-        else if (n == 5 || n == 12)
+        else if (ruleNumber == 5 || ruleNumber == 12)
         {
-            string[] es = t.Split('\n');
-            if (n < 10)
+            string[] es = ruleText.Split('\n');
+            if (ruleNumber < 10)
             {
                 Ttitle.GetComponent<Text>().text = es[0].Substring(2, es[0].Length - 2);//√
             }
