@@ -19,12 +19,12 @@ public class TextTongBuShiYanName_S1 : MonoBehaviour, IBeginDragHandler, IEndDra
             OnClick();
         });
 
-        Transform ttt = base.transform.GetChild(1);
-        ttt.GetComponent<Image>().SetNativeSize();
+        Transform icon = base.transform.GetChild(1);
+        icon.GetComponent<Image>().SetNativeSize();
         // Scale that fits the native-size icon into a 64-unit box; the smaller ratio keeps both
         // sides inside, e.g. 128x32 gives k=0.5, m=2, n=0.5.
-        float k = 64 / ttt.GetComponent<RectTransform>().sizeDelta.x;
-        float m = 64 / ttt.GetComponent<RectTransform>().sizeDelta.y;
+        float k = 64 / icon.GetComponent<RectTransform>().sizeDelta.x;
+        float m = 64 / icon.GetComponent<RectTransform>().sizeDelta.y;
         float n = 0;
         if (k > m)
         {
@@ -36,8 +36,8 @@ public class TextTongBuShiYanName_S1 : MonoBehaviour, IBeginDragHandler, IEndDra
         }
         // Shifts the icon down by half the unused height, e.g. height 32 scaled by 0.5 leaves 48,
         // so y=-24.
-        ttt.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -0.5f * (64 - ttt.GetComponent<RectTransform>().sizeDelta.y * n), 0);
-        ttt.GetComponent<RectTransform>().localScale = new Vector3(n, n, 1);
+        icon.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -0.5f * (64 - icon.GetComponent<RectTransform>().sizeDelta.y * n), 0);
+        icon.GetComponent<RectTransform>().localScale = new Vector3(n, n, 1);
     }
     public void OnClick()
     {
