@@ -241,30 +241,30 @@ public class _PlaneBlackboard_Discovery_S : MonoBehaviour
 		this.gmeText4.GetComponent<MeshRenderer>().material.color = new Color(0.45f, 0.45f, 0.45f);
 		this.gmeText5.GetComponent<MeshRenderer>().material.color = new Color(0.45f, 0.45f, 0.45f);
 		this.gmeText6.GetComponent<MeshRenderer>().material.color = new Color(0.45f, 0.45f, 0.45f);
-		string text = this.strCurrent;
-		if (text != null)
+		string current = this.strCurrent;
+		if (current != null)
 		{
-			if (text == "gmeText1")
+			if (current == "gmeText1")
 			{
 				this.gmeText1.GetComponent<MeshRenderer>().material.color = new Color(0.85f, 0.85f, 0.85f);
 			}
-			else if (text == "gmeText2")
+			else if (current == "gmeText2")
 			{
 				this.gmeText2.GetComponent<MeshRenderer>().material.color = new Color(0.85f, 0.85f, 0.85f);
 			}
-			else if (text == "gmeText3")
+			else if (current == "gmeText3")
 			{
 				this.gmeText3.GetComponent<MeshRenderer>().material.color = new Color(0.85f, 0.85f, 0.85f);
 			}
-			else if (text == "gmeText4")
+			else if (current == "gmeText4")
 			{
 				this.gmeText4.GetComponent<MeshRenderer>().material.color = new Color(0.85f, 0.85f, 0.85f);
 			}
-			else if (text == "gmeText5")
+			else if (current == "gmeText5")
 			{
 				this.gmeText5.GetComponent<MeshRenderer>().material.color = new Color(0.85f, 0.85f, 0.85f);
 			}
-			else if (text == "gmeText6")
+			else if (current == "gmeText6")
 			{
 				this.gmeText6.GetComponent<MeshRenderer>().material.color = new Color(0.85f, 0.85f, 0.85f);
 			}
