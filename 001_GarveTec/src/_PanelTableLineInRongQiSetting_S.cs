@@ -57,11 +57,10 @@ public class _PanelTableLineInRongQiSetting_S : MonoBehaviour
 
     public void EndEditMol()
     {
-        string text = this.gmeInputFieldMol.GetComponent<InputField>().text;
         float fMol;
         // Input that is not a number shows a message with the field and leaves the stored values
         // as they were.
-        if (!float.TryParse(text, out fMol))
+        if (!float.TryParse(this.gmeInputFieldMol.GetComponent<InputField>().text, out fMol))
         {
             InputField inputField = this.gmeInputFieldMol.GetComponent<InputField>();
             Lab3D.ShowMessageBox(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(14960), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(27084), 0, inputField);
@@ -92,9 +91,8 @@ public class _PanelTableLineInRongQiSetting_S : MonoBehaviour
 
     public void EndEditZhiLiang()
     {
-        string text = this.gmeInputFieldZhiLiang.GetComponent<InputField>().text;
         float fZhiLiang;
-        if (!float.TryParse(text, out fZhiLiang))
+        if (!float.TryParse(this.gmeInputFieldZhiLiang.GetComponent<InputField>().text, out fZhiLiang))
         {
             InputField inputField = this.gmeInputFieldZhiLiang.GetComponent<InputField>();
             Lab3D.ShowMessageBox(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(14960), JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(27112), 0, inputField);
