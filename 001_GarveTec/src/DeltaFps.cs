@@ -5,29 +5,29 @@ using UnityEngine.UI;
 public class DeltaFps
 {
 	private float updateInterval = 1f;
-	private float lastIntervas;
-	private int flames;
+	private float lastInterval;
+	private int frames;
 	private float _FPS;
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void Init()
 	{
-		lastIntervas = Time.realtimeSinceStartup;
-		flames = 0;
+		lastInterval = Time.realtimeSinceStartup;
+		frames = 0;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void UpDate()
 	{
-		flames++;
+		frames++;
 		// Uses unscaled real time, so pausing or slowing Time.timeScale does not skew the rate.
-		if (Time.realtimeSinceStartup > lastIntervas + updateInterval)
+		if (Time.realtimeSinceStartup > lastInterval + updateInterval)
 		{
 			// Dividing by the real elapsed time, not the nominal interval, keeps the rate accurate
 			// when a frame overshoots; 90 frames over 1.5 seconds gives 60.
-			_FPS = flames / (Time.realtimeSinceStartup - lastIntervas);
-			flames = 0;
-			lastIntervas = Time.realtimeSinceStartup;
+			_FPS = frames / (Time.realtimeSinceStartup - lastInterval);
+			frames = 0;
+			lastInterval = Time.realtimeSinceStartup;
 		}
 	}
 
