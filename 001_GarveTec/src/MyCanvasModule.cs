@@ -51,7 +51,7 @@ public class MyCanvasModule : MonoBehaviour
     public GameObject R_L_I;
 
     public InputField SeachInput;
-    private string _seachLength;
+    private string _lastSearchText;
     private int nowShowModule;
 
     public Rect screenPosition;
@@ -277,11 +277,11 @@ public class MyCanvasModule : MonoBehaviour
             File.Delete(dicFolder + @"\SellaVia3DLab_IP_Port.txt");
         }
 
-        // _seachLength holds the last seen search text, not a length. On the first frame it is
+        // _lastSearchText holds the last seen search text. On the first frame it is
         // null, so Find runs once and shows all icons.
-        if (_seachLength != SeachInput.text)
+        if (_lastSearchText != SeachInput.text)
         {
-            _seachLength = SeachInput.text;
+            _lastSearchText = SeachInput.text;
             Find(); 
         }
     }
