@@ -37,11 +37,9 @@ public partial class testimag : MonoBehaviour
 		Camera1 = GameObject.Find ("ShiGuan(Clone)");
 		_CanvasX = Screen.width;
 		_CanvasY = Screen.height;
-		Rect rect = gmeCanvas.GetComponent<RectTransform> ().rect;
 		// Canvas span is rect size times 0.0035, so a 1000-wide rect spans 3.5 units.
-		_3DCanvasX = rect.width * 0.0035f;
-		Rect rect2 = gmeCanvas.GetComponent<RectTransform> ().rect;
-		_3DCanvasY = rect2.height * 0.0035f;
+		_3DCanvasX = gmeCanvas.GetComponent<RectTransform> ().rect.width * 0.0035f;
+		_3DCanvasY = gmeCanvas.GetComponent<RectTransform> ().rect.height * 0.0035f;
 		// Mouse pixels scale to that span. On a 1920-wide screen, x = 960 gives 1.75 when the span
 		// is 3.5.
 		float x = Input.mousePosition.x * _3DCanvasX / _CanvasX;
