@@ -197,8 +197,7 @@ public partial class _CanvasNotes_S : MonoBehaviour
 				// layout's preferred height is final only once the panel is at full scale.
 				if (strSub == "zfka")
 				{
-					Rect rect = gmePanelSYQC.GetComponent<RectTransform>().rect;
-					float height = rect.height;
+					float height = gmePanelSYQC.GetComponent<RectTransform>().rect.height;
 					float contentHeight = gmePanelSYQCMask.GetComponent<LayoutGroup>().preferredHeight;
 					if (contentHeight > height)
 					{
@@ -305,8 +304,7 @@ public partial class _CanvasNotes_S : MonoBehaviour
 			section = "";
 		}
 		textNote.text = section;
-		Rect rect = gmeRawImageMask.GetComponent<RectTransform>().rect;
-		float viewHeight = rect.height;
+		float viewHeight = gmeRawImageMask.GetComponent<RectTransform>().rect.height;
 		float textHeight = textNote.preferredHeight;
 		// The text starts 20 units below the top. The same 20 is added to the content height in
 		// the overflow test and in the scroll formula.
@@ -356,8 +354,7 @@ public partial class _CanvasNotes_S : MonoBehaviour
 			notes = "";
 		}
 		textNote.text = notes;
-		Rect rect = gmeRawImageMask.GetComponent<RectTransform>().rect;
-		float viewHeight = rect.height;
+		float viewHeight = gmeRawImageMask.GetComponent<RectTransform>().rect.height;
 		float textHeight = textNote.preferredHeight;
 		rectTransformTextNote.anchoredPosition = new Vector2(0f, -20f);
 		if (textHeight + 20f > viewHeight)
@@ -403,8 +400,7 @@ public partial class _CanvasNotes_S : MonoBehaviour
 			notes = "";
 		}
 		textNote.text = notes;
-		Rect rect = gmeRawImageMask.GetComponent<RectTransform>().rect;
-		float viewHeight = rect.height;
+		float viewHeight = gmeRawImageMask.GetComponent<RectTransform>().rect.height;
 		float textHeight = textNote.preferredHeight;
 		rectTransformTextNote.anchoredPosition = new Vector2(0f, -20f);
 		if (textHeight + 20f > viewHeight)
@@ -449,8 +445,7 @@ public partial class _CanvasNotes_S : MonoBehaviour
 			notes = "";
 		}
 		textNote.text = notes;
-		Rect rect = gmeRawImageMask.GetComponent<RectTransform>().rect;
-		float viewHeight = rect.height;
+		float viewHeight = gmeRawImageMask.GetComponent<RectTransform>().rect.height;
 		float textHeight = textNote.preferredHeight;
 		rectTransformTextNote.anchoredPosition = new Vector2(0f, -20f);
 		if (textHeight + 20f > viewHeight)
@@ -495,8 +490,7 @@ public partial class _CanvasNotes_S : MonoBehaviour
 			notes = "";
 		}
 		textNote.text = notes;
-		Rect rect = gmeRawImageMask.GetComponent<RectTransform>().rect;
-		float viewHeight = rect.height;
+		float viewHeight = gmeRawImageMask.GetComponent<RectTransform>().rect.height;
 		float textHeight = textNote.preferredHeight;
 		rectTransformTextNote.anchoredPosition = new Vector2(0f, -20f);
 		if (textHeight + 20f > viewHeight)
@@ -573,8 +567,7 @@ public partial class _CanvasNotes_S : MonoBehaviour
 	{
 		scrollVValue1 = gmeScrollbar1.GetComponent<Scrollbar>().value;
 		Text textNote = gmeTextNote.GetComponent<Text>();
-		Rect rect = gmeRawImageMask.GetComponent<RectTransform>().rect;
-		float viewHeight = rect.height;
+		float viewHeight = gmeRawImageMask.GetComponent<RectTransform>().rect.height;
 		float textHeight = textNote.preferredHeight;
 		if (textHeight + 20f > viewHeight)
 		{
