@@ -28,9 +28,9 @@ public class ScrollbarVertical : MonoBehaviour
     }
     public void UI_Slider()
     {
-         float ro = Input.GetAxis("Mouse ScrollWheel");
+         float delta = Input.GetAxis("Mouse ScrollWheel");
 
-        if (ro > 0)
+        if (delta > 0)
         {
             // Step is speed over the hidden height, e.g. 40/(1040-640) = 0.1; if the content is no
             // taller than the viewport this divides by zero or a negative number.
@@ -40,7 +40,7 @@ public class ScrollbarVertical : MonoBehaviour
                 gmeScrollbarVertical.GetComponent<Scrollbar>().value = 1f;
             }
         }
-        else if (ro < 0)
+        else if (delta < 0)
         {
             gmeScrollbarVertical.GetComponent<Scrollbar>().value -= speed / ((gmeContentItems.GetComponent<RectTransform>().rect.height - gmeViewPort.GetComponent<RectTransform>().rect.height));
             if (gmeScrollbarVertical.GetComponent<Scrollbar>().value < 0f)
