@@ -481,11 +481,11 @@ public class _LabSettingDialog_S : MonoBehaviour
 
         // The picker is told which swatch to write back into. Update then notices the new colour
         // and applies it.
-        GameObject test = Instantiate(Resources.Load("DllPrefabs/ColorSetting_S"), new Vector3(Screen.width / 2, Screen.height / 2, 0), Quaternion.identity) as GameObject;
-        test.transform.SetParent(gmePanel.transform);
-        test.transform.localScale = new Vector3(1, 1, 1);
-        test.GetComponent<_ColorSetting_S>().color = gmeglassColor.GetComponent<Image>().color;
-        test.GetComponent<_ColorSetting_S>().gmeReturn = gmeglassColor;
+        GameObject colorPicker = Instantiate(Resources.Load("DllPrefabs/ColorSetting_S"), new Vector3(Screen.width / 2, Screen.height / 2, 0), Quaternion.identity) as GameObject;
+        colorPicker.transform.SetParent(gmePanel.transform);
+        colorPicker.transform.localScale = new Vector3(1, 1, 1);
+        colorPicker.GetComponent<_ColorSetting_S>().color = gmeglassColor.GetComponent<Image>().color;
+        colorPicker.GetComponent<_ColorSetting_S>().gmeReturn = gmeglassColor;
     }
     public void SetBGColor()
     {
@@ -493,11 +493,11 @@ public class _LabSettingDialog_S : MonoBehaviour
 
         Rect r = gmePanel.GetComponent<RectTransform>().rect;
 
-        GameObject test = Instantiate(Resources.Load("DllPrefabs/ColorSetting_S"), new Vector3(Screen.width / 2, Screen.height / 2, 0), Quaternion.identity) as GameObject;
-        test.transform.SetParent(gmePanel.transform);
-        test.transform.localScale = new Vector3(1, 1, 1);
-        test.GetComponent<_ColorSetting_S>().color = gmeBGColor.GetComponent<Image>().color;
-        test.GetComponent<_ColorSetting_S>().gmeReturn = gmeBGColor;
+        GameObject colorPicker = Instantiate(Resources.Load("DllPrefabs/ColorSetting_S"), new Vector3(Screen.width / 2, Screen.height / 2, 0), Quaternion.identity) as GameObject;
+        colorPicker.transform.SetParent(gmePanel.transform);
+        colorPicker.transform.localScale = new Vector3(1, 1, 1);
+        colorPicker.GetComponent<_ColorSetting_S>().color = gmeBGColor.GetComponent<Image>().color;
+        colorPicker.GetComponent<_ColorSetting_S>().gmeReturn = gmeBGColor;
     }
 
     public void ShowSystemSetting()
