@@ -34,45 +34,39 @@ public partial class QuGTKLYaoPin : MonoBehaviour
 		}
 		foreach (LabObject labObject in Lab3D.labObjs)
 		{
-			LabObject labObject2 = labObject;
-			if (labObject2.gmeObj == this.gmeGuanKouPin)
+			if (labObject.gmeObj == this.gmeGuanKouPin)
 			{
-				this.LabGuanKouPin = (labObject2 as LabObjectChem);
+				this.LabGuanKouPin = (labObject as LabObjectChem);
 			}
-			if (labObject2.gmeObj == this.gmeShiGuan)
+			if (labObject.gmeObj == this.gmeShiGuan)
 			{
-				this.LabShiGuan = (labObject2 as LabObjectChem);
+				this.LabShiGuan = (labObject as LabObjectChem);
 			}
 		}
 	}
 
 	private void Update()
 	{
-		bool flag = base.gameObject.name == "yp";
-		if (flag)
+		if (base.gameObject.name == "yp")
 		{
 			this.type = "yp";
 		}
 		else
 		{
-			bool flag2 = base.gameObject.name == "guankoupin_200";
-			if (flag2)
+			if (base.gameObject.name == "guankoupin_200")
 			{
 				this.type = "guankoupin_200";
 			}
 		}
-		bool flag3 = this.type == "yp";
-		if (flag3)
+		if (this.type == "yp")
 		{
 			// A pellet only counts as inside once it is a child of the tube and at or below the
 			// tube's origin; both are needed because reparenting happens in OnTriggerStay before
 			// the pellet has sunk.
-			bool flag4 = base.transform.parent == this.gmeShiGuan.transform && base.transform.position.y <= this.gmeShiGuan.transform.position.y;
-			if (flag4)
+			if (base.transform.parent == this.gmeShiGuan.transform && base.transform.position.y <= this.gmeShiGuan.transform.position.y)
 			{
 				UnityEngine.Debug.Log(base.transform.position);
-				bool flag5 = Mathf.Abs(base.transform.position.x - this.gmeShiGuan.transform.position.x) <= 0.03f;
-				if (flag5)
+				if (Mathf.Abs(base.transform.position.x - this.gmeShiGuan.transform.position.x) <= 0.03f)
 				{
 					base.transform.position = this.GT.transform.position;
 					base.transform.GetComponent<BoxCollider>().isTrigger = true;
@@ -80,8 +74,7 @@ public partial class QuGTKLYaoPin : MonoBehaviour
 					base.GetComponent<Rigidbody>().isKinematic = true;
 					// Only state 2 (pellet taken from the bottle) restores the spawn rotation,
 					// then moves to 3 so this runs once per pellet.
-					bool flag6 = this._NZstate == 2;
-					if (flag6)
+					if (this._NZstate == 2)
 					{
 						base.transform.localEulerAngles = this.Yp_rotate;
 						this._NZstate = 3;
@@ -90,15 +83,13 @@ public partial class QuGTKLYaoPin : MonoBehaviour
 			}
 			// Exact Vector3 equality holds only after the position was copied from GT, so this
 			// fires on the frame a snap happened, not on mere proximity.
-			bool flag7 = base.transform.position == this.GT.transform.position;
-			if (flag7)
+			if (base.transform.position == this.GT.transform.position)
 			{
 				this.LabShiGuan.chemContainer.AddYP("CaCO3", 0.01f);
 				// Only an upright tube (z exactly 0) ends the step and freezes time with timeScale
 				// 0; a tilted tube still gets reagent and the pellet is destroyed without the
 				// prompt.
-				bool flag8 = this.gmeShiGuan.transform.localEulerAngles.z == 0f;
-				if (flag8)
+				if (this.gmeShiGuan.transform.localEulerAngles.z == 0f)
 				{
 					this.Shiguan_LieWen.GetComponent<MeshRenderer>().enabled = true;
 					Lab3D.GetChildGameObjectStartsWith(this.gmeShiGuan, "Shiguan_lieWen").gameObject.GetComponent<MeshRenderer>().enabled = false;
@@ -109,22 +100,19 @@ public partial class QuGTKLYaoPin : MonoBehaviour
 				UnityEngine.Object.Destroy(base.gameObject);
 			}
 		}
-		bool flag9 = this.type == "guankoupin_200";
-		if (flag9)
+		if (this.type == "guankoupin_200")
 		{
 			// While the tweezers hold no pellet child named "yp", a new one may be spawned; the
 			// name set below is what this lookup relies on.
-			bool flag10 = this.NZyp.transform.Find("yp") == null;
-			if (flag10)
+			if (this.NZyp.transform.Find("yp") == null)
 			{
 				// Spawning needs state 1 (tweezers touched the bottle body) and an empty linkedBys
 				// on the bottle, so nothing can be taken while something is linked to it.
-				bool flag11 = this._NZstate == 1 && this.LabGuanKouPin.linkedBys.Count == 0;
-				if (flag11)
+				if (this._NZstate == 1 && this.LabGuanKouPin.linkedBys.Count == 0)
 				{
 					// The four random values are passed as raw quaternion components, not Euler
 					// angles, giving an arbitrary orientation each time.
-					this.nz_yp = UnityEngine.Object.Instantiate<GameObject>(this.CaCO3_yp, this.NZyp.transform.position, new Quaternion((float)UnityEngine.Random.Range(0, 360), (float)UnityEngine.Random.Range(0, 360), (float)UnityEngine.Random.Range(0, 360), (float)UnityEngine.Random.Range(0, 360)));
+					this.nz_yp = UnityEngine.Object.Instantiate<GameObject>(this.CaCO3_yp, this.NZyp.transform.position, new Quaternion(UnityEngine.Random.Range(0, 360), UnityEngine.Random.Range(0, 360), UnityEngine.Random.Range(0, 360), UnityEngine.Random.Range(0, 360)));
 					this.nz_yp.SetActive(true);
 					this.nz_yp.name = "yp";
 					this.nz_yp.transform.parent = this.NZyp.transform;
@@ -133,8 +121,7 @@ public partial class QuGTKLYaoPin : MonoBehaviour
 					this.Yp_rotate = this.nz_yp.transform.localEulerAngles;
 					for (int i = 0; i < this.LabGuanKouPin.chemContainer.yp.Count; i++)
 					{
-						bool flag12 = this.LabGuanKouPin.chemContainer.yp[i].symbol == "CaCO3";
-						if (flag12)
+						if (this.LabGuanKouPin.chemContainer.yp[i].symbol == "CaCO3")
 						{
 							// Each pellet removes 0.008 mol of CaCO3 from the bottle while 0.01 is
 							// added to the tube; a repeated CaCO3 entry would be reduced once per
@@ -157,16 +144,14 @@ public partial class QuGTKLYaoPin : MonoBehaviour
 				this.P1.transform.localPosition = new Vector3(0f, -0.0002f, 0f);
 				this.P2.transform.localEulerAngles = new Vector3(271f, 270f, 270f);
 			}
-			bool flag13 = this.NZyp.transform.Find("yp") != null;
-			if (flag13)
+			if (this.NZyp.transform.Find("yp") != null)
 			{
 				// The bottle collider is off while a pellet is held so the tweezers can leave the
 				// mouth without being pushed back.
 				this.gmeGuanKouPin.GetComponent<CapsuleCollider>().enabled = false;
 				// Once 0.12 units clear of the bottle and not yet turned toward the tube, the
 				// tweezers return upright.
-				bool flag14 = Vector3.Distance(this.NZyp.transform.position, this.gmeGuanKouPin.transform.position) >= 0.12f && this._NZCanBeRotate;
-				if (flag14)
+				if (Vector3.Distance(this.NZyp.transform.position, this.gmeGuanKouPin.transform.position) >= 0.12f && this._NZCanBeRotate)
 				{
 					base.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 				}
@@ -177,8 +162,7 @@ public partial class QuGTKLYaoPin : MonoBehaviour
 			}
 			// Tweezers turned to 270 for entering the bottle are kept from sinking below this
 			// height.
-			bool flag15 = base.transform.localEulerAngles == new Vector3(0f, 0f, 270f) && base.transform.position.y < 0.05605631f;
-			if (flag15)
+			if (base.transform.localEulerAngles == new Vector3(0f, 0f, 270f) && base.transform.position.y < 0.05605631f)
 			{
 				base.transform.position = new Vector3(base.transform.position.x, 0.05605631f, base.transform.position.z);
 			}
@@ -187,14 +171,11 @@ public partial class QuGTKLYaoPin : MonoBehaviour
 
 	private void OnTriggerEnter(Collider other)
 	{
-		bool flag = this.type == "guankoupin_200";
-		if (flag)
+		if (this.type == "guankoupin_200")
 		{
-			bool flag2 = other.name == this.gmeGuanKouPin.name;
-			if (flag2)
+			if (other.name == this.gmeGuanKouPin.name)
 			{
-				bool flag3 = this.LabGuanKouPin.linkedBys.Count == 0 && this.NZyp.transform.Find("yp") == null;
-				if (flag3)
+				if (this.LabGuanKouPin.linkedBys.Count == 0 && this.NZyp.transform.Find("yp") == null)
 				{
 					// Tilt into the bottle only when the tweezers are empty and the bottle has no
 					// linked object.
@@ -204,25 +185,21 @@ public partial class QuGTKLYaoPin : MonoBehaviour
 			}
 			else
 			{
-				bool flag4 = other.name == "yaopin_shiguan_20";
-				if (flag4)
+				if (other.name == "yaopin_shiguan_20")
 				{
 					this.P1.transform.localEulerAngles = new Vector3(271f, 90f, 270f);
 					this.P1.transform.localPosition = new Vector3(0f, -0.0002f, 0f);
 					this.P2.transform.localEulerAngles = new Vector3(271f, 270f, 270f);
-					bool flag5 = this.LabGuanKouPin.linkedBys.Count == 0;
-					if (flag5)
+					if (this.LabGuanKouPin.linkedBys.Count == 0)
 					{
 						this._NZstate = 1;
 					}
 				}
 				else
 				{
-					bool flag6 = other.name == this.gmeShiGuan.name;
-					if (flag6)
+					if (other.name == this.gmeShiGuan.name)
 					{
-						bool flag7 = this.NZyp.transform.Find("yp") != null;
-						if (flag7)
+						if (this.NZyp.transform.Find("yp") != null)
 						{
 							this._NZCanBeRotate = false;
 							// Aligning 90 degrees off the tube's own angle lets the held pellet
@@ -237,25 +214,20 @@ public partial class QuGTKLYaoPin : MonoBehaviour
 
 	private void OnTriggerExit(Collider other)
 	{
-		bool flag = this.type == "guankoupin_200";
-		if (flag)
+		if (this.type == "guankoupin_200")
 		{
-			bool flag2 = other.name == this.gmeGuanKouPin.name;
-			if (flag2)
+			if (other.name == this.gmeGuanKouPin.name)
 			{
-				bool flag3 = this.NZyp.transform.Find("yp") != null;
-				if (flag3)
+				if (this.NZyp.transform.Find("yp") != null)
 				{
 					base.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 				}
 			}
 			else
 			{
-				bool flag4 = other.name == this.gmeShiGuan.name;
-				if (flag4)
+				if (other.name == this.gmeShiGuan.name)
 				{
-					bool flag5 = this.NZyp.transform.Find("yp") == null;
-					if (flag5)
+					if (this.NZyp.transform.Find("yp") == null)
 					{
 						base.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 					}
@@ -266,28 +238,23 @@ public partial class QuGTKLYaoPin : MonoBehaviour
 
 	private void OnTriggerStay(Collider other)
 	{
-		bool flag = this.type == "yp";
-		if (flag)
+		if (this.type == "yp")
 		{
-			bool flag2 = other.name == this.gmeShiGuan.name;
-			if (flag2)
+			if (other.name == this.gmeShiGuan.name)
 			{
 				// mouseState 0 is taken as the pellet being released; it is then given physics so
 				// it can fall.
-				bool flag3 = Lab3D.mouseState == 0;
-				if (flag3)
+				if (Lab3D.mouseState == 0)
 				{
 					base.GetComponent<BoxCollider>().isTrigger = false;
 					base.GetComponent<Rigidbody>().useGravity = true;
 					float num;
-					bool flag4 = LabRongQi.WorldPositionInWitchRongQi(base.transform.position, out num) != null;
-					if (flag4)
+					if (LabRongQi.WorldPositionInWitchRongQi(base.transform.position, out num) != null)
 					{
 						// The pellet is only reparented into the tube when the first found
 						// Shiguan_lieWen renderer is on while the stored one is off; otherwise it
 						// is frozen in place.
-						bool flag5 = !this.Shiguan_LieWen.GetComponent<MeshRenderer>().enabled && Lab3D.GetChildGameObjectStartsWith(this.gmeShiGuan, "Shiguan_lieWen").gameObject.GetComponent<MeshRenderer>().enabled;
-						if (flag5)
+						if (!this.Shiguan_LieWen.GetComponent<MeshRenderer>().enabled && Lab3D.GetChildGameObjectStartsWith(this.gmeShiGuan, "Shiguan_lieWen").gameObject.GetComponent<MeshRenderer>().enabled)
 						{
 							base.transform.SetParent(this.gmeShiGuan.transform);
 						}
@@ -299,48 +266,39 @@ public partial class QuGTKLYaoPin : MonoBehaviour
 						}
 					}
 				}
-				bool flag6 = Mathf.Abs(base.transform.position.x - this.gmeShiGuan.transform.position.x) <= 0.01f;
-				if (flag6)
+				if (Mathf.Abs(base.transform.position.x - this.gmeShiGuan.transform.position.x) <= 0.01f)
 				{
-					bool flag7 = base.transform.position.y < this.gmeShiGuan.transform.position.y;
-					if (flag7)
+					if (base.transform.position.y < this.gmeShiGuan.transform.position.y)
 					{
 						base.transform.position = this.GT.transform.position;
 					}
 				}
-				bool flag8 = this.gmeShiGuan.transform.localEulerAngles.z == 0f;
-				if (flag8)
+				if (this.gmeShiGuan.transform.localEulerAngles.z == 0f)
 				{
-					bool flag9 = Mathf.Abs(base.transform.position.y - this.gmeShiGuan.transform.position.y) <= 0.01f;
-					if (flag9)
+					if (Mathf.Abs(base.transform.position.y - this.gmeShiGuan.transform.position.y) <= 0.01f)
 					{
 						base.transform.GetComponent<BoxCollider>().isTrigger = true;
 					}
 				}
 				else
 				{
-					bool flag10 = Mathf.Abs(base.transform.position.x - this.gmeShiGuan.transform.position.x) <= 0.01f;
-					if (flag10)
+					if (Mathf.Abs(base.transform.position.x - this.gmeShiGuan.transform.position.x) <= 0.01f)
 					{
 						base.transform.GetComponent<BoxCollider>().isTrigger = true;
 					}
 				}
 			}
 		}
-		bool flag11 = this.type == "guankoupin_200";
-		if (flag11)
+		if (this.type == "guankoupin_200")
 		{
-			bool flag12 = other.name == this.gmeShiGuan.name && this._NZstate == 2 && this.NZyp.transform.Find("yp") != null;
-			if (flag12)
+			if (other.name == this.gmeShiGuan.name && this._NZstate == 2 && this.NZyp.transform.Find("yp") != null)
 			{
 				// Release needs the tweezers within 0.12547 of the tube origin and the mouse
 				// released; state 0 then stops further releases until a new pellet is taken.
-				bool flag13 = this.Juli(this.gmeShiGuan.transform.position, this.NZyp.transform.position) < 0.12547f && Lab3D.mouseState == 0;
-				if (flag13)
+				if (this.Juli(this.gmeShiGuan.transform.position, this.NZyp.transform.position) < 0.12547f && Lab3D.mouseState == 0)
 				{
 					this.NZyp.transform.Find("yp").GetComponent<BoxCollider>().isTrigger = false;
-					bool flag14 = !this.Shiguan_LieWen.GetComponent<MeshRenderer>().enabled && Lab3D.GetChildGameObjectStartsWith(this.gmeShiGuan, "Shiguan_lieWen").gameObject.GetComponent<MeshRenderer>().enabled;
-					if (flag14)
+					if (!this.Shiguan_LieWen.GetComponent<MeshRenderer>().enabled && Lab3D.GetChildGameObjectStartsWith(this.gmeShiGuan, "Shiguan_lieWen").gameObject.GetComponent<MeshRenderer>().enabled)
 					{
 						this.NZyp.transform.Find("yp").transform.parent = null;
 					}
@@ -348,11 +306,9 @@ public partial class QuGTKLYaoPin : MonoBehaviour
 				}
 			}
 			// While the bottle has a linked object, the tweezers are held above it at 0.1232.
-			bool flag15 = other.name == this.gmeGuanKouPin.name && this.LabGuanKouPin.linkedBys.Count != 0;
-			if (flag15)
+			if (other.name == this.gmeGuanKouPin.name && this.LabGuanKouPin.linkedBys.Count != 0)
 			{
-				bool flag16 = base.transform.position.y < 0.1231f;
-				if (flag16)
+				if (base.transform.position.y < 0.1231f)
 				{
 					base.transform.position = new Vector3(base.transform.position.x, 0.1232f, base.transform.position.z);
 				}
@@ -365,10 +321,8 @@ public partial class QuGTKLYaoPin : MonoBehaviour
 	/// </summary>
 	private float Juli(Vector3 start, Vector3 end)
 	{
-		float result = 0f;
 		Vector3 vector = start - end;
-		result = Mathf.Sqrt(Mathf.Pow(vector.x, 2f) + Mathf.Pow(vector.y, 2f) + Mathf.Pow(vector.z, 2f));
-		return result;
+		return Mathf.Sqrt(Mathf.Pow(vector.x, 2f) + Mathf.Pow(vector.y, 2f) + Mathf.Pow(vector.z, 2f));
 	}
 
 	public GameObject gmeShiGuan;
