@@ -100,13 +100,9 @@ public class DianChuiFeng_S : MonoBehaviour
 			// cap in just over one second.
 			if (matDianReSi.color.r < 1.0745099f)
 			{
-				Material obj = matDianReSi;
-				Color color = matDianReSi.color;
-				float r = color.r + 0.9490196f * Time.deltaTime;
-				Color color2 = matDianReSi.color;
-				float g = color2.g + 0.32941177f * Time.deltaTime;
-				Color color3 = matDianReSi.color;
-				obj.color = new Color(r, g, color3.b + -0.003921569f * Time.deltaTime);
+				float r = matDianReSi.color.r + 0.9490196f * Time.deltaTime;
+				float g = matDianReSi.color.g + 0.32941177f * Time.deltaTime;
+				matDianReSi.color = new Color(r, g, matDianReSi.color.b + -0.003921569f * Time.deltaTime);
 			}
 			// The ray starts at the dryer's position and points along +x and slightly down, in the
 			// tilted blowing direction.
@@ -132,15 +128,11 @@ public class DianChuiFeng_S : MonoBehaviour
 			}
 			if (matDianReSi.color.r > 0.019607844f)
 			{
-				Material obj2 = matDianReSi;
-				Color color5 = matDianReSi.color;
 				// Cooling uses the same per-channel rates divided by 3, so the wire fades roughly
 				// three times slower than it heats.
-				float r2 = color5.r - 0.9490196f * Time.deltaTime / 3f;
-				Color color6 = matDianReSi.color;
-				float g2 = color6.g - 0.32941177f * Time.deltaTime / 3f;
-				Color color7 = matDianReSi.color;
-				obj2.color = new Color(r2, g2, color7.b - -0.003921569f * Time.deltaTime / 3f);
+				float r2 = matDianReSi.color.r - 0.9490196f * Time.deltaTime / 3f;
+				float g2 = matDianReSi.color.g - 0.32941177f * Time.deltaTime / 3f;
+				matDianReSi.color = new Color(r2, g2, matDianReSi.color.b - -0.003921569f * Time.deltaTime / 3f);
 			}
 		}
 	}
