@@ -72,7 +72,7 @@ public class MianHua_047 : MonoBehaviour
 		// again on each Update.
 		this.fOldC = this.fNewC;
 		LabObjectChem labObjectChem = null;
-		string text = this.labObj.parentName;
+		string oldParentName = this.labObj.parentName;
 		float fDepth = 0f;
 		// The fire position, not the object origin, decides which container the cotton is in; a
 		// depth above zero means the fire sits above the liquid.
@@ -107,7 +107,7 @@ public class MianHua_047 : MonoBehaviour
 		}
 		// A change of parent, either entering or leaving a container, forces the reaction set to
 		// be rebuilt.
-		if (text != this.labObj.parentName)
+		if (oldParentName != this.labObj.parentName)
 		{
 			this.labObj.chemContainer.isAutoFanYingNeedUpdate = true;
 		}
@@ -186,23 +186,11 @@ public class MianHua_047 : MonoBehaviour
 		// Any liquid held makes the body fully opaque; dry cotton is drawn partly transparent.
 		if (this.labObj.chemContainer.all_yeti_tiji > 0f)
 		{
-			UnityEngine.Material matBody2 = this.MatBody;
-			Color color4 = this.MatBody.color;
-			float r2 = color4.r;
-			Color color5 = this.MatBody.color;
-			float g2 = color5.g;
-			Color color6 = this.MatBody.color;
-			matBody2.color = new Color(r2, g2, color6.b, 1f);
+			this.MatBody.color = new Color(this.MatBody.color.r, this.MatBody.color.g, this.MatBody.color.b, 1f);
 		}
 		else
 		{
-			UnityEngine.Material matBody = this.MatBody;
-			Color color = this.MatBody.color;
-			float r = color.r;
-			Color color2 = this.MatBody.color;
-			float g = color2.g;
-			Color color3 = this.MatBody.color;
-			matBody.color = new Color(r, g, color3.b, 0.7529412f);
+			this.MatBody.color = new Color(this.MatBody.color.r, this.MatBody.color.g, this.MatBody.color.b, 0.7529412f);
 		}
 	}
 
