@@ -41,13 +41,13 @@ public class ShiRuiTestPaper_zenvano_042 : MonoBehaviour
     this.colPHS[15] = new Color(0.4745098f, 0.5411765f, 0.8980392f);
     this.dotMaterialTop = this.gmeSurfaceTop.GetComponent<MeshRenderer>().material;
     this.dotMaterialBottom = this.gmeSurfaceBottom.GetComponent<MeshRenderer>().material;
-    this.gameObject.name = "实木锥形瓶" + (object) Lab3D.ObjNameNO++;
+    this.gameObject.name = "实木锥形瓶" + Lab3D.ObjNameNO++;
     this.labObj = new LabObjectChem();
     this.labObj.gmeObj = this.gameObject;
     this.labObj.name = this.gameObject.name;
     // ObjNameNO was already incremented above, so subtracting 1 gives the same number used in
     // gameObject.name.
-    this.labObj.showName = "量筒" + (object) (Lab3D.ObjNameNO - 1);
+    this.labObj.showName = "量筒" + (Lab3D.ObjNameNO - 1);
     this.labObj.parentName = string.Empty;
     this.labObj.prefabName = "实木锥形瓶";
     this.labObj.position0 = this.transform.position;
@@ -83,7 +83,7 @@ public class ShiRuiTestPaper_zenvano_042 : MonoBehaviour
     // Slot 0 holds the start flag that Update reads.
     this.labObj.intDates.Add(0);
     this.labObj.settingDialogName = "AashtoTestSettingDialog";
-    Lab3D.labObjs.Add((LabObject) this.labObj);
+    Lab3D.labObjs.Add(this.labObj);
   }
 
   [MethodImpl(MethodImplOptions.NoInlining)]
@@ -140,12 +140,12 @@ public class ShiRuiTestPaper_zenvano_042 : MonoBehaviour
       // Scales every species by the same factor so total liquid volume is capped at 0.05 and the
       // proportions stay the same. For example, 0.08 in total gives 0.625, which brings it back to
       // 0.05.
-      float num = 0.05f / this.labObj.chemContainer.all_yeti_tiji;
+      float scale = 0.05f / this.labObj.chemContainer.all_yeti_tiji;
       for (int index = 0; index < this.labObj.chemContainer.yp.Count; ++index)
       {
-        this.labObj.chemContainer.yp_mol[index] = this.labObj.chemContainer.yp_mol[index] * num;
-        this.labObj.chemContainer.yp_zhiliang[index] = this.labObj.chemContainer.yp_zhiliang[index] * num;
-        this.labObj.chemContainer.yp_tiji[index] = this.labObj.chemContainer.yp_tiji[index] * num;
+        this.labObj.chemContainer.yp_mol[index] = this.labObj.chemContainer.yp_mol[index] * scale;
+        this.labObj.chemContainer.yp_zhiliang[index] = this.labObj.chemContainer.yp_zhiliang[index] * scale;
+        this.labObj.chemContainer.yp_tiji[index] = this.labObj.chemContainer.yp_tiji[index] * scale;
       }
     }
     float ph = this.labObj.chemContainer.GetPH();
@@ -165,17 +165,17 @@ public class ShiRuiTestPaper_zenvano_042 : MonoBehaviour
       // between entries 8 and 9, which is where the table changes from one colour to the other.
       for (int index = 0; index < 15; ++index)
       {
-        if (ph >= (float) index && ph < (float) (index + 1))
+        if (ph >= index && ph < index + 1)
         {
-          float num1 = ph - (float) index;
-          color = new Color(this.colPHS[index].r + num1 * (this.colPHS[index + 1].r - this.colPHS[index].r), this.colPHS[index].g + num1 * (this.colPHS[index + 1].g - this.colPHS[index].g), this.colPHS[index].b + num1 * (this.colPHS[index + 1].b - this.colPHS[index].b));
+          float fraction = ph - index;
+          color = new Color(this.colPHS[index].r + fraction * (this.colPHS[index + 1].r - this.colPHS[index].r), this.colPHS[index].g + fraction * (this.colPHS[index + 1].g - this.colPHS[index].g), this.colPHS[index].b + fraction * (this.colPHS[index + 1].b - this.colPHS[index].b));
           break;
         }
       }
     }
     // Black is the starting value and stays only if no branch above set a colour.
     if (color == Color.black)
-      Debug.Log((object) "LOG_MESSAGE");
+      Debug.Log("LOG_MESSAGE");
     // intDates[0] is a one-shot flag. It is reset here so each request restarts the top spot only
     // once. The bottom spot starts only the first time and is never restarted.
     if (this.labObj.intDates[0] == 1)
