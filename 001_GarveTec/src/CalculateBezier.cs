@@ -21,7 +21,7 @@ public class CalculateBezier
 		{
 			// t runs from 0 to 1 inclusive. For example, LineSize 4 gives t = 0, 0.25, 0.5, 0.75,
 			// 1.
-			float t = (float)i / (float)LineSize;
+			float t = (float)i / LineSize;
 			Vector3 point = CalculateBezier.CalculateCubicBezierPoint(t, v1, v2, v3);
 			lineRenderer.SetPosition(i, point);
 		}

@@ -217,7 +217,7 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
                                 // back to unadjusted units, so leftover gas carries into the next
                                 // frame. With num4 = 2.5, the stored value becomes 0.2 of itself,
                                 // which after adjustment is half a bubble.
-                                labObj.floatDates[dateIndex] = labObj.floatDates[dateIndex] * (num4 - (float)num5) / num4;
+                                labObj.floatDates[dateIndex] = labObj.floatDates[dateIndex] * (num4 - num5) / num4;
                                 // At most 6 bubbles are emitted per frame. The gas for the extra
                                 // bubbles has already been removed from the stored amount above,
                                 // so it is not carried over.
@@ -266,7 +266,7 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
                         int num8 = (int)num7;
                         if (num7 > 1f)
                         {
-                            labObj.floatDates[dateIndex] = labObj.floatDates[dateIndex] * (num7 - (float)num8) / num7;
+                            labObj.floatDates[dateIndex] = labObj.floatDates[dateIndex] * (num7 - num8) / num7;
                             if (num8 > 6)
                             {
                                 num8 = 6;
@@ -310,7 +310,7 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
                             int num12 = (int)num11;
                             if (num11 > 1f)
                             {
-                                labObj.floatDates[dateIndex] = labObj.floatDates[dateIndex] * (num11 - (float)num12) / num11;
+                                labObj.floatDates[dateIndex] = labObj.floatDates[dateIndex] * (num11 - num12) / num11;
                                 if (num12 > 6)
                                 {
                                     num12 = 6;
@@ -348,7 +348,7 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
                         int num15 = (int)num14;
                         if (num14 > 1f)
                         {
-                            labObj.floatDates[dateIndex] = labObj.floatDates[dateIndex] * (num14 - (float)num15) / num14;
+                            labObj.floatDates[dateIndex] = labObj.floatDates[dateIndex] * (num14 - num15) / num14;
                             if (num15 > 6)
                             {
                                 num15 = 6;

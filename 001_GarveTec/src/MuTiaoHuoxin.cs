@@ -129,7 +129,7 @@ public class MuTiaoHuoxin : MonoBehaviour
 						gmeHuoChai.SetActive(false);
 						gmeFire.SetActive(true);
 
-						((MeshRenderer)gmeHuoXin.GetComponent<MeshRenderer>()).material = Huox;
+						gmeHuoXin.GetComponent<MeshRenderer>().material = Huox;
 						gmeFire.GetComponent<ParticleSystem>().startSize = 0.04f;
 						gmeFire.GetComponent<ParticleSystem>().Play();
 						labObj.chemContainer.iHeatingType = 3;
@@ -211,7 +211,7 @@ public class MuTiaoHuoxin : MonoBehaviour
 				if (distance2 <= axisR2)
 				{
 					labObj.chemContainer.iHeatingType = 0;
-					((MeshRenderer)gmeHuoXin.GetComponent<MeshRenderer>()).material.color = new Color(0.1f, 0.1f, 0.1f);
+					gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
 					gmeFire.GetComponent<ParticleSystem>().Stop();
 
 					labObj.parentName = string.Empty;
@@ -302,7 +302,7 @@ public class MuTiaoHuoxin : MonoBehaviour
 				}
 
 				labObj.chemContainer.iHeatingType = 0;
-				((MeshRenderer)gmeHuoXin.GetComponent<MeshRenderer>()).material.color = new Color(0.1f, 0.1f, 0.1f);
+				gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
 				gmeFire.GetComponent<ParticleSystem>().Stop();
 			}
 

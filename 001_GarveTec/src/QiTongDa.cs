@@ -24,7 +24,7 @@ public class QiTongDa : MonoBehaviour {
             {
                 // Shrinks 0.5 per second, stopping once height drops to 0.5 or below; x and z are
                 // forced to 1.
-                gmeQiTongShen.transform.localScale = new Vector3(1, gmeQiTongShen.transform.localScale.y - (float)0.5 * Time.deltaTime, 1);
+                gmeQiTongShen.transform.localScale = new Vector3(1, gmeQiTongShen.transform.localScale.y - 0.5f * Time.deltaTime, 1);
             }
 
         }

@@ -14,7 +14,7 @@ public class lordetia_RongQiKouSXJS : MonoBehaviour
     this.canvasMain.isMove = false;
     this.canvasMain.isFinsh = true;
     this.canvasMain.playAndPauseImage.sprite = this.canvasMain.play;
-    ((Behaviour) this.animator).enabled = false;
+    this.animator.enabled = false;
     lordetia_RulesSetting.instance.OnRefushColor();
   }
 
