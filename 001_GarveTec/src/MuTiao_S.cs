@@ -77,7 +77,7 @@ public partial class MuTiao_S : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float aaa = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("BePfVfqug")];
+        float fuelMol = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("BePfVfqug")];
         LabObjectChem labObjectChemByKS;
         float sY = 0f;
 
@@ -97,10 +97,10 @@ public partial class MuTiao_S : MonoBehaviour
         }
         else if (Mathf.Abs(this.transform.eulerAngles.x) < 2f)
         {
-            // The lower position limit rises as the splint burns down. aaa/0.1 is the fraction of
+            // The lower position limit rises as the splint burns down. fuelMol/0.1 is the fraction of
             // the 0.1 mol fuel left, so a full splint adds 0.2+0.001 and half (0.05) adds 0.101
             // above the desktop.
-            this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y + aaa / 0.1f * (0.2f) + 0.001f, Lab3D.labScene.desktopMin.z);
+            this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y + fuelMol / 0.1f * (0.2f) + 0.001f, Lab3D.labScene.desktopMin.z);
         }
 
         // Above 230 degrees it lights by itself with no match animation, going straight to the
@@ -172,24 +172,24 @@ public partial class MuTiao_S : MonoBehaviour
         {
             iHeatingType_HC = 3f;
             // The body's length shows the fuel left, e.g. 0.05 mol gives y scale 0.5. At 0.03 or
-            // less (aaa ≤ 0.003) the object deletes itself, and return skips the rest of the frame
+            // less (fuelMol ≤ 0.003) the object deletes itself, and return skips the rest of the frame
             // for the removed object.
-            gmeBodyCube.transform.localScale = new Vector3(1f, aaa / 0.1f, 1f);
+            gmeBodyCube.transform.localScale = new Vector3(1f, fuelMol / 0.1f, 1f);
             if (gmeBodyCube.transform.localScale.y <= 0.03f)
             {
                 Lab3D.DeleteLabObject(labObj.name);
                 return;
             }
 
-            // aaa*10 ≤ 0.95 is the same test as body scale ≤ 0.95. The core is kept 0.05 longer
+            // fuelMol*10 ≤ 0.95 is the same test as body scale ≤ 0.95. The core is kept 0.05 longer
             // than the body so it shows past the burnt end.
-            if (aaa * 10f <= 0.95f)
+            if (fuelMol * 10f <= 0.95f)
             {
-                this.gmeCubeXin.transform.localScale = new Vector3(1, aaa / 0.1f + 0.05f, 1);
+                this.gmeCubeXin.transform.localScale = new Vector3(1, fuelMol / 0.1f + 0.05f, 1);
             }
             // The ember follows the burning tip: y = -0.2*fraction + 0.0025, so -0.1975 when full
             // and -0.0975 at half.
-            gmeHuoXin.transform.localPosition = new Vector3(0f, -0.2f * (aaa / 0.1f) + 0.0025f, 0f);
+            gmeHuoXin.transform.localPosition = new Vector3(0f, -0.2f * (fuelMol / 0.1f) + 0.0025f, 0f);
 
             gmeFire.transform.position = gmeHuoXin.transform.position;
 
