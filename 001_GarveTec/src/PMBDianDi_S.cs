@@ -135,11 +135,11 @@ public class PMBDianDi_S : MonoBehaviour
 		if (gmeThisLabRQ == null)
 			return;
 
-		GameObject ttt = Lab3D.GetChildGameObjectByName(gmeThisLabRQ.gmeObj, "Top");
+		GameObject gmeTop = Lab3D.GetChildGameObjectByName(gmeThisLabRQ.gmeObj, "Top");
 
 		// Only clears the hint when the dropper tip is not inside the container below it (or that
 		// container's mouth is hidden) and the dropper still holds liquid.
-		if (gmeThisLabRQ == moveToObj || !ttt.activeSelf)
+		if (gmeThisLabRQ == moveToObj || !gmeTop.activeSelf)
 			return;
 
 		if (labMoveToObj.chemContainer.all_yeti_tiji > 0.01f && Tishi != null && time_TiShi > 0f)

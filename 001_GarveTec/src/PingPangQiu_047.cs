@@ -363,9 +363,9 @@ public class PingPangQiu_047 : MonoBehaviour
             if (linkedTo.linkType != "#FreeLink")
             {
                 this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-                Vector3 v333 = linkedTo.linkByProperty.position + linkedTo.relativePosition;
-                this.labObj.gmeObj.transform.position = (v333);
-                this.labObj.gmeObj.transform.position = (v333);
+                Vector3 linkPosition = linkedTo.linkByProperty.position + linkedTo.relativePosition;
+                this.labObj.gmeObj.transform.position = (linkPosition);
+                this.labObj.gmeObj.transform.position = (linkPosition);
                 continue;
             }
 
