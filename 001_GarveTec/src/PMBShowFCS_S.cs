@@ -31,11 +31,8 @@ public class PMBShowFCS_S : MonoBehaviour {
             // Shifts left by half the parent width; for example, a 400-wide parent gives an x of
             // -200.
             component.anchoredPosition = new Vector2(-r2.width / 2, 0f);
-            Vector3 v3 = go1.transform.localPosition;
-            float x = v3.x;
-            Vector3 v4 = go1.transform.localPosition;
             // Z is zeroed so the panel sits in the canvas plane.
-            go1.transform.localPosition = new Vector3(x, v4.y, 0f);
+            go1.transform.localPosition = new Vector3(go1.transform.localPosition.x, go1.transform.localPosition.y, 0f);
         }
         else if (Lab3D.LabModel == "ModelB")
         {
@@ -49,10 +46,7 @@ public class PMBShowFCS_S : MonoBehaviour {
             RectTransform rect = p.GetComponent<RectTransform>();
             Rect r = o.GetComponent<RectTransform>().rect;
             rect.anchoredPosition = new Vector2(-r.width / 2, 0f);
-            Vector3 v = p.transform.localPosition;
-            float x = v.x;
-            Vector3 v2 = p.transform.localPosition;
-            p.transform.localPosition = new Vector3(x, v2.y, 0f);
+            p.transform.localPosition = new Vector3(p.transform.localPosition.x, p.transform.localPosition.y, 0f);
             // Only ModelB resets rotation, since this parent may be rotated.
             p.transform.localEulerAngles = Vector3.zero;
         }

@@ -29,11 +29,8 @@ public class PMBShowYP_S : MonoBehaviour {
             Rect r = go.GetComponent<RectTransform>().rect;
             // Half the parent width to the left; a parent 600 wide gives -300.
             rect1.anchoredPosition = new Vector2(-r.width / 2, 0f);
-            Vector3 v = obj1.transform.localPosition;
-            float x = v.x;
-            Vector3 v2 = obj1.transform.localPosition;
             // Z is zeroed so the panel sits flat in the canvas plane.
-            obj1.transform.localPosition = new Vector3(x, v2.y, 0f);
+            obj1.transform.localPosition = new Vector3(obj1.transform.localPosition.x, obj1.transform.localPosition.y, 0f);
         }
         else if (Lab3D.LabModel == "ModelB")
         {
@@ -47,10 +44,7 @@ public class PMBShowYP_S : MonoBehaviour {
             RectTransform rect = obj.GetComponent<RectTransform>();
             Rect r2 = go2.GetComponent<RectTransform>().rect;
             rect.anchoredPosition = new Vector2(-r2.width / 2, 0f);
-            Vector3 v3 = obj.transform.localPosition;
-            float x1 = v3.x;
-            Vector3 v4 = obj.transform.localPosition;
-            obj.transform.localPosition = new Vector3(x1, v4.y, 0f);
+            obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, obj.transform.localPosition.y, 0f);
             // The rotation inherited from the parent is cleared only in ModelB.
             obj.transform.localEulerAngles = Vector3.zero;
         }
