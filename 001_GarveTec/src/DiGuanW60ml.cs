@@ -36,8 +36,7 @@ public class DiGuanW60ml : MonoBehaviour
                 // the push.
                 if (other.name == CantBeAcross[i].name)
                 {
-                    Vector3 a = base.transform.position;
-                    if (a.y < 0.0826f)
+                    if (base.transform.position.y < 0.0826f)
                     {
                         transform.position = new Vector3(transform.position.x, 0.083f, transform.position.z);
                     }
@@ -66,8 +65,7 @@ public class DiGuanW60ml : MonoBehaviour
             {
                 if (other.name == CantBeAcross[i].name)
                 {
-                    Vector3 a = base.transform.position;
-                    if (a.y < 0.0826f)
+                    if (base.transform.position.y < 0.0826f)
                     {
                         transform.position = new Vector3(transform.position.x, 0.083f, transform.position.z);
                     }

@@ -7,8 +7,7 @@ public class LvYe_S : MonoBehaviour
     {
         if (transform.parent == null)
             transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, 0);
-        Vector3 tempp = gameObject.transform.position;
-        if (tempp.y < 0)
+        if (gameObject.transform.position.y < 0)
             transform.position = new Vector3(gameObject.transform.position.x, 0, 0);
     }
     private void OnTriggerEnter(Collider other)

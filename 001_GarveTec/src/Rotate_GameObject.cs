@@ -510,8 +510,7 @@ public partial class Rotate_GameObject : MonoBehaviour
         {
             if (info.linkType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30800))
             {
-                Vector3 vector3_2 = base.transform.localEulerAngles;
-                if (vector3_2.z != 0f)
+                if (base.transform.localEulerAngles.z != 0f)
                 {
                     base.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
                 }
