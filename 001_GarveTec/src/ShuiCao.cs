@@ -119,27 +119,27 @@ public partial class ShuiCao : MonoBehaviour
 
 	private void ShuiCaoPosition()
 	{
-		float num = Mathf.Abs(_ShaoBeiA.x - _ShaoBeiB.x);
-		if (num <= 0.0571f)
+		float dx = Mathf.Abs(_ShaoBeiA.x - _ShaoBeiB.x);
+		if (dx <= 0.0571f)
 		{
 			if (_ShaoBeiA.x > _ShaoBeiB.x)
 			{
 				// When the beakers are within 0.0571 on x, the trough goes to their midpoint, e.g.
 				// A at 0.10 and B at 0.05 gives 0.075.
-				base.transform.position = new Vector3(_ShaoBeiA.x - num / 2f, base.transform.position.y, base.transform.position.z);
+				base.transform.position = new Vector3(_ShaoBeiA.x - dx / 2f, base.transform.position.y, base.transform.position.z);
 			}
 			else if (_ShaoBeiA.x < _ShaoBeiB.x)
 			{
-				base.transform.position = new Vector3(_ShaoBeiB.x - num / 2f, base.transform.position.y, base.transform.position.z);
+				base.transform.position = new Vector3(_ShaoBeiB.x - dx / 2f, base.transform.position.y, base.transform.position.z);
 			}
 			// Beakers with equal x leave the trough where it is.
 			return;
 		}
 		// Beyond 0.0571 the trough snaps under whichever beaker is nearer in 3D, not to the
 		// midpoint.
-		float num2 = Vector3.Distance(base.transform.position, ShaoBeiA.transform.position);
-		float num3 = Vector3.Distance(base.transform.position, ShaoBeiB.transform.position);
-		if (num2 < num3)
+		float distanceToA = Vector3.Distance(base.transform.position, ShaoBeiA.transform.position);
+		float distanceToB = Vector3.Distance(base.transform.position, ShaoBeiB.transform.position);
+		if (distanceToA < distanceToB)
 		{
 			base.transform.position = new Vector3(ShaoBeiA.transform.position.x, base.transform.position.y, base.transform.position.z);
 		}
