@@ -319,8 +319,6 @@ public class YaoShao_021_S : MonoBehaviour
 
     float YeMian(LabObjectChem labObj)
     {
-        float result = 0f;
-
         float k;
         if (labObj.labRongQi.isForceDeg)
         {
@@ -333,8 +331,6 @@ public class YaoShao_021_S : MonoBehaviour
 
         // Projects the cut plane position onto the container's tilt axis, using the forced angle
         // if one is set and the old tilt angle otherwise.
-        result = labObj.labRongQi.cutPlanePosition.y * Mathf.Cos(k) + labObj.labRongQi.cutPlanePosition.x * Mathf.Sin(k);
-
-        return result;
+        return labObj.labRongQi.cutPlanePosition.y * Mathf.Cos(k) + labObj.labRongQi.cutPlanePosition.x * Mathf.Sin(k);
     }
 }
