@@ -459,7 +459,7 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
         {
             // Tilt of the vessel in radians. The surface test below compares points along the
             // tilted liquid plane rather than a horizontal height.
-            float detRad = rongQi.oldQingDaoDeg * 0.017453292f;
+            float detRad = rongQi.oldQingDaoDeg * Mathf.Deg2Rad;
             for (int i = 0; i < numV; i++)
             {
                 Vector3 vector = otherLabobj.gmeObj.transform.InverseTransformPoint(particles[i].position);
@@ -626,7 +626,7 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
         Vector3 position = linkToCenter1.transform.position;
         // Angle of the tube axis, from end 2 to end 1, in degrees.
         float num2 = Math3D.XYToRad(position.x - linkToCenter2.transform.position.x, linkToCenter1.transform.position.y - linkToCenter2.transform.position.y);
-        num = 57.295776f * num2;
+        num = Mathf.Rad2Deg * num2;
         // The angle snaps to the nearest right angle within 3 degrees only while at least one end
         // is free. When both ends are linked, the linked apparatus sets the angle.
         if (Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter1") == null || Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter2") == null)

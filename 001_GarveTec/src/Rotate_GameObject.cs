@@ -192,8 +192,8 @@ public partial class Rotate_GameObject : MonoBehaviour
             linkDistance = 0.03f;
         }
         float rad = Math3D.XYToRad(linkToCenter1.transform.position.x - linkToCenter2.transform.position.x, linkToCenter1.transform.position.y - linkToCenter2.transform.position.y);
-        // 57.295776 is 180/π. A rad of 1.5708 gives a deg of about 90.
-        deg = 57.295776f * rad;
+        // A rad of 1.5708 gives a deg of about 90.
+        deg = Mathf.Rad2Deg * rad;
 
         // Snapping runs only when at least one of the two named links is missing.
         if (Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(31602)) == null
@@ -234,11 +234,11 @@ public partial class Rotate_GameObject : MonoBehaviour
             {
                 // The height is the reach times the cosine of the tilt away from pointing down.
                 // With a reach of 0.2 and z = 150, that is 0.2·cos 30° ≈ 0.173.
-                height = dotDistance * Mathf.Cos((180f - base.transform.localEulerAngles.z) * 0.017453292f);
+                height = dotDistance * Mathf.Cos((180f - base.transform.localEulerAngles.z) * Mathf.Deg2Rad);
             }
             else
             {
-                height = dotDistance * Mathf.Cos((base.transform.localEulerAngles.z - 180f) * 0.017453292f);
+                height = dotDistance * Mathf.Cos((base.transform.localEulerAngles.z - 180f) * Mathf.Deg2Rad);
             }
             // The pivot is lifted to that height whenever the tip would dip under the bench plane.
             if (base.transform.position.y - height < 0f)
@@ -261,7 +261,7 @@ public partial class Rotate_GameObject : MonoBehaviour
         {
             // The angle is converted to radians for placing the handle back on a circle around
             // linkToCenter2.
-            float degRad = deg / 180f * 3.1415927f;
+            float degRad = deg / 180f * Mathf.PI;
             shapesH.transform.rotation = Quaternion.identity;
             if (!IsinZhiJia)
             {

@@ -568,10 +568,10 @@ public class RuanGuan_ : MonoBehaviour
             float len = Vector3.Distance(linkToCenter1.transform.position, linkToCenter2.transform.position);
             if (len < 0.03f)
                 len = 0.03f;
-            // The angle of the vector from B to A, in degrees. 57.295776 is 180/π.
+            // The angle of the vector from B to A, in degrees.
             float rad = Math3D.XYToRad(linkToCenter1.transform.position.x - linkToCenter2.transform.position.x,
                 linkToCenter1.transform.position.y - linkToCenter2.transform.position.y);
-            float deg = 57.295776f * rad;
+            float deg = Mathf.Rad2Deg * rad;
             // Snapping to within 3° of an axis happens only while an end is free, so linked tubes
             // keep their exact angle.
             if (Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "铰接头A") == null
@@ -591,7 +591,7 @@ public class RuanGuan_ : MonoBehaviour
                 else if (Mathf.Abs(deg - 360f) < 3f)
                     deg = 0f;
             }
-            rad = deg / 180f * 3.1415927f;
+            rad = deg / 180f * Mathf.PI;
 
             shapesH.transform.localScale = new Vector3(len * 100f, 1f, 1f);
             shapesH.transform.rotation = Quaternion.identity;
@@ -1302,7 +1302,7 @@ public class RuanGuan_ : MonoBehaviour
         else
         {
             //获取气泡上升时转动的平面上的坐标（旋转夹角与Rock转动角相同）
-            float y0 = otherLabobj.labRongQi.oldQingDaoDeg * 0.017453292f;
+            float y0 = otherLabobj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
 
             for (int i = 0; i < n; i++)
             {
