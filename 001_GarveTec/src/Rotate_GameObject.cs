@@ -110,49 +110,49 @@ public partial class Rotate_GameObject : MonoBehaviour
             {
                 // This places the label to the right of Dot on screen, or 30 px to the left when
                 // the shown angle is under 90°.
-                Vector3 vector3_2 = _camera.WorldToScreenPoint(Dot.transform.position);
+                Vector3 screenPoint = _camera.WorldToScreenPoint(Dot.transform.position);
                 _Text.GetComponent<Text>().fontSize = 15;
                 // The unit suffix is stripped before parsing. float.Parse throws a FormatException
                 // if the remaining text is not a number.
                 string degText = _Text.GetComponent<Text>().text.Replace(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(86172), string.Empty);
                 float shownDeg = float.Parse(degText);
-                _Text.transform.position = new Vector3(vector3_2.x + 60f, vector3_2.y, 0f);
+                _Text.transform.position = new Vector3(screenPoint.x + 60f, screenPoint.y, 0f);
                 if (shownDeg < 90f)
                 {
-                    _Text.transform.position = new Vector3(vector3_2.x - 30f, vector3_2.y, 0f);
+                    _Text.transform.position = new Vector3(screenPoint.x - 30f, screenPoint.y, 0f);
                 }
                 else
                 {
-                    _Text.transform.position = new Vector3(vector3_2.x + 60f, vector3_2.y, 0f);
+                    _Text.transform.position = new Vector3(screenPoint.x + 60f, screenPoint.y, 0f);
                 }
             }
             else if (Lab3D.showModel == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(14072))
             {
-                Vector3 vector3_2 = L_E.WorldToScreenPoint(Dot.transform.position);
+                Vector3 screenPoint = L_E.WorldToScreenPoint(Dot.transform.position);
                 // The screen point is shifted by the offset between the two cameras. It is then
                 // projected through L_UI at the original depth.
-                Vector3 vector3_1 = vector3_2 - (L_E.transform.position - L_UI.transform.position);
-                _Text.transform.position = L_UI.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(vector3_1.x, vector3_1.y, vector3_2.z));
+                Vector3 uiScreenPoint = screenPoint - (L_E.transform.position - L_UI.transform.position);
+                _Text.transform.position = L_UI.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(uiScreenPoint.x, uiScreenPoint.y, screenPoint.z));
                 // The label is scaled by its distance from L_UI over the canvas distance. A label
                 // twice as far as the canvas is drawn at scale 2.
-                float undiscovered5 = 1f * Vector3.Distance(L_UI.transform.position, _Text.transform.position) / Vector3.Distance(L_UI.transform.position, gmeCanvas.transform.position);
-                _Text.transform.localScale = new Vector3(undiscovered5, undiscovered5, 1f);
+                float labelScale = 1f * Vector3.Distance(L_UI.transform.position, _Text.transform.position) / Vector3.Distance(L_UI.transform.position, gmeCanvas.transform.position);
+                _Text.transform.localScale = new Vector3(labelScale, labelScale, 1f);
             }
 
             if (Lab3D.showModel == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(7380))
             {
                 if (CameraMain_S.Is3D)
                 {
-                    Vector3 vector3_2 = L_E.WorldToScreenPoint(Dot.transform.position);
-                    Vector3 vector3_1 = vector3_2 - (L_E.transform.position - L_UI.transform.position);
-                    _Text.transform.position = L_UI.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(vector3_1.x, vector3_1.y, vector3_2.z));
-                    float undiscovered5 = 1f * Vector3.Distance(L_UI.transform.position, _Text.transform.position) / Vector3.Distance(L_UI.transform.position, gmeCanvas.transform.position);
-                    _Text.transform.localScale = new Vector3(undiscovered5, undiscovered5, 1f);
+                    Vector3 screenPoint = L_E.WorldToScreenPoint(Dot.transform.position);
+                    Vector3 uiScreenPoint = screenPoint - (L_E.transform.position - L_UI.transform.position);
+                    _Text.transform.position = L_UI.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(uiScreenPoint.x, uiScreenPoint.y, screenPoint.z));
+                    float labelScale = 1f * Vector3.Distance(L_UI.transform.position, _Text.transform.position) / Vector3.Distance(L_UI.transform.position, gmeCanvas.transform.position);
+                    _Text.transform.localScale = new Vector3(labelScale, labelScale, 1f);
                 }
                 else
                 {
-                    Vector3 vector3_2 = _camera.WorldToScreenPoint(Dot.transform.position);
-                    _Text.transform.position = new Vector3(vector3_2.x + 60f, vector3_2.y, 0f);
+                    Vector3 screenPoint = _camera.WorldToScreenPoint(Dot.transform.position);
+                    _Text.transform.position = new Vector3(screenPoint.x + 60f, screenPoint.y, 0f);
                 }
             }
         }
@@ -357,40 +357,40 @@ public partial class Rotate_GameObject : MonoBehaviour
 
             if (Lab3D.showModel == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(7388))
             {
-                Vector3 vector3_2 = _camera.WorldToScreenPoint(Dot.transform.position);
-                _Text.transform.position = new Vector3(vector3_2.x + 60f, vector3_2.y, 0f);
+                Vector3 screenPoint = _camera.WorldToScreenPoint(Dot.transform.position);
+                _Text.transform.position = new Vector3(screenPoint.x + 60f, screenPoint.y, 0f);
                 if (shownDeg >= 90f)
                 {
-                    _Text.transform.position = new Vector3(vector3_2.x + 60f, vector3_2.y, 0f);
+                    _Text.transform.position = new Vector3(screenPoint.x + 60f, screenPoint.y, 0f);
                 }
                 else
                 {
-                    _Text.transform.position = new Vector3(vector3_2.x - 30f, vector3_2.y, 0f);
+                    _Text.transform.position = new Vector3(screenPoint.x - 30f, screenPoint.y, 0f);
                 }
             }
             else if (Lab3D.showModel == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(14072))
             {
-                Vector3 vector3_2 = L_E.WorldToScreenPoint(Dot.transform.position);
-                Vector3 vector3_1 = vector3_2 - (L_E.transform.position - L_UI.transform.position);
-                _Text.transform.position = L_UI.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(vector3_1.x, vector3_1.y, vector3_2.z));
-                float undiscovered3 = 1f * Vector3.Distance(L_UI.transform.position, _Text.transform.position) / Vector3.Distance(L_UI.transform.position, gmeCanvas.transform.position);
-                _Text.transform.localScale = new Vector3(undiscovered3, undiscovered3, 1f);
+                Vector3 screenPoint = L_E.WorldToScreenPoint(Dot.transform.position);
+                Vector3 uiScreenPoint = screenPoint - (L_E.transform.position - L_UI.transform.position);
+                _Text.transform.position = L_UI.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(uiScreenPoint.x, uiScreenPoint.y, screenPoint.z));
+                float labelScale = 1f * Vector3.Distance(L_UI.transform.position, _Text.transform.position) / Vector3.Distance(L_UI.transform.position, gmeCanvas.transform.position);
+                _Text.transform.localScale = new Vector3(labelScale, labelScale, 1f);
             }
 
             if (Lab3D.showModel == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(7380))
             {
                 if (CameraMain_S.Is3D)
                 {
-                    Vector3 vector3_2 = L_E.WorldToScreenPoint(Dot.transform.position);
-                    Vector3 vector3_1 = vector3_2 - (L_E.transform.position - L_UI.transform.position);
-                    _Text.transform.position = L_UI.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(vector3_1.x, vector3_1.y, vector3_2.z));
-                    float undiscovered6 = 1f * Vector3.Distance(L_UI.transform.position, _Text.transform.position) / Vector3.Distance(L_UI.transform.position, gmeCanvas.transform.position);
-                    _Text.transform.localScale = new Vector3(undiscovered6, undiscovered6, 1f);
+                    Vector3 screenPoint = L_E.WorldToScreenPoint(Dot.transform.position);
+                    Vector3 uiScreenPoint = screenPoint - (L_E.transform.position - L_UI.transform.position);
+                    _Text.transform.position = L_UI.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(uiScreenPoint.x, uiScreenPoint.y, screenPoint.z));
+                    float labelScale = 1f * Vector3.Distance(L_UI.transform.position, _Text.transform.position) / Vector3.Distance(L_UI.transform.position, gmeCanvas.transform.position);
+                    _Text.transform.localScale = new Vector3(labelScale, labelScale, 1f);
                 }
                 else
                 {
-                    Vector3 vector3_2 = _camera.WorldToScreenPoint(Dot.transform.position);
-                    _Text.transform.position = new Vector3(vector3_2.x + 60f, vector3_2.y, 0f);
+                    Vector3 screenPoint = _camera.WorldToScreenPoint(Dot.transform.position);
+                    _Text.transform.position = new Vector3(screenPoint.x + 60f, screenPoint.y, 0f);
                 }
             }
         }
@@ -477,11 +477,11 @@ public partial class Rotate_GameObject : MonoBehaviour
                 if (linkToCenter1.gameObject.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482))
                     && Lab3D.mouseState == 1)
                 {
-                    Vector3 vector3_2 = shapesH.transform.localEulerAngles;
+                    Vector3 euler = shapesH.transform.localEulerAngles;
                     // During a drag, shapesH is pushed 1° outside the band and the drag is ended
                     // by setting mouseState to 0.
                     shapesH.transform.localEulerAngles
-                        = new Vector3(vector3_2.x, vector3_2.y, _max + 1f);
+                        = new Vector3(euler.x, euler.y, _max + 1f);
                     Lab3D.mouseState = 0;
                 }
             }
@@ -492,9 +492,9 @@ public partial class Rotate_GameObject : MonoBehaviour
                     && Lab3D.mouseState == 1)
                 {
                     Lab3D.mouseState = 0;
-                    Vector3 vector3_2 = shapesH.transform.localEulerAngles;
+                    Vector3 euler = shapesH.transform.localEulerAngles;
                     shapesH.transform.localEulerAngles
-                        = new Vector3(vector3_2.x, vector3_2.y, _min - 1f);
+                        = new Vector3(euler.x, euler.y, _min - 1f);
                 }
             }
         }
