@@ -172,12 +172,11 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
 
     private void LateUpdate()
     {
-        Vector3 vector = gmeParticleQiPaoTypeC1.transform.position;
         // Angle of the line from the second bubble emitter to the first, in the XY plane. Start
         // speed is negative sine of that angle, so bubbles move against the tube's vertical slope.
-        float num = Math3D.XYToRad(vector.x - gmeParticleQiPaoTypeC2.transform.position.x, gmeParticleQiPaoTypeC1.transform.position.y - gmeParticleQiPaoTypeC2.transform.position.y);
-        psQiPaoTypeC1.startSpeed = -0.05f * Mathf.Sin(num);
-        psQiPaoTypeC2.startSpeed = -0.05f * Mathf.Sin(num);
+        float rad = Math3D.XYToRad(gmeParticleQiPaoTypeC1.transform.position.x - gmeParticleQiPaoTypeC2.transform.position.x, gmeParticleQiPaoTypeC1.transform.position.y - gmeParticleQiPaoTypeC2.transform.position.y);
+        psQiPaoTypeC1.startSpeed = -0.05f * Mathf.Sin(rad);
+        psQiPaoTypeC2.startSpeed = -0.05f * Mathf.Sin(rad);
 
         foreach (ChemCommon.LogicDaoGuan logicDaoGuan in ChemCommon.logicDaoGuans)
         {
@@ -200,33 +199,32 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
                     {
                         if (labObjectChem.chemContainer.all_yeti_tiji > 0.1f)
                         {
-                            float num2 = labObj.floatDates[dateIndex];
+                            float gas = labObj.floatDates[dateIndex];
                             // Scale the stored gas by container temperature over standard
                             // temperature, and by standard pressure over container pressure.
                             // Warmer or lower-pressure liquid therefore yields more bubbles from
                             // the same stored amount.
-                            num2 = num2 * (labObjectChem.chemContainer.wenduK / Lab3D.standardT) / (labObjectChem.chemContainer.fPa / Lab3D.standardAP);
-                            float num3 = 0.06544985f;
-                            float num4 = num2 / num3;
+                            gas = gas * (labObjectChem.chemContainer.wenduK / Lab3D.standardT) / (labObjectChem.chemContainer.fPa / Lab3D.standardAP);
+                            float qpCount = gas / 0.06544985f;
                             // The whole bubble count is truncated. A value below 1 emits nothing,
                             // and its gas stays stored until more accumulates.
-                            int num5 = (int)num4;
-                            if (num4 > 1f)
+                            int emitCount = (int)qpCount;
+                            if (qpCount > 1f)
                             {
                                 // Keep only the fractional part of the accumulated gas, scaled
                                 // back to unadjusted units, so leftover gas carries into the next
-                                // frame. With num4 = 2.5, the stored value becomes 0.2 of itself,
+                                // frame. With qpCount = 2.5, the stored value becomes 0.2 of itself,
                                 // which after adjustment is half a bubble.
-                                labObj.floatDates[dateIndex] = labObj.floatDates[dateIndex] * (num4 - num5) / num4;
+                                labObj.floatDates[dateIndex] = labObj.floatDates[dateIndex] * (qpCount - emitCount) / qpCount;
                                 // At most 6 bubbles are emitted per frame. The gas for the extra
                                 // bubbles has already been removed from the stored amount above,
                                 // so it is not carried over.
-                                if (num5 > 6)
+                                if (emitCount > 6)
                                 {
-                                    num5 = 6;
+                                    emitCount = 6;
                                 }
-                                Math3D.intVar1 += num5;
-                                ps.Emit(num5);
+                                Math3D.intVar1 += emitCount;
+                                ps.Emit(emitCount);
                             }
                             // Continuous emission is forced to zero because bubbles come only from
                             // the explicit Emit calls driven by stored gas.
@@ -256,23 +254,22 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
                         {
                             ps.Pause();
                         }
-                        float num6 = labObj.floatDates[dateIndex];
+                        float gas = labObj.floatDates[dateIndex];
                         // Outside a container there is no liquid state, so only environment
                         // temperature over standard temperature scales the stored gas, and
                         // pressure is not applied.
-                        num6 *= Lab3D.environmentT / Lab3D.standardT;
-                        float num3 = 0.06544985f;
-                        float num7 = num6 / num3;
-                        int num8 = (int)num7;
-                        if (num7 > 1f)
+                        gas *= Lab3D.environmentT / Lab3D.standardT;
+                        float qpCount = gas / 0.06544985f;
+                        int emitCount = (int)qpCount;
+                        if (qpCount > 1f)
                         {
-                            labObj.floatDates[dateIndex] = labObj.floatDates[dateIndex] * (num7 - num8) / num7;
-                            if (num8 > 6)
+                            labObj.floatDates[dateIndex] = labObj.floatDates[dateIndex] * (qpCount - emitCount) / qpCount;
+                            if (emitCount > 6)
                             {
-                                num8 = 6;
+                                emitCount = 6;
                             }
-                            Math3D.intVar1 += num8;
-                            ps.Emit(num8);
+                            Math3D.intVar1 += emitCount;
+                            ps.Emit(emitCount);
                         }
                         em.rate = new ParticleSystem.MinMaxCurve(0f);
                         ps.Play();
@@ -303,19 +300,18 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
                     {
                         if (labObjectChem2.chemContainer.all_yeti_tiji > 0.1f)
                         {
-                            float num9 = labObj.floatDates[dateIndex];
-                            num9 = num9 * (labObjectChem2.chemContainer.wenduK / Lab3D.standardT) / (labObjectChem2.chemContainer.fPa / Lab3D.standardAP);
-                            float num10 = 0.06544985f;
-                            float num11 = num9 / num10;
-                            int num12 = (int)num11;
-                            if (num11 > 1f)
+                            float gas = labObj.floatDates[dateIndex];
+                            gas = gas * (labObjectChem2.chemContainer.wenduK / Lab3D.standardT) / (labObjectChem2.chemContainer.fPa / Lab3D.standardAP);
+                            float qpCount = gas / 0.06544985f;
+                            int emitCount = (int)qpCount;
+                            if (qpCount > 1f)
                             {
-                                labObj.floatDates[dateIndex] = labObj.floatDates[dateIndex] * (num11 - num12) / num11;
-                                if (num12 > 6)
+                                labObj.floatDates[dateIndex] = labObj.floatDates[dateIndex] * (qpCount - emitCount) / qpCount;
+                                if (emitCount > 6)
                                 {
-                                    num12 = 6;
+                                    emitCount = 6;
                                 }
-                                ps.Emit(num12);
+                                ps.Emit(emitCount);
                             }
                             em.rate = new ParticleSystem.MinMaxCurve(0f);
                             ps.Play();
@@ -341,19 +337,18 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
                         {
                             ps.Pause();
                         }
-                        float num13 = labObj.floatDates[dateIndex];
-                        num13 *= Lab3D.environmentT / Lab3D.standardT;
-                        float num10 = 0.06544985f;
-                        float num14 = num13 / num10;
-                        int num15 = (int)num14;
-                        if (num14 > 1f)
+                        float gas = labObj.floatDates[dateIndex];
+                        gas *= Lab3D.environmentT / Lab3D.standardT;
+                        float qpCount = gas / 0.06544985f;
+                        int emitCount = (int)qpCount;
+                        if (qpCount > 1f)
                         {
-                            labObj.floatDates[dateIndex] = labObj.floatDates[dateIndex] * (num14 - num15) / num14;
-                            if (num15 > 6)
+                            labObj.floatDates[dateIndex] = labObj.floatDates[dateIndex] * (qpCount - emitCount) / qpCount;
+                            if (emitCount > 6)
                             {
-                                num15 = 6;
+                                emitCount = 6;
                             }
-                            ps.Emit(num15);
+                            ps.Emit(emitCount);
                         }
                         em.rate = new ParticleSystem.MinMaxCurve(0f);
                         ps.Play();
@@ -373,7 +368,7 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
     /// Keeps each bubble inside the vessel's profile, expressed in the vessel's local space. Each
     /// bubble drifts radially away from the emitter at 0.01 units per second. Bubbles that leave
     /// through the liquid surface plane are removed. The rest are clamped to the wall radius
-    /// interpolated from HRStep, whose rows hold a height in [s,0] and a radius in [s,1]. num2 is a
+    /// interpolated from HRStep, whose rows hold a height in [s,0] and a radius in [s,1]. qpR is a
     /// 0.0025 margin kept from every boundary.
     /// </summary>
     private void QiPaoXiuZhengDG(ParticleSystem ps, LabObjectChem otherLabobj)
@@ -381,7 +376,7 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
         Vector3 origin = otherLabobj.gmeObj.transform.InverseTransformPoint(ps.transform.position);
         ParticleSystem.Particle[] particles = new ParticleSystem.Particle[ps.particleCount];
         int numV = ps.GetParticles(particles);
-        float num2 = 0.0025f;
+        float qpR = 0.0025f;
         var rongQi = otherLabobj.labRongQi;
         if (rongQi.isDaoZhi)
         {
@@ -390,46 +385,46 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
             float top = rongQi.HRStep[rongQi.HRCount - 1, 0];
             for (int i = 0; i < numV; i++)
             {
-                Vector3 vector = otherLabobj.gmeObj.transform.InverseTransformPoint(particles[i].position);
-                float y = vector.y;
-                float num4 = vector.x - origin.x;
-                float num5 = vector.z - origin.z;
-                float num6 = Mathf.Sqrt(num4 * num4 + num5 * num5);
-                float num7 = Math3D.XYToRad(num4, num5);
-                num6 += 0.01f * Time.deltaTime;
-                float num8 = origin.x + num6 * Mathf.Cos(num7);
-                float num9 = origin.z + num6 * Mathf.Sin(num7);
-                bool flag = false;
+                Vector3 posL = otherLabobj.gmeObj.transform.InverseTransformPoint(particles[i].position);
+                float y = posL.y;
+                float dx = posL.x - origin.x;
+                float dz = posL.z - origin.z;
+                float r = Mathf.Sqrt(dx * dx + dz * dz);
+                float angle = Math3D.XYToRad(dx, dz);
+                r += 0.01f * Time.deltaTime;
+                float x = origin.x + r * Mathf.Cos(angle);
+                float z = origin.z + r * Mathf.Sin(angle);
+                bool isPlaced = false;
                 // A bubble within the margin below the cut plane is removed. It is moved far away
                 // and its lifetime is set to zero, so SetParticles drops it.
-                if (y - num2 < rongQi.cutPlanePosition.y)
+                if (y - qpR < rongQi.cutPlanePosition.y)
                 {
                     particles[i].position = new Vector3(0f, 1000f, 0f);
                     particles[i].remainingLifetime = 0f;
-                    flag = true;
+                    isPlaced = true;
                 }
-                else if (y + num2 > top)
+                else if (y + qpR > top)
                 {
                     // A bubble that reaches the top is pinned just below it. Its vertical velocity
                     // is zeroed so it spreads sideways, and its radius is limited by HRStep[0,1].
-                    float radius = Mathf.Sqrt(num8 * num8 + num9 * num9);
-                    float rad = Math3D.XYToRad(num8, num9);
-                    float limit = rongQi.HRStep[0, 1] - num2;
+                    float radius = Mathf.Sqrt(x * x + z * z);
+                    float rad = Math3D.XYToRad(x, z);
+                    float limit = rongQi.HRStep[0, 1] - qpR;
                     if (radius > limit)
                     {
-                        particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(limit * Mathf.Cos(rad), top - num2, limit * Mathf.Sin(rad)));
+                        particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(limit * Mathf.Cos(rad), top - qpR, limit * Mathf.Sin(rad)));
                     }
                     else
                     {
-                        particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(num8, top - num2, num9));
+                        particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(x, top - qpR, z));
                     }
                     particles[i].velocity = new Vector3(particles[i].velocity.x, 0f, particles[i].velocity.z);
-                    flag = true;
+                    isPlaced = true;
                 }
                 else
                 {
-                    float radius = Mathf.Sqrt(num8 * num8 + num9 * num9);
-                    float rad = Math3D.XYToRad(num8, num9);
+                    float radius = Mathf.Sqrt(x * x + z * z);
+                    float rad = Math3D.XYToRad(x, z);
                     for (int s = 0; s < rongQi.HRCount - 1; s++)
                     {
                         // A height outside every step range matches no segment. Such a bubble
@@ -439,19 +434,19 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
                             // Linear interpolation of the wall radius between rows s and s+1. For
                             // heights 0 and 0.1, radii 0.02 and 0.04, and y = 0.05, the limit is
                             // 0.03 - 0.0025 = 0.0275.
-                            float limit = rongQi.HRStep[s, 1] + (1f - (rongQi.HRStep[s + 1, 0] - y) / (rongQi.HRStep[s + 1, 0] - rongQi.HRStep[s, 0])) * (rongQi.HRStep[s + 1, 1] - rongQi.HRStep[s, 1]) - num2;
+                            float limit = rongQi.HRStep[s, 1] + (1f - (rongQi.HRStep[s + 1, 0] - y) / (rongQi.HRStep[s + 1, 0] - rongQi.HRStep[s, 0])) * (rongQi.HRStep[s + 1, 1] - rongQi.HRStep[s, 1]) - qpR;
                             if (radius > limit)
                             {
                                 particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(limit * Mathf.Cos(rad), y, limit * Mathf.Sin(rad)));
-                                flag = true;
+                                isPlaced = true;
                             }
                             break;
                         }
                     }
                 }
-                if (!flag)
+                if (!isPlaced)
                 {
-                    particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(num8, y, num9));
+                    particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
                 }
             }
         }
@@ -462,59 +457,59 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
             float detRad = rongQi.oldQingDaoDeg * Mathf.Deg2Rad;
             for (int i = 0; i < numV; i++)
             {
-                Vector3 vector = otherLabobj.gmeObj.transform.InverseTransformPoint(particles[i].position);
-                float y = vector.y;
-                float num4 = vector.x - origin.x;
-                float num5 = vector.z - origin.z;
-                float num6 = Mathf.Sqrt(num4 * num4 + num5 * num5);
-                float num7 = Math3D.XYToRad(num4, num5);
-                num6 += 0.01f * Time.deltaTime;
-                float num8 = origin.x + num6 * Mathf.Cos(num7);
-                float num9 = origin.z + num6 * Mathf.Sin(num7);
-                bool flag = false;
-                if (num8 * Mathf.Sin(detRad) + y * Mathf.Cos(detRad) > -num2 + rongQi.cutPlanePosition.y * Mathf.Cos(detRad) + rongQi.cutPlanePosition.x * Mathf.Sin(detRad))
+                Vector3 posL = otherLabobj.gmeObj.transform.InverseTransformPoint(particles[i].position);
+                float y = posL.y;
+                float dx = posL.x - origin.x;
+                float dz = posL.z - origin.z;
+                float r = Mathf.Sqrt(dx * dx + dz * dz);
+                float angle = Math3D.XYToRad(dx, dz);
+                r += 0.01f * Time.deltaTime;
+                float x = origin.x + r * Mathf.Cos(angle);
+                float z = origin.z + r * Mathf.Sin(angle);
+                bool isPlaced = false;
+                if (x * Mathf.Sin(detRad) + y * Mathf.Cos(detRad) > -qpR + rongQi.cutPlanePosition.y * Mathf.Cos(detRad) + rongQi.cutPlanePosition.x * Mathf.Sin(detRad))
                 {
                     particles[i].position = new Vector3(0f, 1000f, 0f);
                     particles[i].remainingLifetime = 0f;
-                    flag = true;
+                    isPlaced = true;
                 }
-                else if (y < rongQi.HRStep[0, 0] + num2)
+                else if (y < rongQi.HRStep[0, 0] + qpR)
                 {
-                    float radius = Mathf.Sqrt(num8 * num8 + num9 * num9);
-                    float rad = Math3D.XYToRad(num8, num9);
-                    float limit = rongQi.HRStep[0, 1] - num2;
+                    float radius = Mathf.Sqrt(x * x + z * z);
+                    float rad = Math3D.XYToRad(x, z);
+                    float limit = rongQi.HRStep[0, 1] - qpR;
                     if (radius > limit)
                     {
-                        particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(limit * Mathf.Cos(rad), rongQi.HRStep[0, 0] + num2, limit * Mathf.Sin(rad)));
+                        particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(limit * Mathf.Cos(rad), rongQi.HRStep[0, 0] + qpR, limit * Mathf.Sin(rad)));
                     }
                     else
                     {
-                        particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(num8, rongQi.HRStep[0, 0] + num2, num9));
+                        particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(x, rongQi.HRStep[0, 0] + qpR, z));
                     }
                     particles[i].velocity = new Vector3(particles[i].velocity.x, 0f, particles[i].velocity.z);
-                    flag = true;
+                    isPlaced = true;
                 }
                 else
                 {
-                    float radius = Mathf.Sqrt(num8 * num8 + num9 * num9);
-                    float rad = Math3D.XYToRad(num8, num9);
+                    float radius = Mathf.Sqrt(x * x + z * z);
+                    float rad = Math3D.XYToRad(x, z);
                     for (int s = 0; s < rongQi.HRCount - 1; s++)
                     {
                         if (y >= rongQi.HRStep[s, 0] && y < rongQi.HRStep[s + 1, 0])
                         {
-                            float limit = rongQi.HRStep[s, 1] + (1f - (rongQi.HRStep[s + 1, 0] - y) / (rongQi.HRStep[s + 1, 0] - rongQi.HRStep[s, 0])) * (rongQi.HRStep[s + 1, 1] - rongQi.HRStep[s, 1]) - num2;
+                            float limit = rongQi.HRStep[s, 1] + (1f - (rongQi.HRStep[s + 1, 0] - y) / (rongQi.HRStep[s + 1, 0] - rongQi.HRStep[s, 0])) * (rongQi.HRStep[s + 1, 1] - rongQi.HRStep[s, 1]) - qpR;
                             if (radius > limit)
                             {
                                 particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(limit * Mathf.Cos(rad), y, limit * Mathf.Sin(rad)));
-                                flag = true;
+                                isPlaced = true;
                             }
                             break;
                         }
                     }
                 }
-                if (!flag)
+                if (!isPlaced)
                 {
-                    particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(num8, y, num9));
+                    particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
                 }
             }
         }
@@ -530,79 +525,79 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
     /// </summary>
     private void QiPaoXiuZhengDGInShuiCao(ParticleSystem ps, LabObject otherLabObj)
     {
-        Vector3 v = otherLabObj.gmeObj.transform.InverseTransformPoint(ps.transform.position);
-        ParticleSystem.Particle[] array = new ParticleSystem.Particle[ps.particleCount];
-        int num12 = ps.GetParticles(array);
-        for (int i = 0; i < num12; i++)
+        Vector3 labPoint = otherLabObj.gmeObj.transform.InverseTransformPoint(ps.transform.position);
+        ParticleSystem.Particle[] particles = new ParticleSystem.Particle[ps.particleCount];
+        int n = ps.GetParticles(particles);
+        for (int i = 0; i < n; i++)
         {
-            Vector3 v2 = otherLabObj.gmeObj.transform.InverseTransformPoint(array[i].position);
-            float y = v2.y;
-            float x = v2.x;
-            float z = v2.z;
-            float num6 = 0.0025f;
-            float num13 = x - v.x;
-            float num15 = z - v.z;
-            float num16 = Mathf.Sqrt(num13 * num13 + num15 * num15);
-            float num17 = Math3D.XYToRad(num13, num15);
-            num16 += 0.01f * Time.deltaTime;
-            x = v.x + num16 * Mathf.Cos(num17);
-            z = v.z + num16 * Mathf.Sin(num17);
+            Vector3 posL = otherLabObj.gmeObj.transform.InverseTransformPoint(particles[i].position);
+            float y = posL.y;
+            float x = posL.x;
+            float z = posL.z;
+            float qpR = 0.0025f;
+            float dx = x - labPoint.x;
+            float dz = z - labPoint.z;
+            float r = Mathf.Sqrt(dx * dx + dz * dz);
+            float angle = Math3D.XYToRad(dx, dz);
+            r += 0.01f * Time.deltaTime;
+            x = labPoint.x + r * Mathf.Cos(angle);
+            z = labPoint.z + r * Mathf.Sin(angle);
             if (y > 0.056f)
             {
-                array[i].position = new Vector3(0f, 1000f, 0f);
-                array[i].remainingLifetime = 0f;
+                particles[i].position = new Vector3(0f, 1000f, 0f);
+                particles[i].remainingLifetime = 0f;
             }
-            else if (y < 0.005f + num6)
+            else if (y < 0.005f + qpR)
             {
                 if (x < -0.092f)
                 {
                     // A position past a wall is set to the wall minus the margin, not to the wall
                     // itself, so a clamped bubble sits 0.0025 inside.
-                    x = -0.092f + num6;
+                    x = -0.092f + qpR;
                 }
                 else if (x > 0.092f)
                 {
-                    x = 0.092f - num6;
+                    x = 0.092f - qpR;
                 }
-                y = 0.005f + num6;
+                y = 0.005f + qpR;
                 if (z < -0.063f)
                 {
-                    z = -0.063f + num6;
+                    z = -0.063f + qpR;
                 }
                 else if (z > 0.063f)
                 {
-                    z = 0.063f - num6;
+                    z = 0.063f - qpR;
                 }
-                array[i].velocity = new Vector3(array[i].velocity.x, 0f, array[i].velocity.z);
-                array[i].position = otherLabObj.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
+                particles[i].velocity = new Vector3(particles[i].velocity.x, 0f, particles[i].velocity.z);
+                particles[i].position = otherLabObj.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
             }
             else
             {
                 if (x < -0.092f)
                 {
-                    x = -0.092f + num6;
+                    x = -0.092f + qpR;
                 }
                 else if (x > 0.092f)
                 {
-                    x = 0.092f - num6;
+                    x = 0.092f - qpR;
                 }
                 if (z < -0.063f)
                 {
-                    z = -0.063f + num6;
+                    z = -0.063f + qpR;
                 }
                 else if (z > 0.063f)
                 {
-                    z = 0.063f - num6;
+                    z = 0.063f - qpR;
                 }
-                array[i].position = otherLabObj.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
+                particles[i].position = otherLabObj.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
             }
         }
-        ps.SetParticles(array, num12);
+        ps.SetParticles(particles, n);
     }
 
     private void Update()
     {
-        float num = 0f;
+        float deg = 0f;
         if (base.gameObject.layer == LayerMask.NameToLayer("3DTransFormCollider") && Lab3D.mouseState == 1)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -618,42 +613,38 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
             labObj.gmeObj.GetComponent<Rigidbody>().useGravity = labObj.isUseGravity;
             labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = labObj.isKinematic;
             labObj.gmeObj.GetComponent<Rigidbody>().WakeUp();
-            Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-            float x = 0f;
-            Vector3 velocity = labObj.gmeObj.GetComponent<Rigidbody>().velocity;
-            component.velocity = new Vector3(x, velocity.y, 0f);
+            labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0f, labObj.gmeObj.GetComponent<Rigidbody>().velocity.y, 0f);
         }
-        Vector3 position = linkToCenter1.transform.position;
         // Angle of the tube axis, from end 2 to end 1, in degrees.
-        float num2 = Math3D.XYToRad(position.x - linkToCenter2.transform.position.x, linkToCenter1.transform.position.y - linkToCenter2.transform.position.y);
-        num = Mathf.Rad2Deg * num2;
+        float rad = Math3D.XYToRad(linkToCenter1.transform.position.x - linkToCenter2.transform.position.x, linkToCenter1.transform.position.y - linkToCenter2.transform.position.y);
+        deg = Mathf.Rad2Deg * rad;
         // The angle snaps to the nearest right angle within 3 degrees only while at least one end
         // is free. When both ends are linked, the linked apparatus sets the angle.
         if (Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter1") == null || Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter2") == null)
         {
-            if (Mathf.Abs(num) < 3f)
+            if (Mathf.Abs(deg) < 3f)
             {
-                num = 0f;
+                deg = 0f;
             }
-            else if (Mathf.Abs(num - 90f) < 3f)
+            else if (Mathf.Abs(deg - 90f) < 3f)
             {
-                num = 90f;
+                deg = 90f;
             }
-            else if (Mathf.Abs(num - 180f) < 3f)
+            else if (Mathf.Abs(deg - 180f) < 3f)
             {
-                num = 180f;
+                deg = 180f;
             }
-            else if (Mathf.Abs(num - 270f) < 3f)
+            else if (Mathf.Abs(deg - 270f) < 3f)
             {
-                num = 270f;
+                deg = 270f;
             }
-            else if (Mathf.Abs(num - 360f) < 3f)
+            else if (Mathf.Abs(deg - 360f) < 3f)
             {
-                num = 0f;
+                deg = 0f;
             }
         }
-        // This sets the z angle to num as an absolute angle.
-        transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, num);
+        // This sets the z angle to deg as an absolute angle.
+        transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, deg);
         // When the mouse is released, a dragged end handle returns to its stored rest position.
         if (linkToCenter1.layer == LayerMask.NameToLayer("3DTransFormCollider") && Lab3D.mouseState == 0)
         {
