@@ -32,17 +32,17 @@ public class ConfigOf3D : MonoBehaviour
 	{
 		if (File.Exists(url.Substring(0, End) + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(151784)))
 		{
-			string[] array = File.ReadAllLines(url.Substring(0, End) + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(151784));
+			string[] lines = File.ReadAllLines(url.Substring(0, End) + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(151784));
 			// Needs at least three lines; a shorter or non-numeric file throws here or at the
 			// parse below.
-			Lab3D.typeOf3D = array[0];
-			Lab3D.EyeDis = float.Parse(array[1]);
+			Lab3D.typeOf3D = lines[0];
+			Lab3D.EyeDis = float.Parse(lines[1]);
 			// A third line matching neither value leaves ChangeLR unchanged.
-			if (array[2] == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(151814))
+			if (lines[2] == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(151814))
 			{
 				Lab3D.ChangeLR = 1;
 			}
-			else if (array[2] == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(151824))
+			else if (lines[2] == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(151824))
 			{
 				Lab3D.ChangeLR = -1;
 			}
@@ -65,9 +65,9 @@ public class ConfigOf3D : MonoBehaviour
 	{
 		if (File.Exists(url.Substring(0, End) + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(151848)))
 		{
-			string[] array = File.ReadAllLines(url.Substring(0, End) + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(151848));
+			string[] lines = File.ReadAllLines(url.Substring(0, End) + JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(151848));
 			// Only the first line is read and it must parse as an integer.
-			ChemCommon.FcsStyle = int.Parse(array[0]);
+			ChemCommon.FcsStyle = int.Parse(lines[0]);
 		}
 		else
 		{

@@ -15,9 +15,9 @@ public class ConfigOfFCS : MonoBehaviour
     {
         if (File.Exists(this.url.Substring(0, this.End) + "Config.txt"))
         {
-            string[] array = File.ReadAllLines(this.url.Substring(0, this.End) + "Config.txt");
+            string[] lines = File.ReadAllLines(this.url.Substring(0, this.End) + "Config.txt");
             // Only the first line is used, and it must parse as an int.
-            ChemCommon.FcsStyle = int.Parse(array[0]);
+            ChemCommon.FcsStyle = int.Parse(lines[0]);
             return;
         }
         StreamWriter streamWriter = new FileInfo(this.url.Substring(0, this.End) + "Config.txt").CreateText();
