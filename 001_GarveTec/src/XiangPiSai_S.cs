@@ -250,10 +250,10 @@ public class XiangPiSai_S : MonoBehaviour
 
             if (Lab3D.FindLabObjectByGuid(linkedTo.guid) == null) continue;
 
-            GameObject gmetest = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+            GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 
             // Only z is taken from the linked object; x and y keep their current values.
-            labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmetest.transform.position.z);
+            labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
         }
     }
 }
