@@ -165,8 +165,7 @@ public partial class Rotate_GameObject : MonoBehaviour
         {
             if (info.linkType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19748))
             {
-                bool IsGMeFi = Lab3D.FindLabObjectByGuid(info.guid) != null;
-                if (IsGMeFi)
+                if (Lab3D.FindLabObjectByGuid(info.guid) != null)
                 {
                     GameObject GMEFillFilter = Lab3D.FindLabObjectByGuid(info.guid).gmeObj;
                     childGameObjectStartsWith = Lab3D.GetChildGameObjectStartsWith(GMEFillFilter, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(19046));
