@@ -154,10 +154,10 @@ public partial class ShiGuang_Link : MonoBehaviour
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
         // Mass is read from the Rigidbody when there is one; otherwise 1 is used.
-        Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-        if (component != null)
+        Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
+        if (rigidbody != null)
         {
-            labObj.mass = component.mass;
+            labObj.mass = rigidbody.mass;
         }
         else
         {

@@ -150,8 +150,7 @@ public class TieDing_S : MonoBehaviour    //场景Object
                     // gravity-off step above.
                     labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = labObj.isKinematic;
                         labObj.gmeObj.GetComponent<Rigidbody>().useGravity = labObj.isUseGravity;
-                    Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
-                    labObj.mass = rigidbody.mass;
+                    labObj.mass = labObj.gmeObj.GetComponent<Rigidbody>().mass;
                 }
                 // The contents' mass is scaled by 0.001 and added to the body mass; for example,
                 // 500 of contents adds 0.5.
