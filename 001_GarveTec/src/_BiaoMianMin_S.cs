@@ -390,7 +390,7 @@ public class _BiaoMianMin_S : MonoBehaviour
 		}
 		// all_zhi_liang is multiplied by 0.001, so 500 contributes 0.5. all_fuli is then
 		// subtracted.
-		labObj.mass += ((float)labObj.chemContainer.all_zhi_liang * 0.001f - labObj.chemContainer.all_fuli);
+		labObj.mass += (labObj.chemContainer.all_zhi_liang * 0.001f - labObj.chemContainer.all_fuli);
 		foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
 		{
 			LabObject labObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
