@@ -47,7 +47,7 @@ public class _GanGuo_S : MonoBehaviour
         mlType = "75";
         // The counter is incremented after use, so showName below reads ObjNameNO - 1 to get the
         // same number that went into this name.
-        gmeObjMain.name = (string)("Obj_0607_" + Lab3D.ObjNameNO++);
+        gmeObjMain.name = "Obj_0607_" + Lab3D.ObjNameNO++;
 
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "_qipaoMesh1_");
         gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "_qipaoMesh2_");
@@ -65,7 +65,7 @@ public class _GanGuo_S : MonoBehaviour
         labObj.gmeObj = gmeObjMain;
         labObj.name = gmeObjMain.name;
         // Matches the number just used in the object name, e.g. "Obj_0607_12" shows as "4_12".
-        labObj.showName = (string)("4_" + (Lab3D.ObjNameNO - 1));
+        labObj.showName = "4_" + (Lab3D.ObjNameNO - 1);
         labObj.prefabName = string.Empty;
         labObj.parentName = string.Empty;
         labObj.chemContainer.labObj = labObj;
