@@ -121,7 +121,7 @@ public class _HuoChaiHe_S : MonoBehaviour
         {
             // Detaching the match from the box sets its parent to null; a fresh copy is then made
             // at the dot so the box always holds one, which keeps the box from ever running empty.
-            GmeHuoChai = (GameObject)GameObject.Instantiate(GmeHuoChai, Dot.transform.position, Quaternion.identity);
+            GmeHuoChai = GameObject.Instantiate(GmeHuoChai, Dot.transform.position, Quaternion.identity);
             // Re-parenting clears the null-parent test, so only one copy is made per removal.
             GmeHuoChai.transform.parent = transform;
             // Instantiate adds a "(Clone)" suffix; the name is reset so lookups by the
