@@ -403,7 +403,7 @@ public class _QiPuFaBelraRiaGuan_S : MonoBehaviour {
 
         labObj.labRongQi.yBottomQD = 0.002f * initMeshScaleY;
 
-        labObj.labRongQi.maxHeightQD = (float)0.25 * initMeshScaleX;
+        labObj.labRongQi.maxHeightQD = 0.25f * initMeshScaleX;
 
         labObj.labRongQi.SQXb2 = 0.2f;
 
@@ -650,7 +650,7 @@ public class _QiPuFaBelraRiaGuan_S : MonoBehaviour {
                 // "10.85mlStandSolidA" parses 10 and lifts 10 * 0.0075 = 0.075 m; "06.28..."
                 // parses 6, and a type whose first two characters are not numeric makes
                 // float.Parse throw.
-                Vector3 shakePosition = gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(0, 2)) * (float)0.0075, 0);
+                Vector3 shakePosition = gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0);
                 gmeShake = GameObject.Instantiate(Resources.Load("LabPrefab/Shake/empty"), shakePosition, Quaternion.identity) as GameObject;
                 gameObject.transform.parent = gmeShake.transform;
                 isShaking = true;
