@@ -270,7 +270,7 @@ public class _RS_HongLin_S : MonoBehaviour
 
         //惯量要计算
         labObj.mass = 0.01f;
-        labObj.mass += (float)(labObj.chemContainer.all_zhi_liang * 0.001f);
+        labObj.mass += labObj.chemContainer.all_zhi_liang * 0.001f;
         foreach (Lab3D.LinkedBy lb in labObj.linkedBys)
         {
             LabObject temlabObj = Lab3D.FindLabObjectByGuid(lb.linkByGuid);
@@ -342,7 +342,7 @@ public class _RS_HongLin_S : MonoBehaviour
             int iP2O5Index = containerPar.chemContainer.GetYPIndex("RedPhos");
             if (iP2O5Index != -1)
             {
-                molP2O5 = (float)containerPar.chemContainer.yp_mol[iP2O5Index];
+                molP2O5 = containerPar.chemContainer.yp_mol[iP2O5Index];
             }
             // Guards the division when the parent holds essentially no gas; the fraction is then
             // 0, which puts the flame out.
@@ -352,7 +352,7 @@ public class _RS_HongLin_S : MonoBehaviour
             }
             else
             {
-                mP2O5 = (float)(molP2O5 / containerPar.chemContainer.all_qiti_mol);
+                mP2O5 = molP2O5 / containerPar.chemContainer.all_qiti_mol;
             }
         }
 
