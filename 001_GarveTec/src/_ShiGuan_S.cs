@@ -725,7 +725,7 @@ public class _ShiGuan_S : MonoBehaviour
 			// jump.
 			labObj.gmeObj.transform.RotateAround(rotatePoint, Vector3.forward, -labObj.gmeObj.transform.eulerAngles.z);
 			labObj.gmeObj.transform.rotation = Quaternion.identity;
-			labObj.gmeObj.transform.RotateAround(rotatePoint, Vector3.forward, (float)labObj.intDates[0]);
+			labObj.gmeObj.transform.RotateAround(rotatePoint, Vector3.forward, labObj.intDates[0]);
 		}
 
 		// At the -95 preset with nothing inserted, the liquid is emptied.
