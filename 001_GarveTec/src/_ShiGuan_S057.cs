@@ -647,7 +647,7 @@ public partial class _ShiGuan_S057 : MonoBehaviour
                     Vector3 pivot = gameObject.transform.TransformPoint(new Vector3(0f, labObj.labRongQi.qingDaoPoint.y / 2f, 0f));
                     labObj.gmeObj.transform.RotateAround(pivot, Vector3.forward, -labObj.gmeObj.transform.eulerAngles.z);
                     labObj.gmeObj.transform.rotation = Quaternion.identity;
-                    labObj.gmeObj.transform.RotateAround(pivot, Vector3.forward, (float)labObj.intDates[0]);
+                    labObj.gmeObj.transform.RotateAround(pivot, Vector3.forward, labObj.intDates[0]);
                 }
             }
         }
