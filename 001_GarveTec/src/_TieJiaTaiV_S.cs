@@ -455,7 +455,7 @@ public class _TieJiaTaiV_S : MonoBehaviour
 			if (loName.StartsWith("PREFIX_10"))
 			{
 				// For PREFIX_10 the clamp angle in degrees is that object's own intDates[0].
-				gmeJiaZi.transform.Rotate(0, 0, (float)lo.intDates[0]);
+				gmeJiaZi.transform.Rotate(0, 0, lo.intDates[0]);
 			}
 			else if (loName.StartsWith("PREFIX_07") || loName.StartsWith("PREFIX_08"))
 			{
