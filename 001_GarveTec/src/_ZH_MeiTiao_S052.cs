@@ -140,7 +140,7 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour
 		Lab3D.UpdateLinkTos(labObj);
 		// Horizontal and depth velocity are zeroed every frame, so the rigidbody moves only
 		// vertically.
-		if ((bool)labObj.gmeObj.GetComponent<Rigidbody>())
+		if (labObj.gmeObj.GetComponent<Rigidbody>())
 		{
 			Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
 			float x = 0f;
@@ -187,7 +187,7 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour
 		// Mass is rebuilt from zero every frame, so the 0.01 set in Start is replaced by the
 		// rigidbody mass plus contents.
 		labObj.mass = 0f;
-		if ((bool)labObj.gmeObj.GetComponent<Rigidbody>())
+		if (labObj.gmeObj.GetComponent<Rigidbody>())
 		{
 			labObj.mass = labObj.gmeObj.GetComponent<Rigidbody>().mass;
 		}
@@ -199,7 +199,7 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour
 			}
 			// Gas-phase entries add no weight; each remaining amount is multiplied by 0.001, so 50
 			// adds 0.05 to the mass.
-			labObj.mass += (float)labObj.chemContainer.yp_zhiliang[i] * 0.001f;
+			labObj.mass += labObj.chemContainer.yp_zhiliang[i] * 0.001f;
 		}
 		foreach (LinkedBy linkedBy in labObj.linkedBys)
 		{
