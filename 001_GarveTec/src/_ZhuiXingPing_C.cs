@@ -700,7 +700,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
             float ypValue = 0;
             ldIndex = labObj.chemContainer.GetYPIndex("qingdao");
             if (ldIndex != -1)
-                ypValue = (float)labObj.chemContainer.yp_mol[ldIndex];
+                ypValue = labObj.chemContainer.yp_mol[ldIndex];
             // With almost no gas, below 1e-10 mol, the ratio is taken as 0 to avoid dividing by a
             // near-zero total.
             if (labObj.chemContainer.all_qiti_mol < 1e-10)
