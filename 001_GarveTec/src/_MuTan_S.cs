@@ -111,13 +111,13 @@ public class _MuTan_S : MonoBehaviour
             float x = (117 * rc + 18) / 255f;
             float y = (29 * rc + 18) / 255f;
 
-            ((MeshRenderer)gmeCubeMuTan1.GetComponent<MeshRenderer>()).material.color = new Color(x, y, 0);
-            ((MeshRenderer)gmeCubeMuTan2.GetComponent<MeshRenderer>()).material.color = new Color(x, y, 0);
+            gmeCubeMuTan1.GetComponent<MeshRenderer>().material.color = new Color(x, y, 0);
+            gmeCubeMuTan2.GetComponent<MeshRenderer>().material.color = new Color(x, y, 0);
         }
         else if (labObj.chemContainer.iHeatingType != 3)
         {
-            ((MeshRenderer)gmeCubeMuTan1.GetComponent<MeshRenderer>()).material.color = new Color(0.0706f, 0.0706f, 0.0706f);
-            ((MeshRenderer)gmeCubeMuTan2.GetComponent<MeshRenderer>()).material.color = new Color(0.0706f, 0.0706f, 0.0706f);
+            gmeCubeMuTan1.GetComponent<MeshRenderer>().material.color = new Color(0.0706f, 0.0706f, 0.0706f);
+            gmeCubeMuTan2.GetComponent<MeshRenderer>().material.color = new Color(0.0706f, 0.0706f, 0.0706f);
         }
 
         //查找火焰所在的容器
