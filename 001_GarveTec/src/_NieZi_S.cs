@@ -307,9 +307,9 @@ public class _NieZi_S : MonoBehaviour {
 
 					Material m = (Material)Resources.Load("material/YP_Material/" + ly.chemContainer.yp [g].material);
 
-					((MeshRenderer)gmeYP.GetComponent<MeshRenderer> ()).material = m;
-					((MeshRenderer)gmeYP.transform.GetChild (0).GetComponent<MeshRenderer> ()).material = m;
-					((MeshRenderer)gmeYP.transform.GetChild (1).GetComponent<MeshRenderer> ()).material = m;
+					gmeYP.GetComponent<MeshRenderer> ().material = m;
+					gmeYP.transform.GetChild (0).GetComponent<MeshRenderer> ().material = m;
+					gmeYP.transform.GetChild (1).GetComponent<MeshRenderer> ().material = m;
 				}
 				break;
 			}
