@@ -357,26 +357,26 @@ public class _QiQiu_S : MonoBehaviour {
             // renderer, or the three renderers of the other variant.
             if (gmeBody.transform.Find(AiVF0Wc6T(101916)).gameObject.activeInHierarchy)
             {
-                ((Renderer)gmeBody.transform.Find(AiVF0Wc6T(101916)).GetComponent<Renderer>()).shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
+                gmeBody.transform.Find(AiVF0Wc6T(101916)).GetComponent<Renderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
             }
             else if (gmeBody.transform.Find(AiVF0Wc6T(101908)).gameObject.activeInHierarchy)
             {
-                ((Renderer)gmeBody.transform.Find(AiVF0Wc6T(101908)).Find(AiVF0Wc6T(101930)).GetComponent<Renderer>()).shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
-                ((Renderer)gmeBody.transform.Find(AiVF0Wc6T(101908)).Find(AiVF0Wc6T(101954)).GetComponent<Renderer>()).shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
-                ((Renderer)gmeBody.transform.Find(AiVF0Wc6T(101908)).Find(AiVF0Wc6T(101972)).Find(AiVF0Wc6T(101990)).GetComponent<Renderer>()).shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
+                gmeBody.transform.Find(AiVF0Wc6T(101908)).Find(AiVF0Wc6T(101930)).GetComponent<Renderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
+                gmeBody.transform.Find(AiVF0Wc6T(101908)).Find(AiVF0Wc6T(101954)).GetComponent<Renderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
+                gmeBody.transform.Find(AiVF0Wc6T(101908)).Find(AiVF0Wc6T(101972)).Find(AiVF0Wc6T(101990)).GetComponent<Renderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
             }
         }
         else
         {
             if (gmeBody.transform.Find(AiVF0Wc6T(101916)).gameObject.activeInHierarchy)
             {
-                ((Renderer)gmeBody.transform.Find(AiVF0Wc6T(101916)).GetComponent<Renderer>()).shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
+                gmeBody.transform.Find(AiVF0Wc6T(101916)).GetComponent<Renderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
             }
             else if (gmeBody.transform.Find(AiVF0Wc6T(101908)).gameObject.activeInHierarchy)
             {
-                ((Renderer)gmeBody.transform.Find(AiVF0Wc6T(101908)).Find(AiVF0Wc6T(101930)).GetComponent<Renderer>()).shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
-                ((Renderer)gmeBody.transform.Find(AiVF0Wc6T(101908)).Find(AiVF0Wc6T(101954)).GetComponent<Renderer>()).shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
-                ((Renderer)gmeBody.transform.Find(AiVF0Wc6T(101908)).Find(AiVF0Wc6T(101972)).Find(AiVF0Wc6T(101990)).GetComponent<Renderer>()).shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
+                gmeBody.transform.Find(AiVF0Wc6T(101908)).Find(AiVF0Wc6T(101930)).GetComponent<Renderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
+                gmeBody.transform.Find(AiVF0Wc6T(101908)).Find(AiVF0Wc6T(101954)).GetComponent<Renderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
+                gmeBody.transform.Find(AiVF0Wc6T(101908)).Find(AiVF0Wc6T(101972)).Find(AiVF0Wc6T(101990)).GetComponent<Renderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
             }
         }
 
