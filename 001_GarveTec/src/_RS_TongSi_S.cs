@@ -208,21 +208,21 @@ public class _RS_TongSi_S : MonoBehaviour
                 if (fRed > 1)
                     fRed = 1;
 
-                ((MeshRenderer)gmeShapeTongsi.GetComponent<MeshRenderer>()).material.color = new Color(fRed, colorCu.g, colorCu.b);
+                gmeShapeTongsi.GetComponent<MeshRenderer>().material.color = new Color(fRed, colorCu.g, colorCu.b);
             }
             else
             {
-                ((MeshRenderer)gmeShapeTongsi.GetComponent<MeshRenderer>()).material.color = colorCu;
+                gmeShapeTongsi.GetComponent<MeshRenderer>().material.color = colorCu;
 
                 float p = 0.82f * (1f - fCu / 0.003f);
                 if (p < 0)
                     p = 0;
-                ((MeshRenderer)gmeShapeTongsi.GetComponent<MeshRenderer>()).material.SetFloat("_Float1", p);
+                gmeShapeTongsi.GetComponent<MeshRenderer>().material.SetFloat("_Float1", p);
 
                 float o = 0.48f * (1f - fCu / 0.003f);
                 if (o < 0)
                     o = 0;
-                ((MeshRenderer)gmeShapeTongsi.GetComponent<MeshRenderer>()).material.SetFloat("_Float0", o);
+                gmeShapeTongsi.GetComponent<MeshRenderer>().material.SetFloat("_Float0", o);
             }
         }
 
