@@ -217,7 +217,7 @@ public class _RongQiSetting_S : MonoBehaviour
 
         toggleIsTextShadow.isOn = labObj.isTextShadow;
 
-        ((Image)gmePanelTextColor.GetComponent<Image>()).color = labObj.textColor;
+        gmePanelTextColor.GetComponent<Image>().color = labObj.textColor;
 
         // textSize is stored at 100 times the slider value, so a size of 40 shows as 0.4. OnApply
         // multiplies back by 100.
@@ -390,7 +390,7 @@ public class _RongQiSetting_S : MonoBehaviour
 
         gmeNew.transform.SetParent(gmeChildColor.transform);
         gmeNew.transform.localScale = new Vector3(1f, 1f, 1f);
-        gmeNew.GetComponent<_ColorSetting_S>().color = ((Image)gmePanelTextColor.GetComponent<Image>()).color;
+        gmeNew.GetComponent<_ColorSetting_S>().color = gmePanelTextColor.GetComponent<Image>().color;
         // The picker receives the swatch Image as gmeReturn, so the chosen colour comes back by
         // way of the swatch and is read again in OnApply.
         gmeNew.GetComponent<_ColorSetting_S>().gmeReturn = gmePanelTextColor;
@@ -554,7 +554,7 @@ public class _RongQiSetting_S : MonoBehaviour
         labObj.showName = ShowNameInputField.text;
         labObj.textString = textInputField.text;
         labObj.isTextShadow = toggleIsTextShadow.isOn;
-        labObj.textColor = ((Image)gmePanelTextColor.GetComponent<Image>()).color;
+        labObj.textColor = gmePanelTextColor.GetComponent<Image>().color;
         labObj.textSize = sliderTextFontSize.value * 100f;
 
         chemContainer.isAutoFanYing = toggleIsAuto.isOn;
@@ -933,8 +933,8 @@ public class _RongQiSetting_S : MonoBehaviour
             {
                 currentLineYP = gmeNew;
 
-                ((Image)gmeBL2.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
-                ((Image)gmeBL1.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
+                gmeBL2.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+                gmeBL1.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
             }
         }
 
@@ -1120,12 +1120,12 @@ public class _RongQiSetting_S : MonoBehaviour
             {
                 currentLineFCS = gmeNewFCS;
 
-                ((Image)gmeNewFCS.transform.Find("Panel_ChemFCSLine/LightLine").gameObject.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
+                gmeNewFCS.transform.Find("Panel_ChemFCSLine/LightLine").gameObject.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
 
-                ((Image)gmeImgFO.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
-                ((Image)gmeSudu.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
-                ((Image)gmeBL2.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
-                ((Image)gmeWendu.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
+                gmeImgFO.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+                gmeSudu.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+                gmeBL2.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+                gmeWendu.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
             }
         }
 
