@@ -637,11 +637,11 @@ public class _XiKouPingZ_019 : MonoBehaviour
         // Shadows are forced on for clones, or when the global setting asks for it.
         if (Lab3D.isAlwaysShowShadow || gmeObjMain.layer == LayerMask.NameToLayer("Clone"))
         {
-            ((Component)gmeBody.transform.Find("Cylinder")).GetComponent<Renderer>().shadowCastingMode = ShadowCastingMode.On;
+            gmeBody.transform.Find("Cylinder").GetComponent<Renderer>().shadowCastingMode = ShadowCastingMode.On;
         }
         else
         {
-            ((Component)gmeBody.transform.Find("Cylinder")).GetComponent<Renderer>().shadowCastingMode = ShadowCastingMode.Off;
+            gmeBody.transform.Find("Cylinder").GetComponent<Renderer>().shadowCastingMode = ShadowCastingMode.Off;
         }
         // While pouring or shaking, all links are disabled except to-links of type "刚性连接", so a
         // rigid attachment still holds.
