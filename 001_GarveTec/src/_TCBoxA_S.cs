@@ -8,11 +8,11 @@ public class _TCBoxA_S : MonoBehaviour {
     void Awake() {
         // This gives the object a unique name from the shared counter.
         gmeObjMain = this.gameObject;
-        ((UnityEngine.Object)gmeObjMain).name = "_TCBox_Z_Frame" + Lab3D.ObjNameNO++;
+        gmeObjMain.name = "_TCBox_Z_Frame" + Lab3D.ObjNameNO++;
 
         labObj = new LabObject();
         labObj.gmeObj = gmeObjMain;
-        labObj.name = ((UnityEngine.Object)gmeObjMain).name;
+        labObj.name = gmeObjMain.name;
         labObj.prefabName = "_TCBoxA_S";
         labObj.parentName = String.Empty;
         labObj.position0 = this.transform.position;
