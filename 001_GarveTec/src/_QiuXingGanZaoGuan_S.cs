@@ -119,7 +119,7 @@ public class _QiuXingGanZaoGuan_S : MonoBehaviour {
 		Lab3D.AddTCBoxA (labObj, "RongQi");
 		// The tube is registered in the global object list only after its links and box have been
 		// added.
-		Lab3D.labObjs.Add ((LabObject) this.labObj);
+		Lab3D.labObjs.Add (this.labObj);
 	}
 	
 	void Start () {
