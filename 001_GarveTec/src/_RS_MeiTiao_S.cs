@@ -113,7 +113,7 @@ public class _RS_MeiTiao_S : MonoBehaviour {
         // child.
         gmePS.transform.SetParent(null);
 
-        Material m = (Material)Resources.Load("_LorneZa/Material/_RS_Mat_MeiTiao_S", typeof(Material)) as Material;
+        Material m = (Material)Resources.Load("_LorneZa/Material/_RS_Mat_MeiTiao_S", typeof(Material));
         // This changes the shared material asset, so every strip using it gets the same render
         // queue.
         m.renderQueue = 2010;
