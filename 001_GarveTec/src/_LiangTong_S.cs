@@ -215,7 +215,7 @@ public class _LiangTong_S : MonoBehaviour
         #region 实体链接
 
         linkToProperty = new Lab3D.LinkToProperty();
-        linkToProperty.linkType = ((int)(Lab3D.LinkType.Left)).ToString();
+        linkToProperty.linkType = Lab3D.LinkType.Left.ToString();
         linkToProperty.linkNameSW = "Body";
         linkToProperty.position = new Vector3(0, 0, 0);
         linkToProperty.xRevType = 1;
@@ -227,7 +227,7 @@ public class _LiangTong_S : MonoBehaviour
         labObj.linkToPropertys.Add(linkToProperty);
 
         linkToProperty = new Lab3D.LinkToProperty();
-        linkToProperty.linkType = ((int)(Lab3D.LinkType.Right)).ToString();
+        linkToProperty.linkType = Lab3D.LinkType.Right.ToString();
         linkToProperty.linkNameSW = "Body";
         linkToProperty.position = new Vector3(0, 0, 0);
         linkToProperty.yRevType = 1;
@@ -241,7 +241,7 @@ public class _LiangTong_S : MonoBehaviour
         labObj.linkToPropertys.Add(linkToProperty);
 
         linkToProperty = new Lab3D.LinkToProperty();
-        linkToProperty.linkType = ((int)(Lab3D.LinkType.Head)).ToString();
+        linkToProperty.linkType = Lab3D.LinkType.Head.ToString();
         linkToProperty.linkNameSW = "Body";
         linkToProperty.position = new Vector3(0, 0, 0);
         linkToProperty.yRevType = 1;
@@ -249,7 +249,7 @@ public class _LiangTong_S : MonoBehaviour
         labObj.linkToPropertys.Add(linkToProperty);
 
         linkToProperty = new Lab3D.LinkToProperty();
-        linkToProperty.linkType = ((int)(Lab3D.LinkType.Down)).ToString();
+        linkToProperty.linkType = Lab3D.LinkType.Down.ToString();
         linkToProperty.linkNameSW = "Body";
         linkToProperty.position = new Vector3(0, 0, 0);
         linkToProperty.yRevType = 1;
@@ -586,7 +586,7 @@ public class _LiangTong_S : MonoBehaviour
             }
             foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
             {
-                if (linkToProperty.linkType != ((int)Lab3D.LinkType.Up).ToString())
+                if (linkToProperty.linkType != Lab3D.LinkType.Up.ToString())
                     linkToProperty.isEnable = false;
             }
         }
@@ -643,7 +643,7 @@ public class _LiangTong_S : MonoBehaviour
         }
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
-            if (linkedTo.linkType != ((int)Lab3D.LinkType.Up).ToString())
+            if (linkedTo.linkType != Lab3D.LinkType.Up.ToString())
             {
                 // A non-Up link pins this object kinematically at the partner's point plus the
                 // stored offset.
