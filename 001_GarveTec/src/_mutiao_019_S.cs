@@ -47,15 +47,15 @@ public partial class _mutiao_019_S : MonoBehaviour
 		labObj.isRigidbody = false;
 		labObj.isUseGravity = false;
 		labObj.isKinematic = false;
-		labObj.limitPXType = (int)Lab3D.limitState.CanMove;
-		labObj.limitPYType = (int)Lab3D.limitState.CanMove;
-		labObj.limitPZType = (int)Lab3D.limitState.CanMove;
+		labObj.limitPXType = Lab3D.limitState.CanMove;
+		labObj.limitPYType = Lab3D.limitState.CanMove;
+		labObj.limitPZType = Lab3D.limitState.CanMove;
 		// The lowest allowed height is 0.2 above the desktop so the splint stays above the table.
 		labObj.limitMinPosition = new Vector3 (Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y + 0.2f, Lab3D.labScene.desktopMin.z);
 		labObj.limitMaxPosition = new Vector3 (Lab3D.labScene.desktopMax.x, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z);
-		labObj.limitEXType = (int)Lab3D.limitState.IgnoreLimit;
-		labObj.limitEYType = (int)Lab3D.limitState.IgnoreLimit;
-		labObj.limitEZType = (int)Lab3D.limitState.IgnoreLimit;
+		labObj.limitEXType = Lab3D.limitState.IgnoreLimit;
+		labObj.limitEYType = Lab3D.limitState.IgnoreLimit;
+		labObj.limitEZType = Lab3D.limitState.IgnoreLimit;
 		labObj.limitMinEulerAngles = new Vector3 (0, 0, 0);
 		Lab3D.AddTCBoxA (labObj, "mutiao_019_S");
 		labObj.isMenuEnable = true;
@@ -297,7 +297,7 @@ public partial class _mutiao_019_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void UpdateTransFormForLink ()
 	{
-		if (gameObject.layer == LayerMask.NameToLayer ("DragLayer") && Lab3D.mouseState == (int)Lab3D.mouseStates.On)
+		if (gameObject.layer == LayerMask.NameToLayer ("DragLayer") && Lab3D.mouseState == Lab3D.mouseStates.On)
 		{
 			return;
 		}
