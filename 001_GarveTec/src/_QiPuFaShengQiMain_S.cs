@@ -221,7 +221,7 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 		// Log call throws.
 		this.gmeFreeObject = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(42084));
 		UnityEngine.Debug.Log(this.gmeFreeObject.name);
-		bool flag = false;
+		bool isFreeObjectFound = false;
 		// First pass: the child has already registered its own lab object, so it is adopted and
 		// both sides of the container parent/child link are set.
 		foreach (LabObject labObject in Lab3D.labObjs)
@@ -232,7 +232,7 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 				this.labObjFreeObject.parentName = base.gameObject.name;
 				this.labObjFreeObject.chemContainer.parentLabObj = this.labObj;
 				this.labObj.chemContainer.sonLabObj = this.labObjFreeObject;
-				flag = true;
+				isFreeObjectFound = true;
 				break;
 			}
 		}
@@ -240,7 +240,7 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 		// reload. It finds a saved entry that names this apparatus as parent and rebinds it to the
 		// scene object and its component. If both passes fail, labObjFreeObject stays null and
 		// Update dereferences it.
-		if (!flag)
+		if (!isFreeObjectFound)
 		{
 			foreach (LabObject labObject2 in Lab3D.labObjs)
 			{
@@ -252,7 +252,7 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 					this.gmeFreeObject.name = this.labObjFreeObject.name;
 					this.labObjFreeObject.gmeObj = this.gmeFreeObject;
 					this.gmeFreeObject.GetComponent<_FreeObjectForQiPu_S>().labObj = labObject2 as LabObjectChem;
-					flag = true;
+					isFreeObjectFound = true;
 					break;
 				}
 			}
@@ -455,14 +455,14 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 		{
 			if (this.labObj.chemContainer.yp[i].subWuTai == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(42122))
 			{
-				int num = LabRongQi.SendYPBySymbol(this.labObj.chemContainer.yp[i].symbol, this.labObj.chemContainer, this.labObjFreeObject.chemContainer, 1E+08f, true);
-				if (num == -1)
+				int ypIndex = LabRongQi.SendYPBySymbol(this.labObj.chemContainer.yp[i].symbol, this.labObj.chemContainer, this.labObjFreeObject.chemContainer, 1E+08f, true);
+				if (ypIndex == -1)
 				{
 					UnityEngine.Debug.LogError(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(42130));
 				}
 				else
 				{
-					this.labObjFreeObject.chemContainer.iType[num] = 1;
+					this.labObjFreeObject.chemContainer.iType[ypIndex] = 1;
 				}
 			}
 			i++;
@@ -470,7 +470,7 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 		// The seal is recomputed every frame. The container counts as sealed only while the linked
 		// mouth object sits within 1 mm of a point 0.04 * initMeshScale above this origin.
 		this.labObj.chemContainer.isMiFeng = false;
-		GameObject gameObject = null;
+		GameObject linkedObj = null;
 		LabObjectChem labObjectChem = null;
 		foreach (Lab3D.LinkedBy linkedBy in this.labObj.linkedBys)
 		{
@@ -478,9 +478,9 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 			if (linkedBy.linkType.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(41958)))
 			{
 				labObjectChem = (LabObjectChem)Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-				gameObject = labObjectChem.gmeObj;
+				linkedObj = labObjectChem.gmeObj;
 				// The 0.04 offset is the seated height of the stopper; it scales with the model.
-				if (Vector3.Distance(gameObject.transform.position - new Vector3(0f, 0.04f * this.initMeshScale, 0f), base.transform.position) < 0.001)
+				if (Vector3.Distance(linkedObj.transform.position - new Vector3(0f, 0.04f * this.initMeshScale, 0f), base.transform.position) < 0.001)
 				{
 					this.labObj.chemContainer.isMiFeng = true;
 				}
@@ -504,15 +504,15 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 			this.gmeShapeKaiGuan.transform.localRotation = Quaternion.identity;
 			this.gmeShapeKaiGuan.transform.Rotate(0f, 90f - 90f * this.labObj.fSwitch1, 0f);
 			Lab3D.ShowWaringPanel(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(42156));
-			GameObject gameObject2 = GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(32910));
-			if (gameObject2 != null && gameObject2.GetComponent<_PanelSliderBar_S>().labObject == this.labObj)
+			GameObject sliderPanel = GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(32910));
+			if (sliderPanel != null && sliderPanel.GetComponent<_PanelSliderBar_S>().labObject == this.labObj)
 			{
-				UnityEngine.Object.DestroyImmediate(gameObject2);
+				UnityEngine.Object.DestroyImmediate(sliderPanel);
 			}
 		}
 		// Gas is passed to the linked vessel only while the liquid here is below the connector
 		// height and the other vessel holds almost no liquid.
-		if (gameObject != null && this.labObj.labRongQi.liquidHeight < 0.04f * this.initMeshScale && labObjectChem.labRongQi.liquidV < 0.001)
+		if (linkedObj != null && this.labObj.labRongQi.liquidHeight < 0.04f * this.initMeshScale && labObjectChem.labRongQi.liquidV < 0.001)
 		{
 			ChemKernel.SendQTBetween2RongQi(this.labObj, labObjectChem);
 		}
@@ -538,17 +538,17 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 			rigidbody.velocity = new Vector3(0f, rigidbody.velocity.y, 0f);
 		}
 		// The rubber tube is shown only while some object is linked to the tube connector.
-		bool flag = false;
+		bool isTubeLinked = false;
 		int j = 0;
 		while (j < this.labObj.linkedBys.Count)
 		{
 			if (this.labObj.linkedBys[j].linkType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(18496))
 			{
-				flag = true;
+				isTubeLinked = true;
 			}
 			j++;
 		}
-		this.gmeXiangPiGuan.SetActive(flag);
+		this.gmeXiangPiGuan.SetActive(isTubeLinked);
 		if (Lab3D.isAlwaysShowShadow || this.gmeObjMain.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)))
 		{
 			this.gmeBody.GetComponent<Renderer>().shadowCastingMode = ShadowCastingMode.On;
@@ -605,8 +605,8 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 			}
 			else if (this.labObj.gmeObj.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) || this.labObj.linkedTos.Count == 1)
 			{
-				GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-				this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+				this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 			}
 		}
 	}
