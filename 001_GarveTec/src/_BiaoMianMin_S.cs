@@ -71,13 +71,13 @@ public class _BiaoMianMin_S : MonoBehaviour
 		labObj.scale0 = base.transform.localScale;
 		labObj.isCastShadows = true;
 		labObj.isSeparateXZ = true;
-		Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-		if (component != null)
+		Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
+		if (rigidbody != null)
 		{
 			labObj.isRigidbody = true;
-			labObj.isUseGravity = component.useGravity;
-			labObj.isKinematic = component.isKinematic;
-			labObj.mass = component.mass;
+			labObj.isUseGravity = rigidbody.useGravity;
+			labObj.isKinematic = rigidbody.isKinematic;
+			labObj.mass = rigidbody.mass;
 		}
 		else
 		{
@@ -383,10 +383,10 @@ public class _BiaoMianMin_S : MonoBehaviour
 		// Mass is rebuilt from scratch each frame so it does not accumulate. The Rigidbody mass is
 		// the base, or 0 if there is no Rigidbody.
 		labObj.mass = 0f;
-		Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-		if (component != null)
+		Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
+		if (rigidbody != null)
 		{
-			labObj.mass = component.mass;
+			labObj.mass = rigidbody.mass;
 		}
 		// all_zhi_liang is multiplied by 0.001, so 500 contributes 0.5. all_fuli is then
 		// subtracted.
@@ -418,9 +418,8 @@ public class _BiaoMianMin_S : MonoBehaviour
 			labObj.gmeObj.GetComponent<Rigidbody>().useGravity = labObj.isUseGravity;
 			labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = labObj.isKinematic;
 			labObj.gmeObj.GetComponent<Rigidbody>().WakeUp();
-			Rigidbody component2 = labObj.gmeObj.GetComponent<Rigidbody>();
 			// Only the vertical velocity is kept. X and Z motion is cancelled each frame.
-			component2.velocity = new Vector3(0f, labObj.gmeObj.GetComponent<Rigidbody>().velocity.y, 0f);
+			labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0f, labObj.gmeObj.GetComponent<Rigidbody>().velocity.y, 0f);
 		}
 		// The link data is refreshed before UpdateLinkTos reads it. It is refreshed again after
 		// FixPosition, because that call can move the object.
