@@ -86,13 +86,13 @@ public class _ShuiDianJieFanYingGuan_S : MonoBehaviour
 		labObj.isSeparateXZ = true;
 		// The Rigidbody settings are copied here so Start can put them back after it resets the
 		// transform.
-		Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-		if (component != null)
+		Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
+		if (rigidbody != null)
 		{
 			labObj.isRigidbody = true;
-			labObj.isUseGravity = component.useGravity;
-			labObj.isKinematic = component.isKinematic;
-			labObj.mass = component.mass;
+			labObj.isUseGravity = rigidbody.useGravity;
+			labObj.isKinematic = rigidbody.isKinematic;
+			labObj.mass = rigidbody.mass;
 		}
 		else
 		{
@@ -350,7 +350,7 @@ public class _ShuiDianJieFanYingGuan_S : MonoBehaviour
 		}
 		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{
-			GameObject gameObject = null;
+			GameObject linkedObj = null;
 			// A non-standard link makes the body kinematic and places it at the partner's link
 			// point plus the stored offset; this needs a Rigidbody on gmeObj.
 			if (linkedTo.linkType != Lab3D.lsLTStnd)
@@ -364,8 +364,8 @@ public class _ShuiDianJieFanYingGuan_S : MonoBehaviour
 				{
 					continue;
 				}
-				gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 			}
 		}
 	}
