@@ -577,10 +577,10 @@ public class _XiKouPingZ_019 : MonoBehaviour
         // Mass is rebuilt from zero every frame, so the additions below never accumulate across
         // frames.
         labObj.mass = 0f;
-        Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-        if (component != null)
+        Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
+        if (rigidbody != null)
         {
-            labObj.mass = component.mass;
+            labObj.mass = rigidbody.mass;
         }
         // The contents add all_zhi_liang * 0.001 and subtract all_fuli. For example, a value of 50
         // adds 0.05.
@@ -716,8 +716,8 @@ public class _XiKouPingZ_019 : MonoBehaviour
             }
             else if ((labObj.gmeObj.layer == LayerMask.NameToLayer("Clone") || labObj.linkedTos.Count == 1) && Lab3D.FindLabObjectByGuid(current.guid) != null)
             {
-                GameObject gameObject = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
-                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+                GameObject linkedObj = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
+                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
             }
         }
     }
