@@ -711,11 +711,11 @@ public partial class _RongLiangPing_S : MonoBehaviour
         // is no rigidbody.
         labObj.mass = 0;
 
-        var rigiebodyTTT = labObj.gmeObj.GetComponent<Rigidbody>();
+        var rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
 
-        if (rigiebodyTTT != null)
+        if (rigidbody != null)
         {
-            labObj.mass = rigiebodyTTT.mass;
+            labObj.mass = rigidbody.mass;
         }
 
         labObj.mass += labObj.chemContainer.all_zhi_liang * 0.001f - labObj.chemContainer.all_fuli;
