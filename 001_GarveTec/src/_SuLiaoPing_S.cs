@@ -406,13 +406,7 @@ public class _SuLiaoPing_S : MonoBehaviour
 				continue;
 			}
 			GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-			Transform transform = labObj.gmeObj.transform;
-			Vector3 position = labObj.gmeObj.transform.position;
-			float x = position.x;
-			Vector3 position2 = labObj.gmeObj.transform.position;
-			float y = position2.y;
-			Vector3 position3 = linkedObj.transform.position;
-			transform.position = new Vector3(x, y, position3.z);
+			labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 		}
 	}
 
