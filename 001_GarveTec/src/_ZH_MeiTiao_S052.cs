@@ -269,15 +269,9 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour
 					// Only a single link positions this strip; with several links none of them
 					// moves it.
 					labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
-					Transform transform = labObj.gmeObj.transform;
-					Vector3 position = labObj.gmeObj.transform.position;
-					float x = position.x;
-					Vector3 position2 = labObj.gmeObj.transform.position;
-					float y = position2.y;
-					Vector3 position3 = gmeObj.transform.position;
 					// Depth is copied from the item it is attached to, keeping both in the same
 					// plane.
-					transform.position = new Vector3(x, y, position3.z);
+					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeObj.transform.position.z);
 				}
 			}
 		}
