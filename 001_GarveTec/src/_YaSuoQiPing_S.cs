@@ -191,8 +191,7 @@ public class _YaSuoQiPing_S : MonoBehaviour
                     continue;
                 }
                 GameObject gmeObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-                Transform transform = labObj.gmeObj.transform;
-                transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeObj.transform.position.z);
+                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeObj.transform.position.z);
             }
         }
     }
