@@ -240,11 +240,11 @@ public class _MuTan_S : MonoBehaviour
         Vector3 vCenter = objParent.gmeObj.transform.InverseTransformPoint(psSparks.transform.position);
 
         ParticleSystem.Particle[] particles = new ParticleSystem.Particle[psSparks.particleCount];
-        int num = psSparks.GetParticles(particles);
+        int particleCount = psSparks.GetParticles(particles);
 
         float h1 = 0.001f;//1mm
 
-        for (int k = 0; k < num; k++)
+        for (int k = 0; k < particleCount; k++)
         {
             Vector3 vPt = objParent.gmeObj.transform.InverseTransformPoint(particles[k].position);
             float fY = vPt.y;
@@ -304,7 +304,7 @@ public class _MuTan_S : MonoBehaviour
             }
         }
 
-        psSparks.SetParticles(particles, num);
+        psSparks.SetParticles(particles, particleCount);
     }
 
     /// <summary>
