@@ -650,8 +650,8 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour
                 float fJuLi = Mathf.Abs(position0.x - gmeC.transform.position.x) - 0.002f;
                 if (fJuLi > 0f)
                 {
-                    float num = 0.083f + fJuLi / 0.0413f * 0.063f;
-                    shuiDiS.endPosition = new Vector3(raycastHit.point.x, labObjIn.gmeObj.transform.TransformPoint(new Vector3(labObjIn.labRongQi.cutPlanePosition.x, num, labObjIn.labRongQi.cutPlanePosition.z)).y, raycastHit.point.z);
+                    float localHeight = 0.083f + fJuLi / 0.0413f * 0.063f;
+                    shuiDiS.endPosition = new Vector3(raycastHit.point.x, labObjIn.gmeObj.transform.TransformPoint(new Vector3(labObjIn.labRongQi.cutPlanePosition.x, localHeight, labObjIn.labRongQi.cutPlanePosition.z)).y, raycastHit.point.z);
                 }
                 else
                 {
