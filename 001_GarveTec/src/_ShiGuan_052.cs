@@ -613,10 +613,10 @@ public partial class _ShiGuan_052 : MonoBehaviour
         labObj.chemContainer.isMiFeng = false;
         for (int i = 0; i < labObj.linkedBys.Count; i++)
         {
-            LabObject b = Lab3D.FindLabObjectByGuid(labObj.linkedBys[i].linkByGuid);
-            if (b.name.StartsWith("SealPrefix") && b.linkedBys.Count > 0)
+            LabObject linkedLabObj = Lab3D.FindLabObjectByGuid(labObj.linkedBys[i].linkByGuid);
+            if (linkedLabObj.name.StartsWith("SealPrefix") && linkedLabObj.linkedBys.Count > 0)
             {
-                if (Vector3.Distance(linkByCenterShiGuanKou.transform.position, b.gmeObj.transform.position) < 0.001f)
+                if (Vector3.Distance(linkByCenterShiGuanKou.transform.position, linkedLabObj.gmeObj.transform.position) < 0.001f)
                 {
                     labObj.chemContainer.isMiFeng = true;
                 }
