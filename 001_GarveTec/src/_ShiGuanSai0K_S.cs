@@ -175,26 +175,26 @@ public class _ShiGuanSai0K_S : MonoBehaviour
             }
         }
 
-        Rigidbody rigidbody1 = labObj.gmeObj.GetComponent<Rigidbody>();
+        Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
         // While dragged (NoPhyObject layer and mouseState 1) the body is kept awake-less and
         // motionless so only the cursor moves it; otherwise gravity follows labObj.isUseGravity.
         if (gameObject.layer == LayerMask.NameToLayer("NoPhyObject") && Lab3D.mouseState == 1)
         {
-            if (rigidbody1 != null)
+            if (rigidbody != null)
             {
-                rigidbody1.useGravity = false;
-                rigidbody1.isKinematic = false;
-                rigidbody1.Sleep();
-                rigidbody1.velocity = new Vector3(0.0f, 0.0f, 0.0f);
+                rigidbody.useGravity = false;
+                rigidbody.isKinematic = false;
+                rigidbody.Sleep();
+                rigidbody.velocity = new Vector3(0.0f, 0.0f, 0.0f);
             }
         }
-        else if (rigidbody1 != null)
+        else if (rigidbody != null)
         {
-            rigidbody1.useGravity = labObj.isUseGravity;
-            rigidbody1.WakeUp();
+            rigidbody.useGravity = labObj.isUseGravity;
+            rigidbody.WakeUp();
             // Horizontal velocity is cleared each frame so the stopper can only fall or rise,
             // never slide across the bench.
-            rigidbody1.velocity = new Vector3(0.0f, rigidbody1.velocity.y, 0.0f);
+            rigidbody.velocity = new Vector3(0.0f, rigidbody.velocity.y, 0.0f);
         }
 
         if (Lab3D.isAlwaysShowShadow || gameObject.layer == LayerMask.NameToLayer("NoPhyObject"))
