@@ -259,16 +259,16 @@ public class _YaoChi_C : MonoBehaviour {
                 gmeRongQi = null;
                 isFirstChangePosition = false;
                 Lab3D.isMouseCtrlButton = (false);
-                Vector3 vector0113 = Camera.main.WorldToScreenPoint(transform.position);
-                transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, vector0113.z));
+                Vector3 screenPos = Camera.main.WorldToScreenPoint(transform.position);
+                transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPos.z));
                 gmeObjMain.transform.position = new Vector3(transform.position.x, transform.position.y, 0.0f);
                 gmeObjMain.transform.localEulerAngles = new Vector3(0, 0, 0);
             }
         }
         if ((gmeObjMain.layer == LayerMask.NameToLayer("Desktop")) && Lab3D.mouseState == 0) {
             if (isAddYP) {
-                Vector3 vector010 = gmeRongQi.transform.position - gmeObjMain.transform.position;
-                iTween.MoveTo(gmeObjMain, (gmeRongQi.transform.position - vector010.normalized * 0.08f), 1f);
+                Vector3 toRongQi = gmeRongQi.transform.position - gmeObjMain.transform.position;
+                iTween.MoveTo(gmeObjMain, (gmeRongQi.transform.position - toRongQi.normalized * 0.08f), 1f);
                 StartCoroutine(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54422));
                 isAddYP = false;
             }
@@ -287,8 +287,8 @@ public class _YaoChi_C : MonoBehaviour {
                     iTween.RotateTo(gmeObjMain, new Vector3(-40f, gmeObjMain.transform.localEulerAngles.y, gmeObjMain.transform.localEulerAngles.z), 1f);
                     StartCoroutine(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54436));
                 } else {
-                    Vector3 vector010 = gmeRongQi.transform.position - gmeObjMain.transform.position;
-                    iTween.MoveTo(gmeObjMain, gmeRongQi.transform.position - vector010.normalized * 0.085f * gmeObjMain.transform.localScale.x, 1f);
+                    Vector3 toRongQi = gmeRongQi.transform.position - gmeObjMain.transform.position;
+                    iTween.MoveTo(gmeObjMain, gmeRongQi.transform.position - toRongQi.normalized * 0.085f * gmeObjMain.transform.localScale.x, 1f);
                     StartCoroutine(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(54468));
                 }
                 isDelYP = false;
@@ -454,15 +454,15 @@ public class _YaoChi_C : MonoBehaviour {
     /// spoon.
     /// </summary>
     bool isHaveSolid() {
-        bool flag = false;
+        bool hasSolid = false;
         for (int i = 0; i < labObj.chemContainer.yp.Count; i++) {
-            flag = false;
+            hasSolid = false;
             if ((labObj.chemContainer.yp[i].wutai == "固体")) {
-                flag = true;
+                hasSolid = true;
                 break;
             }
         }
-        return (flag);
+        return (hasSolid);
     }
     void FenMoXiuZhengInRongQi(ParticleSystem ps, GameObject otherGmeObj) {
         ParticleSystem.Particle[] _particleArray;
@@ -472,15 +472,15 @@ public class _YaoChi_C : MonoBehaviour {
         float z;
         LabObjectChem fenMoLabObjByYaoCao;
         fenMoLabObjByYaoCao = Lab3D.FindLabObjectByGameObject(otherGmeObj) as LabObjectChem;
-        Vector3 vector025;
-        vector025 = fenMoLabObjByYaoCao.gmeObj.transform.InverseTransformPoint(ps.transform.position);
+        Vector3 localPos;
+        localPos = fenMoLabObjByYaoCao.gmeObj.transform.InverseTransformPoint(ps.transform.position);
         _particleArray = new ParticleSystem.Particle[ps.particleCount];
         n = ps.GetParticles(_particleArray);
         for (int count = 0; count < n; count++) {
-            vector025 = fenMoLabObjByYaoCao.gmeObj.transform.InverseTransformPoint(_particleArray[count].position);
-            x = vector025.x;
-            y = vector025.y;
-            z = vector025.z;
+            localPos = fenMoLabObjByYaoCao.gmeObj.transform.InverseTransformPoint(_particleArray[count].position);
+            x = localPos.x;
+            y = localPos.y;
+            z = localPos.z;
             if (fenMoLabObjByYaoCao.labRongQi.isQingDao) {
                 // For an inverted container, particles that are inside no container at all are
                 // discarded.
