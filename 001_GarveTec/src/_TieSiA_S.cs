@@ -391,8 +391,7 @@ public partial class _TieSiA_S : MonoBehaviour
     //------设置转动是动画---------
     private void RotateTo()
     {
-        Vector3 vector3 = this.transform.position;
-        if (vector3.y < 0.08620571f)
+        if (this.transform.position.y < 0.08620571f)
         {
             return;
         }
