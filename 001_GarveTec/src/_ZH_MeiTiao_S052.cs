@@ -37,12 +37,12 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour
 		// Overwrites the second menu entry set on the line above it.
 		labObj.labMenu.strMenu[1] = "信息";
 		labObj.isRigidbody = true;
-		Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-		if (component != null)
+		Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
+		if (rigidbody != null)
 		{
-			labObj.mass = component.mass;
-			labObj.isUseGravity = component.useGravity;
-			labObj.isKinematic = component.isKinematic;
+			labObj.mass = rigidbody.mass;
+			labObj.isUseGravity = rigidbody.useGravity;
+			labObj.isKinematic = rigidbody.isKinematic;
 		}
 		else
 		{
@@ -142,10 +142,7 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour
 		// vertically.
 		if (labObj.gmeObj.GetComponent<Rigidbody>())
 		{
-			Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-			float x = 0f;
-			Vector3 velocity = labObj.gmeObj.GetComponent<Rigidbody>().velocity;
-			component.velocity = new Vector3(x, velocity.y, 0f);
+			labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0f, labObj.gmeObj.GetComponent<Rigidbody>().velocity.y, 0f);
 		}
 		string parentName = labObj.parentName;
 		float yVolume = labObj.chemContainer.all_yeti_tiji;
@@ -164,16 +161,16 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour
 				float x2 = localScale.x;
 				// Scales the collider's local height by liquid volume relative to the 0.05 ethanol
 				// added in Start, e.g. 0.025 gives a height scale of 0.5.
-				float num = yVolume / 0.05f;
+				float colliderScaleY = yVolume / 0.05f;
 				Vector3 localScale2 = base.gameObject.transform.localScale;
-				gmeCollider.transform.localScale = new Vector3(x2, num, localScale2.z);
+				gmeCollider.transform.localScale = new Vector3(x2, colliderScaleY, localScale2.z);
 				Vector3 localScale3 = gmeIn.transform.localScale;
 				float x3 = localScale3.x;
 				// The immersed marker is scaled by the depth returned from the container lookup
 				// over the same 0.05 base, so a depth of 0.01 gives a scale of 0.2.
-				float num2 = positiony / 0.05f;
+				float markerScaleY = positiony / 0.05f;
 				Vector3 localScale4 = gmeIn.transform.localScale;
-				gmeIn.transform.localScale = new Vector3(x3, num2, localScale4.z);
+				gmeIn.transform.localScale = new Vector3(x3, markerScaleY, localScale4.z);
 				labObj.chemContainer.isInParentLiquid = true;
 			}
 			labObj.parentName = labObjectChem.name;
@@ -292,13 +289,7 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour
 						// On this branch only "in" links are repositioned, while the other branch
 						// moves every link except margin links.
 						gmeObj2.transform.position = linkedBy.linkToProperty.position + linkedBy.relativePosition;
-						Transform transform2 = gmeObj2.transform;
-						Vector3 position4 = gmeObj2.transform.position;
-						float x2 = position4.x;
-						Vector3 position5 = gmeObj2.transform.position;
-						float y2 = position5.y;
-						Vector3 position6 = labObj.gmeObj.transform.position;
-						transform2.position = new Vector3(x2, y2, position6.z);
+						gmeObj2.transform.position = new Vector3(gmeObj2.transform.position.x, gmeObj2.transform.position.y, labObj.gmeObj.transform.position.z);
 					}
 				}
 			}
@@ -311,13 +302,7 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour
 				{
 					GameObject gmeObj3 = Lab3D.FindLabObjectByGuid(linkedBy2.linkByGuid).gmeObj;
 					gmeObj3.transform.position = linkedBy2.linkToProperty.position + linkedBy2.relativePosition;
-					Transform transform3 = gmeObj3.transform;
-					Vector3 position7 = gmeObj3.transform.position;
-					float x3 = position7.x;
-					Vector3 position8 = gmeObj3.transform.position;
-					float y3 = position8.y;
-					Vector3 position9 = labObj.gmeObj.transform.position;
-					transform3.position = new Vector3(x3, y3, position9.z);
+					gmeObj3.transform.position = new Vector3(gmeObj3.transform.position.x, gmeObj3.transform.position.y, labObj.gmeObj.transform.position.z);
 				}
 			}
 		}
