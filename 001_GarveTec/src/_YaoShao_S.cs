@@ -85,13 +85,13 @@ public class _YaoShao_S : MonoBehaviour
 		{
 			// Adds 5 units of SO4 per second; the clamp below makes the total added exactly 5,
 			// e.g. at fAdded 4.95 and a step of 0.1 only 0.05 is added and adding stops.
-			float num = 5f * Time.deltaTime;
-			if (fAdded + num >= 5f)
+			float step = 5f * Time.deltaTime;
+			if (fAdded + step >= 5f)
 			{
-				num = 5f - fAdded;
+				step = 5f - fAdded;
 				_isAdding = false;
 			}
-			labShiGuan.chemContainer.AddYP_By_g("SO4", num);
+			labShiGuan.chemContainer.AddYP_By_g("SO4", step);
 			// Counts the full unclamped step, so fAdded can pass 5 on the last frame; it is read
 			// again only after the next reset to zero.
 			fAdded += 5f * Time.deltaTime;
@@ -120,11 +120,11 @@ public class _YaoShao_S : MonoBehaviour
 		}
 		if (_shangSheng && base.transform.position.y < _LinkByCenter1.transform.position.y)
 		{
-			float num2 = base.transform.position.y;
+			float posY = base.transform.position.y;
 			// Moves down at a rate that covers the gap between the two link points in 0.2 seconds,
 			// capped by the check above once the spoon reaches LinkByCenter1's height.
-			num2 -= (_LinkByCenter2.transform.position.y - _LinkByCenter1.transform.position.y) / 0.2f * Time.deltaTime;
-			base.transform.position = new Vector3(base.transform.position.x, num2, base.transform.position.z);
+			posY -= (_LinkByCenter2.transform.position.y - _LinkByCenter1.transform.position.y) / 0.2f * Time.deltaTime;
+			base.transform.position = new Vector3(base.transform.position.x, posY, base.transform.position.z);
 		}
 	}
 
@@ -259,16 +259,15 @@ public class _YaoShao_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void ZenvanoMengSuanJia()
 	{
-		for (int num = 0; num < labZenvanoMengSuanJia.chemContainer.yp.Count; num++)
+		for (int i = 0; i < labZenvanoMengSuanJia.chemContainer.yp.Count; i++)
 		{
-			if (labZenvanoMengSuanJia.chemContainer.yp[num].symbol == "SO4")
+			if (labZenvanoMengSuanJia.chemContainer.yp[i].symbol == "SO4")
 			{
 				ChemYP chemYP = ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("SO4")];
-				float num2 = 5f;
 				// Converts the 5 taken by the spoon into moles using the reagent's fenziliang
 				// before subtracting it from the bottle.
-				float num3 = num2 / chemYP.fenziliang;
-				labZenvanoMengSuanJia.chemContainer.yp_mol[num] -= num3;
+				float mol = 5f / chemYP.fenziliang;
+				labZenvanoMengSuanJia.chemContainer.yp_mol[i] -= mol;
 				LabRongQi.UpdateChemContainer(labZenvanoMengSuanJia.chemContainer, 0f);
 			}
 		}
@@ -277,19 +276,17 @@ public class _YaoShao_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private float YeMian(LabObjectChem labObj)
 	{
-		float result = 0f;
-		float num = 0f;
+		float rad = 0f;
 		if (labObj.labRongQi.isForceDeg)
 		{
-			num = labObj.labRongQi.forceDeg * Mathf.Deg2Rad;
+			rad = labObj.labRongQi.forceDeg * Mathf.Deg2Rad;
 		}
 		else
 		{
-			num = labObj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
+			rad = labObj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
 		}
 		// Projects the cut plane position onto the tilted container's vertical using the forced
 		// angle when set, otherwise the last tilt angle.
-		result = labObj.labRongQi.cutPlanePosition.y * Mathf.Cos(num) + labObj.labRongQi.cutPlanePosition.x * Mathf.Sin(num);
-		return result;
+		return labObj.labRongQi.cutPlanePosition.y * Mathf.Cos(rad) + labObj.labRongQi.cutPlanePosition.x * Mathf.Sin(rad);
 	}
 }
