@@ -123,11 +123,11 @@ public class _ZH_TiePian_S052 : MonoBehaviour
 	private void Update()
 	{
 		LabObjectChem labObjectChem = null;
-		string text = labObj.parentName;
-		float num2 = 0f;
-		// num2 is the container's out value: a positive value marks the sheet as outside the
-		// liquid, zero or below as inside it.
-		labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, base.gameObject.transform.position, out num2);
+		string oldParentName = labObj.parentName;
+		float waterDistance = 0f;
+		// waterDistance is the container's out value: a positive value marks the sheet as outside
+		// the liquid, zero or below as inside it.
+		labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, base.gameObject.transform.position, out waterDistance);
 		if (labObjectChem == null)
 		{
 			labObj.parentName = string.Empty;
@@ -139,7 +139,7 @@ public class _ZH_TiePian_S052 : MonoBehaviour
 			labObj.parentName = labObjectChem.name;
 			labObj.chemContainer.parentLabObj = labObjectChem;
 			labObjectChem.chemContainer.sonLabObj = labObj;
-			if (num2 > 0f)
+			if (waterDistance > 0f)
 			{
 				labObj.chemContainer.isInParentLiquid = false;
 			}
@@ -150,17 +150,17 @@ public class _ZH_TiePian_S052 : MonoBehaviour
 		}
 		// A change of container, including entering or leaving one, flags the automatic reaction
 		// for an update.
-		if (!string.Equals(text, labObj.parentName))
+		if (!string.Equals(oldParentName, labObj.parentName))
 		{
 			labObj.chemContainer.isAutoFanYingNeedUpdate = true;
 		}
-		float num = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("LuSuName")];
+		float reagentMol = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("LuSuName")];
 		// Scale height tracks the remaining reagent against the 0.05 mol added in Start, so 0.025
 		// mol gives a y scale of 0.5. At zero moles the sheet collapses to zero height.
-		base.gameObject.transform.localScale = new Vector3(1f, num / 0.05f, 1f);
+		base.gameObject.transform.localScale = new Vector3(1f, reagentMol / 0.05f, 1f);
 		// The collider is scaled by the same factor so the physics shape keeps matching the
 		// visible height.
-		gmeCollider.transform.localScale = new Vector3(1f, num / 0.05f, 1f);
+		gmeCollider.transform.localScale = new Vector3(1f, reagentMol / 0.05f, 1f);
 		// Mass is rebuilt every frame: the rigidbody's mass, plus each solid reagent's yp_zhiliang
 		// times 0.001, plus the mass of every object linked to this one.
 		labObj.mass = 0f;
@@ -204,11 +204,9 @@ public class _ZH_TiePian_S052 : MonoBehaviour
 			labObj.gmeObj.GetComponent<Rigidbody>().useGravity = labObj.isUseGravity;
 			labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = labObj.isKinematic;
 			labObj.gmeObj.GetComponent<Rigidbody>().WakeUp();
-			Rigidbody rigidbody2 = labObj.gmeObj.GetComponent<Rigidbody>();
-			Vector3 velocity = labObj.gmeObj.GetComponent<Rigidbody>().velocity;
 			// Horizontal velocity is cleared and only the vertical component is kept, so the sheet
 			// can fall but not slide.
-			rigidbody2.velocity = new Vector3(0f, velocity.y, 0f);
+			labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0f, labObj.gmeObj.GetComponent<Rigidbody>().velocity.y, 0f);
 		}
 		UpdateLinkByPropertys();
 		UpdateLinkToPropertys();
