@@ -34,31 +34,31 @@ public class _MuKuai_S : MonoBehaviour {
     labObj.limitEZType = 1;
     labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
-    Lab3D.LinkByProperty a = new Lab3D.LinkByProperty();
-    a.linkType = "Body";
-    a.linkNameSW = @"LinkByCenter";
-    a.maxLinkCount = 1;
-    a.rangeMin.x = -0.05F;
-    a.rangeMax.x = 0.05F;
-    a.rangeMin.y = -0.02F;
+    Lab3D.LinkByProperty linkByProperty = new Lab3D.LinkByProperty();
+    linkByProperty.linkType = "Body";
+    linkByProperty.linkNameSW = @"LinkByCenter";
+    linkByProperty.maxLinkCount = 1;
+    linkByProperty.rangeMin.x = -0.05F;
+    linkByProperty.rangeMax.x = 0.05F;
+    linkByProperty.rangeMin.y = -0.02F;
     // The catch range above the link point is uneven: it reaches 0.03 up but only 0.02 down.
-    a.rangeMax.y = 0.03F;
-    a.rangeMin.z = -0.05F;
-    a.rangeMax.z = 0.05F;
-    labObj.linkByPropertys.Add(a);
+    linkByProperty.rangeMax.y = 0.03F;
+    linkByProperty.rangeMin.z = -0.05F;
+    linkByProperty.rangeMax.z = 0.05F;
+    labObj.linkByPropertys.Add(linkByProperty);
 
-    Lab3D.LinkToProperty b = new Lab3D.LinkToProperty();
-    b.linkType = "linkByCenter";
-    b.linkNameSW = "Body";
-    b.position = new Vector3(0, 0, 0);
-    b.xRevType = 2;
-    b.rangeMin.x = -0.02F;
-    b.rangeMax.x = 0.02F;
-    b.yRevType = 1;
-    b.rangeMin.y = 0;
-    b.zRevType = 1;
-    b.rangeMin.z = 0;
-    labObj.linkToPropertys.Add(b);
+    Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();
+    linkToProperty.linkType = "linkByCenter";
+    linkToProperty.linkNameSW = "Body";
+    linkToProperty.position = new Vector3(0, 0, 0);
+    linkToProperty.xRevType = 2;
+    linkToProperty.rangeMin.x = -0.02F;
+    linkToProperty.rangeMax.x = 0.02F;
+    linkToProperty.yRevType = 1;
+    linkToProperty.rangeMin.y = 0;
+    linkToProperty.zRevType = 1;
+    linkToProperty.rangeMin.z = 0;
+    labObj.linkToPropertys.Add(linkToProperty);
 
     Lab3D.AddTCBoxA(labObj, "Body");
     Lab3D.labObjs.Add(labObj);
@@ -121,8 +121,8 @@ public class _MuKuai_S : MonoBehaviour {
   }
 
   public void UpdateLinkToPropertys() {
-    foreach (Lab3D.LinkToProperty b in labObj.linkToPropertys) {
-      b.position = labObj.gmeObj.transform.position;
+    foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys) {
+      linkToProperty.position = labObj.gmeObj.transform.position;
     }
   }
 
