@@ -660,8 +660,8 @@ public class _TieJiaTai_S : MonoBehaviour
             {
                 continue;
             }
-            GameObject ob = Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj;
-            labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, ob.transform.position.z);
+            GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj;
+            labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
         }
     }
 }
