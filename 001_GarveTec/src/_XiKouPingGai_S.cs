@@ -177,8 +177,7 @@ public class _XiKouPingGai_S : MonoBehaviour
     void Update()
     {
         //代理-重力感应
-        Vector3 temp_v3_p = gameObject.transform.position;
-        if (temp_v3_p.y < 0.05f)
+        if (gameObject.transform.position.y < 0.05f)
         {
             // A cap below 0.05 in world height is steered toward a 180 degree roll about z; above
             // that height it is steered back to zero roll.
