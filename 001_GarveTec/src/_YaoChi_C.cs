@@ -378,8 +378,8 @@ public class _YaoChi_C : MonoBehaviour {
     }
     IEnumerator GetYP() {
         yield return new WaitForSeconds(1f);
-        Vector3 uv = gmeRongQi.transform.position - gmeObjMain.transform.position;
-        iTween.MoveTo(gmeObjMain, Lab3D.GetChildGameObjectStartsWith(gmeRongQi, "top").transform.position - uv.normalized * 0.08f * gmeObjMain.transform.localScale.x, 1f);
+        Vector3 toRongQi = gmeRongQi.transform.position - gmeObjMain.transform.position;
+        iTween.MoveTo(gmeObjMain, Lab3D.GetChildGameObjectStartsWith(gmeRongQi, "top").transform.position - toRongQi.normalized * 0.08f * gmeObjMain.transform.localScale.x, 1f);
         LabObjectChem fromYaoCao = Lab3D.FindLabObjectByGameObject(gmeRongQi) as LabObjectChem;
         float sumv = 0;
         for (int i = 0; i < fromYaoCao.chemContainer.yp.Count; i++) {
@@ -423,8 +423,8 @@ public class _YaoChi_C : MonoBehaviour {
         labObj.chemContainer.ClearYP();
         oneYPZhiLiangInYC.Clear();
         j = 0;
-        Vector3 vc = gmeRongQi.transform.position - gmeObjMain.transform.position;
-        iTween.MoveTo(gmeObjMain, Lab3D.GetChildGameObjectStartsWith(gmeRongQi, "top").transform.position - vc.normalized * 0.08f * gmeObjMain.transform.localScale.x, 1f);
+        Vector3 toRongQi = gmeRongQi.transform.position - gmeObjMain.transform.position;
+        iTween.MoveTo(gmeObjMain, Lab3D.GetChildGameObjectStartsWith(gmeRongQi, "top").transform.position - toRongQi.normalized * 0.08f * gmeObjMain.transform.localScale.x, 1f);
         yield return new WaitForSeconds(0.8f);
         iTween.RotateTo(gmeObjMain, new Vector3(0f, 0f, 0f), 0.5f);
         iTween.RotateTo(gmeChild, Vector3.zero, 0.5f);
