@@ -204,7 +204,7 @@ public class _ZH_LvPian_S052 : MonoBehaviour
 
         for (int i = 0; i < labObj.chemContainer.yp.Count; i++)
         {
-            if((labObj.chemContainer.yp[i] as ChemYP).wutai == "WT")
+            if(labObj.chemContainer.yp[i].wutai == "WT")
             {
                 labObj.chemContainer.iType[i] = 1;
 
