@@ -784,14 +784,14 @@ public partial class _ZhuiXingPing_S : MonoBehaviour
         {
             return;
         }
-        foreach (Lab3D.LinkedTo k in labObj.linkedTos)
+        foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
-            if (k.linkType != "PATH_LinkToPositionA")
+            if (linkedTo.linkType != "PATH_LinkToPositionA")
             {
                 // A non-path link makes the body kinematic and pins it at the linked point plus
                 // its stored offset.
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-                labObj.gmeObj.transform.position = k.linkByProperty.position + k.relativePosition;
+                labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
             }
             else
             {
@@ -799,12 +799,12 @@ public partial class _ZhuiXingPing_S : MonoBehaviour
                 // LAB layer or when it is the sole outgoing link.
                 if (labObj.gmeObj.layer == LayerMask.NameToLayer("LAB") || labObj.linkedTos.Count == 1)
                 {
-                    if (Lab3D.FindLabObjectByGuid(k.guid) == null)
+                    if (Lab3D.FindLabObjectByGuid(linkedTo.guid) == null)
                     {
                         continue;
                     }
-                    GameObject jj = Lab3D.FindLabObjectByGuid(k.guid).gmeObj;
-                    labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, jj.transform.position.z);
+                    GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                    labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
                 }
             }
         }
