@@ -139,12 +139,12 @@ public class _BoLiBangC_S : MonoBehaviour
             // the one before it.
             if (Mathf.Abs(oldMouseX - Lab3D.mouseX) > 0.1f || Mathf.Abs(oldMouseY - Lab3D.mouseY) > 0.1f)
             {
-                LabObjectChem d = LabRongQi.WorldPositionInWitchRongQiInWater(base.gameObject.transform.position);
-                if (d != null)
+                LabObjectChem rongQi = LabRongQi.WorldPositionInWitchRongQiInWater(base.gameObject.transform.position);
+                if (rongQi != null)
                 {
                     // The rod only sets the stirred flag on the vessel whose liquid contains it.
                     // Clearing the flag is left to the vessel.
-                    d.labRongQi.isJiaoBan = true;
+                    rongQi.labRongQi.isJiaoBan = true;
                 }
             }
         }
@@ -216,10 +216,10 @@ public class _BoLiBangC_S : MonoBehaviour
         // transfer of 0.05 brings it up to the threshold.
         if (labObj.chemContainer.all_yeti_tiji < 0.05f)
         {
-            LabObjectChem d = LabRongQi.WorldPositionInWitchRongQiInWater(base.transform.position);
-            if (d != null)
+            LabObjectChem rongQi = LabRongQi.WorldPositionInWitchRongQiInWater(base.transform.position);
+            if (rongQi != null)
             {
-                LabRongQi.SendYaoPin("T棉球", d.chemContainer, labObj.chemContainer, 0.05f);
+                LabRongQi.SendYaoPin("T棉球", rongQi.chemContainer, labObj.chemContainer, 0.05f);
             }
         }
 
@@ -266,11 +266,11 @@ public class _BoLiBangC_S : MonoBehaviour
             {
                 // The other collider's parent is looked up as the lab object. If it is not a
                 // LabObjectChem, the cast gives null and nothing is sent.
-                LabObjectChem d = Lab3D.FindLabObjectByGameObject(other.transform.parent.gameObject) as LabObjectChem;
-                if (d != null)
+                LabObjectChem otherLabObj = Lab3D.FindLabObjectByGameObject(other.transform.parent.gameObject) as LabObjectChem;
+                if (otherLabObj != null)
                 {
-                    LabRongQi.SendYaoPin("T棉球", labObj.chemContainer, d.chemContainer, 0.05f);
-                    d.intDates[0] = 1;
+                    LabRongQi.SendYaoPin("T棉球", labObj.chemContainer, otherLabObj.chemContainer, 0.05f);
+                    otherLabObj.intDates[0] = 1;
                 }
             }
         }
@@ -289,10 +289,9 @@ public class _BoLiBangC_S : MonoBehaviour
     {
         if (other.name == "XX")
         {
-            Vector3 v1 = base.transform.position;
             // The rod is kept from sinking below the XX collider. It is lifted to just above it,
             // 0.0001 higher.
-            if (v1.y < other.transform.position.y)
+            if (base.transform.position.y < other.transform.position.y)
             {
                 Transform t = base.transform;
                 t.position = new Vector3(t.position.x, other.transform.position.y + 0.0001f, t.position.z);
