@@ -20,12 +20,9 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour
 			gmeObj = base.gameObject
 		};
 		labObj.name = base.gameObject.name;
-		LabObject labObject = labObj;
-		GameObject obj = base.gameObject;
 		// The GameObject is renamed to the prefab name, while the shown name gets a running number
 		// so copies stay distinct.
-		string showName = (labObject.prefabName = "Chem_MeiTiao_S052");
-		obj.name = showName;
+		base.gameObject.name = labObj.prefabName = "Chem_MeiTiao_S052";
 		labObj.showName = "Chem_MeiTiao_S052" + Lab3D.ObjNameNO++;
 		labObj.labMenu = new LabMenu();
 		labObj.labMenu.strMenu = new string[3] { "删除", "设置", "复制" };
