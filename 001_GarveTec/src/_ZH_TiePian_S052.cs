@@ -245,7 +245,7 @@ public class _ZH_TiePian_S052 : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject = null;
+		GameObject linkedObj = null;
 		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{
 			if (linkedTo.linkType == "position")
@@ -254,8 +254,8 @@ public class _ZH_TiePian_S052 : MonoBehaviour
 				// only on the RongQiUI layer or when this is the sole link.
 				if (labObj.gmeObj.layer == LayerMask.NameToLayer("RongQiUI") || labObj.linkedTos.Count == 1)
 				{
-					gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+					linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 				}
 				continue;
 			}
