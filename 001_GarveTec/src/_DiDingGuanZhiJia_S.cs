@@ -247,8 +247,8 @@ public class _DiDingGuanZhiJia_S : MonoBehaviour
 
             // The partner object is looked up by guid, and only its z is copied, so x and y stay
             // under the user's control.
-            GameObject gmeFariend = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-            labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeFariend.transform.position.z);
+            GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+            labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
         }
     }
 }

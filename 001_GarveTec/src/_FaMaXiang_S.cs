@@ -361,8 +361,8 @@ public class _FaMaXiang_S : MonoBehaviour
             // the sole link, so X and Y stay free.
             if (labObj.gmeObj.layer == LayerMask.NameToLayer("Fm3D_Desktop") || labObj.linkedTos.Count == 1)
             {
-                GameObject gmeObj0 = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeObj0.transform.position.z);
+                GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
             }
         }
     }

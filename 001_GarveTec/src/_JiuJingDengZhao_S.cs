@@ -199,8 +199,8 @@ public class _JiuJingDengZhao_S : MonoBehaviour {
                 // it does not fight other anchors.
                 if (labObj.gmeObj.layer == LayerMask.NameToLayer("_00_Grab") || labObj.linkedTos.Count == 1) {
                     if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null) {
-                        GameObject gmeObj_B = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-                        labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeObj_B.transform.position.z);
+                        GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                        labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
                     }
                 }
             }

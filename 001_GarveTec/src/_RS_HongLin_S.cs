@@ -507,10 +507,10 @@ public class _RS_HongLin_S : MonoBehaviour
                 // An unconstrained link only aligns z, and only while this object is grabbed or
                 // has exactly one link.
                 if (labObj.gmeObj.layer != LayerMask.NameToLayer("GrabbedObject") && labObj.linkedTos.Count != 1) continue;
-                LabObject lbobjTem = Lab3D.FindLabObjectByGuid(thisLTo.guid);
-                if (lbobjTem == null) continue;
-                GameObject gobjA = lbobjTem.gmeObj;
-                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gobjA.transform.position.z);
+                LabObject linkedLabObj = Lab3D.FindLabObjectByGuid(thisLTo.guid);
+                if (linkedLabObj == null) continue;
+                GameObject linkedObj = linkedLabObj.gmeObj;
+                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
             }
         }
     }

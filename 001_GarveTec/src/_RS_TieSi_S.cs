@@ -476,8 +476,8 @@ public partial class _RS_TieSi_S : MonoBehaviour
             if (Lab3D.FindLabObjectByGuid(linkedTo.guid) == null)
                 continue;
 
-            GameObject tgmeLink = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-            labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, tgmeLink.transform.position.z);
+            GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+            labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
         }
     }
 

@@ -402,8 +402,8 @@ public class _XiaoPenPing_S : MonoBehaviour
             {
                 if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
                 {
-                    GameObject gmeTemp = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-                    labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeTemp.transform.position.z);
+                    GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                    labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
                 }
             }
         }

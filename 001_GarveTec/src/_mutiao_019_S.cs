@@ -314,8 +314,8 @@ public partial class _mutiao_019_S : MonoBehaviour
 			if (Lab3D.FindLabObjectByGuid (linkedTo.guid) == null) {
 				continue;
 			}
-			GameObject gmeTmp = Lab3D.FindLabObjectByGuid (linkedTo.guid).gmeObj;
-			labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeTmp.transform.position.z);
+			GameObject linkedObj = Lab3D.FindLabObjectByGuid (linkedTo.guid).gmeObj;
+			labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 		}
 	}
 
