@@ -312,7 +312,7 @@ public class _ChangJingLouDou_S : MonoBehaviour
 		{
 			// Tilt angle in degrees converted to radians; the cut plane is tested along the tilted
 			// up axis.
-			float f = otherLabobj.labRongQi.oldQingDaoDeg * 0.017453292f;
+			float f = otherLabobj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
 
 			for (int a = 0; a < a0; a++)
 			{

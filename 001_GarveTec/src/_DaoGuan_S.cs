@@ -461,7 +461,7 @@ public class _DaoGuan_S : MonoBehaviour
             else
             {
                 // Converts the container's tilt from degrees to radians.
-                float angleQingDao = labObjOther.labRongQi.oldQingDaoDeg * 0.017453292f;
+                float angleQingDao = labObjOther.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
 
                 for (int i = 0; i < count; i++)
                 {
@@ -1057,7 +1057,7 @@ public class _DaoGuan_S : MonoBehaviour
 
             angle = Math3D.XYToRad(linkToCenter1.transform.position.x - linkToCenter2.transform.position.x, linkToCenter1.transform.position.y - linkToCenter2.transform.position.y);
             // Converts the slope of end 1 relative to end 2 from radians to degrees.
-            angleAbs = 57.295776f * angle;
+            angleAbs = Mathf.Rad2Deg * angle;
 
             // Within 1.5° of 0, 90, 180, 270 or 360°, the slope snaps to the axis. Only an end
             // that is not linked is moved, so a linked end never shifts.
@@ -1118,7 +1118,7 @@ public class _DaoGuan_S : MonoBehaviour
                 }
             }
 
-            angle = angleAbs / 180f * 3.1415927f;
+            angle = angleAbs / 180f * Mathf.PI;
 
             // The scale is length × 100, so a length of 0.05 gives a scale of 5.
             shapesH.transform.localScale = new Vector3(distance * 100f, 1, 1);

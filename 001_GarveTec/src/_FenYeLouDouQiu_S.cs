@@ -372,7 +372,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
 		else {
 			// Tilted vessel: the surface test projects the point onto the tilt direction, using
 			// the angle from oldQingDaoDeg converted to radians.
-			float qingDaoRad = otherLabobj.labRongQi.oldQingDaoDeg * 0.017453292f;
+			float qingDaoRad = otherLabobj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
 			for (int g = 0; g < particleCount; g++) {
 				Vector3 localPosition = otherLabobj.gmeObj.transform.InverseTransformPoint(particles[g].position);
 				float y = localPosition.y;

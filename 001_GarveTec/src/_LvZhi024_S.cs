@@ -334,7 +334,7 @@ public class _LvZhi024_S : MonoBehaviour
         else
         {
             // This converts oldQingDaoDeg from degrees to radians (pi/180 ≈ 0.017453292).
-            thetaXY = otherLabobj.labRongQi.oldQingDaoDeg * 0.017453292f;
+            thetaXY = otherLabobj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
 
             for (i = 0; i < count; i++)
             {

@@ -190,10 +190,10 @@ public class _TuoPanTianPing_S : MonoBehaviour {
         hengLiang.transform.Rotate(new Vector3(0, 0, labObj.floatDates[3]));
         angleS = labObj.floatDates[3];
 
-        tuoPanLeft.transform.localPosition = hengLiang.transform.localPosition + new Vector3(-0.0943f * Mathf.Cos(0.017453292f * hengLiang.transform.localEulerAngles.z), -0.0943f * Mathf.Sin(0.017453292f * hengLiang.transform.localEulerAngles.z), 0);
+        tuoPanLeft.transform.localPosition = hengLiang.transform.localPosition + new Vector3(-0.0943f * Mathf.Cos(Mathf.Deg2Rad * hengLiang.transform.localEulerAngles.z), -0.0943f * Mathf.Sin(Mathf.Deg2Rad * hengLiang.transform.localEulerAngles.z), 0);
         tuoPanLeft.transform.localRotation = Quaternion.identity;
         panXinLeft.transform.position = tuoPanLeft.transform.position + new Vector3(0, 0.023f, 0);
-        tuoPanRight.transform.localPosition = hengLiang.transform.localPosition + new Vector3(0.0943f * Mathf.Cos(0.017453292f * hengLiang.transform.localEulerAngles.z), 0.0943f * Mathf.Sin(0.017453292f * hengLiang.transform.localEulerAngles.z), 0);
+        tuoPanRight.transform.localPosition = hengLiang.transform.localPosition + new Vector3(0.0943f * Mathf.Cos(Mathf.Deg2Rad * hengLiang.transform.localEulerAngles.z), 0.0943f * Mathf.Sin(Mathf.Deg2Rad * hengLiang.transform.localEulerAngles.z), 0);
         tuoPanRight.transform.localRotation = Quaternion.identity;
         panXinRight.transform.position = tuoPanRight.transform.position + new Vector3(-0.002f, 0.023f, 0);
 
@@ -337,12 +337,12 @@ public class _TuoPanTianPing_S : MonoBehaviour {
         hengLiang.transform.Rotate(0, 0, angleS);
         // Pans hang 0.0943 from the beam pivot along its tilted axis, and their rotation is reset
         // so they stay level while the beam tilts.
-        tuoPanLeft.transform.localPosition = hengLiang.transform.localPosition + new Vector3(-0.0943f * Mathf.Cos(0.017453292f * hengLiang.transform.localEulerAngles.z), -0.0943f * Mathf.Sin(0.017453292f * hengLiang.transform.localEulerAngles.z), 0);
+        tuoPanLeft.transform.localPosition = hengLiang.transform.localPosition + new Vector3(-0.0943f * Mathf.Cos(Mathf.Deg2Rad * hengLiang.transform.localEulerAngles.z), -0.0943f * Mathf.Sin(Mathf.Deg2Rad * hengLiang.transform.localEulerAngles.z), 0);
         tuoPanLeft.transform.localRotation = Quaternion.identity;
         // Pan centres are the attach points used by UpdateLinkByPropertys, so objects on a pan
         // move with it.
         panXinLeft.transform.position = tuoPanLeft.transform.position + new Vector3(0, 0.021f, 0);
-        tuoPanRight.transform.localPosition = hengLiang.transform.localPosition + new Vector3(0.0943f * Mathf.Cos(0.017453292f * hengLiang.transform.localEulerAngles.z), 0.0943f * Mathf.Sin(0.017453292f * hengLiang.transform.localEulerAngles.z), 0);
+        tuoPanRight.transform.localPosition = hengLiang.transform.localPosition + new Vector3(0.0943f * Mathf.Cos(Mathf.Deg2Rad * hengLiang.transform.localEulerAngles.z), 0.0943f * Mathf.Sin(Mathf.Deg2Rad * hengLiang.transform.localEulerAngles.z), 0);
         tuoPanRight.transform.localRotation = Quaternion.identity;
         panXinRight.transform.position = tuoPanRight.transform.position + new Vector3(-0.002f, 0.021f, 0);
         Vector3 p;
