@@ -23,7 +23,7 @@ public class _LiangTong_S : MonoBehaviour
     private GameObject gmeShow;
     private GameObject gmeLiquidSign;
     private float gapTime;
-    private float temp;
+    private float blinkTime;
     private bool isDisPlay;
     private RenderTexture renderTexture;
 
@@ -551,10 +551,10 @@ public class _LiangTong_S : MonoBehaviour
                     gameObject.transform.position.z + gmeCamera.transform.localPosition.z);
             if (gmeLiquidSign != null)
             {
-                // The liquid sign blinks by toggling each time temp reaches gapTime. gapTime is
-                // never set here and stays 0, so the sign toggles every frame.
-                temp += Time.deltaTime;
-                if (temp >= gapTime)
+                // The liquid sign blinks by toggling each time blinkTime reaches gapTime.
+                // gapTime is never set here and stays 0, so the sign toggles every frame.
+                blinkTime += Time.deltaTime;
+                if (blinkTime >= gapTime)
                 {
                     if (isDisPlay)
                     {
@@ -566,7 +566,7 @@ public class _LiangTong_S : MonoBehaviour
                         gmeLiquidSign.SetActive(true);
                         isDisPlay = true;
                     }
-                    temp = 0;
+                    blinkTime = 0;
                 }
             }
         }
