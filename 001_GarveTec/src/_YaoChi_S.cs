@@ -313,8 +313,8 @@ public class _YaoChi_S : MonoBehaviour
             {
                 // The spatula stops 0.08 short of the vessel's origin, along the line from the
                 // spatula to the vessel.
-                Vector3 du = gmeRongQi.transform.position - gmeObjMain.transform.position;
-                iTween.MoveTo(gmeObjMain, gmeRongQi.transform.position - du.normalized * 0.08f, 1);
+                Vector3 toRongQi = gmeRongQi.transform.position - gmeObjMain.transform.position;
+                iTween.MoveTo(gmeObjMain, gmeRongQi.transform.position - toRongQi.normalized * 0.08f, 1);
                 base.StartCoroutine("GetYP");
                 isAddYP = false;
             }
@@ -327,10 +327,10 @@ public class _YaoChi_S : MonoBehaviour
                 }
                 else
                 {
-                    Vector3 du = gmeRongQi.transform.position - gmeObjMain.transform.position;
+                    Vector3 toRongQi = gmeRongQi.transform.position - gmeObjMain.transform.position;
                     // The stop distance scales with the spatula's x scale, so larger spatulas keep
                     // their blade at the same place over the mouth.
-                    iTween.MoveTo(gmeObjMain, gmeRongQi.transform.position - du.normalized * 0.085f * gmeObjMain.transform.localScale.x, 1);
+                    iTween.MoveTo(gmeObjMain, gmeRongQi.transform.position - toRongQi.normalized * 0.085f * gmeObjMain.transform.localScale.x, 1);
                     base.StartCoroutine("DelYP");
                 }
                 isDelYP = false;
@@ -429,29 +429,29 @@ public class _YaoChi_S : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 private IEnumerator GetYP()
 {
-    LabObjectChem obj = null;
+    LabObjectChem rongQi = null;
     bool isHaveYP = false;
     // This waits for the 1 s MoveTo started in Update to finish before the spatula lifts out.
     yield return new WaitForSeconds(1.0f);
 
     iTween.MoveTo(gmeObjMain, new Vector3(transform.position.x, gmeRongQi.transform.Find(PositionChildName).position.y + 0.07f, transform.position.z), 1);
-    obj = Lab3D.FindLabObjectByGameObject(gmeRongQi.gameObject) as LabObjectChem;
+    rongQi = Lab3D.FindLabObjectByGameObject(gmeRongQi.gameObject) as LabObjectChem;
 
-    for (int i = 0; i < obj.chemContainer.yp.Count; i++)
+    for (int i = 0; i < rongQi.chemContainer.yp.Count; i++)
     {
-        if (obj.chemContainer.yp[i].wutai == "wutai")
+        if (rongQi.chemContainer.yp[i].wutai == "wutai")
         {
-            YPname = obj.chemContainer.yp[i].symbol;
+            YPname = rongQi.chemContainer.yp[i].symbol;
             // A scoop needs at least 1 g of the first solid. It removes up to 2 ml worth of moles
             // from the source, never more than the source holds, since moles = ml × density /
             // molar mass, while it puts 1.5 ml into the
             // spatula. That amount is replaced by 3 ml after the tilt.
-            if (obj.chemContainer.yp_zhiliang[i] >= 1f)
+            if (rongQi.chemContainer.yp_zhiliang[i] >= 1f)
             {
                 isHaveYP = true;
                 labObj.chemContainer.AddYP_By_ml(YPname, 1.5f);
-                obj.chemContainer.yp_mol[i] -= Mathf.Min(2f * obj.chemContainer.yp[i].midu / obj.chemContainer.yp[i].fenziliang, obj.chemContainer.yp_mol[i]);
-                LabRongQi.UpdateChemContainer(obj.chemContainer, 0);
+                rongQi.chemContainer.yp_mol[i] -= Mathf.Min(2f * rongQi.chemContainer.yp[i].midu / rongQi.chemContainer.yp[i].fenziliang, rongQi.chemContainer.yp_mol[i]);
+                LabRongQi.UpdateChemContainer(rongQi.chemContainer, 0);
             }
             // Only the first solid in the source is considered. YPname is set even when the scoop
             // fails.
@@ -488,8 +488,8 @@ private IEnumerator GetYP()
     PS.Clear();
     labObj.chemContainer.ClearYP();
     YPZhiLiangInYC = 0;
-    Vector3 du = gmeRongQi.transform.position - gmeObjMain.transform.position;
-    iTween.MoveTo(gmeObjMain, Lab3D.GetChildGameObjectStartsWith(gmeRongQi, PositionChildName).transform.position - du.normalized * 0.08f * gmeObjMain.transform.localScale.x, 1);
+    Vector3 toRongQi = gmeRongQi.transform.position - gmeObjMain.transform.position;
+    iTween.MoveTo(gmeObjMain, Lab3D.GetChildGameObjectStartsWith(gmeRongQi, PositionChildName).transform.position - toRongQi.normalized * 0.08f * gmeObjMain.transform.localScale.x, 1);
     yield return new WaitForSeconds(0.8f);
     iTween.RotateTo(gmeObjMain, new Vector3(0, 0, 0), 0.5f);
     iTween.RotateTo(gmeChild, Vector3.zero, 0.5f);
