@@ -63,8 +63,7 @@ public class _ShaBuGuoLv_S : UnityEngine.MonoBehaviour
 			// Rises 0.0004 per frame, so from a local height of 0 it takes over 300 frames to pass
 			// 0.12; the rate depends on frame rate.
 			gmeBodyShouJin.transform.localPosition += new UnityEngine.Vector3(0f, 0.0004f, 0f);
-			UnityEngine.Vector3 localPosition = gmeBodyShouJin.transform.localPosition;
-			if (localPosition.y > 0.12f)
+			if (gmeBodyShouJin.transform.localPosition.y > 0.12f)
 			{
 				UnityEngine.Object.Destroy(base.gameObject);
 			}
