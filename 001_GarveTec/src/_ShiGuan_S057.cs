@@ -848,8 +848,8 @@ public partial class _ShiGuan_S057 : MonoBehaviour
                 backupeulerAngles = gameObject.transform.eulerAngles;
 
                 //将试管设置为震摆平台下的子物体
-                Vector3 x = base.gameObject.transform.position + new Vector3(0.0f, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0.0f);
-                gmeShake = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/ShiGuanShake"), x, Quaternion.identity) as GameObject;
+                Vector3 shakePosition = base.gameObject.transform.position + new Vector3(0.0f, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0.0f);
+                gmeShake = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/ShiGuanShake"), shakePosition, Quaternion.identity) as GameObject;
                 base.gameObject.transform.parent = gmeShake.transform;
                 isShaking = true;
                 startTimeZD = Time.time;
