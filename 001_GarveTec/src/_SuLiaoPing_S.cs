@@ -332,10 +332,8 @@ public class _SuLiaoPing_S : MonoBehaviour
 			labObj.gmeObj.GetComponent<Rigidbody>().useGravity = labObj.isUseGravity;
 			labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = labObj.isKinematic;
 			labObj.gmeObj.GetComponent<Rigidbody>().WakeUp();
-			Rigidbody body = labObj.gmeObj.GetComponent<Rigidbody>();
-			Vector3 velocity = labObj.gmeObj.GetComponent<Rigidbody>().velocity;
 			// Only vertical velocity is kept, so the bottle can settle but not slide sideways.
-			body.velocity = new Vector3(0f, velocity.y, 0f);
+			labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0f, labObj.gmeObj.GetComponent<Rigidbody>().velocity.y, 0f);
 		}
 		// Without the always-show setting, the shadow is cast only while the bottle is on the UI
 		// layer, that is, while it is being handled.
