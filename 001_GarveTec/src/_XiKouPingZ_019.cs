@@ -51,15 +51,15 @@ public class _XiKouPingZ_019 : MonoBehaviour
     {
         if (Lab3D.isLoading)
         {
-            foreach (Transform transform in base.transform)
+            foreach (Transform child in base.transform)
             {
-                if (transform.gameObject.name.IndexOf("TCBox") != -1 || transform.gameObject.name.IndexOf("ObjectShell") != -1)
+                if (child.gameObject.name.IndexOf("TCBox") != -1 || child.gameObject.name.IndexOf("ObjectShell") != -1)
                 {
                     // While loading, a leftover TCBox or ObjectShell child is unregistered and
                     // destroyed. Only the first match is handled; the break stops the enumeration
                     // of a child list that has just changed.
-                    Lab3D.labObjs.Remove(Lab3D.FindLabObjectByGameObject(transform.gameObject));
-                    UnityEngine.Object.DestroyImmediate(transform.gameObject);
+                    Lab3D.labObjs.Remove(Lab3D.FindLabObjectByGameObject(child.gameObject));
+                    UnityEngine.Object.DestroyImmediate(child.gameObject);
                     break;
                 }
             }
@@ -357,14 +357,14 @@ public class _XiKouPingZ_019 : MonoBehaviour
     {
         if (!Lab3D.isLoading)
         {
-            foreach (Transform transform in base.transform)
+            foreach (Transform child in base.transform)
             {
-                if (transform.gameObject.name.IndexOf("TCBox") != -1 || transform.gameObject.name.IndexOf("ObjectShell") != -1)
+                if (child.gameObject.name.IndexOf("TCBox") != -1 || child.gameObject.name.IndexOf("ObjectShell") != -1)
                 {
                     // For a fresh placement, the shell child is moved up to the bottle's parent
                     // and tagged with this bottle's name as its parent.
-                    transform.SetParent(base.gameObject.transform.parent);
-                    Lab3D.FindLabObjectByGameObject(transform.gameObject).parentName = labObj.name;
+                    child.SetParent(base.gameObject.transform.parent);
+                    Lab3D.FindLabObjectByGameObject(child.gameObject).parentName = labObj.name;
                     break;
                 }
             }
