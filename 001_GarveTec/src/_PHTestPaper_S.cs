@@ -361,27 +361,27 @@ public class _PHTestPaper_S : MonoBehaviour
             dotMaterialBottom.SetTextureOffset("_MainTex", new Vector2(-ScaleX / 2 + 0.5f, -ScaleY / 2 + 0.5f));
         }
 
-        Rigidbody rb1 = labObj.gmeObj.GetComponent<Rigidbody>();
+        Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
 
         // While held in suspension mode with mouseState 1, physics is paused so the paper stays
         // where it is placed.
         if (gameObject.layer == LayerMask.NameToLayer("SuspensionMode") && Lab3D.mouseState == 1)
         {
-            if (rb1 != null)
+            if (rigidbody != null)
             {
-                rb1.useGravity = false;
-                rb1.isKinematic = false;
-                rb1.Sleep();
-                rb1.velocity = new Vector3(0, 0, 0);
+                rigidbody.useGravity = false;
+                rigidbody.isKinematic = false;
+                rigidbody.Sleep();
+                rigidbody.velocity = new Vector3(0, 0, 0);
             }
         }
-        else if (rb1 != null)
+        else if (rigidbody != null)
         {
-            rb1.useGravity = labObj.isUseGravity;
-            rb1.isKinematic = labObj.isKinematic;
-            rb1.WakeUp();
+            rigidbody.useGravity = labObj.isUseGravity;
+            rigidbody.isKinematic = labObj.isKinematic;
+            rigidbody.WakeUp();
             // Horizontal velocity is dropped every frame; only the vertical part is kept.
-            rb1.velocity = new Vector3(0, rb1.velocity.y, 0);
+            rigidbody.velocity = new Vector3(0, rigidbody.velocity.y, 0);
         }
 
         // Link properties are refreshed both before and after the transform and position fixes, so
