@@ -370,10 +370,10 @@ public partial class _TieSiA_S : MonoBehaviour
             {
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 
-                UnityEngine.Transform transform = labObj.gmeObj.transform;
+                UnityEngine.Transform objTransform = labObj.gmeObj.transform;
                 Vector3 position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 labObj.gmeObj.transform.position = position;
-                transform.position = position;
+                objTransform.position = position;
 
                 continue;
             }
