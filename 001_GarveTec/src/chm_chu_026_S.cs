@@ -172,7 +172,7 @@ public class chm_chu_026_S : MonoBehaviour
         // trigger so the tube can overlap the beaker while being placed.
         if (gmeShiGuanRuanShui.layer == LayerMask.NameToLayer("S9") && Lab3D.mouseState == 1)
         {
-            ((CapsuleCollider)(gmeShiGuanRuanShui.GetComponent<CapsuleCollider>())).isTrigger = true;
+            gmeShiGuanRuanShui.GetComponent<CapsuleCollider>().isTrigger = true;
             // Snapping only applies when the tube is upright, not already at the anchor, and
             // within 0.05 of the beaker.
             if (gmeShiGuanRuanShui.transform.position != Lab3D.GetChildGameObjectStartsWith(gmeShaoBei, "bijiaodianshichongduanshi").transform.position)
