@@ -142,7 +142,7 @@ public class chm_chu_037_S : MonoBehaviour {
                         Lab3D.RemoveLinkTos(LabBottle, true);
                         // Links are removed before the object leaves labObjs, so no remaining
                         // object still links to the bottle or cap.
-                        Lab3D.labObjs.Remove((LabObject)LabBottle);
+                        Lab3D.labObjs.Remove(LabBottle);
                         Lab3D.RemoveLinkTos(LabBottleGai, true);
                         Lab3D.labObjs.Remove(LabBottleGai);
 
