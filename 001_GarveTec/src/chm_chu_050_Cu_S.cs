@@ -102,7 +102,7 @@ public partial class chm_chu_050_Cu_S : MonoBehaviour {
 
         Lab3D.AddTCBoxA(labObj, "LiuQi1");
         //添加进字典，否则不会被系统执行
-        Lab3D.labObjs.Add((LabObject)labObj);
+        Lab3D.labObjs.Add(labObj);
         GameStart = Lab3D.GetChildGameObjectStartsWith(gameObject, "Real");
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, "body");
 
