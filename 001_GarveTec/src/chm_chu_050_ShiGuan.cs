@@ -608,7 +608,7 @@ public partial class chm_chu_050_ShiGuan : MonoBehaviour
                 // middle instead of snapping around its origin.
                 labObj.gmeObj.transform.RotateAround(rotateCenter, Vector3.forward, -labObj.gmeObj.transform.eulerAngles.z);
                 labObj.gmeObj.transform.rotation = Quaternion.identity;
-                labObj.gmeObj.transform.RotateAround(rotateCenter, Vector3.forward, (float)labObj.intDates[0]);
+                labObj.gmeObj.transform.RotateAround(rotateCenter, Vector3.forward, labObj.intDates[0]);
             }
         }
 
