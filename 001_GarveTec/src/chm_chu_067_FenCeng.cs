@@ -538,7 +538,7 @@ public partial class chm_chu_067_FenCeng : MonoBehaviour {
     void Update()
     {
         if (psParticleSteam.isPlaying)
-            ((Component)(psParticleSteam)).transform.position = transform.parent.position + new Vector3(0, 0.087f, 0);
+            psParticleSteam.transform.position = transform.parent.position + new Vector3(0, 0.087f, 0);
 
         // isMiFeng is reset at the start of every frame, before the menu checks and the steam
         // check read it.
