@@ -152,7 +152,7 @@ public class chm_chu_043_S : MonoBehaviour
             // toward yellow.
             lFire.color = new Color(255/255.0f, (106 * fLightTime/3+119)/255.0f, 36/255.0f);
             // Intensity falls linearly from 6 to 0 over 3 seconds, e.g. 3 at 1.5 s.
-            lFire.intensity = (float)6 * (1 - fLightTime / 3);
+            lFire.intensity = 6 * (1 - fLightTime / 3);
         }
         else
         {
