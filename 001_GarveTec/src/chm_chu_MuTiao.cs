@@ -334,7 +334,7 @@ public partial class chm_chu_MuTiao : MonoBehaviour {
         OldPos = nowPos;
         // Moving faster than 5 units per second zeroes the size. The next frame then sets
         // startSize to 0 and the splint's rotation is reset.
-        if ((float)(v3 / Time.deltaTime) > 5)
+        if (v3 / Time.deltaTime > 5)
         {
             _KongQiStartSize = 0;
         }
