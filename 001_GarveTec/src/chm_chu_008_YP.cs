@@ -97,12 +97,10 @@ public partial class chm_chu_008_YP : MonoBehaviour
         {
             if (this.transform.parent == gmeShiGuan.transform)
             {
-                Vector3 tttt = this.transform.position;
-                if (tttt.y <= gmeShiGuan.transform.position.y)
+                if (this.transform.position.y <= gmeShiGuan.transform.position.y)
                 {
-                    Vector3 ttta = this.transform.position;
                     //药品接触到试管底部
-                    if (Mathf.Abs(ttta.x - gmeShiGuan.transform.position.x) <= 0.03f)
+                    if (Mathf.Abs(this.transform.position.x - gmeShiGuan.transform.position.x) <= 0.03f)
                     {
                         this.transform.position = GT.transform.position;
 
@@ -131,11 +129,10 @@ public partial class chm_chu_008_YP : MonoBehaviour
                 // branch subtracts when it creates the piece.
                 LabShiGuan.chemContainer.AddYP("CaCO3", 0.005f);
 
-                Vector3 ttta = gmeShiGuan.transform.localEulerAngles;
                 // A tube with local z angle exactly 0 stands upright, so the piece counts as
                 // dropped straight to the bottom: the crack mesh is shown, the contents mesh is
                 // hidden and the hint appears.
-                if (ttta.z == 0)
+                if (gmeShiGuan.transform.localEulerAngles.z == 0)
                 {
                     Shiguan_LieWen.GetComponent<MeshRenderer>().enabled = true;
                     Lab3D.GetChildGameObjectStartsWith(gmeShiGuan, "ShiguanYP").gameObject.GetComponent<MeshRenderer>().enabled = false;
@@ -224,8 +221,7 @@ public partial class chm_chu_008_YP : MonoBehaviour
             // When lying at z 270, the holder is kept at or above y 0.05605631.
             if (this.transform.localEulerAngles == new Vector3(0, 0, 270))
             {
-                Vector3 tttt = this.transform.position;
-                if (tttt.y < 0.05605631f)
+                if (this.transform.position.y < 0.05605631f)
                 {
                     this.transform.position = new Vector3(this.transform.position.x, 0.05605631f, this.transform.position.z);
                 }
@@ -320,13 +316,11 @@ public partial class chm_chu_008_YP : MonoBehaviour
                     }
                 }
 
-                Vector3 tttt = this.transform.position;
                 // A piece within 0.01 of the tube's centre on x and below the tube origin is
                 // snapped to GT.
-                if (Mathf.Abs(tttt.x - gmeShiGuan.transform.position.x) <= 0.01f)
+                if (Mathf.Abs(this.transform.position.x - gmeShiGuan.transform.position.x) <= 0.01f)
                 {
-                    Vector3 ttta = this.transform.position;
-                    if (ttta.y < gmeShiGuan.transform.position.y)
+                    if (this.transform.position.y < gmeShiGuan.transform.position.y)
                     {
                         this.transform.position = GT.transform.position;
                     }
@@ -375,10 +369,9 @@ public partial class chm_chu_008_YP : MonoBehaviour
 
             if (other.name == gmeGuanKouPin.name && LabGuanKouPin.linkedBys.Count != 0)
             {
-                Vector3 tttt = this.transform.position;
                 // While the bottle is linked, the holder cannot go below y 0.1231 and is lifted to
                 // 0.1232.
-                if (tttt.y < 0.1231f)
+                if (this.transform.position.y < 0.1231f)
                 {
                     this.transform.position = new Vector3(this.transform.position.x, 0.1232f, this.transform.position.z);
                 }
