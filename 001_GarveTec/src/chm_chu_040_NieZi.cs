@@ -190,15 +190,15 @@ public class chm_chu_040_NieZi : MonoBehaviour
         {
             if (!NieZiHaveSolid)
             {
-                LabObjectChem UPHB = Lab3D.FindLabObjectByName(other.name) as LabObjectChem;
-                if (HaveGTSolide(UPHB))
+                LabObjectChem labSource = Lab3D.FindLabObjectByName(other.name) as LabObjectChem;
+                if (HaveGTSolide(labSource))
                 {
                     // Tilting to the pickup pose happens only when the container is not itself
                     // linked to another object.
-                    if (UPHB.linkedBys.Count == 0)
+                    if (labSource.linkedBys.Count == 0)
                     {
-                        Vector3 OldRight = gameObject.transform.localEulerAngles;
-                        gameObject.transform.localEulerAngles = new Vector3(OldRight.x, OldRight.y, 270);
+                        Vector3 oldAngles = gameObject.transform.localEulerAngles;
+                        gameObject.transform.localEulerAngles = new Vector3(oldAngles.x, oldAngles.y, 270);
                     }
                 }
             }
@@ -238,10 +238,10 @@ public class chm_chu_040_NieZi : MonoBehaviour
                 gmeYPKL.GetComponent<Rigidbody>().isKinematic = false;
                 gmeYPKL.GetComponent<Rigidbody>().useGravity = false;
 
-                LabObjectChem yyy = Lab3D.FindLabObjectByName(other.name) as LabObjectChem;
-                if (yyy != null)
+                LabObjectChem labTarget = Lab3D.FindLabObjectByName(other.name) as LabObjectChem;
+                if (labTarget != null)
                 {
-                    yyy.chemContainer.AddYP("KongQi", 0.015f);
+                    labTarget.chemContainer.AddYP("KongQi", 0.015f);
                 }
                 Destroy(gmeYPKL);
                 gmeYPKL = null;
@@ -257,14 +257,14 @@ public class chm_chu_040_NieZi : MonoBehaviour
         {
             if (!NieZiHaveSolid)
             {
-                LabObjectChem UPHB = Lab3D.FindLabObjectByName(other.name) as LabObjectChem;
-                if (HaveGTSolide(UPHB) && gmeYPKL == null)
+                LabObjectChem labSource = Lab3D.FindLabObjectByName(other.name) as LabObjectChem;
+                if (HaveGTSolide(labSource) && gmeYPKL == null)
                 {
-                    Vector3 Left = transform.localEulerAngles;
+                    Vector3 angles = transform.localEulerAngles;
                     // Pickup needs both the tilted pose (z within 1 degree of 270) and the inner
                     // tip within 0.01 units of the container; enter-trigger only tilts, the grab
                     // happens here on a later stay frame.
-                    if (Mathf.Abs(Left.z - 270) < 1 && Vector3.Distance(gmeNZyp.transform.position, other.transform.position) < 0.01f)
+                    if (Mathf.Abs(angles.z - 270) < 1 && Vector3.Distance(gmeNZyp.transform.position, other.transform.position) < 0.01f)
                     {
                         // Set before cloning so later stay callbacks in the same contact never
                         // clone a second sample; the gmeYPKL null check above also guards this.
@@ -285,16 +285,16 @@ public class chm_chu_040_NieZi : MonoBehaviour
                             gmeYPKL.transform.parent = transform;
                             gmeYPKL.transform.localScale = new Vector3(0.0005f, 0.001f, 0.0003f);
 
-                            for (int i = 0; i < UPHB.chemContainer.yp.Count; i++)
+                            for (int i = 0; i < labSource.chemContainer.yp.Count; i++)
                             {
-                                if (UPHB.chemContainer.yp[i].symbol == "KongQi")
+                                if (labSource.chemContainer.yp[i].symbol == "KongQi")
                                 {
                                     // Each pickup removes 0.005 from every "KongQi" entry while a
                                     // drop adds 0.015; nothing here stops the amount going below
                                     // zero.
-                                    UPHB.chemContainer.yp_mol[i] -= 0.005f;
+                                    labSource.chemContainer.yp_mol[i] -= 0.005f;
 
-                                    LabRongQi.UpdateChemContainer(UPHB.chemContainer, 0);
+                                    LabRongQi.UpdateChemContainer(labSource.chemContainer, 0);
                                 }
                             }
 
