@@ -108,20 +108,20 @@ public class chm_chu_040_Ton : MonoBehaviour
         {
             return;
         }
-        foreach (Lab3D.LinkedTo ooo in labObj.linkedTos)
+        foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
-            if (ooo.linkType != "基座向量")
+            if (linkedTo.linkType != "基座向量")
             {
                 if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
                     labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 // Non-base links snap to the linked item's position plus the stored offset, raised
                 // 0.1248 on y, and make the body kinematic so physics does not pull it away.
-                labObj.gmeObj.transform.position = ooo.linkByProperty.position + ooo.relativePosition + new Vector3(0f, 0.1248f, 0f);
+                labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition + new Vector3(0f, 0.1248f, 0f);
             }
             else if (labObj.gmeObj.layer == LayerMask.NameToLayer("NoCollision") || labObj.linkedTos.Count == 1)
             {
                 GameObject gameObj = null;
-                    gameObj = Lab3D.FindLabObjectByGuid(ooo.guid).gmeObj;
+                    gameObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 
                 labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObj.transform.position.z);
             }
