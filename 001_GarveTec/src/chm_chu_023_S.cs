@@ -15,7 +15,7 @@ public class chm_chu_023_S : MonoBehaviour
     //计划
     private bool _plan;
     private GameObject BiaoQianFenTai, BiaoQianAnShui;
-    private bool _A, _B, _C;
+    private bool _shaoBeiAPink, _shaoBeiBPink, _shiGuanPink;
 
     /*开始加载场景*/
     void Start()
@@ -137,39 +137,39 @@ public class chm_chu_023_S : MonoBehaviour
             // Once the tween has reached the pink target, the flag pins that colour each frame so
             // later changes cannot undo it; it clears when the liquid stops being basic.
             if (Lab3D.GetChildGameObjectStartsWith(gmeShaoBeiA, "pCylinder2_2").GetComponent<MeshRenderer>().material.color == new Color32(208, 89, 141, 95))
-                _A = true;
-            if (_A)
+                _shaoBeiAPink = true;
+            if (_shaoBeiAPink)
                 Lab3D.GetChildGameObjectStartsWith(gmeShaoBeiA, "pCylinder2_2").GetComponent<MeshRenderer>().material.color = new Color32(208, 89, 141, 95);
         }
         else
         {
-            _A = false;
+            _shaoBeiAPink = false;
         }
 
         if (YiQiColor(LabShaobeiB.chemContainer))
         {
             BianSe(Lab3D.GetChildGameObjectStartsWith(gmeShaoBeiB, "pCylinder2_2"));
             if (Lab3D.GetChildGameObjectStartsWith(gmeShaoBeiB, "pCylinder2_2").GetComponent<MeshRenderer>().material.color == new Color32(208, 89, 141, 95))
-                _B = true;
-            if (_B)
+                _shaoBeiBPink = true;
+            if (_shaoBeiBPink)
                 Lab3D.GetChildGameObjectStartsWith(gmeShaoBeiB, "pCylinder2_2").GetComponent<MeshRenderer>().material.color = new Color32(208, 89, 141, 95);
         }
         else
         {
-            _B = false;
+            _shaoBeiBPink = false;
         }
 
         if(YiQiColor(LabShiGuan.chemContainer))
         {
             BianSe(Lab3D.GetChildGameObjectStartsWith(gmeShiGuan, "pCylinder2_2"));
             if (Lab3D.GetChildGameObjectStartsWith(gmeShiGuan, "pCylinder2_2").GetComponent<MeshRenderer>().material.color == new Color32(208, 89, 141, 95))
-                _C = true;
-            if (_C)
+                _shiGuanPink = true;
+            if (_shiGuanPink)
                 Lab3D.GetChildGameObjectStartsWith(gmeShiGuan, "pCylinder2_2").GetComponent<MeshRenderer>().material.color = new Color32(208, 89, 141, 95);
         }
         else
         {
-            _C = false;
+            _shiGuanPink = false;
         }
     }
 
