@@ -535,8 +535,7 @@ public class chm_chu_039_S : MonoBehaviour
         // runs even while isXuanZhuan is false, so the cover can open before any gas moves.
         if (boLiPianX < 0.025f)
         {
-            Transform ttt = gmeBoLiPian.transform;
-            ttt.localPosition = new Vector3(boLiPianX + (0.03f * Time.deltaTime), gmeBoLiPian.transform.localPosition.y, gmeBoLiPian.transform.localPosition.z);
+            gmeBoLiPian.transform.localPosition = new Vector3(boLiPianX + (0.03f * Time.deltaTime), gmeBoLiPian.transform.localPosition.y, gmeBoLiPian.transform.localPosition.z);
         }
 
         if (!isXuanZhuan)
