@@ -34,8 +34,8 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 		this.oldHuoChai = this.gmeHuoChai.transform.position;
 		this.gmeFire.SetActive(false);
 		this.gmeHuoChai.SetActive(false);
-		// The counter is post-incremented, so each candle gets a unique name. Line 45 reads the
-		// counter back minus one, so the display name carries the same number.
+		// The counter is post-incremented, so each candle gets a unique name. The showName line reads
+		// the counter back minus one, so the display name carries the same number.
 		base.gameObject.name = "LaZhu" + Lab3D.ObjNameNO++;
 		this.labObj = new LabObjectChem();
 		this.labObj.gmeObj = base.gameObject;
@@ -105,18 +105,15 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 	{
 		// Both this block and the next one run in the same frame while the state is 0. The next
 		// block sets the match position and tween again.
-		bool flag = this.labObj.isDianRaning && this.iDianRanState == 0;
-		if (flag)
+		if (this.labObj.isDianRaning && this.iDianRanState == 0)
 		{
 			this.gmeHuoChai.transform.position += new Vector3(0.02f, 0.0372f, 0f);
 			this.gmeHuoChai.SetActive(true);
 			iTween.MoveTo(this.gmeHuoChai, base.transform.localPosition + new Vector3(0.025f, 0.0372f, 0f), 1f);
 		}
-		bool isDianRaning = this.labObj.isDianRaning;
-		if (isDianRaning)
+		if (this.labObj.isDianRaning)
 		{
-			bool flag2 = this.iDianRanState == 0;
-			if (flag2)
+			if (this.iDianRanState == 0)
 			{
 				this.gmeHuoChai.transform.localPosition = new Vector3(0.08f, 0.0372f, 0f);
 				this.gmeHuoChai.SetActive(true);
@@ -125,14 +122,12 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 			}
 			else
 			{
-				bool flag3 = this.iDianRanState == 1;
-				if (flag3)
+				if (this.iDianRanState == 1)
 				{
 					// The match counts as arrived within 0.001 of the wick point, 0.025 to the
 					// side and 0.0372 above the candle origin. Until then the tween is reissued
 					// every frame.
-					bool flag4 = Vector3.Distance(this.gmeHuoChai.transform.position, base.gameObject.transform.position + new Vector3(0.025f, 0.0372f, 0f)) < 0.001f;
-					if (flag4)
+					if (Vector3.Distance(this.gmeHuoChai.transform.position, base.gameObject.transform.position + new Vector3(0.025f, 0.0372f, 0f)) < 0.001f)
 					{
 						this.labObj.isDianRaning = false;
 						this.gmeHuoChai.SetActive(false);
@@ -151,28 +146,23 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 			}
 		}
 		// Once lit, the hidden match and the visible flame are enforced again every frame.
-		bool flag5 = this.iDianRanState == 2;
-		if (flag5)
+		if (this.iDianRanState == 2)
 		{
-			bool activeSelf = this.gmeHuoChai.activeSelf;
-			if (activeSelf)
+			if (this.gmeHuoChai.activeSelf)
 			{
 				this.gmeHuoChai.SetActive(false);
 				this.gmeHuoChai.transform.position = new Vector3(1E+08f, 1E+08f, 1E+08f);
 			}
-			bool flag6 = !this.gmeFire.activeSelf;
-			if (flag6)
+			if (!this.gmeFire.activeSelf)
 			{
 				this.gmeFire.SetActive(true);
 			}
 		}
 		// While the candle is dragged (Item layer with mouseState 1), physics is frozen in place.
 		// Otherwise gravity acts, and only vertical velocity is kept.
-		bool flag7 = base.gameObject.layer == LayerMask.NameToLayer("Item") && Lab3D.mouseState == 1;
-		if (flag7)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Item") && Lab3D.mouseState == 1)
 		{
-			bool flag8 = this.labObj.gmeObj.GetComponent<Rigidbody>() != null;
-			if (flag8)
+			if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
 				this.labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
 				this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -182,24 +172,19 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 		}
 		else
 		{
-			bool flag9 = this.labObj.gmeObj.GetComponent<Rigidbody>() != null;
-			if (flag9)
+			if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
 				this.labObj.gmeObj.GetComponent<Rigidbody>().useGravity = true;
 				this.labObj.gmeObj.GetComponent<Rigidbody>().WakeUp();
-				UnityEngine.Rigidbody component = this.labObj.gmeObj.GetComponent<Rigidbody>();
-				float x = 0f;
-				Vector3 velocity = this.labObj.gmeObj.GetComponent<Rigidbody>().velocity;
-				component.velocity = new Vector3(x, velocity.y, 0f);
+				this.labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0f, this.labObj.gmeObj.GetComponent<Rigidbody>().velocity.y, 0f);
 			}
 		}
-		string a = this.labObj.parentName;
-		float num = 0f;
-		// The lookup uses the flame's position, not the candle's. num > 0 means the flame is above
-		// the liquid. Otherwise it is submerged, and heating and the flame are stopped.
-		LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(this.labObj, this.gmeFire.transform.position, out num);
-		bool flag10 = labObjectChem == null;
-		if (flag10)
+		string oldParentName = this.labObj.parentName;
+		float fWaterDistance = 0f;
+		// The lookup uses the flame's position, not the candle's. fWaterDistance > 0 means the flame
+		// is above the liquid. Otherwise it is submerged, and heating and the flame are stopped.
+		LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(this.labObj, this.gmeFire.transform.position, out fWaterDistance);
+		if (labObjectChem == null)
 		{
 			this.labObj.parentName = string.Empty;
 			this.labObj.chemContainer.parentLabObj = null;
@@ -210,8 +195,7 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 		{
 			this.labObj.parentName = labObjectChem.name;
 			this.labObj.chemContainer.parentLabObj = labObjectChem;
-			bool flag11 = num > 0f;
-			if (flag11)
+			if (fWaterDistance > 0f)
 			{
 				this.labObj.chemContainer.isInParentLiquid = false;
 			}
@@ -223,24 +207,21 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 			}
 		}
 		// A change of containing vessel flags the automatic reactions for recomputation.
-		bool flag12 = a != this.labObj.parentName;
-		if (flag12)
+		if (oldParentName != this.labObj.parentName)
 		{
 			this.labObj.chemContainer.isAutoFanYingNeedUpdate = true;
 		}
-		float num2 = 0f;
-		bool flag13 = labObjectChem == null;
-		if (flag13)
+		float fO2Fraction = 0f;
+		if (labObjectChem == null)
 		{
 			// Outside any vessel, air is assumed, with an oxygen fraction of 0.21.
-			num2 = 0.21f;
+			fO2Fraction = 0.21f;
 		}
 		else
 		{
 			// If the vessel has no O2 entry, fO2mol is zero.
 			int index = labObjectChem.chemContainer.GetYPIndex("O2");
-			bool flag14 = index != -1;
-			if (flag14)
+			if (index != -1)
 			{
 				this.fO2mol = labObjectChem.chemContainer.yp_mol[index];
 			}
@@ -249,25 +230,22 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 				this.fO2mol = 0f;
 			}
 			// Near-zero total gas counts as no oxygen, which also avoids dividing by zero.
-			bool flag15 = labObjectChem.chemContainer.all_qiti_mol < 1E-10;
-			if (flag15)
+			if (labObjectChem.chemContainer.all_qiti_mol < 1E-10)
 			{
-				num2 = 0f;
+				fO2Fraction = 0f;
 			}
 			else
 			{
 				// For example, 0.05 mol O2 in 1 mol of gas gives 0.05, which is below the 0.06
 				// threshold, so the flame goes out.
-				num2 = this.fO2mol / labObjectChem.chemContainer.all_qiti_mol;
+				fO2Fraction = this.fO2mol / labObjectChem.chemContainer.all_qiti_mol;
 			}
 		}
-		bool flag16 = num2 < 0.06f;
-		if (flag16)
+		if (fO2Fraction < 0.06f)
 		{
 			// Smoke plays only if the candle was burning (heating type 3). Later frames already
 			// have type 0, so the smoke does not restart.
-			bool flag17 = this.labObj.chemContainer.iHeatingType == 3;
-			if (flag17)
+			if (this.labObj.chemContainer.iHeatingType == 3)
 			{
 				this.gmeSmoke.GetComponent<ParticleSystem>().Play();
 			}
@@ -292,66 +270,49 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 		// Once the collider is a trigger, no further checks are made. Each holder base has its own
 		// x tolerance. When the candle is centred within it, the collider becomes a trigger so the
 		// candle can sink into the holder.
-		bool isTrigger = base.gameObject.GetComponent<BoxCollider>().isTrigger;
-		if (isTrigger)
+		if (base.gameObject.GetComponent<BoxCollider>().isTrigger)
 		{
 			return;
 		}
-		Vector3 position;
-		bool flag = collision.gameObject.name.StartsWith("S50ML-ZHJBase");
-		if (flag)
+		if (collision.gameObject.name.StartsWith("S50ML-ZHJBase"))
 		{
-			position = base.gameObject.transform.position;
-			bool flag2 = Mathf.Abs(position.x - collision.transform.position.x) <= 0.0205f;
-			if (flag2)
+			if (Mathf.Abs(base.gameObject.transform.position.x - collision.transform.position.x) <= 0.0205f)
 			{
 				base.gameObject.GetComponent<BoxCollider>().isTrigger = true;
 			}
 		}
 		else
 		{
-			bool flag3 = collision.gameObject.name.StartsWith("YNZGBase");
-			if (flag3)
+			if (collision.gameObject.name.StartsWith("YNZGBase"))
 			{
-				position = base.gameObject.transform.position;
-				bool flag4 = Mathf.Abs(position.x - collision.transform.position.x) <= 0.0246f;
-				if (flag4)
+				if (Mathf.Abs(base.gameObject.transform.position.x - collision.transform.position.x) <= 0.0246f)
 				{
 					base.gameObject.GetComponent<BoxCollider>().isTrigger = true;
 				}
 			}
 			else
 			{
-				bool flag5 = collision.gameObject.name.StartsWith("CHM-SC-S1:1033-Base");
-				if (flag5)
+				if (collision.gameObject.name.StartsWith("CHM-SC-S1:1033-Base"))
 				{
-					position = base.gameObject.transform.position;
-					bool flag6 = Mathf.Abs(position.x - collision.transform.position.x) <= 0.028f;
-					if (flag6)
+					if (Mathf.Abs(base.gameObject.transform.position.x - collision.transform.position.x) <= 0.028f)
 					{
 						base.gameObject.GetComponent<BoxCollider>().isTrigger = true;
 					}
 				}
 				else
 				{
-					bool flag7 = collision.gameObject.name.StartsWith("BW-SY-U005Top");
-					if (flag7)
+					if (collision.gameObject.name.StartsWith("BW-SY-U005Top"))
 					{
-						position = base.gameObject.transform.position;
-						bool flag8 = Mathf.Abs(position.x - collision.transform.position.x) <= 0.0305f;
-						if (flag8)
+						if (Mathf.Abs(base.gameObject.transform.position.x - collision.transform.position.x) <= 0.0305f)
 						{
 							base.gameObject.GetComponent<BoxCollider>().isTrigger = true;
 						}
 					}
 					else
 					{
-						bool flag9 = collision.gameObject.name.StartsWith("Bowl(33)Top");
-						if (flag9)
+						if (collision.gameObject.name.StartsWith("Bowl(33)Top"))
 						{
-							position = base.gameObject.transform.position;
-							bool flag10 = Mathf.Abs(position.x - collision.transform.position.x) <= 0.04f;
-							if (flag10)
+							if (Mathf.Abs(base.gameObject.transform.position.x - collision.transform.position.x) <= 0.04f)
 							{
 								base.gameObject.GetComponent<BoxCollider>().isTrigger = true;
 							}
@@ -380,16 +341,14 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void UpdateTransFormForLink()
 	{
-		bool flag = base.gameObject.layer == LayerMask.NameToLayer("Item") && Lab3D.mouseState == 1;
-		if (!flag)
+		if (!(base.gameObject.layer == LayerMask.NameToLayer("Item") && Lab3D.mouseState == 1))
 		{
 			foreach (Lab3D.LinkedTo linkedTo in this.labObj.linkedTos)
 			{
 				// Non-Bang links snap the candle kinematically to the holder position plus the
 				// stored offset. Bang links only align z, and only when the candle is on the Item
 				// layer or has exactly one link.
-				bool flag2 = linkedTo.linkType != Lab3D.LinkType.Bang;
-				if (flag2)
+				if (linkedTo.linkType != Lab3D.LinkType.Bang)
 				{
 					if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
 						this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
@@ -397,11 +356,10 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 				}
 				else
 				{
-					bool flag3 = this.labObj.gmeObj.layer == LayerMask.NameToLayer("Item") || this.labObj.linkedTos.Count == 1;
-					if (flag3)
+					if (this.labObj.gmeObj.layer == LayerMask.NameToLayer("Item") || this.labObj.linkedTos.Count == 1)
 					{
-						GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-						this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+						GameObject linkedGmeObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+						this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, linkedGmeObj.transform.position.z);
 					}
 				}
 			}
