@@ -84,13 +84,13 @@ public class chm_chu_009_YaoShao : MonoBehaviour
 		{
 			// Pours 5 g in total at 5 g per second, so a full pour takes about one second; the
 			// last frame is clamped so the tube receives exactly 5 g.
-			float num = 5f * Time.deltaTime;
-			if (this.fAdded + num >= 5f)
+			float fStep = 5f * Time.deltaTime;
+			if (this.fAdded + fStep >= 5f)
 			{
-				num = 5f - this.fAdded;
+				fStep = 5f - this.fAdded;
 				this._isAdding = false;
 			}
-			this.labShiGuan.chemContainer.AddYP_By_g("h2o", num);
+			this.labShiGuan.chemContainer.AddYP_By_g("h2o", fStep);
 			// fAdded advances by the unclamped step, so it can pass 5 on the final frame; it is
 			// only read while adding continues, where it stays below 5.
 			this.fAdded += 5f * Time.deltaTime;
@@ -98,8 +98,8 @@ public class chm_chu_009_YaoShao : MonoBehaviour
 			{
 				// The load shrinks linearly with what remains: after 2 g poured, scale is (5 - 2)
 				// / 5 = 0.6 on each axis.
-				float num2 = (5f - this.fAdded) / 5f;
-				this._gmeYan.transform.localScale = new Vector3(num2, num2, num2);
+				float scale = (5f - this.fAdded) / 5f;
+				this._gmeYan.transform.localScale = new Vector3(scale, scale, scale);
 			}
 			else
 			{
@@ -209,20 +209,20 @@ public class chm_chu_009_YaoShao : MonoBehaviour
 				Vector3 localEulerAngles = this._ShiGuang.transform.localEulerAngles;
 				if ((localEulerAngles.z >= 45f && localEulerAngles.z <= 90f) || (localEulerAngles.z >= 270f && localEulerAngles.z <= 315f))
 				{
-					GameObject gameObject = base.transform.Find("shuihujinangtou").gameObject;
+					GameObject gmeTip = base.transform.Find("shuihujinangtou").gameObject;
 					// Stepping x from 0 to -1 wraps it to 359, which lets the tilt test below go
 					// past 280 and start tipping.
-					if (gameObject.transform.localEulerAngles.x == 0f)
+					if (gmeTip.transform.localEulerAngles.x == 0f)
 					{
-						Vector3 localEulerAngles2 = gameObject.transform.localEulerAngles;
-						gameObject.transform.localEulerAngles = new Vector3(localEulerAngles2.x - 1f, localEulerAngles2.y, localEulerAngles2.z);
+						Vector3 tipAngles = gmeTip.transform.localEulerAngles;
+						gmeTip.transform.localEulerAngles = new Vector3(tipAngles.x - 1f, tipAngles.y, tipAngles.z);
 					}
-					if (gameObject.transform.localEulerAngles.x > 280f)
+					if (gmeTip.transform.localEulerAngles.x > 280f)
 					{
-						Vector3 localEulerAngles3 = gameObject.transform.localEulerAngles;
+						Vector3 tipAngles = gmeTip.transform.localEulerAngles;
 						// Tips at about 52.7 degrees per second until x drops to 280, that is
 						// about 79 degrees, taking roughly 1.5 seconds.
-						gameObject.transform.localEulerAngles = new Vector3(localEulerAngles3.x - Time.deltaTime * 52.666668f, localEulerAngles3.y, localEulerAngles3.z);
+						gmeTip.transform.localEulerAngles = new Vector3(tipAngles.x - Time.deltaTime * 52.666668f, tipAngles.y, tipAngles.z);
 					}
 				}
 			}
@@ -239,11 +239,11 @@ public class chm_chu_009_YaoShao : MonoBehaviour
 		// reaches 359.
 		if (!this._gmeYan.activeSelf && Vector3.Distance(this._Link.transform.position, this._ShiGuang.transform.position) > 0.044f)
 		{
-			GameObject gameObject2 = base.transform.Find("shuihujinangtou").gameObject;
-			if (gameObject2.transform.localEulerAngles.x < 359f)
+			GameObject gmeTip = base.transform.Find("shuihujinangtou").gameObject;
+			if (gmeTip.transform.localEulerAngles.x < 359f)
 			{
-				Vector3 localEulerAngles4 = gameObject2.transform.localEulerAngles;
-				gameObject2.transform.localEulerAngles = new Vector3(localEulerAngles4.x + Time.deltaTime * 52.666668f, localEulerAngles4.y, localEulerAngles4.z);
+				Vector3 tipAngles = gmeTip.transform.localEulerAngles;
+				gmeTip.transform.localEulerAngles = new Vector3(tipAngles.x + Time.deltaTime * 52.666668f, tipAngles.y, tipAngles.z);
 			}
 		}
 	}
@@ -277,10 +277,9 @@ public class chm_chu_009_YaoShao : MonoBehaviour
 			{
 				// Removes 5 g of water as moles (mass / molar mass) from every h2o entry in the
 				// bottle, then refreshes the container.
-				float num = 5f;
 				ChemYP chemYP = ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("h2o")];
-				float num2 = num / chemYP.fenziliang;
-				this.labZenvanoMengSuanJia.chemContainer.yp_mol[i] -= num2;
+				float fMol = 5f / chemYP.fenziliang;
+				this.labZenvanoMengSuanJia.chemContainer.yp_mol[i] -= fMol;
 				LabRongQi.UpdateChemContainer(this.labZenvanoMengSuanJia.chemContainer, 0f);
 			}
 		}
@@ -289,17 +288,17 @@ public class chm_chu_009_YaoShao : MonoBehaviour
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	private float YeMian(LabObjectChem labObj)
 	{
-		float num;
+		float fRad;
 		if (labObj.labRongQi.isForceDeg)
 		{
 			// Degrees to radians; returns the cut plane position turned through the tilt angle,
 			// giving the liquid height along the tilted axis.
-			num = labObj.labRongQi.forceDeg * 0.017453292f;
+			fRad = labObj.labRongQi.forceDeg * Mathf.Deg2Rad;
 		}
 		else
 		{
-			num = labObj.labRongQi.oldQingDaoDeg * 0.017453292f;
+			fRad = labObj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
 		}
-		return labObj.labRongQi.cutPlanePosition.y * Mathf.Cos(num) + labObj.labRongQi.cutPlanePosition.x * Mathf.Sin(num);
+		return labObj.labRongQi.cutPlanePosition.y * Mathf.Cos(fRad) + labObj.labRongQi.cutPlanePosition.x * Mathf.Sin(fRad);
 	}
 }
