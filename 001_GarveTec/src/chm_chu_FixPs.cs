@@ -47,11 +47,11 @@ public class chm_chu_FixPs : MonoBehaviour
 		{
 			// Degrees to radians. A forced angle overrides the tilt last recorded on the
 			// container.
-			rad = labObj.labRongQi.forceDeg * 0.017453292f;
+			rad = labObj.labRongQi.forceDeg * Mathf.Deg2Rad;
 		}
 		else
 		{
-			rad = labObj.labRongQi.oldQingDaoDeg * 0.017453292f;
+			rad = labObj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
 		}
 		float sin = Mathf.Sin(rad);
 		float cos = Mathf.Cos(rad);
