@@ -54,22 +54,22 @@ public class chm_chu_058_S : UnityEngine.MonoBehaviour {
         if (this.isAdding) {
             // Salt is poured at 5 g per second, so a full 5 g batch takes about one second of
             // frame time; at 60 fps each frame adds about 0.083 g.
-            float num = 5f * UnityEngine.Time.deltaTime;
+            float fStep = 5f * UnityEngine.Time.deltaTime;
             // The last frame is clamped so the beaker receives exactly 5 g in total, e.g. with
             // fAdded at 4.95 and a step of 0.083, only 0.05 g is added.
-            if (this.fAdded + num >= 5f) {
-                num = 5f - this.fAdded;
+            if (this.fAdded + fStep >= 5f) {
+                fStep = 5f - this.fAdded;
                 this.isAdding = false;
             }
-            this.labObjShaoBei.chemContainer.AddYP_By_g("YP_NaCl", num);
-            // This adds the unclamped step rather than num, so on the last frame fAdded can exceed
-            // 5; only the clamped num reaches the container.
+            this.labObjShaoBei.chemContainer.AddYP_By_g("YP_NaCl", fStep);
+            // This adds the unclamped step rather than fStep, so on the last frame fAdded can
+            // exceed 5; only the clamped fStep reaches the container.
             this.fAdded += 5f * UnityEngine.Time.deltaTime;
             if (this.isAdding) {
                 // The salt pile on the spoon shrinks in step with what is left to pour: after 2 g
                 // it is scaled to (5 - 2) / 5 = 0.6.
-                float num2 = (5f - this.fAdded) / 5f;
-                this.gmeYan.transform.localScale = new UnityEngine.Vector3(num2, num2, num2);
+                float scale = (5f - this.fAdded) / 5f;
+                this.gmeYan.transform.localScale = new UnityEngine.Vector3(scale, scale, scale);
             } else {
                 // The spoon is hidden only after the final clamped amount has been added, so each
                 // press ends with the spoon gone.
