@@ -105,15 +105,15 @@ public class chm_chu_061_S : MonoBehaviour
         {
             return;
         }
-        float num2 = 5f * Time.deltaTime;
+        float fStep = 5f * Time.deltaTime;
         // The last step is cut so the total lands exactly on 5 g. For example, with 4.9 g already
         // added and a step of 0.2 g, only 0.1 g is added.
-        if (fAdded10g + num2 >= 5f)
+        if (fAdded10g + fStep >= 5f)
         {
-            num2 = 5f - fAdded10g;
+            fStep = 5f - fAdded10g;
             isAddingA = false;
         }
-        ShaoBei.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(93002), num2);
+        ShaoBei.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(93002), fStep);
         // The counter moves by the full step, not the cut one, so it can end above 5. This only
         // matters after adding has stopped.
         fAdded10g += 5f * Time.deltaTime;
@@ -122,14 +122,12 @@ public class chm_chu_061_S : MonoBehaviour
             // The heap shrinks in step with the salt added: after 2 g its scale is (5 - 2) / 5 =
             // 0.6.
             float scaleY = (5f - fAdded10g) / 5f;
-            GameObject gameObject2 = Lab3D.GetChildGameObjectByName(gmeShaoB, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100956));
-            gameObject2.transform.localScale = new Vector3(scaleY, scaleY, scaleY);
+            Lab3D.GetChildGameObjectByName(gmeShaoB, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100956)).transform.localScale = new Vector3(scaleY, scaleY, scaleY);
         }
         else
         {
             // Once all 5 g are in, the heap object is hidden instead of being scaled to zero.
-            GameObject gameObject = Lab3D.GetChildGameObjectByName(gmeShaoB, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100938));
-            gameObject.SetActive(false);
+            Lab3D.GetChildGameObjectByName(gmeShaoB, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100938)).SetActive(false);
         }
     }
 
@@ -142,24 +140,22 @@ public class chm_chu_061_S : MonoBehaviour
         {
             return;
         }
-        float num2 = 5f * Time.deltaTime;
-        if (fAdded20g + num2 >= 5f)
+        float fStep = 5f * Time.deltaTime;
+        if (fAdded20g + fStep >= 5f)
         {
-            num2 = 5f - fAdded20g;
+            fStep = 5f - fAdded20g;
             isAddingB = false;
         }
-        ShaoBei.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(93002), num2);
+        ShaoBei.chemContainer.AddYP_By_g(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(93002), fStep);
         fAdded20g += 5f * Time.deltaTime;
         if (isAddingB)
         {
             float scaleY2 = (5f - fAdded20g) / 5f;
-            GameObject gameObject2 = Lab3D.GetChildGameObjectByName(gmeShaoB, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100956));
-            gameObject2.transform.localScale = new Vector3(scaleY2, scaleY2, scaleY2);
+            Lab3D.GetChildGameObjectByName(gmeShaoB, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100956)).transform.localScale = new Vector3(scaleY2, scaleY2, scaleY2);
         }
         else
         {
-            GameObject gameObject = Lab3D.GetChildGameObjectByName(gmeShaoB, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100938));
-            gameObject.SetActive(false);
+            Lab3D.GetChildGameObjectByName(gmeShaoB, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100938)).SetActive(false);
         }
     }
 
