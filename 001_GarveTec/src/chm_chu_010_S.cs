@@ -236,74 +236,74 @@ public class chm_chu_010_S : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     private float GetPH(ChemContainer chemContainer)
     {
-        int num = 0;
-        float num3 = 0f;
-        float num4 = 0f;
+        int index = 0;
+        float fHmol = 0f;
+        float fOHmol = 0f;
         // 7 is returned whenever no H+ or OH- amount is found in a liquid-type phase.
-        float num5 = 7f;
-        num = 0;
-        while (num < chemContainer.yp.Count)
+        float fPH = 7f;
+        index = 0;
+        while (index < chemContainer.yp.Count)
         {
             // Only entries whose phase matches one of these four values add to the H+ and OH-
             // amounts; a later matching entry of the same symbol overwrites an earlier one rather
             // than adding to it.
-            if (chemContainer.yp[num].wutai == sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23882) || chemContainer.yp[num].wutai == sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23890) || chemContainer.yp[num].wutai == sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23898) || chemContainer.yp[num].wutai == sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23858))
+            if (chemContainer.yp[index].wutai == sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23882) || chemContainer.yp[index].wutai == sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23890) || chemContainer.yp[index].wutai == sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23898) || chemContainer.yp[index].wutai == sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(23858))
             {
-                if (chemContainer.yp[num].symbol == sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62040))
+                if (chemContainer.yp[index].symbol == sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62040))
                 {
-                    num3 = chemContainer.yp_mol[num];
+                    fHmol = chemContainer.yp_mol[index];
                 }
-                if (chemContainer.yp[num].symbol == sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62056))
+                if (chemContainer.yp[index].symbol == sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(62056))
                 {
-                    num4 = chemContainer.yp_mol[num];
+                    fOHmol = chemContainer.yp_mol[index];
                 }
             }
-            num++;
+            index++;
         }
         // With a near-zero liquid volume the division is skipped and the method returns the
         // neutral default of 7.
         if (chemContainer.all_yeti_tiji > 1E-10)
         {
-            if (num3 > 0f)
+            if (fHmol > 0f)
             {
                 // The pH is -log10 of the H+ moles divided by the product of all_yeti_tiji and 0.001;
                 // for example 0.001 mol in a volume of 1000 gives -log10(0.001) = 3.
-                num5 = -Mathf.Log10(num3 / (chemContainer.all_yeti_tiji * 0.001f));
+                fPH = -Mathf.Log10(fHmol / (chemContainer.all_yeti_tiji * 0.001f));
             }
-            else if (num4 > 0f)
+            else if (fOHmol > 0f)
             {
-                num5 = 14f;
+                fPH = 14f;
             }
             // Caps a very dilute acid result, whose log would exceed 14, at the basic limit.
-            num5 = ((num5 > 14f) ? 14f : num5);
+            fPH = ((fPH > 14f) ? 14f : fPH);
             // Equal nonzero H+ and OH- amounts count as neutral, but only when they are exactly
             // equal as floats.
-            if (num3 > 0f && num4 > 0f && num3 == num4)
+            if (fHmol > 0f && fOHmol > 0f && fHmol == fOHmol)
             {
-                num5 = 7f;
+                fPH = 7f;
             }
             // Any excess of OH- over H+ forces pH 14, overriding the log value and the
             // equal-amounts rule above it, so mixtures are treated as fully basic rather than
             // buffered.
-            if (num4 > num3)
+            if (fOHmol > fHmol)
             {
-                num5 = 14f;
+                fPH = 14f;
             }
         }
-        return num5;
+        return fPH;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void BianSe(GameObject _LiquidMesh)
     {
-        bool flag = true;
+        bool isPink = true;
         // The tween is started only when the colour is not already exactly this pink, which keeps
         // a new tween from being launched every frame.
         if (_LiquidMesh.GetComponent<MeshRenderer>().material.GetColor(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(6670)) != new Color32(208, 89, 141, 95))
         {
-            flag = false;
+            isPink = false;
         }
-        if (!flag)
+        if (!isPink)
         {
             iTween.ColorTo(_LiquidMesh, new Color32(208, 89, 141, 95), 1f);
         }
