@@ -98,7 +98,7 @@ public class chm_chu_041_S : MonoBehaviour
             this.BiaoQian.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
         }
 
-        Vector3 t2 = LabShiJiPing.gmeObj.transform.TransformPoint(LabShiJiPing.labRongQi.qingDaoPoint);
+        Vector3 pourPoint = LabShiJiPing.gmeObj.transform.TransformPoint(LabShiJiPing.labRongQi.qingDaoPoint);
         float tiji = LabShiJiPing.chemContainer.all_yeti_tiji;
         float tijiChange = 0f;
         // The first frame has no earlier volume to compare, so the change stays 0 and is not read
@@ -116,15 +116,15 @@ public class chm_chu_041_S : MonoBehaviour
         {
             // The pour point must lie within 0.006 on x of a flame; only x is tested, so height
             // and depth do not matter.
-            if (t2.x > gmeAFire.transform.position.x - 0.006f && t2.x < gmeAFire.transform.position.x + 0.006f)
+            if (pourPoint.x > gmeAFire.transform.position.x - 0.006f && pourPoint.x < gmeAFire.transform.position.x + 0.006f)
             {
                 gmeAFire.GetComponent<ParticleSystem>().Stop();
             }
-            if (t2.x > gmeBFire.transform.position.x - 0.006f && t2.x < gmeBFire.transform.position.x + 0.006f)
+            if (pourPoint.x > gmeBFire.transform.position.x - 0.006f && pourPoint.x < gmeBFire.transform.position.x + 0.006f)
             {
                 gmeBFire.GetComponent<ParticleSystem>().Stop();
             }
-            if (t2.x > gmeCFire.transform.position.x - 0.006f && t2.x < gmeCFire.transform.position.x + 0.006f)
+            if (pourPoint.x > gmeCFire.transform.position.x - 0.006f && pourPoint.x < gmeCFire.transform.position.x + 0.006f)
             {
                 gmeCFire.GetComponent<ParticleSystem>().Stop();
             }
@@ -142,42 +142,39 @@ public class chm_chu_041_S : MonoBehaviour
             }
         }
 
-        Vector3 position3 = gmeShaoBeiA.transform.position;
         // The beaker counts as covering a candle only when upturned and at or below 0.1021007;
         // otherwise its contents are cleared and reset to the starting gas.
-        if (position3.y <= 0.1021007f && gmeShaoBeiA.transform.localEulerAngles.z >= 180f)
+        if (gmeShaoBeiA.transform.position.y <= 0.1021007f && gmeShaoBeiA.transform.localEulerAngles.z >= 180f)
         {
             LabShaoBeiA.chemContainer.isMiFeng = true;
 
-            bool flag2 = false;
-            for (int num = 0; num < _LaZhu.Count; num++)
+            bool isLitCandleUnder = false;
+            for (int i = 0; i < _LaZhu.Count; i++)
             {
-                Vector3 position = gmeShaoBeiA.transform.position;
-                Vector3 position2 = _LaZhu[num].transform.position;
                 // A candle is under the beaker when its x, shifted by 0.00705, is within 0.0339 of
                 // the beaker's x.
-                if (Mathf.Abs(position.x - (position2.x - 0.00705f)) <= 0.0339f)
+                if (Mathf.Abs(gmeShaoBeiA.transform.position.x - (_LaZhu[i].transform.position.x - 0.00705f)) <= 0.0339f)
                 {
-                    if (Lab3D.GetChildGameObjectStartsWith(_LaZhu[num], JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(35988)).GetComponent<ParticleSystem>().isPlaying
-                        && _LaZhu[num].transform.position.y < gmeShaoBeiA.transform.position.y)
+                    if (Lab3D.GetChildGameObjectStartsWith(_LaZhu[i], JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(35988)).GetComponent<ParticleSystem>().isPlaying
+                        && _LaZhu[i].transform.position.y < gmeShaoBeiA.transform.position.y)
                     {
-                        flag2 = true;
+                        isLitCandleUnder = true;
                     }
                     // A candle at or above the beaker's height is pushed down to it once the mouse
                     // is released, and then handed back to physics.
-                    if (_LaZhu[num].transform.position.y >= gmeShaoBeiA.transform.position.y && Lab3D.mouseState == 0)
+                    if (_LaZhu[i].transform.position.y >= gmeShaoBeiA.transform.position.y && Lab3D.mouseState == 0)
                     {
-                        _LaZhu[num].transform.position = new Vector3(_LaZhu[num].transform.position.x, gmeShaoBeiA.transform.position.y, _LaZhu[num].transform.position.z);
-                        if (_LaZhu[num].transform.position.y == gmeShaoBeiA.transform.position.y)
+                        _LaZhu[i].transform.position = new Vector3(_LaZhu[i].transform.position.x, gmeShaoBeiA.transform.position.y, _LaZhu[i].transform.position.z);
+                        if (_LaZhu[i].transform.position.y == gmeShaoBeiA.transform.position.y)
                         {
-                            _LaZhu[num].GetComponent<Rigidbody>().isKinematic = false;
+                            _LaZhu[i].GetComponent<Rigidbody>().isKinematic = false;
                         }
                     }
                 }
             }
             // Each frame with a lit candle under the beaker removes 1e-05 mol of the matching gas,
             // stopping once it reaches 0; at 60 frames a second that is 0.0006 mol a second.
-            if (flag2)
+            if (isLitCandleUnder)
             {
                 for (int i = 0; i < LabShaoBeiA.chemContainer.yp.Count; i++)
                 {
@@ -215,15 +212,15 @@ public class chm_chu_041_S : MonoBehaviour
     /// </summary>
     float QiTitiji(ChemContainer ChemContainer, string symbol)
     {
-        float num2 = 0f;
-        for (int num = 0; num < ChemContainer.yp.Count; num++)
+        float fTiji = 0f;
+        for (int i = 0; i < ChemContainer.yp.Count; i++)
         {
-            if (ChemContainer.yp[num].symbol == symbol)
+            if (ChemContainer.yp[i].symbol == symbol)
             {
-                num2 = ChemContainer.yp_tiji[num];
+                fTiji = ChemContainer.yp_tiji[i];
             }
         }
-        return num2 / ChemContainer.all_qiti_tiji;
+        return fTiji / ChemContainer.all_qiti_tiji;
     }
 
     /// <summary>
@@ -232,9 +229,7 @@ public class chm_chu_041_S : MonoBehaviour
     /// </summary>
     private float CO2Gas(ChemContainer chemContainer)
     {
-        float num = chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
-        float num5 = num * 0.00031f;
-        return num5;
+        return chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK) * 0.00031f;
     }
 
     /// <summary>
@@ -243,16 +238,16 @@ public class chm_chu_041_S : MonoBehaviour
     /// </summary>
     float Height(LabObjectChem Labobject)
     {
-        bool flag = false;
-        for (int num = 0; num < Labobject.chemContainer.yp.Count; num++)
+        bool hasExcessGas = false;
+        for (int i = 0; i < Labobject.chemContainer.yp.Count; i++)
         {
-            if (Labobject.chemContainer.yp[num].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71504)
-                && Labobject.chemContainer.yp_mol[num] > CO2Gas(Labobject.chemContainer))
+            if (Labobject.chemContainer.yp[i].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71504)
+                && Labobject.chemContainer.yp_mol[i] > CO2Gas(Labobject.chemContainer))
             {
-                flag = true;
+                hasExcessGas = true;
             }
         }
-        if (!flag)
+        if (!hasExcessGas)
         {
             return 0f;
         }
@@ -270,14 +265,14 @@ public class chm_chu_041_S : MonoBehaviour
     /// </summary>
     float fpersent(LabObjectChem Labobject)
     {
-        float num2 = 0f;
-        for (int num = 0; num < Labobject.chemContainer.yp.Count; num++)
+        float fMol = 0f;
+        for (int i = 0; i < Labobject.chemContainer.yp.Count; i++)
         {
-            if (Labobject.chemContainer.yp[num].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71504))
+            if (Labobject.chemContainer.yp[i].symbol == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71504))
             {
-                num2 = Labobject.chemContainer.yp_mol[num];
+                fMol = Labobject.chemContainer.yp_mol[i];
             }
         }
-        return num2 / Labobject.chemContainer.all_qiti_mol;
+        return fMol / Labobject.chemContainer.all_qiti_mol;
     }
 }
