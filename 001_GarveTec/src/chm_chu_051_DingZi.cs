@@ -132,25 +132,25 @@ public class chm_chu_051_DingZi : MonoBehaviour
 			LabObjectChem labFenCeng = labObjectChem.gmeObj.GetComponent<chm_chu_051_ShiGuan>().LabFenCeng;
 			// Offset from the separated layer in the linked tube: its liquid height minus 0.00197,
 			// or exactly 0 when that layer is empty, so an empty layer adds no negative offset.
-			float num2 = labFenCeng.labRongQi.liquidHeight - 0.00197f;
+			float fLayerOffset = labFenCeng.labRongQi.liquidHeight - 0.00197f;
 			if (labFenCeng.labRongQi.liquidHeight == 0f)
 			{
-				num2 = 0f;
+				fLayerOffset = 0f;
 			}
 			// The total depth must be positive and the layer offset must not be, or this link is
 			// skipped for this frame.
-			float num = labObjectChem.labRongQi.liquidHeight + num2;
-			if (!(num > 0f))
+			float fDepth = labObjectChem.labRongQi.liquidHeight + fLayerOffset;
+			if (!(fDepth > 0f))
 			{
 				continue;
 			}
-			if (!(num2 <= 0f))
+			if (!(fLayerOffset <= 0f))
 			{
 				continue;
 			}
 			// The liquid only reaches the nail once the depth exceeds the distance from Dot1 to
 			// the tube's origin; below that nothing changes.
-			if (!(num > Vector3.Distance(Dot1.transform.position, labObjectChem.gmeObj.transform.position)))
+			if (!(fDepth > Vector3.Distance(Dot1.transform.position, labObjectChem.gmeObj.transform.position)))
 			{
 				continue;
 			}
@@ -160,7 +160,7 @@ public class chm_chu_051_DingZi : MonoBehaviour
 				// Dot3. Once Dot2 is at or above Dot3 it is snapped onto Dot3.
 				if (Dot2.transform.position.y < Dot3.transform.position.y)
 				{
-					Dot2.transform.position = new Vector3(Dot2.transform.position.x, labObjectChem.gmeObj.transform.position.y + num, Dot2.transform.position.z);
+					Dot2.transform.position = new Vector3(Dot2.transform.position.x, labObjectChem.gmeObj.transform.position.y + fDepth, Dot2.transform.position.z);
 				}
 				else
 				{
@@ -218,21 +218,13 @@ public class chm_chu_051_DingZi : MonoBehaviour
 		// Each stretched part sits midway between its two dots. For example, y 0 and 0.08 place it
 		// at 0.04.
 		transform.localPosition = new Vector3((x + x2) * 0.5f, (y + y2) * 0.5f, (z + z2) * 0.5f);
-		Transform transform2 = HuaHeng2.transform;
-		float x3 = Dot3.transform.localPosition.x;
-		float y3 = Dot3.transform.localPosition.y;
-		float z3 = Dot3.transform.localPosition.z;
-		transform2.localPosition = new Vector3((x2 + x3) * 0.5f, (y2 + y3) * 0.5f, (z2 + z3) * 0.5f);
+		HuaHeng2.transform.localPosition = new Vector3((x2 + Dot3.transform.localPosition.x) * 0.5f, (y2 + Dot3.transform.localPosition.y) * 0.5f, (z2 + Dot3.transform.localPosition.z) * 0.5f);
 		// The two scales are 1 at rest lengths 0.0799 and 0.04837. For example, Dot1 and Dot2 0.04
 		// apart give _ScaleZ1 ≈ 0.5, so the first part shrinks to follow Dot2.
 		_ScaleZ1 = 1f * (Vector3.Distance(Dot1.transform.localPosition, Dot2.transform.localPosition) / 0.07989998f);
 		_ScaleZ2 = 1f * (Vector3.Distance(Dot2.transform.localPosition, Dot3.transform.localPosition) / 0.04836906f);
-		Transform transform3 = HuaHeng1.transform;
-		transform3.localScale = new Vector3(HuaHeng1.transform.localScale.x, HuaHeng1.transform.localScale.y, _ScaleZ1);
-		Transform transform4 = HuaHeng2.transform;
-		float x4 = HuaHeng2.transform.localScale.x;
-		float y4 = HuaHeng2.transform.localScale.y;
-		transform4.localScale = new Vector3(x4, y4, _ScaleZ2);
+		HuaHeng1.transform.localScale = new Vector3(HuaHeng1.transform.localScale.x, HuaHeng1.transform.localScale.y, _ScaleZ1);
+		HuaHeng2.transform.localScale = new Vector3(HuaHeng2.transform.localScale.x, HuaHeng2.transform.localScale.y, _ScaleZ2);
 		// The link data is refreshed before and after the position is fixed, so the stored link
 		// position matches the final clamped position of this frame.
 		UpdateLinkByPropertys();
@@ -380,13 +372,7 @@ public class chm_chu_051_DingZi : MonoBehaviour
 				continue;
 			}
 			GameObject gmeObj = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
-			Transform transform2 = labObj.gmeObj.transform;
-			Vector3 position4 = labObj.gmeObj.transform.position;
-			float x2 = position4.x;
-			Vector3 position5 = labObj.gmeObj.transform.position;
-			float y2 = position5.y;
-			Vector3 position6 = gmeObj.transform.position;
-			transform2.position = new Vector3(x2, y2, position6.z);
+			labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeObj.transform.position.z);
 		}
 	}
 
@@ -396,8 +382,7 @@ public class chm_chu_051_DingZi : MonoBehaviour
 	/// </summary>
 	private float Angle(Vector2 XiangLiang)
 	{
-		float num = XiangLiang.x / Mathf.Sqrt(XiangLiang.x * XiangLiang.x + XiangLiang.y * XiangLiang.y);
-		float result = Mathf.Acos(num) * 57.29578f;
+		float result = Mathf.Acos(XiangLiang.x / Mathf.Sqrt(XiangLiang.x * XiangLiang.x + XiangLiang.y * XiangLiang.y)) * 57.29578f;
 		if (XiangLiang.y > 0f && XiangLiang.x != 0f)
 		{
 			result = 0f - result;
