@@ -113,20 +113,20 @@ public class chm_chu_056_S : MonoBehaviour
 		// it is absent.
 		if (labobj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100392)) != -1 && labobj.chemContainer.yp_mol[labobj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100392))] > 0f)
 		{
-			float num = labobj.chemContainer.yp_mol[labobj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100392))];
-			float num2 = 0f;
+			float newNH4NO3Amount = labobj.chemContainer.yp_mol[labobj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(100392))];
+			float deltaNH4NO3 = 0f;
 			float oldNH4NO3Amount;
 			oldNH4NO3ByBeaker.TryGetValue(labobj, out oldNH4NO3Amount);
 			// The first reading only records a baseline. No change is computed until a previous
 			// amount is stored.
 			if (oldNH4NO3Amount != 0f)
 			{
-				num2 = num - oldNH4NO3Amount;
+				deltaNH4NO3 = newNH4NO3Amount - oldNH4NO3Amount;
 			}
 			// Each beaker keeps its own previous amount, so each call compares against
 			// the amount this beaker last recorded.
-			oldNH4NO3ByBeaker[labobj] = num;
-			if (num2 != 0f)
+			oldNH4NO3ByBeaker[labobj] = newNH4NO3Amount;
+			if (deltaNH4NO3 != 0f)
 			{
 				// Stirring cools fastest, at 20 per second. Without stirring it cools at 6 above
 				// 15 and 4 at or below 15.
@@ -148,16 +148,16 @@ public class chm_chu_056_S : MonoBehaviour
 		// otherwise 4 below 25 and 3 at or above.
 		if (labobj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81728)) != -1 && labobj.chemContainer.yp_mol[labobj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81728))] > 0f)
 		{
-			float num3 = labobj.chemContainer.yp_mol[labobj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81728))];
-			float num4 = 0f;
+			float newNaOHAmount = labobj.chemContainer.yp_mol[labobj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81728))];
+			float deltaNaOH = 0f;
 			float oldNaOHAmount;
 			oldNaOHByBeaker.TryGetValue(labobj, out oldNaOHAmount);
 			if (oldNaOHAmount != 0f)
 			{
-				num4 = num3 - oldNaOHAmount;
+				deltaNaOH = newNaOHAmount - oldNaOHAmount;
 			}
-			oldNaOHByBeaker[labobj] = num3;
-			if (num4 != 0f)
+			oldNaOHByBeaker[labobj] = newNaOHAmount;
+			if (deltaNaOH != 0f)
 			{
 				if (labobj.labRongQi.isJiaoBan)
 				{
