@@ -194,14 +194,14 @@ public class chm_chu_006_ShuiCao : MonoBehaviour
 				continue;
 			}
 			
-			GameObject obj1 = null;
+			GameObject linkedGmeObj = null;
 			if( Lab3D.FindLabObjectByGuid(linkedTo1.guid) != null )
 			{
-				obj1 = Lab3D.FindLabObjectByGuid(linkedTo1.guid).gmeObj;
+				linkedGmeObj = Lab3D.FindLabObjectByGuid(linkedTo1.guid).gmeObj;
 			} else continue;
 			
 			// Only z is copied, so a linked trough keeps its own x and y.
-			labObj.gmeObj.transform.position = new Vector3( labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, obj1.transform.position.z);
+			labObj.gmeObj.transform.position = new Vector3( labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedGmeObj.transform.position.z);
 		}
 	}
 }
