@@ -197,18 +197,14 @@ public class chm_chu_044_S : MonoBehaviour
 
         // Returns 0 times the divisor's inverse if the symbol is absent; a zero gas volume divides
         // by zero.
-        float temp = tempFloat / ChemContainer.all_qiti_tiji;
-        return temp;
+        return tempFloat / ChemContainer.all_qiti_tiji;
     }
 
     float CO2Gas(ChemContainer chemContainer)
     {
         // Gas amount for the container volume scaled from standard conditions; 0.00031 of it is
         // the threshold the CO2 amount must exceed.
-        var min = chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
-        float min1 = min * 0.00031f;
-
-        return min1;
+        return chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK) * 0.00031f;
 
     }
     float Height(LabObjectChem Labobject)
@@ -256,7 +252,6 @@ public class chm_chu_044_S : MonoBehaviour
             }
         }
 
-        float fp_temp = temp / Labobject.chemContainer.all_qiti_mol;
-        return fp_temp;
+        return temp / Labobject.chemContainer.all_qiti_mol;
     }
 }
