@@ -529,21 +529,20 @@ public class chm_chu_062_YaoChi_3g : MonoBehaviour {
     private void FenMoXiuZhengInRongQi(ParticleSystem ps, GameObject otherGmeObj)
     {
         LabObjectChem labObj = Lab3D.FindLabObjectByGameObject(otherGmeObj) as LabObjectChem;
-        // The buffer is sized to the current count. Only the num particles returned are written
-        // back.
+        // The buffer is sized to the current count. Only the count of particles returned is
+        // written back.
         ParticleSystem.Particle[] particles = new ParticleSystem.Particle[ps.particleCount];
-        int num = ps.GetParticles(particles);
-        for (int i = 0; i < num; i++)
+        int count = ps.GetParticles(particles);
+        for (int i = 0; i < count; i++)
         {
-            Vector3 vector3 = labObj.gmeObj.transform.InverseTransformPoint(particles[i].position);
-            float num3 = vector3.y;
+            float localY = labObj.gmeObj.transform.InverseTransformPoint(particles[i].position).y;
 
             // For inverted vessels, particles that fall outside every vessel are moved far away
             // and killed at once.
             if (labObj.labRongQi.isQingDao)
             {
-                float num5;
-                if (LabRongQi.WorldPositionInWitchRongQi(particles[i].position, out num5) != null)
+                float fWaterDistance;
+                if (LabRongQi.WorldPositionInWitchRongQi(particles[i].position, out fWaterDistance) != null)
                 {
                     continue;
                 }
@@ -554,13 +553,13 @@ public class chm_chu_062_YaoChi_3g : MonoBehaviour {
 
             // Particles below the first HRStep height are removed so they do not show under the
             // vessel floor.
-            if (num3 < labObj.labRongQi.HRStep[0, 0])
+            if (localY < labObj.labRongQi.HRStep[0, 0])
             {
                 particles[i].position = new Vector3(0, 0, 1000);
                 particles[i].remainingLifetime = 0;
             }
         }
-        ps.SetParticles(particles, num);
+        ps.SetParticles(particles, count);
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
