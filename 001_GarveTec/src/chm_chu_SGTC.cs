@@ -207,53 +207,53 @@ public partial class chm_chu_SGTC : MonoBehaviour
 	/// </summary>
 	private int FanXiang()
 	{
-		int num = 0;
+		int direction = 0;
 		int quadrant = this.MouseXiangXian();
 		if (quadrant == 1)
 		{
 			if (this._chaMousePosition.x > 0f && this._chaMousePosition.y < 0f)
 			{
-				num = 1;
+				direction = 1;
 			}
 			if (this._chaMousePosition.x < 0f && this._chaMousePosition.y > 0f)
 			{
-				num = 2;
+				direction = 2;
 			}
 		}
 		if (quadrant == 2)
 		{
 			if (this._chaMousePosition.x > 0f && this._chaMousePosition.y > 0f)
 			{
-				num = 1;
+				direction = 1;
 			}
 			if (this._chaMousePosition.x < 0f && this._chaMousePosition.y < 0f)
 			{
-				num = 2;
+				direction = 2;
 			}
 		}
 		if (quadrant == 3)
 		{
 			if (this._chaMousePosition.x < 0f && this._chaMousePosition.y > 0f)
 			{
-				num = 1;
+				direction = 1;
 			}
 			if (this._chaMousePosition.x > 0f && this._chaMousePosition.y < 0f)
 			{
-				num = 2;
+				direction = 2;
 			}
 		}
 		if (quadrant == 4)
 		{
 			if (this._chaMousePosition.x < 0f && this._chaMousePosition.y < 0f)
 			{
-				num = 1;
+				direction = 1;
 			}
 			if (this._chaMousePosition.x > 0f && this._chaMousePosition.y > 0f)
 			{
-				num = 2;
+				direction = 2;
 			}
 		}
-		return num;
+		return direction;
 	}
 
 	/// <summary>
