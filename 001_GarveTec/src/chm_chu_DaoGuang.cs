@@ -38,15 +38,13 @@ public class chm_chu_DaoGuang : MonoBehaviour
 
         if(base.name == GmeBoLiPian.name)
         {
-            Vector3 position11 = transform.localPosition;
             // On the slide, local x is clamped to the range -0.039 to 0.039.
-            if(position11.x < -0.039f)
+            if(transform.localPosition.x < -0.039f)
             {
                 transform.localPosition = new Vector3(-0.039f, transform.localPosition.y, transform.localPosition.z);
             }
 
-            Vector3 position12 = transform.localPosition;
-            if(position12.x > 0.039f)
+            if(transform.localPosition.x > 0.039f)
             {
                 transform.localPosition = new Vector3(0.039f, transform.localPosition.y, transform.localPosition.z);
             }
@@ -73,13 +71,12 @@ public class chm_chu_DaoGuang : MonoBehaviour
 
         if(base.name == GmeBoLiPian.name && other.name == GmeShapesV.name)
         {
-            Vector3 position21 = linkToCenter2.transform.position;
             // Snaps the slide only when the second link is more than 0.0081 below it and its local
             // x is inside the clamp range.
-            if(position21.y < (transform.position.y - 0.0081f))
+            if(linkToCenter2.transform.position.y < (transform.position.y - 0.0081f))
             {
-                Vector3 position12 = transform.localPosition;
-                if(position12.x >= -0.039 && position12.x <= 0.039f)
+                Vector3 localPos = transform.localPosition;
+                if(localPos.x >= -0.039 && localPos.x <= 0.039f)
                 {
                     // The snap x is the groove's x plus 0.0354 (0.0102 + 0.0252).
                     transform.position = new Vector3((GmeShapesV.transform.position.x + 0.0102f) + 0.0252f, transform.position.y, transform.position.z);
@@ -99,11 +96,10 @@ public class chm_chu_DaoGuang : MonoBehaviour
 
         if(base.name == GmeBoLiPian.name && other.name == GmeShapesV.name)
         {
-            Vector3 position21 = linkToCenter2.transform.position;
-            if(position21.y < (transform.position.y - 0.0081f))
+            if(linkToCenter2.transform.position.y < (transform.position.y - 0.0081f))
             {
-                Vector3 position12 = transform.localPosition;
-                if(position12.x >= -0.039 && position12.x <= 0.039f)
+                Vector3 localPos = transform.localPosition;
+                if(localPos.x >= -0.039 && localPos.x <= 0.039f)
                 {
                     transform.position = new Vector3((GmeShapesV.transform.position.x + 0.0102f) + 0.0252f, transform.position.y, transform.position.z);
                 }
