@@ -16,8 +16,7 @@ public class chm_chu_033_MuTan : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{
-		Vector3 localEulerAngles = base.transform.parent.gameObject.transform.localEulerAngles;
-		if (localEulerAngles.z >= 10f && base.transform.parent.name == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(39540))
+		if (base.transform.parent.gameObject.transform.localEulerAngles.z >= 10f && base.transform.parent.name == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(39540))
 		{
 			float x = base.transform.localPosition.x - 0.0005f;
 			Vector3 localPosition = base.transform.localPosition;
@@ -29,10 +28,9 @@ public class chm_chu_033_MuTan : MonoBehaviour
 	{
 		if (other.name == gmeZhuXinPing.name && base.transform.parent.name == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(39540))
 		{
-			Vector3 localEulerAngles = base.transform.parent.gameObject.transform.localEulerAngles;
 			// Capture needs a steeper tilt, at least 18 degrees, than sliding does. Localized
 			// Euler Z wraps to 0–360, so negative tilts read as large values.
-			if (localEulerAngles.z >= 18f)
+			if (base.transform.parent.gameObject.transform.localEulerAngles.z >= 18f)
 			{
 				base.transform.parent = null;
 				base.transform.position = gmeZhuXinPing.transform.position + new Vector3(0f, 0.01f, 0f);
@@ -46,8 +44,7 @@ public class chm_chu_033_MuTan : MonoBehaviour
 	{
 		if (other.name == gmeZhuXinPing.name && base.transform.parent.name == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(39540))
 		{
-			Vector3 localEulerAngles = base.transform.parent.gameObject.transform.localEulerAngles;
-			if (localEulerAngles.z >= 18f)
+			if (base.transform.parent.gameObject.transform.localEulerAngles.z >= 18f)
 			{
 				// This repeats the snap on every stay frame. It stops matching once the piece is
 				// reparented, because the parent name check then fails.
