@@ -168,8 +168,7 @@ public class chm_chu_042_S : MonoBehaviour
                 iTween.MoveTo(gmePenShuiKou, new Vector3(gmeXiLvPing.transform.position.x + 0.2f, gmePenShuiKou.transform.position.y, gmePenShuiKou.transform.position.z), 2);
                 iTween.MoveTo(gmeLinkKou, Lab3D.GetChildGameObjectByName(gmeXiLvPing, "Huxi").transform.position, 2);
             }
-            Quaternion rotation1 = gmeXiLvPing.transform.rotation;
-            float accturnAngle = rotation1.eulerAngles.z;
+            float accturnAngle = gmeXiLvPing.transform.rotation.eulerAngles.z;
             // eulerAngles.z is read back in 0..360; below 90 the flask is only tilted, so the
             // liquid surface is redrawn at that angle without moving any contents.
             if (accturnAngle < 90)
