@@ -303,7 +303,7 @@ public class chm_chu_YingZhiBoLiGuan : MonoBehaviour
         {
             return;
         }
-        GameObject gameObject2 = null;
+        GameObject linkedGmeObj = null;
         foreach (Lab3D.LinkedTo linkedTo in this.labObj.linkedTos)
         {
             // A typed link pins the tube: it becomes kinematic and sits at the partner's link
@@ -315,8 +315,8 @@ public class chm_chu_YingZhiBoLiGuan : MonoBehaviour
             }
             else if (this.labObj.gmeObj.layer == LayerMask.NameToLayer("LabObject") || this.labObj.linkedTos.Count == 1)
             {
-                gameObject2 = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-                this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject2.transform.position.z);
+                linkedGmeObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, linkedGmeObj.transform.position.z);
             }
         }
     }
