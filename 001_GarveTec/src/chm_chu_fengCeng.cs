@@ -114,12 +114,10 @@ public partial class chm_chu_fengCeng : MonoBehaviour
 		}
 		gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29774));
 		gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29798));
-		Vector3 localScale = gmeBody.transform.localScale;
 		// These scale factors are measured against the largest model, whose body is 0.024 by
 		// 0.02146. A body of that size gives 1.
-		initMeshScaleX = localScale.x / 0.024f;
-		Vector3 localScale2 = gmeBody.transform.localScale;
-		initMeshScaleY = localScale2.y / 0.02146f;
+		initMeshScaleX = gmeBody.transform.localScale.x / 0.024f;
+		initMeshScaleY = gmeBody.transform.localScale.y / 0.02146f;
 		// Volume scale is relative to the 98.125 ml size. Example: the 6.28 ml size gives 0.064.
 		initmlScale = fml / 98.125f;
 		gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29816));
