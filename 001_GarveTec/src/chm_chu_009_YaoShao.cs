@@ -75,8 +75,7 @@ public class chm_chu_009_YaoShao : MonoBehaviour
 		{
 			base.GetComponent<BoxCollider>().isTrigger = false;
 		}
-		Vector3 position = this._Link.transform.position;
-		if (Mathf.Abs(position.x - this._LinkByCenter1.transform.position.x) < 0.01f && this._Link.transform.position.y > this._LinkByCenter1.transform.position.y && !this._gmeYan.activeSelf)
+		if (Mathf.Abs(this._Link.transform.position.x - this._LinkByCenter1.transform.position.x) < 0.01f && this._Link.transform.position.y > this._LinkByCenter1.transform.position.y && !this._gmeYan.activeSelf)
 		{
 			base.GetComponent<BoxCollider>().isTrigger = true;
 		}
@@ -121,10 +120,9 @@ public class chm_chu_009_YaoShao : MonoBehaviour
 		}
 		if (this._shangSheng && base.transform.position.y < this._LinkByCenter1.transform.position.y)
 		{
-			Vector3 position3 = base.transform.position;
 			// Moves down by (h2o.y - linksb.y) / 0.2 per second, so it covers the gap between the
 			// two markers in about 0.2 seconds while below linksb.
-			float y = position3.y - (this._LinkByCenter2.transform.position.y - this._LinkByCenter1.transform.position.y) / 0.2f * Time.deltaTime;
+			float y = base.transform.position.y - (this._LinkByCenter2.transform.position.y - this._LinkByCenter1.transform.position.y) / 0.2f * Time.deltaTime;
 			base.transform.position = new Vector3(base.transform.position.x, y, base.transform.position.z);
 		}
 	}
