@@ -80,8 +80,7 @@ public class chm_chu_BoLiBang : MonoBehaviour
 	{
 		if (base.gameObject.layer == LayerMask.NameToLayer("Cui") && Lab3D.mouseState == 1)
 		{
-			Vector3 eulerAngles = base.transform.eulerAngles;
-			if (eulerAngles.x != 0f)
+			if (base.transform.eulerAngles.x != 0f)
 			{
 				base.transform.eulerAngles = new Vector3(0f, base.transform.eulerAngles.y, base.transform.eulerAngles.z);
 			}
@@ -199,8 +198,8 @@ public class chm_chu_BoLiBang : MonoBehaviour
 				{
 					continue;
 				}
-				GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-				this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				GameObject linkedGmeObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+				this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, linkedGmeObj.transform.position.z);
 			}
 		}
 	}
