@@ -426,8 +426,8 @@ public partial class chm_chu_040_NeiDan : MonoBehaviour {
         }
 
         // Any stored tilt other than 0 or 180 turns off the first link-to property, and nothing
-        // here turns it back on. Line 548 re-enables it later in the same frame when the vessel is
-        // not pouring or shaking.
+        // here turns it back on. The link block near the end of Update re-enables it later in the
+        // same frame when the vessel is not pouring or shaking.
         if (labObj.intDates [0] != 0 && labObj.intDates [0] != 180) {
             labObj.linkToPropertys [0].isEnable = false;
         }

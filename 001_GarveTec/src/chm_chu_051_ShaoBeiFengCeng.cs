@@ -40,9 +40,9 @@ public partial class chm_chu_051_ShaoBeiFengCeng : MonoBehaviour {
 		if(gmeObjMain.name.StartsWith("ShaoBeiTypeA"))
 		{
 			mlType = "200";
-			// The post-increment gives each beaker a unique name. Line 85 reads ObjNameNO-1 so the
-			// show name carries the same number. If no prefix matches, the name is kept, the
-			// counter does not advance, and mlType stays "200".
+			// The post-increment gives each beaker a unique name. The showName line reads
+			// ObjNameNO-1 so the show name carries the same number. If no prefix matches, the
+			// name is kept, the counter does not advance, and mlType stays "200".
 			gmeObjMain.name = "ShaoBeiTypeA"+(Lab3D.ObjNameNO++);
 		}
 		else if(gmeObjMain.name.StartsWith("ShaoBeiTypeB"))

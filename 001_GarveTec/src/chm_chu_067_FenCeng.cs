@@ -328,8 +328,8 @@ public partial class chm_chu_067_FenCeng : MonoBehaviour {
         labObj.labRongQi.daoGuanAxisR = 0.04f * initOtherScale; //大圆管
 
         // HVStep maps liquid height to volume, starting from the scaled bottom with volume 0. Its
-        // last row sets the vessel's capacity, which line 444 reads. An unknown mlType leaves
-        // HVStep unset, and line 444 then throws.
+        // last row sets the vessel's capacity, which the fMaxV line after the QDStep table reads.
+        // An unknown mlType leaves HVStep unset, and that line then throws.
         switch (mlType)
         {
             case "500":

@@ -65,8 +65,8 @@ public class chm_chu_HuoChai : MonoBehaviour
 
         if (script_LaZhu.gmeFire.GetComponent<ParticleSystem>().isPlaying)
         {
-            // Trigger point is 0.1 above the lamp origin; the snap target at line 75 is 0.117
-            // above, 0.017 higher, so the match stays within range after snapping.
+            // Trigger point is 0.1 above the lamp origin; the snap target below is 0.117 above,
+            // 0.017 higher, so the match stays within range after snapping.
             if (Vector3.Distance(gameObject.transform.position, (gmeJiuJingDeng.transform.position + new Vector3(0, 0.1f, 0))) < 0.05f)
             {
                 // isStart is never reset, so the snap, freeze and timer start happen only once per
@@ -75,7 +75,7 @@ public class chm_chu_HuoChai : MonoBehaviour
                 {
                     fTimeStart = Time.realtimeSinceStartup;
                     iTween.MoveTo(gameObject, gmeJiuJingDeng.transform.position + new Vector3(0, 0.117f, 0), 1f);
-                    // Held true from the snap until the reveal at line 86.
+                    // Held true from the snap until the reveal below.
                     Lab3D.isFreeze = true;
                     isStart = true;
                 }

@@ -50,8 +50,7 @@ public partial class chm_chu_ShiGuan_S : MonoBehaviour {//模型
             mlType = "mlTypeA";
             fml = 6.28f;
             // The scene name is replaced before labObj.name copies it. ObjNameNO is
-            // post-incremented, so showName at line 99 uses ObjNameNO - 1 to reuse the same
-            // number.
+            // post-incremented, so showName below uses ObjNameNO - 1 to reuse the same number.
             name = "ShiGuanA_" + Lab3D.ObjNameNO++;
         } else if (name.StartsWith("ShiGuanS_B")) {
             mlType = "mlTypeB";
@@ -355,8 +354,8 @@ public partial class chm_chu_ShiGuan_S : MonoBehaviour {//模型
             labObj.labRongQi.HVStep[0, 1] = 0f;
 
             labObj.labRongQi.HVStep[1, 0] = 0.198f * initMeshScaleY;
-            // The last volume entry is the full capacity. fMaxV at line 379 reads it back through
-            // index HVCount - 1.
+            // The last volume entry is the full capacity. fMaxV, set after the tables, reads it
+            // back through index HVCount - 1.
             labObj.labRongQi.HVStep[1, 1] = 98f * initmlScale;
         //
         labObj.labRongQi.QDCount = 6;
