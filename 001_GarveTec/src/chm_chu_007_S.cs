@@ -148,9 +148,9 @@ public class chm_chu_007_S : MonoBehaviour
     {
         if (isChuiQi)
         {
-            Transform tmp1, tmp2;
-            Vector3 tmp3;
-            tmp3 = gmeShuiCao.transform.InverseTransformPoint(DaoGuanDuanPos(labDaoGuan1, out tmp1, out tmp2));
+            Transform targetTrans1, lnkTrans1;
+            Vector3 endPos1;
+            endPos1 = gmeShuiCao.transform.InverseTransformPoint(DaoGuanDuanPos(labDaoGuan1, out targetTrans1, out lnkTrans1));
 
             Vector3 tmpPosition;
 
@@ -161,12 +161,12 @@ public class chm_chu_007_S : MonoBehaviour
             // Tube 1's open end counts as under water only inside this box, in the water trough's
             // local space: x within ±0.092, y from 0.005 to 0.056, z within ±0.063. Tube 1 is
             // tested first, so tube 2 is used only when tube 1's end is outside the box.
-            if (tmp3.y > 0.005f && tmp3.y < 0.056f && tmp3.x > -0.092f && tmp3.x < 0.092f && tmp3.z > -0.063f && tmp3.z < 0.063f)
+            if (endPos1.y > 0.005f && endPos1.y < 0.056f && endPos1.x > -0.092f && endPos1.x < 0.092f && endPos1.z > -0.063f && endPos1.z < 0.063f)
             {
                 float tmpY;
-                // tmp1 comes from DaoGuanDuanPos. It holds the child at the active end, so its
-                // position is the point looked up against the containers.
-                LabObjectChem labJQP = LabRongQi.WorldPositionInWitchRongQiByHRStep(labDaoGuan1, tmp1.position, out tmpY);
+                // targetTrans1 comes from DaoGuanDuanPos. It holds the child at the active end, so
+                // its position is the point looked up against the containers.
+                LabObjectChem labJQP = LabRongQi.WorldPositionInWitchRongQiByHRStep(labDaoGuan1, targetTrans1.position, out tmpY);
 
                 if (labJQP != null && labJQP.name.StartsWith("ZiXiRongQi"))
                 {
@@ -238,11 +238,11 @@ public class chm_chu_007_S : MonoBehaviour
 
                     // The hint goes on tube 1's end, not on tube 2's, so it still points at tube 1
                     // while tube 2 does the filling.
-                    if (tmp1.name == "MaoZhiZuiDaoGuan")
+                    if (targetTrans1.name == "MaoZhiZuiDaoGuan")
                     {
-                        if (tmp1.position.x < tmp2.position.x)
+                        if (targetTrans1.position.x < lnkTrans1.position.x)
                         {
-                            rightTip.transform.SetParent(tmp1);
+                            rightTip.transform.SetParent(targetTrans1);
                             rightTip.transform.localPosition = new Vector3(1.0f, 7.43f, 0.13f);
                             rightTip.transform.localRotation = Quaternion.Euler(0.0f, 0.0f, -90.0f);
                             rightTip.SetActive(true);
@@ -251,9 +251,9 @@ public class chm_chu_007_S : MonoBehaviour
                                 leftTip.SetActive(false);
                             }
                         }
-                        else if (tmp1.position.x > tmp2.position.x)
+                        else if (targetTrans1.position.x > lnkTrans1.position.x)
                         {
-                            leftTip.transform.SetParent(tmp1);
+                            leftTip.transform.SetParent(targetTrans1);
                             leftTip.transform.localPosition = new Vector3(-1.13f, 1.83f, 0.13f);
                             leftTip.transform.localRotation = Quaternion.Euler(0.0f, 0.0f, 90.0f);
                             leftTip.SetActive(true);
@@ -263,11 +263,11 @@ public class chm_chu_007_S : MonoBehaviour
                             }
                         }
                     }
-                    else if (tmp1.name == "LnkToQiPingDaoGuan")
+                    else if (targetTrans1.name == "LnkToQiPingDaoGuan")
                     {
-                        if (tmp1.position.x < tmp2.position.x)
+                        if (targetTrans1.position.x < lnkTrans1.position.x)
                         {
-                            rightTip.transform.SetParent(tmp1);
+                            rightTip.transform.SetParent(targetTrans1);
                             rightTip.transform.localPosition = new Vector3(-1.05f, -7.6f, 0.13f);
                             rightTip.transform.localRotation = Quaternion.Euler(0.0f, 0.0f, 90.0f);
                             rightTip.SetActive(true);
@@ -276,9 +276,9 @@ public class chm_chu_007_S : MonoBehaviour
                                 leftTip.SetActive(false);
                             }
                         }
-                        else if (tmp1.position.x > tmp2.position.x)
+                        else if (targetTrans1.position.x > lnkTrans1.position.x)
                         {
-                            leftTip.transform.SetParent(tmp1);
+                            leftTip.transform.SetParent(targetTrans1);
                             leftTip.transform.localPosition = new Vector3(1.0f, -1.88f, 0.13f);
                             leftTip.transform.localRotation = Quaternion.Euler(0.0f, 0.0f, -90.0f);
                             leftTip.SetActive(true);
