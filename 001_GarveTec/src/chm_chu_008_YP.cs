@@ -385,12 +385,12 @@ public partial class chm_chu_008_YP : MonoBehaviour
     /// </summary>
     float Juli(Vector3 start, Vector3 end)
     {
-        float a = 0;
+        float distance = 0;
 
-        Vector3 b = start - end;
+        Vector3 offset = start - end;
 
-        a = Mathf.Sqrt(Mathf.Pow(b.x, 2) + Mathf.Pow(b.y, 2) + Mathf.Pow(b.z, 2));
+        distance = Mathf.Sqrt(Mathf.Pow(offset.x, 2) + Mathf.Pow(offset.y, 2) + Mathf.Pow(offset.z, 2));
 
-        return a;
+        return distance;
     }
 }
