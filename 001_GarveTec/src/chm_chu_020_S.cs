@@ -106,7 +106,7 @@ public partial class _MianHua_s : MonoBehaviour
         {
             transform.position = _mianhua.transform.position;
         }
-        bool bl = false;
+        bool hasWater = false;
         // Water counts as present only when an H2O entry exists in yp and its matching yp_mol
         // amount is above zero; a listed symbol with zero moles does not count.
         for (int i = 0; i < labObjShiGuan.chemContainer.yp.Count; i++)
@@ -115,12 +115,12 @@ public partial class _MianHua_s : MonoBehaviour
             {
                 if (labObjShiGuan.chemContainer.yp_mol[i] > 0)
                 {
-                    bl = true;
+                    hasWater = true;
                     break;
                 }
             }
         }
-        if (bl)
+        if (hasWater)
         {
             // A loose plug with water present puts the tube back on the Default layer and keeps
             // its menu off.
