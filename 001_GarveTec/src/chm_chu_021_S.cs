@@ -422,18 +422,18 @@ public partial class chm_chu_021_S : MonoBehaviour
             TiShitext.text = "请用连接线连接好试管和导管";
         }
 
-        bool a = false;
+        bool hasNa2O2Link = false;
         for (int m = 0; m < labShiGuan.linkedTos.Count; m++)
         {
             if (labShiGuan.linkedTos[m].linkType == "过氧化钠")
-                a = true;
+                hasNa2O2Link = true;
         }
 
         // Return early when a "过氧化钠" link exists or the hand is already showing, so the hand is
         // not restarted mid-display.
         if (labShiGuan.linkedTos.Count != 0)
         {
-            if (a)
+            if (hasNa2O2Link)
                 return;
             if (_Shou.activeSelf)
                 return;
@@ -505,24 +505,24 @@ public partial class chm_chu_021_S : MonoBehaviour
     /// </summary>
     private float fpersentO2(LabObjectChem _chem)
     {
-        float a = 0f;
-        float b = 0f;
-        int Co2Index = _chem.chemContainer.GetYPIndex("MnO2");
-        if (Co2Index != -1)
+        float fPercent = 0f;
+        float fMol = 0f;
+        int mnO2Index = _chem.chemContainer.GetYPIndex("MnO2");
+        if (mnO2Index != -1)
         {
-            b = _chem.chemContainer.yp_mol[Co2Index];
+            fMol = _chem.chemContainer.yp_mol[mnO2Index];
         }
 
         if (_chem.chemContainer.all_qiti_mol < 1e-10)
         {
-            a = 0f;
+            fPercent = 0f;
         }
         else
         {
-            a = b / _chem.chemContainer.all_qiti_mol;
+            fPercent = fMol / _chem.chemContainer.all_qiti_mol;
         }
 
-        return (a);
+        return (fPercent);
     }
 
     private void CantMove(GameObject game)
