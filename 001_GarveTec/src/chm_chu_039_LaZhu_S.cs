@@ -34,8 +34,8 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 		this.oldHuoChai = this.gmeHuoChai.transform.position;
 		this.gmeFire.SetActive(false);
 		this.gmeHuoChai.SetActive(false);
-		// The counter is post-incremented, so each candle gets a unique name. The showName line reads
-		// the counter back minus one, so the display name carries the same number.
+		// The counter is post-incremented, so each candle gets a unique name. The showName line
+		// reads the counter back minus one, so the display name carries the same number.
 		base.gameObject.name = "LaZhu" + Lab3D.ObjNameNO++;
 		this.labObj = new LabObjectChem();
 		this.labObj.gmeObj = base.gameObject;
