@@ -92,7 +92,7 @@ public class chm_chu_006_S : MonoBehaviour
     //容器最大液面
     float RongQiH(LabObjectChem labobj, float V)
     {
-        float A = 0;
+        float height = 0;
 
         int i;
 
@@ -130,7 +130,7 @@ public class chm_chu_006_S : MonoBehaviour
                 // Linear interpolation between table rows i and i+1, with column 1 as volume and
                 // column 0 as height. Example: rows (h 0, V 0) and (h 2, V 10) with V = 5 give 0 +
                 // (1 - 5/10) * 2 = 1.
-                A = labobj.labRongQi.HVStep[i, 0] +
+                height = labobj.labRongQi.HVStep[i, 0] +
                     (1 - (labobj.labRongQi.HVStep[i + 1, 1] - V) / (labobj.labRongQi.HVStep[i + 1, 1] - labobj.labRongQi.HVStep[i, 1]))
                     * (labobj.labRongQi.HVStep[i + 1, 0] - labobj.labRongQi.HVStep[i, 0]);
 
@@ -139,7 +139,7 @@ public class chm_chu_006_S : MonoBehaviour
 
         }
 
-        return A;
+        return height;
     }
     //返回初中化学
     public void CXSY()
