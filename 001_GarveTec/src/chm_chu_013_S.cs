@@ -70,7 +70,7 @@ public class chm_chu_013_S : MonoBehaviour
     void Update()
     {
 
-        float HHH1 = LabShiGuan.labRongQi.liquidHeight;
+        float liquidHeight = LabShiGuan.labRongQi.liquidHeight;
 
         // Any nonzero X angle counts as the starting pose, so the flip to (0, 0, 180) happens only
         // once per pickup.
@@ -98,7 +98,7 @@ public class chm_chu_013_S : MonoBehaviour
                     hasWater = false;
             }
 
-            if (HHH1 >= gmeWuZi1.transform.position.y - gmeShiGuan.transform.position.y && hasWater)
+            if (liquidHeight >= gmeWuZi1.transform.position.y - gmeShiGuan.transform.position.y && hasWater)
             {
                 // Every frame of shaking appends a timestamp and the list is never trimmed, so
                 // fading runs only within one second of the first stamp, until the list is
@@ -106,29 +106,29 @@ public class chm_chu_013_S : MonoBehaviour
                 _time.Add(Time.time);
                 if (_time[_time.Count - 1] - _time[0] < 1f)
                 {
-                    float Btar = ((gmeWuZi1.GetComponent<MeshRenderer>().material)).GetColor("_Color").a;
+                    float alpha1 = ((gmeWuZi1.GetComponent<MeshRenderer>().material)).GetColor("_Color").a;
                     // Each frame takes 0.0005 off alpha while it is at least 0.17; starting from
                     // 0.35 that is about 360 frames, so the one-second window stops it first at
                     // ordinary frame rates.
-                    if (Btar >= 0.17f)
+                    if (alpha1 >= 0.17f)
                     {
-                        Btar -= 0.0005f;
-                        ((gmeWuZi1.GetComponent<MeshRenderer>().material)).SetColor("_Color", new Color(1, 1, 1, Btar));
+                        alpha1 -= 0.0005f;
+                        ((gmeWuZi1.GetComponent<MeshRenderer>().material)).SetColor("_Color", new Color(1, 1, 1, alpha1));
                     }
                 }
             }
 
-            if (HHH1 >= gmeWuZi2.transform.position.y - gmeShiGuan.transform.position.y && hasWater)
+            if (liquidHeight >= gmeWuZi2.transform.position.y - gmeShiGuan.transform.position.y && hasWater)
             {
                 _time.Add(Time.time);
                 if (_time[_time.Count - 1] - _time[0] < 1f)
                 {
-                    float Atar = ((gmeWuZi2.GetComponent<MeshRenderer>().material)).GetColor("_Color").a;
+                    float alpha2 = ((gmeWuZi2.GetComponent<MeshRenderer>().material)).GetColor("_Color").a;
                     // Same step for the water mesh, with a floor of 0.2.
-                    if (Atar >= 0.2f)
+                    if (alpha2 >= 0.2f)
                     {
-                        Atar -= 0.0005f;
-                        ((gmeWuZi2.GetComponent<MeshRenderer>().material)).SetColor("_Color", new Color(1, 1, 1, Atar));
+                        alpha2 -= 0.0005f;
+                        ((gmeWuZi2.GetComponent<MeshRenderer>().material)).SetColor("_Color", new Color(1, 1, 1, alpha2));
                     }
                 }
             }
