@@ -226,8 +226,7 @@ public class chm_chu_036_S : MonoBehaviour
     float CO2Gas(ChemContainer chemContainer)
     {
         float quan = chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
-        float quan1 = quan * 0.00031f;
-        return quan1;
+        return quan * 0.00031f;
     }
     /// <summary>
     /// 计算一种气体的体积
