@@ -347,15 +347,14 @@ public class chm_chu_042_S : MonoBehaviour
     /// </summary>
     private float fpersent(LabObjectChem Labobject)
     {
-        float f1 = 0;
+        float fMol = 0;
         for (int i = 0; i < Labobject.chemContainer.yp.Count; i++)
         {
             if (Labobject.chemContainer.yp[i].symbol == "NI")
             {
-                f1 = Labobject.chemContainer.yp_mol[i];
+                fMol = Labobject.chemContainer.yp_mol[i];
             }
         }
-        float f2 = f1 / Labobject.chemContainer.all_qiti_mol;
-        return f2;
+        return fMol / Labobject.chemContainer.all_qiti_mol;
     }
 }
