@@ -325,16 +325,16 @@ public partial class chm_chu_MuTiao : MonoBehaviour {
             return;
         }
         Vector3 nowPos = gmeFire.transform.position;
-        float v3 = 0;
+        float distance = 0;
         // A zero OldPos counts as no earlier sample, so the first frame gives speed 0.
         if (OldPos != Vector3.zero)
         {
-            v3 = Vector3.Distance(nowPos, OldPos);
+            distance = Vector3.Distance(nowPos, OldPos);
         }
         OldPos = nowPos;
         // Moving faster than 5 units per second zeroes the size. The next frame then sets
         // startSize to 0 and the splint's rotation is reset.
-        if (v3 / Time.deltaTime > 5)
+        if (distance / Time.deltaTime > 5)
         {
             _KongQiStartSize = 0;
         }
