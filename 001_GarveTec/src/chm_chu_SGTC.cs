@@ -141,8 +141,7 @@ public partial class chm_chu_SGTC : MonoBehaviour
 			// Float equality means the slot is adopted only when the tube sits exactly on a slot's
 			// x. The loop indexes slots 0..5, so LinkByCenter must hold at least six entries, or
 			// it throws.
-			Vector3 position = base.transform.position;
-			if (position.x == this.LinkByCenter[i].x)
+			if (base.transform.position.x == this.LinkByCenter[i].x)
 			{
 				this._my = this.LinkByCenter[i];
 			}
