@@ -545,13 +545,13 @@ public partial class chm_chu_fengCeng : MonoBehaviour
 				{
 					labObj.labRongQi.isForceDeg = true;
 					labObj.labRongQi.forceDeg = labObj.intDates[0];
-					Vector3 v2 = new Vector3(0f, labObj.labRongQi.qingDaoPoint.y / 2f, 0f);
-					Vector3 w = base.gameObject.transform.TransformPoint(v2);
+					Vector3 localCenter = new Vector3(0f, labObj.labRongQi.qingDaoPoint.y / 2f, 0f);
+					Vector3 rotateCenter = base.gameObject.transform.TransformPoint(localCenter);
 					// The layer is turned back to upright about its mid-height point, then turned
 					// to the preset about that same point, so the pivot stays put.
-					labObj.gmeObj.transform.RotateAround(w, Vector3.forward, 0f - labObj.gmeObj.transform.eulerAngles.z);
+					labObj.gmeObj.transform.RotateAround(rotateCenter, Vector3.forward, 0f - labObj.gmeObj.transform.eulerAngles.z);
 					labObj.gmeObj.transform.rotation = Quaternion.identity;
-					labObj.gmeObj.transform.RotateAround(w, Vector3.forward, labObj.intDates[0]);
+					labObj.gmeObj.transform.RotateAround(rotateCenter, Vector3.forward, labObj.intDates[0]);
 				}
 			}
 			// At -95 with nothing linked in, the layer is tipped over and its liquid is dropped.
