@@ -489,14 +489,14 @@ public partial class chm_chu_040_NeiDan : MonoBehaviour {
 
                 // The pivot is half the mouth height along the local y axis, so the vessel turns
                 // about its middle rather than its base.
-                Vector3 position00 = new Vector3(0, labObj.labRongQi.qingDaoPoint.y / 2, 0);
-                Vector3 posi = gameObject.transform.TransformPoint(position00);
+                Vector3 localCenter = new Vector3(0, labObj.labRongQi.qingDaoPoint.y / 2, 0);
+                Vector3 rotateCenter = gameObject.transform.TransformPoint(localCenter);
                 // This first undoes the current z tilt about the pivot, then clears the rotation
                 // and applies the target angle about the same point. Otherwise the new angle would
                 // be added to the old one.
-                labObj.gmeObj.transform.RotateAround(posi, Vector3.forward, -(labObj.gmeObj.transform.eulerAngles).z);
+                labObj.gmeObj.transform.RotateAround(rotateCenter, Vector3.forward, -(labObj.gmeObj.transform.eulerAngles).z);
                 labObj.gmeObj.transform.rotation = Quaternion.identity;
-                labObj.gmeObj.transform.RotateAround(posi, Vector3.forward, labObj.intDates [0]);
+                labObj.gmeObj.transform.RotateAround(rotateCenter, Vector3.forward, labObj.intDates [0]);
             }
         }
 
