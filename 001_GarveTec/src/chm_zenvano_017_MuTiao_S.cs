@@ -108,8 +108,8 @@ public partial class chm_zenvano_017_MuTiao_S : MonoBehaviour
 		}
 
 		string parentName = this.labObj.parentName;
-		float num2 = 0f;
-		LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(this.labObj, this.gmeFire.transform.position, out num2);
+		float waterDistance = 0f;
+		LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(this.labObj, this.gmeFire.transform.position, out waterDistance);
 
 		if (labObjectChem == null)
 		{
@@ -123,7 +123,7 @@ public partial class chm_zenvano_017_MuTiao_S : MonoBehaviour
 			this.labObj.parentName = labObjectChem.name;
 			this.labObj.chemContainer.parentLabObj = labObjectChem;
 
-			if (num2 > 0f)
+			if (waterDistance > 0f)
 			{
 				this.labObj.chemContainer.isInParentLiquid = false;
 			}
@@ -145,29 +145,29 @@ public partial class chm_zenvano_017_MuTiao_S : MonoBehaviour
 		if (this.iDianRanState == 2)
 		{
 			this.iHeatingType_HC = 3f;
-			float num3 = this.labObj.chemContainer.yp_mol[this.labObj.chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(35824))];
-			// num3 / 0.1 is the fraction left of the 0.1 mol loaded in Start. At 0.05 mol the body
+			float woodMol = this.labObj.chemContainer.yp_mol[this.labObj.chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(35824))];
+			// woodMol / 0.1 is the fraction left of the 0.1 mol loaded in Start. At 0.05 mol the body
 			// is half height and the glowing tip sits at -0.2 * 0.5 + 0.0025 = -0.0975.
-			this.gmeBodyCube.transform.localScale = new Vector3(1f, num3 / 0.1f, 1f);
-			this.gmeHuoXin.transform.localPosition = new Vector3(0f, -0.2f * (num3 / 0.1f) + 0.0025f, 0f);
+			this.gmeBodyCube.transform.localScale = new Vector3(1f, woodMol / 0.1f, 1f);
+			this.gmeHuoXin.transform.localPosition = new Vector3(0f, -0.2f * (woodMol / 0.1f) + 0.0025f, 0f);
 			this.gmeFire.transform.position = this.gmeHuoXin.transform.position;
-			this.cubeXin.transform.localScale = new Vector3(0.001f, num3 / 0.1f * 0.2f, 0.001f);
+			this.cubeXin.transform.localScale = new Vector3(0.001f, woodMol / 0.1f * 0.2f, 0.001f);
 			Transform transform = this.cubeXin.transform;
 			Vector3 localPosition = this.cubeXin.transform.localPosition;
 			float x = localPosition.x;
-			float num6 = -0.1f * (num3 / 0.1f) - 0.0005f;
+			float y = -0.1f * (woodMol / 0.1f) - 0.0005f;
 			Vector3 localPosition2 = this.cubeXin.transform.localPosition;
-			transform.localPosition = new Vector3(x, num6, localPosition2.z);
+			transform.localPosition = new Vector3(x, y, localPosition2.z);
 			// Raising the lower position limit by the current body length keeps the shrunk splint
 			// resting on the desktop instead of sinking into it.
-			this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y + num3 / 0.1f * 0.2f + 0.001f, Lab3D.labScene.desktopMin.z);
+			this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y + woodMol / 0.1f * 0.2f + 0.001f, Lab3D.labScene.desktopMin.z);
 
-			float num4 = 0f;
+			float oxygenShare = 0f;
 
 			if (labObjectChem == null)
 			{
 				// With no enclosing container, the flame sees the oxygen share of open air.
-				num4 = 0.21f;
+				oxygenShare = 0.21f;
 
 				if (this.gmeFire.GetComponent<ParticleSystem>().startSize == 0f || !this.gmeFire.GetComponent<ParticleSystem>().isPlaying)
 				{
@@ -176,44 +176,44 @@ public partial class chm_zenvano_017_MuTiao_S : MonoBehaviour
 
 				if (this.iHeatingType_HC == 3f)
 				{
-					int num7 = this.labObj.chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(35824));
+					int woodIndex = this.labObj.chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(35824));
 
-					if (this.labObj.chemContainer.yp_mol[num7] > 0f)
+					if (this.labObj.chemContainer.yp_mol[woodIndex] > 0f)
 					{
 						// Burning consumes 0.0005 mol per second, so a full 0.1 mol splint lasts
 						// about 200 s.
-						this.labObj.chemContainer.yp_mol[num7] -= 0.0005f * Time.deltaTime;
+						this.labObj.chemContainer.yp_mol[woodIndex] -= 0.0005f * Time.deltaTime;
 					}
 				}
 			}
 			else
 			{
-				float num5 = 0f;
+				float oxygenMol = 0f;
 				int yPIndex = labObjectChem.chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(36002));
 
 				if (yPIndex != -1)
 				{
-					num5 = labObjectChem.chemContainer.yp_mol[yPIndex];
+					oxygenMol = labObjectChem.chemContainer.yp_mol[yPIndex];
 				}
 
 				// This guard stops a division by a near-zero gas total in an empty container. Such
 				// a container reports no oxygen.
 				if (labObjectChem.chemContainer.all_qiti_mol < 1E-10)
 				{
-					num4 = 0f;
+					oxygenShare = 0f;
 				}
 				else
 				{
-					num4 = num5 / labObjectChem.chemContainer.all_qiti_mol;
+					oxygenShare = oxygenMol / labObjectChem.chemContainer.all_qiti_mol;
 				}
 
 				if (this.iHeatingType_HC == 3f)
 				{
-					int num = this.labObj.chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(35824));
+					int woodIndex = this.labObj.chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(35824));
 
-					if (this.labObj.chemContainer.yp_mol[num] > 0f)
+					if (this.labObj.chemContainer.yp_mol[woodIndex] > 0f)
 					{
-						this.labObj.chemContainer.yp_mol[num] -= 0.0005f * Time.deltaTime;
+						this.labObj.chemContainer.yp_mol[woodIndex] -= 0.0005f * Time.deltaTime;
 					}
 
 					if (yPIndex != -1 && labObjectChem.chemContainer.yp_mol[yPIndex] > 0f)
@@ -227,7 +227,7 @@ public partial class chm_zenvano_017_MuTiao_S : MonoBehaviour
 
 			// The 0.22 threshold sits above the open-air share of 0.21, so a splint in plain air
 			// never enters this branch and keeps the air-sized flame.
-			if ((double)num4 > 0.22)
+			if (oxygenShare > 0.22)
 			{
 				if (chm_zenvano_017_S._instance.iState == 2)
 				{
@@ -236,12 +236,12 @@ public partial class chm_zenvano_017_MuTiao_S : MonoBehaviour
 
 				// Flame size grows with oxygen share above air. Pure oxygen (1.0) gives 0.02 *
 				// 0.79 + 0.03 ≈ 0.0458, and a share just over 0.22 gives about 0.0302.
-				this.gmeFire.GetComponent<ParticleSystem>().startSize = 0.02f * (num4 - 0.21f) + 0.03f;
+				this.gmeFire.GetComponent<ParticleSystem>().startSize = 0.02f * (oxygenShare - 0.21f) + 0.03f;
 				this.iHeatingType_HC = 3f;
 				this._KongQiStartSize = 0.03f;
 				this.OldPos = this.gmeFire.transform.position;
 			}
-			else if ((double)num4 > 0.03)
+			else if (oxygenShare > 0.03)
 			{
 				this.gmeFire.GetComponent<ParticleSystem>().startSize = this._KongQiStartSize;
 				this.ZhengDangXiMie();
@@ -340,20 +340,20 @@ public partial class chm_zenvano_017_MuTiao_S : MonoBehaviour
 			return;
 		}
 
-		Vector3 b = this.gmeFire.transform.position;
-		float num = 0f;
+		Vector3 firePosition = this.gmeFire.transform.position;
+		float distance = 0f;
 
 		// A zero OldPos means no previous sample, so the first call measures no movement.
 		if (this.OldPos != Vector3.zero)
 		{
-			num = Vector3.Distance(b, this.OldPos);
+			distance = Vector3.Distance(firePosition, this.OldPos);
 		}
 
-		this.OldPos = b;
+		this.OldPos = firePosition;
 
 		// Moving the tip faster than 5 units per second blows the flame out. The next frame then
 		// writes size 0, and in open air that clears the burning state.
-		if (num / Time.deltaTime > 5f)
+		if (distance / Time.deltaTime > 5f)
 		{
 			this._KongQiStartSize = 0f;
 		}
