@@ -240,12 +240,12 @@ public class chm_zenvano_007_S : MonoBehaviour
 			{
 				continue;
 			}
-			int num2 = labObjectChem.chemContainer.GetYPIndex("NaOH");
+			int naohIndex = labObjectChem.chemContainer.GetYPIndex("NaOH");
 			float miDu = GetMiDu(labObjectChem.chemContainer, "NaOH");
 			Material material = Lab3D.GetChildGameObjectByName(labObjectChem.gmeObj, "daiyanse_mian").GetComponent<MeshRenderer>().material;
 			// Turns the liquid dark red only while the NaOH density is between 0.007 and 0.04;
 			// outside that band the current colour is left as is.
-			if (num2 != -1 && miDu > 0.007f && miDu < 0.04f)
+			if (naohIndex != -1 && miDu > 0.007f && miDu < 0.04f)
 			{
 				isHaveJT = true;
 				LabRongQi labRongQi = labObjectChem.labRongQi;
@@ -288,26 +288,26 @@ public class chm_zenvano_007_S : MonoBehaviour
 			{
 				continue;
 			}
-			int num2 = labObjectChem.chemContainer.GetYPIndex("Na2CO3･10H2O");
+			int na2co3Index = labObjectChem.chemContainer.GetYPIndex("Na2CO3･10H2O");
 			float miDu = GetMiDu(labObjectChem.chemContainer, "Na2CO3･10H2O");
-			int num3 = labObjectChem.chemContainer.GetYPIndex("H2SiO3");
-			int num4 = labObjectChem.chemContainer.GetYPIndex("Na2SiO3");
-			int num5 = labObjectChem.chemContainer.GetYPIndex("NaOH");
+			int h2sio3Index = labObjectChem.chemContainer.GetYPIndex("H2SiO3");
+			int na2sio3Index = labObjectChem.chemContainer.GetYPIndex("Na2SiO3");
+			int naohIndex = labObjectChem.chemContainer.GetYPIndex("NaOH");
 			// Converts 0.5 percent of the NaOH moles per second into H2SiO3 once NaOH density
 			// passes 0.04 or the timer exceeds 10 seconds. For example, 2 mol at 60 frames per
 			// second moves about 0.000167 mol per frame.
-			if (num5 != -1 && (GetMiDu(labObjectChem.chemContainer, "NaOH") > 0.04f || timer > 10f) && labObjectChem.chemContainer.yp_mol[num5] > 0f)
+			if (naohIndex != -1 && (GetMiDu(labObjectChem.chemContainer, "NaOH") > 0.04f || timer > 10f) && labObjectChem.chemContainer.yp_mol[naohIndex] > 0f)
 			{
-				labObjectChem.chemContainer.AddYP("H2SiO3", labObjectChem.chemContainer.yp_mol[num5] * 0.005f * Time.deltaTime);
-				num3 = labObjectChem.chemContainer.GetYPIndex("H2SiO3");
+				labObjectChem.chemContainer.AddYP("H2SiO3", labObjectChem.chemContainer.yp_mol[naohIndex] * 0.005f * Time.deltaTime);
+				h2sio3Index = labObjectChem.chemContainer.GetYPIndex("H2SiO3");
 				// The precipitate-added amount is set to the full H2SiO3 total, not just this
 				// frame's increment.
-				labObjectChem.chemContainer.chendian_mol_add[num3] = labObjectChem.chemContainer.yp_mol[num3];
-				labObjectChem.chemContainer.yp_mol[num5] -= labObjectChem.chemContainer.yp_mol[num5] * 0.005f * Time.deltaTime;
+				labObjectChem.chemContainer.chendian_mol_add[h2sio3Index] = labObjectChem.chemContainer.yp_mol[h2sio3Index];
+				labObjectChem.chemContainer.yp_mol[naohIndex] -= labObjectChem.chemContainer.yp_mol[naohIndex] * 0.005f * Time.deltaTime;
 			}
 			// Past this check, the steps below run only at 90 degrees or above with Na2CO3･10H2O
 			// present at a density above 1E-25 and at most 0.1.
-			if (!(labObjectChem.chemContainer.wendu >= 90f) || num2 == -1)
+			if (!(labObjectChem.chemContainer.wendu >= 90f) || na2co3Index == -1)
 			{
 				continue;
 			}
@@ -315,15 +315,15 @@ public class chm_zenvano_007_S : MonoBehaviour
 			{
 				continue;
 			}
-			if (num3 != -1)
+			if (h2sio3Index != -1)
 			{
 				// When H2SiO3 already exists, the carbonate is used up at 0.1 percent per frame
 				// instead of feeding NaOH; this rate is per frame, not scaled by deltaTime.
-				labObjectChem.chemContainer.AddYP("H2SiO3", labObjectChem.chemContainer.yp_mol[num2] * 0.001f);
-				labObjectChem.chemContainer.yp_mol[num2] -= labObjectChem.chemContainer.yp_mol[num2] * 0.001f;
+				labObjectChem.chemContainer.AddYP("H2SiO3", labObjectChem.chemContainer.yp_mol[na2co3Index] * 0.001f);
+				labObjectChem.chemContainer.yp_mol[na2co3Index] -= labObjectChem.chemContainer.yp_mol[na2co3Index] * 0.001f;
 				continue;
 			}
-			labObjectChem.chemContainer.AddYP("NaOH", labObjectChem.chemContainer.yp_mol[num2] * 0.002f);
+			labObjectChem.chemContainer.AddYP("NaOH", labObjectChem.chemContainer.yp_mol[na2co3Index] * 0.002f);
 			Material material = Lab3D.GetChildGameObjectByName(labObjectChem.gmeObj, "daiyanse_mian").GetComponent<MeshRenderer>().material;
 			// Captures the liquid colour once, before NaOH tinting, as the starting point for the
 			// lerp. It captures only if recordColor is true.
@@ -332,8 +332,8 @@ public class chm_zenvano_007_S : MonoBehaviour
 				colorFeCl = material.color;
 				recordColor = false;
 			}
-			labObjectChem.chemContainer.yp_mol[num2] -= labObjectChem.chemContainer.yp_mol[num2] * 0.002f;
-			if (num5 != -1)
+			labObjectChem.chemContainer.yp_mol[na2co3Index] -= labObjectChem.chemContainer.yp_mol[na2co3Index] * 0.002f;
+			if (naohIndex != -1)
 			{
 				if (GetMiDu(labObjectChem.chemContainer, "NaOH") > 0.005f)
 				{
@@ -352,9 +352,9 @@ public class chm_zenvano_007_S : MonoBehaviour
 					material.color = colorFeCl;
 				}
 			}
-			if (num4 != -1 && labObjectChem.chemContainer.yp_mol[num4] < 1E-05f)
+			if (na2sio3Index != -1 && labObjectChem.chemContainer.yp_mol[na2sio3Index] < 1E-05f)
 			{
-				labObjectChem.chemContainer.yp_mol[num4] = 0f;
+				labObjectChem.chemContainer.yp_mol[na2sio3Index] = 0f;
 			}
 			if (!(GetMiDu(labObjectChem.chemContainer, "NaOH") > 0.007f))
 			{
@@ -421,8 +421,7 @@ public class chm_zenvano_007_S : MonoBehaviour
 			return;
 		}
 		isGuoLvForNiTu = true;
-		Vector3 vector = labBoLiBangYL.gmeObj.transform.TransformPoint(labBoLiBangYL.labRongQi.qingDaoPoint);
-		Ray ray = new Ray(vector, Vector3.down);
+		Ray ray = new Ray(labBoLiBangYL.gmeObj.transform.TransformPoint(labBoLiBangYL.labRongQi.qingDaoPoint), Vector3.down);
 		RaycastHit hitInfo;
 		// Looks up to 0.5 units straight below the pour point, hitting only the "LabObj" layer.
 		if (Physics.Raycast(ray, out hitInfo, 0.5f, 1 << LayerMask.NameToLayer("LabObj")))
