@@ -230,7 +230,7 @@ public class chm_zenvano_004_FenCeng : MonoBehaviour
 	/// </summary>
 	private void QiPaoXiuZhengDG(ParticleSystem ps, LabObjectChem otherLabobj)
 	{
-		Vector3 vector = otherLabobj.gmeObj.transform.InverseTransformPoint(ps.transform.position);
+		Vector3 origin = otherLabobj.gmeObj.transform.InverseTransformPoint(ps.transform.position);
 		ParticleSystem.Particle[] array = new ParticleSystem.Particle[ps.particleCount];
 		int particles = ps.GetParticles(array);
 		float margin = 0.0025f;
@@ -244,13 +244,13 @@ public class chm_zenvano_004_FenCeng : MonoBehaviour
 				float y = local.y;
 				float x = local.x;
 				float z = local.z;
-				float dx = x - vector.x;
-				float dz = z - vector.z;
+				float dx = x - origin.x;
+				float dz = z - origin.z;
 				float dist = Mathf.Sqrt(dx * dx + dz * dz);
 				float angle = Math3D.XYToRad(dx, dz);
 				dist += 0.01f * Time.deltaTime;
-				x = vector.x + dist * Mathf.Cos(angle);
-				z = vector.z + dist * Mathf.Sin(angle);
+				x = origin.x + dist * Mathf.Cos(angle);
+				z = origin.z + dist * Mathf.Sin(angle);
 				bool done = false;
 				// A particle above the surface is moved far away and given zero lifetime, so it
 				// dies this frame instead of being drawn above the liquid.
@@ -306,22 +306,22 @@ public class chm_zenvano_004_FenCeng : MonoBehaviour
 		{
 			// Tilted container: the surface is the cut plane rotated by the old tilt angle, so the
 			// surface test projects onto that rotated normal.
-			float num9 = otherLabobj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
+			float tiltRad = otherLabobj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
 			for (int index = 0; index < particles; index++)
 			{
 				Vector3 local = otherLabobj.gmeObj.transform.InverseTransformPoint(array[index].position);
 				float y = local.y;
 				float x = local.x;
 				float z = local.z;
-				float dx = x - vector.x;
-				float dz = z - vector.z;
+				float dx = x - origin.x;
+				float dz = z - origin.z;
 				float dist = Mathf.Sqrt(dx * dx + dz * dz);
 				float angle = Math3D.XYToRad(dx, dz);
 				dist += 0.01f * Time.deltaTime;
-				x = vector.x + dist * Mathf.Cos(angle);
-				z = vector.z + dist * Mathf.Sin(angle);
+				x = origin.x + dist * Mathf.Cos(angle);
+				z = origin.z + dist * Mathf.Sin(angle);
 				bool done = false;
-				if (x * Mathf.Sin(num9) + y * Mathf.Cos(num9) > (0f - margin) + otherLabobj.labRongQi.cutPlanePosition.y * Mathf.Cos(num9) + otherLabobj.labRongQi.cutPlanePosition.x * Mathf.Sin(num9))
+				if (x * Mathf.Sin(tiltRad) + y * Mathf.Cos(tiltRad) > (0f - margin) + otherLabobj.labRongQi.cutPlanePosition.y * Mathf.Cos(tiltRad) + otherLabobj.labRongQi.cutPlanePosition.x * Mathf.Sin(tiltRad))
 				{
 					array[index].position = new Vector3(0f, 1E+30f, 0f);
 					array[index].remainingLifetime = 0f;
@@ -397,27 +397,27 @@ public class chm_zenvano_004_FenCeng : MonoBehaviour
 			s.Clear();
 			return;
 		}
-		float num = labObj.floatDates[0];
+		float volume = labObj.floatDates[0];
 		// Gas scales with temperature over standard temperature and inversely with pressure over
 		// standard pressure, the ideal gas relation.
-		num = num * (waterLabObj.chemContainer.wenduK / Lab3D.standardT) / (waterLabObj.chemContainer.fPa / Lab3D.standardAP);
-		// Gas amount per single bubble; the whole count num3 is emitted, so 2.5 bubbles' worth
+		volume = volume * (waterLabObj.chemContainer.wenduK / Lab3D.standardT) / (waterLabObj.chemContainer.fPa / Lab3D.standardAP);
+		// Gas amount per single bubble; the whole count emitCount is emitted, so 2.5 bubbles' worth
 		// emits 2.
 		float bubbleVolume = 0.06544985f;
-		float num2 = num / bubbleVolume;
-		int num3 = (int)num2;
-		if (num2 > 1f)
+		float bubbles = volume / bubbleVolume;
+		int emitCount = (int)bubbles;
+		if (bubbles > 1f)
 		{
-			// The gas spent on the emitted bubbles is removed and the fraction is kept: with num2
+			// The gas spent on the emitted bubbles is removed and the fraction is kept: with bubbles
 			// = 2.5, floatDates[0] is scaled by 0.5 / 2.5 = 0.2.
-			labObj.floatDates[0] = labObj.floatDates[0] * (num2 - num3) / num2;
+			labObj.floatDates[0] = labObj.floatDates[0] * (bubbles - emitCount) / bubbles;
 			// At most 6 bubbles per frame. The excess above 6 is already deducted, so it is lost.
-			if (num3 > 6)
+			if (emitCount > 6)
 			{
-				num3 = 6;
+				emitCount = 6;
 			}
-			Math3D.intVar1 += num3;
-			s.Emit(num3);
+			Math3D.intVar1 += emitCount;
+			s.Emit(emitCount);
 		}
 		// Continuous emission is off; bubbles come only from Emit above.
 		emQiPaoTypeC1.rate = new ParticleSystem.MinMaxCurve(0f);
