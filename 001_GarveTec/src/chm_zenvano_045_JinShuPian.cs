@@ -277,33 +277,33 @@ public class chm_zenvano_045_JinShuPian : MonoBehaviour
 			ps.SetParticles(array, particles);
 			return;
 		}
-		Vector3 vector = labObjectChem.gmeObj.transform.InverseTransformPoint(ps.transform.position);
-		float num3 = labObjectChem.labRongQi.oldQingDaoDeg * 0.017453292f;
+		Vector3 origin = labObjectChem.gmeObj.transform.InverseTransformPoint(ps.transform.position);
+		float tiltRad = labObjectChem.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
 		for (int i = 0; i < particles; i++)
 		{
-			Vector3 vector2 = labObjectChem.gmeObj.transform.InverseTransformPoint(ps.transform.TransformPoint(array[i].position));
-			float y3 = vector2.y;
-			float dx = vector2.x - vector.x;
-			float dz = vector2.z - vector.z;
-			float num = Mathf.Sqrt(dx * dx + dz * dz);
-			float num2 = Math3D.XYToRad(dx, dz);
+			Vector3 local = labObjectChem.gmeObj.transform.InverseTransformPoint(ps.transform.TransformPoint(array[i].position));
+			float y = local.y;
+			float dx = local.x - origin.x;
+			float dz = local.z - origin.z;
+			float distance = Mathf.Sqrt(dx * dx + dz * dz);
+			float direction = Math3D.XYToRad(dx, dz);
 			// Drifts each bubble outward by 0.01 units per second around the sheet's axis. The
 			// result feeds the wall checks below.
-			num += 0.01f * Time.deltaTime;
-			float x = vector.x + num * Mathf.Cos(num2);
-			float z = vector.z + num * Mathf.Sin(num2);
-			// The liquid surface is a plane tilted by the container's tilt angle (degrees to
-			// radians in num3). A particle whose tilted height lies above that plane, less half of
+			distance += 0.01f * Time.deltaTime;
+			float x = origin.x + distance * Mathf.Cos(direction);
+			float z = origin.z + distance * Mathf.Sin(direction);
+			// The liquid surface is a plane tilted by the container's tilt direction (degrees to
+			// radians in tiltRad). A particle whose tilted height lies above that plane, less half of
 			// 0.0025, is outside the liquid and is removed.
-			if (x * Mathf.Sin(num3) + y3 * Mathf.Cos(num3) > -0.0025f / 2f + labObjectChem.labRongQi.cutPlanePosition.y * Mathf.Cos(num3) + labObjectChem.labRongQi.cutPlanePosition.x * Mathf.Sin(num3))
+			if (x * Mathf.Sin(tiltRad) + y * Mathf.Cos(tiltRad) > -0.0025f / 2f + labObjectChem.labRongQi.cutPlanePosition.y * Mathf.Cos(tiltRad) + labObjectChem.labRongQi.cutPlanePosition.x * Mathf.Sin(tiltRad))
 			{
 				array[i].position = new Vector3(0f, 1000f, 0f);
 				array[i].remainingLifetime = 0f;
 			}
-			else if (y3 < labObjectChem.labRongQi.HRStep[0, 0] + 0.0025f)
+			else if (y < labObjectChem.labRongQi.HRStep[0, 0] + 0.0025f)
 			{
-				float num8 = Mathf.Sqrt(x * x + z * z);
-				if (num8 > labObjectChem.labRongQi.HRStep[0, 1] - 0.0025f)
+				float r = Mathf.Sqrt(x * x + z * z);
+				if (r > labObjectChem.labRongQi.HRStep[0, 1] - 0.0025f)
 				{
 					array[i].position = new Vector3(0f, 1000f, 0f);
 					array[i].remainingLifetime = 0f;
@@ -317,16 +317,16 @@ public class chm_zenvano_045_JinShuPian : MonoBehaviour
 			}
 			else
 			{
-				float y4 = Mathf.Sqrt(x * x + z * z);
+				float r = Mathf.Sqrt(x * x + z * z);
 				for (int j = 0; j < labObjectChem.labRongQi.HRCount - 1; j++)
 				{
-					if (y3 >= labObjectChem.labRongQi.HRStep[j, 0] && y3 < labObjectChem.labRongQi.HRStep[j + 1, 0])
+					if (y >= labObjectChem.labRongQi.HRStep[j, 0] && y < labObjectChem.labRongQi.HRStep[j + 1, 0])
 					{
 						// Interpolates the wall radius between steps j and j+1, then subtracts a
 						// 0.0025 margin. For example, with steps (y 0, r 0.02) and (y 0.1, r 0.03)
-						// and y3 = 0.05, the limit is 0.025 - 0.0025 = 0.0225.
-						float num4 = labObjectChem.labRongQi.HRStep[j, 1] + (1f - (labObjectChem.labRongQi.HRStep[j + 1, 0] - y3) / (labObjectChem.labRongQi.HRStep[j + 1, 0] - labObjectChem.labRongQi.HRStep[j, 0])) * (labObjectChem.labRongQi.HRStep[j + 1, 1] - labObjectChem.labRongQi.HRStep[j, 1]) - 0.0025f;
-						if (y4 > num4)
+						// and y = 0.05, the limit is 0.025 - 0.0025 = 0.0225.
+						float radius = labObjectChem.labRongQi.HRStep[j, 1] + (1f - (labObjectChem.labRongQi.HRStep[j + 1, 0] - y) / (labObjectChem.labRongQi.HRStep[j + 1, 0] - labObjectChem.labRongQi.HRStep[j, 0])) * (labObjectChem.labRongQi.HRStep[j + 1, 1] - labObjectChem.labRongQi.HRStep[j, 1]) - 0.0025f;
+						if (r > radius)
 						{
 							array[i].position = new Vector3(0f, 1000f, 0f);
 							array[i].remainingLifetime = 0f;
