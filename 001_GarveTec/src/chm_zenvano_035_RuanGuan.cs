@@ -609,9 +609,9 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
             Vector3 ap1 = linkToCenter1.transform.position;
             Vector3 ap2 = linkToCenter2.transform.position;
             float rad = Math3D.XYToRad(ap1.x - ap2.x, ap1.y - ap2.y);
-            // This converts radians to degrees; line 560 converts back after snapping, so the
+            // This converts radians to degrees; after snapping, rad is converted back, so the
             // redrawn end follows the snapped angle.
-            float deg = 57.295776f * rad;
+            float deg = Mathf.Rad2Deg * rad;
             // Angle snapping to 0, 90, 180 or 270 degrees within 3 degrees applies only while at
             // least one end is free. When both ends are linked, the exact angle between the two
             // fixed points is kept. Example: 88.5 degrees becomes 90 and 357 becomes 0.
@@ -624,7 +624,7 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
                 else if (Mathf.Abs(deg - 270f) < 3f) { deg = 270f; }
                 else if (Mathf.Abs(deg - 360f) < 3f) { deg = 0f; }
             }
-            rad = deg / 180f * 3.1415927f;
+            rad = deg / 180f * Mathf.PI;
             shapesH.transform.localScale = new Vector3(length * 100f, 1f, 1f);
             shapesH.transform.rotation = Quaternion.identity;
             shapesH.transform.Rotate(0f, 0f, deg);
@@ -1037,22 +1037,22 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
                         // The pending gas is scaled by the vessel's temperature over the standard
                         // temperature and by the standard pressure over the vessel's pressure.
                         // Whole multiples of 0.06544985 are emitted as bubbles, and the remainder
-                        // is kept. Example: a2 = 3.4 emits 3 and leaves 0.4/3.4 of the stored
+                        // is kept. Example: bubbles = 3.4 emits 3 and leaves 0.4/3.4 of the stored
                         // value. At most 6 bubbles are emitted per frame, but the full whole part
                         // is still removed from the store.
-                        float a1 = ld.daoGuan1LinkNO == 1 ? labObj.floatDates[0] : labObj.floatDates[1];
-                        a1 = a1 * (chemObj1.chemContainer.wenduK / Lab3D.standardT) / (chemObj1.chemContainer.fPa / Lab3D.standardAP);
-                        float a2 = a1 / 0.06544985f;
-                        int emitCount = (int)a2;
-                        if (a2 > 1f)
+                        float volume = ld.daoGuan1LinkNO == 1 ? labObj.floatDates[0] : labObj.floatDates[1];
+                        volume = volume * (chemObj1.chemContainer.wenduK / Lab3D.standardT) / (chemObj1.chemContainer.fPa / Lab3D.standardAP);
+                        float bubbles = volume / 0.06544985f;
+                        int emitCount = (int)bubbles;
+                        if (bubbles > 1f)
                         {
                             if (ld.daoGuan1LinkNO == 1)
                             {
-                                labObj.floatDates[0] = labObj.floatDates[0] * (a2 - emitCount) / a2;
+                                labObj.floatDates[0] = labObj.floatDates[0] * (bubbles - emitCount) / bubbles;
                             }
                             else
                             {
-                                labObj.floatDates[1] = labObj.floatDates[1] * (a2 - emitCount) / a2;
+                                labObj.floatDates[1] = labObj.floatDates[1] * (bubbles - emitCount) / bubbles;
                             }
                             if (emitCount > 6)
                             {
@@ -1086,19 +1086,19 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
                     {
                         ps1.Pause();
                     }
-                    float a1 = ld.daoGuan1LinkNO == 1 ? labObj.floatDates[0] : labObj.floatDates[1];
-                    a1 *= Lab3D.environmentT / Lab3D.standardT;
-                    float a2 = a1 / 0.06544985f;
-                    int emitCount = (int)a2;
-                    if (a2 > 1f)
+                    float volume = ld.daoGuan1LinkNO == 1 ? labObj.floatDates[0] : labObj.floatDates[1];
+                    volume *= Lab3D.environmentT / Lab3D.standardT;
+                    float bubbles = volume / 0.06544985f;
+                    int emitCount = (int)bubbles;
+                    if (bubbles > 1f)
                     {
                         if (ld.daoGuan1LinkNO == 1)
                         {
-                            labObj.floatDates[0] = labObj.floatDates[0] * (a2 - emitCount) / a2;
+                            labObj.floatDates[0] = labObj.floatDates[0] * (bubbles - emitCount) / bubbles;
                         }
                         else
                         {
-                            labObj.floatDates[1] = labObj.floatDates[1] * (a2 - emitCount) / a2;
+                            labObj.floatDates[1] = labObj.floatDates[1] * (bubbles - emitCount) / bubbles;
                         }
                         if (emitCount > 6)
                         {
@@ -1141,19 +1141,19 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
                     }
                     else if (chemObj2.chemContainer.all_yeti_tiji > 0.1f)
                     {
-                        float a1 = ld.daoGuan2LinkNO == 1 ? labObj.floatDates[0] : labObj.floatDates[1];
-                        a1 = a1 * (chemObj2.chemContainer.wenduK / Lab3D.standardT) / (chemObj2.chemContainer.fPa / Lab3D.standardAP);
-                        float a2 = a1 / 0.06544985f;
-                        int emitCount = (int)a2;
-                        if (a2 > 1f)
+                        float volume = ld.daoGuan2LinkNO == 1 ? labObj.floatDates[0] : labObj.floatDates[1];
+                        volume = volume * (chemObj2.chemContainer.wenduK / Lab3D.standardT) / (chemObj2.chemContainer.fPa / Lab3D.standardAP);
+                        float bubbles = volume / 0.06544985f;
+                        int emitCount = (int)bubbles;
+                        if (bubbles > 1f)
                         {
                             if (ld.daoGuan2LinkNO == 1)
                             {
-                                labObj.floatDates[0] = labObj.floatDates[0] * (a2 - emitCount) / a2;
+                                labObj.floatDates[0] = labObj.floatDates[0] * (bubbles - emitCount) / bubbles;
                             }
                             else
                             {
-                                labObj.floatDates[1] = labObj.floatDates[1] * (a2 - emitCount) / a2;
+                                labObj.floatDates[1] = labObj.floatDates[1] * (bubbles - emitCount) / bubbles;
                             }
                             if (emitCount > 6)
                             {
@@ -1182,19 +1182,19 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
                     {
                         ps2.Pause();
                     }
-                    float a1 = ld.daoGuan2LinkNO == 1 ? labObj.floatDates[0] : labObj.floatDates[1];
-                    a1 *= Lab3D.environmentT / Lab3D.standardT;
-                    float a2 = a1 / 0.06544985f;
-                    int emitCount = (int)a2;
-                    if (a2 > 1f)
+                    float volume = ld.daoGuan2LinkNO == 1 ? labObj.floatDates[0] : labObj.floatDates[1];
+                    volume *= Lab3D.environmentT / Lab3D.standardT;
+                    float bubbles = volume / 0.06544985f;
+                    int emitCount = (int)bubbles;
+                    if (bubbles > 1f)
                     {
                         if (ld.daoGuan2LinkNO == 1)
                         {
-                            labObj.floatDates[0] = labObj.floatDates[0] * (a2 - emitCount) / a2;
+                            labObj.floatDates[0] = labObj.floatDates[0] * (bubbles - emitCount) / bubbles;
                         }
                         else
                         {
-                            labObj.floatDates[1] = labObj.floatDates[1] * (a2 - emitCount) / a2;
+                            labObj.floatDates[1] = labObj.floatDates[1] * (bubbles - emitCount) / bubbles;
                         }
                         if (emitCount > 6)
                         {
@@ -1218,28 +1218,28 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
     private void QiPaoXiuZhengDGInShuiCao(ParticleSystem ps, LabObject otherLabObj)
     {
         Vector3 origin = otherLabObj.gmeObj.transform.InverseTransformPoint(ps.transform.position);
-        ParticleSystem.Particle[] arr1 = new ParticleSystem.Particle[ps.particleCount];
-        int i1 = ps.GetParticles(arr1);
+        ParticleSystem.Particle[] particles = new ParticleSystem.Particle[ps.particleCount];
+        int count = ps.GetParticles(particles);
 
-        for (int i = 0; i < i1; i++)
+        for (int i = 0; i < count; i++)
         {
-            Vector3 vector = otherLabObj.gmeObj.transform.InverseTransformPoint(arr1[i].position);
-            float px = vector.x;
-            float py = vector.y;
-            float pz = vector.z;
+            Vector3 local = otherLabObj.gmeObj.transform.InverseTransformPoint(particles[i].position);
+            float px = local.x;
+            float py = local.y;
+            float pz = local.z;
             float margin = 0.0025f;
-            float ag1 = px - origin.x;
-            float ag2 = pz - origin.z;
-            float a5 = Mathf.Sqrt(ag1 * ag1 + ag2 * ag2);
-            float a4 = Math3D.XYToRad(ag1, ag2);
-            a5 += 0.01f * Time.deltaTime;
-            px = origin.x + a5 * Mathf.Cos(a4);
-            pz = origin.z + a5 * Mathf.Sin(a4);
+            float dx = px - origin.x;
+            float dz = pz - origin.z;
+            float distance = Mathf.Sqrt(dx * dx + dz * dz);
+            float direction = Math3D.XYToRad(dx, dz);
+            distance += 0.01f * Time.deltaTime;
+            px = origin.x + distance * Mathf.Cos(direction);
+            pz = origin.z + distance * Mathf.Sin(direction);
 
             if (py > 0.056f)
             {
-                arr1[i].position = new Vector3(0f, 1000f, 0f);
-                arr1[i].remainingLifetime = 0f;
+                particles[i].position = new Vector3(0f, 1000f, 0f);
+                particles[i].remainingLifetime = 0f;
                 continue;
             }
 
@@ -1262,11 +1262,11 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
             if (py < 0.005f + margin)
             {
                 py = 0.005f + margin;
-                arr1[i].velocity = new Vector3(arr1[i].velocity.x, 0f, arr1[i].velocity.z);
+                particles[i].velocity = new Vector3(particles[i].velocity.x, 0f, particles[i].velocity.z);
             }
-            arr1[i].position = otherLabObj.gmeObj.transform.TransformPoint(new Vector3(px, py, pz));
+            particles[i].position = otherLabObj.gmeObj.transform.TransformPoint(new Vector3(px, py, pz));
         }
-        ps.SetParticles(arr1, i1);
+        ps.SetParticles(particles, count);
     }
 
     /// <summary>
@@ -1278,7 +1278,7 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
     {
         Vector3 origin = otherLabobj.gmeObj.transform.InverseTransformPoint(ps.transform.position);
         ParticleSystem.Particle[] array = new ParticleSystem.Particle[ps.particleCount];
-        int num3 = ps.GetParticles(array);
+        int count = ps.GetParticles(array);
         float margin = 0.0025f;
         float[,] hrStep = otherLabobj.labRongQi.HRStep;
         int hrCount = otherLabobj.labRongQi.HRCount;
@@ -1287,19 +1287,19 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
         // and bubbles above the top row are held just under it.
         if (otherLabobj.labRongQi.isDaoZhi)
         {
-            for (int i = 0; i < num3; i++)
+            for (int i = 0; i < count; i++)
             {
-                Vector3 position2 = otherLabobj.gmeObj.transform.InverseTransformPoint(array[i].position);
-                float py = position2.y;
-                float px = position2.x;
-                float pz = position2.z;
-                float ag1 = px - origin.x;
-                float ag2 = pz - origin.z;
-                float a5 = Mathf.Sqrt(ag1 * ag1 + ag2 * ag2);
-                float a4 = Math3D.XYToRad(ag1, ag2);
-                a5 += 0.01f * Time.deltaTime;
-                px = origin.x + a5 * Mathf.Cos(a4);
-                pz = origin.z + a5 * Mathf.Sin(a4);
+                Vector3 local = otherLabobj.gmeObj.transform.InverseTransformPoint(array[i].position);
+                float py = local.y;
+                float px = local.x;
+                float pz = local.z;
+                float dx = px - origin.x;
+                float dz = pz - origin.z;
+                float distance = Mathf.Sqrt(dx * dx + dz * dz);
+                float direction = Math3D.XYToRad(dx, dz);
+                distance += 0.01f * Time.deltaTime;
+                px = origin.x + distance * Mathf.Cos(direction);
+                pz = origin.z + distance * Mathf.Sin(direction);
 
                 if (py - margin < otherLabobj.labRongQi.cutPlanePosition.y)
                 {
@@ -1310,12 +1310,12 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
                 if (py + margin > hrStep[hrCount - 1, 0])
                 {
                     float dist = Mathf.Sqrt(px * px + pz * pz);
-                    float a2 = Math3D.XYToRad(px, pz);
+                    float angle = Math3D.XYToRad(px, pz);
                     float limit = hrStep[0, 1] - margin;
                     Vector3 point;
                     if (dist > limit)
                     {
-                        point = new Vector3(limit * Mathf.Cos(a2), hrStep[hrCount - 1, 0] - margin, limit * Mathf.Sin(a2));
+                        point = new Vector3(limit * Mathf.Cos(angle), hrStep[hrCount - 1, 0] - margin, limit * Mathf.Sin(angle));
                     }
                     else
                     {
@@ -1326,7 +1326,7 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
                     continue;
                 }
                 float dist2 = Mathf.Sqrt(px * px + pz * pz);
-                float a3 = Math3D.XYToRad(px, pz);
+                float angle2 = Math3D.XYToRad(px, pz);
                 bool isPlaced = false;
                 for (int j = 0; j < hrCount - 1; j++)
                 {
@@ -1335,7 +1335,7 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
                         float limit = hrStep[j, 1] + (1f - (hrStep[j + 1, 0] - py) / (hrStep[j + 1, 0] - hrStep[j, 0])) * (hrStep[j + 1, 1] - hrStep[j, 1]) - margin;
                         if (dist2 > limit)
                         {
-                            array[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(limit * Mathf.Cos(a3), py, limit * Mathf.Sin(a3)));
+                            array[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(limit * Mathf.Cos(angle2), py, limit * Mathf.Sin(angle2)));
                             isPlaced = true;
                         }
                         break;
@@ -1351,22 +1351,22 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
         {
             // For a tilted vessel, the liquid surface is tested as a plane tilted by
             // oldQingDaoDeg. Bubbles are held just above the bottom row instead of under the top.
-            float num16 = otherLabobj.labRongQi.oldQingDaoDeg * 0.017453292f;
-            for (int i = 0; i < num3; i++)
+            float tiltRad = otherLabobj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
+            for (int i = 0; i < count; i++)
             {
-                Vector3 position2 = otherLabobj.gmeObj.transform.InverseTransformPoint(array[i].position);
-                float py = position2.y;
-                float px = position2.x;
-                float pz = position2.z;
-                float ag1 = px - origin.x;
-                float ag2 = pz - origin.z;
-                float a5 = Mathf.Sqrt(ag1 * ag1 + ag2 * ag2);
-                float a4 = Math3D.XYToRad(ag1, ag2);
-                a5 += 0.01f * Time.deltaTime;
-                px = origin.x + a5 * Mathf.Cos(a4);
-                pz = origin.z + a5 * Mathf.Sin(a4);
+                Vector3 local = otherLabobj.gmeObj.transform.InverseTransformPoint(array[i].position);
+                float py = local.y;
+                float px = local.x;
+                float pz = local.z;
+                float dx = px - origin.x;
+                float dz = pz - origin.z;
+                float distance = Mathf.Sqrt(dx * dx + dz * dz);
+                float direction = Math3D.XYToRad(dx, dz);
+                distance += 0.01f * Time.deltaTime;
+                px = origin.x + distance * Mathf.Cos(direction);
+                pz = origin.z + distance * Mathf.Sin(direction);
 
-                if (px * Mathf.Sin(num16) + py * Mathf.Cos(num16) > -margin + otherLabobj.labRongQi.cutPlanePosition.y * Mathf.Cos(num16) + otherLabobj.labRongQi.cutPlanePosition.x * Mathf.Sin(num16))
+                if (px * Mathf.Sin(tiltRad) + py * Mathf.Cos(tiltRad) > -margin + otherLabobj.labRongQi.cutPlanePosition.y * Mathf.Cos(tiltRad) + otherLabobj.labRongQi.cutPlanePosition.x * Mathf.Sin(tiltRad))
                 {
                     array[i].position = new Vector3(0f, 1000f, 0f);
                     array[i].remainingLifetime = 0f;
@@ -1375,12 +1375,12 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
                 if (py < hrStep[0, 0] + margin)
                 {
                     float dist = Mathf.Sqrt(px * px + pz * pz);
-                    float a2 = Math3D.XYToRad(px, pz);
+                    float angle = Math3D.XYToRad(px, pz);
                     float limit = hrStep[0, 1] - margin;
                     Vector3 point;
                     if (dist > limit)
                     {
-                        point = new Vector3(limit * Mathf.Cos(a2), hrStep[0, 0] + margin, limit * Mathf.Sin(a2));
+                        point = new Vector3(limit * Mathf.Cos(angle), hrStep[0, 0] + margin, limit * Mathf.Sin(angle));
                     }
                     else
                     {
@@ -1391,7 +1391,7 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
                     continue;
                 }
                 float dist2 = Mathf.Sqrt(px * px + pz * pz);
-                float a3 = Math3D.XYToRad(px, pz);
+                float angle2 = Math3D.XYToRad(px, pz);
                 bool isPlaced = false;
                 for (int j = 0; j < hrCount - 1; j++)
                 {
@@ -1400,7 +1400,7 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
                         float limit = hrStep[j, 1] + (1f - (hrStep[j + 1, 0] - py) / (hrStep[j + 1, 0] - hrStep[j, 0])) * (hrStep[j + 1, 1] - hrStep[j, 1]) - margin;
                         if (dist2 > limit)
                         {
-                            array[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(limit * Mathf.Cos(a3), py, limit * Mathf.Sin(a3)));
+                            array[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(limit * Mathf.Cos(angle2), py, limit * Mathf.Sin(angle2)));
                             isPlaced = true;
                         }
                         break;
@@ -1412,6 +1412,6 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
                 }
             }
         }
-        ps.SetParticles(array, num3);
+        ps.SetParticles(array, count);
     }
 }
