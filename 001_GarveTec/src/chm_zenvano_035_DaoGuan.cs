@@ -284,7 +284,7 @@ public class chm_zenvano_035_DaoGuan : MonoBehaviour
         {
             // Tilt angle converted from degrees to radians (pi/180). It is used only when the
             // vessel is not upside down.
-            qingDaoRad = rongQi.oldQingDaoDeg * 0.017453292f;
+            qingDaoRad = rongQi.oldQingDaoDeg * Mathf.Deg2Rad;
         }
         for (int index = 0; index < aliveParticlesCount; ++index)
         {
@@ -789,7 +789,7 @@ public class chm_zenvano_035_DaoGuan : MonoBehaviour
             if (length < 0.03f)
                 length = 0.03f;
             radian = Math3D.XYToRad(linkToCenter1.transform.position.x - linkToCenter2.transform.position.x, linkToCenter1.transform.position.y - linkToCenter2.transform.position.y);
-            degree = 57.295776f * radian;
+            degree = Mathf.Rad2Deg * radian;
             if (Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter1") == null
                 || Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter2") == null)
             {
@@ -809,7 +809,7 @@ public class chm_zenvano_035_DaoGuan : MonoBehaviour
             }
             // degree × pi / 180. After snapping, the dragged end is rebuilt from this angle, so it
             // lands exactly on the snapped line.
-            radian = degree / 180f * 3.1415927f;
+            radian = degree / 180f * Mathf.PI;
             // The segment mesh is scaled 100 per unit of length. A length of 0.05 gives an x scale
             // of 5.
             shapesH.transform.localScale = new Vector3(length * 100f, 1f, 1f);
