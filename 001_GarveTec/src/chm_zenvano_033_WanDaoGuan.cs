@@ -580,8 +580,7 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
         // Upright and inverted vessels use different tests: the liquid surface is a tilted plane
         // upright and a horizontal cutoff inverted.
         if (!otherLabobj.labRongQi.isDaoZhi) {
-            // 0.017453292 is π/180, for converting degrees to radians.
-            float qingDaoRad = otherLabobj.labRongQi.oldQingDaoDeg * 0.017453292f;
+            float qingDaoRad = otherLabobj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
 
             for (int i = 0; i < ad; i++) {
                 local_pos = otherLabobj.gmeObj.transform.InverseTransformPoint(ps_old[i].position);
