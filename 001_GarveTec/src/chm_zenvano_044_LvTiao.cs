@@ -371,7 +371,7 @@ public class chm_zenvano_044_LvTiao : MonoBehaviour
 			return;
 		}
 		Vector3 origin = labObjectChem.gmeObj.transform.InverseTransformPoint(ps.transform.position);
-		float h = labObjectChem.labRongQi.oldQingDaoDeg * 0.017453292f;
+		float tiltRad = labObjectChem.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
 		for (int i = 0; i < count; i++)
 		{
 			Vector3 local = labObjectChem.gmeObj.transform.InverseTransformPoint(ps.transform.TransformPoint(particles[i].position));
@@ -388,10 +388,10 @@ public class chm_zenvano_044_LvTiao : MonoBehaviour
 			distance += 0.01f * Time.deltaTime;
 			x = origin.x + distance * Mathf.Cos(direction);
 			z = origin.z + distance * Mathf.Sin(direction);
-			// The point is projected onto the tilted liquid surface normal. The factor 0.017453292
-			// converts oldQingDaoDeg to radians. Bubbles above the cut plane, less half the
-			// margin, have left the liquid and are removed.
-			if (x * Mathf.Sin(h) + y * Mathf.Cos(h) > (0f - margin) / 2f + labObjectChem.labRongQi.cutPlanePosition.y * Mathf.Cos(h) + labObjectChem.labRongQi.cutPlanePosition.x * Mathf.Sin(h))
+			// The point is projected onto the tilted liquid surface normal (tiltRad is
+			// oldQingDaoDeg in radians). Bubbles above the cut plane, less half the margin, have
+			// left the liquid and are removed.
+			if (x * Mathf.Sin(tiltRad) + y * Mathf.Cos(tiltRad) > (0f - margin) / 2f + labObjectChem.labRongQi.cutPlanePosition.y * Mathf.Cos(tiltRad) + labObjectChem.labRongQi.cutPlanePosition.x * Mathf.Sin(tiltRad))
 			{
 				particles[i].position = new Vector3(0f, 1000f, 0f);
 				particles[i].remainingLifetime = 0f;
