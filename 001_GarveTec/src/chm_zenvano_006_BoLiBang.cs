@@ -232,7 +232,7 @@ public class chm_zenvano_006_BoLiBang : MonoBehaviour
         if (other.gameObject.name.StartsWith("cylinder"))
         {
             transform.GetChild(1).eulerAngles = new Vector3(-77f, -90f, 90f);
-            ((Transform)other.transform.parent).GetComponent<_LvZhi_S>().isHaveBoLiBang = true;
+            other.transform.parent.GetComponent<_LvZhi_S>().isHaveBoLiBang = true;
         }
     }
     void OnTriggerStay(Collider other)
@@ -305,7 +305,7 @@ public class chm_zenvano_006_BoLiBang : MonoBehaviour
             transform.position = other.transform.parent.TransformPoint(new Vector3(0.0233f, 0.039f, 0) );
             transform.GetChild(1).eulerAngles = new Vector3(-77f, -90f, 90f);
 
-            ((Transform)other.transform.parent).GetComponent<_LvZhi_S>().isHaveBoLiBang = true;
+            other.transform.parent.GetComponent<_LvZhi_S>().isHaveBoLiBang = true;
         }
 
     }
@@ -319,7 +319,7 @@ public class chm_zenvano_006_BoLiBang : MonoBehaviour
         if (other.gameObject.name.StartsWith("cylinder"))
         {
             transform.GetChild(1).eulerAngles = new Vector3(-90f, -90f, 90f);
-            ((Transform)other.transform.parent).GetComponent<_LvZhi_S>().isHaveBoLiBang = false;
+            other.transform.parent.GetComponent<_LvZhi_S>().isHaveBoLiBang = false;
         }
     }
 
