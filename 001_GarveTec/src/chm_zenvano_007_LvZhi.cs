@@ -153,7 +153,7 @@ public class chm_zenvano_007_LvZhi : MonoBehaviour
         labObj.labRongQi.QDSolidStep[2, 1] = 0;
 
 
-        labObj.labRongQi.qingDaoPoint = (Vector3)new Vector2(-0.0434f, 0.1458f);
+        labObj.labRongQi.qingDaoPoint = new Vector2(-0.0434f, 0.1458f);
 
         labObj.labRongQi.speedXiShuQD = 20;
 
