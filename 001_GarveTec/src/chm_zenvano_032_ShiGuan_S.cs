@@ -759,7 +759,7 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
                 Vector3 center = gameObject.transform.TransformPoint(point);
                 labObj.gmeObj.transform.RotateAround(center, Vector3.forward, -labObj.gmeObj.transform.eulerAngles.z);
                 labObj.gmeObj.transform.rotation = Quaternion.identity;
-                labObj.gmeObj.transform.RotateAround(center, Vector3.forward, (float)labObj.intDates[0]);
+                labObj.gmeObj.transform.RotateAround(center, Vector3.forward, labObj.intDates[0]);
             }
         }
 
