@@ -78,7 +78,7 @@ public partial class chm_zenvano_004_S : MonoBehaviour
 
 	private int isZheng;
 
-	private int num = -1;
+	private int shakeStep = -1;
 
 	/// <summary>
 	/// Description:初始化
@@ -333,12 +333,12 @@ public partial class chm_zenvano_004_S : MonoBehaviour
 			newLiquidMesh.GetComponent<MeshRenderer>().material.color = oldLiquidMesh.GetComponent<MeshRenderer>().material.color;
 		}
 
-		// num is a step counter for the shaking sequence. 0 sets up, 1 tilts, and 2 to 20 move
+		// shakeStep is a step counter for the shaking sequence. 0 sets up, 1 tilts, and 2 to 20 move
 		// back and forth, even steps out and odd steps back. 21 restores the scene and then
 		// becomes 22, which is idle.
-		if (num >= 0 && num < 21)
+		if (shakeStep >= 0 && shakeStep < 21)
 		{
-			if (num == 0)
+			if (shakeStep == 0)
 			{
 				gmeFenYeLD.transform.GetChild(9).gameObject.SetActive(true);
 				gmeFenYeLD.transform.position = gmeTieJiaTai.transform.position + new Vector3(0.3f, 0.2f, 0f);
@@ -349,11 +349,11 @@ public partial class chm_zenvano_004_S : MonoBehaviour
 				oldLiquidMesh.transform.localPosition = Vector3.zero;
 				newLiquidMesh.transform.position = new Vector3(100f, 0f, 0f);
 				Lab3D.GetChildGameObjectByName(labFenYeLD.gmeObj, DESUtil.DecryptDES("LjolJyN53wk=")).transform.localPosition = new Vector3(100f, 0f, 0f);
-				num = 1;
+				shakeStep = 1;
 			}
 
 			gmeFenYeLD.layer = LayerMask.NameToLayer("STRING_540");
-			if (num == 1)
+			if (shakeStep == 1)
 			{
 				// The funnel turns at 180 degrees per second until its z angle reaches 135.
 				// Starting from 0, that takes about 0.75 s.
@@ -363,7 +363,7 @@ public partial class chm_zenvano_004_S : MonoBehaviour
 				}
 				else
 				{
-					num = 2;
+					shakeStep = 2;
 				}
 
 				labFenCeng.labRongQi.forceDeg = gmeFenYeLD.transform.eulerAngles.z;
@@ -373,9 +373,9 @@ public partial class chm_zenvano_004_S : MonoBehaviour
 				// frame.
 				startPos = gmeFenYeLD.transform.position;
 			}
-			else if (num > 1)
+			else if (shakeStep > 1)
 			{
-				if (num % 2 == 0)
+				if (shakeStep % 2 == 0)
 				{
 					// pos rises at 10 per second and falls at 8 per second, within about 0 to 1.
 					// At 60 fps, one outward stroke is about 6 frames and one return about 8
@@ -386,7 +386,7 @@ public partial class chm_zenvano_004_S : MonoBehaviour
 					}
 					else
 					{
-						num++;
+						shakeStep++;
 					}
 				}
 				else
@@ -397,7 +397,7 @@ public partial class chm_zenvano_004_S : MonoBehaviour
 					}
 					else
 					{
-						num++;
+						shakeStep++;
 					}
 				}
 
@@ -419,7 +419,7 @@ public partial class chm_zenvano_004_S : MonoBehaviour
 				labFenCeng.chemContainer.AddYP("STRING_108814", 0.007f * Time.deltaTime);
 			}
 		}
-		else if (num == 21)
+		else if (shakeStep == 21)
 		{
 			labFenCeng.chemContainer.yp_mol[labFenCeng.chemContainer.GetYPIndex(DESUtil.DecryptDES("4uI9+QTqcec="))] = 0f;
 			labFenCeng.chemContainer.yp_mol[labFenCeng.chemContainer.GetYPIndex("STRING_108814")] = 0f;
@@ -436,19 +436,19 @@ public partial class chm_zenvano_004_S : MonoBehaviour
 			gmeFenYeLD.transform.position = gmeTieJiaTai.transform.position + new Vector3(0.3f, 0.2f, 0f);
 			gmeFenYeLD.transform.eulerAngles = Vector3.zero;
 			gmeFenYeLD.transform.GetChild(9).gameObject.SetActive(false);
-			num++;
+			shakeStep++;
 		}
 
-		// At step 10 the shaking pauses. LateUpdate raises fSwitch2 and then lowers it, and num is
+		// At step 10 the shaking pauses. LateUpdate raises fSwitch2 and then lowers it, and shakeStep is
 		// parked at 23 so the step code above does nothing.
-		if (num == 10)
+		if (shakeStep == 10)
 		{
 			isCanFangQi = true;
 			labFenYeLD.fSwitch2 = 0f;
 			labFenCeng.labRongQi.forceDeg = gmeFenYeLD.transform.eulerAngles.z;
 			labFenCeng.labRongQi.isReDrawAll = true;
 			labFenCeng.labRongQi.isForceDeg = true;
-			num = 23;
+			shakeStep = 23;
 			gmeShou.SetActive(false);
 			WaringMessage._instance.ShowWarningMesssage("STRING_108836", 0, 4f);
 			InnerMeshGuan = Lab3D.GetChildGameObjectByName(gmeFenYeLD, "STRING_32530");
@@ -479,11 +479,11 @@ public partial class chm_zenvano_004_S : MonoBehaviour
 			Lab3D.RemoveLinkTos(labFenYeLD, true);
 			labTieJiaTai.linkByPropertys[1].maxLinkCount = 0;
 			Lab3D.isMouseCtrlButton = true;
-			// The sequence starts only from a negative num, so repeated presses during a run do
+			// The sequence starts only from a negative shakeStep, so repeated presses during a run do
 			// nothing.
-			if (num <= -1)
+			if (shakeStep <= -1)
 			{
-				num = 0;
+				shakeStep = 0;
 				isYaoHuang = true;
 				buttonYH.SetActive(false);
 			}
@@ -508,7 +508,7 @@ public partial class chm_zenvano_004_S : MonoBehaviour
 
 			InnerMeshGuan.SetActive(false);
 		}
-		else if (num == 23)
+		else if (shakeStep == 23)
 		{
 			labFenYeLD.fSwitch2 -= Time.deltaTime * 0.5f;
 			InnerMeshGuan.SetActive(false);
@@ -516,7 +516,7 @@ public partial class chm_zenvano_004_S : MonoBehaviour
 			{
 				labFenYeLD.fSwitch2 = 0f;
 				gmeShou.SetActive(true);
-				num = 12;
+				shakeStep = 12;
 			}
 		}
 	}
