@@ -60,7 +60,7 @@ public class chm_zenvano_006_S : MonoBehaviour
 
     int isZheng = 0;//1.01.向左摇晃  2.顺时针摇晃
 
-    int num = -1;
+    int flaskStep = -1;
 
     bool isShake = false;//摇晃
 
@@ -251,12 +251,12 @@ public class chm_zenvano_006_S : MonoBehaviour
             return;
         }
 
-        // Inversion starts only when num is negative. That holds once a shake has set num to -3,
-        // or while num is -1 or -2. The volume and seal checks above must pass before num is reset
+        // Inversion starts only when flaskStep is negative. That holds once a shake has set flaskStep to -3,
+        // or while flaskStep is -1 or -2. The volume and seal checks above must pass before flaskStep is reset
         // to 0, which hands the flask to the inversion block in Update.
-        if (num <= -1)
+        if (flaskStep <= -1)
         {
-            num = 0;
+            flaskStep = 0;
         }
     }
 
@@ -408,9 +408,9 @@ public class chm_zenvano_006_S : MonoBehaviour
 
         // After the inversion loop has counted four passes, this branch runs once: the flask is
         // stood upright and handed back to physics, and iState becomes 5 so the NaOH/NaCl mass
-        // check starts. The num++ moves num to 5, so neither this block nor the rotation block
+        // check starts. The flaskStep++ moves flaskStep to 5, so neither this block nor the rotation block
         // runs again.
-        if (num == 4)
+        if (flaskStep == 4)
         {
             labRLP.isKinematic = false;
 
@@ -418,7 +418,7 @@ public class chm_zenvano_006_S : MonoBehaviour
 
             gmeRongLiangPing.transform.GetChild(8).gameObject.SetActive(false);
 
-            num++;
+            flaskStep++;
 
             iState = 5;
 
@@ -433,10 +433,10 @@ public class chm_zenvano_006_S : MonoBehaviour
             // 0.3 ml of water is removed after inversion.
             labRLP.chemContainer.AddYP_By_ml("chm_YP_Water", -0.3f);
         }
-        else if (num >= 0 && num < 4)
+        else if (flaskStep >= 0 && flaskStep < 4)
         {
             //颠倒
-            if (num == 0)
+            if (flaskStep == 0)
             {
                 gmeRongLiangPing.transform.GetChild(8).gameObject.SetActive(true);
 
@@ -454,7 +454,7 @@ public class chm_zenvano_006_S : MonoBehaviour
             // The flask swings back and forth about rotateAround at 180 degrees per second.
             // Between 180 and 270 degrees it turns the negative way, and from 270 degrees or at
             // exactly zero it turns the positive way. Each frame that meets the second condition
-            // adds one to num, so the count goes by frames in that range, not by full swings.
+            // adds one to flaskStep, so the count goes by frames in that range, not by full swings.
             if (v3.z >= 180f && v3.z < 270f)
             {
                 isZheng = 1;
@@ -463,7 +463,7 @@ public class chm_zenvano_006_S : MonoBehaviour
             {
                 isZheng = 2;
 
-                num++;
+                flaskStep++;
             }
 
             if (isZheng == 1)
@@ -486,9 +486,9 @@ public class chm_zenvano_006_S : MonoBehaviour
         }
 
         //摇晃
-        if (isShake && num > -3 && num < 0)
+        if (isShake && flaskStep > -3 && flaskStep < 0)
         {
-            if (num == -1)
+            if (flaskStep == -1)
             {
                 gmeRongLiangPing.transform.position += new Vector3(0f, 0.05f, 0f);
 
@@ -500,7 +500,7 @@ public class chm_zenvano_006_S : MonoBehaviour
 
                 isZheng = 1;
 
-                num--;
+                flaskStep--;
             }
 
             if (time_Shake < 4f)
@@ -513,7 +513,7 @@ public class chm_zenvano_006_S : MonoBehaviour
 
                 // The swing reverses inside the 30 to 60 degree band and the 300 to 330 degree
                 // band at 90 degrees per second. When 4 seconds of accumulated time have passed,
-                // num becomes -3, which ends the shake and lets DianDao start an inversion.
+                // flaskStep becomes -3, which ends the shake and lets DianDao start an inversion.
                 if (v3.z >= 30f && v3.z <= 60f)
                 {
                     isZheng = 1;
@@ -534,7 +534,7 @@ public class chm_zenvano_006_S : MonoBehaviour
             }
             else
             {
-                num = -3;
+                flaskStep = -3;
 
                 labRLP.isKinematic = false;
 
