@@ -210,20 +210,20 @@ public class chm_zenvano_009_PanelChemContainerYP_S : MonoBehaviour
             // j is the row index: it advances only for shown substances, while i walks every
             // substance.
             int j = 0;
-            Text t1;
-            Text t2;
-            Text t3;
-            Text t4;
+            Text nameText;
+            Text symbolText;
+            Text massText;
+            Text molText;
             string texiao;
             for (int i = 0; i < chemContainer.yp.Count; i++)
             {
                 if (chemContainer.yp_mol[i] > 1e-30)
                 {
                     GameObject gme = gmeTableContent.transform.GetChild(j).gameObject;
-                    t1 = Lab3D.GetChildGameObjectStartsWith(gme, "Text_Title0").GetComponent<Text>();
-                    t2 = Lab3D.GetChildGameObjectStartsWith(gme, "Text_Title1").GetComponent<Text>();
-                    t3 = Lab3D.GetChildGameObjectStartsWith(gme, "Text_Title2").GetComponent<Text>();
-                    t4 = Lab3D.GetChildGameObjectStartsWith(gme, "Text_Title3").GetComponent<Text>();
+                    nameText = Lab3D.GetChildGameObjectStartsWith(gme, "Text_Title0").GetComponent<Text>();
+                    symbolText = Lab3D.GetChildGameObjectStartsWith(gme, "Text_Title1").GetComponent<Text>();
+                    massText = Lab3D.GetChildGameObjectStartsWith(gme, "Text_Title2").GetComponent<Text>();
+                    molText = Lab3D.GetChildGameObjectStartsWith(gme, "Text_Title3").GetComponent<Text>();
 
                     if (chemContainer.yp[i].wutai.StartsWith("L"))
                     {
@@ -243,14 +243,14 @@ public class chm_zenvano_009_PanelChemContainerYP_S : MonoBehaviour
                     }
 
                     gme.name = chemContainer.yp[i].symbol;
-                    t1.text = chemContainer.yp[i].name + texiao;
+                    nameText.text = chemContainer.yp[i].name + texiao;
                     // The formula is the symbol up to its last space. A symbol with no space is
                     // converted whole.
                     int spaceIndex = chemContainer.yp[i].symbol.LastIndexOf(" ");
-                    t2.text = ChemCommon.NormalSymbol_To_UpDownSymbol(spaceIndex >= 0 ? chemContainer.yp[i].symbol.Substring(0, spaceIndex) : chemContainer.yp[i].symbol);
+                    symbolText.text = ChemCommon.NormalSymbol_To_UpDownSymbol(spaceIndex >= 0 ? chemContainer.yp[i].symbol.Substring(0, spaceIndex) : chemContainer.yp[i].symbol);
                     // Mass and amount use the shared number format, so all panels read alike.
-                    t3.text = chemContainer.yp_zhiliang[i].ToString(Lab3D.strNumberRule);
-                    t4.text = chemContainer.yp_mol[i].ToString(Lab3D.strNumberRule);
+                    massText.text = chemContainer.yp_zhiliang[i].ToString(Lab3D.strNumberRule);
+                    molText.text = chemContainer.yp_mol[i].ToString(Lab3D.strNumberRule);
 
                     j++;
                 }
