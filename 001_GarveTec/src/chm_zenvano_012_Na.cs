@@ -180,7 +180,7 @@ public class chm_zenvano_012_Na : MonoBehaviour
 
         // Once in the holder in water mode, the lump is frozen and given a hint. The layer is then
         // set back to Default so this runs once per placement.
-        if (base.gameObject.layer == LayerMask.NameToLayer("JiaZai") && Lab3D.mouseState == (int)Lab3D.States.WaterMode)
+        if (base.gameObject.layer == LayerMask.NameToLayer("JiaZai") && Lab3D.mouseState == Lab3D.States.WaterMode)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -238,7 +238,7 @@ public class chm_zenvano_012_Na : MonoBehaviour
     {
         // Follows the same condition as the freeze in Update, so link positioning does not move
         // the lump in that frame.
-        if (base.gameObject.layer == LayerMask.NameToLayer("JiaZai") && Lab3D.mouseState == (int)Lab3D.States.WaterMode)
+        if (base.gameObject.layer == LayerMask.NameToLayer("JiaZai") && Lab3D.mouseState == Lab3D.States.WaterMode)
         {
             return;
         }
@@ -293,7 +293,7 @@ public class chm_zenvano_012_Na : MonoBehaviour
 
                 if (fireTimer >= startFireTime + 1)
                 {
-                    ((Renderer)cube.GetComponent<MeshRenderer>()).material.SetFloat("_RefractionIndex", Mathf.Lerp(1, 0.7f, (fireTimer - startFireTime - 1) / 2));
+                    cube.GetComponent<MeshRenderer>().material.SetFloat("_RefractionIndex", Mathf.Lerp(1, 0.7f, (fireTimer - startFireTime - 1) / 2));
 
                     if (change == 1)
                     {

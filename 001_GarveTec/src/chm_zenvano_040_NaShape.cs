@@ -235,8 +235,8 @@ public class chm_zenvano_040_NaShape : MonoBehaviour
         for (int i = 0; i < 60; i++)
         {
             yield return 0;
-            ((Renderer)base.gameObject.GetComponent<MeshRenderer>()).material.SetFloat("", i / 60f);
-            ((Renderer)base.gameObject.GetComponent<MeshRenderer>()).material.SetFloat("TownScale", 0.3f * i / 60f);
+            base.gameObject.GetComponent<MeshRenderer>().material.SetFloat("", i / 60f);
+            base.gameObject.GetComponent<MeshRenderer>().material.SetFloat("TownScale", 0.3f * i / 60f);
         }
         changeBall = true;
         _MessageTiShi_S._instance.ShowMessage("", "");
