@@ -155,7 +155,7 @@ public class chm_zenvano_034_PHJi : MonoBehaviour {
 	{ 
 		// While the meter is immersed and the left button is held, link snapping is skipped so the
 		// drag is not overridden.
-		if (gameObject.layer == LayerMask.NameToLayer ("InWater") && Lab3D.mouseState == (int)Lab3D.MouseState.LeftMouseDown){
+		if (gameObject.layer == LayerMask.NameToLayer ("InWater") && Lab3D.mouseState == Lab3D.MouseState.LeftMouseDown){
 			return;
 		}
 		

@@ -44,7 +44,7 @@ public class chm_zenvano_034_S : MonoBehaviour {
 		}
 		// Resets the mouse state so a press left over from before a reload does not carry into the
 		// scene.
-		Lab3D.mouseState = (int)Lab3D.MouseState.MouseUp;
+		Lab3D.mouseState = Lab3D.MouseState.MouseUp;
 		_MessageTiShi_S._instance.gameObject.SetActive (false);
 	}
 	void Update(){
