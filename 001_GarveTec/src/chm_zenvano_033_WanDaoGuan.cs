@@ -136,9 +136,9 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
         foreach (ChemCommon.LogicDaoGuan item in ChemCommon.logicDaoGuans) {
             ParticleSystem ps;
             ParticleSystem.EmissionModule em;
-            float tss;
-            float zz;
-            int hr2;
+            float volume;
+            float bubbles;
+            int emitCount;
 
             if (item.daoGuan1 == labObj) {
                 LabObjectChem labObj1 = item.labObj1 as LabObjectChem;
@@ -159,45 +159,45 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
                             // stopped and cleared instead of drawn.
                             if (labObj1.chemContainer.all_yeti_tiji > 0.1f) {
                                 if (item.daoGuan1LinkNO == 1) {
-                                    tss = labObj.floatDates[0];
+                                    volume = labObj.floatDates[0];
                                 }
                                 else {
-                                    tss = labObj.floatDates[1];
+                                    volume = labObj.floatDates[1];
                                 }
                                 // Scales the stored gas amount by T/T0 and divides by P/P0. Hotter
                                 // gas gives more bubbles and higher pressure gives fewer. A zero
                                 // fPa or standardAP makes the quotient non-finite.
-                                tss = tss * (labObj1.chemContainer.wenduK / Lab3D.standardT) / (labObj1.chemContainer.fPa / Lab3D.standardAP);
-                                // Divides by a fixed per-bubble amount, so zz is the number of
+                                volume = volume * (labObj1.chemContainer.wenduK / Lab3D.standardT) / (labObj1.chemContainer.fPa / Lab3D.standardAP);
+                                // Divides by a fixed per-bubble amount, so bubbles is the number of
                                 // whole bubbles the stored amount covers. For example, 0.2 after
-                                // scaling gives zz ≈ 3.06 and emits 3 bubbles.
-                                zz = tss / 0.06544985f;
-                                hr2 = (int)zz;
+                                // scaling gives bubbles ≈ 3.06 and emits 3 bubbles.
+                                bubbles = volume / 0.06544985f;
+                                emitCount = (int)bubbles;
 
                                 // Nothing is emitted or consumed until at least one whole bubble
                                 // has built up. The stored amount keeps growing in the meantime.
-                                if (zz > 1f) {
+                                if (bubbles > 1f) {
                                     if (item.daoGuan1LinkNO == 1) {
                                         // Keeps only the fractional part that was not emitted.
-                                        // Multiplying by (zz - hr2)/zz leaves the share of the raw
+                                        // Multiplying by (bubbles - emitCount)/bubbles leaves the share of the raw
                                         // stored value matching the leftover fraction, so it
-                                        // carries to the next frame. For example, zz 3.06 keeps
+                                        // carries to the next frame. For example, bubbles 3.06 keeps
                                         // about 2% of the value.
-                                        labObj.floatDates[0] = labObj.floatDates[0] * (zz - hr2) / zz;
+                                        labObj.floatDates[0] = labObj.floatDates[0] * (bubbles - emitCount) / bubbles;
                                     }
                                     else {
-                                        labObj.floatDates[1] = labObj.floatDates[1] * (zz - hr2) / zz;
+                                        labObj.floatDates[1] = labObj.floatDates[1] * (bubbles - emitCount) / bubbles;
                                     }
                                     // At most 6 bubbles are emitted per frame. The stored value
-                                    // was already reduced by all hr2 bubbles, so any beyond 6 are
+                                    // was already reduced by all emitCount bubbles, so any beyond 6 are
                                     // dropped rather than carried over.
-                                    if (hr2 > 6) {
-                                        hr2 = 6;
+                                    if (emitCount > 6) {
+                                        emitCount = 6;
                                     }
                                     // This counter is only raised on the daoGuan1 side. The
                                     // daoGuan2 branches emit without adding to it.
-                                    Math3D.intVar1 += hr2;
-                                    ps.Emit(hr2);
+                                    Math3D.intVar1 += emitCount;
+                                    ps.Emit(emitCount);
                                 }
 
                                 // Continuous emission is switched off because bubbles only come
@@ -230,27 +230,27 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
                     }
 
                     if (item.daoGuan1LinkNO == 1) {
-                        tss = labObj.floatDates[0];
+                        volume = labObj.floatDates[0];
                     }
                     else {
-                        tss = labObj.floatDates[1];
+                        volume = labObj.floatDates[1];
                     }
-                    tss *= Lab3D.environmentT / Lab3D.standardT;
-                    zz = tss / 0.06544985f;
-                    hr2 = (int)zz;
+                    volume *= Lab3D.environmentT / Lab3D.standardT;
+                    bubbles = volume / 0.06544985f;
+                    emitCount = (int)bubbles;
 
-                    if (zz > 1f) {
+                    if (bubbles > 1f) {
                         if (item.daoGuan1LinkNO == 1) {
-                            labObj.floatDates[0] = labObj.floatDates[0] * (zz - hr2) / zz;
+                            labObj.floatDates[0] = labObj.floatDates[0] * (bubbles - emitCount) / bubbles;
                         }
                         else {
-                            labObj.floatDates[1] = labObj.floatDates[1] * (zz - hr2) / zz;
+                            labObj.floatDates[1] = labObj.floatDates[1] * (bubbles - emitCount) / bubbles;
                         }
-                        if (hr2 > 6) {
-                            hr2 = 6;
+                        if (emitCount > 6) {
+                            emitCount = 6;
                         }
-                        Math3D.intVar1 += hr2;
-                        ps.Emit(hr2);
+                        Math3D.intVar1 += emitCount;
+                        ps.Emit(emitCount);
                     }
 
                     em.rate = new ParticleSystem.MinMaxCurve(0f);
@@ -281,26 +281,26 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
                     if (item.isUnderLiquid2) {
                         if (labObj2.chemContainer.all_yeti_tiji > 0.1f) {
                             if (item.daoGuan2LinkNO == 1) {
-                                tss = labObj.floatDates[0];
+                                volume = labObj.floatDates[0];
                             }
                             else {
-                                tss = labObj.floatDates[1];
+                                volume = labObj.floatDates[1];
                             }
-                            tss = tss * (labObj2.chemContainer.wenduK / Lab3D.standardT) / (labObj2.chemContainer.fPa / Lab3D.standardAP);
-                            zz = tss / 0.06544985f;
-                            hr2 = (int)zz;
+                            volume = volume * (labObj2.chemContainer.wenduK / Lab3D.standardT) / (labObj2.chemContainer.fPa / Lab3D.standardAP);
+                            bubbles = volume / 0.06544985f;
+                            emitCount = (int)bubbles;
 
-                            if (zz > 1f) {
+                            if (bubbles > 1f) {
                                 if (item.daoGuan2LinkNO == 1) {
-                                    labObj.floatDates[0] = labObj.floatDates[0] * (zz - hr2) / zz;
+                                    labObj.floatDates[0] = labObj.floatDates[0] * (bubbles - emitCount) / bubbles;
                                 }
                                 else {
-                                    labObj.floatDates[1] = labObj.floatDates[1] * (zz - hr2) / zz;
+                                    labObj.floatDates[1] = labObj.floatDates[1] * (bubbles - emitCount) / bubbles;
                                 }
-                                if (hr2 > 6) {
-                                    hr2 = 6;
+                                if (emitCount > 6) {
+                                    emitCount = 6;
                                 }
-                                ps.Emit(hr2);
+                                ps.Emit(emitCount);
                             }
 
                             em.rate = new ParticleSystem.MinMaxCurve(0f);
@@ -331,26 +331,26 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
                 }
 
                 if (item.daoGuan2LinkNO == 1) {
-                    tss = labObj.floatDates[0];
+                    volume = labObj.floatDates[0];
                 }
                 else {
-                    tss = labObj.floatDates[1];
+                    volume = labObj.floatDates[1];
                 }
-                tss *= Lab3D.environmentT / Lab3D.standardT;
-                zz = tss / 0.06544985f;
-                hr2 = (int)zz;
+                volume *= Lab3D.environmentT / Lab3D.standardT;
+                bubbles = volume / 0.06544985f;
+                emitCount = (int)bubbles;
 
-                if (zz > 1f) {
+                if (bubbles > 1f) {
                     if (item.daoGuan2LinkNO == 1) {
-                        labObj.floatDates[0] = labObj.floatDates[0] * (zz - hr2) / zz;
+                        labObj.floatDates[0] = labObj.floatDates[0] * (bubbles - emitCount) / bubbles;
                     }
                     else {
-                        labObj.floatDates[1] = labObj.floatDates[1] * (zz - hr2) / zz;
+                        labObj.floatDates[1] = labObj.floatDates[1] * (bubbles - emitCount) / bubbles;
                     }
-                    if (hr2 > 6) {
-                        hr2 = 6;
+                    if (emitCount > 6) {
+                        emitCount = 6;
                     }
-                    ps.Emit(hr2);
+                    ps.Emit(emitCount);
                 }
 
                 em.rate = new ParticleSystem.MinMaxCurve(0f);
@@ -492,10 +492,10 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
         Vector3 center = otherLabObj.gmeObj.transform.InverseTransformPoint(ps.transform.position);
         ParticleSystem.Particle[] ps_old = new ParticleSystem.Particle[ps.particleCount];
 
-        int ad;
-        ad = ps.GetParticles(ps_old);
+        int count;
+        count = ps.GetParticles(ps_old);
         Vector3 local_pos;
-        for (int i = 0; i < ad; i++) {
+        for (int i = 0; i < count; i++) {
             local_pos = otherLabObj.gmeObj.transform.InverseTransformPoint(ps_old[i].position);
             float y = local_pos.y;
             float x = local_pos.x;
@@ -561,8 +561,8 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
 
             ps_old[i].position = otherLabObj.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
         }
-        // Only the ad particles that were read are written back.
-        ps.SetParticles(ps_old, ad);
+        // Only the particles that were read (count) are written back.
+        ps.SetParticles(ps_old, count);
     }
 
     /// <summary>
@@ -573,8 +573,8 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
         ParticleSystem.Particle[] ps_old;
         ps_old = new ParticleSystem.Particle[ps.particleCount];
 
-        int ad;
-        ad = ps.GetParticles(ps_old);
+        int count;
+        count = ps.GetParticles(ps_old);
         Vector3 local_pos;
 
         // Upright and inverted vessels use different tests: the liquid surface is a tilted plane
@@ -582,7 +582,7 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
         if (!otherLabobj.labRongQi.isDaoZhi) {
             float qingDaoRad = otherLabobj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
 
-            for (int i = 0; i < ad; i++) {
+            for (int i = 0; i < count; i++) {
                 local_pos = otherLabobj.gmeObj.transform.InverseTransformPoint(ps_old[i].position);
                 float y1 = local_pos.y;
                 float x1 = local_pos.x;
@@ -651,7 +651,7 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
             }
         }
         else {
-            for (int i = 0; i < ad; i++) {
+            for (int i = 0; i < count; i++) {
                 local_pos = otherLabobj.gmeObj.transform.InverseTransformPoint(ps_old[i].position);
                 float y1 = local_pos.y;
                 float x1 = local_pos.x;
@@ -716,7 +716,7 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
                 ps_old[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(x1, y1, z1));
             }
         }
-        ps.SetParticles(ps_old, ad);
+        ps.SetParticles(ps_old, count);
     }
 
     #endregion
