@@ -103,10 +103,10 @@ public class chm_zenvano_033_S : MonoBehaviour {
 	void Update () {
         if (labShiGuanNO2.labRongQi.isDaoZhi)
         {
-            Vector3 uostion = labShuiCao.gmeObj.transform.InverseTransformPoint(shiGuanKou.transform.position);
+            Vector3 mouthLocal = labShuiCao.gmeObj.transform.InverseTransformPoint(shiGuanKou.transform.position);
             // The tube mouth counts as under water only inside this box in the tank's local space:
             // x within ±0.092, z within ±0.063, and y below 0.056.
-            if (uostion.y < 0.056F && uostion.x > -0.092F && uostion.x < 0.092F && uostion.z > -0.063F && uostion.z < 0.063F)
+            if (mouthLocal.y < 0.056F && mouthLocal.x > -0.092F && mouthLocal.x < 0.092F && mouthLocal.z > -0.063F && mouthLocal.z < 0.063F)
             {
                 labShiGuanNO2.labRongQi.isDaoZhiAndInWater = true;
                 // Gas is only added or reset while nothing is linked to the tube, so a connected
