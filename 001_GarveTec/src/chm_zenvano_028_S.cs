@@ -207,11 +207,11 @@ public class chm_zenvano_028_S : MonoBehaviour
             gmeFire.SetActive(false);
         }
 
-        float rqrs = 0f;
+        float waterDistance = 0f;
 
         // Runs every frame, even while the fire is hidden, so that LateUpdate can compare
         // labParent with the jar.
-        labParent = LabRongQi.WorldPositionInWitchRongQiByHRStep(null, gmeFire.transform.position, out rqrs);
+        labParent = LabRongQi.WorldPositionInWitchRongQiByHRStep(null, gmeFire.transform.position, out waterDistance);
 
         if (gmeFire.activeSelf)
         {
