@@ -127,25 +127,25 @@ public class chm_zenvano_044_JinShuPian : MonoBehaviour
             transform.localEulerAngles = Vector3.zero;
         }
 
-        LabObjectChem m = null;
+        LabObjectChem parentLabObj = null;
         // The previous parent name is kept so a change of container can raise the reaction-update
         // flag.
-        string pn = labObj.parentName;
-        float dix = 0;
-        m = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gameObject.transform.position, out dix);
+        string oldParentName = labObj.parentName;
+        float waterDistance = 0;
+        parentLabObj = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gameObject.transform.position, out waterDistance);
 
-        if (m != null)
+        if (parentLabObj != null)
         {
-            labObj.parentName = m.name;
-            labObj.chemContainer.parentLabObj = m;
+            labObj.parentName = parentLabObj.name;
+            labObj.chemContainer.parentLabObj = parentLabObj;
 
-            if (dix > 0.0f)
+            if (waterDistance > 0.0f)
             {
                 labObj.chemContainer.isInParentLiquid = false;
             }
-            else if (m.name.StartsWith("B_"))
+            else if (parentLabObj.name.StartsWith("B_"))
             {
-                if (gameObject.transform.parent != null && gameObject.transform.parent == m.gmeObj.transform)
+                if (gameObject.transform.parent != null && gameObject.transform.parent == parentLabObj.gmeObj.transform)
                 {
                     labObj.chemContainer.isInParentLiquid = true;
                 }
@@ -165,7 +165,7 @@ public class chm_zenvano_044_JinShuPian : MonoBehaviour
             labObj.chemContainer.parentLabObj = null;
         }
 
-        if (pn != labObj.parentName)
+        if (oldParentName != labObj.parentName)
         {
             labObj.chemContainer.isAutoFanYingNeedUpdate = true;
         }
@@ -278,79 +278,79 @@ public class chm_zenvano_044_JinShuPian : MonoBehaviour
         if (!ps.isPlaying)
             return;
 
-        LabObjectChem m = null;
-        float dix = 0;
-        m = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, transform.position, out dix);
+        LabObjectChem parentLabObj = null;
+        float waterDistance = 0;
+        parentLabObj = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, transform.position, out waterDistance);
 
         // GetParticles returns how many it copied. Only that count is processed and written back.
-        ParticleSystem.Particle[] ds = new ParticleSystem.Particle[ps.particleCount];
-        int count = ps.GetParticles(ds);
+        ParticleSystem.Particle[] particles = new ParticleSystem.Particle[ps.particleCount];
+        int count = ps.GetParticles(particles);
 
-        if (m != null)
+        if (parentLabObj != null)
         {
-            Vector3 v3Rel = m.gmeObj.transform.InverseTransformPoint(ps.transform.position);
-            float hjd = m.labRongQi.oldQingDaoDeg * Mathf.PI / 180;
+            Vector3 origin = parentLabObj.gmeObj.transform.InverseTransformPoint(ps.transform.position);
+            float tiltRad = parentLabObj.labRongQi.oldQingDaoDeg * Mathf.PI / 180;
             for (int i = 0; i < count; i++)
             {
-                Vector3 p = m.gmeObj.transform.InverseTransformPoint(ps.transform.TransformPoint(ds[i].position));//相对于容器的坐标
-                float py = p.y;
-                float px = p.x;
-                float pz = p.z;
-                float pe = 0.0f;
+                Vector3 local = parentLabObj.gmeObj.transform.InverseTransformPoint(ps.transform.TransformPoint(particles[i].position));//相对于容器的坐标
+                float py = local.y;
+                float px = local.x;
+                float pz = local.z;
+                float limit = 0.0f;
                 float fixSize = 0.0025f;
 
-                float vpx = px - v3Rel.x;
-                float vpz = pz - v3Rel.z;
-                float r = Mathf.Sqrt(vpx * vpx + vpz * vpz);
-                float radian = Math3D.XYToRad(vpx, vpz);
+                float dx = px - origin.x;
+                float dz = pz - origin.z;
+                float r = Mathf.Sqrt(dx * dx + dz * dz);
+                float radian = Math3D.XYToRad(dx, dz);
                 // Pushes each particle outward from the emitter's axis by 0.01 units per second.
                 // The wall check below measures radius from the container's own axis.
                 r += 0.01f * Time.deltaTime;
-                px = v3Rel.x + r * Mathf.Cos(radian);
-                pz = v3Rel.z + r * Mathf.Sin(radian);
+                px = origin.x + r * Mathf.Cos(radian);
+                pz = origin.z + r * Mathf.Sin(radian);
 
                 // Kills particles above the container's cut plane, tilted by the tilt angle
-                // (converted from degrees in hjd), with half the margin as slack.
-                if (px * Mathf.Sin(hjd) + py * Mathf.Cos(hjd) > -fixSize / 2 + m.labRongQi.cutPlanePosition.y * Mathf.Cos(hjd) + m.labRongQi.cutPlanePosition.x * Mathf.Sin(hjd))
+                // (converted from degrees in tiltRad), with half the margin as slack.
+                if (px * Mathf.Sin(tiltRad) + py * Mathf.Cos(tiltRad) > -fixSize / 2 + parentLabObj.labRongQi.cutPlanePosition.y * Mathf.Cos(tiltRad) + parentLabObj.labRongQi.cutPlanePosition.x * Mathf.Sin(tiltRad))
                 {
                     // Moving the particle far away and zeroing its lifetime removes it when
                     // SetParticles writes the array back.
-                    ds[i].position = new Vector3(0, 1000, 0);
-                    ds[i].remainingLifetime = 0;
+                    particles[i].position = new Vector3(0, 1000, 0);
+                    particles[i].remainingLifetime = 0;
                 }
-                else if (py < m.labRongQi.HRStep[0, 0] + fixSize)
+                else if (py < parentLabObj.labRongQi.HRStep[0, 0] + fixSize)
                 {
-                    float rMax = Mathf.Sqrt(px * px + pz * pz);
-                    pe = m.labRongQi.HRStep[0, 1] - fixSize;
-                    if (rMax > pe)
+                    float dist = Mathf.Sqrt(px * px + pz * pz);
+                    limit = parentLabObj.labRongQi.HRStep[0, 1] - fixSize;
+                    if (dist > limit)
                     {
-                        ds[i].position = new Vector3(0, 1000, 0);
-                        ds[i].remainingLifetime = 0;
+                        particles[i].position = new Vector3(0, 1000, 0);
+                        particles[i].remainingLifetime = 0;
                     }
                     else
                     {
-                        Vector3 pMax = new Vector3(px, m.labRongQi.HRStep[0, 0] + fixSize, pz);
-                        ds[i].position = ps.transform.InverseTransformPoint(m.gmeObj.transform.TransformPoint(pMax));
+                        Vector3 point = new Vector3(px, parentLabObj.labRongQi.HRStep[0, 0] + fixSize, pz);
+                        particles[i].position = ps.transform.InverseTransformPoint(parentLabObj.gmeObj.transform.TransformPoint(point));
                     }
-                    ds[i].velocity = new Vector3(ds[i].velocity.x, 0f, ds[i].velocity.z);
+                    particles[i].velocity = new Vector3(particles[i].velocity.x, 0f, particles[i].velocity.z);
                 }
                 else
                 {
-                    float rMax = Mathf.Sqrt(px * px + pz * pz);
+                    float dist = Mathf.Sqrt(px * px + pz * pz);
                     // HRStep rows must rise in height. A particle above the last row matches no
                     // row and is left unchanged.
-                    for (int j = 0; j < m.labRongQi.HRCount - 1; j++)
+                    for (int j = 0; j < parentLabObj.labRongQi.HRCount - 1; j++)
                     {
-                        if (py >= m.labRongQi.HRStep[j, 0] && py < m.labRongQi.HRStep[j + 1, 0])
+                        if (py >= parentLabObj.labRongQi.HRStep[j, 0] && py < parentLabObj.labRongQi.HRStep[j + 1, 0])
                         {
                             // Interpolates the wall radius linearly between rows j and j+1, less
                             // the margin. With heights 0 and 0.1, radii 0.02 and 0.04 and py =
-                            // 0.05, the fraction is 0.5, so pe = 0.03 - 0.0025 = 0.0275.
-                            pe = m.labRongQi.HRStep[j, 1] + (1 - (m.labRongQi.HRStep[j + 1, 0] - py) / (m.labRongQi.HRStep[j + 1, 0] - m.labRongQi.HRStep[j, 0])) * (m.labRongQi.HRStep[j + 1, 1] - m.labRongQi.HRStep[j, 1]) - fixSize;
-                            if (rMax > pe)
+                            // 0.05, the fraction is 0.5, so limit = 0.03 - 0.0025 = 0.0275.
+                            limit = parentLabObj.labRongQi.HRStep[j, 1] + (1 - (parentLabObj.labRongQi.HRStep[j + 1, 0] - py) / (parentLabObj.labRongQi.HRStep[j + 1, 0] - parentLabObj.labRongQi.HRStep[j, 0])) * (parentLabObj.labRongQi.HRStep[j + 1, 1] - parentLabObj.labRongQi.HRStep[j, 1]) - fixSize;
+                            if (dist > limit)
                             {
-                                ds[i].position = new Vector3(0, 1000, 0);
-                                ds[i].remainingLifetime = 0;
+                                particles[i].position = new Vector3(0, 1000, 0);
+                                particles[i].remainingLifetime = 0;
                             }
                             break;
                         }
@@ -362,11 +362,11 @@ public class chm_zenvano_044_JinShuPian : MonoBehaviour
         {
             for (int i = 0; i < count; i++)
             {
-                ds[i].position = new Vector3(0, 1000, 0);
-                ds[i].remainingLifetime = 0;
+                particles[i].position = new Vector3(0, 1000, 0);
+                particles[i].remainingLifetime = 0;
             }
         }
 
-        ps.SetParticles(ds, count);
+        ps.SetParticles(particles, count);
     }
 }
