@@ -995,11 +995,11 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
         }
         Vector3 q1 = gmeParticleQiPaoTypeC1.transform.position;
         Vector3 q2 = gmeParticleQiPaoTypeC2.transform.position;
-        float ag5 = Math3D.XYToRad(q1.x - q2.x, q1.y - q2.y);
+        float angle = Math3D.XYToRad(q1.x - q2.x, q1.y - q2.y);
         // Bubble speed is -0.05 times the sine of the tube's angle, so a horizontal tube gives
         // speed 0.
-        psQiPaoTypeC1.startSpeed = -0.05f * Mathf.Sin(ag5);
-        psQiPaoTypeC2.startSpeed = -0.05f * Mathf.Sin(ag5);
+        psQiPaoTypeC1.startSpeed = -0.05f * Mathf.Sin(angle);
+        psQiPaoTypeC2.startSpeed = -0.05f * Mathf.Sin(angle);
 
         foreach (ChemCommon.LogicDaoGuan ld in ChemCommon.logicDaoGuans)
         {
