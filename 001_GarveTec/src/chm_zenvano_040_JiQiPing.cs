@@ -555,20 +555,20 @@ public class chm_zenvano_040_JiQiPing : MonoBehaviour
         // since the last LateUpdate; otherwise the shared world particles are left untouched.
         if (labObj.oldPosition != gameObject.transform.position || labObj.oldEulerAngles != gameObject.transform.eulerAngles)
         {
-            Vector3 vlf = gameObject.transform.position;
-            Vector3 vla = gameObject.transform.eulerAngles;
+            Vector3 newPosition = gameObject.transform.position;
+            Vector3 newEulerAngles = gameObject.transform.eulerAngles;
 
             List<ParticleSystem> ps;
-            ParticleSystem.Particle[] pa;
+            ParticleSystem.Particle[] particles;
             ps = Lab3D.psWorlds;
             foreach (ParticleSystem p in ps)
             {
                 //【非常重要】粒子系统(PS)位置同步修正器
-                pa = new ParticleSystem.Particle[p.particleCount];
+                particles = new ParticleSystem.Particle[p.particleCount];
                 int len, i;
-                len = p.GetParticles(pa);
-                Vector3 vx;
-                float rx;
+                len = p.GetParticles(particles);
+                Vector3 local;
+                float waterDistance;
                 for (i = 0; i < len; i++)
                 {
                     //回到上一帧的位置判断粒子是否在此容器内
@@ -576,25 +576,25 @@ public class chm_zenvano_040_JiQiPing : MonoBehaviour
                     gameObject.transform.eulerAngles = labObj.oldEulerAngles;
 
                     //在此容器内的粒子随容器移动
-                    if (LabRongQi.WorldPositionInWitchRongQiByHRStep(null, pa[i].position, out rx) == labObj)
+                    if (LabRongQi.WorldPositionInWitchRongQiByHRStep(null, particles[i].position, out waterDistance) == labObj)
                     {
                         // Local coordinates are taken in the old pose and mapped back out in the
                         // new pose, so a particle inside keeps its place relative to the glass.
                         // Example: a particle 0.01 above the bottom stays 0.01 above it after a
                         // tilt.
-                        vx = transform.InverseTransformPoint(pa[i].position);
-                        gameObject.transform.position = vlf;
-                        gameObject.transform.eulerAngles = vla;
-                        pa[i].position = transform.TransformPoint(vx);
+                        local = transform.InverseTransformPoint(particles[i].position);
+                        gameObject.transform.position = newPosition;
+                        gameObject.transform.eulerAngles = newEulerAngles;
+                        particles[i].position = transform.TransformPoint(local);
                     }
                 }
-                p.SetParticles(pa, len);
+                p.SetParticles(particles, len);
             }
 
             // The current pose is restored after the loop, because the last particle tested may
             // have left the transform at the old pose.
-            gameObject.transform.position = vlf;
-            gameObject.transform.eulerAngles = vla;
+            gameObject.transform.position = newPosition;
+            gameObject.transform.eulerAngles = newEulerAngles;
         }
         // The old pose is saved after the particle pass, so the next frame compares against this
         // frame's final pose.
@@ -739,31 +739,31 @@ public class chm_zenvano_040_JiQiPing : MonoBehaviour
         //检查瓶口关联的物体是否密封
         for (i = 0; i < labObj.linkedBys.Count; i++)
         {
-            LabObject ja = Lab3D.FindLabObjectByGuid(labObj.linkedBys[i].linkByGuid);
+            LabObject linkedObj = Lab3D.FindLabObjectByGuid(labObj.linkedBys[i].linkByGuid);
             // Only an object sitting exactly at the mouth (within 0.001) counts. A stopper seals
             // only when each of its holes has something linked into it: one, two or three linked
             // objects.
-            if (!(Vector3.Distance(ja.gmeObj.transform.position, linkByCenter.transform.position) < 0.001))
+            if (!(Vector3.Distance(linkedObj.gmeObj.transform.position, linkByCenter.transform.position) < 0.001))
                 continue;
 
-            if (ja.name.StartsWith("玻璃漏斗"))
+            if (linkedObj.name.StartsWith("玻璃漏斗"))
             {
                 labObj.chemContainer.isMiFeng = true;
                 break;
             }
-            if (ja.name.StartsWith("单孔橡皮塞"))
+            if (linkedObj.name.StartsWith("单孔橡皮塞"))
             {
-                if (ja.linkedBys.Count > 0) labObj.chemContainer.isMiFeng = true;
+                if (linkedObj.linkedBys.Count > 0) labObj.chemContainer.isMiFeng = true;
                 break;
             }
-            if (ja.name.StartsWith("双孔橡皮塞"))
+            if (linkedObj.name.StartsWith("双孔橡皮塞"))
             {
-                if (ja.linkedBys.Count > 1) labObj.chemContainer.isMiFeng = true;
+                if (linkedObj.linkedBys.Count > 1) labObj.chemContainer.isMiFeng = true;
                 break;
             }
-            if (ja.name.StartsWith("三孔橡皮塞"))
+            if (linkedObj.name.StartsWith("三孔橡皮塞"))
             {
-                if (ja.linkedBys.Count > 2) labObj.chemContainer.isMiFeng = true;
+                if (linkedObj.linkedBys.Count > 2) labObj.chemContainer.isMiFeng = true;
                 break;
             }
         }
@@ -925,10 +925,10 @@ public class chm_zenvano_040_JiQiPing : MonoBehaviour
         //关联的所有物体质量
         foreach (Lab3D.LinkedBy a in labObj.linkedBys)
         {
-            LabObject ja = Lab3D.FindLabObjectByGuid(a.linkByGuid);
-            if (Lab3D.mouseState == 1 && ja.gmeObj.layer == LayerMask.NameToLayer("ShotPlayer"))
+            LabObject linkedObj = Lab3D.FindLabObjectByGuid(a.linkByGuid);
+            if (Lab3D.mouseState == 1 && linkedObj.gmeObj.layer == LayerMask.NameToLayer("ShotPlayer"))
                 continue;
-            labObj.mass += ja.mass;
+            labObj.mass += linkedObj.mass;
         }
 
         //刚体
