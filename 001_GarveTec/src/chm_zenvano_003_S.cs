@@ -356,24 +356,24 @@ public class chm_zenvano_003_S : MonoBehaviour
         // Once frozen and below 315 particles, the effect sinks slightly on each call.
         if (Rs == 1 && PsR.particleCount < 315 && PsR.particleCount > 0)
         {
-            float newji = PsRuan.transform.position.y - 0.0000009f;
-            PsRuan.transform.position = new Vector3(gmeShiGuanZhengLiu.transform.position.x, newji, gmeShiGuanZhengLiu.transform.position.z);
+            float newY = PsRuan.transform.position.y - 0.0000009f;
+            PsRuan.transform.position = new Vector3(gmeShiGuanZhengLiu.transform.position.x, newY, gmeShiGuanZhengLiu.transform.position.z);
         }
 
         if (labShiGuanZhengLiu.labRongQi.isZhenDang)
         {
-            bool n = false;
+            bool hasH2 = false;
 
             // The effect plays again only while the tube being shaken still holds an "H2" entry.
             for (int o = 0; o <= labShiGuanZhengLiu.chemContainer.yp.Count - 1; o++)
             {
                 if (labShiGuanZhengLiu.chemContainer.yp[o].symbol == "H2")
                 {
-                    n = true;
+                    hasH2 = true;
                 }
             }
 
-            if (n)
+            if (hasH2)
             {
                 PsR.playbackSpeed = 1f;
                 PsRuan.transform.position = new Vector3(Rposition.transform.position.x, labShiGuanZhengLiu.labRongQi.liquidHeight + gmeShiGuanZhengLiu.transform.position.y - 0.00075141f, Rposition.transform.position.z);
