@@ -93,10 +93,10 @@ public class chm_zenvano_036_TongSi1 : MonoBehaviour
 	{
 		LabObjectChem witchRongQi = null;
 		string parentName0 = labObj.parentName;
-		float per = 0;
+		float waterDistance = 0;
 		// Runs every frame, so the parent container and the in-liquid flag are recomputed from the
 		// current position rather than kept from placement.
-		witchRongQi = LabRongQi.WorldPositionInWitchRongQiByHRStep (labObj, gameObject.transform.position, out per);
+		witchRongQi = LabRongQi.WorldPositionInWitchRongQiByHRStep (labObj, gameObject.transform.position, out waterDistance);
 		if (witchRongQi == null) {
 			//脱离了物体那块容器
 			labObj.parentName = string.Empty;
@@ -111,9 +111,9 @@ public class chm_zenvano_036_TongSi1 : MonoBehaviour
 			// Bubble amount handed to the containing vessel is scaled by 0.001 of this object's
 			// own value and overwritten every frame while inside it.
 			witchRongQi.chemContainer.qi_pao_molA = labObj.chemContainer.qi_pao_molA * 0.001f;
-			// A positive per is taken as lying above the parent's liquid; zero or below counts as
+			// A positive waterDistance is taken as lying above the parent's liquid; zero or below counts as
 			// submerged.
-			if (per > 0) {
+			if (waterDistance > 0) {
 				labObj.chemContainer.isInParentLiquid = false;
 			} else {
 				labObj.chemContainer.isInParentLiquid = true;
