@@ -151,16 +151,16 @@ public partial class chm_zenvano_027_MuTiao_S : MonoBehaviour {
 			}
 		}
 
-		LabObjectChem labObjx=null;
+		LabObjectChem parentLabObj=null;
 		string zuizhongParentName=labObj.parentName;
 
-		float hehehe = 0;
+		float waterDistance = 0;
 
-		labObjx = LabRongQi.WorldPositionInWitchRongQiByHRStep (labObj, gmeFire.transform.position, out hehehe);
-		if (labObjx != null) {
-			labObj.parentName = labObjx.name;
-			labObj.chemContainer.parentLabObj = labObjx;
-			if (hehehe > 0) {
+		parentLabObj = LabRongQi.WorldPositionInWitchRongQiByHRStep (labObj, gmeFire.transform.position, out waterDistance);
+		if (parentLabObj != null) {
+			labObj.parentName = parentLabObj.name;
+			labObj.chemContainer.parentLabObj = parentLabObj;
+			if (waterDistance > 0) {
 				labObj.chemContainer.isInParentLiquid = false;
 				if (gmeShiCube.activeSelf) {
 					changeColorTime2 += Time.deltaTime;
@@ -171,7 +171,7 @@ public partial class chm_zenvano_027_MuTiao_S : MonoBehaviour {
 					}
 				}
 			} else {
-				if (labObjx.chemContainer.GetYPIndex ("zll_yp_003") == -1) {
+				if (parentLabObj.chemContainer.GetYPIndex ("zll_yp_003") == -1) {
 					// Liquid soaks in at 0.0001 per second.
 					labObj.chemContainer.AddYP ("wz_cuo101", 0.0001f*Time.deltaTime);
 					rongYe = "溶液B";
@@ -181,9 +181,9 @@ public partial class chm_zenvano_027_MuTiao_S : MonoBehaviour {
 				}
 
 				// Fraction of the span from gmeHuoXin up to this object's origin that lies below
-				// the liquid surface of labObjx. It goes negative while the tip is above the
+				// the liquid surface of parentLabObj. It goes negative while the tip is above the
 				// surface.
-				float _shiZenvano = (labObjx.labRongQi.cutPlanePosition.y - gmeHuoXin.transform.position.y) / (transform.position.y - gmeHuoXin.transform.position.y);
+				float _shiZenvano = (parentLabObj.labRongQi.cutPlanePosition.y - gmeHuoXin.transform.position.y) / (transform.position.y - gmeHuoXin.transform.position.y);
 				// The wet mark only ever grows while immersed. It is reset to zero only once the
 				// splint has dried, further down.
 				if (_shiZenvano > ShiCubeY) {
@@ -218,7 +218,7 @@ public partial class chm_zenvano_027_MuTiao_S : MonoBehaviour {
 			labObj.parentName = string.Empty;
 			labObj.chemContainer.parentLabObj = null;
 			labObj.chemContainer.isInParentLiquid = false;
-			labObjx = null;
+			parentLabObj = null;
 		}
 
 		// A change of enclosing vessel this frame marks the reactions for recalculation.
@@ -244,18 +244,18 @@ public partial class chm_zenvano_027_MuTiao_S : MonoBehaviour {
 
 			float _qitiV = 0;
 
-			if (labObjx != null) {
+			if (parentLabObj != null) {
 				float _yangQiMol = 0;
-				int index=labObjx.chemContainer.GetYPIndex ("zll_yp_001");
+				int index=parentLabObj.chemContainer.GetYPIndex ("zll_yp_001");
 				if (index != -1) {
-					_yangQiMol = labObjx.chemContainer.yp_mol [index];
+					_yangQiMol = parentLabObj.chemContainer.yp_mol [index];
 				}
 				// Guards the division when the vessel holds no gas. A zero fraction then puts the
 				// flame out.
-				if (labObjx.chemContainer.all_qiti_mol < 1e-10) {
+				if (parentLabObj.chemContainer.all_qiti_mol < 1e-10) {
 					_qitiV = 0;
 				} else {
-					_qitiV = _yangQiMol / labObjx.chemContainer.all_qiti_mol;
+					_qitiV = _yangQiMol / parentLabObj.chemContainer.all_qiti_mol;
 				}
 			} else {
 				// Outside any vessel the splint burns in open air at 0.21, which falls in the
