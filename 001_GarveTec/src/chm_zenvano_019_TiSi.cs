@@ -127,7 +127,7 @@ public partial class chm_zenvano_019_TiSi : MonoBehaviour
     private float K;
     private void Update()
     {
-        float f;
+        float waterDistance;
 
         // While a tween is moving this object and it is the ShowLine target, ShowLine is flagged
         // as in use.
@@ -161,10 +161,11 @@ public partial class chm_zenvano_019_TiSi : MonoBehaviour
         }
 
         string parentName = labObj.parentName;
-        f = 0;
-        // The out value f is positive only when gmeIn is below the liquid surface. A non-null
-        // container with f <= 0 means the wire is in the vessel but not in the liquid.
-        LabObjectChem witchRongQi = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gmeIn.transform.position, out f);
+        waterDistance = 0;
+        // waterDistance is gmeIn's height above the container's liquid surface. Here a positive
+        // value counts as in the liquid, and a non-null container with waterDistance <= 0 counts
+        // as in the vessel but not in the liquid.
+        LabObjectChem witchRongQi = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gmeIn.transform.position, out waterDistance);
         if (witchRongQi == null)
         {
             labObj.parentName = string.Empty;
@@ -175,7 +176,7 @@ public partial class chm_zenvano_019_TiSi : MonoBehaviour
         {
             labObj.parentName = witchRongQi.name;
             labObj.chemContainer.parentLabObj = witchRongQi;
-            if (f > 0)
+            if (waterDistance > 0)
             {
                 labObj.chemContainer.isInParentLiquid = true;
                 // Dipping into any liquid cools the wire to 20. This also stops any running flame
