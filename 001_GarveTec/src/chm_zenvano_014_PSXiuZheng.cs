@@ -27,7 +27,7 @@ public class chm_zenvano_014_PSXiuZheng : MonoBehaviour
                 // off the bottom and top.
                 float particleSize = particles[i].GetCurrentSize(ps) / 2f;
 
-                LabObjectChem chem = LabRongQi.WorldPositionInWitchRongQiByHRStep(null, particles[i].position, out float getHRStep);
+                LabObjectChem chem = LabRongQi.WorldPositionInWitchRongQiByHRStep(null, particles[i].position, out float waterDistance);
 
                 if (chem != null)
                 {

@@ -142,13 +142,13 @@ public class chm_zenvano_032_S : MonoBehaviour
 		}
 		if (this.labShiGuan.labRongQi.isDaoZhi)
 		{
-			float num;
-			// num is the mouth's height relative to the liquid surface of the container it sits
+			float waterDistance;
+			// waterDistance is the mouth's height relative to the liquid surface of the container it sits
 			// in; zero or below means the mouth is at or under the surface.
-			LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(this.labShiGuan, this.shiGuanKou.transform.position, out num);
+			LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(this.labShiGuan, this.shiGuanKou.transform.position, out waterDistance);
 			if (labObjectChem != null && labObjectChem.name.StartsWith("ShaoBei"))
 			{
-				if (num <= 0f)
+				if (waterDistance <= 0f)
 				{
 					this.labShiGuan.labRongQi.isDaoZhiAndInWater = true;
 					this.labShiGuan.isMenuEnable = false;
@@ -194,7 +194,7 @@ public class chm_zenvano_032_S : MonoBehaviour
 							this.state = 3;
 						}
 					}
-					else if (this.labShiGuan.chemContainer.all_yeti_tiji < 0.001f && this.labShiGuan.linkedBys.Count > 0 && this.labShiGuan.chemContainer.GetYPIndex("SO2") != -1 && this.labShiGuan.chemContainer.yp_tiji[this.labShiGuan.chemContainer.GetYPIndex("SO2")] > 0f && num <= -0.01f)
+					else if (this.labShiGuan.chemContainer.all_yeti_tiji < 0.001f && this.labShiGuan.linkedBys.Count > 0 && this.labShiGuan.chemContainer.GetYPIndex("SO2") != -1 && this.labShiGuan.chemContainer.yp_tiji[this.labShiGuan.chemContainer.GetYPIndex("SO2")] > 0f && waterDistance <= -0.01f)
 					{
 						global::_MessageTiShi_S._instance.ShowMessage("试管", "正在加热中，为防止意外，已锁住试管！");
 						if (this.state == 0)

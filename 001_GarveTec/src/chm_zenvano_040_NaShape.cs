@@ -26,8 +26,8 @@ public class chm_zenvano_040_NaShape : MonoBehaviour
 
     private void Update()
     {
-        float scale1 = 0;
-        parentLabObjChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(null, transform.position, out scale1);
+        float waterDistance = 0;
+        parentLabObjChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(null, transform.position, out waterDistance);
 
         // Every effect is switched off unless the piece sits in a container whose name starts with
         // "pingkou", the ball has finished changing and that container is upside down.

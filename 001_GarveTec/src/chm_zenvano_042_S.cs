@@ -253,7 +253,7 @@ public class chm_zenvano_042_S : MonoBehaviour
 
     void jiaoBanTest()
     {
-        LabObjectChem witchObj = LabRongQi.WorldPositionInWitchRongQiByHRStep(labBoLiBang, gmeBoLiBang.transform.position, out float step);
+        LabObjectChem witchObj = LabRongQi.WorldPositionInWitchRongQiByHRStep(labBoLiBang, gmeBoLiBang.transform.position, out float waterDistance);
         if (witchObj != null)
         {
             if (witchObj == labShaoBei && labShaoBei.chemContainer.all_guti_tiji > 0)
