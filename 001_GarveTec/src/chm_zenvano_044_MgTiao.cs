@@ -98,9 +98,9 @@ public class chm_zenvano_044_MgTiao : MonoBehaviour
         PSXiuZheng(psQiPao);//修整至接近液面
         LabObjectChem parentLabObj = null;
         string oldParentName = labObj.parentName;
-        float parentTop = 0;
+        float waterDistance = 0;
         //检测是否与液体触碰到
-        parentLabObj = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gameObject.transform.position, out parentTop);
+        parentLabObj = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gameObject.transform.position, out waterDistance);
         if (parentLabObj != null)
         {
             this.labObj.parentName = parentLabObj.name;
@@ -135,9 +135,9 @@ public class chm_zenvano_044_MgTiao : MonoBehaviour
             {
                 this.labObj.chemContainer.isAutoFanYing = false;
             }
-            // parentTop above zero puts the strip above the liquid; it only counts as in the
+            // waterDistance above zero puts the strip above the liquid; it only counts as in the
             // liquid when it also hangs directly under that vessel.
-            if (parentTop > 0)
+            if (waterDistance > 0)
             {
                 this.labObj.chemContainer.isInParentLiquid = false;
             }
@@ -181,17 +181,17 @@ public class chm_zenvano_044_MgTiao : MonoBehaviour
             labShiGuan = Lab3D.FindLabObjectByGameObject(gmeShiGuan) as LabObjectChem;
             if (DG.Tweening.DOTween.IsTweening(this.gmeShiGuan.transform))
             {
-                UnityEngine.Vector3 gmeME = this.gmeShiGuan.transform.eulerAngles;
+                UnityEngine.Vector3 tubeEulerAngles = this.gmeShiGuan.transform.eulerAngles;
                 // Euler z from Unity is 0..360; up to 95 is kept as is, above that is shifted to a
                 // negative angle, e.g. 350 becomes -10, so the tube's forced tilt follows the
                 // tween in both directions.
-                if (gmeME.z >= 0 && gmeME.z <= 95)
+                if (tubeEulerAngles.z >= 0 && tubeEulerAngles.z <= 95)
                 {
-                    labShiGuan.intDates[0] = (int)Mathf.Round(gmeME.z);
+                    labShiGuan.intDates[0] = (int)Mathf.Round(tubeEulerAngles.z);
                 }
-                else if (gmeME.z > 95 && gmeME.z <= 360)
+                else if (tubeEulerAngles.z > 95 && tubeEulerAngles.z <= 360)
                 {
-                    labShiGuan.intDates[0] = (int)Mathf.Round(gmeME.z - 360);
+                    labShiGuan.intDates[0] = (int)Mathf.Round(tubeEulerAngles.z - 360);
                 }
                 labShiGuan.labRongQi.forceDeg = labShiGuan.intDates[0];
                 labShiGuan.labRongQi.isForceDeg = true;
@@ -365,64 +365,64 @@ public class chm_zenvano_044_MgTiao : MonoBehaviour
         {
             return;
         }
-        float parentTop;
-        LabObjectChem parentLabObj = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, this.transform.position, out parentTop);
+        float waterDistance;
+        LabObjectChem parentLabObj = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, this.transform.position, out waterDistance);
         // Parking a particle at y 1000 with zero lifetime removes it on the next particle update.
         ParticleSystem.Particle[] psParticles = new ParticleSystem.Particle[ps.particleCount];
         int ParticlesNum = ps.GetParticles(psParticles);
         if (parentLabObj != null)
         {//在液体中移动
-            Vector3 lpos = parentLabObj.gmeObj.transform.InverseTransformPoint(ps.transform.position);
+            Vector3 origin = parentLabObj.gmeObj.transform.InverseTransformPoint(ps.transform.position);
             // The vessel's tilt angle sets the tilted liquid surface that the plane test below
             // checks against.
-            float radA = parentLabObj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
+            float tiltRad = parentLabObj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
 
             for (int i = 0; i < ParticlesNum; i++)
             {
-                Vector3 tp = parentLabObj.gmeObj.transform.InverseTransformPoint(ps.transform.TransformPoint(psParticles[i].position));
-                float y = tp.y;
-                float x = tp.x;
-                float z = tp.z;
-                float qzmax = 0;
-                // pszy is the 0.0025 margin kept from the surface, floor and wall.
-                float pszy = 0.0025f;
+                Vector3 local = parentLabObj.gmeObj.transform.InverseTransformPoint(ps.transform.TransformPoint(psParticles[i].position));
+                float y = local.y;
+                float x = local.x;
+                float z = local.z;
+                float limit = 0;
+                // The 0.0025 margin is kept from the surface, floor and wall.
+                float margin = 0.0025f;
 
-                float dx = x - lpos.x;
-                float dz = z - lpos.z;
+                float dx = x - origin.x;
+                float dz = z - origin.z;
                 float r = Mathf.Sqrt(dx * dx + dz * dz);
                 float rad = Math3D.XYToRad(dx, dz);
                 // Each particle drifts outward from the strip at 0.01 units per second around the
                 // vessel's y axis.
                 r += 0.01f * Time.deltaTime;
-                x = lpos.x + r * Mathf.Cos(rad);
-                z = lpos.z + r * Mathf.Sin(rad);
+                x = origin.x + r * Mathf.Cos(rad);
+                z = origin.z + r * Mathf.Sin(rad);
 
                 // A particle above the tilted surface, less half the margin, is treated as a
                 // surface particle and removed.
-                if (x * UnityEngine.Mathf.Sin(radA) + y * UnityEngine.Mathf.Cos(radA) > -pszy / 2 + parentLabObj.labRongQi.cutPlanePosition.y * UnityEngine.Mathf.Cos(radA) + parentLabObj.labRongQi.cutPlanePosition.x * UnityEngine.Mathf.Sin(radA))
+                if (x * UnityEngine.Mathf.Sin(tiltRad) + y * UnityEngine.Mathf.Cos(tiltRad) > -margin / 2 + parentLabObj.labRongQi.cutPlanePosition.y * UnityEngine.Mathf.Cos(tiltRad) + parentLabObj.labRongQi.cutPlanePosition.x * UnityEngine.Mathf.Sin(tiltRad))
                 {//表面上的粒子
                     psParticles[i].position = new Vector3(0, 1000, 0);
                     psParticles[i].remainingLifetime = 0;
                 }
-                else if (y < parentLabObj.labRongQi.HRStep[0, 0] + pszy)
+                else if (y < parentLabObj.labRongQi.HRStep[0, 0] + margin)
                 {
-                    float qzb = Mathf.Sqrt(x * x + z * z);
-                    qzmax = parentLabObj.labRongQi.HRStep[0, 1] - pszy;
-                    if (qzb > qzmax)
+                    float dist = Mathf.Sqrt(x * x + z * z);
+                    limit = parentLabObj.labRongQi.HRStep[0, 1] - margin;
+                    if (dist > limit)
                     {
                         psParticles[i].position = new Vector3(0, 1000, 0);
                         psParticles[i].remainingLifetime = 0;
                     }
                     else
                     {
-                        Vector3 ph = new Vector3(x, parentLabObj.labRongQi.HRStep[0, 0] + pszy, z);
-                        psParticles[i].position = ps.transform.InverseTransformPoint(parentLabObj.gmeObj.transform.TransformPoint(ph));
+                        Vector3 point = new Vector3(x, parentLabObj.labRongQi.HRStep[0, 0] + margin, z);
+                        psParticles[i].position = ps.transform.InverseTransformPoint(parentLabObj.gmeObj.transform.TransformPoint(point));
                     }
                     psParticles[i].velocity = new Vector3(psParticles[i].velocity.x, 0, psParticles[i].velocity.z);
                 }
                 else
                 {
-                    float qzb = Mathf.Sqrt(x * x + z * z);
+                    float dist = Mathf.Sqrt(x * x + z * z);
                     for (int startL = 0; startL < parentLabObj.labRongQi.HRCount - 1; startL++)
                     {
                         // The wall radius is linearly interpolated between profile steps; for
@@ -430,11 +430,11 @@ public class chm_zenvano_044_MgTiao : MonoBehaviour
                         // margin. A particle above the last step is left as is.
                         if (y >= parentLabObj.labRongQi.HRStep[startL, 0] && y < parentLabObj.labRongQi.HRStep[startL + 1, 0])
                         {
-                            qzmax = parentLabObj.labRongQi.HRStep[startL, 1]
+                            limit = parentLabObj.labRongQi.HRStep[startL, 1]
                                         + (1 - (((parentLabObj.labRongQi.HRStep[startL + 1, 0] - y)) / (parentLabObj.labRongQi.HRStep[startL + 1, 0] - parentLabObj.labRongQi.HRStep[startL, 0])))
                                             * (parentLabObj.labRongQi.HRStep[startL + 1, 1] - parentLabObj.labRongQi.HRStep[startL, 1])
-                                                    - pszy;
-                            if (qzb > qzmax)
+                                                    - margin;
+                            if (dist > limit)
                             {
                                 psParticles[i].position = new Vector3(0, 1000, 0);
                                 psParticles[i].remainingLifetime = 0;
