@@ -384,23 +384,23 @@ public class chm_zenvano_006_S : MonoBehaviour
         {
             // The NaCl mass is always included. The NaOH mass is added only while solid remains in
             // the flask. A total under 5.5 or over 6.1 shows a warning.
-            float h;
+            float mass;
 
             if (labRLP.labRongQi.solidV > 0f)
             {
-                h = labRLP.chemContainer.yp_zhiliang[labRLP.chemContainer.GetYPIndex("chm_YP_NaOH")]
+                mass = labRLP.chemContainer.yp_zhiliang[labRLP.chemContainer.GetYPIndex("chm_YP_NaOH")]
                     + labRLP.chemContainer.yp_zhiliang[labRLP.chemContainer.GetYPIndex("chm_YP_NaCl")];
             }
             else
             {
-                h = labRLP.chemContainer.yp_zhiliang[labRLP.chemContainer.GetYPIndex("chm_YP_NaCl")];
+                mass = labRLP.chemContainer.yp_zhiliang[labRLP.chemContainer.GetYPIndex("chm_YP_NaCl")];
             }
 
-            if (h < 5.5f)
+            if (mass < 5.5f)
             {
                 _message.GetComponent<_Message_S>().ShowMessage("kai_shi_mo_sh_4", 0);
             }
-            else if (h > 6.1f)
+            else if (mass > 6.1f)
             {
                 _message.GetComponent<_Message_S>().ShowMessage("kai_shi_mo_sh_1", 0);
             }
