@@ -243,14 +243,14 @@ public class chm_zenvano_029_NieZi : MonoBehaviour
             return;
         }
         isMove = true;
-        Vector3[] vector = new Vector3[3];
-        vector[0] = new Vector3(this.transform.position.x, go.transform.position.y + 0.1f, this.transform.position.z);
-        vector[1] = new Vector3(go.transform.position.x, go.transform.position.y + 0.1f, go.transform.position.z);
-        vector[2] = new Vector3(go.transform.position.x, go.transform.position.y + 0.04f, go.transform.position.z);
+        Vector3[] path = new Vector3[3];
+        path[0] = new Vector3(this.transform.position.x, go.transform.position.y + 0.1f, this.transform.position.z);
+        path[1] = new Vector3(go.transform.position.x, go.transform.position.y + 0.1f, go.transform.position.z);
+        path[2] = new Vector3(go.transform.position.x, go.transform.position.y + 0.04f, go.transform.position.z);
         // The carry path runs level at 0.1 above the dish to its x, then drops to 0.04 above it.
         // PutDownZhiTiao runs only after the whole 1.5 s path finishes, so the strip is released
         // at the lowest point.
-        this.transform.DOPath(vector, 1.5f).OnComplete(PutDownZhiTiao);
+        this.transform.DOPath(path, 1.5f).OnComplete(PutDownZhiTiao);
 
         GameObject goChild = Lab3D.GetChildGameObjectByName(go, "dianzi");
         goChild.transform.DOMoveX(go.transform.position.x -0.045f, 0.5f);
