@@ -105,14 +105,14 @@ public class chm_zenvano_032_ShiGuanJia : MonoBehaviour
 			}
 			if (canRotate)
 			{
-				Collider[] array = Physics.OverlapSphere(base.transform.position, 0.12f);
+				Collider[] colliders = Physics.OverlapSphere(base.transform.position, 0.12f);
 				int i = 0;
 				// The tilt is reset to zero on each collider examined until a matching name is
 				// found, so the last write wins: -45 degrees if any collider matches, otherwise
 				// level.
-				while (i < array.Length)
+				while (i < colliders.Length)
 				{
-					Collider collider = array[i];
+					Collider collider = colliders[i];
 					if (collider.name == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(35926))
 					{
 						base.transform.localEulerAngles = new Vector3(0f, 0f, -45f);
