@@ -741,14 +741,14 @@ public partial class chm_zenvano_032_ShiGuan_S : MonoBehaviour
                 labObj.labRongQi.forceDeg = 180f;
                 // The pivot is half the mouth height, lowered by 0.0006, so the upside-down pose
                 // sits slightly differently from the normal tilt pivot below.
-                Vector3 hitPointPosition = new Vector3(0, labObj.labRongQi.qingDaoPoint.y / 2 - 0.0006f, 0);
-                Vector3 ac = gameObject.transform.TransformPoint(hitPointPosition);
+                Vector3 pivotLocal = new Vector3(0, labObj.labRongQi.qingDaoPoint.y / 2 - 0.0006f, 0);
+                Vector3 pivot = gameObject.transform.TransformPoint(pivotLocal);
                 // The tilt pivot is a world point fixed before any rotation. Rotating by minus the
                 // current z, resetting, then rotating to forceDeg keeps that pivot still while the
                 // angle is set absolutely, not added to the last frame's angle.
-                labObj.gmeObj.transform.RotateAround(ac, Vector3.forward, -labObj.gmeObj.transform.eulerAngles.z);
+                labObj.gmeObj.transform.RotateAround(pivot, Vector3.forward, -labObj.gmeObj.transform.eulerAngles.z);
                 labObj.gmeObj.transform.rotation = Quaternion.identity;
-                labObj.gmeObj.transform.RotateAround(ac, Vector3.forward, labObj.labRongQi.forceDeg);
+                labObj.gmeObj.transform.RotateAround(pivot, Vector3.forward, labObj.labRongQi.forceDeg);
             }
             else if ((labObj.intDates[0] == 0 && Mathf.Abs(labObj.labRongQi.forceDeg) > 1f)
                 || (labObj.intDates[0] == -45 && Mathf.Abs(labObj.labRongQi.forceDeg - -45f) > 1f))
