@@ -41,7 +41,7 @@ public class chm_zenvano_033_WanDaoGuan : MonoBehaviour {
 
         labObj.gmeObj = gameObject;
         labObj.name = gameObject.name;
-        // ObjNameNO was already incremented on line 34, so subtracting 1 gives the same number as
+        // ObjNameNO was already incremented when the name was set, so subtracting 1 gives the same number as
         // in the name.
         labObj.showName = "万道管" + (Lab3D.ObjNameNO - 1);
         labObj.parentName = string.Empty;
