@@ -698,13 +698,13 @@ public class chm_zenvano_035_ShaoPing : MonoBehaviour
         labObj.mass += labObj.chemContainer.all_zhi_liang * 0.001f - labObj.chemContainer.all_fuli;
         foreach (LinkedBy link in labObj.linkedBys)
         {
-            LabObject lb = Lab3D.FindLabObjectByGuid(link.linkByGuid);
+            LabObject linkedObj = Lab3D.FindLabObjectByGuid(link.linkByGuid);
 
-            if (Lab3D.mouseState == 1 && lb.gmeObj.layer == LayerMask.NameToLayer(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)))
+            if (Lab3D.mouseState == 1 && linkedObj.gmeObj.layer == LayerMask.NameToLayer(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)))
             {
                 continue;
             }
-            labObj.mass += lb.mass;
+            labObj.mass += linkedObj.mass;
         }
 
         if (gmeTextNoraml != null)
