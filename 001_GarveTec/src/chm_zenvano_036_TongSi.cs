@@ -87,10 +87,10 @@ public class chm_zenvano_036_TongSi : MonoBehaviour
 		{
 			base.transform.localPosition = new Vector3(-0.0023f, base.transform.localPosition.y, 0f);
 			// Distance above the lowest allowed point, 0 to 0.125; e.g. y = -0.03 gives 0.125.
-			float num = base.transform.localPosition.y - -0.155f;
+			float distAboveMin = base.transform.localPosition.y - -0.155f;
 			// Collider y-scale grows linearly from 0.3 at the bottom limit to 1.0 at the top
 			// limit.
-			gmeCollider.transform.localScale = new Vector3(1f, 0.3f + num / 0.125f * 0.7f, 1f);
+			gmeCollider.transform.localScale = new Vector3(1f, 0.3f + distAboveMin / 0.125f * 0.7f, 1f);
 		}
 	}
 
@@ -98,8 +98,8 @@ public class chm_zenvano_036_TongSi : MonoBehaviour
 	{
 		// Keep the previous parent name so a change of vessel can be detected further down.
 		string parentName = labObj.parentName;
-		float hRstep = 0f;
-		LabObjectChem labObjectChem2 = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, base.gameObject.transform.position, out hRstep);
+		float waterDistance = 0f;
+		LabObjectChem labObjectChem2 = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, base.gameObject.transform.position, out waterDistance);
 		if (labObjectChem2 != null)
 		{
 			if (base.gameObject.transform.parent != null)
@@ -113,9 +113,9 @@ public class chm_zenvano_036_TongSi : MonoBehaviour
 				labObj.chemContainer.parentLabObj = labObjectChem2;
 				// The vessel's bubble amount is this object's bubble amount scaled by 0.001.
 				labObjectChem2.chemContainer.qi_pao_molA = labObj.chemContainer.qi_pao_molA * 0.001f;
-				// A positive hRstep means the position lies above the liquid, so the vessel's
+				// A positive waterDistance means the position lies above the liquid, so the vessel's
 				// temperature is not copied.
-				if (hRstep > 0f)
+				if (waterDistance > 0f)
 				{
 					labObj.chemContainer.isInParentLiquid = false;
 				}
