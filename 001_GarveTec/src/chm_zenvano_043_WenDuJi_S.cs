@@ -251,12 +251,12 @@ public class chm_zenvano_043_WenDuJi_S : MonoBehaviour
 				// Moves toward the liquid's temperature at half the gap per second. When rising,
 				// the speed is at least 3 per second so it doesn't crawl near the end. When
 				// cooling, no minimum applies.
-				float a = (tmpLabObj.chemContainer.wendu - fWenDu) / 2;
-				if (a < 3 && a > 0)
+				float rate = (tmpLabObj.chemContainer.wendu - fWenDu) / 2;
+				if (rate < 3 && rate > 0)
 				{
-					a = 3;
+					rate = 3;
 				}
-				fWenDu += a * Time.deltaTime;
+				fWenDu += rate * Time.deltaTime;
 
 				if (tmpLabObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(95454)) == -1
 					&& tmpLabObj.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(82378)) != -1
@@ -344,13 +344,13 @@ public class chm_zenvano_043_WenDuJi_S : MonoBehaviour
 				// toward the room temperature in Celsius as the height rises, reaching room
 				// temperature at 1.2 times the top HVStep height.
 				float targetWenDu = tmpLabObj.chemContainer.wendu - (fWaterDistance + 0.005f) / (maxHeight - tmpLabObj.labRongQi.cutPlanePosition.y) * (tmpLabObj.chemContainer.wendu - (Lab3D.environmentT - 273.15f));
-				float g = (targetWenDu - fWenDu) / 5;
+				float rate = (targetWenDu - fWenDu) / 5;
 				// When rising, the speed is at least 2 per second, mirroring the in-liquid case.
-				if (g < 2 && g > 0)
+				if (rate < 2 && rate > 0)
 				{
-					g = 2;
+					rate = 2;
 				}
-				fWenDu += g * Time.deltaTime;
+				fWenDu += rate * Time.deltaTime;
 			}
 
 			// Sealed containers keep the zoom panel hidden.
