@@ -43,7 +43,7 @@ public class chm_zenvano_013_LvBo : MonoBehaviour
     /// <summary>
     /// 用来记录索引计数
     /// </summary>
-    private int i;
+    private int textureIndex;
     /// <summary>
     /// 记录时间
     /// </summary>
@@ -243,8 +243,8 @@ public class chm_zenvano_013_LvBo : MonoBehaviour
                     // piece is selectable.
                     if (labObj.gmeObj.layer == LayerMask.NameToLayer("MouseSelectable") || labObj.linkedTos.Count == 1)
                     {
-                        GameObject gameObject = Lab3D.FindLabObjectByGuid(tos.guid).gmeObj;
-                        labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+                        GameObject linkedGmeObj = Lab3D.FindLabObjectByGuid(tos.guid).gmeObj;
+                        labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedGmeObj.transform.position.z);
                     }
                     continue;
                 }
@@ -294,7 +294,7 @@ public class chm_zenvano_013_LvBo : MonoBehaviour
         if (other.name == "chm_zenvano_013_HuoHuoR")
         {
             // Leaving the flame freezes the burn animation at its current frame instead of
-            // rewinding it. The texture index i is also kept, so a later stay in the flame carries
+            // rewinding it. textureIndex is also kept, so a later stay in the flame carries
             // on from the same frame.
             animator.speed = 0;
             timerInFire = 0;
@@ -336,13 +336,13 @@ public class chm_zenvano_013_LvBo : MonoBehaviour
                     animator.speed = 1f;
 
                 // 切换材质球的纹理信息
-                if (i < textures.Count && animaTimer >= 1f / 25f / animator.speed)
+                if (textureIndex < textures.Count && animaTimer >= 1f / 25f / animator.speed)
                 {
                     // Runs only after more than 2 s in the flame. It advances one texture per
                     // frame interval, 1/25 s divided by animator.speed: 0.04 s at speed 1, about
-                    // 0.027 s at speed 1.5 when isCaShi is set. Once i reaches textures.Count, the
+                    // 0.027 s at speed 1.5 when isCaShi is set. Once textureIndex reaches textures.Count, the
                     // last texture stays on.
-                    base.gameObject.GetComponentInChildren<SkinnedMeshRenderer>().material.SetTexture("_MainTex", textures[i++]);
+                    base.gameObject.GetComponentInChildren<SkinnedMeshRenderer>().material.SetTexture("_MainTex", textures[textureIndex++]);
                     animaTimer = 0;
                 }
             }
