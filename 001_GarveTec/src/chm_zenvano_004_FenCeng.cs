@@ -462,22 +462,22 @@ public class chm_zenvano_004_FenCeng : MonoBehaviour
 				RaycastHit hitInfo;
 				if (Physics.Raycast(ray, out hitInfo, 0.5f, layerMask))
 				{
-					GameObject gameObject = Lab3D.GetRootGameObjectFormChild(hitInfo.transform.gameObject, 1);
-					LabObjectChem labObjectChem = Lab3D.FindLabObjectByGameObject(gameObject) as LabObjectChem;
-					float bottomY = gameObject.transform.TransformPoint(0f, labObjectChem.labRongQi.yBottomQD, 0f).y;
+					GameObject targetObj = Lab3D.GetRootGameObjectFormChild(hitInfo.transform.gameObject, 1);
+					LabObjectChem labObjectChem = Lab3D.FindLabObjectByGameObject(targetObj) as LabObjectChem;
+					float bottomY = targetObj.transform.TransformPoint(0f, labObjectChem.labRongQi.yBottomQD, 0f).y;
 					float surfaceY = labObjectChem.gmeObj.transform.TransformPoint(labObjectChem.labRongQi.cutPlanePosition).y;
 					// The drop is drawn only if the source is above the target's surface, within
 					// the target's pour height and still holds liquid. The drop is drawn down to
 					// that surface.
 					if (position.y > surfaceY && position.y - bottomY < labObjectChem.labRongQi.maxHeightQD && labObj.chemContainer.all_yeti_tiji > 0.001f)
 					{
-						GameObject gameObject2 = Object.Instantiate(Resources.Load("CHM1参考化学源码/流束"), position, Quaternion.identity) as GameObject;
-						gameObject2.GetComponent<MeshRenderer>().material.color = new Color(labObj.labRongQi.liquidColor.r, labObj.labRongQi.liquidColor.g, labObj.labRongQi.liquidColor.b, 0.5f);
-						_ShuiDi_S component = gameObject2.GetComponent<_ShuiDi_S>();
-						component.startPosition = position;
-						component.endPosition = new Vector3(hitInfo.point.x, surfaceY, hitInfo.point.z);
-						component.from = labObj;
-						component.to = labObjectChem;
+						GameObject drop = Object.Instantiate(Resources.Load("CHM1参考化学源码/流束"), position, Quaternion.identity) as GameObject;
+						drop.GetComponent<MeshRenderer>().material.color = new Color(labObj.labRongQi.liquidColor.r, labObj.labRongQi.liquidColor.g, labObj.labRongQi.liquidColor.b, 0.5f);
+						_ShuiDi_S shuiDi = drop.GetComponent<_ShuiDi_S>();
+						shuiDi.startPosition = position;
+						shuiDi.endPosition = new Vector3(hitInfo.point.x, surfaceY, hitInfo.point.z);
+						shuiDi.from = labObj;
+						shuiDi.to = labObjectChem;
 					}
 				}
 			}
