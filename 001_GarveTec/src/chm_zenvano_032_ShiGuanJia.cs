@@ -78,12 +78,12 @@ public class chm_zenvano_032_ShiGuanJia : MonoBehaviour
 	{
 		if (labObj.linkedBys.Count > 0)
 		{
-			GameObject gameObject = Lab3D.FindLabObjectByGuid(labObj.linkedBys[0].linkByGuid).gmeObj;
-			GameObject center = Lab3D.GetChildGameObjectByName(gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47230));
+			GameObject linkedGmeObj = Lab3D.FindLabObjectByGuid(labObj.linkedBys[0].linkByGuid).gmeObj;
+			GameObject center = Lab3D.GetChildGameObjectByName(linkedGmeObj, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47230));
 			// While something is linked, the lowest allowed height is raised by the local height
 			// of that item's named child, keeping the holder from dropping through it.
 			labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.01f, Lab3D.labScene.desktopMin.y + center.transform.localPosition.y, Lab3D.labScene.desktopMin.z + 0.01f);
-			if (Physics.Raycast(new Ray(gameObject.transform.position, Vector3.left), out Rayhit, 0.12f))
+			if (Physics.Raycast(new Ray(linkedGmeObj.transform.position, Vector3.left), out Rayhit, 0.12f))
 			{
 				GameObject gmeObj = Lab3D.GetRootGameObjectFormChild(Rayhit.collider.gameObject, 1);
 				// canRotate is only left false if the hit root is a registered lab object; if

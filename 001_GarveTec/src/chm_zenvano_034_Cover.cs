@@ -119,8 +119,8 @@ public class chm_zenvano_034_Cover : MonoBehaviour
 					{
 						if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
 						{
-							GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-							labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+							GameObject linkedGmeObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+							labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedGmeObj.transform.position.z);
 						}
 					}
 				}

@@ -146,9 +146,9 @@ public class chm_zenvano_044_DaoXianJia : MonoBehaviour
 			{
 				continue;
 			}
-			GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+			GameObject linkedGmeObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 			// Only z is copied from the linked object; x and y stay as they are.
-			this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+			this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, linkedGmeObj.transform.position.z);
 		}
 	}
 
