@@ -193,8 +193,7 @@ public class chm_zenvano_042_BoLiPian : MonoBehaviour
                 if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
                 {
                     GameObject go = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-                    Transform transform = labObj.gmeObj.transform;
-                    transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, go.transform.position.z);
+                    labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, go.transform.position.z);
                 }
             }
         }
