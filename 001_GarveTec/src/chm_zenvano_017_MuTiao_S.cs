@@ -152,12 +152,12 @@ public partial class chm_zenvano_017_MuTiao_S : MonoBehaviour
 			this.gmeHuoXin.transform.localPosition = new Vector3(0f, -0.2f * (woodMol / 0.1f) + 0.0025f, 0f);
 			this.gmeFire.transform.position = this.gmeHuoXin.transform.position;
 			this.cubeXin.transform.localScale = new Vector3(0.001f, woodMol / 0.1f * 0.2f, 0.001f);
-			Transform transform = this.cubeXin.transform;
+			Transform xinTransform = this.cubeXin.transform;
 			Vector3 localPosition = this.cubeXin.transform.localPosition;
 			float x = localPosition.x;
 			float y = -0.1f * (woodMol / 0.1f) - 0.0005f;
 			Vector3 localPosition2 = this.cubeXin.transform.localPosition;
-			transform.localPosition = new Vector3(x, y, localPosition2.z);
+			xinTransform.localPosition = new Vector3(x, y, localPosition2.z);
 			// Raising the lower position limit by the current body length keeps the shrunk splint
 			// resting on the desktop instead of sinking into it.
 			this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y + woodMol / 0.1f * 0.2f + 0.001f, Lab3D.labScene.desktopMin.z);

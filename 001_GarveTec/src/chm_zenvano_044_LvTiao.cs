@@ -293,9 +293,9 @@ public class chm_zenvano_044_LvTiao : MonoBehaviour
 				if (linkedObject != null)
 				{
 					GameObject gmeObj = linkedObject.gmeObj;
-					Transform transform = labObj.gmeObj.transform;
+					Transform stripTransform = labObj.gmeObj.transform;
 					Vector3 position = labObj.gmeObj.transform.position;
-					transform.position = new Vector3(position.x, position.y, gmeObj.transform.position.z);
+					stripTransform.position = new Vector3(position.x, position.y, gmeObj.transform.position.z);
 				}
 			}
 		}
