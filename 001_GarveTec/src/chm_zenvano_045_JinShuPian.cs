@@ -292,7 +292,7 @@ public class chm_zenvano_045_JinShuPian : MonoBehaviour
 			distance += 0.01f * Time.deltaTime;
 			float x = origin.x + distance * Mathf.Cos(direction);
 			float z = origin.z + distance * Mathf.Sin(direction);
-			// The liquid surface is a plane tilted by the container's tilt direction (degrees to
+			// The liquid surface is a plane tilted by the container's tilt angle (degrees to
 			// radians in tiltRad). A particle whose tilted height lies above that plane, less half of
 			// 0.0025, is outside the liquid and is removed.
 			if (x * Mathf.Sin(tiltRad) + y * Mathf.Cos(tiltRad) > -0.0025f / 2f + labObjectChem.labRongQi.cutPlanePosition.y * Mathf.Cos(tiltRad) + labObjectChem.labRongQi.cutPlanePosition.x * Mathf.Sin(tiltRad))
