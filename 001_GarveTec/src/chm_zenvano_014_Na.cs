@@ -105,8 +105,7 @@ public partial class chm_zenvano_014_Na : MonoBehaviour
 
 	private void LateUpdate()
 	{
-		Vector3 localPosition = base.transform.localPosition;
-		float distance = Mathf.Sqrt(localPosition.x * base.transform.localPosition.x + base.transform.localPosition.z * base.transform.localPosition.z);
+		float distance = Mathf.Sqrt(base.transform.localPosition.x * base.transform.localPosition.x + base.transform.localPosition.z * base.transform.localPosition.z);
 		float angle = Math3D.XYToRad(base.transform.localPosition.x, base.transform.localPosition.z);
 		// The clamp only applies once the reaction has begun; before that the piece may sit
 		// anywhere inside the container.
@@ -236,10 +235,9 @@ public partial class chm_zenvano_014_Na : MonoBehaviour
 				// movement; scaleTime must be non-zero.
 				base.transform.localScale -= scale / scaleTime * Time.deltaTime;
 			}
-			Vector3 localScale = base.transform.localScale;
 			// Horizontal radius of the piece in container units: 0.009 appears to be the mesh
 			// diameter at scale 1, so a localScale.x of 0.2 gives 0.0018 and a radius of 0.0009.
-			float diameter = localScale.x * 0.009f;
+			float diameter = base.transform.localScale.x * 0.009f;
 			// limitR keeps the piece's edge inside the wall radius taken from HRStep[6, 1];
 			// LateUpdate clamps the piece back onto this circle.
 			limitR = labObjectChem.labRongQi.HRStep[6, 1] - diameter / 2f;
