@@ -467,9 +467,9 @@ public class chm_zenvano_035_DaoGuan : MonoBehaviour
         // The tube's slope in the world XY plane, from end 2 to end 1. Both ends get the same
         // start speed, scaled by the sine of that angle, so a horizontal tube gives bubbles no
         // initial speed.
-        float a = Math3D.XYToRad(positionC1.x - gmeParticleQiPaoTypeC2.transform.position.x, gmeParticleQiPaoTypeC1.transform.position.y - gmeParticleQiPaoTypeC2.transform.position.y);
-        psQiPaoTypeC1.startSpeed = -0.05f * Mathf.Sin(a);
-        psQiPaoTypeC2.startSpeed = -0.05f * Mathf.Sin(a);
+        float angle = Math3D.XYToRad(positionC1.x - gmeParticleQiPaoTypeC2.transform.position.x, gmeParticleQiPaoTypeC1.transform.position.y - gmeParticleQiPaoTypeC2.transform.position.y);
+        psQiPaoTypeC1.startSpeed = -0.05f * Mathf.Sin(angle);
+        psQiPaoTypeC2.startSpeed = -0.05f * Mathf.Sin(angle);
 
         foreach (ChemCommon.LogicDaoGuan logicDaoGuan in ChemCommon.logicDaoGuans)
         {
