@@ -349,9 +349,9 @@ public class chm_zenvano_006_BoLiBang : MonoBehaviour
                 // is on the held layer or this is its only link.
                 if (labObj.gmeObj.layer == LayerMask.NameToLayer("HandInvalid") || labObj.linkedTos.Count == 1)
                 {
-                    GameObject gg = Lab3D.FindLabObjectByGuid(s.guid).gmeObj;
+                    GameObject linkedGmeObj = Lab3D.FindLabObjectByGuid(s.guid).gmeObj;
 
-                    labObj.gmeObj.transform.position = new Vector3( labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gg.transform.position.z);
+                    labObj.gmeObj.transform.position = new Vector3( labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedGmeObj.transform.position.z);
                 }
                 continue;
             }

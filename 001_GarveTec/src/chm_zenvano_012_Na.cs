@@ -254,10 +254,10 @@ public class chm_zenvano_012_Na : MonoBehaviour
             }
             if (labObj.gmeObj.layer == LayerMask.NameToLayer("JiaZai") || labObj.linkedTos.Count == 1)
             {
-                GameObject gmeobjtest = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                GameObject linkedGmeObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
                 // Only z follows the linked object, which keeps the lump lined up with it in
                 // depth.
-                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeobjtest.transform.position.z);
+                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedGmeObj.transform.position.z);
             }
         }
 
