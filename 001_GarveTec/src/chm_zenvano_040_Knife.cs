@@ -98,11 +98,11 @@ public class chm_zenvano_040_Knife : MonoBehaviour
 			this.labObj.gmeObj.GetComponent<Rigidbody>().useGravity = this.labObj.isUseGravity;
 			this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = this.labObj.isKinematic;
 			this.labObj.gmeObj.GetComponent<Rigidbody>().WakeUp();
-			Rigidbody component = this.labObj.gmeObj.GetComponent<Rigidbody>();
+			Rigidbody body = this.labObj.gmeObj.GetComponent<Rigidbody>();
 			Vector3 velocity = this.labObj.gmeObj.GetComponent<Rigidbody>().velocity;
 			// When released, horizontal velocity is zeroed and only vertical motion is kept, so
 			// the knife drops without sliding.
-			component.velocity = new Vector3(0f, velocity.y, 0f);
+			body.velocity = new Vector3(0f, velocity.y, 0f);
 		}
 		this.UpdateLinkByPropertys();
 		this.UpdateLinkToPropertys();
