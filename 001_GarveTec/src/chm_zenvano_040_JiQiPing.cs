@@ -1026,8 +1026,8 @@ public class chm_zenvano_040_JiQiPing : MonoBehaviour
             if (Lab3D.FindLabObjectByGuid(a.guid) == null)
                 continue;
 
-            GameObject g = Lab3D.FindLabObjectByGuid(a.guid).gmeObj;
-            labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, g.transform.position.z);
+            GameObject linkedGmeObj = Lab3D.FindLabObjectByGuid(a.guid).gmeObj;
+            labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedGmeObj.transform.position.z);
         }
     }
 }
