@@ -236,11 +236,11 @@ public class chm_zenvano_035_DiGuan : MonoBehaviour
                 if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
                     labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 
-                Vector3 angle = labObj.gmeObj.transform.eulerAngles;
+                Vector3 eulerAngles = labObj.gmeObj.transform.eulerAngles;
 
                 // Flips the sign of the relative y so the tube stays on the matching side of its
                 // partner: above it when tilted past 90 degrees, below it otherwise.
-                if (angle.z > 90f)
+                if (eulerAngles.z > 90f)
                 {
                     if (linkedTo.relativePosition.y < 0)
                         linkedTo.relativePosition.y *= -1;
