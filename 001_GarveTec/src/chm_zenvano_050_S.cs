@@ -132,7 +132,7 @@ public class chm_zenvano_050_S : MonoBehaviour
         Lab3D.labScene.initCamrea(GameObject.Find("MainCamera").GetComponent<Camera>(), 1);
 
         //   实验默认背景色
-        Lab3D.labScene.backGroundColor1 = new Color(80 / (float)255, 80 / (float)255, 80 / (float)255, 1);
+        Lab3D.labScene.backGroundColor1 = new Color(80 / 255f, 80 / 255f, 80 / 255f, 1);
 
 
         foreach (LabObject lab in Lab3D.labObjs)
