@@ -170,7 +170,7 @@ public class chm_zenvano_075_S : MonoBehaviour
                 // Plunger travel is linear in the syringe's H2 volume: 0.625 local units per 360
                 // volume units, starting from an offset of 0.079. Example: a volume of 0 gives z =
                 // 0.079, and a volume of 36 gives 0.079 + 0.0625 = 0.1415.
-                huoSai1.transform.localPosition = new Vector3(-9.143353e-05f, 0, 0.079f + labZhuSheQi1.chemContainer.yp_tiji[indexV1] / (float)360 * 0.625f);
+                huoSai1.transform.localPosition = new Vector3(-9.143353e-05f, 0, 0.079f + labZhuSheQi1.chemContainer.yp_tiji[indexV1] / 360f * 0.625f);
             }
             else if (huoSai1.transform.position.y > 0.0117f)
             {
@@ -202,7 +202,7 @@ public class chm_zenvano_075_S : MonoBehaviour
         {
             if (huoSai2.transform.localPosition.z < 0.71f)
             {
-                huoSai2.transform.localPosition = new Vector3(-9.143353e-05f, 0, 0.079f + labZhuSheQi2.chemContainer.yp_tiji[indexV4] / (float)360 * 0.625f);
+                huoSai2.transform.localPosition = new Vector3(-9.143353e-05f, 0, 0.079f + labZhuSheQi2.chemContainer.yp_tiji[indexV4] / 360f * 0.625f);
             }
             else if (huoSai2.transform.position.y > 0.0117f)
             {
