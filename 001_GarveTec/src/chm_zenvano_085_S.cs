@@ -80,7 +80,7 @@ public class chm_zenvano_085_S : MonoBehaviour {
             else if (item.gmeObj == this.gmeShiJiPingDiGuan)
             {
                 labShiJiPingDiGuan = item as LabObjectChem;
-                labShiJiPingDiGuan.chemContainer.AddYP_By_ml("H2SO4", (float)2);
+                labShiJiPingDiGuan.chemContainer.AddYP_By_ml("H2SO4", 2);
                 labShiJiPingDiGuan.chemContainer.AddYP("SOLUTE_A", 0.002f);
             }
             else if (item.gmeObj == this.gmeShiJiPing2)
@@ -93,7 +93,7 @@ public class chm_zenvano_085_S : MonoBehaviour {
             else if (item.gmeObj == this.gmeShiJiPingDiGuan2)
             {
                 labShiJiPingDiGuan2 = item as LabObjectChem;
-                labShiJiPingDiGuan2.chemContainer.AddYP_By_ml("H2SO4", (float)2);
+                labShiJiPingDiGuan2.chemContainer.AddYP_By_ml("H2SO4", 2);
                 labShiJiPingDiGuan2.chemContainer.AddYP("SOLUTE_B", 0.002f);
             }
             else if (item.gmeObj == this.gmeShiJiPing3)

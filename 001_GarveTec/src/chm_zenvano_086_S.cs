@@ -50,7 +50,7 @@ public class chm_zenvano_086_S : MonoBehaviour {
             {
                 labShiJiPing = item as LabObjectChem;
                 // Amounts here are given by mass (AddYP_By_g), where scene 085 uses volume.
-                labShiJiPing.chemContainer.AddYP_By_g ("H2SO4", (float)50);
+                labShiJiPing.chemContainer.AddYP_By_g ("H2SO4", 50);
                 // The dropper takes 2 g of acid with 0.002 solute, the same 1:1000 ratio as the
                 // bottle's 50 g with 0.05.
                 labShiJiPing.chemContainer.AddYP ("SOLUTE_C", 0.05f);
@@ -58,13 +58,13 @@ public class chm_zenvano_086_S : MonoBehaviour {
             else if (item.gmeObj == this.gmeShiJiPingDiGuan)
             {
                 labShiJiPingDiGuan = item as LabObjectChem;
-                labShiJiPingDiGuan.chemContainer.AddYP_By_g ("H2SO4", (float)2);
+                labShiJiPingDiGuan.chemContainer.AddYP_By_g ("H2SO4", 2);
                 labShiJiPingDiGuan.chemContainer.AddYP ("SOLUTE_C", 0.002f);
             }
             else if (item.gmeObj == this.gmeShiGuan1)
             {
                 labShiGuan1 = item as LabObjectChem;
-                labShiGuan1.chemContainer.AddYP_By_g ("H2SO4", (float)10);
+                labShiGuan1.chemContainer.AddYP_By_g ("H2SO4", 10);
                 labShiGuan1.chemContainer.AddYP ("SOLUTE_B", 0.001f);
                 // Test tubes start pre-filled with their menus turned off, so the user cannot
                 // change them.
@@ -73,7 +73,7 @@ public class chm_zenvano_086_S : MonoBehaviour {
             else if (item.gmeObj == this.gmeShiGuan2)
             {
                 labShiGuan2 = item as LabObjectChem;
-                labShiGuan2.chemContainer.AddYP_By_g ("H2SO4", (float)10);
+                labShiGuan2.chemContainer.AddYP_By_g ("H2SO4", 10);
                 labShiGuan2.chemContainer.AddYP ("SOLUTE_D", 0.001f);
                 labShiGuan2.isMenuEnable = false;
             }
