@@ -662,7 +662,7 @@ public partial class chm_ShiGuan_S : MonoBehaviour
                 Vector3 vector = base.gameObject.transform.TransformPoint(localPosition);
                 this.labObj.gmeObj.transform.RotateAround(vector, Vector3.forward, -this.labObj.gmeObj.transform.eulerAngles.z);
                 this.labObj.gmeObj.transform.rotation = Quaternion.identity;
-                this.labObj.gmeObj.transform.RotateAround(vector, Vector3.forward, (float)this.labObj.intDates[0]);
+                this.labObj.gmeObj.transform.RotateAround(vector, Vector3.forward, this.labObj.intDates[0]);
             }
         }
         // At -95 degrees, when nothing is attached and the tube is not pouring, the liquid is

@@ -807,7 +807,7 @@ public partial class chm_zenvano_057_ShiGuan_S : MonoBehaviour
                 Vector3 pivot = gameObject.transform.TransformPoint(center);
                 labObj.gmeObj.transform.RotateAround(pivot, Vector3.forward, -labObj.gmeObj.transform.eulerAngles.z);
                 labObj.gmeObj.transform.rotation = Quaternion.identity;
-                labObj.gmeObj.transform.RotateAround(pivot, Vector3.forward, (float)labObj.intDates[0]);
+                labObj.gmeObj.transform.RotateAround(pivot, Vector3.forward, labObj.intDates[0]);
             }
         }
 
