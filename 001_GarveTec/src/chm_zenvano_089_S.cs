@@ -159,7 +159,7 @@ public class chm_zenvano_089_S : MonoBehaviour
             // colour, and as oxygen runs out it fades toward the grey-blue. For example, 0.0025
             // mol gives t = 0.5, halfway between the two colours.
             material.color = Color.Lerp(new Color(180 / 255.0f, 198 / 255.0f, 204 / 255.0f, 50 / 255.0f), new Color(255 / 255.0f, 255 / 255.0f, 255 / 255.0f, 150 / 255.0f),
-        (float)labShiGuan.chemContainer.yp_mol[ypIndex] / 0.005f);
+        labShiGuan.chemContainer.yp_mol[ypIndex] / 0.005f);
 
         }
     }
