@@ -87,7 +87,7 @@ public class chm_zenvano_056_MianBao : MonoBehaviour {
 				// The mark sits at the x and z of the last selected lab object but at this
 				// object's height plus 0.018, with a random spin about its axis so repeated marks
 				// do not look identical.
-				GameObject bd=(GameObject)Instantiate(banDian,new Vector3(go.transform.position.x,gameObject.transform.position.y+0.018F,go.transform.position.z),Quaternion.Euler(-90,0,UnityEngine.Random.Range(0,360)));
+				GameObject bd=Instantiate(banDian,new Vector3(go.transform.position.x,gameObject.transform.position.y+0.018F,go.transform.position.z),Quaternion.Euler(-90,0,UnityEngine.Random.Range(0,360)));
 				bd.transform.SetParent(labObj.gmeObj.transform);
 				// Recording the new value here means one rise adds exactly one mark, not one per
 				// frame.
