@@ -190,14 +190,9 @@ public class chm_zenvano_072_S : MonoBehaviour
             }
             else if (mainPS.maxParticles > 0)
             {
-                Material material = liquid_ZFM;
                 Color color = liquid_ZFM.color;
-                float num = color.r;
-                Color color2 = liquid_ZFM.color;
-                float num2 = color2.g;
-                Color color3 = liquid_ZFM.color;
                 // Both endpoints keep the current RGB, so only alpha changes.
-                material.color = Color.Lerp(new Color(num, num2, color3.b, 0.7058824f), new Color(color.r, color.g, color.b, 0.19607843f), (float)psFeiZao.particleCount / mainPS.maxParticles);
+                liquid_ZFM.color = Color.Lerp(new Color(color.r, color.g, color.b, 0.7058824f), new Color(color.r, color.g, color.b, 0.19607843f), (float)psFeiZao.particleCount / mainPS.maxParticles);
             }
         }
 
@@ -356,27 +351,27 @@ public class chm_zenvano_072_S : MonoBehaviour
         // SetParticles writes back the same number after the edits.
         ParticleSystem.Particle[] array = new ParticleSystem.Particle[ps.particleCount];
         int particlesNum = ps.GetParticles(array);
-        float num = 0f;
+        float tiltRad = 0f;
         // A forced tilt angle takes precedence over the last pour angle. Both are in degrees and
         // are converted to radians.
         if (labObj.labRongQi.isForceDeg)
         {
-            num = labObj.labRongQi.forceDeg * ((float)Math.PI / 180f);
+            tiltRad = labObj.labRongQi.forceDeg * ((float)Math.PI / 180f);
         }
         else
         {
-            num = labObj.labRongQi.oldQingDaoDeg * ((float)Math.PI / 180f);
+            tiltRad = labObj.labRongQi.oldQingDaoDeg * ((float)Math.PI / 180f);
         }
 
         for (int j = 0; j < particlesNum; j++)
         {
             // Particle z plus the emitter's local y is used as the height axis, because the
             // emitter's local axes are rotated relative to the container.
-            float num4 = array[j].position.z + localPosition.y;
-            float num6 = array[j].position.x + localPosition.x;
-            float num7 = 0f;
-            float num3 = array[j].GetCurrentSize(ps);
-            if (num3 > labObj.labRongQi.liquidHeight)
+            float height = array[j].position.z + localPosition.y;
+            float x = array[j].position.x + localPosition.x;
+            float maxDistance = 0f;
+            float size = array[j].GetCurrentSize(ps);
+            if (size > labObj.labRongQi.liquidHeight)
             {
                 array[j].startSize *= 0.8f;
             }
@@ -398,45 +393,45 @@ public class chm_zenvano_072_S : MonoBehaviour
             // The particle's top edge (centre plus half its size) is projected onto the tilted
             // surface normal; if it rises above the cut plane, it is pushed back along that normal
             // by the overshoot.
-            if (num6 * Mathf.Sin(num) + num4 * Mathf.Cos(num) + num3 / 2f > labObj.labRongQi.cutPlanePosition.y * Mathf.Cos(num) + labObj.labRongQi.cutPlanePosition.x * Mathf.Sin(num))
+            if (x * Mathf.Sin(tiltRad) + height * Mathf.Cos(tiltRad) + size / 2f > labObj.labRongQi.cutPlanePosition.y * Mathf.Cos(tiltRad) + labObj.labRongQi.cutPlanePosition.x * Mathf.Sin(tiltRad))
             {
-                float num8 = num6 * Mathf.Sin(num) + num4 * Mathf.Cos(num) + num3 / 2f - (labObj.labRongQi.cutPlanePosition.y * Mathf.Cos(num) + labObj.labRongQi.cutPlanePosition.x * Mathf.Sin(num));
-                num4 -= num8 * Mathf.Cos(num);
-                num6 -= num8 * Mathf.Sin(num);
-                array[j].position = new Vector3(num6 - localPosition.x, array[j].position.y, num4 - localPosition.y);
+                float overshoot = x * Mathf.Sin(tiltRad) + height * Mathf.Cos(tiltRad) + size / 2f - (labObj.labRongQi.cutPlanePosition.y * Mathf.Cos(tiltRad) + labObj.labRongQi.cutPlanePosition.x * Mathf.Sin(tiltRad));
+                height -= overshoot * Mathf.Cos(tiltRad);
+                x -= overshoot * Mathf.Sin(tiltRad);
+                array[j].position = new Vector3(x - localPosition.x, array[j].position.y, height - localPosition.y);
             }
 
             // Keeps the particle's bottom edge on or above the lowest profile height, so it cannot
             // sink through the floor.
-            if (num4 - num3 / 2f < labObj.labRongQi.HRStep[0, 0])
+            if (height - size / 2f < labObj.labRongQi.HRStep[0, 0])
             {
-                num4 = labObj.labRongQi.HRStep[0, 0] + num3 / 2f;
-                array[j].position = new Vector3(array[j].position.x, array[j].position.y, num4 - localPosition.y);
+                height = labObj.labRongQi.HRStep[0, 0] + size / 2f;
+                array[j].position = new Vector3(array[j].position.x, array[j].position.y, height - localPosition.y);
             }
 
-            float num5 = num6 * num6 + array[j].position.y * array[j].position.y;
-            float num9 = Math3D.XYToRad(num6, array[j].position.y);
+            float distanceSq = x * x + array[j].position.y * array[j].position.y;
+            float angle = Math3D.XYToRad(x, array[j].position.y);
             // HRStep rows are taken as sorted by height in column 0, with the radius in column 1.
             // A particle above the last row is not clamped sideways.
             for (int k = 0; k < labObj.labRongQi.HRCount - 1; k++)
             {
-                if (num4 >= labObj.labRongQi.HRStep[k, 0] && num4 < labObj.labRongQi.HRStep[k + 1, 0])
+                if (height >= labObj.labRongQi.HRStep[k, 0] && height < labObj.labRongQi.HRStep[k + 1, 0])
                 {
                     // Linear interpolation of the container's inner radius between two profile
                     // rows. For example, rows (0.00, 0.04) and (0.02, 0.05) give a radius of 0.045
                     // at height 0.01.
-                    float num2 = labObj.labRongQi.HRStep[k, 1] + (1f - (labObj.labRongQi.HRStep[k + 1, 0] - num4) / (labObj.labRongQi.HRStep[k + 1, 0] - labObj.labRongQi.HRStep[k, 0])) * (labObj.labRongQi.HRStep[k + 1, 1] - labObj.labRongQi.HRStep[k, 1]);
-                    if (num3 > num2 * 0.95f)
+                    float radius = labObj.labRongQi.HRStep[k, 1] + (1f - (labObj.labRongQi.HRStep[k + 1, 0] - height) / (labObj.labRongQi.HRStep[k + 1, 0] - labObj.labRongQi.HRStep[k, 0])) * (labObj.labRongQi.HRStep[k + 1, 1] - labObj.labRongQi.HRStep[k, 1]);
+                    if (size > radius * 0.95f)
                     {
-                        array[j].startSize = num2 * 0.2f;
+                        array[j].startSize = radius * 0.2f;
                     }
 
-                    num7 = num2 - num3;
+                    maxDistance = radius - size;
                     // Compares squared distances so no square root is needed. A particle outside
-                    // radius num7 is moved back onto that circle at the same angle.
-                    if (num5 > num7 * num7)
+                    // radius maxDistance is moved back onto that circle at the same angle.
+                    if (distanceSq > maxDistance * maxDistance)
                     {
-                        array[j].position = new Vector3(num7 * Mathf.Cos(num9) - localPosition.x, num7 * Mathf.Sin(num9), array[j].position.z);
+                        array[j].position = new Vector3(maxDistance * Mathf.Cos(angle) - localPosition.x, maxDistance * Mathf.Sin(angle), array[j].position.z);
                     }
 
                     break;
