@@ -25,14 +25,14 @@ public class chm_zenvano_073_S : MonoBehaviour
 			{
 				// Every apparatus menu entry except index 2 is set to -1, so index 2 is the only
 				// one left as it was; the same loop repeats for each of the six tubes.
-				int num = 0;
-				while (num < labObject.labMenu.iCount)
+				int i = 0;
+				while (i < labObject.labMenu.iCount)
 				{
-					if (num != 2)
+					if (i != 2)
 					{
-						labObject.labMenu.iMenuState[num] = -1;
+						labObject.labMenu.iMenuState[i] = -1;
 					}
-					num++;
+					i++;
 				}
 				this.labShiGuan1 = (labObject as LabObjectChem);
 				// Reaction speed starts at zero so nothing reacts on pour; CheckShiGuan raises it
@@ -41,70 +41,70 @@ public class chm_zenvano_073_S : MonoBehaviour
 			}
 			else if (labObject.gmeObj == this.gmeShiGuan2)
 			{
-				int num2 = 0;
-				while (num2 < labObject.labMenu.iCount)
+				int i = 0;
+				while (i < labObject.labMenu.iCount)
 				{
-					if (num2 != 2)
+					if (i != 2)
 					{
-						labObject.labMenu.iMenuState[num2] = -1;
+						labObject.labMenu.iMenuState[i] = -1;
 					}
-					num2++;
+					i++;
 				}
 				this.labShiGuan2 = (labObject as LabObjectChem);
 				this.labShiGuan2.chemContainer.fanYingSpeed = 0f;
 			}
 			else if (labObject.gmeObj == this.gmeShiGuan3)
 			{
-				int num3 = 0;
-				while (num3 < labObject.labMenu.iCount)
+				int i = 0;
+				while (i < labObject.labMenu.iCount)
 				{
-					if (num3 != 2)
+					if (i != 2)
 					{
-						labObject.labMenu.iMenuState[num3] = -1;
+						labObject.labMenu.iMenuState[i] = -1;
 					}
-					num3++;
+					i++;
 				}
 				this.labShiGuan3 = (labObject as LabObjectChem);
 				this.labShiGuan3.chemContainer.fanYingSpeed = 0f;
 			}
 			else if (labObject.gmeObj == this.gmeShiGuan4)
 			{
-				int num4 = 0;
-				while (num4 < labObject.labMenu.iCount)
+				int i = 0;
+				while (i < labObject.labMenu.iCount)
 				{
-					if (num4 != 2)
+					if (i != 2)
 					{
-						labObject.labMenu.iMenuState[num4] = -1;
+						labObject.labMenu.iMenuState[i] = -1;
 					}
-					num4++;
+					i++;
 				}
 				this.labShiGuan4 = (labObject as LabObjectChem);
 				this.labShiGuan4.chemContainer.fanYingSpeed = 0f;
 			}
 			else if (labObject.gmeObj == this.gmeShiGuan5)
 			{
-				int num5 = 0;
-				while (num5 < labObject.labMenu.iCount)
+				int i = 0;
+				while (i < labObject.labMenu.iCount)
 				{
-					if (num5 != 2)
+					if (i != 2)
 					{
-						labObject.labMenu.iMenuState[num5] = -1;
+						labObject.labMenu.iMenuState[i] = -1;
 					}
-					num5++;
+					i++;
 				}
 				this.labShiGuan5 = (labObject as LabObjectChem);
 				this.labShiGuan5.chemContainer.fanYingSpeed = 0f;
 			}
 			else if (labObject.gmeObj == this.gmeShiGuan6)
 			{
-				int num6 = 0;
-				while (num6 < labObject.labMenu.iCount)
+				int i = 0;
+				while (i < labObject.labMenu.iCount)
 				{
-					if (num6 != 2)
+					if (i != 2)
 					{
-						labObject.labMenu.iMenuState[num6] = -1;
+						labObject.labMenu.iMenuState[i] = -1;
 					}
-					num6++;
+					i++;
 				}
 				this.labShiGuan6 = (labObject as LabObjectChem);
 				this.labShiGuan6.chemContainer.fanYingSpeed = 0f;
