@@ -104,11 +104,10 @@ public class chm_zenvano_086_ZhiShuiJia : MonoBehaviour
 			this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = this.labObj.isKinematic;
 			this.labObj.gmeObj.GetComponent<Rigidbody>().WakeUp();
 			Rigidbody component = this.labObj.gmeObj.GetComponent<Rigidbody>();
-			float num = 0f;
 			Vector3 velocity = this.labObj.gmeObj.GetComponent<Rigidbody>().velocity;
 			// x and z velocity are zeroed every frame, so a falling clamp can only move
 			// vertically.
-			component.velocity = new Vector3(num, velocity.y, 0f);
+			component.velocity = new Vector3(0f, velocity.y, 0f);
 		}
 	}
 
