@@ -387,7 +387,7 @@ public class chm_ga0_007_LouDou : MonoBehaviour
         }
         else
         {
-            float radQingDao = rongQi.oldQingDaoDeg * 0.017453292f;
+            float radQingDao = rongQi.oldQingDaoDeg * Mathf.Deg2Rad;
             for (int ii = 0; ii < particleCount; ii++)
             {
                 Vector3 localPosition = trans.InverseTransformPoint(parSys[ii].position);

@@ -278,7 +278,7 @@ public class chm_zenvano_050_DaoGuan : MonoBehaviour
         var rongQi = otherLabobj.labRongQi;
         bool isDaoZhi = rongQi.isDaoZhi;
         // The tilt is converted from degrees to radians. An upright container uses no tilt.
-        float tilt = isDaoZhi ? 0f : rongQi.oldQingDaoDeg * 0.017453292f;
+        float tilt = isDaoZhi ? 0f : rongQi.oldQingDaoDeg * Mathf.Deg2Rad;
         // top is the last HRStep row. HRCount must be at least 1, or the index goes negative.
         int top = rongQi.HRCount - 1;
 
@@ -712,7 +712,7 @@ public class chm_zenvano_050_DaoGuan : MonoBehaviour
 
                 float distance = Vector3.Distance(linkToCenter1.transform.position, linkToCenter2.transform.position);
                 // The direction from end 2 to end 1 in degrees, converted with 180/π.
-                float angle = 57.295776f * Math3D.XYToRad(linkToCenter1.transform.position.x - linkToCenter2.transform.position.x, linkToCenter1.transform.position.y - linkToCenter2.transform.position.y);
+                float angle = Mathf.Rad2Deg * Math3D.XYToRad(linkToCenter1.transform.position.x - linkToCenter2.transform.position.x, linkToCenter1.transform.position.y - linkToCenter2.transform.position.y);
 
                 // Unless both ends are linked, an angle within 3° of a right angle snaps to it.
                 // Near 360° it snaps to 0.
@@ -725,7 +725,7 @@ public class chm_zenvano_050_DaoGuan : MonoBehaviour
                     else if (Mathf.Abs(angle - 360f) < 3f) angle = 0f;
                 }
 
-                float rad = angle / 180f * 3.1415927f;
+                float rad = angle / 180f * Mathf.PI;
                 // While end 2 is being dragged with no 试管 link, the body rotates to follow it and
                 // end 2 keeps its distance along the snapped angle. Otherwise end 2 sits on Dot2.
                 if (linkToCenter2.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "试管") == null)

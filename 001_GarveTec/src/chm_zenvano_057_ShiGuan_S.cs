@@ -1076,11 +1076,11 @@ public partial class chm_zenvano_057_ShiGuan_S : MonoBehaviour
         {
             // Degrees are converted to radians (π/180). The forced angle wins over the last tilt
             // angle.
-            rad = labObj.labRongQi.forceDeg * 0.017453292f;
+            rad = labObj.labRongQi.forceDeg * Mathf.Deg2Rad;
         }
         else
         {
-            rad = labObj.labRongQi.oldQingDaoDeg * 0.017453292f;
+            rad = labObj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
         }
         // A volume rise of more than 0.1 since the last mark makes the next pass kill the first
         // half of the particles.

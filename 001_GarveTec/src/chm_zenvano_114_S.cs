@@ -426,7 +426,7 @@ public class chm_zenvano_114_S : MonoBehaviour
                 // Below the cut plane, vertices are still flattened inside a band whose depth is
                 // |sin(z tilt)| * GetR. At 30 degrees and R = 0.01 the band is 0.005 deep, so the
                 // surface stays level when the tube is tilted. Upright, the band is zero.
-                if (vector.y >= labShiGuan.gmeObj.transform.TransformPoint(labShiGuan.labRongQi.cutPlanePosition).y - Mathf.Abs(Mathf.Sin(labShiGuan.gmeObj.transform.localEulerAngles.z * 3.1415927f / 180f) * GetR(labShiGuan)))
+                if (vector.y >= labShiGuan.gmeObj.transform.TransformPoint(labShiGuan.labRongQi.cutPlanePosition).y - Mathf.Abs(Mathf.Sin(labShiGuan.gmeObj.transform.localEulerAngles.z * Mathf.PI / 180f) * GetR(labShiGuan)))
                 {
                     vertices[i].y = yinJingZhi.transform.InverseTransformPoint(new Vector3(yinJingZhi.transform.TransformPoint(vertices[i]).x, labShiGuan.gmeObj.transform.TransformPoint(labShiGuan.labRongQi.cutPlanePosition).y, yinJingZhi.transform.TransformPoint(vertices[i]).z)).y;
                 }

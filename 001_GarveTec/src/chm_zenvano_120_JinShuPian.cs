@@ -283,7 +283,7 @@ public class chm_zenvano_120_JinShuPian : MonoBehaviour
 		}
 		Vector3 center = rongQi.gmeObj.transform.InverseTransformPoint(ps.transform.position);
 		// Converts the container's tilt from degrees to radians for the surface-plane test.
-		float tiltRad = rongQi.labRongQi.oldQingDaoDeg * 0.017453292f;
+		float tiltRad = rongQi.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
 		for (int i = 0; i < count; i++)
 		{
 			Vector3 localPos = rongQi.gmeObj.transform.InverseTransformPoint(ps.transform.TransformPoint(array[i].position));
