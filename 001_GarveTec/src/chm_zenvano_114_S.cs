@@ -383,12 +383,12 @@ public class chm_zenvano_114_S : MonoBehaviour
     //获取圆弧半径
     private float GetR(LabObjectChem labShiGuan)
     {
-        float num = 0;
+        float radius = 0;
         // At or above the last HRStep height, the radius of the last row is used. Otherwise the
         // result is the mean radius of the two rows whose heights bracket liquidHeight.
         if (labShiGuan.labRongQi.liquidHeight >= labShiGuan.labRongQi.HRStep[labShiGuan.labRongQi.HRCount - 1, 0])
         {
-            num = labShiGuan.labRongQi.HRStep[labShiGuan.labRongQi.HRCount - 1, 1];
+            radius = labShiGuan.labRongQi.HRStep[labShiGuan.labRongQi.HRCount - 1, 1];
         }
         else
         {
@@ -398,11 +398,11 @@ public class chm_zenvano_114_S : MonoBehaviour
                 // the first step, leaves the result at 0.
                 if (labShiGuan.labRongQi.liquidHeight > labShiGuan.labRongQi.HRStep[i, 0] && labShiGuan.labRongQi.liquidHeight < labShiGuan.labRongQi.HRStep[i + 1, 0])
                 {
-                    num = (labShiGuan.labRongQi.HRStep[i, 1] + labShiGuan.labRongQi.HRStep[i + 1, 1]) / 2f;
+                    radius = (labShiGuan.labRongQi.HRStep[i, 1] + labShiGuan.labRongQi.HRStep[i + 1, 1]) / 2f;
                 }
             }
         }
-        return num;
+        return radius;
     }
 
     //修改试管里面液体的形状
@@ -443,7 +443,7 @@ public class chm_zenvano_114_S : MonoBehaviour
         GameObject gmeObj = Lab3D.GetChildGameObjectByName(labShiGuan.gmeObj, "Yinjingye");
         //玻璃
         GameObject gmeObj2 = Lab3D.GetChildGameObjectByName(labShiGuan.gmeObj, "Boli");
-        Color color = ((Renderer)gmeObj2.GetComponent<MeshRenderer>()).material.color;
+        Color color = gmeObj2.GetComponent<MeshRenderer>().material.color;
         // Unity's .mesh returns this renderer's own mesh instance, so ChangeMesh edits only this
         // tube. The edits accumulate across frames.
         Mesh mesh = gmeObj.GetComponent<MeshFilter>().mesh;
@@ -477,29 +477,29 @@ public class chm_zenvano_114_S : MonoBehaviour
             gmeObj2.SetActive(true);
             gmeObj.SetActive(true);
             // Target alpha is mass / 0.1, so 0.05 g gives alpha 0.5.
-            float num3 = labShiGuan.chemContainer.yp_zhiliang[indexHong] / 0.1f;
+            float targetAlpha = labShiGuan.chemContainer.yp_zhiliang[indexHong] / 0.1f;
             int indexLong2 = labShiGuan.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(130346));
             if (indexLong2 != -1 && labShiGuan.chemContainer.yp_zhiliang[indexLong2] > 0.1f)
             {
                 // When more than 0.1 of the 130346 entry is present, the target alpha is fixed at
                 // 0.05882353 whatever the mass.
-                num3 = 0.05882353f;
+                targetAlpha = 0.05882353f;
             }
             // A fade starts only when no iTween is on the glass. Without this check, a new
             // 10-second tween would start every frame.
             if (gmeObj2.GetComponent<iTween>() == null)
             {
-                Color color2 = ((Renderer)gmeObj2.GetComponent<MeshRenderer>()).material.color;
+                Color color2 = gmeObj2.GetComponent<MeshRenderer>().material.color;
                 // Fades only upward. A lower target never makes the glass more transparent.
-                if (color2.a < num3)
+                if (color2.a < targetAlpha)
                 {
                     // Both objects take the glass's colour from the start of this call, with only
                     // alpha changed. The liquid therefore matches the glass tint.
-                    iTween.ColorTo(gmeObj2, new Color(color.r, color.g, color.b, num3), 10f);
-                    iTween.ColorTo(gmeObj, new Color(color.r, color.g, color.b, num3), 10f);
+                    iTween.ColorTo(gmeObj2, new Color(color.r, color.g, color.b, targetAlpha), 10f);
+                    iTween.ColorTo(gmeObj, new Color(color.r, color.g, color.b, targetAlpha), 10f);
                 }
             }
-            Color color3 = ((Renderer)gmeObj2.GetComponent<MeshRenderer>()).material.color;
+            Color color3 = gmeObj2.GetComponent<MeshRenderer>().material.color;
             // The mesh is reshaped only while the glass alpha is still below 0.039215688, early in
             // the fade.
             if (color3.a < 0.039215688f)
