@@ -149,7 +149,7 @@ public partial class chm_zenvano_058_MuTiao : MonoBehaviour
                         // without depending on its active state.
                         gmeHuoChai.transform.position = new Vector3(100000000, 100000000, 100000000);
                         gmeFire.SetActive(true);
-                        ((Renderer)gmeHuoXin.GetComponent<MeshRenderer>()).material = Huox;
+                        gmeHuoXin.GetComponent<MeshRenderer>().material = Huox;
 
                         if (!gmeFire.GetComponent<ParticleSystem>().isPlaying)
                             gmeFire.GetComponent<ParticleSystem>().Play();
@@ -296,7 +296,7 @@ public partial class chm_zenvano_058_MuTiao : MonoBehaviour
                 }
                 iDianRanState = 0;
                 iHeatingType_HC = 0f;
-                ((Renderer)gmeHuoXin.GetComponent<MeshRenderer>()).material.color = new Color(0.1f, 0.1f, 0.1f);
+                gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
                 gmeFire.GetComponent<ParticleSystem>().Stop();
             }
 
@@ -312,7 +312,7 @@ public partial class chm_zenvano_058_MuTiao : MonoBehaviour
                 }
                 iHeatingType_HC = 0f;
                 gmeFire.SetActive(false);
-                ((Renderer)gmeHuoXin.GetComponent<MeshRenderer>()).material.color = new Color(0.1f, 0.1f, 0.1f);
+                gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
             }
 
             if (iHeatingType_HC == 3f)

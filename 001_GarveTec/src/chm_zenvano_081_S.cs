@@ -216,7 +216,7 @@ public class chm_zenvano_081_S : MonoBehaviour
         // In the RENVAREL app the restart button is placed at x = -46.6.
         if (RENVARELInitParam.isRENVARELApp)
         {
-            ((RectTransform)buttonCXSY.GetComponent<RectTransform>()).anchoredPosition = new Vector2(-46.6f, 0f);
+            buttonCXSY.GetComponent<RectTransform>().anchoredPosition = new Vector2(-46.6f, 0f);
         }
     }
 

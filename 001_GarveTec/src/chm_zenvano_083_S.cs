@@ -244,7 +244,7 @@ public class chm_zenvano_083_S : MonoBehaviour
 	{
 		// Renderer.material gives this renderer its own material instance, so tinting one tube
 		// leaves the others unchanged.
-		Material material = ((Renderer)Lab3D.GetChildGameObjectByName(lab.gmeObj, "5bqV").GetComponent<MeshRenderer>()).material;
+		Material material = Lab3D.GetChildGameObjectByName(lab.gmeObj, "5bqV").GetComponent<MeshRenderer>().material;
 		int precipitateIndex = lab.chemContainer.GetYPIndex("cUtJRw==");
 		int ionIndex = lab.chemContainer.GetYPIndex("Nh5Ia3Y8MFA=");
 		int baseIndex = lab.chemContainer.GetYPIndex("bmFDbA==");
