@@ -19,10 +19,10 @@ public class chm_zenvano_090_JianDao : UnityEngine.MonoBehaviour
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	private void Awake()
 	{
-		((UnityEngine.Object)base.gameObject).name = string.Concat(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(124700), Lab3D.ObjNameNO++);
+		base.gameObject.name = string.Concat(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(124700), Lab3D.ObjNameNO++);
 		labObj = new LabObjectChem();
 		labObj.gmeObj = base.gameObject;
-		labObj.name = ((UnityEngine.Object)base.gameObject).name;
+		labObj.name = base.gameObject.name;
 		// ObjNameNO - 1 is the value this object just used in its name.
 		labObj.showName = string.Concat(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(124720), Lab3D.ObjNameNO - 1);
 		labObj.parentName = string.Empty;
@@ -133,16 +133,16 @@ public class chm_zenvano_090_JianDao : UnityEngine.MonoBehaviour
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	private void OnTriggerEnter(UnityEngine.Collider other)
 	{
-		if (!((UnityEngine.Object)other).name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(141136)))
+		if (!other.name.StartsWith(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(141136)))
 		{
 			return;
 		}
 		// Only cloths attached to a parent are cut.
-		if (((UnityEngine.Component)other).transform.parent != null)
+		if (other.transform.parent != null)
 		{
-			anima = ((UnityEngine.Component)other).GetComponent<UnityEngine.Animation>();
-			box = ((UnityEngine.Component)other).GetComponent<UnityEngine.BoxCollider>();
-			((UnityEngine.Collider)box).isTrigger = true;
+			anima = other.GetComponent<UnityEngine.Animation>();
+			box = other.GetComponent<UnityEngine.BoxCollider>();
+			box.isTrigger = true;
 			// Moving the scissors far off instead of destroying them keeps their registered lab
 			// object intact.
 			base.gameObject.transform.position = new UnityEngine.Vector3(1000f, 1000f, 0f);

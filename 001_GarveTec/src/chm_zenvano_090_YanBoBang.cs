@@ -18,11 +18,11 @@ public class chm_zenvano_090_YanBoBang : UnityEngine.MonoBehaviour
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	private void Awake()
 	{
-		((UnityEngine.Object)base.gameObject).name = string.Concat(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(106350), Lab3D.ObjNameNO++);
+		base.gameObject.name = string.Concat(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(106350), Lab3D.ObjNameNO++);
 		gmeBody = Lab3D.GetChildGameObjectByName(base.gameObject, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30992));
 		labObj = new LabObject();
 		labObj.gmeObj = base.gameObject;
-		labObj.name = ((UnityEngine.Object)base.gameObject).name;
+		labObj.name = base.gameObject.name;
 		labObj.parentName = string.Empty;
 		labObj.prefabName = string.Empty;
 		labObj.type = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(106374);
