@@ -399,8 +399,8 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
 					// Each piece lands on the bottom at 0.003 × scale height. Its x and z offsets
 					// are each within ±0.016 × initMeshScale.
 					gameObject.transform.localPosition = new Vector3(UnityEngine.Random.Range(0f, initMeshScale) * 0.016f * Mathf.Cos(UnityEngine.Random.Range(0f, Mathf.PI * 2f)), 0.003f * initMeshScale, UnityEngine.Random.Range(0f, initMeshScale) * 0.016f * Mathf.Sin(UnityEngine.Random.Range(0f, Mathf.PI * 2f)));
-					float num4 = UnityEngine.Random.Range(0.5f, 1.5f);
-					gameObject.transform.localScale = new Vector3(num4, num4, num4);
+					float scale = UnityEngine.Random.Range(0.5f, 1.5f);
+					gameObject.transform.localScale = new Vector3(scale, scale, scale);
 					fFe3O4 = fMol;
 					gmeFe3O4s.Add(gameObject);
 				}
@@ -419,18 +419,18 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
 			// step-by-step removal.
 			if (fMol < 1E-05f)
 			{
-				for (int num3 = 0; num3 < gmeFe3O4s.Count; num3++)
+				for (int i = 0; i < gmeFe3O4s.Count; i++)
 				{
-					Destroy(gmeFe3O4s[num3]);
+					Destroy(gmeFe3O4s[i]);
 				}
 				gmeFe3O4s.Clear();
 			}
 		}
 		else
 		{
-			for (int num6 = 0; num6 < gmeFe3O4s.Count; num6++)
+			for (int i = 0; i < gmeFe3O4s.Count; i++)
 			{
-				Destroy(gmeFe3O4s[num6]);
+				Destroy(gmeFe3O4s[i]);
 			}
 			gmeFe3O4s.Clear();
 		}
@@ -635,11 +635,10 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
 			labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = labObj.isKinematic;
 			labObj.gmeObj.GetComponent<Rigidbody>().WakeUp();
 			Rigidbody component2 = labObj.gmeObj.GetComponent<Rigidbody>();
-			float num7 = 0f;
 			Vector3 velocity = labObj.gmeObj.GetComponent<Rigidbody>().velocity;
 			// Only vertical velocity is kept. Horizontal drift is zeroed each frame while the
 			// bottle rests.
-			component2.velocity = new Vector3(num7, velocity.y, 0f);
+			component2.velocity = new Vector3(0f, velocity.y, 0f);
 		}
 		if (Lab3D.isAlwaysShowShadow)
 		{
@@ -685,26 +684,26 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
 				// The buffer is sized to this frame's live count, and only the returned number of
 				// particles is written back.
 				ParticleSystem.Particle[] array = new ParticleSystem.Particle[worldPs.particleCount];
-				int num = worldPs.GetParticles(array);
-				for (int num2 = 0; num2 < num; num2++)
+				int count = worldPs.GetParticles(array);
+				for (int i = 0; i < count; i++)
 				{
 					// The bottle is put back at last frame's pose so that the containment test and
 					// InverseTransformPoint both use the pose the particle was placed in.
 					base.gameObject.transform.position = labObj.oldPosition;
 					base.gameObject.transform.eulerAngles = labObj.oldEulerAngles;
 					float fDepth;
-					if (LabRongQi.WorldPositionInWitchRongQiByHRStep(null, array[num2].position, out fDepth) == labObj)
+					if (LabRongQi.WorldPositionInWitchRongQiByHRStep(null, array[i].position, out fDepth) == labObj)
 					{
 						// The particle's local position is taken in the old pose, then mapped
 						// through the new pose. This makes it follow the bottle's movement
 						// exactly.
-						Vector3 position2 = base.transform.InverseTransformPoint(array[num2].position);
+						Vector3 position2 = base.transform.InverseTransformPoint(array[i].position);
 						base.gameObject.transform.position = position;
 						base.gameObject.transform.eulerAngles = eulerAngles;
-						array[num2].position = base.transform.TransformPoint(position2);
+						array[i].position = base.transform.TransformPoint(position2);
 					}
 				}
-				worldPs.SetParticles(array, num);
+				worldPs.SetParticles(array, count);
 			}
 			// The current pose is restored after the loop because the inner loop may have left the
 			// old pose applied.
