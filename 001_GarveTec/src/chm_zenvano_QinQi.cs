@@ -94,18 +94,18 @@ public class chm_zenvano_QinQi : MonoBehaviour
 			PsShuiDi.playbackSpeed = 0.007f;
 			speed = 3E-05f;
 			arrCount = PsShuiDi.GetParticles(arrPar);
-			for (int num = 0; num < arrCount; num++)
+			for (int i = 0; i < arrCount; i++)
 			{
 				// Droplets that have drifted past z 0.05 are parked far off at z -10000, out of
 				// view; the lerp below still runs on them.
-				if (arrPar[num].position.z > 0.05f)
+				if (arrPar[i].position.z > 0.05f)
 				{
-					arrPar[num].position = new Vector3(0f, 0f, -10000f);
+					arrPar[i].position = new Vector3(0f, 0f, -10000f);
 				}
-				Vector3 vector = new Vector3(arrPar[num].position.x, arrPar[num].position.y, Z);
+				Vector3 target = new Vector3(arrPar[i].position.x, arrPar[i].position.y, Z);
 				// Lerp with t 3E-05 moves each droplet only 0.003% of its gap toward Z per frame,
 				// e.g. a gap of 1 shrinks by 0.00003.
-				arrPar[num].position = Vector3.Lerp(arrPar[num].position, vector, speed);
+				arrPar[i].position = Vector3.Lerp(arrPar[i].position, target, speed);
 			}
 			PsShuiDi.SetParticles(arrPar, arrCount);
 			// With 100 or more droplets, emission slows to 0.001 so the drops stop building up.
@@ -151,8 +151,8 @@ public class chm_zenvano_QinQi : MonoBehaviour
 						}
 					}
 				}
-				Vector3 vector2 = new Vector3(arrPar[i].position.x, arrPar[i].position.y, Z);
-				arrPar[i].position = Vector3.Lerp(arrPar[i].position, vector2, speed);
+				Vector3 target = new Vector3(arrPar[i].position.x, arrPar[i].position.y, Z);
+				arrPar[i].position = Vector3.Lerp(arrPar[i].position, target, speed);
 			}
 			PsShuiDi.SetParticles(arrPar, arrCount);
 		}
@@ -170,9 +170,9 @@ public class chm_zenvano_QinQi : MonoBehaviour
 		}
 		int particles = PsShuiDi.GetParticles(arrPar);
 		int count = 0;
-		for (int num = 0; num < particles; num++)
+		for (int i = 0; i < particles; i++)
 		{
-			if (arrPar[num].position.z > 0.06f)
+			if (arrPar[i].position.z > 0.06f)
 			{
 				count++;
 			}
@@ -222,11 +222,11 @@ public class chm_zenvano_QinQi : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void OnJishu()
 	{
-		int num = PsShuiDi.GetParticles(arrPar);
+		int particles = PsShuiDi.GetParticles(arrPar);
 		int count = 0;
-		for (int num2 = 0; num2 < num; num2++)
+		for (int i = 0; i < particles; i++)
 		{
-			if (arrPar[num2].position.z > 0.06f)
+			if (arrPar[i].position.z > 0.06f)
 			{
 				count++;
 			}
