@@ -79,16 +79,16 @@ public class chm_zenvano_106_S : MonoBehaviour
 			}
 			else if (labObj.gmeObj == gmeShiGuan)
 			{
-				int num = 0;
-				while (num < labObj.labMenu.iCount)
+				int i = 0;
+				while (i < labObj.labMenu.iCount)
 				{
 					// Every tube menu entry except index 2 is set to -1, leaving only that one
 					// action available.
-					if (num != 2)
+					if (i != 2)
 					{
-						labObj.labMenu.iMenuState[num] = -1;
+						labObj.labMenu.iMenuState[i] = -1;
 					}
-					num++;
+					i++;
 				}
 				labShiGuan = labObj as LabObjectChem;
 				// The tube's material is cached once here; the material property hands back an

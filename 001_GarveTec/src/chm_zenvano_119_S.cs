@@ -207,22 +207,22 @@ public class chm_zenvano_119_S : MonoBehaviour
 		{
 			return;
 		}
-		for (int num = 0; num < gmePutGame.transform.childCount; num++)
+		for (int i = 0; i < gmePutGame.transform.childCount; i++)
 		{
 			// Shrinks by 0.005 units per second. A child at scale 0.05 is gone after about 10
 			// seconds.
-			gmePutGame.transform.GetChild(num).localScale -= Vector3.one * 0.005f * Time.deltaTime;
+			gmePutGame.transform.GetChild(i).localScale -= Vector3.one * 0.005f * Time.deltaTime;
 		}
 		// Product is only added to the wells while at least one object is linked to the glass.
 		if (labBoLi.linkedBys.Count <= 0)
 		{
 			return;
 		}
-		for (int num3 = 0; num3 < labBoLis.Count; num3++)
+		for (int i = 0; i < labBoLis.Count; i++)
 		{
 			// Adds 1E-05 per second to every well and to the dish. At 60 fps that is about 1.7E-07
 			// per frame.
-			labBoLis[num3].chemContainer.AddYP(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(45192), 1E-05f * Time.deltaTime);
+			labBoLis[i].chemContainer.AddYP(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(45192), 1E-05f * Time.deltaTime);
 		}
 		labBiaoMianMin.chemContainer.AddYP(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(45192), 1E-05f * Time.deltaTime);
 	}
@@ -259,20 +259,20 @@ public class chm_zenvano_119_S : MonoBehaviour
 	/// </summary>
 	private void CheckBoLi()
 	{
-		for (int num = 0; num < labBoLis.Count; num++)
+		for (int i = 0; i < labBoLis.Count; i++)
 		{
-			if (labBoLis[num].chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(120714)) != -1)
+			if (labBoLis[i].chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(120714)) != -1)
 			{
-				if (labBoLis[num].chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(129890)) != -1)
+				if (labBoLis[i].chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(129890)) != -1)
 				{
-					if (!bianHaos[num].activeSelf)
+					if (!bianHaos[i].activeSelf)
 					{
-						bianHaos[num].SetActive(true);
-						bianHaos[num].GetComponent<MeshRenderer>().material = materialsBianHaos[1];
+						bianHaos[i].SetActive(true);
+						bianHaos[i].GetComponent<MeshRenderer>().material = materialsBianHaos[1];
 					}
-					if (!isRotateds[num])
+					if (!isRotateds[i])
 					{
-						isRotateds[num] = true;
+						isRotateds[i] = true;
 						// Starts from the current localEulerAngles. If two wells trigger in the
 						// same frame, both tweens start from the same angle, so the glass ends up
 						// turned only 90°.
@@ -280,48 +280,48 @@ public class chm_zenvano_119_S : MonoBehaviour
 					}
 				}
 			}
-			else if (labBoLis[num].chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81728)) != -1)
+			else if (labBoLis[i].chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81728)) != -1)
 			{
-				if (labBoLis[num].chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71142)) != -1)
+				if (labBoLis[i].chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(71142)) != -1)
 				{
-					if (!bianHaos[num].activeSelf)
+					if (!bianHaos[i].activeSelf)
 					{
-						bianHaos[num].SetActive(true);
-						bianHaos[num].GetComponent<MeshRenderer>().material = materialsBianHaos[2];
+						bianHaos[i].SetActive(true);
+						bianHaos[i].GetComponent<MeshRenderer>().material = materialsBianHaos[2];
 					}
-					if (!isRotateds[num])
+					if (!isRotateds[i])
 					{
-						isRotateds[num] = true;
+						isRotateds[i] = true;
 						gmeBoLi.transform.DORotate(gmeBoLi.transform.localEulerAngles + new Vector3(0f, 90f, 0f), 1f);
 					}
 				}
 			}
-			else if (labBoLis[num].chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(36794)) != -1)
+			else if (labBoLis[i].chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(36794)) != -1)
 			{
-				if (labBoLis[num].chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(115458)) != -1)
+				if (labBoLis[i].chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(115458)) != -1)
 				{
-					if (!bianHaos[num].activeSelf)
+					if (!bianHaos[i].activeSelf)
 					{
-						bianHaos[num].SetActive(true);
-						bianHaos[num].GetComponent<MeshRenderer>().material = materialsBianHaos[3];
+						bianHaos[i].SetActive(true);
+						bianHaos[i].GetComponent<MeshRenderer>().material = materialsBianHaos[3];
 					}
-					if (!isRotateds[num])
+					if (!isRotateds[i])
 					{
-						isRotateds[num] = true;
+						isRotateds[i] = true;
 						gmeBoLi.transform.DORotate(gmeBoLi.transform.localEulerAngles + new Vector3(0f, 90f, 0f), 1f);
 					}
 				}
 			}
-			else if (labBoLis[num].chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(120668)) != -1)
+			else if (labBoLis[i].chemContainer.GetYPIndex(sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(120668)) != -1)
 			{
-				if (!bianHaos[num].activeSelf)
+				if (!bianHaos[i].activeSelf)
 				{
-					bianHaos[num].SetActive(true);
-					bianHaos[num].GetComponent<MeshRenderer>().material = materialsBianHaos[0];
+					bianHaos[i].SetActive(true);
+					bianHaos[i].GetComponent<MeshRenderer>().material = materialsBianHaos[0];
 				}
-				if (!isRotateds[num])
+				if (!isRotateds[i])
 				{
-					isRotateds[num] = true;
+					isRotateds[i] = true;
 					gmeBoLi.transform.DORotate(gmeBoLi.transform.localEulerAngles + new Vector3(0f, 90f, 0f), 1f);
 				}
 			}

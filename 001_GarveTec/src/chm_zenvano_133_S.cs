@@ -168,9 +168,9 @@ public class chm_zenvano_133_S : MonoBehaviour
 		// The loop reads shaoBeis directly, so it relies on all four beakers having been found in
 		// Start; an unfilled slot would be null here.
 		LabObjectChem[] array = shaoBeis;
-		for (int num = 0; num < array.Length; num++)
+		for (int i = 0; i < array.Length; i++)
 		{
-			LabObjectChem labObject = array[num];
+			LabObjectChem labObject = array[i];
 			CheckShaoBei(labObject);
 		}
 	}
