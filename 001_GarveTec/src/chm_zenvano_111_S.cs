@@ -176,12 +176,12 @@ public class chm_zenvano_111_S : MonoBehaviour
                 // Every live particle's size is reset to 0.0005 each frame while the system plays.
                 // This keeps the size fixed whatever the emitter settings give.
                 ParticleSystem.Particle[] array = new ParticleSystem.Particle[psFennerelDian.particleCount];
-                int num = psFennerelDian.GetParticles(array);
-                for (int i = 0; i < num; i++)
+                int count = psFennerelDian.GetParticles(array);
+                for (int i = 0; i < count; i++)
                 {
                     array[i].startSize = 0.0005f;
                 }
-                psFennerelDian.SetParticles(array, num);
+                psFennerelDian.SetParticles(array, count);
             }
             // Below 10000 particles a slow precipitate rate of 0.0002 is requested each frame.
             if (psFennerelDian.particleCount < 10000)
@@ -244,15 +244,15 @@ public class chm_zenvano_111_S : MonoBehaviour
             return;
         }
         ParticleSystem.Particle[] particleArray = new ParticleSystem.Particle[ps.particleCount];
-        int num2 = ps.GetParticles(particleArray);
-        for (int i = 0; i < num2; i++)
+        int count = ps.GetParticles(particleArray);
+        for (int i = 0; i < count; i++)
         {
             particleArray[i].startColor = A;
             // Size is set again here so a colour pass never leaves particles at their emitted
             // size.
             particleArray[i].startSize = 0.0005f;
         }
-        ps.SetParticles(particleArray, num2);
+        ps.SetParticles(particleArray, count);
     }
 
     /// <summary>
