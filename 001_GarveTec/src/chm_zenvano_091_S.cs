@@ -104,7 +104,7 @@ public class chm_zenvano_091_S : MonoBehaviour
             // and only that many are read and written back.
             ParticleSystem.Particle[] m_Particles = new ParticleSystem.Particle[ps.particleCount];
             //获取粒子(实际上是获取所有粒子，不过我们可以逐个遍历)
-            int num = ps.GetParticles(m_Particles);
+            int count = ps.GetParticles(m_Particles);
             // Both amounts stay 0 when the substance is absent from the container, so the missing
             // one contributes nothing to the share.
             float numK = 0;
@@ -117,19 +117,19 @@ public class chm_zenvano_091_S : MonoBehaviour
             {
                 numM = labShiGuan1.chemContainer.yp_mol[labShiGuan1.chemContainer.GetYPIndex("KMnO4")];
             }
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < count; i++)
             {
                 // Colours particles from index 0 up to the KMnO4 share of the count, inclusive.
-                // Example: numM 0.3, numK 0.1, num 40 gives 30, so particles 0 to 30 are tinted.
+                // Example: numM 0.3, numK 0.1, count 40 gives 30, so particles 0 to 30 are tinted.
                 // If neither substance is present the division is 0/0 (NaN) and Convert.ToInt16
                 // throws.
-                if (i <= Convert.ToInt16(numM / (numM + numK) * num))
+                if (i <= Convert.ToInt16(numM / (numM + numK) * count))
                 {
                     m_Particles[i].startColor = new Color(148.00f / 255, 65.00f / 255, 0);
                 }
             }
             //将粒子应用到预制体上
-            ps.SetParticles(m_Particles, num);
+            ps.SetParticles(m_Particles, count);
         }
 
     }
