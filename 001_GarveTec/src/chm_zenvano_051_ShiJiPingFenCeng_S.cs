@@ -106,9 +106,9 @@ public class chm_zenvano_051_ShiJiPingFenCeng_S : MonoBehaviour
 		initOtherScale = gmeBody.transform.localScale.x / 1.3f;
 		gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "jiaosawan");
 		gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "fenmo");
-		for (int num = 0; num < 10; num++)
+		for (int i = 0; i < 10; i++)
 		{
-			gmeSolidMeshKeLi[num] = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "keli" + num);
+			gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "keli" + i);
 		}
 		// The lab object is registered at the end of Awake, so Lab3D can find it before any Start
 		// runs.
