@@ -558,12 +558,12 @@ public class chm_zenvano_050_S : MonoBehaviour
         }
     }
 
-    private bool IsInShuiCao(Vector3 vector)
+    private bool IsInShuiCao(Vector3 worldPosition)
     {
         // The check is done in the trough's local space: a box of 0.184 by 0.126 in x and z, and
         // any height below 0.056, including points far below the trough.
-        Vector3 vector3 = labShuiCao.gmeObj.transform.InverseTransformPoint(vector);
-        if (vector3.x < 0.092f && vector3.x > -0.092f && vector3.z < 0.063f && vector3.z > -0.063f && vector3.y < 0.056f)
+        Vector3 localPosition = labShuiCao.gmeObj.transform.InverseTransformPoint(worldPosition);
+        if (localPosition.x < 0.092f && localPosition.x > -0.092f && localPosition.z < 0.063f && localPosition.z > -0.063f && localPosition.y < 0.056f)
         {
             return true;
         }
