@@ -374,8 +374,7 @@ public partial class chm_zenvano_058_MuTiao : MonoBehaviour
             {
                 if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
                     labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-                Vector3 vector3 = linko.linkByProperty.position + linko.relativePosition;
-                labObj.gmeObj.transform.position = vector3;
+                labObj.gmeObj.transform.position = linko.linkByProperty.position + linko.relativePosition;
             }
             else
             {
