@@ -265,8 +265,8 @@ public class chm_zenvano_073_S : MonoBehaviour
 	{
 		if (labShiGuan.chemContainer.GetYPIndex("硫酸") != -1 && labShiGuan.labRongQi.isZhenDang)
 		{
-			ParticleSystem component2 = Lab3D.GetChildGameObjectByName(labShiGuan.gmeObj, "有色气泡").GetComponent<ParticleSystem>();
-			Transform bubbleTransform = component2.gameObject.transform;
+			ParticleSystem colouredBubbles = Lab3D.GetChildGameObjectByName(labShiGuan.gmeObj, "有色气泡").GetComponent<ParticleSystem>();
+			Transform bubbleTransform = colouredBubbles.gameObject.transform;
 			// Keeps the coloured bubbles at the current liquid surface height, which moves as
 			// volume changes.
 			bubbleTransform.localPosition = new Vector3(bubbleTransform.localPosition.x, labShiGuan.labRongQi.cutPlanePosition.y, bubbleTransform.localPosition.z);
@@ -275,9 +275,9 @@ public class chm_zenvano_073_S : MonoBehaviour
 			// matching branch only.
 			if (labShiGuan.chemContainer.GetYPIndex("硝酸") != -1)
 			{
-				if (component2.isPlaying)
+				if (colouredBubbles.isPlaying)
 				{
-					component2.Stop();
+					colouredBubbles.Stop();
 				}
 				timer += Time.deltaTime;
 				// Colour fades over 2 seconds from timer start; Color.Lerp clamps, so after 2 s it
@@ -286,11 +286,11 @@ public class chm_zenvano_073_S : MonoBehaviour
 			}
 			else if (labShiGuan.chemContainer.GetYPIndex("醋酸") != -1)
 			{
-				component2.Play();
-				ParticleSystem component3 = Lab3D.GetChildGameObjectByName(labShiGuan.gmeObj, "无色气泡").GetComponent<ParticleSystem>();
+				colouredBubbles.Play();
+				ParticleSystem colourlessBubbles = Lab3D.GetChildGameObjectByName(labShiGuan.gmeObj, "无色气泡").GetComponent<ParticleSystem>();
 				// Precipitate is added only while fewer than 5 colourless bubbles are alive and
 				// none exists yet, so this writes 2E-05 mol once rather than every frame.
-				if (component3.particleCount < 5 && labShiGuan.chemContainer.chendian_mol[labShiGuan.chemContainer.GetYPIndex("硫酸")] <= 0f)
+				if (colourlessBubbles.particleCount < 5 && labShiGuan.chemContainer.chendian_mol[labShiGuan.chemContainer.GetYPIndex("硫酸")] <= 0f)
 				{
 					labShiGuan.chemContainer.chendian_mol_add[labShiGuan.chemContainer.GetYPIndex("硫酸")] = 2E-05f;
 				}
@@ -299,7 +299,7 @@ public class chm_zenvano_073_S : MonoBehaviour
 			}
 			else if (labShiGuan.chemContainer.GetYPIndex("硫酸根") != -1)
 			{
-				component2.Play();
+				colouredBubbles.Play();
 			}
 		}
 		// The tube's child "滴管" is shown once, with a material chosen by the first species found;
