@@ -64,7 +64,7 @@ public class chm_zenvano_065_S : MonoBehaviour
         }
 
         ///scene
-        Lab3D.mouseState = (int)MouseState.点击;
+        Lab3D.mouseState = MouseState.点击;
         Lab3D.titleNamePY = "okm1d3d4d913540";
         Lab3D.labScene.backGroundColor1 = new Color(80f / 255f, 80f / 255f, 80f / 255f, 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.02f, 0.34f, -0.76f);

@@ -123,7 +123,7 @@ public class chm_zenvano_119_BigBoLi : MonoBehaviour
 	{
 		// While dragged, gravity is turned off and velocity is zeroed so the object does not fall
 		// or drift under the cursor.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.DragLayerName) && Lab3D.mouseState == (int)Lab3D.MouseState.Drag)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.DragLayerName) && Lab3D.mouseState == Lab3D.MouseState.Drag)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -175,7 +175,7 @@ public class chm_zenvano_119_BigBoLi : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// A dragged object follows the cursor, not its links.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.DragLayerName) && Lab3D.mouseState == (int)Lab3D.MouseState.Drag)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.DragLayerName) && Lab3D.mouseState == Lab3D.MouseState.Drag)
 		{
 			return;
 		}
