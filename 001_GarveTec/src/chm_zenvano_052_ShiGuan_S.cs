@@ -547,7 +547,7 @@ public partial class chm_zenvano_052_ShiGuan_S : MonoBehaviour
 	{
 		int iCounter;
 		int iZS;
-		LabObject gmeObjLinkedTo;
+		LabObject labObjLinked;
 		Vector3 v3;
 		Vector3 v3JieChuDian;
 		Vector3 v3ShakePosition;
@@ -573,16 +573,16 @@ public partial class chm_zenvano_052_ShiGuan_S : MonoBehaviour
 		labObj.chemContainer.isMiFeng = false;
 		for (iCounter = 0; iCounter < labObj.linkedBys.Count; iCounter++)
 		{
-			gmeObjLinkedTo = Lab3D.FindLabObjectByGuid(labObj.linkedBys[iCounter].linkByGuid);
-			if (gmeObjLinkedTo.name.StartsWith("draw_guanpingjia") && gmeObjLinkedTo.linkedBys.Count > 0)
+			labObjLinked = Lab3D.FindLabObjectByGuid(labObj.linkedBys[iCounter].linkByGuid);
+			if (labObjLinked.name.StartsWith("draw_guanpingjia") && labObjLinked.linkedBys.Count > 0)
 			{
 				// Sealed only when the tube mouth sits within 1 mm of the linked object. The loop
 				// stops at the first such object either way.
-				if (Vector3.Distance(linkByCenterShiGuanKou.transform.position, gmeObjLinkedTo.gmeObj.transform.position) < 0.001f)
+				if (Vector3.Distance(linkByCenterShiGuanKou.transform.position, labObjLinked.gmeObj.transform.position) < 0.001f)
 					labObj.chemContainer.isMiFeng = true;
 				break;
 			}
-			if (gmeObjLinkedTo.name.StartsWith("LINKBY_NAME_SW"))
+			if (labObjLinked.name.StartsWith("LINKBY_NAME_SW"))
 				labObj.chemContainer.isMiFeng = true;
 		}
 
