@@ -142,9 +142,9 @@ public class chm_zenvano_052_S : MonoBehaviour {
 			// turned upside down. It comes in at 0.0015 per second when the first tube holds pure
 			// gas, and 0.0004 otherwise.
 			if (otherLabobj.gmeObj == labShiGuan2.gmeObj && labShiGuan1.linkedBys.Count > 0 && otherLabobj.labRongQi.isDaoZhi) {
-				int ii1 = labShiGuan1.chemContainer.GetYPIndex("chm:qp");
-				if (ii1 != -1) {
-					if (labShiGuan1.chemContainer.all_qiti_tiji - labShiGuan1.chemContainer.yp_tiji [ii1] <= 0.00001f) {
+				int indexQiPao1 = labShiGuan1.chemContainer.GetYPIndex("chm:qp");
+				if (indexQiPao1 != -1) {
+					if (labShiGuan1.chemContainer.all_qiti_tiji - labShiGuan1.chemContainer.yp_tiji [indexQiPao1] <= 0.00001f) {
 						otherLabobj.chemContainer.AddYP ("chm:qp", 0.0015f * Time.deltaTime);
 					} else {
 						otherLabobj.chemContainer.AddYP ("chm:qp", 0.0004f * Time.deltaTime);
@@ -153,16 +153,16 @@ public class chm_zenvano_052_S : MonoBehaviour {
 			}
 		}
 
-		int ii = labShiGuan2.chemContainer.GetYPIndex("chm:qp");
-		if (!gmeShou.activeSelf && ii != -1) {
+		int indexQiPao2 = labShiGuan2.chemContainer.GetYPIndex("chm:qp");
+		if (!gmeShou.activeSelf && indexQiPao2 != -1) {
 			// The second tube counts as full once its "chm:qp" volume reaches the total gas volume
 			// minus 0.000001. It then shows its child object and tilts 45 degrees about a point
 			// half its pour height up. That point comes from this component's transform.
-			if (labShiGuan2.chemContainer.yp_tiji [ii] > labShiGuan2.chemContainer.all_qiti_tiji - 0.000001) {	
+			if (labShiGuan2.chemContainer.yp_tiji [indexQiPao2] > labShiGuan2.chemContainer.all_qiti_tiji - 0.000001) {	
 				gmeShou.SetActive (true);
-				Vector3 p = new Vector3(0,labShiGuan2.labRongQi.qingDaoPoint.y / 2 - 0.0006f,0);
-				Vector3 pp = base.gameObject.transform.TransformPoint (p);
-				labShiGuan2.gmeObj.transform.RotateAround(pp, Vector3.forward, -45f);
+				Vector3 center = new Vector3(0,labShiGuan2.labRongQi.qingDaoPoint.y / 2 - 0.0006f,0);
+				Vector3 pivot = base.gameObject.transform.TransformPoint (center);
+				labShiGuan2.gmeObj.transform.RotateAround(pivot, Vector3.forward, -45f);
 			}
 		}
 
@@ -237,20 +237,20 @@ public class chm_zenvano_052_S : MonoBehaviour {
 		// particles unchanged.
 		if (!otherLabobj.labRongQi.isDaoZhi) {
 			float jiao = otherLabobj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad ;
-			for (int y = 0; y < count; y++)
+			for (int i = 0; i < count; i++)
 			{
-				float z = particles[y].position.z * ps.transform.localScale.z * Na.transform.localScale.x + ppPos.y;
-				float x = particles[y].position.x * ps.transform.localScale.z * Na.transform.localScale.x + ppPos.x;
+				float z = particles[i].position.z * ps.transform.localScale.z * Na.transform.localScale.x + ppPos.y;
+				float x = particles[i].position.x * ps.transform.localScale.z * Na.transform.localScale.x + ppPos.x;
 
-				float hh = x * Mathf.Sin (jiao) + z * Mathf.Cos (jiao);
-				float sss = particles [y].GetCurrentSize (ps);
-				if(sss > otherLabobj.labRongQi.liquidHeight)
+				float height = x * Mathf.Sin (jiao) + z * Mathf.Cos (jiao);
+				float size = particles [i].GetCurrentSize (ps);
+				if(size > otherLabobj.labRongQi.liquidHeight)
 				{
-					particles [y].startSize *= 0.8f;
+					particles [i].startSize *= 0.8f;
 				}
-				if (hh > otherLabobj.labRongQi.cutPlanePosition.y * Mathf.Cos (jiao) + otherLabobj.labRongQi.cutPlanePosition.x * Mathf.Sin (jiao)) {
-					particles [y].position = new Vector3 (0, 1000f, 0);
-					particles[y].remainingLifetime = 0;
+				if (height > otherLabobj.labRongQi.cutPlanePosition.y * Mathf.Cos (jiao) + otherLabobj.labRongQi.cutPlanePosition.x * Mathf.Sin (jiao)) {
+					particles [i].position = new Vector3 (0, 1000f, 0);
+					particles[i].remainingLifetime = 0;
 				}
 			}
 		}
