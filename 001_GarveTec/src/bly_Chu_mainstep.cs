@@ -27,10 +27,10 @@ public partial class bly_Chu_mainstep : MonoBehaviour
         {
             // Moves 27*step units in half a second; with step 4 that is 216 units per second.
             rectTransform.anchoredPosition += new Vector2(0, (27 * step)) * Time.deltaTime * 2;
-            Vector2 aa = rectTransform.anchoredPosition;
+            Vector2 position = rectTransform.anchoredPosition;
             // Overshoot is snapped back to the start position, so the upper bound is the position
             // captured in Start.
-            if (aa.y > oldPos.y)
+            if (position.y > oldPos.y)
             {
                 rectTransform.anchoredPosition = oldPos;
                 UpOrDown = 0;
@@ -39,10 +39,10 @@ public partial class bly_Chu_mainstep : MonoBehaviour
         else if (UpOrDown == 2)
         {
             rectTransform.anchoredPosition += new Vector2(0, (-27 * step)) * Time.deltaTime * 2;
-            Vector2 bb = rectTransform.anchoredPosition;
+            Vector2 position = rectTransform.anchoredPosition;
             // The lower bound is one step below the start, e.g. start y 0 and step 4 stops at
             // -108.
-            if (bb.y < (oldPos.y - (27 * step)))
+            if (position.y < (oldPos.y - (27 * step)))
             {
                 rectTransform.anchoredPosition = oldPos + new Vector2(0, (-27 * step));
                 UpOrDown = 0;
