@@ -161,10 +161,10 @@ public class chm_zenvano_062_ShiGuanJia : MonoBehaviour
                 // at all, allows it.
                 if (Physics.Raycast(new Ray(labObj311.gmeObj.transform.position, Vector3.left), out Rayhit, 0.05f))
                 {
-                    GameObject aa = Lab3D.GetRootGameObjectFormChild(Rayhit.collider.gameObject, 1);
+                    GameObject hitRoot = Lab3D.GetRootGameObjectFormChild(Rayhit.collider.gameObject, 1);
                     foreach (LabObject item in Lab3D.labObjs)
                     {
-                        if (aa == item.gmeObj)
+                        if (hitRoot == item.gmeObj)
                         {
                             canRotate = false;
                             break;
