@@ -393,8 +393,8 @@ public class chm_zenvano_058_S : MonoBehaviour {
 			}
 		}
 		// The copy gets a fresh instance of the "child_1" material and is tinted white.
-		GameObject aa = UnityEngine.Object.Instantiate<GameObject> (meiTiao, lab_magno.gmeObj.transform.position+new Vector3(0.03f,0), new Quaternion (0, 0, 180, 1));
-		Lab3D.GetChildGameObjectByName (aa, "child_1").GetComponent<MeshRenderer> ().material.color = Color.white;
+		GameObject meiTiaoCopy = UnityEngine.Object.Instantiate<GameObject> (meiTiao, lab_magno.gmeObj.transform.position+new Vector3(0.03f,0), new Quaternion (0, 0, 180, 1));
+		Lab3D.GetChildGameObjectByName (meiTiaoCopy, "child_1").GetComponent<MeshRenderer> ().material.color = Color.white;
 		Lab3D.RemoveLinkTos (Lab3D.FindLabObjectByGameObject (gmeJianDao), true);
 		Vector3 pos1 = new Vector3 (1000, 100, 10);
 		gmeJianDao.transform.position = pos1;
