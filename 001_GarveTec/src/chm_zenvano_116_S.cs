@@ -364,8 +364,8 @@ public class chm_zenvano_116_S : MonoBehaviour
             else if (timer - nowTime < 40)
             {
                 //渐变为（舒服的墨绿）
-                Color aa = Color.Lerp(Color.white, (new Color(41f / 255f, 58f / 255f, 54f / 255f)), (timer - nowTime - 10) / 30);
-                ChangeColor(psFennerelDian, aa);
+                Color fadeColor = Color.Lerp(Color.white, (new Color(41f / 255f, 58f / 255f, 54f / 255f)), (timer - nowTime - 10) / 30);
+                ChangeColor(psFennerelDian, fadeColor);
             }
             else if (timer - nowTime < 180)
             {
