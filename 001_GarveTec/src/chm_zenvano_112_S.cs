@@ -199,12 +199,12 @@ public class chm_zenvano_112_S : MonoBehaviour
             float e = labShiGuan.chemContainer.yp_zhiliang[nGlu];
             // Target opacity scales with glucose. For example, 0.05 of glucose gives 0.5 alpha,
             // and 0.1 or more gives full opacity.
-            float a2 = e / 0.1f;
+            float targetAlpha = e / 0.1f;
             int nNH4OH = labShiGuan.chemContainer.GetYPIndex("NH4OH溶液");
             // Leftover NH4OH above 0.1 caps the coating at a faint 15/255 alpha.
             if (nNH4OH != -1 && labShiGuan.chemContainer.yp_zhiliang[nNH4OH] > 0.1f)
             {
-                a2 = 15.0f / 255.0f;
+                targetAlpha = 15.0f / 255.0f;
             }
 
             // A new fade starts only when no iTween is running on the bottom part. Otherwise a new
@@ -212,11 +212,11 @@ public class chm_zenvano_112_S : MonoBehaviour
             if (yinJingDi.GetComponent<iTween>() == null)
             {
                 Color color2 = yinJingDi.GetComponent<MeshRenderer>().material.color;
-                if (color2.a < a2)
+                if (color2.a < targetAlpha)
                 {
                     // The stored color keeps the original RGB, so only alpha changes.
-                    iTween.ColorTo(yinJingDi, new Color(color.r, color.g, color.b, a2), 10);
-                    iTween.ColorTo(yinJingZhi, new Color(color.r, color.g, color.b, a2), 10);
+                    iTween.ColorTo(yinJingDi, new Color(color.r, color.g, color.b, targetAlpha), 10);
+                    iTween.ColorTo(yinJingZhi, new Color(color.r, color.g, color.b, targetAlpha), 10);
                 }
             }
 
