@@ -257,12 +257,12 @@ public class chm_zenvano_108_S : MonoBehaviour
                     // A particle almost as wide as the vessel at this height is shrunk to a fifth
                     // of the radius so it can still fit.
                     if (pSize > yDashQieMian * 0.95f) pat[i].startSize = yDashQieMian * 0.2f;
-                    float a1 = yDashQieMian - pSize;
-                    // Xlong is a squared distance, so it is compared with a1 squared; particles
-                    // outside the reduced radius are moved onto it at the same angle rad1.
-                    if (Xlong > a1 * a1)
+                    float reducedRadius = yDashQieMian - pSize;
+                    // Xlong is a squared distance, so it is compared with reducedRadius squared;
+                    // particles outside the reduced radius are moved onto it at the same angle rad1.
+                    if (Xlong > reducedRadius * reducedRadius)
                     {
-                        pat[i].position = new Vector3(a1 * Mathf.Cos(rad1) - localPosition.x, a1 * Mathf.Sin(rad1), pat[i].position.z);
+                        pat[i].position = new Vector3(reducedRadius * Mathf.Cos(rad1) - localPosition.x, reducedRadius * Mathf.Sin(rad1), pat[i].position.z);
                     }
                     // Only one profile segment can contain h1, so the search stops after the first
                     // match; if h1 is above the last row no radial clamp happens.
