@@ -164,9 +164,9 @@ public class chm_zenvano_108_S : MonoBehaviour
         if (ps.isPlaying)
         {
             ParticleSystem.Particle[] pat = new ParticleSystem.Particle[ps.particleCount];
-            int o = ps.GetParticles(pat);
-            for (int i = 0; i < o; i++) { pat[i].startColor = A; }
-            ps.SetParticles(pat, o);
+            int count = ps.GetParticles(pat);
+            for (int i = 0; i < count; i++) { pat[i].startColor = A; }
+            ps.SetParticles(pat, count);
         }
     }
     Color color;
@@ -189,7 +189,7 @@ public class chm_zenvano_108_S : MonoBehaviour
     {
         if (ps == null) return;
         ParticleSystem.Particle[] pat = new ParticleSystem.Particle[ps.particleCount];
-        int o = ps.GetParticles(pat);
+        int count = ps.GetParticles(pat);
         float rad = 0;
         if (labObj.labRongQi.isForceDeg) rad = labObj.labRongQi.forceDeg * Mathf.Deg2Rad;
         else rad = labObj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
@@ -198,7 +198,7 @@ public class chm_zenvano_108_S : MonoBehaviour
             isReDrawPS = true;
             this.lastV = labObj.chemContainer.all_yeti_tiji;
         }
-        for (int i = 0; i < o; i++)
+        for (int i = 0; i < count; i++)
         {
             float h1 = pat[i].position.z + localPosition.y;
             float x1 = pat[i].position.x + localPosition.x;
@@ -209,7 +209,7 @@ public class chm_zenvano_108_S : MonoBehaviour
 
             // After the liquid volume grows by more than 0.1, half of the particles are expired so
             // the cloud is rebuilt at the new level.
-            if (isReDrawPS && i < o / 2) pat[i].remainingLifetime = 0;
+            if (isReDrawPS && i < count / 2) pat[i].remainingLifetime = 0;
             // Lifetimes in the 0.8 to 1.2 window are reset to 1, which keeps these particles from
             // reaching the end of their life while the precipitate exists.
             if (pat[i].remainingLifetime <= 1.2f && pat[i].remainingLifetime > 0.8f) pat[i].remainingLifetime = 1;
@@ -271,7 +271,7 @@ public class chm_zenvano_108_S : MonoBehaviour
             }
             #endregion
         }
-        ps.SetParticles(pat, o);
+        ps.SetParticles(pat, count);
         // This runs for iType 1 or 2 only; every call ends by clearing the redraw flag.
         if (iType == 1 || iType == 2) labObj.chemContainer.psLeftTime = 0.78f;
         isReDrawPS = false;
