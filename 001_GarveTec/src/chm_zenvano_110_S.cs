@@ -192,15 +192,15 @@ public class chm_zenvano_110_S : MonoBehaviour
     /// </summary>
     private void CheckShiGuan(LabObjectChem labShiGuan)
     {
-        int k = labShiGuan.chemContainer.GetYPIndex("HCl");
-        int w = labShiGuan.chemContainer.GetYPIndex("HâO");
-        if (k == -1 || w == -1)
+        int indexHCl = labShiGuan.chemContainer.GetYPIndex("HCl");
+        int indexWater = labShiGuan.chemContainer.GetYPIndex("HâO");
+        if (indexHCl == -1 || indexWater == -1)
         {
             return;
         }
         // Because Update pins the beaker at 75, this test passes only for a tube whose own
         // temperature has risen past 70.
-        if (labShiGuan.chemContainer.yp_mol[k] > 0 && labShiGuan.chemContainer.yp_mol[w] > 0 && labShiGuan.chemContainer.wendu > 70)
+        if (labShiGuan.chemContainer.yp_mol[indexHCl] > 0 && labShiGuan.chemContainer.yp_mol[indexWater] > 0 && labShiGuan.chemContainer.wendu > 70)
         {
             // At exactly pH 7 neither branch runs, so a neutral tube does not change.
             if (labShiGuan.chemContainer.GetPH() > 7)
@@ -212,11 +212,11 @@ public class chm_zenvano_110_S : MonoBehaviour
                     // Every species moves by the same amount, a twentieth of the current HCl moles
                     // scaled by frame time, so the step shrinks as HCl runs out. Example: 0.2 mol
                     // HCl at deltaTime 0.02 gives 0.2 / 20 * 0.02 = 0.0002 mol per frame.
-                    labShiGuan.chemContainer.AddYP("HCl", -labShiGuan.chemContainer.yp_mol[k] / 20 * Time.deltaTime);
-                    labShiGuan.chemContainer.AddYP("HâO", -labShiGuan.chemContainer.yp_mol[k] / 20 * Time.deltaTime);
-                    labShiGuan.chemContainer.AddYP("NaOH", -labShiGuan.chemContainer.yp_mol[k] / 20 * Time.deltaTime);
-                    labShiGuan.chemContainer.AddYP("Na+", labShiGuan.chemContainer.yp_mol[k] / 20 * Time.deltaTime);
-                    labShiGuan.chemContainer.AddYP("Clâ»", labShiGuan.chemContainer.yp_mol[k] / 20 * Time.deltaTime);
+                    labShiGuan.chemContainer.AddYP("HCl", -labShiGuan.chemContainer.yp_mol[indexHCl] / 20 * Time.deltaTime);
+                    labShiGuan.chemContainer.AddYP("HâO", -labShiGuan.chemContainer.yp_mol[indexHCl] / 20 * Time.deltaTime);
+                    labShiGuan.chemContainer.AddYP("NaOH", -labShiGuan.chemContainer.yp_mol[indexHCl] / 20 * Time.deltaTime);
+                    labShiGuan.chemContainer.AddYP("Na+", labShiGuan.chemContainer.yp_mol[indexHCl] / 20 * Time.deltaTime);
+                    labShiGuan.chemContainer.AddYP("Clâ»", labShiGuan.chemContainer.yp_mol[indexHCl] / 20 * Time.deltaTime);
                 }
             }
             else if (labShiGuan.chemContainer.GetPH() < 7)
@@ -224,11 +224,11 @@ public class chm_zenvano_110_S : MonoBehaviour
                 // The same -1 index case applies to NaCl as to NaOH in the basic branch.
                 if (labShiGuan.chemContainer.GetYPIndex("NaCl") != -1 && labShiGuan.chemContainer.yp_mol[labShiGuan.chemContainer.GetYPIndex("NaCl")] > 0)
                 {
-                    labShiGuan.chemContainer.AddYP("HCl", -labShiGuan.chemContainer.yp_mol[k] / 20 * Time.deltaTime);
-                    labShiGuan.chemContainer.AddYP("HâO", -labShiGuan.chemContainer.yp_mol[k] / 20 * Time.deltaTime);
-                    labShiGuan.chemContainer.AddYP("NaCl", -labShiGuan.chemContainer.yp_mol[k] / 20 * Time.deltaTime);
-                    labShiGuan.chemContainer.AddYP("Na+", labShiGuan.chemContainer.yp_mol[k] / 20 * Time.deltaTime);
-                    labShiGuan.chemContainer.AddYP("Clâ»", labShiGuan.chemContainer.yp_mol[k] / 20 * Time.deltaTime);
+                    labShiGuan.chemContainer.AddYP("HCl", -labShiGuan.chemContainer.yp_mol[indexHCl] / 20 * Time.deltaTime);
+                    labShiGuan.chemContainer.AddYP("HâO", -labShiGuan.chemContainer.yp_mol[indexHCl] / 20 * Time.deltaTime);
+                    labShiGuan.chemContainer.AddYP("NaCl", -labShiGuan.chemContainer.yp_mol[indexHCl] / 20 * Time.deltaTime);
+                    labShiGuan.chemContainer.AddYP("Na+", labShiGuan.chemContainer.yp_mol[indexHCl] / 20 * Time.deltaTime);
+                    labShiGuan.chemContainer.AddYP("Clâ»", labShiGuan.chemContainer.yp_mol[indexHCl] / 20 * Time.deltaTime);
                 }
             }
         }
