@@ -801,12 +801,12 @@ public class chm_zenvano_052_ShaoBei_S : MonoBehaviour
         labObj.mass += labObj.chemContainer.all_zhi_liang * 0.001f - labObj.chemContainer.all_fuli;
         foreach (Lab3D.LinkedBy lb in labObj.linkedBys)
         {
-            LabObject o = Lab3D.FindLabObjectByGuid(lb.linkByGuid);
+            LabObject linkedObj = Lab3D.FindLabObjectByGuid(lb.linkByGuid);
             // A linked object that is being dragged does not add its mass. FindLabObjectByGuid
             // returning null would throw here.
-            if (Lab3D.mouseState != 1 || o.gmeObj.layer != LayerMask.NameToLayer("Selected"))
+            if (Lab3D.mouseState != 1 || linkedObj.gmeObj.layer != LayerMask.NameToLayer("Selected"))
             {
-                labObj.mass += o.mass;
+                labObj.mass += linkedObj.mass;
             }
         }
         if (gmeTextNoraml != null)

@@ -1092,10 +1092,10 @@ public partial class chm_zenvano_110_ShiGuan_S : MonoBehaviour
                 // the yoke is its only link.
                 if (Lab3D.FindLabObjectByGuid(lt.guid) != null)
                 {
-                    GameObject o = Lab3D.FindLabObjectByGuid(lt.guid).gmeObj;
+                    GameObject linkedObj = Lab3D.FindLabObjectByGuid(lt.guid).gmeObj;
                     labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x,
                         labObj.gmeObj.transform.position.y,
-                        o.transform.position.z);
+                        linkedObj.transform.position.z);
                 }
             }
         }
