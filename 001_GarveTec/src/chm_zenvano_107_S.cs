@@ -204,8 +204,7 @@ public class chm_zenvano_107_S : MonoBehaviour
                 // below the target, so the 10 second tween is not restarted every frame.
                 if (yinJingDi.GetComponent<iTween>() == null)
                 {
-                    Color temp = yinJingDi.GetComponent<MeshRenderer>().material.color;
-                    if (temp.a < alpha)
+                    if (yinJingDi.GetComponent<MeshRenderer>().material.color.a < alpha)
                     {
                         iTween.ColorTo(yinJingDi, new Color(color.r, color.g, color.b, alpha), 10);
                         iTween.ColorTo(yinJingZhi, new Color(color.r, color.g, color.b, alpha), 10);

@@ -211,8 +211,7 @@ public class chm_zenvano_112_S : MonoBehaviour
             // 10 second fade would restart every frame. The fade also only ever raises alpha.
             if (yinJingDi.GetComponent<iTween>() == null)
             {
-                Color color2 = yinJingDi.GetComponent<MeshRenderer>().material.color;
-                if (color2.a < targetAlpha)
+                if (yinJingDi.GetComponent<MeshRenderer>().material.color.a < targetAlpha)
                 {
                     // The stored color keeps the original RGB, so only alpha changes.
                     iTween.ColorTo(yinJingDi, new Color(color.r, color.g, color.b, targetAlpha), 10);

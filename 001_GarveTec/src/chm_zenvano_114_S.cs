@@ -489,9 +489,8 @@ public class chm_zenvano_114_S : MonoBehaviour
             // 10-second tween would start every frame.
             if (gmeObj2.GetComponent<iTween>() == null)
             {
-                Color color2 = gmeObj2.GetComponent<MeshRenderer>().material.color;
                 // Fades only upward. A lower target never makes the glass more transparent.
-                if (color2.a < targetAlpha)
+                if (gmeObj2.GetComponent<MeshRenderer>().material.color.a < targetAlpha)
                 {
                     // Both objects take the glass's colour from the start of this call, with only
                     // alpha changed. The liquid therefore matches the glass tint.
@@ -499,10 +498,9 @@ public class chm_zenvano_114_S : MonoBehaviour
                     iTween.ColorTo(gmeObj, new Color(color.r, color.g, color.b, targetAlpha), 10f);
                 }
             }
-            Color color3 = gmeObj2.GetComponent<MeshRenderer>().material.color;
             // The mesh is reshaped only while the glass alpha is still below 0.039215688, early in
             // the fade.
-            if (color3.a < 0.039215688f)
+            if (gmeObj2.GetComponent<MeshRenderer>().material.color.a < 0.039215688f)
             {
                 ChangeMesh(mesh, gmeObj, labShiGuan);
             }
