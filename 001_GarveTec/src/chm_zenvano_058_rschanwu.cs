@@ -39,13 +39,11 @@ public class chm_zenvano_058_rschanwu : UnityEngine.MonoBehaviour
             flare.Stop();
             smoke.Stop();
         }
-        UnityEngine.Vector3 a = base.transform.position;
+        UnityEngine.Vector3 position = base.transform.position;
         // Clamp to the floor so the part never sinks below y = 0.
-        if (a.y < 0f)
+        if (position.y < 0f)
         {
-            UnityEngine.Transform transform = base.transform;
-            UnityEngine.Vector3 position2 = base.transform.position;
-            transform.position = new UnityEngine.Vector3(position2.x, 0f, base.transform.position.z);
+            base.transform.position = new UnityEngine.Vector3(base.transform.position.x, 0f, base.transform.position.z);
         }
     }
 
