@@ -323,10 +323,9 @@ public class chm_zenvano_072_S : MonoBehaviour
     private void CheckZFMPos()
     {
         Vector3 position = gmeZhengFaMin.transform.position;
-        Vector3 position2 = gmeZhengFaMin.transform.position;
         // The dish counts as in the water bath when it is less than 0.03 above the bath and within
         // 0.025 of it horizontally. There it cools ten times faster.
-        if (position2.y - gmeShuiCao.transform.position.y < 0.03f && Mathf.Abs(position.x - gmeShuiCao.transform.position.x) < 0.025f)
+        if (position.y - gmeShuiCao.transform.position.y < 0.03f && Mathf.Abs(position.x - gmeShuiCao.transform.position.x) < 0.025f)
         {
             canBeFired_S.ColdSpeed = 10f;
         }
