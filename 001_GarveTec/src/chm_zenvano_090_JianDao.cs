@@ -121,11 +121,9 @@ public class chm_zenvano_090_JianDao : UnityEngine.MonoBehaviour
 			}
 			else if (labObj.gmeObj.layer == UnityEngine.LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) || labObj.linkedTos.Count == 1)
 			{
-				UnityEngine.GameObject gameObject = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
+				UnityEngine.GameObject linkedObj = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
 				UnityEngine.Vector3 position = labObj.gmeObj.transform.position;
-				UnityEngine.Vector3 position2 = labObj.gmeObj.transform.position;
-				UnityEngine.Vector3 position3 = gameObject.transform.position;
-				labObj.gmeObj.transform.position = new UnityEngine.Vector3(position.x, position2.y, position3.z);
+				labObj.gmeObj.transform.position = new UnityEngine.Vector3(position.x, position.y, linkedObj.transform.position.z);
 			}
 		}
 	}
