@@ -110,10 +110,9 @@ public partial class chm_ShiGuan_S : MonoBehaviour
         // The body scale divided by the reference scale gives a size factor used for every mesh
         // measurement. For example, a body localScale.x of 0.012 gives initMeshScaleX = 0.5.
         this.initMeshScaleX = localScale.x / 0.024f;
-        Vector3 localScale2 = this.gmeBody.transform.localScale;
         // This is the same kind of ratio for height. It scales all height values in the HRStep,
         // HVStep and pour tables.
-        this.initMeshScaleY = localScale2.y / 0.02146f;
+        this.initMeshScaleY = localScale.y / 0.02146f;
         // This gives the capacity relative to the largest tube (98.125). For example, 6.28 /
         // 98.125 = 0.064, so the 98 ml top of the volume table becomes about 6.27 for that size.
         this.initmlScale = this.fml / 98.125f;
@@ -877,10 +876,10 @@ public partial class chm_ShiGuan_S : MonoBehaviour
                 this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 if (linkedTo.linkType == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(30800))
                 {
-                    Vector3 localEulerAngles2 = base.transform.localEulerAngles;
+                    Vector3 localEulerAngles = base.transform.localEulerAngles;
                     // A non-zero z rotation is cleared first and the position is applied on a
                     // later frame, once the tube is upright.
-                    if (localEulerAngles2.z != 0f)
+                    if (localEulerAngles.z != 0f)
                     {
                         base.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
                     }

@@ -143,14 +143,14 @@ public partial class chm_zenvano_096_S : MonoBehaviour
 			{
 				psQiPaoZn.Pause();
 			}
-			Vector3 localEulerAngles2 = zhiZhenV.transform.localEulerAngles;
+			Vector3 localEulerAngles = zhiZhenV.transform.localEulerAngles;
 			// At rest the needle settles between 18.8 and 19.3 degrees. That half-degree gap keeps
 			// a 30 degrees-per-second step from swinging back and forth across one target value.
-			if (localEulerAngles2.z > 19.3f && localEulerAngles2.z <= 40f)
+			if (localEulerAngles.z > 19.3f && localEulerAngles.z <= 40f)
 			{
 				zhiZhenV.transform.Rotate(Vector3.forward * -30f * Time.deltaTime);
 			}
-			else if (localEulerAngles2.z < 18.8f || localEulerAngles2.z > 350f)
+			else if (localEulerAngles.z < 18.8f || localEulerAngles.z > 350f)
 			{
 				zhiZhenV.transform.Rotate(Vector3.forward * 30f * Time.deltaTime);
 			}
