@@ -393,16 +393,16 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
 				// because fFe3O4 takes the new value at once.
 				if (fMol - fFe3O4 > 5E-05f)
 				{
-					GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/JiQiPing/Fe3O4_S"), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
-					gameObject.name = "FenMoMesh_S";
-					gameObject.transform.parent = base.gameObject.transform;
+					GameObject piece = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/JiQiPing/Fe3O4_S"), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+					piece.name = "FenMoMesh_S";
+					piece.transform.parent = base.gameObject.transform;
 					// Each piece lands on the bottom at 0.003 × scale height. Its x and z offsets
 					// are each within ±0.016 × initMeshScale.
-					gameObject.transform.localPosition = new Vector3(UnityEngine.Random.Range(0f, initMeshScale) * 0.016f * Mathf.Cos(UnityEngine.Random.Range(0f, Mathf.PI * 2f)), 0.003f * initMeshScale, UnityEngine.Random.Range(0f, initMeshScale) * 0.016f * Mathf.Sin(UnityEngine.Random.Range(0f, Mathf.PI * 2f)));
+					piece.transform.localPosition = new Vector3(UnityEngine.Random.Range(0f, initMeshScale) * 0.016f * Mathf.Cos(UnityEngine.Random.Range(0f, Mathf.PI * 2f)), 0.003f * initMeshScale, UnityEngine.Random.Range(0f, initMeshScale) * 0.016f * Mathf.Sin(UnityEngine.Random.Range(0f, Mathf.PI * 2f)));
 					float scale = UnityEngine.Random.Range(0.5f, 1.5f);
-					gameObject.transform.localScale = new Vector3(scale, scale, scale);
+					piece.transform.localScale = new Vector3(scale, scale, scale);
 					fFe3O4 = fMol;
-					gmeFe3O4s.Add(gameObject);
+					gmeFe3O4s.Add(piece);
 				}
 				else if (fFe3O4 - fMol > 5E-05f)
 				{
