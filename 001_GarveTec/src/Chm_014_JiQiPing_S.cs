@@ -683,8 +683,8 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
 			{
 				// The buffer is sized to this frame's live count, and only the returned number of
 				// particles is written back.
-				ParticleSystem.Particle[] array = new ParticleSystem.Particle[worldPs.particleCount];
-				int count = worldPs.GetParticles(array);
+				ParticleSystem.Particle[] particles = new ParticleSystem.Particle[worldPs.particleCount];
+				int count = worldPs.GetParticles(particles);
 				for (int i = 0; i < count; i++)
 				{
 					// The bottle is put back at last frame's pose so that the containment test and
@@ -692,18 +692,18 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
 					base.gameObject.transform.position = labObj.oldPosition;
 					base.gameObject.transform.eulerAngles = labObj.oldEulerAngles;
 					float fDepth;
-					if (LabRongQi.WorldPositionInWitchRongQiByHRStep(null, array[i].position, out fDepth) == labObj)
+					if (LabRongQi.WorldPositionInWitchRongQiByHRStep(null, particles[i].position, out fDepth) == labObj)
 					{
 						// The particle's local position is taken in the old pose, then mapped
 						// through the new pose. This makes it follow the bottle's movement
 						// exactly.
-						Vector3 position2 = base.transform.InverseTransformPoint(array[i].position);
+						Vector3 localPos = base.transform.InverseTransformPoint(particles[i].position);
 						base.gameObject.transform.position = position;
 						base.gameObject.transform.eulerAngles = eulerAngles;
-						array[i].position = base.transform.TransformPoint(position2);
+						particles[i].position = base.transform.TransformPoint(localPos);
 					}
 				}
-				worldPs.SetParticles(array, count);
+				worldPs.SetParticles(particles, count);
 			}
 			// The current pose is restored after the loop because the inner loop may have left the
 			// old pose applied.

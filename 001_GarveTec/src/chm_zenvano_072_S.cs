@@ -348,8 +348,8 @@ public class chm_zenvano_072_S : MonoBehaviour
         mainPS.maxParticles = (int)(labZhengFaMin.chemContainer.yp_mol[index_ZZFZYT] * 100000f);
         // The buffer is sized to the current count, so GetParticles returns at most that many.
         // SetParticles writes back the same number after the edits.
-        ParticleSystem.Particle[] array = new ParticleSystem.Particle[ps.particleCount];
-        int particlesNum = ps.GetParticles(array);
+        ParticleSystem.Particle[] particles = new ParticleSystem.Particle[ps.particleCount];
+        int particlesNum = ps.GetParticles(particles);
         float tiltRad = 0f;
         // A forced tilt angle takes precedence over the last pour angle. Both are in degrees and
         // are converted to radians.
@@ -366,27 +366,27 @@ public class chm_zenvano_072_S : MonoBehaviour
         {
             // Particle z plus the emitter's local y is used as the height axis, because the
             // emitter's local axes are rotated relative to the container.
-            float height = array[j].position.z + localPosition.y;
-            float x = array[j].position.x + localPosition.x;
+            float height = particles[j].position.z + localPosition.y;
+            float x = particles[j].position.x + localPosition.x;
             float maxDistance = 0f;
-            float size = array[j].GetCurrentSize(ps);
+            float size = particles[j].GetCurrentSize(ps);
             if (size > labObj.labRongQi.liquidHeight)
             {
-                array[j].startSize *= 0.8f;
+                particles[j].startSize *= 0.8f;
             }
 
             // Particles beyond the cap are expired so the count shrinks when the product amount
             // drops.
             if (j > mainPS.maxParticles)
             {
-                array[j].remainingLifetime = 0f;
+                particles[j].remainingLifetime = 0f;
             }
 
             // Lifetimes in (0.8, 1.2] are held at 1, so particles in that band stay visible
             // instead of fading out.
-            if (array[j].remainingLifetime <= 1.2f && array[j].remainingLifetime > 0.8f)
+            if (particles[j].remainingLifetime <= 1.2f && particles[j].remainingLifetime > 0.8f)
             {
-                array[j].remainingLifetime = 1f;
+                particles[j].remainingLifetime = 1f;
             }
 
             // The particle's top edge (centre plus half its size) is projected onto the tilted
@@ -397,7 +397,7 @@ public class chm_zenvano_072_S : MonoBehaviour
                 float overshoot = x * Mathf.Sin(tiltRad) + height * Mathf.Cos(tiltRad) + size / 2f - (labObj.labRongQi.cutPlanePosition.y * Mathf.Cos(tiltRad) + labObj.labRongQi.cutPlanePosition.x * Mathf.Sin(tiltRad));
                 height -= overshoot * Mathf.Cos(tiltRad);
                 x -= overshoot * Mathf.Sin(tiltRad);
-                array[j].position = new Vector3(x - localPosition.x, array[j].position.y, height - localPosition.y);
+                particles[j].position = new Vector3(x - localPosition.x, particles[j].position.y, height - localPosition.y);
             }
 
             // Keeps the particle's bottom edge on or above the lowest profile height, so it cannot
@@ -405,11 +405,11 @@ public class chm_zenvano_072_S : MonoBehaviour
             if (height - size / 2f < labObj.labRongQi.HRStep[0, 0])
             {
                 height = labObj.labRongQi.HRStep[0, 0] + size / 2f;
-                array[j].position = new Vector3(array[j].position.x, array[j].position.y, height - localPosition.y);
+                particles[j].position = new Vector3(particles[j].position.x, particles[j].position.y, height - localPosition.y);
             }
 
-            float distanceSq = x * x + array[j].position.y * array[j].position.y;
-            float angle = Math3D.XYToRad(x, array[j].position.y);
+            float distanceSq = x * x + particles[j].position.y * particles[j].position.y;
+            float angle = Math3D.XYToRad(x, particles[j].position.y);
             // HRStep rows are taken as sorted by height in column 0, with the radius in column 1.
             // A particle above the last row is not clamped sideways.
             for (int k = 0; k < labObj.labRongQi.HRCount - 1; k++)
@@ -422,7 +422,7 @@ public class chm_zenvano_072_S : MonoBehaviour
                     float radius = labObj.labRongQi.HRStep[k, 1] + (1f - (labObj.labRongQi.HRStep[k + 1, 0] - height) / (labObj.labRongQi.HRStep[k + 1, 0] - labObj.labRongQi.HRStep[k, 0])) * (labObj.labRongQi.HRStep[k + 1, 1] - labObj.labRongQi.HRStep[k, 1]);
                     if (size > radius * 0.95f)
                     {
-                        array[j].startSize = radius * 0.2f;
+                        particles[j].startSize = radius * 0.2f;
                     }
 
                     maxDistance = radius - size;
@@ -430,7 +430,7 @@ public class chm_zenvano_072_S : MonoBehaviour
                     // radius maxDistance is moved back onto that circle at the same angle.
                     if (distanceSq > maxDistance * maxDistance)
                     {
-                        array[j].position = new Vector3(maxDistance * Mathf.Cos(angle) - localPosition.x, maxDistance * Mathf.Sin(angle), array[j].position.z);
+                        particles[j].position = new Vector3(maxDistance * Mathf.Cos(angle) - localPosition.x, maxDistance * Mathf.Sin(angle), particles[j].position.z);
                     }
 
                     break;
@@ -438,7 +438,7 @@ public class chm_zenvano_072_S : MonoBehaviour
             }
         }
 
-        ps.SetParticles(array, particlesNum);
+        ps.SetParticles(particles, particlesNum);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

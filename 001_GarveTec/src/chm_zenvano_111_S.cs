@@ -175,13 +175,13 @@ public class chm_zenvano_111_S : MonoBehaviour
                 psShape.radius = gmeShiGuan.transform.InverseTransformPoint(psFennerelDian.gameObject.transform.position).y;
                 // Every live particle's size is reset to 0.0005 each frame while the system plays.
                 // This keeps the size fixed whatever the emitter settings give.
-                ParticleSystem.Particle[] array = new ParticleSystem.Particle[psFennerelDian.particleCount];
-                int count = psFennerelDian.GetParticles(array);
+                ParticleSystem.Particle[] particles = new ParticleSystem.Particle[psFennerelDian.particleCount];
+                int count = psFennerelDian.GetParticles(particles);
                 for (int i = 0; i < count; i++)
                 {
-                    array[i].startSize = 0.0005f;
+                    particles[i].startSize = 0.0005f;
                 }
-                psFennerelDian.SetParticles(array, count);
+                psFennerelDian.SetParticles(particles, count);
             }
             // Below 10000 particles a slow precipitate rate of 0.0002 is requested each frame.
             if (psFennerelDian.particleCount < 10000)

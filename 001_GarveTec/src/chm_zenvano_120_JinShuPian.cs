@@ -267,18 +267,18 @@ public class chm_zenvano_120_JinShuPian : MonoBehaviour
 		}
 		float depth;
 		LabObjectChem rongQi = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, base.transform.position, out depth);
-		ParticleSystem.Particle[] array = new ParticleSystem.Particle[ps.particleCount];
-		int count = ps.GetParticles(array);
+		ParticleSystem.Particle[] particles = new ParticleSystem.Particle[ps.particleCount];
+		int count = ps.GetParticles(particles);
 		if (rongQi == null)
 		{
 			for (int k = 0; k < count; k++)
 			{
 				// With no container there is no liquid, so every live particle is moved far away
 				// and expired.
-				array[k].position = new Vector3(0f, 1000f, 0f);
-				array[k].remainingLifetime = 0f;
+				particles[k].position = new Vector3(0f, 1000f, 0f);
+				particles[k].remainingLifetime = 0f;
 			}
-			ps.SetParticles(array, count);
+			ps.SetParticles(particles, count);
 			return;
 		}
 		Vector3 center = rongQi.gmeObj.transform.InverseTransformPoint(ps.transform.position);
@@ -286,7 +286,7 @@ public class chm_zenvano_120_JinShuPian : MonoBehaviour
 		float tiltRad = rongQi.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
 		for (int i = 0; i < count; i++)
 		{
-			Vector3 localPos = rongQi.gmeObj.transform.InverseTransformPoint(ps.transform.TransformPoint(array[i].position));
+			Vector3 localPos = rongQi.gmeObj.transform.InverseTransformPoint(ps.transform.TransformPoint(particles[i].position));
 			float y = localPos.y;
 			float x = localPos.x;
 			float z = localPos.z;
@@ -305,8 +305,8 @@ public class chm_zenvano_120_JinShuPian : MonoBehaviour
 			// way, less half the margin.
 			if (x * Mathf.Sin(tiltRad) + y * Mathf.Cos(tiltRad) > -margin / 2f + rongQi.labRongQi.cutPlanePosition.y * Mathf.Cos(tiltRad) + rongQi.labRongQi.cutPlanePosition.x * Mathf.Sin(tiltRad))
 			{
-				array[i].position = new Vector3(0f, 1000f, 0f);
-				array[i].remainingLifetime = 0f;
+				particles[i].position = new Vector3(0f, 1000f, 0f);
+				particles[i].remainingLifetime = 0f;
 			}
 			else if (y < rongQi.labRongQi.HRStep[0, 0] + margin)
 			{
@@ -314,16 +314,16 @@ public class chm_zenvano_120_JinShuPian : MonoBehaviour
 				float limit = rongQi.labRongQi.HRStep[0, 1] - margin;
 				if (distance > limit)
 				{
-					array[i].position = new Vector3(0f, 1000f, 0f);
-					array[i].remainingLifetime = 0f;
+					particles[i].position = new Vector3(0f, 1000f, 0f);
+					particles[i].remainingLifetime = 0f;
 				}
 				else
 				{
 					Vector3 bottomPos = new Vector3(x, rongQi.labRongQi.HRStep[0, 0] + margin, z);
-					array[i].position = ps.transform.InverseTransformPoint(rongQi.gmeObj.transform.TransformPoint(bottomPos));
+					particles[i].position = ps.transform.InverseTransformPoint(rongQi.gmeObj.transform.TransformPoint(bottomPos));
 				}
-				Vector3 velocity = array[i].velocity;
-				array[i].velocity = new Vector3(velocity.x, 0f, velocity.z);
+				Vector3 velocity = particles[i].velocity;
+				particles[i].velocity = new Vector3(velocity.x, 0f, velocity.z);
 			}
 			else
 			{
@@ -340,14 +340,14 @@ public class chm_zenvano_120_JinShuPian : MonoBehaviour
 						float limit = rongQi.labRongQi.HRStep[step, 1] + (1f - (rongQi.labRongQi.HRStep[step + 1, 0] - y) / (rongQi.labRongQi.HRStep[step + 1, 0] - rongQi.labRongQi.HRStep[step, 0])) * (rongQi.labRongQi.HRStep[step + 1, 1] - rongQi.labRongQi.HRStep[step, 1]) - margin;
 						if (distance > limit)
 						{
-							array[i].position = new Vector3(0f, 1000f, 0f);
-							array[i].remainingLifetime = 0f;
+							particles[i].position = new Vector3(0f, 1000f, 0f);
+							particles[i].remainingLifetime = 0f;
 						}
 						break;
 					}
 				}
 			}
 		}
-		ps.SetParticles(array, count);
+		ps.SetParticles(particles, count);
 	}
 }
