@@ -430,7 +430,7 @@ public class chm_zenvano_113_S : MonoBehaviour
 
         Color c;
         int wenDuIndex, yanIndex, shuiIndex, loushisuanIndex;
-        float a = 0;
+        float targetAlpha = 0;
         Color yinJingFenGe_Endcolor;
         Mesh mesh;
 
@@ -489,17 +489,17 @@ public class chm_zenvano_113_S : MonoBehaviour
             }
             yinJingFenGe.SetActive(true);
             yinJingZhi.SetActive(true);
-            a = 1;
+            targetAlpha = 1;
             // When the "25℃的温度" entry holds more than 0.1 mass, the target alpha drops from 1 to
             // 0.05882353.
             if (labShiGuan.chemContainer.GetYPIndex("25℃的温度") != -1 && labShiGuan.chemContainer.yp_zhiliang[labShiGuan.chemContainer.GetYPIndex("25℃的温度")] > 0.1f)
             {
-                a = 0.05882353f;
+                targetAlpha = 0.05882353f;
             }
             // Both objects fade to the same target over 10 seconds. These tweens run every frame
             // while this branch holds.
-            iTween.ColorTo(yinJingFenGe, new Color(c.r, c.g, c.b, a), 10f);
-            iTween.ColorTo(yinJingZhi, new Color(c.r, c.g, c.b, a), 10f);
+            iTween.ColorTo(yinJingFenGe, new Color(c.r, c.g, c.b, targetAlpha), 10f);
+            iTween.ColorTo(yinJingZhi, new Color(c.r, c.g, c.b, targetAlpha), 10f);
             // This reads the colour mid-fade. The mesh is reshaped only once the alpha has fallen
             // below 0.039215688, so it never happens with a target alpha of 1.
             yinJingFenGe_Endcolor = ((MeshRenderer)yinJingFenGe.GetComponent(typeof(MeshRenderer))).material.color;
