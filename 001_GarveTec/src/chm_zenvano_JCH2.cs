@@ -91,10 +91,10 @@ public class chm_zenvano_JCH2 : MonoBehaviour {
                     audio.clip = clip_JianRui;
 
                 }
-                Vector3 a = this.transform.parent.localEulerAngles;
+                Vector3 parentAngles = this.transform.parent.localEulerAngles;
                 LabRongQi.ToStandardAPGasDX(labShiGuan.chemContainer);
                 LabRongQi.ToStandardAPSolution(labShiGuan.chemContainer);
-                if (a.z < 180)
+                if (parentAngles.z < 180)
                 {
                     collidertime = Time.time;
                 }
