@@ -136,8 +136,8 @@ public class chm_zenvano_108_S : MonoBehaviour
         {
             psFennerelDian.startSize = 0.002f;
             size = 0.00001f;
-            // Upright: the emitter depth is twice the emitter height, which line 142 keeps at half
-            // the liquid surface height.
+            // Upright: the emitter depth is twice the emitter height, which this method sets further
+            // down to half the liquid surface height.
             psShape.scale = new Vector3(0.015f, 0.015f, psFennerelDian.transform.localPosition.y * 2);
         }
         // One particle per size mol of Cu(OH)2. Example: 0.0001 mol with size 0.00001 gives 10

@@ -9,8 +9,8 @@ public class chm_zenvano_052_NieZi : MonoBehaviour
 		this.labObj = new LabObject();
 		this.labObj.gmeObj = base.gameObject;
 		this.labObj.name = base.gameObject.name;
-		// ObjNameNO was already incremented on line 12, so minus one gives the same number used in
-		// the name.
+		// ObjNameNO was already incremented when the name was set above, so minus one gives the
+		// same number used in the name.
 		this.labObj.showName = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(111642) + (Lab3D.ObjNameNO - 1);
 		this.labObj.parentName = string.Empty;
 		this.labObj.prefabName = string.Empty;
