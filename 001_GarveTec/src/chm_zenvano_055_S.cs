@@ -109,7 +109,7 @@ private void Start()
             }
             else if (lb.gmeObj.name.StartsWith("连接管"))
             {
-                labDaoGuanSai = lb as LabObject;
+                labDaoGuanSai = lb;
             }
             else if (lb.gmeObj.name.StartsWith("instrument_YiQiTaiBi"))
             {
