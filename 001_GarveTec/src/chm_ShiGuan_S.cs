@@ -658,10 +658,10 @@ public partial class chm_ShiGuan_S : MonoBehaviour
                 // instead of its base. The z rotation is undone first, then the rotation is reset
                 // to identity before turning to the commanded angle.
                 Vector3 localPosition = new Vector3(0f, this.labObj.labRongQi.qingDaoPoint.y / 2f, 0f);
-                Vector3 vector = base.gameObject.transform.TransformPoint(localPosition);
-                this.labObj.gmeObj.transform.RotateAround(vector, Vector3.forward, -this.labObj.gmeObj.transform.eulerAngles.z);
+                Vector3 pivot = base.gameObject.transform.TransformPoint(localPosition);
+                this.labObj.gmeObj.transform.RotateAround(pivot, Vector3.forward, -this.labObj.gmeObj.transform.eulerAngles.z);
                 this.labObj.gmeObj.transform.rotation = Quaternion.identity;
-                this.labObj.gmeObj.transform.RotateAround(vector, Vector3.forward, this.labObj.intDates[0]);
+                this.labObj.gmeObj.transform.RotateAround(pivot, Vector3.forward, this.labObj.intDates[0]);
             }
         }
         // At -95 degrees, when nothing is attached and the tube is not pouring, the liquid is

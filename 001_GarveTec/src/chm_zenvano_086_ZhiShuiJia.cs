@@ -155,8 +155,8 @@ public class chm_zenvano_086_ZhiShuiJia : MonoBehaviour
 				else if ((this.labObj.gmeObj.layer == LayerMask.NameToLayer(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(482)) || this.labObj.linkedTos.Count == 1) && Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
 				{
 					GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-					Vector3 vector = this.labObj.gmeObj.transform.position;
-					this.labObj.gmeObj.transform.position = new Vector3(vector.x, vector.y, linkedObj.transform.position.z);
+					Vector3 position = this.labObj.gmeObj.transform.position;
+					this.labObj.gmeObj.transform.position = new Vector3(position.x, position.y, linkedObj.transform.position.z);
 				}
 			}
 		}

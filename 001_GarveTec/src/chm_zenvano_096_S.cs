@@ -165,10 +165,10 @@ public partial class chm_zenvano_096_S : MonoBehaviour
 		vertices = mesh.vertices;
 		for (int i = 0; i < mesh.vertexCount; i++)
 		{
-			Vector3 vector = gmeZn.transform.TransformPoint(vertices[i]);
+			Vector3 worldVertex = gmeZn.transform.TransformPoint(vertices[i]);
 			// A vertex's world x is compared with the container's cut plane y, so only the part of
 			// the strip past the liquid line shrinks.
-			if (vector.x < labZn.chemContainer.parentLabObj.labRongQi.cutPlanePosition.y)
+			if (worldVertex.x < labZn.chemContainer.parentLabObj.labRongQi.cutPlanePosition.y)
 			{
 				// Vertices move toward local y = 0 by 1E-05 units per second, so the strip thins
 				// over time. A vertex exactly at zero stays put, and nothing stops a vertex from

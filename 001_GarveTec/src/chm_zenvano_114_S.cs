@@ -413,20 +413,20 @@ public class chm_zenvano_114_S : MonoBehaviour
         {
             // The test is done in world space because the tube can be rotated while the liquid
             // mesh is a child with its own transform.
-            Vector3 vector = yinJingZhi.transform.TransformPoint(vertices[i]);
-            if (vector.y >= labShiGuan.gmeObj.transform.TransformPoint(labShiGuan.labRongQi.cutPlanePosition).y)
+            Vector3 worldVertex = yinJingZhi.transform.TransformPoint(vertices[i]);
+            if (worldVertex.y >= labShiGuan.gmeObj.transform.TransformPoint(labShiGuan.labRongQi.cutPlanePosition).y)
             {
                 // Moves the vertex to the cut plane's world y, keeps its world x and z, and
                 // converts the result back to local space. This clamps the liquid top to the
                 // plane.
                 vertices[i].y = yinJingZhi.transform.InverseTransformPoint(new Vector3(yinJingZhi.transform.TransformPoint(vertices[i]).x, labShiGuan.gmeObj.transform.TransformPoint(labShiGuan.labRongQi.cutPlanePosition).y, yinJingZhi.transform.TransformPoint(vertices[i]).z)).y;
             }
-            else if (vector.y < labShiGuan.gmeObj.transform.TransformPoint(labShiGuan.labRongQi.cutPlanePosition).y)
+            else if (worldVertex.y < labShiGuan.gmeObj.transform.TransformPoint(labShiGuan.labRongQi.cutPlanePosition).y)
             {
                 // Below the cut plane, vertices are still flattened inside a band whose depth is
                 // |sin(z tilt)| * GetR. At 30 degrees and R = 0.01 the band is 0.005 deep, so the
                 // surface stays level when the tube is tilted. Upright, the band is zero.
-                if (vector.y >= labShiGuan.gmeObj.transform.TransformPoint(labShiGuan.labRongQi.cutPlanePosition).y - Mathf.Abs(Mathf.Sin(labShiGuan.gmeObj.transform.localEulerAngles.z * Mathf.PI / 180f) * GetR(labShiGuan)))
+                if (worldVertex.y >= labShiGuan.gmeObj.transform.TransformPoint(labShiGuan.labRongQi.cutPlanePosition).y - Mathf.Abs(Mathf.Sin(labShiGuan.gmeObj.transform.localEulerAngles.z * Mathf.PI / 180f) * GetR(labShiGuan)))
                 {
                     vertices[i].y = yinJingZhi.transform.InverseTransformPoint(new Vector3(yinJingZhi.transform.TransformPoint(vertices[i]).x, labShiGuan.gmeObj.transform.TransformPoint(labShiGuan.labRongQi.cutPlanePosition).y, yinJingZhi.transform.TransformPoint(vertices[i]).z)).y;
                 }
