@@ -597,10 +597,10 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
 		// Mass is recomputed from scratch each frame: the body's rigidbody mass, plus contents ×
 		// 0.001, minus buoyancy, plus linked objects. For example, 200 of content mass adds 0.2.
 		labObj.mass = 0f;
-		Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-		if (component != null)
+		Rigidbody body = labObj.gmeObj.GetComponent<Rigidbody>();
+		if (body != null)
 		{
-			labObj.mass = component.mass;
+			labObj.mass = body.mass;
 		}
 		labObj.mass += labObj.chemContainer.all_zhi_liang * 0.001f - labObj.chemContainer.all_fuli;
 		foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
@@ -634,11 +634,11 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
 			labObj.gmeObj.GetComponent<Rigidbody>().useGravity = labObj.isUseGravity;
 			labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = labObj.isKinematic;
 			labObj.gmeObj.GetComponent<Rigidbody>().WakeUp();
-			Rigidbody component2 = labObj.gmeObj.GetComponent<Rigidbody>();
+			Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
 			Vector3 velocity = labObj.gmeObj.GetComponent<Rigidbody>().velocity;
 			// Only vertical velocity is kept. Horizontal drift is zeroed each frame while the
 			// bottle rests.
-			component2.velocity = new Vector3(0f, velocity.y, 0f);
+			rigidbody.velocity = new Vector3(0f, velocity.y, 0f);
 		}
 		if (Lab3D.isAlwaysShowShadow)
 		{

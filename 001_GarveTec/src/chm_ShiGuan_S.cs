@@ -186,10 +186,10 @@ public partial class chm_ShiGuan_S : MonoBehaviour
         this.labObj.isKinematic = false;
         // Mass falls back to 1 when no Rigidbody is present. Start and Update still call
         // GetComponent<Rigidbody>() whenever isRigidbody is true.
-        Rigidbody component = this.labObj.gmeObj.GetComponent<Rigidbody>();
-        if (component != null)
+        Rigidbody body = this.labObj.gmeObj.GetComponent<Rigidbody>();
+        if (body != null)
         {
-            this.labObj.mass = component.mass;
+            this.labObj.mass = body.mass;
         }
         else
         {

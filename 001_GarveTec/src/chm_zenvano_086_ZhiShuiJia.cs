@@ -103,11 +103,11 @@ public class chm_zenvano_086_ZhiShuiJia : MonoBehaviour
 			// body fixed even while gravity is on.
 			this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = this.labObj.isKinematic;
 			this.labObj.gmeObj.GetComponent<Rigidbody>().WakeUp();
-			Rigidbody component = this.labObj.gmeObj.GetComponent<Rigidbody>();
+			Rigidbody body = this.labObj.gmeObj.GetComponent<Rigidbody>();
 			Vector3 velocity = this.labObj.gmeObj.GetComponent<Rigidbody>().velocity;
 			// x and z velocity are zeroed every frame, so a falling clamp can only move
 			// vertically.
-			component.velocity = new Vector3(0f, velocity.y, 0f);
+			body.velocity = new Vector3(0f, velocity.y, 0f);
 		}
 	}
 
