@@ -609,12 +609,12 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
 			{
 				continue;
 			}
-			LabObject labObject2 = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
+			LabObject linkedObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// A linked object that is being dragged (mouse state 1 on OutLayer) does not add its
 			// mass.
-			if (Lab3D.mouseState != 1 || labObject2.gmeObj.layer != LayerMask.NameToLayer("OutLayer"))
+			if (Lab3D.mouseState != 1 || linkedObj.gmeObj.layer != LayerMask.NameToLayer("OutLayer"))
 			{
-				labObj.mass += labObject2.mass;
+				labObj.mass += linkedObj.mass;
 			}
 		}
 		// Physics is paused while the bottle is dragged, pouring or inverted, so gravity does not
