@@ -440,13 +440,13 @@ public class chm_zenvano_114_S : MonoBehaviour
     private void CheckYinJin(LabObjectChem labShiGuan)
     {
         //液体
-        GameObject gmeObj = Lab3D.GetChildGameObjectByName(labShiGuan.gmeObj, "Yinjingye");
+        GameObject gmeLiquid = Lab3D.GetChildGameObjectByName(labShiGuan.gmeObj, "Yinjingye");
         //玻璃
-        GameObject gmeObj2 = Lab3D.GetChildGameObjectByName(labShiGuan.gmeObj, "Boli");
-        Color color = gmeObj2.GetComponent<MeshRenderer>().material.color;
+        GameObject gmeGlass = Lab3D.GetChildGameObjectByName(labShiGuan.gmeObj, "Boli");
+        Color color = gmeGlass.GetComponent<MeshRenderer>().material.color;
         // Unity's .mesh returns this renderer's own mesh instance, so ChangeMesh edits only this
         // tube. The edits accumulate across frames.
-        Mesh mesh = gmeObj.GetComponent<MeshFilter>().mesh;
+        Mesh mesh = gmeLiquid.GetComponent<MeshFilter>().mesh;
         //泡泡
         ParticleSystem particleSystem = Lab3D.GetChildGameObjectByName(labShiGuan.gmeObj, "Kuazhaoqi").GetComponent<ParticleSystem>();
         int indexHong = labShiGuan.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(128522));
@@ -470,12 +470,12 @@ public class chm_zenvano_114_S : MonoBehaviour
             && (indexLong1 == -1 || labShiGuan.chemContainer.yp_zhiliang[indexLong1] <= 0f)
             && !particleSystem.isPlaying)
         {
-            if (!gmeObj.activeSelf)
+            if (!gmeLiquid.activeSelf)
             {
-                HeightY(gmeObj, labShiGuan);
+                HeightY(gmeLiquid, labShiGuan);
             }
-            gmeObj2.SetActive(true);
-            gmeObj.SetActive(true);
+            gmeGlass.SetActive(true);
+            gmeLiquid.SetActive(true);
             // Target alpha is mass / 0.1, so 0.05 g gives alpha 0.5.
             float targetAlpha = labShiGuan.chemContainer.yp_zhiliang[indexHong] / 0.1f;
             int indexLong2 = labShiGuan.chemContainer.GetYPIndex(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(130346));
@@ -487,32 +487,32 @@ public class chm_zenvano_114_S : MonoBehaviour
             }
             // A fade starts only when no iTween is on the glass. Without this check, a new
             // 10-second tween would start every frame.
-            if (gmeObj2.GetComponent<iTween>() == null)
+            if (gmeGlass.GetComponent<iTween>() == null)
             {
                 // Fades only upward. A lower target never makes the glass more transparent.
-                if (gmeObj2.GetComponent<MeshRenderer>().material.color.a < targetAlpha)
+                if (gmeGlass.GetComponent<MeshRenderer>().material.color.a < targetAlpha)
                 {
                     // Both objects take the glass's colour from the start of this call, with only
                     // alpha changed. The liquid therefore matches the glass tint.
-                    iTween.ColorTo(gmeObj2, new Color(color.r, color.g, color.b, targetAlpha), 10f);
-                    iTween.ColorTo(gmeObj, new Color(color.r, color.g, color.b, targetAlpha), 10f);
+                    iTween.ColorTo(gmeGlass, new Color(color.r, color.g, color.b, targetAlpha), 10f);
+                    iTween.ColorTo(gmeLiquid, new Color(color.r, color.g, color.b, targetAlpha), 10f);
                 }
             }
             // The mesh is reshaped only while the glass alpha is still below 0.039215688, early in
             // the fade.
-            if (gmeObj2.GetComponent<MeshRenderer>().material.color.a < 0.039215688f)
+            if (gmeGlass.GetComponent<MeshRenderer>().material.color.a < 0.039215688f)
             {
-                ChangeMesh(mesh, gmeObj, labShiGuan);
+                ChangeMesh(mesh, gmeLiquid, labShiGuan);
             }
         }
         else if (labShiGuan.chemContainer.wendu > 100f || (indexLong1 != -1 && labShiGuan.chemContainer.yp_zhiliang[indexLong1] > 0f))
         {
             // Bubbles start only while the glass object is inactive. Both fades stop first, so the
             // colours freeze where they are.
-            if (!gmeObj2.activeSelf)
+            if (!gmeGlass.activeSelf)
             {
-                iTween.Stop(gmeObj2);
-                iTween.Stop(gmeObj);
+                iTween.Stop(gmeGlass);
+                iTween.Stop(gmeLiquid);
                 particleSystem.Play();
             }
         }
