@@ -355,11 +355,11 @@ public class chm_zenvano_072_S : MonoBehaviour
         // are converted to radians.
         if (labObj.labRongQi.isForceDeg)
         {
-            tiltRad = labObj.labRongQi.forceDeg * ((float)Math.PI / 180f);
+            tiltRad = labObj.labRongQi.forceDeg * Mathf.Deg2Rad;
         }
         else
         {
-            tiltRad = labObj.labRongQi.oldQingDaoDeg * ((float)Math.PI / 180f);
+            tiltRad = labObj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
         }
 
         for (int j = 0; j < particlesNum; j++)

@@ -404,7 +404,7 @@ public class chm_zenvano_113_S : MonoBehaviour
                         yinJingZhi.transform.TransformPoint(p[i]).z)).y;
                 p[i].z = p[i].z;
             }
-            else if (yinJingZhi.transform.TransformPoint(p[i]).y >= labShiGuan.gmeObj.transform.TransformPoint(labShiGuan.labRongQi.cutPlanePosition).y - Mathf.Abs(Mathf.Sin(labShiGuan.gmeObj.transform.localEulerAngles.z * (float)Math.PI / 180) * GetR(labShiGuan)))
+            else if (yinJingZhi.transform.TransformPoint(p[i]).y >= labShiGuan.gmeObj.transform.TransformPoint(labShiGuan.labRongQi.cutPlanePosition).y - Mathf.Abs(Mathf.Sin(labShiGuan.gmeObj.transform.localEulerAngles.z * Mathf.PI / 180) * GetR(labShiGuan)))
             {
                 p[i].x = p[i].x;
                 p[i].y = yinJingZhi.transform.InverseTransformPoint(
