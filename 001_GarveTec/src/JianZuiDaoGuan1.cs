@@ -617,7 +617,7 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour {//喙管1的逻辑
         }
         // Angle of the tube axis, from end 2 to end 1, in degrees.
         float rad = Math3D.XYToRad(linkToCenter1.transform.position.x - linkToCenter2.transform.position.x, linkToCenter1.transform.position.y - linkToCenter2.transform.position.y);
-        deg = Mathf.Rad2Deg * rad;
+        deg = 57.295776f * rad;
         // The angle snaps to the nearest right angle within 3 degrees only while at least one end
         // is free. When both ends are linked, the linked apparatus sets the angle.
         if (Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter1") == null || Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter2") == null)

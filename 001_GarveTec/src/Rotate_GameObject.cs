@@ -191,8 +191,8 @@ public partial class Rotate_GameObject : MonoBehaviour
             linkDistance = 0.03f;
         }
         float rad = Math3D.XYToRad(linkToCenter1.transform.position.x - linkToCenter2.transform.position.x, linkToCenter1.transform.position.y - linkToCenter2.transform.position.y);
-        // A rad of 1.5708 gives a deg of about 90.
-        deg = Mathf.Rad2Deg * rad;
+        // 57.295776 is 180/π. A rad of 1.5708 gives a deg of about 90.
+        deg = 57.295776f * rad;
 
         // Snapping runs only when at least one of the two named links is missing.
         if (Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(31602)) == null

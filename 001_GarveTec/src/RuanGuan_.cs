@@ -568,10 +568,10 @@ public class RuanGuan_ : MonoBehaviour
             float len = Vector3.Distance(linkToCenter1.transform.position, linkToCenter2.transform.position);
             if (len < 0.03f)
                 len = 0.03f;
-            // The angle of the vector from B to A, in degrees.
+            // The angle of the vector from B to A, in degrees. 57.295776 is 180/π.
             float rad = Math3D.XYToRad(linkToCenter1.transform.position.x - linkToCenter2.transform.position.x,
                 linkToCenter1.transform.position.y - linkToCenter2.transform.position.y);
-            float deg = Mathf.Rad2Deg * rad;
+            float deg = 57.295776f * rad;
             // Snapping to within 3° of an axis happens only while an end is free, so linked tubes
             // keep their exact angle.
             if (Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "铰接头A") == null

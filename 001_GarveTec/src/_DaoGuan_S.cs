@@ -1057,7 +1057,7 @@ public class _DaoGuan_S : MonoBehaviour
 
             angle = Math3D.XYToRad(linkToCenter1.transform.position.x - linkToCenter2.transform.position.x, linkToCenter1.transform.position.y - linkToCenter2.transform.position.y);
             // Converts the slope of end 1 relative to end 2 from radians to degrees.
-            angleAbs = Mathf.Rad2Deg * angle;
+            angleAbs = 57.295776f * angle;
 
             // Within 1.5° of 0, 90, 180, 270 or 360°, the slope snaps to the axis. Only an end
             // that is not linked is moved, so a linked end never shifts.

@@ -789,7 +789,7 @@ public class chm_zenvano_035_DaoGuan : MonoBehaviour
             if (length < 0.03f)
                 length = 0.03f;
             radian = Math3D.XYToRad(linkToCenter1.transform.position.x - linkToCenter2.transform.position.x, linkToCenter1.transform.position.y - linkToCenter2.transform.position.y);
-            degree = Mathf.Rad2Deg * radian;
+            degree = 57.295776f * radian;
             if (Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter1") == null
                 || Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter2") == null)
             {

@@ -611,7 +611,7 @@ public class chm_zenvano_035_RuanGuan : MonoBehaviour
             float rad = Math3D.XYToRad(ap1.x - ap2.x, ap1.y - ap2.y);
             // This converts radians to degrees; after snapping, rad is converted back, so the
             // redrawn end follows the snapped angle.
-            float deg = Mathf.Rad2Deg * rad;
+            float deg = 57.295776f * rad;
             // Angle snapping to 0, 90, 180 or 270 degrees within 3 degrees applies only while at
             // least one end is free. When both ends are linked, the exact angle between the two
             // fixed points is kept. Example: 88.5 degrees becomes 90 and 357 becomes 0.

@@ -712,7 +712,7 @@ public class chm_zenvano_050_DaoGuan : MonoBehaviour
 
                 float distance = Vector3.Distance(linkToCenter1.transform.position, linkToCenter2.transform.position);
                 // The direction from end 2 to end 1 in degrees, converted with 180/π.
-                float angle = Mathf.Rad2Deg * Math3D.XYToRad(linkToCenter1.transform.position.x - linkToCenter2.transform.position.x, linkToCenter1.transform.position.y - linkToCenter2.transform.position.y);
+                float angle = 57.295776f * Math3D.XYToRad(linkToCenter1.transform.position.x - linkToCenter2.transform.position.x, linkToCenter1.transform.position.y - linkToCenter2.transform.position.y);
 
                 // Unless both ends are linked, an angle within 3° of a right angle snaps to it.
                 // Near 360° it snaps to 0.
