@@ -139,8 +139,8 @@ public partial class LabRongQi : MonoBehaviour
         else if (Lab3D.environmentQiTi == JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(13794))
         {
             float fillMol = chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
-            // The mix fractions 0.78 / 0.21 / 0.0094 / 0.00031 / 0.00029 add up to 1.0006, so the
-            // total is a little over fillMol.
+            // The mix fractions 0.78 / 0.21 / 0.0094 / 0.00031 / 0.00029 add up to 1, so the
+            // total is fillMol.
             float val2 = fillMol * 0.78f;
             float val3 = fillMol * 0.21f;
             float val4 = fillMol * 0.0094f;
