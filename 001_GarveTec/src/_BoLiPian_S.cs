@@ -130,14 +130,14 @@ public class _BoLiPian_S : MonoBehaviour
 		{
 			for (int i = 0; i < labObj.linkedTos.Count; i++)
 			{
-				// Skips entries whose target no longer exists or is not a chemistry container
-				// named with the link prefix.
+				// Skips entries whose target no longer exists, is not a chemistry container or is
+				// not linked at a point named with the link prefix.
 				if (Lab3D.FindLabObjectByGuid(labObj.linkedTos[i].guid) == null)
 					continue;
 				linkedByLabObj = Lab3D.FindLabObjectByGuid(labObj.linkedTos[i].guid) as LabObjectChem;
 				if (linkedByLabObj == null)
 					continue;
-				if (!linkedByLabObj.name.StartsWith("关联容器"))
+				if (!labObj.linkedTos[i].linkNameSW.StartsWith("关联容器"))
 					continue;
 
 				// Swaps to the child mesh when the container is inverted or tilted, and back when

@@ -373,4 +373,39 @@ public class ApparatusAToLTests
             Resources.Provide("71328", null);
         }
     }
+
+    [Fact]
+    public void SlideLinkedToATroughTakesTheTroughsSize()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            // A trough that takes a slide at its link point.
+            LabObjectChem trough = new LabObjectChem { name = "水槽1", gmeObj = new GameObject("水槽1") };
+            trough.gmeObj.transform.position = new Vector3(0.3f, 0f, 0f);
+            Child(trough.gmeObj, "关联点");
+            Lab3D.LinkByProperty point = new Lab3D.LinkByProperty { linkType = "同液体", linkNameSW = "关联容器", maxLinkCount = 1 };
+            point.position = trough.gmeObj.transform.position;
+            point.rangeMin = new Vector3(-0.05f, -0.05f, -0.05f);
+            point.rangeMax = new Vector3(0.05f, 0.05f, 0.05f);
+            trough.linkByPropertys.Add(point);
+            Lab3D.labObjs.Add(trough);
+            // The slide as its prefab holds it, at the trough's link point: its plate and the tilted plate.
+            GameObject slide = new GameObject("BoLiPian");
+            slide.SetActive(false);
+            slide.transform.position = point.position;
+            slide.AddComponent<BoxCollider>();
+            slide.AddComponent<MeshRenderer>();
+            GameObject tilted = Child(slide, "Tilted");
+            tilted.AddComponent<BoxCollider>();
+            tilted.AddComponent<MeshRenderer>();
+            slide.AddComponent<_BoLiPian_S>();
+            slide.SetActive(true);
+            host.Frames(2);
+
+            Assert.Single(Lab3D.FindLabObjectByGameObject(slide).linkedTos);
+            Assert.Equal(new Vector3(0.05f, 0.003f, 0.05f), slide.transform.localScale);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+        }
+    }
 }
