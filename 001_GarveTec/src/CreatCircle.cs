@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class CreatCircle : MonoBehaviour {
 
-    private int splitnum;//点个数
+    private int splitnum = 120;//点个数, 3 degrees a segment as the containers' meshes use
     private MeshFilter myMesh;
 
 

@@ -488,4 +488,20 @@ public class ApparatusOtherTests
             Assert.Equal(0f, Quaternion.Angle(Quaternion.Euler(0f, 90f, 0f), nail.transform.rotation), 3);
         }
     }
+
+    [Fact]
+    public void CircleBuildsItsFanOfTrianglesAtStart()
+    {
+        using (var host = new TestHost())
+        {
+            GameObject circle = new GameObject("Circle", typeof(MeshFilter));
+            circle.AddComponent<CreatCircle>();
+            host.Frames(1);
+            // A centre and 120 rim points, 5 from it; the last triangle closes the fan on the first rim point.
+            Mesh mesh = circle.GetComponent<MeshFilter>().mesh;
+            Assert.Equal(121, mesh.vertices.Length);
+            Assert.Equal(5f, mesh.vertices[1].magnitude, 4);
+            Assert.Equal(new[] { 0, 120, 1 }, mesh.triangles.Skip(357).ToArray());
+        }
+    }
 }
