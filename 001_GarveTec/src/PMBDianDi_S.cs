@@ -22,7 +22,7 @@ public class PMBDianDi_S : MonoBehaviour
 	Animator ani;
 	
 	float time_TiShi;
-	private int shiJian;
+	private int shiJian = 3;//修改提示所持续的时间
 	private void Start()
 	{
 		Canvas = GameObject.Find("Canvas");
