@@ -30,6 +30,7 @@ public class _RS_HongLin_S : MonoBehaviour
 
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "液体");
         gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "气体");
+        initMeshScale = 1f;
         gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "粉末一");
         gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gameObject, "粉末二");
         for (int i = 0; i < 10; i++)

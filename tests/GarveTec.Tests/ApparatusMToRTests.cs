@@ -167,4 +167,65 @@ public class ApparatusMToRTests
             Assert.Equal(blocks[1].name, Lab3D.labObjs[Lab3D.labObjs.Count - 1].name);
         }
     }
+
+    /// <summary>A burning sample as its prefab holds it: its content meshes, the steam and the fire, flare and light it shows.</summary>
+    static GameObject Sample(string steam, params string[] meshes)
+    {
+        GameObject go = new GameObject("Sample");
+        go.SetActive(false);
+        foreach (string mesh in meshes)
+        {
+            GameObject m = Child(go, mesh);
+            m.AddComponent<MeshFilter>();
+            m.AddComponent<MeshRenderer>();
+        }
+        Child(go, steam).AddComponent<ParticleSystem>();
+        foreach (string ps in new[] { "Fire", "Flare", "Smoke" })
+            Child(go, ps).AddComponent<ParticleSystem>();
+        Child(go, "Light").AddComponent<Light>();
+        Child(go, "In");
+        return go;
+    }
+
+    static string[] Numbered(string prefix, params string[] first)
+    {
+        var names = new System.Collections.Generic.List<string>(first);
+        for (int i = 0; i < 10; i++) names.Add(prefix + i);
+        return names.ToArray();
+    }
+
+    /// <summary>The profile of the burning sample's cup: its rim radius, top height and pour point.</summary>
+    static void AssertSampleCup(GameObject go)
+    {
+        LabRongQi cup = ((LabObjectChem)Lab3D.FindLabObjectByGameObject(go)).labRongQi;
+        Assert.Equal(0.010331f, cup.HRStep[10, 1], 6);
+        Assert.Equal(0.0083f, cup.HVStep[2, 0], 6);
+        Assert.Equal(0.010331f, cup.daoGuanAxisR, 6);
+        Assert.Equal(new Vector3(-0.010331f, 0.008378f, 0f), cup.qingDaoPoint);
+    }
+
+    [Fact]
+    public void RedPhosphorusSampleBuildsItsCupAtFullSize()
+    {
+        using (var host = new TestHost())
+        try
+        {
+            NewLab();
+            Resources.Provide("Materials/_RS_HongLin_S", new Material((Shader)null));
+            GameObject go = Sample("水蒸气", Numbered("颗粒", "液体", "气体", "粉末一", "粉末二"));
+            _RS_HongLin_S s = go.AddComponent<_RS_HongLin_S>();
+            s.gmeIn = go.transform.Find("In").gameObject;
+            s.gmeFire_P = go.transform.Find("Fire").gameObject;
+            s.gmeFlare_P = go.transform.Find("Flare").gameObject;
+            s.gmeSmoke_P2O5 = go.transform.Find("Smoke").gameObject;
+            s.gmePointLight = go.transform.Find("Light").gameObject;
+            go.SetActive(true);
+            host.Frames(1);
+            AssertSampleCup(go);
+        }
+        finally
+        {
+            Resources.Provide("Materials/_RS_HongLin_S", null);
+        }
+    }
 }
