@@ -36,6 +36,7 @@ public class _RS_LiuFen_S : MonoBehaviour
 
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "用液体");
         gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "用气体");
+        initMeshScale = 1f;
         gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "用固体");
         gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gameObject, "用固体_粉末");
         for (int i = 0; i < 10; i++)
@@ -103,8 +104,7 @@ public class _RS_LiuFen_S : MonoBehaviour
 
     void Start()
     {
-        // initMeshScale is never assigned, so it holds the float default of 0. Every value scaled
-        // by it here is therefore 0.
+        // Every height, radius and pour point below is scaled by initMeshScale, set to 1 in Awake.
         labObj.labRongQi.yBottomQD = 0.000371f * initMeshScale;
         labObj.labRongQi.maxHeightQD = 0.000371f * initMeshScale + 0.05f;
         labObj.labRongQi.qingDaoPoint = new Vector3(-0.010331f * initMeshScale, 0.008378f * initMeshScale, 0f);

@@ -228,4 +228,28 @@ public class ApparatusMToRTests
             Resources.Provide("Materials/_RS_HongLin_S", null);
         }
     }
+
+    [Fact]
+    public void SulphurSampleBuildsItsCupAtFullSize()
+    {
+        using (var host = new TestHost())
+        try
+        {
+            NewLab();
+            Resources.Provide("FireMaterial", new Material((Shader)null));
+            GameObject go = Sample("蒸汽", Numbered("用固体_", "用液体", "用气体", "用固体", "用固体_粉末"));
+            _RS_LiuFen_S s = go.AddComponent<_RS_LiuFen_S>();
+            s.gmeIn = go.transform.Find("In").gameObject;
+            s.gmeFire = go.transform.Find("Fire").gameObject;
+            s.gmeFlare = go.transform.Find("Flare").gameObject;
+            s.gmePointLight = go.transform.Find("Light").gameObject;
+            go.SetActive(true);
+            host.Frames(1);
+            AssertSampleCup(go);
+        }
+        finally
+        {
+            Resources.Provide("FireMaterial", null);
+        }
+    }
 }
