@@ -58,6 +58,7 @@ public class _RanShaoChi_S : MonoBehaviour
         }
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "Fluid");
         gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "HQ");
+        initMeshScale = 1f;
         gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "QD");
         gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gameObject, "FenMo");
         psParticleSteam = Lab3D.GetChildGameObjectStartsWith(gameObject, "BinPen").GetComponent<ParticleSystem>();
@@ -102,8 +103,7 @@ public class _RanShaoChi_S : MonoBehaviour
         labObj.labRongQi.HRCount = 11;
         labObj.labRongQi.degStep = 3.0f;
         labObj.labRongQi.HRStep = new float[labObj.labRongQi.HRCount, 2];
-        // initMeshScale is never assigned in this class, so it stays at the float default of zero
-        // unless set elsewhere; every value scaled by it here is then zero.
+        // Every height and radius below is scaled by initMeshScale, set to 1 in Awake.
         labObj.labRongQi.HRStep[0, 0] = 0.000371f * initMeshScale;
         labObj.labRongQi.HRStep[0, 1] = 0.001398f * initMeshScale;
         labObj.labRongQi.HRStep[1, 0] = 0.000644f * initMeshScale;

@@ -252,4 +252,18 @@ public class ApparatusMToRTests
             Resources.Provide("FireMaterial", null);
         }
     }
+
+    [Fact]
+    public void BurningDishBuildsItsCupAtFullSize()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            GameObject go = Sample("BinPen", Numbered("MakeAndDot", "Fluid", "HQ", "QD", "FenMo"));
+            go.AddComponent<_RanShaoChi_S>();
+            go.SetActive(true);
+            host.Frames(1);
+            AssertSampleCup(go);
+        }
+    }
 }
