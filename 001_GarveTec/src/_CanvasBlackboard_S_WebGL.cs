@@ -150,12 +150,12 @@ public class _CanvasBlackboard_S_WebGL : MonoBehaviour
                 firstPositionDollar1 = path1.IndexOf("实验目的");
             }
 
-            int indexofImage1 = path1.IndexOf("$");
+            int indexofImage1 = path1.IndexOf("\r");
 
             while (indexofImage1 != -1)
             {
                 path1 = path1.Remove(indexofImage1, 1);
-                indexofImage1 = path1.IndexOf("$");
+                indexofImage1 = path1.IndexOf("\r");
             }
 
             int iStar1 = path1.IndexOf("${Png@");
@@ -188,12 +188,12 @@ public class _CanvasBlackboard_S_WebGL : MonoBehaviour
                 firstPositionDollar2 = path2.IndexOf("实验操作方法");
             }
 
-            int indexofImage2 = path2.IndexOf("$");
+            int indexofImage2 = path2.IndexOf("\r");
 
             while (indexofImage2 != -1)
             {
                 path2 = path2.Remove(indexofImage2, 1);
-                indexofImage2 = path2.IndexOf("$");
+                indexofImage2 = path2.IndexOf("\r");
             }
 
             int iStar2 = path2.IndexOf("${Png@");
@@ -225,13 +225,13 @@ public class _CanvasBlackboard_S_WebGL : MonoBehaviour
                 firstPositionDollar7 = path7.IndexOf("实验准备");
             }
 
-            int indexofImage7 = path7.IndexOf("$");
+            int indexofImage7 = path7.IndexOf("\r");
 
-            //删除符号$
+            //删除回车符
             while (indexofImage7 != -1)
             {
                 path7 = path7.Remove(indexofImage7, 1);
-                indexofImage7 = path7.IndexOf("$");
+                indexofImage7 = path7.IndexOf("\r");
             }
 
             //注意事项
@@ -263,12 +263,12 @@ public class _CanvasBlackboard_S_WebGL : MonoBehaviour
                 firstPositionDollar3 = path3.IndexOf("实验准备");
             }
 
-            int indexofImage13 = path3.IndexOf("$");
+            int indexofImage13 = path3.IndexOf("\r");
 
             while (indexofImage13 != -1)
             {
                 path3 = path3.Remove(indexofImage13, 1);
-                indexofImage13 = path3.IndexOf("$");
+                indexofImage13 = path3.IndexOf("\r");
             }
 
             int iStar13 = path3.IndexOf("${Png@");
@@ -298,13 +298,13 @@ public class _CanvasBlackboard_S_WebGL : MonoBehaviour
                 firstPositionDollar10 = path10.IndexOf("实验记录");
             }
 
-            int indexofImage110 = path10.IndexOf("$");
+            int indexofImage110 = path10.IndexOf("\r");
 
-            //删除符号$
+            //删除回车符
             while (indexofImage110 != -1)
             {
                 path10 = path10.Remove(indexofImage110, 1);
-                indexofImage110 = path10.IndexOf("$");
+                indexofImage110 = path10.IndexOf("\r");
             }
 
             int iStar110 = path10.IndexOf("${Png@");

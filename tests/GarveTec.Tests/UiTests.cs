@@ -694,6 +694,27 @@ public class UiTests : System.IDisposable
     }
 
     [Fact]
+    public void CanvasBlackboardOpensOnItsFirstSectionWithItsSealPlaced()
+    {
+        // The section between "${Png@" and "$]", seven characters after the first marker skipped
+        // and one before the last dropped; its own marker stands where the seal goes.
+        Provide("Notes/O2", new TextAsset("${Png@资料01}$:学习${资料}$实验室，\r\n制取氧气。:$]\r\n"));
+        Prefab("fuHao/201703月溫/[resize]seal-symbol", "seal-symbol", typeof(RectTransform));
+        Lab3D.currentSceneNotesName = "Notes/O2";
+        GameObject notes = new GameObject("CanvasNotesSub1", typeof(RectTransform), typeof(Canvas));
+        _CanvasBlackboard_S_WebGL board = Child(notes, "CanvasBlackboard", typeof(RectTransform)).AddComponent<_CanvasBlackboard_S_WebGL>();
+        board.gmeScrollBar = Child(board.gameObject, "Scrollbar", typeof(RectTransform), typeof(Scrollbar));
+        board.list_AddMouseCtrl = new List<GameObject>();
+        Wire(board);
+        host.Frames(1);
+
+        Assert.Equal("资料", board.title.text);
+        Assert.Equal("学习实验室，\n制取氧气。", board.gmeTextNote.GetComponent<Text>().text);
+        Assert.Equal(1, board.gmeTextNote.transform.childCount);
+        Assert.StartsWith("seal-symbol", board.gmeTextNote.transform.GetChild(0).name);
+    }
+
+    [Fact]
     public void FilePanelListsTheSavedLabsAndOpensTheOneTicked()
     {
         string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "GarveTecUiTests");
