@@ -245,6 +245,46 @@ public class ApparatusSToZTests
         }
     }
 
+    [Theory]
+    [InlineData("FlaskPrefixA", 100f)]
+    [InlineData("FlaskPrefixD", 500f)]
+    public void FlaskStartsWithTheVolumeAndPourTablesOfItsSize(string name, float size)
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            Resources.Provide("71328", Mesh(new GameObject("LiuShui")));   // the pouring stream
+            Resources.Provide("LabObject/LiquidTest/shader/LiquidSimulationWithRefraction_1", new Material((Shader)null));
+            _ZhuiXingPing_C flask = Prefab<_ZhuiXingPing_C>(name, Vector3.zero, (b, s) =>
+            {
+                b.psParticleSteam = s;
+                b.gmeFire_P = Child(b.gameObject, "Fire"); b.gmeFire_P.AddComponent<ParticleSystem>();
+                b.gmeFlare_P = Child(b.gameObject, "Flare"); b.gmeFlare_P.AddComponent<ParticleSystem>();
+                b.gmeSmoke_P2O5 = Child(b.gameObject, "Smoke"); b.gmeSmoke_P2O5.AddComponent<ParticleSystem>();
+            }, "¡£¡£”Ê", "—àÃø”Ê", "Ãin__ÕÍ¡ÀŒÔÃÂ_qiu_night", "PS17431_‘Ê÷÷∆¯≈›‘‰", "PS17431_“∫‘Ê∆¯≈›‘‰ ", "PS_–Èœ›≥Ω µ_–Èœ›≥Ω µ—∞—ß»‰_ ", "PSÕº øRed(4)", "PointText", "«Ú“ªÃÂ", "—àÃø”Ê—∫", "Áî—àÃø”Ê", "£∂—àÃø”Ê", "£∂—àÃø”ÊΩ¦ƒ©");
+            host.Frames(1);
+            LabObjectChem labFlask = (LabObjectChem)Lab3D.FindLabObjectByGameObject(flask.gameObject);
+            // The 500 mark of the tables is the flask's own size.
+            Assert.Equal(size, labFlask.labRongQi.HVStep[8, 1], 3);
+            Assert.Equal(size, labFlask.labRongQi.QDStep[5, 1], 3);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("_ZhuiXingPing_C."));
+        }
+    }
+
+    [Fact]
+    public void ReactionBottleRegistersWithItsGranuleMeshes()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            _ShiJiPing_S bottle = Prefab<_ShiJiPing_S>("MelveTec farm/Laboratory/Prefab/全自动模拟反应容器", Vector3.zero, null, "XpSJP_Solid_Keli",
+                "Xp_Body", "PS_QiPaoA", "PS_QiPaoB", "PS_FennerelDianA", "PS_FennerelDianB", "LinkByCenter", "Xp_SJP_Liquid", "Xp_SJP_Gas", "Xp_SJP_Solid", "Xp_SJP_SolidFenMo");
+            host.Frames(1);
+            Assert.NotNull(Lab3D.FindLabObjectByGameObject(bottle.gameObject));
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("_ShiJiPing_S.Awake"));
+        }
+    }
+
     /// <summary>The V stand as its prefab holds it: clamp, two rings, label cubes and link points.</summary>
     static _TieJiaTaiV_S StandV(Vector3 position)
     {
