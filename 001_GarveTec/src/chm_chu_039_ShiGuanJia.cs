@@ -14,8 +14,8 @@ public class chm_chu_039_ShiGuanJia : MonoBehaviour
 	private GameObject MainObject;
 	private GameObject LinkedByShiGuan;
 	private GameObject jiuJingDeng;
-	private float oldWenDu;
-	private float newWenDu;
+	private float oldWenDu=20;
+	private float newWenDu=20;
 	private bool isFired=false;
 
 	private void Awake ()

@@ -601,6 +601,35 @@ public class ExperimentsChuTests
     }
 
     [Fact]
+    public void Scene039ClampHoldingATubeAtRoomTemperatureStaysUprightUntilTheTubeWarms()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            Vessel("W039_小烧瓶", out GameObject flask);
+            flask.transform.position = new Vector3(1f, 0f, 0f);
+            LabObjectChem tube = Vessel("ShiGuan", out _);
+            tube.chemContainer.wendu = 20f;
+            var go = new GameObject("ShiGuanJia");
+            go.SetActive(false);
+            foreach (string child in new[] { "DaoQiJia07", "DaoQiJia08", "W039_Right" })
+                TestHost.Child(go, child);
+            go.AddComponent<chm_chu_039_ShiGuanJia>();
+            go.SetActive(true);
+            Lab3D.FindLabObjectByGameObject(go).linkedBys.Add(new Lab3D.LinkedBy { linkByGuid = tube.guid });
+
+            // The tube stays at room temperature: the clamp stays upright.
+            host.Frames(5);
+            Assert.Equal(0f, go.transform.localEulerAngles.z);
+
+            // The tube warms: the clamp tilts to -30 degrees.
+            tube.chemContainer.wendu = 30f;
+            host.Frames(1);
+            Assert.Equal(330f, go.transform.localEulerAngles.z, 3);
+        }
+    }
+
+    [Fact]
     public void Scene039ObjectStaysInWaterUntilItLeavesTheLastOfTwoOverlappingWaterColliders()
     {
         using (var host = new TestHost())
