@@ -95,7 +95,7 @@ public class chm_chu_027_S : MonoBehaviour {
     public void MoveMZ()
     {
         Lab3D.GetChildGameObjectStartsWith(gmeShiGuan, "B").transform.localEulerAngles = new Vector3(302.2945f, 112.8128f, 291.9605f);
-        // The flame effect runs only if the object touched "Jiu" and only on the first call, since
+        // The flame effect runs only on the first call made while the object touches "Jiu", since
         // _state never returns to false.
         if (gmeShiGuan.GetComponent<_ShiGuanJC>().InFire == true)
         {
@@ -109,8 +109,8 @@ public class chm_chu_027_S : MonoBehaviour {
                 FireJiuJingDeng.GetComponent<Renderer>().material.SetColor("_EmissionColor", new Color(0.45f, 0.98f, 1, 0.53f));
                 // A solid collider during the 0.2 s window blocks passing through the flame.
                 gmeShiGuan.GetComponent<BoxCollider>().isTrigger = false;
+                _state = true;
             }
         }
-        _state = true;
     }
 }

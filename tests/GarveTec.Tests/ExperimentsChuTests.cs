@@ -630,6 +630,37 @@ public class ExperimentsChuTests
     }
 
     [Fact]
+    public void Scene027CapMovedFirstAwayFromTheFlameStillFlashesItWhenLaterMovedOntoIt()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            new GameObject("MainCamera", typeof(Camera));
+            var sceneGo = new GameObject("chm_chu_027");
+            sceneGo.SetActive(false);
+            var scene = sceneGo.AddComponent<chm_chu_027_S>();
+            scene.Jiujinden = new GameObject("JiuJingDeng");
+            TestHost.Child(scene.Jiujinden, "JiuFire").AddComponent<MeshRenderer>();
+            scene.gmeShiGuan = new GameObject("DengMao", typeof(BoxCollider), typeof(_ShiGuanJC));
+            TestHost.Child(scene.gmeShiGuan, "Body");
+            scene.music = new GameObject("music", typeof(AudioSource)).GetComponent<AudioSource>();
+            sceneGo.SetActive(true);
+            host.Frames(1);
+            BoxCollider cap = scene.gmeShiGuan.GetComponent<BoxCollider>();
+            cap.isTrigger = true;
+
+            // Moved while away from the flame: no flash.
+            scene.MoveMZ();
+            Assert.True(cap.isTrigger);
+
+            // Moved onto the flame later: the cap turns solid for the flash.
+            scene.gmeShiGuan.GetComponent<_ShiGuanJC>().InFire = true;
+            scene.MoveMZ();
+            Assert.False(cap.isTrigger);
+        }
+    }
+
+    [Fact]
     public void Scene039ObjectStaysInWaterUntilItLeavesTheLastOfTwoOverlappingWaterColliders()
     {
         using (var host = new TestHost())
