@@ -29,7 +29,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
     private GameObject Canvas;
     private GameObject jiaoTou;
     private float time_TiShi;
-    private int shiJian;
+    private int shiJian = 3;//修改提示所持续的时间
     private int lastMouseState;
 
     /// <summary>
@@ -657,8 +657,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
 
     private void HintAboutHit(LabObjectChem selected, LabObjectChem target, Vector3 origin, RaycastHit hit)
     {
-        // Hint duration comes from shiJian, which nothing in this class assigns, so it stays 0
-        // unless set elsewhere.
+        // The hint is shown for shiJian seconds.
         time_TiShi = shiJian;
         Tishi.GetComponent<_Message_S>().ShowMessage(Str(28770), 0);
         string hitName = hit.transform.name;

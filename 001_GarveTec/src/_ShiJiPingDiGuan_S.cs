@@ -32,7 +32,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour
 
 
     private float time_TiShi;
-    private int shiJian;
+    private int shiJian = 3;//修改提示所持续的时间
     private int lastMouseState;
 
     //Init----------------
