@@ -342,15 +342,17 @@ public class _GuangKouPing_S : MonoBehaviour
         // bottom.
         labObj.labRongQi.HVCount = 3;
         labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];
+        // The type names are not numbers; the volume tables scale by each type's size in ml.
+        float mlValue = mlType == "二氧化锰" ? 100f : mlType == "高锰酸钾" ? 250f : mlType == "UnknownMl3" ? 1020f : 2000f;
 
         labObj.labRongQi.HVStep[0, 0] = 0.002f * initMeshScale;
         labObj.labRongQi.HVStep[0, 1] = 0f;
 
         labObj.labRongQi.HVStep[1, 0] = 0.06f * initOtherScale;
-        labObj.labRongQi.HVStep[1, 1] = 60f * float.Parse(mlType) / 60f;
+        labObj.labRongQi.HVStep[1, 1] = 60f * mlValue / 60f;
 
         labObj.labRongQi.HVStep[2, 0] = 0.0775f * initOtherScale;
-        labObj.labRongQi.HVStep[2, 1] = 70f * float.Parse(mlType) / 60f;
+        labObj.labRongQi.HVStep[2, 1] = 70f * mlValue / 60f;
 
         labObj.labRongQi.QDCount = 2;
         labObj.labRongQi.QDStep = new float[labObj.labRongQi.QDCount, 3];
@@ -362,7 +364,7 @@ public class _GuangKouPing_S : MonoBehaviour
         labObj.labRongQi.QDStep[0, 2] = 0f;
 
         labObj.labRongQi.QDStep[1, 0] = 28f;
-        labObj.labRongQi.QDStep[1, 1] = 70f * float.Parse(mlType) / 60f;
+        labObj.labRongQi.QDStep[1, 1] = 70f * mlValue / 60f;
         labObj.labRongQi.QDStep[1, 2] = 0f;
 
         labObj.labRongQi.QDSolidCount = 3;

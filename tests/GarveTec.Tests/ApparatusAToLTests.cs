@@ -284,6 +284,38 @@ public class ApparatusAToLTests
     }
 
     [Fact]
+    public void WideMouthBottleStartsWithTheCapacityOfItsSize()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            // The pouring stream comes from a Resources prefab, which the stand-in does not hold.
+            Resources.Provide("71328", new GameObject("LiuShui"));
+            GameObject bottle = new GameObject("烧杯(Clone)");
+            bottle.SetActive(false);
+            bottle.AddComponent<Rigidbody>().mass = 0.3f;
+            GameObject body = Child(bottle, "Body");
+            body.AddComponent<MeshRenderer>();
+            body.transform.localScale = new Vector3(0.95f, 0.95f, 0.95f);
+            Child(bottle, "LinkByCenter");
+            foreach (string ps in new[] { "〇〇气泡Type A", "〇〇气泡Type B", "〇〇沉淀Type A", "〇〇沉淀Type B" })
+                Child(bottle, ps).AddComponent<ParticleSystem>();
+            foreach (string mesh in new[] { "mesh液体", "mesh气体", "mesh固体体", "mesh固体粉末", "mesh固体坷20", "mesh固体坷21", "mesh固体坷22",
+                "mesh固体坷23", "mesh固体坷24", "mesh固体坷25", "mesh固体坷26", "mesh固体坷27", "mesh固体坷28", "mesh固体坷29" })
+                Child(bottle, mesh).AddComponent<MeshRenderer>().gameObject.AddComponent<MeshFilter>();
+            bottle.AddComponent<_GuangKouPing_S>();
+            bottle.SetActive(true);
+            host.Frames(1);
+
+            LabObjectChem lab = (LabObjectChem)Lab3D.FindLabObjectByGameObject(bottle);
+            // The smallest bottle holds 100 ml at the shoulder.
+            Assert.Equal(100f, lab.labRongQi.HVStep[1, 1], 3);
+            Assert.Equal(70f * 100f / 60f * 1e-6f, lab.chemContainer.fMaxV, 6);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("_GuangKouPing_S.Start"));
+        }
+    }
+
+    [Fact]
     public void ScissorsDroppedOverAStripCutIt()
     {
         using (var host = new TestHost())
