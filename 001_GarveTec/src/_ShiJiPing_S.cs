@@ -384,6 +384,9 @@ public class _ShiJiPing_S : MonoBehaviour {
 		// before this call.
 		labObj.labRongQi.CreatInitMesh (true, true, true);
 
+		// The type names are not numbers; every type is the 40 ml bottle its prefab names, and the
+		// volume tables scale by that size.
+		float mlValue = 40;
 		{
 			// The height-to-volume table holds pairs of height and volume. The last row is the
 			// volume at the mouth.
@@ -392,9 +395,9 @@ public class _ShiJiPing_S : MonoBehaviour {
 			labObj.labRongQi.HVStep [0, 0] = 0.002f * initMeshScale;
 			labObj.labRongQi.HVStep [0, 1] = 0;
 			labObj.labRongQi.HVStep [1, 0] = 0.0582f * initOtherScale;
-			labObj.labRongQi.HVStep [1, 1] = 60 * float.Parse(this.mlType.Substring(0, this.mlType.Length - 1)) / 60;
+			labObj.labRongQi.HVStep [1, 1] = 60 * mlValue / 60;
 			labObj.labRongQi.HVStep [2, 0] = 0.07719f * initOtherScale;
-			labObj.labRongQi.HVStep [2, 1] = 62 * float.Parse(this.mlType.Substring(0, this.mlType.Length - 1)) / 60;
+			labObj.labRongQi.HVStep [2, 1] = 62 * mlValue / 60;
 		}
 
 		// The pouring table holds rows of angle plus two further values, and starts at 105
@@ -405,7 +408,7 @@ public class _ShiJiPing_S : MonoBehaviour {
 		labObj.labRongQi.QDStep [0, 1] = 0;
 		labObj.labRongQi.QDStep [0, 2] = 0;
 		labObj.labRongQi.QDStep [1, 0] = 30;
-		labObj.labRongQi.QDStep [1, 1] = 62 * float.Parse(this.mlType.Substring(0, this.mlType.Length - 1)) / 60;
+		labObj.labRongQi.QDStep [1, 1] = 62 * mlValue / 60;
 		labObj.labRongQi.QDStep [1, 2] = 0;
 
 		labObj.labRongQi.QDSolidCount = 3;

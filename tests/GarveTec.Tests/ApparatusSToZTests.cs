@@ -467,4 +467,22 @@ public class ApparatusSToZTests
             Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("_ShiGuan_S."));
         }
     }
+
+    [Fact]
+    public void ReactionBottleStartsWithTheCapacityOfItsSize()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            Resources.Provide("71328", Mesh(new GameObject("LiuShui")));   // the pouring stream
+            _ShiJiPing_S bottle = Prefab<_ShiJiPing_S>("MelveTec farm/Laboratory/Prefab/全自动模拟反应容器", Vector3.zero, null, "XpSJP_Solid_Keli",
+                "Xp_Body", "PS_QiPaoA", "PS_QiPaoB", "PS_FennerelDianA", "PS_FennerelDianB", "LinkByCenter", "Xp_SJP_Liquid", "Xp_SJP_Gas", "Xp_SJP_Solid", "Xp_SJP_SolidFenMo");
+            host.Frames(1);
+            LabObjectChem lab = (LabObjectChem)Lab3D.FindLabObjectByGameObject(bottle.gameObject);
+            // Every reaction bottle is the 40 ml size its prefabs name: 40 ml at the shoulder.
+            Assert.Equal(40f, lab.labRongQi.HVStep[1, 1], 3);
+            Assert.Equal(62f * 40f / 60f * 1e-6f, lab.chemContainer.fMaxV, 6);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("_ShiJiPing_S.Start"));
+        }
+    }
 }
