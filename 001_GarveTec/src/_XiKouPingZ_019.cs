@@ -432,6 +432,9 @@ public class _XiKouPingZ_019 : MonoBehaviour
         row++;
         // The initial mesh is built from HRStep, so it must stay after the table is filled.
         labObj.labRongQi.CreatInitMesh(true, true, true);
+        // The type names are not numbers; the volume tables scale by each type's size in ml.
+        float mlValue = mlType == "" ? 30f : mlType == "酸" ? 60f : mlType == "碱" ? 125f : mlType == "石蕊" ? 250f
+            : mlType == "酚酞" ? 500f : mlType == "蒸馏水" ? 1000f : mlType == "原液" ? 2500f : 5000f;
         labObj.labRongQi.HVCount = 3;
         labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];
         row = 0;
@@ -439,10 +442,10 @@ public class _XiKouPingZ_019 : MonoBehaviour
         labObj.labRongQi.HVStep[row, 1] = 0f;
         row++;
         labObj.labRongQi.HVStep[row, 0] = 0.0582f * initOtherScale;
-        labObj.labRongQi.HVStep[row, 1] = 60f * float.Parse(mlType.Substring(0, mlType.Length - 1)) / 60f;
+        labObj.labRongQi.HVStep[row, 1] = 60f * mlValue / 60f;
         row++;
         labObj.labRongQi.HVStep[row, 0] = 0.07719f * initOtherScale;
-        labObj.labRongQi.HVStep[row, 1] = 62f * float.Parse(mlType.Substring(0, mlType.Length - 1)) / 60f;
+        labObj.labRongQi.HVStep[row, 1] = 62f * mlValue / 60f;
         row++;
         // The second pouring step starts at the same top height value as the last HVStep row.
         labObj.labRongQi.QDCount = 2;
@@ -453,7 +456,7 @@ public class _XiKouPingZ_019 : MonoBehaviour
         labObj.labRongQi.QDStep[row, 2] = 0f;
         row++;
         labObj.labRongQi.QDStep[row, 0] = 27f;
-        labObj.labRongQi.QDStep[row, 1] = 62f * float.Parse(mlType.Substring(0, mlType.Length - 1)) / 60f;
+        labObj.labRongQi.QDStep[row, 1] = 62f * mlValue / 60f;
         labObj.labRongQi.QDStep[row, 2] = 0f;
         labObj.labRongQi.QDSolidCount = 3;
         labObj.labRongQi.QDSolidStep = new float[labObj.labRongQi.QDSolidCount, 2];

@@ -485,4 +485,23 @@ public class ApparatusSToZTests
             Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("_ShiJiPing_S.Start"));
         }
     }
+
+    [Fact]
+    public void WashBottleStartsWithTheCapacityOfItsSize()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            Resources.Provide("71328", Mesh(new GameObject("LiuShui")));   // the pouring stream
+            _XiKouPingZ_019 bottle = Prefab<_XiKouPingZ_019>("_XiKouPingZ_015_Suan", Vector3.zero,
+                (b, s) => Mesh(Child(b.transform.Find("Cylinder").gameObject, "Cylinder")), "SolidMeshKeLi",
+                "Cylinder", "PSQiPaoTypeA", "PSQiPaoTypeB", "PSFennerelDianTypeA", "PSFennerelDianTypeB", "LinkByCenter", "LiquidMesh", "GasMesh", "SolidMesh", "SolidMeshFenMo");
+            host.Frames(1);
+            LabObjectChem lab = (LabObjectChem)Lab3D.FindLabObjectByGameObject(bottle.gameObject);
+            // The acid bottle is the second size: 60 ml at the shoulder.
+            Assert.Equal(60f, lab.labRongQi.HVStep[1, 1], 3);
+            Assert.Equal(62f * 1e-6f, lab.chemContainer.fMaxV, 6);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("_XiKouPingZ_019.Start"));
+        }
+    }
 }
