@@ -644,8 +644,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
                 surface = new Vector3(surface.x, height, surface.z);
             }
 
-            // hit.point.x is also used for z here.
-            drop.endPosition = new Vector3(hit.point.x, target.gmeObj.transform.TransformPoint(surface).y, hit.point.x);
+            drop.endPosition = new Vector3(hit.point.x, target.gmeObj.transform.TransformPoint(surface).y, hit.point.z);
         }
         else if (targetRoot.name.StartsWith(Str(28754)) && Lab3D.currentSceneName == Str(11648))
         {
@@ -715,9 +714,8 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
         dropObj.GetComponent<MeshRenderer>().material.color = new Color(source.labRongQi.liquidColor.r, source.labRongQi.liquidColor.g, source.labRongQi.liquidColor.b, 0.5f);
         _ShuiDi_S drop = dropObj.GetComponent<_ShuiDi_S>();
         drop.startPosition = origin;
-        // Falls to the target's cut-plane height in world space; z is taken from hit.point.x as
-        // well.
-        drop.endPosition = new Vector3(hit.point.x, target.gmeObj.transform.TransformPoint(target.labRongQi.cutPlanePosition).y, hit.point.x);
+        // Falls to the target's cut-plane height in world space.
+        drop.endPosition = new Vector3(hit.point.x, target.gmeObj.transform.TransformPoint(target.labRongQi.cutPlanePosition).y, hit.point.z);
         drop.from = source;
         drop.to = target;
         return drop;
