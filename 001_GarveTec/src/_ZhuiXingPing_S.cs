@@ -96,8 +96,8 @@ public partial class _ZhuiXingPing_S : MonoBehaviour
         labObj.showName = "ZhuiXingPing" + (Lab3D.ObjNameNO - 1);
         labObj.parentName = string.Empty;
 
-        // Only 100, 150, 250 and 500 get a prefab, type and halfR here; a "1000" flask hits the
-        // default branch and keeps halfR at 0, so its desktop limits are not inset.
+        // Each size gets its prefab, type and halfR here; any other mlType hits the default
+        // branch and keeps halfR at 0, so its desktop limits are not inset.
         switch (mlType)
         {
             case "100":
@@ -119,6 +119,11 @@ public partial class _ZhuiXingPing_S : MonoBehaviour
                 labObj.prefabName = "Prefabs/ZhuiXingPingD";
                 labObj.type = "ZhuiXingPingD";
                 halfR = 0.05f;
+                break;
+            case "1000":
+                labObj.prefabName = "Prefabs/ZhuiXingPingE";
+                labObj.type = "ZhuiXingPingE";
+                halfR = 0.063f;
                 break;
             default:
                 Debug.LogError("Unknown mlType");

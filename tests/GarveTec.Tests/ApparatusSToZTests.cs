@@ -504,4 +504,21 @@ public class ApparatusSToZTests
             Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("_XiKouPingZ_019.Start"));
         }
     }
+
+    [Fact]
+    public void ThousandMlConicalFlaskNamesItsPrefabSoASavedLabCanBringItBack()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            Resources.Provide("71328", Mesh(new GameObject("LiuShui")));   // the pouring stream
+            _ZhuiXingPing_S flask = Prefab<_ZhuiXingPing_S>("ZhuiXingPingE", Vector3.zero, (b, s) => b.psParticleSteam = s, "SD_RegionPoint",
+                "S_BodyMesh", "PS_QiPaoTypeA", "PS_QiPaoTypeB", "PS_FennerelDianTypeA", "PS_FennerelDianTypeB", "PointText", "IK_center", "LiquidMesh", "GasMesh", "SolidMesh", "FM_Bottom");
+            LabObjectChem lab = (LabObjectChem)Lab3D.FindLabObjectByGameObject(flask.gameObject);
+            Assert.Equal("Prefabs/ZhuiXingPingE", lab.prefabName);
+            // Its foot stays on the desk: the limits are drawn in from the desk's edges.
+            Assert.True(lab.limitMaxPosition.x < Lab3D.labScene.desktopMax.x);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Unknown mlType"));
+        }
+    }
 }
