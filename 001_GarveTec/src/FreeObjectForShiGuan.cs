@@ -38,7 +38,7 @@ public class FreeObjectForShiGuan : MonoBehaviour
             gmeSolidMeshKeLi[num] = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "MYSolidKeli" + num);
             num++;
         }
-        mlType = "SD100-SD2000";
+        mlType = "250";
         // While a saved lab is loading, labObj is not created or registered here, so it must be
         // assigned from outside before Start reads it.
         if (!Lab3D.isLoading)

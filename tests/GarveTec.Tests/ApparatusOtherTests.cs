@@ -504,4 +504,21 @@ public class ApparatusOtherTests
             Assert.Equal(new[] { 0, 120, 1 }, mesh.triangles.Skip(357).ToArray());
         }
     }
+
+    [Fact]
+    public void FreeTestTubeStartsWithItsFortyMillilitreCapacityAndItsBubblesStopped()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            GameObject tube = new GameObject("ShiGuan");
+            tube.SetActive(false);
+            FreeObjectForShiGuan s = tube.AddComponent<FreeObjectForShiGuan>();
+            Child(tube, "RQDeng1-250DMYPSQiPaoTypeA").AddComponent<ParticleSystem>();
+            tube.SetActive(true);
+            host.Frames(1);
+            Assert.Equal(40e-6f, s.labObj.chemContainer.fMaxV, 9);
+            Assert.False(s.labObj.labRongQi.psSolidQiPao.isPlaying);
+        }
+    }
 }
