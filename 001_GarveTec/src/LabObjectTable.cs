@@ -308,27 +308,32 @@ public class LabObjectTable : LabObject
             columns.Add(column);
         }
 
+        intDates.Clear();
         int iIntDatasCount = br.ReadInt32();
         for (int i = 0; i < iIntDatasCount; i++)
         {
             intDates.Add(br.ReadInt32());
         }
+        floatDates.Clear();
         int iFloatDatasCount = br.ReadInt32();
         for (int i = 0; i < iFloatDatasCount; i++)
         {
             floatDates.Add(br.ReadSingle());
         }
+        strDates.Clear();
         int iStrDatasCount = br.ReadInt32();
         for (int i = 0; i < iStrDatasCount; i++)
         {
             strDates.Add(br.ReadString());
         }
 
+        boolDates.Clear();
         int iBoolDatasCount = br.ReadInt32();
         for (int i = 0; i < iBoolDatasCount; i++)
         {
             boolDates.Add(br.ReadBoolean());
         }
+        vector3Dates.Clear();
         int iVector3DatasCount = br.ReadInt32();
         for (int i = 0; i < iVector3DatasCount; i++)
         {
@@ -339,6 +344,7 @@ public class LabObjectTable : LabObject
             float z = br.ReadSingle();
             vector3Dates.Add(new Vector3(x, y, z));
         }
+        colorDates.Clear();
         int iColorDatasCount = br.ReadInt32();
         for (int i = 0; i < iColorDatasCount; i++)
         {

@@ -377,4 +377,32 @@ public class CoreTests
             Assert.Contains("124482", host.Log);
         }
     }
+
+    [Fact]
+    public void TableLoadedOverItselfHoldsEachSavedValueOnce()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            LabObjectTable table = (LabObjectTable)Make(new LabObjectTable(), "Table1", Vector3.zero);
+            table.strType = Lab3D.ObjectTypes[7];
+            table.intDates.Add(2);
+            table.floatDates.Add(0.5f);
+            table.strDates.Add("wendu");
+            table.boolDates.Add(true);
+            table.vector3Dates.Add(Vector3.one);
+            table.colorDates.Add(Color.red);
+            MemoryStream stream = new MemoryStream();
+            table.Save(new BinaryWriter(stream));
+            stream.Position = 0;
+            table.Load(new BinaryReader(stream));
+
+            Assert.Equal(new[] { 2 }, table.intDates.ToArray());
+            Assert.Equal(new[] { 0.5f }, table.floatDates.ToArray());
+            Assert.Equal(new[] { "wendu" }, table.strDates.ToArray());
+            Assert.Equal(new[] { true }, table.boolDates.ToArray());
+            Assert.Equal(new[] { Vector3.one }, table.vector3Dates.ToArray());
+            Assert.Equal(new[] { Color.red }, table.colorDates.ToArray());
+        }
+    }
 }
