@@ -143,7 +143,7 @@ public class LvZhiSP_047 : MonoBehaviour
         if (lc != null)
         {
             float fO2Mol = 0f;
-            int k = lc.chemContainer.GetYPIndex("O");
+            int k = lc.chemContainer.GetYPIndex("O2");
             if (k != -1)
             {
                 fO2Mol = lc.chemContainer.yp_mol[k];

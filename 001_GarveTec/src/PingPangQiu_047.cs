@@ -232,10 +232,10 @@ public class PingPangQiu_047 : MonoBehaviour
         else
         {
             float mann = 0;
-            // The ratio used as the oxygen share is the mol of "K2Mn04" over all gas mol in the
-            // parent container. The symbol must match the one the container stores exactly, or
-            // GetYPIndex gives -1 and the share stays 0.
-            int iIndexManGama = liquid.chemContainer.GetYPIndex("K2Mn04");
+            // The oxygen share is the mol of "O2" over all gas mol in the parent container. The
+            // symbol must match the one the container stores exactly, or GetYPIndex gives -1 and
+            // the share stays 0.
+            int iIndexManGama = liquid.chemContainer.GetYPIndex("O2");
             if (iIndexManGama != -1)
                 mann = liquid.chemContainer.yp_mol[iIndexManGama];
 

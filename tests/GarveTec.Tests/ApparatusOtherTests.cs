@@ -521,4 +521,60 @@ public class ApparatusOtherTests
             Assert.False(s.labObj.labRongQi.psSolidQiPao.isPlaying);
         }
     }
+
+    [Fact]
+    public void BallAndLeafOfScene047KeepBurningInAJarOfAir()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            foreach (string fuel in new[] { "W", "KONGQI" })
+                if (ChemCommon.allyp_symbol_to_index(fuel) == -1)
+                    ChemCommon.all_yp.Add(new ChemYP { symbol = fuel, wutai = "s" });
+            // A jar whose gas is a fifth oxygen.
+            LabObjectChem jar = new LabObjectChem { name = "Jar", gmeObj = new GameObject("Jar") };
+            jar.labRongQi.daoGuanAxisMax = new Vector3(0f, 0.3f, 0f);
+            jar.labRongQi.HRCount = 2;
+            jar.labRongQi.HRStep = new float[,] { { 0f, 0.05f }, { 0.3f, 0.05f } };
+            jar.chemContainer.AddYP(new ChemYP { type = 1, symbol = "O2" }, 0.004f);
+            jar.chemContainer.AddYP(new ChemYP { type = 1, symbol = "N2" }, 0.016f);
+            jar.chemContainer.all_qiti_mol = 0.02f;
+            Lab3D.labObjs.Add(jar);
+
+            // The ball and the leaf as their prefabs hold them, each flame inside the jar.
+            GameObject ball = new GameObject("PingPang");
+            ball.SetActive(false);
+            PingPangQiu_047 pingPang = ball.AddComponent<PingPangQiu_047>();
+            pingPang.gmeBodyCube = Child(ball, "Body");
+            pingPang.gmeFire = Child(ball, "Fire", new Vector3(0f, 0.1f, 0f));
+            Child(ball, "pingpang_ganguoqian");
+            foreach (string name in new[] { "smoke", "smoke_pingpang" })
+                Child(ball, name).AddComponent<ParticleSystem>();
+            GameObject leaf = new GameObject("LvZhi");
+            leaf.SetActive(false);
+            LvZhiSP_047 lvZhi = leaf.AddComponent<LvZhiSP_047>();
+            lvZhi.gmeBodyCube = Child(leaf, "Body");
+            lvZhi.gmeFire = Child(leaf, "Fire", new Vector3(0f, 0.1f, 0f));
+            Child(leaf, "ganguoqian");
+            Child(leaf, "smoke").AddComponent<ParticleSystem>();
+            foreach (GameObject fire in new[] { pingPang.gmeFire, lvZhi.gmeFire })
+                fire.AddComponent<ParticleSystem>().startSize = 0.2f;
+            ball.SetActive(true);
+            leaf.SetActive(true);
+            host.Frames(1);
+
+            // Both are lit: in air their flames keep burning at full size.
+            foreach (LabObjectChem labObj in new[] { pingPang.labObj, lvZhi.labObj })
+                labObj.chemContainer.iHeatingType = 3;
+            pingPang.gmeFire.GetComponent<ParticleSystem>().Play();
+            lvZhi.gmeFire.GetComponent<ParticleSystem>().Play();
+            host.Frames(1);
+            foreach (LabObjectChem labObj in new[] { pingPang.labObj, lvZhi.labObj })
+            {
+                Assert.Equal(3, labObj.chemContainer.iHeatingType);
+                Assert.True(labObj.gmeObj.transform.Find("Fire").GetComponent<ParticleSystem>().isPlaying);
+                Assert.Equal(0.2f, labObj.gmeObj.transform.Find("Fire").GetComponent<ParticleSystem>().startSize, 4);
+            }
+        }
+    }
 }
