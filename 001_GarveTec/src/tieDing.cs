@@ -100,15 +100,16 @@ public partial class tieDing : MonoBehaviour
         gmeShapeTieSi.transform.localScale = 
             new Vector3(h / 0.01f, 1, 1);
 
+        Vector3[] shrunk = (Vector3[])vertices.Clone();
         for (int i = 0; i < mesh.vertexCount; i++)
         {
-            // The cached vertices shrink by 1% in X and Y on every frame, and the result is
-            // written back into the mesh. The scaling compounds, so after n frames the factor is
-            // 0.99^n.
-            vertices[i].x = vertices[i].x * 0.99f;
-            vertices[i].y = vertices[i].y * 0.99f;
+            // The cached vertices, scaled in X and Y by the fraction left, h/0.01, go into a copy
+            // that is written into the mesh, so the shape follows the remaining material and
+            // does not shrink again on every frame.
+            shrunk[i].x = vertices[i].x * (h / 0.01f);
+            shrunk[i].y = vertices[i].y * (h / 0.01f);
         }
-        mesh.vertices = vertices;
+        mesh.vertices = shrunk;
 
         bool isInParent = false;
         LabObjectChem parentLabObj = null;

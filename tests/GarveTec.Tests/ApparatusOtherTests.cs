@@ -577,4 +577,31 @@ public class ApparatusOtherTests
             }
         }
     }
+
+    [Fact]
+    public void NailKeepsItsShapeWhileWholeAndThinsWithTheIronUsed()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            if (ChemCommon.allyp_symbol_to_index("CJS") == -1)
+                ChemCommon.all_yp.Add(new ChemYP { symbol = "CJS", wutai = "s" });
+            GameObject nail = new GameObject("TieDing");
+            nail.SetActive(false);
+            tieDing s = nail.AddComponent<tieDing>();
+            s.gmeIn = Child(nail, "In");
+            s.gmeShapeTieSi = Child(nail, "Shape");
+            Mesh mesh = s.gmeShapeTieSi.AddComponent<MeshFilter>().mesh;
+            mesh.vertices = new[] { new Vector3(0.002f, 0.04f, 0.002f) };
+            nail.SetActive(true);
+            host.Frames(60);
+            Assert.Equal(new Vector3(0.002f, 0.04f, 0.002f), mesh.vertices[0]);
+
+            // Half its iron used: the shape is half as wide and long.
+            LabObjectChem labObj = (LabObjectChem)Lab3D.FindLabObjectByGameObject(nail);
+            labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("CJS")] = 0.005f;
+            host.Frames(60);
+            Assert.Equal(new Vector3(0.001f, 0.02f, 0.002f), mesh.vertices[0]);
+        }
+    }
 }
