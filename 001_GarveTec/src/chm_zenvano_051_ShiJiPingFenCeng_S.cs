@@ -261,19 +261,21 @@ public class chm_zenvano_051_ShiJiPingFenCeng_S : MonoBehaviour
 		labObj.labRongQi.HVStep[0, 0] = 0.002f * initMeshScale;
 		labObj.labRongQi.HVStep[0, 1] = 0f;
 		labObj.labRongQi.HVStep[1, 0] = 0.0582f * initOtherScale;
-		// The capacity is the number in mlType without its last character, so 60 * n / 60 is just
-		// n; for n = 100 this row holds 100 at height 0.0582 scaled.
-		labObj.labRongQi.HVStep[1, 1] = 60f * float.Parse(mlType.Substring(0, mlType.Length - 1)) / 60f;
+		// The type names are not numbers; the volume tables scale by each type's size in ml, so
+		// 60 * n / 60 is just n; for n = 100 this row holds 100 at height 0.0582 scaled.
+		float mlValue = mlType == "ML_TYPE_A" ? 30f : mlType == "ML_TYPE_B" ? 60f : mlType == "ML_TYPE_C" ? 125f : mlType == "ML_TYPE_D" ? 250f
+			: mlType == "ML_TYPE_E" ? 500f : mlType == "ML_TYPE_F" ? 1000f : mlType == "ML_TYPE_G" ? 2500f : 5000f;
+		labObj.labRongQi.HVStep[1, 1] = 60f * mlValue / 60f;
 		labObj.labRongQi.HVStep[2, 0] = 0.07719f * initOtherScale;
 		// The brim row holds 62/60 of the nominal capacity; for n = 100 that is about 103.33.
-		labObj.labRongQi.HVStep[2, 1] = 62f * float.Parse(mlType.Substring(0, mlType.Length - 1)) / 60f;
+		labObj.labRongQi.HVStep[2, 1] = 62f * mlValue / 60f;
 		labObj.labRongQi.QDCount = 2;
 		labObj.labRongQi.QDStep = new float[labObj.labRongQi.QDCount, 3];
 		labObj.labRongQi.QDStep[0, 0] = 105f;
 		labObj.labRongQi.QDStep[0, 1] = 0f;
 		labObj.labRongQi.QDStep[0, 2] = 0f;
 		labObj.labRongQi.QDStep[1, 0] = 30f;
-		labObj.labRongQi.QDStep[1, 1] = 62f * float.Parse(mlType.Substring(0, mlType.Length - 1)) / 60f;
+		labObj.labRongQi.QDStep[1, 1] = 62f * mlValue / 60f;
 		labObj.labRongQi.QDStep[1, 2] = 0f;
 		labObj.labRongQi.QDSolidCount = 3;
 		labObj.labRongQi.QDSolidStep = new float[labObj.labRongQi.QDSolidCount, 2];

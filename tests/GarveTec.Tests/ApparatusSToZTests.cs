@@ -506,6 +506,23 @@ public class ApparatusSToZTests
     }
 
     [Fact]
+    public void Scene051LayeringBottleStartsWithTheCapacityOfItsSize()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            Resources.Provide("71328", Mesh(new GameObject("LiuShui")));   // the pouring stream
+            chm_zenvano_051_ShiJiPingFenCeng_S bottle = Prefab<chm_zenvano_051_ShiJiPingFenCeng_S>("NAME_PREFIX_C", Vector3.zero, null, "keli",
+                "body", "PS_QiPao_TypeA", "PS_QiPao_TypeB", "PS_FennerelDian_TypeA", "PS_FennerelDian_TypeB", "LinkByCenter", "liquid", "gas", "jiaosawan", "fenmo");
+            host.Frames(1);
+            LabObjectChem lab = (LabObjectChem)Lab3D.FindLabObjectByGameObject(bottle.gameObject);
+            // The third type is the third size: 125 ml at the shoulder.
+            Assert.Equal(125f, lab.labRongQi.HVStep[1, 1], 3);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("chm_zenvano_051_ShiJiPingFenCeng_S.Start"));
+        }
+    }
+
+    [Fact]
     public void ThousandMlConicalFlaskNamesItsPrefabSoASavedLabCanBringItBack()
     {
         using (var host = new TestHost())
