@@ -29,7 +29,7 @@ public class chm_zenvano_009_PanelChemContainerYP_S : MonoBehaviour
     /// <summary>
     /// 最大长度
     /// </summary>
-    int YPCountLimit;
+    int YPCountLimit = 12;
     /// <summary>
     /// Clears the prefab's sample rows so that YPCount starting at 0 matches the real row count.
     /// Unity's Destroy takes effect at the end of the frame, so the children are gone before the

@@ -727,6 +727,47 @@ public class ExperimentsZenvano000Tests
     }
 
     [Fact]
+    public void Scene009ContainerTableShowsEveryRowWithoutScrollingWhileTheyFit()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init1();
+            const string rowPath = "Prefabs/UI_lab3d/ContainerHR/CHModel_Container";
+            GameObject row = new GameObject("Row", typeof(RectTransform));
+            for (int i = 0; i < 4; i++) Child(row, "Text_Title" + i).AddComponent<Text>();
+            Resources.Provide(rowPath, row);
+            try
+            {
+                LabObjectChem flask = Container("ShaoPing");
+                foreach (string symbol in new[] { "A", "B" }) flask.chemContainer.yp.Add(new ChemYP { symbol = symbol, name = symbol, wutai = "L" });
+                flask.chemContainer.yp_mol[0] = 0.1f;
+                flask.chemContainer.yp_mol[1] = 0.2f;
+                Lab3D.lastSelectedGmeObjName = flask.name;
+
+                GameObject go = new GameObject("Panel", typeof(RectTransform));
+                go.SetActive(false);
+                Child(go, "Table_Content").AddComponent<RectTransform>();
+                foreach (string name in new[] { "Text_Title", "Text_Titlewendu", "Text_TitleYaQiang" }) Child(go, name).AddComponent<Text>();
+                foreach (string name in new[] { "PanelForControlTable", "PanelForControlScroll" }) Child(go, name).AddComponent<RectTransform>();
+                RectTransform body = Child(go, "Scroll View_TableBody").AddComponent<RectTransform>();
+                chm_zenvano_009_PanelChemContainerYP_S panel = go.AddComponent<chm_zenvano_009_PanelChemContainerYP_S>();
+                panel.gmePanelTable = new GameObject("PanelTable", typeof(RectTransform));
+                panel.gmePanelTableTitle = new GameObject("PanelTableTitle", typeof(RectTransform));
+                panel.gmeWenDuYaQiang = new GameObject("WenDuYaQiang");
+                go.SetActive(true);
+
+                // Two rows fit: the visible body is two rows (19.5 each) high.
+                host.Frames(2);
+                Assert.Equal(39f, body.sizeDelta.y, 3);
+            }
+            finally
+            {
+                Resources.Provide(rowPath, null);
+            }
+        }
+    }
+
+    [Fact]
     public void Scene012BurningSodiumFormsNa2O2()
     {
         using (TestHost host = new TestHost())
