@@ -13,7 +13,7 @@ public class chm_zenvano_048_Bonds : MonoBehaviour
     {
         // Takes the next object number and advances it, so showName below subtracts 1 to reuse the
         // same number.
-        name = "LabObj_" + Lab3D.ObjNameNO++;
+        name = "bonds" + Lab3D.ObjNameNO++;
         labObj = new LabObjectChem();
         labObj.gmeObj = gameObject;
         labObj.name = gameObject.name;

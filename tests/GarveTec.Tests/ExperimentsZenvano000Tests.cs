@@ -375,6 +375,27 @@ public class ExperimentsZenvano000Tests
     }
 
     [Fact]
+    public void Scene048AtomTakesInTheBondPieceThatTouchesItAndShowsItsBonds()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init1();
+            GameObject atom = new GameObject("C");
+            atom.SetActive(false);
+            GameObject bonds = Child(atom, "bonds");
+            bonds.SetActive(false);
+            Child(atom, "chm_zenvano_048H");
+            atom.AddComponent<chm_zenvano_048_C>();
+            atom.SetActive(true);
+            chm_zenvano_048_Bonds piece = TestHost.Spawn<chm_zenvano_048_Bonds>();
+            host.Frames(1);
+
+            atom.SendMessage("OnTriggerEnter", piece.gameObject.AddComponent<BoxCollider>());
+            Assert.True(bonds.activeSelf);
+        }
+    }
+
+    [Fact]
     public void Scene027WarnsOnceWhenTheSplintsHoldTheReagentsSwapped()
     {
         using (TestHost host = new TestHost())
