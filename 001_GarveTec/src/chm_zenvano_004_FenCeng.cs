@@ -213,6 +213,10 @@ public class chm_zenvano_004_FenCeng : MonoBehaviour
 		labObj.labRongQi.emFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.emission;
 		labObj.labRongQi.shapeFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.shape;
 		labObj.labRongQi.psFennerelDianTypeA.Stop();
+		labObj.labRongQi.psFennerelDianTypeB = gmePSFennerelDianTypeB.GetComponent<ParticleSystem>();
+		labObj.labRongQi.emFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.emission;
+		labObj.labRongQi.shapeFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.shape;
+		labObj.labRongQi.psFennerelDianTypeB.Stop();
 		dropTime = Time.time;
 		labObj.gmeObj.transform.position = labObj.position0;
 		labObj.gmeObj.transform.rotation = Quaternion.identity;
@@ -432,7 +436,7 @@ public class chm_zenvano_004_FenCeng : MonoBehaviour
 		labObj.chemContainer.isMiFeng = false;
 		labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
 		labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-		labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeA);
+		labObj.labRongQi.DrawFennerelDian(labObj, ref gmePSFennerelDianTypeA, ref gmePSFennerelDianTypeB);
 		// fSwitch2 at 0.5 or more means a continuous stream. The speed goes from (0.5 + 0) * 2 = 1
 		// at 0.5 to (0.5 + 4.5) * 2 = 10 at 1.
 		if (!(labObj.fSwitch2 < 0.5f))

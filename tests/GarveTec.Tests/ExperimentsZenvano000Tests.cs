@@ -375,6 +375,39 @@ public class ExperimentsZenvano000Tests
     }
 
     [Fact]
+    public void Scene004LayeredContainerShowsATypeBPrecipitateOnItsOwnSystem()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init1();
+            string stream = Lab3D.resPathJK + "pLiquid";
+            Resources.Provide(stream, new GameObject("LiuShui", typeof(MeshFilter), typeof(MeshRenderer)));   // the dripping stream
+            GameObject go = new GameObject("FenCeng");
+            go.SetActive(false);
+            foreach (string ps in new[] { "原4营养液.增强", "原4营养液.气泡", "原4营养液.沉淀", "原4营养液.粉末部分沉淀" })
+                Child(go, ps).AddComponent<ParticleSystem>();
+            foreach (string mesh in new[] { "液态", "气态", "固态", "固态粉末", "固态颗粒0", "固态颗粒1", "固态颗粒2", "固态颗粒3", "固态颗粒4", "固态颗粒5", "固态颗粒6", "固态颗粒7", "固态颗粒8", "固态颗粒9" })
+                Child(go, mesh).AddComponent<MeshRenderer>().gameObject.AddComponent<MeshFilter>();
+            go.AddComponent<chm_zenvano_004_FenCeng>().psQiPaoTypeC1 = Child(go, "QiPaoC1").AddComponent<ParticleSystem>();
+            go.SetActive(true);
+            host.Frames(1);
+            LabObjectChem lab = (LabObjectChem)Lab3D.FindLabObjectByGameObject(go);
+
+            // A precipitate whose symbol is one of the type B list forms in it.
+            ChemYP solid = new ChemYP { symbol = S(71202), wutai = S(24120), i_wutai = ChemCommon.WUTAI_GUTI, fenziliang = 143f, midu = 5f };
+            lab.chemContainer.AddYP(solid, 0.001f);
+            lab.chemContainer.chendian_mol_add[lab.chemContainer.yp.IndexOf(solid)] = 5e-5f;
+            Lab3D.iPlayStation = 1;
+            try { host.Frames(1); }
+            finally { Lab3D.iPlayStation = 0; Resources.Provide(stream, null); }
+            GameObject typeB = Lab3D.GetChildGameObjectStartsWith(go, "原4营养液.粉末部分沉淀");
+            Assert.True(typeB.GetComponent<ParticleSystem>().particleCount > 0);
+            Assert.True(typeB.transform.localPosition.y > 0f);   // raised to its place in the container
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+        }
+    }
+
+    [Fact]
     public void Scene048AtomTakesInTheBondPieceThatTouchesItAndShowsItsBonds()
     {
         using (TestHost host = new TestHost())
