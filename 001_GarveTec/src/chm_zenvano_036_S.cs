@@ -49,7 +49,7 @@ public class chm_zenvano_036_S : MonoBehaviour
 
 	public GameObject gmeShiGuanSaiAndDaoGuan;
 
-	private bool isFirstClick;
+	private bool isFirstClick = true;
 
 	public GameObject buttonCXSY;
 

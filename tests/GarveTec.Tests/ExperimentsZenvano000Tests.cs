@@ -408,6 +408,26 @@ public class ExperimentsZenvano000Tests
     }
 
     [Fact]
+    public void Scene036StopperAndTubeRiseOnceWhenFirstTakenUp()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init1();
+            GameObject go = new GameObject("chm_zenvano_036_S");
+            go.SetActive(false);
+            chm_zenvano_036_S scene = go.AddComponent<chm_zenvano_036_S>();
+            scene.gmeShiGuanSaiAndDaoGuan = new GameObject("ShiGuanSaiAndDaoGuan");
+            go.SetActive(true);
+            host.Frames(1);
+
+            // Taken up: it rises 0.15, and only the first time.
+            scene.gmeShiGuanSaiAndDaoGuan.layer = LayerMask.NameToLayer(S(482));
+            host.Frames(2);
+            Assert.Equal(0.15f, scene.gmeShiGuanSaiAndDaoGuan.transform.position.y, 5);
+        }
+    }
+
+    [Fact]
     public void Scene048AtomTakesInTheBondPieceThatTouchesItAndShowsItsBonds()
     {
         using (TestHost host = new TestHost())
