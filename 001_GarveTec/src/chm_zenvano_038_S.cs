@@ -21,12 +21,12 @@ public class chm_zenvano_038_S : MonoBehaviour
         Lab3D.currentSceneName = "chm_zenvano_038";
         Lab3D.currentSceneNotesName = "chm_zenvano_038_Notes";
         Lab3D.currentSceneTitleName = "chm_zenvano_038_Title";
-        Lab3D.labScene.initCamrea(GameObject.Find("Camera (eye)").GetComponent<Camera>(), 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0,0.17f,-0.47f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.16f, 0);
         Lab3D.labScene.initfieldOfView1 = 60;
         // Components are 0–1 fractions: 80/255 is about 0.31 grey, with full alpha (255/255 = 1).
         Lab3D.labScene.backGroundColor1 = new Color(80f /255f, 80f / 255f, 80f / 255f, 255f / 255f); ;
+        Lab3D.labScene.initCamrea(GameObject.Find("Camera (eye)").GetComponent<Camera>(), 1);
         Lab3D.mouseState = 0;
         // Matches each registered lab object to the scene fields by GameObject reference; objects
         // matching none of them are left unchanged, and a field whose object is absent stays null,

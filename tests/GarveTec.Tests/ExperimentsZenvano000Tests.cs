@@ -428,6 +428,19 @@ public class ExperimentsZenvano000Tests
     }
 
     [Fact]
+    public void Scene038CameraStartsAtTheScenesOwnView()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init1();
+            Camera camera = new GameObject("Camera (eye)").AddComponent<Camera>();
+            TestHost.Spawn<chm_zenvano_038_S>();
+            host.Frames(1);
+            Assert.Equal(new Vector3(0f, 0.17f, -0.47f), camera.transform.position);
+        }
+    }
+
+    [Fact]
     public void Scene048AtomTakesInTheBondPieceThatTouchesItAndShowsItsBonds()
     {
         using (TestHost host = new TestHost())
