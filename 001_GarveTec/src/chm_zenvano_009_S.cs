@@ -14,7 +14,6 @@ public class chm_zenvano_009_S : MonoBehaviour
     void Start()
     {
         //加场景
-        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera_pos_1").GetComponent<Camera>(), 1);
         //初始化配置
 
         Lab3D.titleNamePY = "向浓盐酸中加入紫色石蕊";
@@ -25,6 +24,7 @@ public class chm_zenvano_009_S : MonoBehaviour
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.03f, 0.21f, -0.39f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0.03f, 0.18f, 0f);
         Lab3D.labScene.initfieldOfView1 = 60;
+        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera_pos_1").GetComponent<Camera>(), 1);
 
 
         //配置物品

@@ -125,10 +125,10 @@ public class chm_zenvano_010_S : MonoBehaviour
 
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1);
 
-        Lab3D.labScene.initCamrea(GameObject.Find("Shi2D_UI").GetComponent<Camera>(), 1);
         Lab3D.labScene.initfieldOfView1 = 60;
         Lab3D.labScene.initCameraPosition1 = new Vector3(-0.04f, 0.19f, -0.38f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(-0.04f, 0.17f, 0);
+        Lab3D.labScene.initCamrea(GameObject.Find("Shi2D_UI").GetComponent<Camera>(), 1);
         Lab3D.currentSceneNotesName = "氟钛酸钾反应铜";
         Lab3D.currentSceneTitleName = "凝华";
         Lab3D.titleNamePY = "ninghua";

@@ -46,13 +46,12 @@ public class chm_zenvano_018_S : MonoBehaviour
         tiShi.transform.parent.gameObject.SetActive(false);
         Lab3D.mouseState = 0;
 
-        Lab3D.labScene.initCamrea(GameObject.Find("Camera3D_1_S").GetComponent<Camera>(), 1);
-
         //进行初始化视角
         Lab3D.labScene.initLookAtPosition1 = new Vector3(-0.03f, 0.23f, 0f);
         Lab3D.labScene.initCameraPosition1 = new Vector3(-0.03f, 0.32f, -0.64f);
         Lab3D.labScene.initfieldOfView1 = 60f;
         Lab3D.labScene.backGroundColor1 = new Color(80 / 255f, 80 / 255f, 80 / 255f, 255 / 255f);
+        Lab3D.labScene.initCamrea(GameObject.Find("Camera3D_1_S").GetComponent<Camera>(), 1);
         Lab3D.currentSceneName = "ExpCommon_SceneK38_1_chm_zenvano_018_S";
         Lab3D.currentSceneNotesName = "实验注意事项";
         Lab3D.currentSceneTitleName = "搭建碳酸钙制备CO2的装置";

@@ -55,11 +55,11 @@ public class chm_zenvano_033_S : MonoBehaviour {
         // The bottle is refilled once, one second after Start, replacing whatever it held with 1.0
         // of O2.
         Invoke("TianChongYP", 1.0f);
-        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(),1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.01F, 0.28F, -0.69F);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0.01F, 0.20F, 0.0F);
         Lab3D.labScene.initfieldOfView1 = Lab3D.labScene.initFieldOfView1Value;
         Lab3D.labScene.backGroundColor1 = new Color(0.3137F, 0.3137F, 0.3137F, 1.0F);
+        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(),1);
 
         Lab3D.currentSceneName = "第七章/chm_zenvano_033";
         Lab3D.currentSceneTitleName = "光合作用";

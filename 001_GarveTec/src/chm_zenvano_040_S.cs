@@ -45,10 +45,10 @@ public class chm_zenvano_040_S : MonoBehaviour {
         //初始化场景
         Lab3D.labScene.backGroundColor1 = new Color(80f / 255f, 80f / 255f, 80f / 255f, 1);
         Lab3D.labScene.initfieldOfView1 = 60;
-        // The camera is registered before its start position and look-at point are assigned.
-        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0f, 0.24f, -0.5f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0f, 0.21f, 0f);
+        // The camera is set up once its start position and look-at point are assigned.
+        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
         Lab3D.mouseState = 0;
         buttonCXSY.GetComponent<RectTransform>().anchoredPosition = new Vector2(-46.6f, 0f);
         //界面初始化时的状态

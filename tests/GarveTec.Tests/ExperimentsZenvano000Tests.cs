@@ -441,6 +441,39 @@ public class ExperimentsZenvano000Tests
     }
 
     [Fact]
+    public void Scenes009010033And040CamerasStartAtTheirScenesOwnView()
+    {
+        using (TestHost host = new TestHost())
+        {
+            Lab3D.Init1();
+            Camera Cam(string name) => new GameObject(name).AddComponent<Camera>();
+            Camera cam009 = Cam("Main Camera_pos_1"), cam010 = Cam("Shi2D_UI"), cam040 = Cam("Main Camera");
+            TestHost.Spawn<chm_zenvano_009_S>();
+            GameObject go = new GameObject("chm_zenvano_010_S");
+            go.SetActive(false);
+            chm_zenvano_010_S scene010 = go.AddComponent<chm_zenvano_010_S>();
+            scene010.gmeShiGuan_1 = new GameObject("ShiGuan_1");
+            scene010.gmeShiGuan_3 = new GameObject("ShiGuan_3");
+            foreach (GameObject tube in new[] { scene010.gmeShiGuan_1, scene010.gmeShiGuan_3 }) Child(tube, "Liq_MB").AddComponent<MeshRenderer>();
+            go.SetActive(true);
+            host.Frames(1);
+            Assert.Equal(new Vector3(0.03f, 0.21f, -0.39f), cam009.transform.position);
+            Assert.Equal(new Vector3(-0.04f, 0.19f, -0.38f), cam010.transform.position);
+
+            // 033 and 040 both set up the camera named "Main Camera".
+            go = new GameObject("chm_zenvano_033_S");
+            go.SetActive(false);
+            go.AddComponent<chm_zenvano_033_S>().buttonCXSY = new GameObject("CXSY", typeof(RectTransform));
+            go.SetActive(true);
+            host.Frames(1);
+            Assert.Equal(new Vector3(0.01f, 0.28f, -0.69f), cam040.transform.position);
+            TestHost.Spawn<chm_zenvano_040_S>();
+            host.Frames(1);
+            Assert.Equal(new Vector3(0f, 0.24f, -0.5f), cam040.transform.position);
+        }
+    }
+
+    [Fact]
     public void Scene048AtomTakesInTheBondPieceThatTouchesItAndShowsItsBonds()
     {
         using (TestHost host = new TestHost())
