@@ -307,9 +307,9 @@ public class chm_chu_024_S : MonoBehaviour
             if (labFromShaoBei != null && labToShaoBei != null)
             {
                 labFromShaoBei.labRongQi.psFennerelDianTypeA.gravityModifier = 0.01f;
-                // This indexes with GetYPIndex("Al") without a -1 check. Both beakers are assumed
-                // to contain Al by this point.
-                labFromShaoBei.chemContainer.chendian_mol_reduce[labFromShaoBei.chemContainer.GetYPIndex("Al")] = UnityEngine.Time.deltaTime * 0.01f;
+                // A beaker that never received Al has no precipitate to draw down.
+                if (labFromShaoBei.chemContainer.GetYPIndex("Al") != -1)
+                    labFromShaoBei.chemContainer.chendian_mol_reduce[labFromShaoBei.chemContainer.GetYPIndex("Al")] = UnityEngine.Time.deltaTime * 0.01f;
                 // AlCl3 is added while it is absent, or while it is below half of
                 // fSolidProductAmount and the beaker still holds liquid. An empty beaker gains
                 // none after its first dose. For example, fSolidProductAmount 0.02 caps each
@@ -322,7 +322,8 @@ public class chm_chu_024_S : MonoBehaviour
                 }
 
                 labToShaoBei.labRongQi.psFennerelDianTypeA.gravityModifier = 0.01f;
-                labToShaoBei.chemContainer.chendian_mol_reduce[labToShaoBei.chemContainer.GetYPIndex("Al")] = UnityEngine.Time.deltaTime * 0.01f;
+                if (labToShaoBei.chemContainer.GetYPIndex("Al") != -1)
+                    labToShaoBei.chemContainer.chendian_mol_reduce[labToShaoBei.chemContainer.GetYPIndex("Al")] = UnityEngine.Time.deltaTime * 0.01f;
                 if (labToShaoBei.chemContainer.GetYPIndex("Al_Cl3") == -1
                     || (labToShaoBei.chemContainer.yp_mol[labToShaoBei.chemContainer.GetYPIndex("Al_Cl3")] < fSolidProductAmount / 2
                         && labToShaoBei.chemContainer.all_yeti_tiji > 1e-7f))

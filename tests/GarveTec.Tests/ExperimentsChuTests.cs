@@ -385,6 +385,40 @@ public class ExperimentsChuTests
     }
 
     [Fact]
+    public void Scene024FilteringBeforeAnyAlIsPouredOverDissolvesThePrecipitateInBothBeakers()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            foreach (string s in new[] { "His", "Al", "Al_Cl3" })
+                ChemCommon.all_yp.Add(new ChemYP { symbol = s, wutai = "s", fenziliang = 100f, midu = 1f });
+            new GameObject("CameraObject", typeof(Camera));
+            var sceneGo = new GameObject("chm_chu_024");
+            sceneGo.SetActive(false);
+            var scene = sceneGo.AddComponent<chm_chu_024_S>();
+            scene.Canvas = new GameObject("Canvas");
+            TestHost.Child(scene.Canvas, "TishiText").AddComponent<Text>();
+            LabObjectChem t = Vessel("ShaoBei100T", out scene.gmeShaoBei100T);
+            Vessel("ShaoBei100F", out scene.gmeShaoBei100F);
+            LabObjectChem c = Vessel("ShaoBei100C", out scene.gmeShaoBei100C);
+            LabObjectChem paper = Vessel("LvZhi", out scene.gmeLvZhi);
+            foreach (LabObject lab in Lab3D.labObjs)
+                ((LabObjectChem)lab).labRongQi.psFennerelDianTypeA = new GameObject("ps", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+            sceneGo.SetActive(true);
+            host.Frames(1);
+
+            // The source beaker's Al has reacted; the empty beaker is the target. Liquid reaches
+            // the filter paper before any Al is poured over: both beakers gain AlCl3.
+            t.chemContainer.yp_mol[t.chemContainer.GetYPIndex("Al")] = 0f;
+            host.Frames(1);
+            paper.chemContainer.AddYP("His", 0.01f);
+            host.Frames(2);
+            Assert.True(Mol(t, "Al_Cl3") > 0f);
+            Assert.True(Mol(c, "Al_Cl3") > 0f);
+        }
+    }
+
+    [Fact]
     public void Scene087ShowsItsTipConvertsGasInTheBottlesAndWarnsWhenTheHeatedTubeRunsOutOfSolid()
     {
         using (var host = new TestHost())
