@@ -175,7 +175,8 @@ public class chm_chu_007_S : MonoBehaviour
                     // The hint side depends on which tube end lies further left in world x. If
                     // both x values are exactly equal, neither hint changes. The local offsets and
                     // rotations differ per end because the two children have different local axes.
-                    if (MaoDaoGuan.name == "MaoZhiZuiDaoGuan")
+                    // A tube with no enabled link pair has no end to carry the hint.
+                    if (MaoDaoGuan != null && MaoDaoGuan.name == "MaoZhiZuiDaoGuan")
                     {
                         if (MaoDaoGuan.position.x < TangQiDaoGuan.position.x)
                         {
@@ -200,7 +201,7 @@ public class chm_chu_007_S : MonoBehaviour
                             }
                         }
                     }
-                    else if (MaoDaoGuan.name == "LnkToQiPingDaoGuan")
+                    else if (MaoDaoGuan != null && MaoDaoGuan.name == "LnkToQiPingDaoGuan")
                     {
                         if (MaoDaoGuan.position.x < TangQiDaoGuan.position.x)
                         {
@@ -238,7 +239,7 @@ public class chm_chu_007_S : MonoBehaviour
 
                     // The hint goes on tube 1's end, not on tube 2's, so it still points at tube 1
                     // while tube 2 does the filling.
-                    if (targetTrans1.name == "MaoZhiZuiDaoGuan")
+                    if (targetTrans1 != null && targetTrans1.name == "MaoZhiZuiDaoGuan")
                     {
                         if (targetTrans1.position.x < lnkTrans1.position.x)
                         {
@@ -263,7 +264,7 @@ public class chm_chu_007_S : MonoBehaviour
                             }
                         }
                     }
-                    else if (targetTrans1.name == "LnkToQiPingDaoGuan")
+                    else if (targetTrans1 != null && targetTrans1.name == "LnkToQiPingDaoGuan")
                     {
                         if (targetTrans1.position.x < lnkTrans1.position.x)
                         {

@@ -385,6 +385,55 @@ public class ExperimentsChuTests
     }
 
     [Fact]
+    public void Scene007BlowsThroughTheSecondTubeWhileTheFirstIsUnlinked()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            new GameObject("XiaoShouCamera", typeof(Camera));
+            var sceneGo = new GameObject("chm_chu_007");
+            sceneGo.SetActive(false);
+            var scene = sceneGo.AddComponent<chm_chu_007_S>();
+            scene.leftTip = new GameObject("leftTip");
+            scene.rightTip = new GameObject("rightTip");
+            scene.gmeShuiCao = new GameObject("ShuiCao");
+            scene.gmeBoLiPianHC = new GameObject("BoLiPianHC");
+            TestHost.Child(scene.gmeBoLiPianHC, "chem_chu_007_S_DaoGuanLiaoBoLiPian2").AddComponent<MeshRenderer>();
+            LabObjectChem jar = Vessel("ZiXiRongQi1", out scene.gmeJiQiPingKongQi1);
+            Vessel("ZiXiRongQi2", out scene.gmeJiQiPingKongQi2);
+            Vessel("ZiXiRongQi3", out scene.gmeJiQiPingHuChu1);
+            Vessel("ZiXiRongQi4", out scene.gmeJiQiPingHuChu2);
+            jar.labRongQi.daoGuanAxisMax = new Vector3(0f, 0.1f, 0f);
+            jar.labRongQi.HRCount = 2;
+            jar.labRongQi.HRStep = new float[,] { { 0f, 0.05f }, { 0.1f, 0.05f } };
+            TestHost.Child(jar.gmeObj, "TQiGuanL", new Vector3(0f, 0.03f, 0f));
+            // Two delivery tubes: the first has no enabled link pair, the second's end is in the
+            // jar standing in the trough.
+            var tubes = new LabObject[2];
+            for (int i = 0; i < 2; i++)
+            {
+                tubes[i] = new LabObject { gmeObj = new GameObject("DaoGuan" + (i + 1)), name = "DaoGuan" + (i + 1) };
+                tubes[i].floatDates.AddRange(new[] { 0f, 0f });
+                for (int n = 0; n < 2; n++) tubes[i].linkByPropertys.Add(new Lab3D.LinkByProperty { isEnable = i == 1 && n == 0 });
+                for (int n = 0; n < 3; n++) tubes[i].linkToPropertys.Add(new Lab3D.LinkToProperty { isEnable = i == 1 && n == 1 });
+                TestHost.Child(tubes[i].gmeObj, "MaoZhiZuiDaoGuan", new Vector3(0f, 0.03f, 0f));
+                TestHost.Child(tubes[i].gmeObj, "LnkToQiPingDaoGuan");
+                Lab3D.labObjs.Add(tubes[i]);
+            }
+            tubes[1].linkByPropertys[0].position = new Vector3(0f, 0.03f, 0f);
+            scene.gmeDaoGuan1 = tubes[0].gmeObj;
+            scene.gmeDaoGuan2 = tubes[1].gmeObj;
+            sceneGo.SetActive(true);
+            host.Frames(1);
+
+            scene.StartCQ();
+            host.Frames(2);
+            Assert.True(tubes[1].floatDates[0] > 0f);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+        }
+    }
+
+    [Fact]
     public void Scene024FilteringBeforeAnyAlIsPouredOverDissolvesThePrecipitateInBothBeakers()
     {
         using (var host = new TestHost())
