@@ -967,8 +967,8 @@ public class _ShiGuan_S : MonoBehaviour
 		if (linkByCenterShiGuanKou != null)
 		{
 			labObj.linkByPropertys[0].position = linkByCenterShiGuanKou.transform.position;
+			labObj.linkByPropertys[1].position = linkByCenterShiGuanKou.transform.position;
 		}
-		labObj.linkByPropertys[1].position = linkByCenterShiGuanKou.transform.position;
 	}
 
 	public void UpdateLinkToPropertys()

@@ -935,12 +935,12 @@ public partial class chm_zenvano_051_ShiGuan_S : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void UpdateLinkByPropertys()
     {
+        // Both link-by slots track the tube mouth.
         if (this.linkByCenterShiGuanKou != null)
         {
             this.labObj.linkByPropertys[0].position = this.linkByCenterShiGuanKou.transform.position;
+            this.labObj.linkByPropertys[1].position = this.linkByCenterShiGuanKou.transform.position;
         }
-        // Both link-by slots track the tube mouth.
-        this.labObj.linkByPropertys[1].position = this.linkByCenterShiGuanKou.transform.position;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

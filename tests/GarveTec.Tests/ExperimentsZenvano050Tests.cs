@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -21,6 +22,38 @@ public class ExperimentsZenvano050Tests
         Text message = new GameObject("message", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
         tip.GetComponent<_MessageTiShi_S>().message = message;
         return message;
+    }
+
+    // The tube of scene 051 as its prefab holds it, without a mouth point: body, bubble and
+    // precipitate systems, meshes, its link centre above its origin and its layer shape.
+    [Fact]
+    public void Scene051TubeWithoutAMouthPointStillPlacesItsLinkPointsAtItsLinkCentre()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            GameObject layer = Register(new LabObjectChem(), "FenCeng").gmeObj;
+            Child(layer, S(29774)).AddComponent<MeshRenderer>();
+            Resources.Provide("71328", new GameObject("LiuShui", typeof(MeshFilter), typeof(MeshRenderer)));   // the pouring stream
+            GameObject tube = new GameObject(S(47252), typeof(Rigidbody));
+            tube.SetActive(false);
+            Child(tube, S(47154)).AddComponent<MeshRenderer>().transform.localScale = new Vector3(0.024f, 0.02146f, 0.024f);
+            foreach (int key in new[] { 29574, 29614, 29654, 29700 })
+                Child(tube, S(key)).AddComponent<ParticleSystem>();
+            foreach (string mesh in new[] { S(29774), S(29798), S(29816), S(29838) }.Concat(Enumerable.Range(0, 10).Select(i => S(29870) + i)))
+                Child(tube, mesh).AddComponent<MeshRenderer>().gameObject.AddComponent<MeshFilter>();
+            GameObject center = Child(tube, 20242, new Vector3(0f, 0.05f, 0f));
+            var script = tube.AddComponent<chm_zenvano_051_ShiGuan_S>();
+            script.psParticleSteam = Child(tube, "Steam").AddComponent<ParticleSystem>();
+            script.gmeFenCengShape = layer;
+            tube.SetActive(true);
+            host.Frames(2);
+            Resources.Provide("71328", null);
+
+            LabObject lab = Lab3D.FindLabObjectByGameObject(tube);
+            Assert.Equal(center.transform.position, lab.linkToPropertys[0].position);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("chm_zenvano_051_ShiGuan_S."));
+        }
     }
 
     // Scene 065 as its scene holds it: the heated tube with its sol, the condenser stand, the
