@@ -31,10 +31,10 @@ public class chm_zenvano_117_S : MonoBehaviour
 
     private GameObject gmeMiaoBiao;
     public Material liq_ZXP;
-    private float speed;
+    private float speed = 2f;
     public int state;
     private float timer;
-    private int changeColorTime;
+    private int changeColorTime = 119;
 
     private int indexC6H5OH;
     private int indexJJL;
@@ -230,12 +230,9 @@ public class chm_zenvano_117_S : MonoBehaviour
                 }
                 else
                 {
-                    // speed is never assigned in this class, so unless it is set from the
-                    // Inspector it stays 0 and timer does not advance here.
+                    // The timer runs at the stopwatch's speed, twice real time, so the first
+                    // fade of 119 takes about 60 s of real time.
                     timer += Time.deltaTime * speed;
-                    // changeColorTime is also never assigned in this class; if it is 0, timer /
-                    // changeColorTime is a float divide by zero, giving NaN or infinity, which
-                    // Color.Lerp then clamps or passes through.
                     liq_ZXP.color = Color.Lerp(color, new Color(180 / 255.0f, 198 / 255.0f, 204 / 255.0f, 50 / 255.0f), timer / changeColorTime);
                     if (timer >= changeColorTime)
                     {

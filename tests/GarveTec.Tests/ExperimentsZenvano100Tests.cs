@@ -356,6 +356,56 @@ public class ExperimentsZenvano100Tests
     }
 
     [Fact]
+    public void Scene117FlaskOfTheThreeReagentsLeftUnshakenFadesBackWhileItsStopwatchRuns()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            string environment = Lab3D.environmentQiTi;   // the scene sets its surrounding gas
+            ChemYP water = new ChemYP { symbol = "29556", fenziliang = 18f, midu = 1f, wutai = "l" };
+            ChemCommon.all_yp.Add(water);
+            try
+            {
+                new GameObject("238", typeof(Camera));
+                TipMessage();
+                LabObjectChem flask = Register("ZhuiXingPing");
+                TestHost.Child(flask.gmeObj, "29774").AddComponent<MeshRenderer>();
+                // The stopwatch as its prefab holds it: the two hands and the time text. It is
+                // shown once the scene has set it up.
+                GameObject watch = TestHost.Child(flask.gmeObj, "134572");
+                watch.SetActive(false);
+                TestHost.Child(watch, "Fmti_ZhiZhenG01");
+                TestHost.Child(watch, "Fmt_DAMIAO_ZhiZhenG01");
+                TestHost.Child(watch, "ActionTimeShow3D").AddComponent<TextMesh>();
+                chm_zenvano_MiaoBiao_S stopwatch = watch.AddComponent<chm_zenvano_MiaoBiao_S>();
+                chm_zenvano_117_S scene = TestHost.Spawn<chm_zenvano_117_S>();
+                scene.gmeShaoBei = Register("ShaoBei").gmeObj;
+                scene.gmeZhuiXingPing = flask.gmeObj;
+                scene.gmeShiGuan1 = scene.gmeShiGuan2 = scene.gmeShiGuan3 = new GameObject("ShiGuan");
+                host.Frames(1);
+                watch.SetActive(true);
+
+                // The flask was shaken with its three reagents, which started the stopwatch; now
+                // it stands still.
+                foreach (string symbol in new[] { "147260", "71054", "81728" })
+                    flask.chemContainer.AddYP(new ChemYP { symbol = symbol, wutai = "l" }, 0.01f);
+                flask.chemContainer.all_yeti_tiji = 50f;
+                stopwatch.startRun = true;
+                host.Frames(60);
+                Assert.True(stopwatch.startRun);
+                Assert.True(stopwatch.timer > 1f);
+                Assert.False(float.IsNaN(scene.liq_ZXP.color.r));
+                Assert.False(flask.isMenuEnable);
+            }
+            finally
+            {
+                ChemCommon.all_yp.Remove(water);
+                Lab3D.environmentQiTi = environment;
+            }
+        }
+    }
+
+    [Fact]
     public void TubeOfWaterPopsSoftlyAndShowsTheHandOnTheSecondTrigger()
     {
         using (var host = new TestHost())
