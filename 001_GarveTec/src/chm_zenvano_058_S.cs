@@ -154,6 +154,10 @@ public class chm_zenvano_058_S : MonoBehaviour {
 			}
 			if (labShaoBei.chemContainer.yp_mol[i] <= 0) {
 				labShaoBei.chemContainer.yp.RemoveAt (i);
+				// The amounts of the later entries move down with them, so each stays with its reagent.
+				ChemContainer c = labShaoBei.chemContainer;
+				foreach (System.Array a in new System.Array[] { c.yp_zhiliang, c.yp_tiji, c.yp_mol, c.yp_zhiliang_bl, c.yp_mol_bl, c.iType, c.bUpdated, c.chendian_mol, c.chendian_mol_add, c.chendian_mol_reduce, c.smoke_mol, c.smoke_mol_add, c.smoke_mol_reduce, c.strBL })
+					System.Array.Copy (a, i + 1, a, i, a.Length - i - 1);
 				continue;
             }
 			materialShaoBei.color = new Color (labShaoBei.chemContainer.yp [i].color_R, labShaoBei.chemContainer.yp [i].color_G, labShaoBei.chemContainer.yp [i].color_B, labShaoBei.chemContainer.yp [i].color_A);

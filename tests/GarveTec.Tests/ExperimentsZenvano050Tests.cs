@@ -56,6 +56,35 @@ public class ExperimentsZenvano050Tests
         }
     }
 
+    [Fact]
+    public void Scene058BeakerDropsAUsedUpLiquidAndKeepsTheAmountsOfTheRest()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            new GameObject("Camera", typeof(Camera));
+            var scene = Spawn<chm_zenvano_058_S>();
+            scene.messageBox = new GameObject("messageBox", typeof(RectTransform));
+            Child(scene.messageBox, "Text_TS").AddComponent<Text>();
+            Child(scene.messageBox, "Text_Num").AddComponent<Text>();
+            scene.buttonCXSY = new GameObject("buttonCXSY", typeof(RectTransform));
+            LabObjectChem beaker = Register(new LabObjectChem(), "ShaoBei");
+            Child(beaker.gmeObj, "Liquid001").AddComponent<MeshRenderer>();
+            scene.gmeShoaBei = beaker.gmeObj;
+            host.Frames(1);
+
+            // The liquid reagent has run out; the solid after it keeps its 2 mol and 5 g.
+            ChemYP solid = new ChemYP { symbol = "reagent_3", wutai = "state_2" };
+            beaker.chemContainer.AddYP(new ChemYP { symbol = "reagent_1", wutai = "state_1" }, 0f);
+            beaker.chemContainer.AddYP(solid, 2f);
+            beaker.chemContainer.yp_zhiliang[1] = 5f;
+            host.Frames(1);
+            Assert.Equal(new[] { solid }, beaker.chemContainer.yp);
+            Assert.Equal(2f, beaker.chemContainer.yp_mol[0]);
+            Assert.Equal(5f, beaker.chemContainer.yp_zhiliang[0]);
+        }
+    }
+
     // Scene 065 as its scene holds it: the heated tube with its sol, the condenser stand, the
     // delivery tube with its two liquids, the stopper, the test paper and the camera. The gas the
     // tube gives off is in the chemical table.
