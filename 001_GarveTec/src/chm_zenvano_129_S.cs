@@ -27,12 +27,12 @@ public class chm_zenvano_129_S : MonoBehaviour
 	{
 		Lab3D.currentSceneName = "1008";
 
-		Lab3D.labScene.initCamrea(GameObject.Find("Main Camera_S").GetComponent<Camera>(), 1);
-
 		Lab3D.labScene.initLookAtPosition1 = new Vector3(0f, 0.1f, 0f);
 		Lab3D.labScene.initCameraPosition1 = new Vector3(0f, 0.13f, -0.65f);
 		Lab3D.labScene.initfieldOfView1 = 60;
 		Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1);
+
+		Lab3D.labScene.initCamrea(GameObject.Find("Main Camera_S").GetComponent<Camera>(), 1);
 
 		Lab3D.currentSceneNotesName = "guangkouping";
 		Lab3D.currentSceneTitleName = "110";

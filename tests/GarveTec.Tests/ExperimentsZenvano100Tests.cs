@@ -406,6 +406,30 @@ public class ExperimentsZenvano100Tests
     }
 
     [Fact]
+    public void Scene129OpensWithItsOwnCameraViewNotThePreviousScenes()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            ChemYP chlorine = new ChemYP { symbol = "cl2", fenziliang = 71f, midu = 1f, wutai = "g" };
+            ChemCommon.all_yp.Add(chlorine);
+            try
+            {
+                Camera camera = new GameObject("Main Camera_S", typeof(Camera)).GetComponent<Camera>();
+                TipMessage();
+                Lab3D.labScene.initCameraPosition1 = new Vector3(1f, 1f, 1f);   // the previous scene's view
+                chm_zenvano_129_S scene = TestHost.Spawn<chm_zenvano_129_S>();
+                scene.gmeGuangKouPing = Register("GuangKouPing").gmeObj;
+                host.Frames(1);
+                Assert.Equal(new Vector3(0f, 0.13f, -0.65f), camera.transform.position);
+                Assert.Equal(60f, camera.fieldOfView);
+                Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+            }
+            finally { ChemCommon.all_yp.Remove(chlorine); }
+        }
+    }
+
+    [Fact]
     public void TubeOfWaterPopsSoftlyAndShowsTheHandOnTheSecondTrigger()
     {
         using (var host = new TestHost())
