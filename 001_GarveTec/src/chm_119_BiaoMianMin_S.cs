@@ -13,7 +13,7 @@ public class chm_119_BiaoMianMin_S : MonoBehaviour
     string mlType;
     float halfR;
     GameObject gmeRotate;
-     bool isFirstClick;
+     bool isFirstClick = true;
 
     void Awake()
     {
@@ -420,8 +420,8 @@ public class chm_119_BiaoMianMin_S : MonoBehaviour
     }
     void Update()
     {
-        // isFirstClick is never set to true in this class, so this reset to zero rotation runs
-        // only if another part of the program sets the flag.
+        // Runs once: the first time the reactor is taken up, the measurer turns back to zero
+        // rotation over one second.
         if (isFirstClick && Lab3D.mouseState == 1 && gameObject.layer == LayerMask.NameToLayer("Selection"))
         {
             isFirstClick = false;

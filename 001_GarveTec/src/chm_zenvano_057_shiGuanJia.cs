@@ -14,7 +14,7 @@ public class chm_zenvano_057_ShiGuanJia : MonoBehaviour
 	private GameObject JiaZiLeft;
 	private RaycastHit Rayhit;
 	private bool canRotate;
-	private bool isFirstClick;
+	private bool isFirstClick = true;
 	private LabObjectChem labShiGuan;
 	private bool canJiaChi;
 	private bool isJiaChi;

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 public class chm_zenvano_058_ShaZhi : MonoBehaviour
 {
     private LabObject labObj;
-    private bool isFirstClick;
+    private bool isFirstClick = true;
     private bool MoCaToMeiTiao;
     private float timeToMoCa;
     private GameObject meiTiao;

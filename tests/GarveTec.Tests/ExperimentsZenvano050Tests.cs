@@ -192,6 +192,55 @@ public class ExperimentsZenvano050Tests
         }
     }
 
+    [Fact]
+    public void Scene057TubeClampStandsUprightWhenFirstTakenUp()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            GameObject go = new GameObject("ShiGuanJia");
+            go.SetActive(false);
+            foreach (string child in new[] { GUID.TagChang_JiaZi_Right, GUID.TagChang_JiaZi_Left, GUID.TagShape, GUID.TagCentralPoint })
+                Child(go, child);
+            go.transform.eulerAngles = new Vector3(0f, 0f, 30f);
+            go.AddComponent<chm_zenvano_057_ShiGuanJia>();
+            go.SetActive(true);
+            host.Frames(1);
+
+            // Taken up for the first time, it stands upright.
+            go.layer = LayerMask.NameToLayer(GUID.TagResUse);
+            host.Frames(1);
+            Assert.Equal(Vector3.zero, go.transform.localEulerAngles);
+        }
+    }
+
+    [Fact]
+    public void Scene058SandpaperLiesFlatWhenFirstTakenUpAndThenRubsTheStrip()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            GameObject paper = new GameObject("ShaZhi");
+            Child(paper, "Mesh").transform.localEulerAngles = new Vector3(0f, 0f, 30f);
+            paper.AddComponent<chm_zenvano_058_ShaZhi>();
+            host.Frames(1);
+
+            // Taken up for the first time: it lies flat and is held 0.02 above the desk.
+            paper.layer = LayerMask.NameToLayer(S(482));
+            host.Frames(1);
+            Assert.Equal(Vector3.zero, paper.transform.GetChild(0).localEulerAngles);
+            Assert.Equal(Lab3D.labScene.desktopMin.y + 0.02f, Lab3D.FindLabObjectByGameObject(paper).limitMinPosition.y, 5);
+
+            // Then it touches a strip: the strip is rubbed.
+            GameObject strip = new GameObject(S(60814));
+            strip.SetActive(false);
+            chm_zenvano_058_MeiTiao meiTiao = strip.AddComponent<chm_zenvano_058_MeiTiao>();
+            paper.SendMessage("OnTriggerEnter", strip.AddComponent<BoxCollider>());
+            host.Frames(1);
+            Assert.True(meiTiao.isMoCa);
+        }
+    }
+
     // Scene 066 as its scene holds it: two beakers, two gas cylinders, the peroxide bottle, the
     // funnel, the filter paper, the dish and the camera, with the scene's chemicals and reactions
     // in the tables.

@@ -107,6 +107,32 @@ public class ExperimentsZenvano100Tests
     static readonly string[] Systems = { "PSQiPaoTypeA", "PSQiPaoTypeB", "PSFennerelDianTypeA", "PSFennerelDianTypeB" };
 
     [Fact]
+    public void Scene119ReactorTurnsItsMeasurerUprightWhenFirstTakenUp()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            string[] meshes = new[] { "gmeLiquidMesh", "gmeGasMesh", "gmeSolidMesh", "gmeSolidMeshFenMo" }
+                .Concat(Enumerable.Range(0, 10).Select(i => "gmeSolidMeshKeLi" + i)).ToArray();
+            GameObject go = Vessel("BiaoMianMin", "gmeRotateVolumeMeasurer", 1f, meshes, Systems.Select(ps => "gme" + ps).ToArray());
+            Transform measurer = go.transform.Find("gmeRotateVolumeMeasurer");
+            measurer.localEulerAngles = new Vector3(0f, 0f, 30f);
+            chm_119_BiaoMianMin_S reactor = go.AddComponent<chm_119_BiaoMianMin_S>();
+            reactor.gmeLinkByCenter = TestHost.Child(go, "LinkByCenter");
+            reactor.psParticleSteam = TestHost.Child(go, "Steam").AddComponent<ParticleSystem>();
+            go.SetActive(true);
+            host.Frames(1);
+
+            // Taken up for the first time, its measurer turns upright within a second.
+            go.layer = LayerMask.NameToLayer("Selection");
+            Lab3D.mouseState = 1;
+            try { host.Frames(70); }
+            finally { Lab3D.mouseState = 0; }
+            Assert.Equal(0f, measurer.localEulerAngles.z, 3);
+        }
+    }
+
+    [Fact]
     public void SmallBeakerHoldsSeventyMlAndKeepsItsFiftyMlUpToTwentyDegreesOfTilt()
     {
         using (var host = new TestHost())
