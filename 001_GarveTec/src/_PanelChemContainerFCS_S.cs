@@ -22,7 +22,7 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
     /// against this to add or remove rows.
     /// </summary>
     private int FCSCount;
-    private int FCSCountLimit;
+    private int FCSCountLimit = 12;
     private Sprite JianTou;
 
     void Awake()

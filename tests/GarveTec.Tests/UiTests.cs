@@ -397,6 +397,30 @@ public class UiTests : System.IDisposable
     }
 
     [Fact]
+    public void ReactionPanelShowsItsRowWithoutScrollingWhileItFits()
+    {
+        LabObjectChem beaker = new LabObjectChem { name = "ShaoBei1", showName = "烧杯1" };
+        Lab3D.labObjs.Add(beaker);
+        Lab3D.lastSelectedGmeObjName = "ShaoBei1";
+
+        // One table row and the panel as their prefabs ship them.
+        GameObject row = Prefab(TestHost.S(26262), "Row", typeof(RectTransform));
+        Child(row, TestHost.S(24044), typeof(RectTransform), typeof(Text));
+        Child(row, TestHost.S(26416), typeof(RectTransform), typeof(Image));
+        GameObject panel = new GameObject("PanelChemContainerFCS", typeof(RectTransform));
+        panel.SetActive(false);
+        foreach (int part in new[] { 25980, 26012, 26056, 23462, 26102 })
+            Child(panel, TestHost.S(part), typeof(RectTransform));
+        Child(panel, TestHost.S(26144), typeof(RectTransform), typeof(Text));
+        panel.AddComponent<_PanelChemContainerFCS_S>();
+        panel.SetActive(true);
+        host.Frames(1);
+
+        // With no reaction yet, the one row holding the empty message is seen: the body is one row (19.5) high.
+        Assert.Equal(19.5f, panel.transform.Find(TestHost.S(26102)).GetComponent<RectTransform>().sizeDelta.y, 3);
+    }
+
+    [Fact]
     public void CurveSettingDialogWritesTheCurveAndRefusesATakenNameOrAnEmptyScale()
     {
         _PanelCurveObject_S panel = CurvePanel();
