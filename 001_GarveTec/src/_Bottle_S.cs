@@ -267,6 +267,10 @@ public partial class _Bottle_S : MonoBehaviour {
         labObj.labRongQi.emFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.emission;
         labObj.labRongQi.shapeFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.shape;
         labObj.labRongQi.psFennerelDianTypeA.Stop();
+        labObj.labRongQi.psFennerelDianTypeB = gmePSFennerelDianTypeA.GetComponent<ParticleSystem>();
+        labObj.labRongQi.emFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.emission;
+        labObj.labRongQi.shapeFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.shape;
+        labObj.labRongQi.psFennerelDianTypeB.Stop();
 
         // The saved pose is reapplied before FixPosition, so a loaded bottle starts inside the
         // desktop limits.

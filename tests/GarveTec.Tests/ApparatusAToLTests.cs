@@ -156,6 +156,46 @@ public class ApparatusAToLTests
         }
     }
 
+    [Fact]
+    public void BottleShowsATypeBPrecipitate()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            // The bottle as its prefab holds it: body, link point, particle systems and meshes.
+            GameObject go = new GameObject("Bottle");
+            go.SetActive(false);
+            go.AddComponent<Rigidbody>();
+            Child(go, "_Body").AddComponent<MeshRenderer>();
+            foreach (string name in new[] { "LinkByCenter", "PointText" })
+                Child(go, name);
+            foreach (string ps in new[] { "XiTu/typeA", "XiTu/typeB" })
+                Child(go, ps).AddComponent<ParticleSystem>();
+            foreach (string mesh in new[] { "LiquidMesh", "GasMesh", "SolidMeshFenMo", "SolidMeshKeLi0", "SolidMeshKeLi1", "SolidMeshKeLi2",
+                "SolidMeshKeLi3", "SolidMeshKeLi4", "SolidMeshKeLi5", "SolidMeshKeLi6", "SolidMeshKeLi7", "SolidMeshKeLi8", "SolidMeshKeLi9" })
+            {
+                GameObject m = Child(go, mesh);
+                m.AddComponent<MeshFilter>();
+                m.AddComponent<MeshRenderer>();
+            }
+            go.AddComponent<_Bottle_S>();
+            go.SetActive(true);
+            LabObjectChem lab = (LabObjectChem)Lab3D.FindLabObjectByGameObject(go);
+            lab.gmeLiuShui = new GameObject("LiuShui");   // the pouring stream, a Resources prefab
+            host.Frames(1);
+
+            // A precipitate whose symbol is one of the type B list forms in it.
+            ChemYP solid = new ChemYP { symbol = S(71202), wutai = S(24120), i_wutai = ChemCommon.WUTAI_GUTI, fenziliang = 143f, midu = 5f };
+            lab.chemContainer.AddYP(solid, 0.001f);
+            lab.chemContainer.chendian_mol_add[lab.chemContainer.yp.IndexOf(solid)] = 5e-5f;
+            Lab3D.iPlayStation = 1;
+            try { host.Frames(1); }
+            finally { Lab3D.iPlayStation = 0; }
+            Assert.True(Lab3D.GetChildGameObjectStartsWith(go, "XiTu/typeA").GetComponent<ParticleSystem>().particleCount > 0);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+        }
+    }
+
     /// <summary>A measuring cylinder as its prefab holds it: body, particle systems and the vessel's meshes.</summary>
     static _LiangTong_S Cylinder(string name, float bodyScale)
     {
