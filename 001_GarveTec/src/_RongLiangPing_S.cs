@@ -515,6 +515,11 @@ public partial class _RongLiangPing_S : MonoBehaviour
         labObj.labRongQi.shapeFennerelDianTypeA = labObj.labRongQi.psFennerelDianTypeA.shape;
         labObj.labRongQi.psFennerelDianTypeA.Stop();
 
+        labObj.labRongQi.psFennerelDianTypeB = gmePSFennerelDianTypeB.GetComponent<ParticleSystem>();
+        labObj.labRongQi.emFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.emission;
+        labObj.labRongQi.shapeFennerelDianTypeB = labObj.labRongQi.psFennerelDianTypeB.shape;
+        labObj.labRongQi.psFennerelDianTypeB.Stop();
+
         // Rebuild the pose from the stored values: clear the rotation first, then apply
         // eulerAngles0, so any earlier rotation does not add to it.
         labObj.gmeObj.transform.position = labObj.position0;

@@ -168,6 +168,42 @@ public class ApparatusMToRTests
         }
     }
 
+    [Fact]
+    public void VolumetricFlaskShowsATypeBPrecipitateOnItsOwnSystem()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            // The flask as its prefab holds it: body, stopper, top, particle systems and meshes.
+            GameObject go = new GameObject(S(43428));
+            go.SetActive(false);
+            go.AddComponent<Rigidbody>();
+            foreach (int key in new[] { 30992, 32516, 37878 }) Child(go, S(key)).AddComponent<MeshRenderer>();
+            foreach (int key in new[] { 29574, 29614, 29654, 29700 }) Child(go, S(key)).AddComponent<ParticleSystem>();
+            foreach (string mesh in Numbered(S(29870), S(29774), S(29798), S(29816), S(29838)))
+            {
+                GameObject m = Child(go, mesh);
+                m.AddComponent<MeshFilter>();
+                m.AddComponent<MeshRenderer>();
+            }
+            go.AddComponent<_RongLiangPing_S>();
+            go.SetActive(true);
+            LabObjectChem lab = (LabObjectChem)Lab3D.FindLabObjectByGameObject(go);
+            lab.gmeLiuShui = new GameObject("LiuShui");   // the pouring stream, a Resources prefab
+            host.Frames(1);
+
+            // A precipitate whose symbol is one of the type B list forms in it.
+            ChemYP solid = new ChemYP { symbol = S(71202), wutai = S(24120), i_wutai = ChemCommon.WUTAI_GUTI, fenziliang = 143f, midu = 5f };
+            lab.chemContainer.AddYP(solid, 0.001f);
+            lab.chemContainer.chendian_mol_add[lab.chemContainer.yp.IndexOf(solid)] = 5e-5f;
+            Lab3D.iPlayStation = 1;
+            try { host.Frames(1); }
+            finally { Lab3D.iPlayStation = 0; }
+            Assert.True(Lab3D.GetChildGameObjectStartsWith(go, S(29700)).GetComponent<ParticleSystem>().particleCount > 0);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
+        }
+    }
+
     /// <summary>A burning sample as its prefab holds it: its content meshes, the steam and the fire, flare and light it shows.</summary>
     static GameObject Sample(string steam, params string[] meshes)
     {
