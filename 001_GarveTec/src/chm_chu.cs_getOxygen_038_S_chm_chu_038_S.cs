@@ -29,8 +29,6 @@ public class chm_chu_038_S : MonoBehaviour
 		//主题名称
 		Lab3D.titleNamePY = "chemZhongXue_KaoChaShiYan_15_ChuTan";
 
-		//初始化摄像机相关参数
-		Lab3D.labScene.initCamrea (GameObject.Find ("Main Camera").GetComponent <Camera> (), 1);
 		//初始化时摄像机的位置
 		Lab3D.labScene.initCameraPosition1 = new Vector3 (0f, 0.13f, -0.65f);
 		//指定摄像机朝向
@@ -39,6 +37,8 @@ public class chm_chu_038_S : MonoBehaviour
 		Lab3D.labScene.initfieldOfView1 = 60;
 		//设置初始时的背景颜色
 		Lab3D.labScene.backGroundColor1 = new Color (80f / 255f, 80f / 255f, 80f / 255f, 1);
+		//初始化摄像机相关参数
+		Lab3D.labScene.initCamrea (GameObject.Find ("Main Camera").GetComponent <Camera> (), 1);
 
 		//初始化Lab内容
 		foreach (var a in Lab3D.labObjs) {

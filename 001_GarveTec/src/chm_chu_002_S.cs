@@ -18,11 +18,11 @@ public class chm_chu_002_S : MonoBehaviour
         Lab3D.titleNamePY = JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(81420);
         Lab3D.labScene.backGroundColor1 = new Color(80f / 255f, 80f / 255f, 80f / 255f, 255 / 255f);
 
-        // The camera is looked up by name, so renaming that object breaks setup.
-        Lab3D.labScene.initCamrea(GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(238)).GetComponent<Camera>(), 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0f, 0.35f, -0.8f);
         Lab3D.labScene.initLookAtPosition1 = Lab3D.labScene.initLookAtPosition1Value;
         Lab3D.labScene.initfieldOfView1 = Lab3D.labScene.initFieldOfView1Value;
+        // The camera is looked up by name, so renaming that object breaks setup.
+        Lab3D.labScene.initCamrea(GameObject.Find(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(238)).GetComponent<Camera>(), 1);
 
 
         foreach (LabObject lo in Lab3D.labObjs)

@@ -36,8 +36,6 @@ public class chm_chu_003_S : MonoBehaviour
         Lab3D.currentSceneNotesName = "简易装置";
 
         // b.创建实验环境,实验器材自动初始化
-        //初始化摄像机
-        Lab3D.labScene.initCamrea(GameObject.Find("sxySheBeiYuanDian/huazxue_che_002_s_tou1_set/xiaobei1").GetComponent<Camera>(), 1);
 
         //提示
         Lab3D.labScene.setTiShi(1);
@@ -48,6 +46,8 @@ public class chm_chu_003_S : MonoBehaviour
         Lab3D.labScene.initCameraPosition1 = new Vector3(0f, 0.35f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = Lab3D.labScene.initLookAtPosition1Value;
         Lab3D.labScene.initfieldOfView1 = Lab3D.labScene.initFieldOfView1Value;
+        //初始化摄像机
+        Lab3D.labScene.initCamrea(GameObject.Find("sxySheBeiYuanDian/huazxue_che_002_s_tou1_set/xiaobei1").GetComponent<Camera>(), 1);
 
         { //d.实验过程动态化设置初试形态
             // Each container is matched by reference to its GameObject; any field left unmatched

@@ -19,13 +19,13 @@ public class chm_chu_047 : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Lab3D.labScene.initCamrea(GameObject.Find("camera_point").GetComponent<Camera>(), 1);
         // Channels are divided by 255f so each becomes 80/255 ≈ 0.31; integer division would yield
         // 0.
         Lab3D.labScene.backGroundColor1 = new Color(80 / 255f, 80 / 255f, 80 / 255f, 1f);
         Lab3D.labScene.initCameraPosition1 =  new Vector3(0, 0.13f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 =  new Vector3(0, 0.1f, 0);
         Lab3D.labScene.initfieldOfView1 = 60f;
+        Lab3D.labScene.initCamrea(GameObject.Find("camera_point").GetComponent<Camera>(), 1);
 
         Lab3D.currentSceneName = "chm_chu_047";
 

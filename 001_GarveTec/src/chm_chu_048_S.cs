@@ -12,8 +12,6 @@ public class chm_chu_048_S : MonoBehaviour
         // 设置背景颜色
         Lab3D.labScene.backGroundColor1 = new Color(80 / 255f, 80 / 255f, 80 / 255f);
 
-        // 注意镜像翻转相关内容在
-        Lab3D.labScene.initCamrea(GameObject.Find("Camera (eye)").GetComponent<Camera>(), 1);
         // 知识点标签放大缩小  Lab3D.labView.initScale
         //Canvas，每次只需调整Scenes里面Tag!=Chaper的字体大小即可（实验室标签、知识点标签）
         Lab3D.labView.Tag_Scale1 = 0.7f;
@@ -32,6 +30,8 @@ public class chm_chu_048_S : MonoBehaviour
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0f, 0.1f, 0f);
         // 初始化相机位置
         Lab3D.labScene.initCameraPosition1 = new Vector3(0f, 0.13f, -0.65f);
+        // 注意镜像翻转相关内容在
+        Lab3D.labScene.initCamrea(GameObject.Find("Camera (eye)").GetComponent<Camera>(), 1);
         // 相机可移动范围
         Lab3D.labScene.SetCameraMotion(0, 0, new Vector4(-0.7f, -0.7f, 0.7f, 0.7f));
         // 档位调节

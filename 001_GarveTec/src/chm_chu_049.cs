@@ -24,11 +24,11 @@ public class chm_chu_049 : MonoBehaviour
         Lab3D.currentSceneTitleName = "本实验必须采用规范实验仪器!\n请点击相应化学实验物体,在实验操作区组装实验.\n实验完成后点击\"试验完成\"按钮.";
         Lab3D.titleNamePY = "chang jīan de suān";
         Camera mainCamera = GameObject.Find("mainCamera").GetComponent<Camera>();
-        Lab3D.labScene.initCamrea(mainCamera, 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.0f, 0.13f, -0.65f);
         Lab3D.labScene.initfieldOfView1 = 60f;
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0f, 0.1f, 0f);
         Lab3D.labScene.backGroundColor1 = new Color(80f / 255f, 80f / 255f, 80f / 255f, 1f);
+        Lab3D.labScene.initCamrea(mainCamera, 1);
 
         foreach (LabObject obj in Lab3D.labObjs)
         {

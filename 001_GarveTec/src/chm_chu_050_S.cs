@@ -25,7 +25,6 @@ public class chm_chu_050_S : MonoBehaviour
         Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.13f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.1f, 0);
 
-        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(),1);
         Lab3D.currentSceneName = "chm_chu_050_S"; //为切换场景方便，用英文
         Lab3D.currentSceneNotesName = "chm_chu_050_N"; //当前仿真实验的知识点页面
      
@@ -33,6 +32,7 @@ public class chm_chu_050_S : MonoBehaviour
         Lab3D.labScene.initfieldOfView1 = 60.0f;//视野
 
         Lab3D.labScene.backGroundColor1 = new Color(80 / 255.0f, 80 / 255.0f, 80 / 255.0f);
+        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(),1);
 
         Lab3D.titleNamePY = "chm_chu_050_N";
 

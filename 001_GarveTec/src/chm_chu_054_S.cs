@@ -26,11 +26,11 @@ public class chm_chu_054_S : MonoBehaviour {
     private bool bColorChange = false;
 
     private void Start() {
-        Lab3D.labScene.initCamrea(GameObject.Find("CameraPrefab1").GetComponent<Camera>(), 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.13f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.1f, 0);
         Lab3D.labScene.initfieldOfView1 = 60;
         Lab3D.labScene.backGroundColor1 = new Color(80 / 255f, 80 / 255f, 80 / 255f, 255 / 255f);
+        Lab3D.labScene.initCamrea(GameObject.Find("CameraPrefab1").GetComponent<Camera>(), 1);
         Lab3D.currentSceneTitleName = "Title_kdcl";
         Lab3D.currentSceneName = "cwss";
         Lab3D.titleNamePY = "Title_shishiqin";

@@ -23,11 +23,11 @@ public class chm_chu_059_S : MonoBehaviour
 
     void Start()
     {
-        Lab3D.labScene.initCamrea(GameObject.Find("10103_CX-SZT-055").GetComponent<Camera>(), 1);
         Lab3D.labScene.backGroundColor1 = new Color(80f / 255f, 80f / 255f, 80f / 255f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.1f, 0); //这里可以修改初始镜头位置        
         Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.13f, -0.65f); //这里可以修改初始镜头位置
         Lab3D.labScene.initfieldOfView1 = 60f;
+        Lab3D.labScene.initCamrea(GameObject.Find("10103_CX-SZT-055").GetComponent<Camera>(), 1);
 
         gmeWenDuText = Lab3D.GetChildGameObjectByName(gmeShaoBei, "gmeWenDuText");
         gmeYaoChi.SetActive(false);

@@ -16,14 +16,14 @@ public class chm_chu_069_S : MonoBehaviour {
     // Use this for initialization
     void Start () {
         Lab3D.currentSceneName = "chm_chu_069_S";
-        //	初始化场景摄像机，第2个参数是摄像机类型
-        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
 
         //  场景常量参数设置(以下参数均有默认值, 可根据各实验情况特殊设置)
         Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.13f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.1f, 0);
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1);
         Lab3D.labScene.initfieldOfView1 = 60;
+        //	初始化场景摄像机，第2个参数是摄像机类型
+        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
 
         // The panel is hidden through its grandparent, the same object Update shows and hides.
         textMessage.transform.parent.parent.gameObject.SetActive(false);

@@ -254,6 +254,23 @@ public class ExperimentsChuTests
     }
 
     [Fact]
+    public void Scenes048And002CamerasStartAtTheirScenesOwnView()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            Camera cam048 = new GameObject("Camera (eye)").AddComponent<Camera>();
+            Camera cam002 = new GameObject(TestHost.S(238)).AddComponent<Camera>();
+            TestHost.Spawn<chm_chu_048_S>();
+            host.Frames(1);
+            Assert.Equal(new Vector3(0f, 0.13f, -0.65f), cam048.transform.position);
+            TestHost.Spawn<chm_chu_002_S>();
+            host.Frames(1);
+            Assert.Equal(new Vector3(0f, 0.35f, -0.8f), cam002.transform.position);
+        }
+    }
+
+    [Fact]
     public void TeaBurnerLightsWhenTheUserPressesLightAndGoesOutWhenSomethingIsLinkedOnIt()
     {
         using (var host = new TestHost())
