@@ -128,11 +128,11 @@ public class chm_zenvano_050_S : MonoBehaviour
         //   实验初始化视角
         Lab3D.labScene.initfieldOfView1 = 60;
 
-        //   实验初始化当前主摄像头
-        Lab3D.labScene.initCamrea(GameObject.Find("MainCamera").GetComponent<Camera>(), 1);
-
         //   实验默认背景色
         Lab3D.labScene.backGroundColor1 = new Color(80 / 255f, 80 / 255f, 80 / 255f, 1);
+
+        //   实验初始化当前主摄像头
+        Lab3D.labScene.initCamrea(GameObject.Find("MainCamera").GetComponent<Camera>(), 1);
 
 
         foreach (LabObject lab in Lab3D.labObjs)

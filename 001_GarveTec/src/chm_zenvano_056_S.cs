@@ -57,10 +57,10 @@ public class chm_zenvano_056_S : MonoBehaviour
 
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1);
 
-        Lab3D.labScene.initCamrea(GameObject.Find("Camera").GetComponent<Camera>(), 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(-0.01f, 0.28f, -0.61f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(-0.01f, 0.23f, 0f);
         Lab3D.labScene.initfieldOfView1 = 60;
+        Lab3D.labScene.initCamrea(GameObject.Find("Camera").GetComponent<Camera>(), 1);
 
         // This moves the restart button to a fixed spot for this scene only.
         buttonCXSY.GetComponent<RectTransform>().anchoredPosition = new Vector2(-46.6f, 0f);

@@ -20,9 +20,6 @@ public class chm_zenvano_062_S : MonoBehaviour
 
     void Start()
     {
-        //摄像机始化
-        Lab3D.labScene.initCamrea(GameObject.Find("Camera_ChemThree").GetComponent<Camera>(), 1);
-
         Lab3D.currentSceneNotesName = "chm_zenvano_062_Notes";
 
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.03f, 0.23f, -0.49f);
@@ -40,6 +37,9 @@ public class chm_zenvano_062_S : MonoBehaviour
         Lab3D.titleNamePY = "plMengFei";
 
         Lab3D.labScene.backGroundColor1 = new Color(80f / 255, 80f / 255, 80f / 255);
+
+        //摄像机始化
+        Lab3D.labScene.initCamrea(GameObject.Find("Camera_ChemThree").GetComponent<Camera>(), 1);
 
         buttonCXSY.GetComponent<RectTransform>().anchoredPosition = new Vector2(-46.6f, 0);
 

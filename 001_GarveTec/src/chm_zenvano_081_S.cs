@@ -206,12 +206,12 @@ public class chm_zenvano_081_S : MonoBehaviour
 		material1 = Lab3D.GetChildGameObjectByName(labShiGuan.gmeObj, "Colum_GB").GetComponent<MeshRenderer>().material;
 		material2 = Lab3D.GetChildGameObjectByName(labShiGuan2.gmeObj, "Colum_GB").GetComponent<MeshRenderer>().material;
 
-        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.02f, 0.27f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0.02f, 0.22f, 0);
         Lab3D.labScene.initfieldOfView1 = 60;
         // Every channel is 0x50, which makes a grey background.
         Lab3D.labScene.backGroundColor1 = new Color(0x50 / 255f, 0x50 / 255f, 0x50 / 255f, 0xff / 255f);
+        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
 
         // In the RENVAREL app the restart button is placed at x = -46.6.
         if (RENVARELInitParam.isRENVARELApp)

@@ -64,7 +64,6 @@ public class chm_zenvano_082_S : MonoBehaviour
         Lab3D.labScene.backGroundColor1 = new Color(80 / 255f, 80 / 255f, 80 / 255f, 1);
         #endregion
         #region 摄像机位置与角度
-        Lab3D.labScene.initCamrea(GameObject.Find("MainCamera").GetComponent<Camera>(), 1);
         //摄像机初始视野
         Lab3D.labScene.initfieldOfView1 = 60f;
         //鼠标状态
@@ -78,6 +77,7 @@ public class chm_zenvano_082_S : MonoBehaviour
         Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.21f, -0.5f);
         //视角注视点
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.19f, 0);
+        Lab3D.labScene.initCamrea(GameObject.Find("MainCamera").GetComponent<Camera>(), 1);
         #endregion
 
         #region 仪器实验

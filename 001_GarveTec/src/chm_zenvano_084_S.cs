@@ -41,11 +41,11 @@ public class chm_zenvano_084_S : MonoBehaviour
         Lab3D.mouseState = 0;
         Lab3D.environmentQiTi = "4号";
 
-        Lab3D.labScene.initCamrea(GameObject.Find("Camera").GetComponent<Camera>(), 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0f, 0.27f, -0.49f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0f, 0.25f, 0f);
         Lab3D.labScene.initfieldOfView1 = 60f;
         Lab3D.labScene.backGroundColor1 = new Color(80f / 255f, 80f / 255f, 80f / 255f, 1.0f);
+        Lab3D.labScene.initCamrea(GameObject.Find("Camera").GetComponent<Camera>(), 1);
 
         buttonCXSY.GetComponent<RectTransform>().anchoredPosition = new Vector2(-46.6f, 0f);
 

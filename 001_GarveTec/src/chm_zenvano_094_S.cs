@@ -40,11 +40,11 @@ public partial class chm_zenvano_094_S : MonoBehaviour
         //使用初始化函数
         Lab3D.currentSceneName = "Chemistry_01_320023_04_04_S";
         Lab3D.Init1();
-        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").transform.GetComponent<Camera>(), 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.03f, 0.19f, -0.47f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0.03f, 0.18f, 0.0f);
         Lab3D.labScene.initfieldOfView1 = 60;
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1f);
+        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").transform.GetComponent<Camera>(), 1);
 
         waterDown = Lab3D.GetChildGameObjectByName(gmeUXingGuan, "SG_Water_Down");
         waterUpL = Lab3D.GetChildGameObjectByName(gmeUXingGuan, "SG_Water_UpL");

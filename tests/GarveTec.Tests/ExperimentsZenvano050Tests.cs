@@ -380,4 +380,21 @@ public class ExperimentsZenvano050Tests
             finally { ChemCommon.all_yp.RemoveAll(yp => yps.Contains(yp)); }
         }
     }
+
+    [Fact]
+    public void Scenes084And082CamerasStartAtTheirScenesOwnView()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            Camera cam084 = new GameObject("Camera").AddComponent<Camera>();
+            Camera cam082 = new GameObject("MainCamera").AddComponent<Camera>();
+            Spawn<chm_zenvano_084_S>().buttonCXSY = new GameObject("buttonCXSY", typeof(RectTransform));
+            host.Frames(1);
+            Assert.Equal(new Vector3(0f, 0.27f, -0.49f), cam084.transform.position);
+            Spawn<chm_zenvano_082_S>().buttonCXSY = new GameObject("buttonCXSY", typeof(RectTransform));
+            host.Frames(1);
+            Assert.Equal(new Vector3(0f, 0.21f, -0.5f), cam082.transform.position);
+        }
+    }
 }
