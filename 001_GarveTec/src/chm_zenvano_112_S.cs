@@ -151,10 +151,10 @@ public class chm_zenvano_112_S : MonoBehaviour
 
 
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1);
-        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
         Lab3D.labScene.initfieldOfView1 = 60;
         Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.13f, -0.5f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.11f, 0);
+        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
     }
 
     // Update is called once per frame
