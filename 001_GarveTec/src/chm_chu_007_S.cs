@@ -57,11 +57,11 @@ public class chm_chu_007_S : MonoBehaviour
         Lab3D.currentSceneNotesName = "chem_chu_007_S";
         Lab3D.currentSceneTitleName = "鐞嗘兂姘斾綋鐨勫埗鍙栵紙涓夛級";
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1.0f);
-        Lab3D.labScene.initCamrea(GameObject.Find("XiaoShouCamera").GetComponent<Camera>(), 1);
         Lab3D.currentSceneName = "chm_chu_007_S";
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.0f, 0.2f, -0.5f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0.0f, 0.15f, 0.0f);
         Lab3D.labScene.initfieldOfView1 = Lab3D.labScene.initFieldOfView1Value;
+        Lab3D.labScene.initCamrea(GameObject.Find("XiaoShouCamera").GetComponent<Camera>(), 1);
 
         foreach (LabObject labObject in Lab3D.labObjs)
         {
