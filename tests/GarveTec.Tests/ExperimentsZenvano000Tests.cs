@@ -822,52 +822,6 @@ public class ExperimentsZenvano000Tests
                 GameObject content = Child(go, "Table_Content");
                 content.AddComponent<RectTransform>();
                 foreach (string name in new[] { "Text_Title", "Text_Titlewendu", "Text_TitleYaQiang" }) Child(go, name).AddComponent<Text>();
-                foreach (string name in new[] { "PanelForControlTable", "PanelForControlScroll", "Scroll View_TableBody" }) Child(go, name).AddComponent<RectTransform>();
-                chm_zenvano_009_PanelChemContainerYP_S panel = go.AddComponent<chm_zenvano_009_PanelChemContainerYP_S>();
-                panel.gmePanelTable = new GameObject("PanelTable", typeof(RectTransform));
-                panel.gmePanelTableTitle = new GameObject("PanelTableTitle", typeof(RectTransform));
-                panel.gmeWenDuYaQiang = new GameObject("WenDuYaQiang");
-                go.SetActive(true);
-
-                // Two of the three substances are there: two rows.
-                host.Frames(2);
-                Assert.Equal(2, content.transform.childCount);
-
-                // One is used up: its row goes.
-                flask.chemContainer.yp_mol[1] = 0f;
-                host.Frames(2);
-                Assert.Equal(1, content.transform.childCount);
-                Assert.Equal("A", content.transform.GetChild(0).name);
-            }
-            finally
-            {
-                Resources.Provide(rowPath, null);
-            }
-        }
-    }
-
-    [Fact]
-    public void Scene009ContainerTableShowsEveryRowWithoutScrollingWhileTheyFit()
-    {
-        using (TestHost host = new TestHost())
-        {
-            Lab3D.Init1();
-            const string rowPath = "Prefabs/UI_lab3d/ContainerHR/CHModel_Container";
-            GameObject row = new GameObject("Row", typeof(RectTransform));
-            for (int i = 0; i < 4; i++) Child(row, "Text_Title" + i).AddComponent<Text>();
-            Resources.Provide(rowPath, row);
-            try
-            {
-                LabObjectChem flask = Container("ShaoPing");
-                foreach (string symbol in new[] { "A", "B" }) flask.chemContainer.yp.Add(new ChemYP { symbol = symbol, name = symbol, wutai = "L" });
-                flask.chemContainer.yp_mol[0] = 0.1f;
-                flask.chemContainer.yp_mol[1] = 0.2f;
-                Lab3D.lastSelectedGmeObjName = flask.name;
-
-                GameObject go = new GameObject("Panel", typeof(RectTransform));
-                go.SetActive(false);
-                Child(go, "Table_Content").AddComponent<RectTransform>();
-                foreach (string name in new[] { "Text_Title", "Text_Titlewendu", "Text_TitleYaQiang" }) Child(go, name).AddComponent<Text>();
                 foreach (string name in new[] { "PanelForControlTable", "PanelForControlScroll" }) Child(go, name).AddComponent<RectTransform>();
                 RectTransform body = Child(go, "Scroll View_TableBody").AddComponent<RectTransform>();
                 chm_zenvano_009_PanelChemContainerYP_S panel = go.AddComponent<chm_zenvano_009_PanelChemContainerYP_S>();
@@ -876,9 +830,17 @@ public class ExperimentsZenvano000Tests
                 panel.gmeWenDuYaQiang = new GameObject("WenDuYaQiang");
                 go.SetActive(true);
 
-                // Two rows fit: the visible body is two rows (19.5 each) high.
+                // Two of the three substances are there: two rows, and they fit, so the visible
+                // body is two rows (19.5 each) high.
                 host.Frames(2);
+                Assert.Equal(2, content.transform.childCount);
                 Assert.Equal(39f, body.sizeDelta.y, 3);
+
+                // One is used up: its row goes.
+                flask.chemContainer.yp_mol[1] = 0f;
+                host.Frames(2);
+                Assert.Equal(1, content.transform.childCount);
+                Assert.Equal("A", content.transform.GetChild(0).name);
             }
             finally
             {
