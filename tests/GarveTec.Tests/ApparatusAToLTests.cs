@@ -185,12 +185,7 @@ public class ApparatusAToLTests
             host.Frames(1);
 
             // A precipitate whose symbol is one of the type B list forms in it.
-            ChemYP solid = new ChemYP { symbol = S(71202), wutai = S(24120), i_wutai = ChemCommon.WUTAI_GUTI, fenziliang = 143f, midu = 5f };
-            lab.chemContainer.AddYP(solid, 0.001f);
-            lab.chemContainer.chendian_mol_add[lab.chemContainer.yp.IndexOf(solid)] = 5e-5f;
-            Lab3D.iPlayStation = 1;
-            try { host.Frames(1); }
-            finally { Lab3D.iPlayStation = 0; }
+            host.FormTypeBPrecipitate(lab);
             Assert.True(Lab3D.GetChildGameObjectStartsWith(go, "XiTu/typeA").GetComponent<ParticleSystem>().particleCount > 0);
             Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
         }

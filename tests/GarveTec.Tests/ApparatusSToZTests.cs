@@ -421,12 +421,7 @@ public class ApparatusSToZTests
             host.Frames(1);
             LabObjectChem lab = (LabObjectChem)Lab3D.FindLabObjectByGameObject(plate.gameObject);
             // A precipitate whose symbol is one of the type B list forms on the plate.
-            ChemYP solid = new ChemYP { symbol = S(71202), wutai = S(24120), i_wutai = ChemCommon.WUTAI_GUTI, fenziliang = 143f, midu = 5f };
-            lab.chemContainer.AddYP(solid, 0.001f);
-            lab.chemContainer.chendian_mol_add[lab.chemContainer.yp.IndexOf(solid)] = 5e-5f;
-            Lab3D.iPlayStation = 1;
-            try { host.Frames(1); }
-            finally { Lab3D.iPlayStation = 0; }
+            host.FormTypeBPrecipitate(lab);
             Assert.True(Lab3D.GetChildGameObjectStartsWith(plate.gameObject, "PSFennerelDianTypeB").GetComponent<ParticleSystem>().particleCount > 0);
             Assert.DoesNotContain(host.Log, l => l.Contains("Exception"));
         }

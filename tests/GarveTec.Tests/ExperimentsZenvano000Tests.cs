@@ -394,12 +394,8 @@ public class ExperimentsZenvano000Tests
             LabObjectChem lab = (LabObjectChem)Lab3D.FindLabObjectByGameObject(go);
 
             // A precipitate whose symbol is one of the type B list forms in it.
-            ChemYP solid = new ChemYP { symbol = S(71202), wutai = S(24120), i_wutai = ChemCommon.WUTAI_GUTI, fenziliang = 143f, midu = 5f };
-            lab.chemContainer.AddYP(solid, 0.001f);
-            lab.chemContainer.chendian_mol_add[lab.chemContainer.yp.IndexOf(solid)] = 5e-5f;
-            Lab3D.iPlayStation = 1;
-            try { host.Frames(1); }
-            finally { Lab3D.iPlayStation = 0; Resources.Provide(stream, null); }
+            try { host.FormTypeBPrecipitate(lab); }
+            finally { Resources.Provide(stream, null); }
             GameObject typeB = Lab3D.GetChildGameObjectStartsWith(go, "原4营养液.粉末部分沉淀");
             Assert.True(typeB.GetComponent<ParticleSystem>().particleCount > 0);
             Assert.True(typeB.transform.localPosition.y > 0f);   // raised to its place in the container

@@ -45,5 +45,16 @@ public sealed class TestHost : System.IDisposable
         for (int i = 0; i < count; i++) Scheduler.RunFrame();
     }
 
+    /// <summary>Forms a precipitate of the type B list in the container and plays one frame of the lab.</summary>
+    public void FormTypeBPrecipitate(LabObjectChem lab)
+    {
+        ChemYP solid = new ChemYP { symbol = S(71202), wutai = S(24120), i_wutai = ChemCommon.WUTAI_GUTI, fenziliang = 143f, midu = 5f };
+        lab.chemContainer.AddYP(solid, 0.001f);
+        lab.chemContainer.chendian_mol_add[lab.chemContainer.yp.IndexOf(solid)] = 5e-5f;
+        Lab3D.iPlayStation = 1;
+        try { Frames(1); }
+        finally { Lab3D.iPlayStation = 0; }
+    }
+
     public void Dispose() { Debug.logged -= OnLog; }
 }
