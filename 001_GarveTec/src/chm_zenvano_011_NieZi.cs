@@ -353,9 +353,11 @@ public class chm_zenvano_011_NieZi : MonoBehaviour {
             animator.SetFloat("PlayType", 1);
             changeColor = true;
             // Waits for the wipe animation before marking the piece, so a later drop on a dish
-            // shows the finishing prompt.
+            // shows the finishing prompt. The wiped piece is then left unparented, as an unwiped
+            // one is, so OnTriggerEnter can pick it up again.
             yield return new WaitForSeconds(2);
             Na.GetComponent<chm_zenvano_011_Na>().isCaShi = true;
+            Na.transform.SetParent(null);
             _MessageTiShi_S._instance.ShowMessage("提示", "请进行下一步操作");
         }
     }
