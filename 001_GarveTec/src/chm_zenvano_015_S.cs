@@ -21,7 +21,7 @@ public class chm_zenvano_015_S : MonoBehaviour
     private LabObject labJiuJingDengZhao;
     private _JiuJingDeng_S jiuJingDeng_S;
     private CanBeFired_S canBeFired_S;
-    private bool isFirstDianRan;
+    private bool isFirstDianRan = true;
     private GameObject gmeShiGuan_Break;
     private GameObject gmeShiGuanShape;
     public AudioClip clip1;

@@ -183,39 +183,56 @@ public class ExperimentsZenvano000Tests
         return (scene, tube, thermometer, camera);
     }
 
+    // Scene 015 as its scene holds it: the tube with its fire point, the dish with its foam, the
+    // soap water, the splint and the lamp, unlit (its own behaviour does not run here, its flare is
+    // off); the tip box. The chemicals (keys 45688, 29556, 92652: hydrogen, 88522, 26430: the
+    // steam) and the reactions 113054, 110376 of the scene stay registered until undo is called.
+    static (chm_zenvano_015_S scene, LabObjectChem tube, LabObjectChem dish, LabObjectChem soap, GameObject lamp, GameObject flare, _MessageTiShi_S tip, System.Action undo) Scene015()
+    {
+        Lab3D.Init1();
+        List<ChemYP> yps = new List<ChemYP>();
+        foreach (int key in new[] { 45688, 29556, 92652, 88522, 26430 }) yps.Add(new ChemYP { symbol = S(key), fenziliang = 2f, midu = 1f, wutai = "l" });
+        List<ChemFCS> fcs = new List<ChemFCS> { new ChemFCS { name = S(113054) }, new ChemFCS { name = S(110376) } };
+        ChemCommon.all_yp.AddRange(yps);
+        ChemCommon.all_fcs.AddRange(fcs);
+        new GameObject(S(238), typeof(Camera));
+        _MessageTiShi_S tip = new GameObject("MessageTiShi", typeof(_MessageTiShi_S)).GetComponent<_MessageTiShi_S>();
+        tip.buZhou = new GameObject("buZhou", typeof(Text)).GetComponent<Text>();
+        chm_zenvano_015_S scene = TestHost.Spawn<chm_zenvano_015_S>();
+        LabObjectChem tube = Container("ShiGuan");
+        tube.intDates.Add(0);
+        Child(tube.gmeObj, S(810)).AddComponent<CanBeFired_S>();
+        scene.gmeShiGuan = tube.gmeObj;
+        LabObjectChem dish = Container(S(82814));
+        Child(dish.gmeObj, S(113112)).AddComponent<ParticleSystem>();
+        LabObjectChem soap = Container("FeiZaoShui");
+        scene.gmeFeiZaoShui = soap.gmeObj;
+        scene.ps_FireH2 = new GameObject("FireH2").AddComponent<ParticleSystem>();
+        GameObject splint = new GameObject("MuTiao");
+        splint.SetActive(false);
+        splint.AddComponent<MuTiao_S>();
+        scene.gmeMuTiao = Child(splint, "Tip");
+        scene.buttonCXSY = new GameObject("buttonCXSY", typeof(RectTransform));
+        GameObject flare = new GameObject("Flare");
+        flare.SetActive(false);
+        scene.gmeJiuJingDeng = new GameObject("JiuJingDeng");
+        scene.gmeJiuJingDeng.SetActive(false);
+        scene.gmeJiuJingDeng.AddComponent<_JiuJingDeng_S>().gmeFlare_JJD = flare;
+        return (scene, tube, dish, soap, scene.gmeJiuJingDeng, flare, tip, () =>
+        {
+            ChemCommon.all_yp.RemoveAll(yps.Contains);
+            ChemCommon.all_fcs.RemoveAll(fcs.Contains);
+        });
+    }
+
     [Fact]
     public void Scene015ShowsItsHydrogenTipOnceWhenTheDishHoldsHydrogen()
     {
         using (TestHost host = new TestHost())
         {
-            Lab3D.Init1();
-            // The chemicals (keys 45688, 29556, 92652: hydrogen) and the reactions 113054, 110376 of the scene.
-            List<ChemYP> yps = new List<ChemYP>();
-            foreach (int key in new[] { 45688, 29556, 92652 }) yps.Add(new ChemYP { symbol = S(key), fenziliang = 2f, midu = 1f, wutai = "l" });
-            List<ChemFCS> fcs = new List<ChemFCS> { new ChemFCS { name = S(113054) }, new ChemFCS { name = S(110376) } };
-            ChemCommon.all_yp.AddRange(yps);
-            ChemCommon.all_fcs.AddRange(fcs);
+            var (scene, tube, dish, soap, lamp, flare, tip, undo) = Scene015();
             try
             {
-                new GameObject(S(238), typeof(Camera));
-                _MessageTiShi_S tip = new GameObject("MessageTiShi", typeof(_MessageTiShi_S)).GetComponent<_MessageTiShi_S>();
-                tip.buZhou = new GameObject("buZhou", typeof(Text)).GetComponent<Text>();
-                chm_zenvano_015_S scene = TestHost.Spawn<chm_zenvano_015_S>();
-                LabObjectChem tube = Container("ShiGuan");
-                tube.intDates.Add(0);
-                Child(tube.gmeObj, S(810)).AddComponent<CanBeFired_S>();
-                scene.gmeShiGuan = tube.gmeObj;
-                LabObjectChem dish = Container(S(82814));
-                Child(dish.gmeObj, S(113112)).AddComponent<ParticleSystem>();
-                scene.ps_FireH2 = new GameObject("FireH2").AddComponent<ParticleSystem>();
-                scene.gmeMuTiao = Child(new GameObject("MuTiao"), "Tip");
-                scene.buttonCXSY = new GameObject("buttonCXSY", typeof(RectTransform));
-                // The lamp, unlit: its own behaviour does not run here, its flare is off.
-                GameObject flare = new GameObject("Flare");
-                flare.SetActive(false);
-                scene.gmeJiuJingDeng = new GameObject("JiuJingDeng");
-                scene.gmeJiuJingDeng.SetActive(false);
-                scene.gmeJiuJingDeng.AddComponent<_JiuJingDeng_S>().gmeFlare_JJD = flare;
                 host.Frames(1);
 
                 // Hydrogen in the dish: the tip of that step, once; closed, it stays closed.
@@ -228,8 +245,30 @@ public class ExperimentsZenvano000Tests
             }
             finally
             {
-                ChemCommon.all_yp.RemoveAll(yps.Contains);
-                ChemCommon.all_fcs.RemoveAll(fcs.Contains);
+                undo();
+            }
+        }
+    }
+
+    [Fact]
+    public void Scene015PreheatsTheTubeOnceTheLampIsLit()
+    {
+        using (TestHost host = new TestHost())
+        {
+            var (scene, tube, dish, soap, lamp, flare, tip, undo) = Scene015();
+            try
+            {
+                host.Frames(1);
+
+                // The lamp is lit: a second later it goes to the tube and sweeps to and fro under it.
+                flare.SetActive(true);
+                host.Frames((int)(1.5f / Time.deltaTime));
+                Assert.InRange(lamp.transform.position.x, -0.3f, -0.253f);
+                Assert.InRange(lamp.transform.position.y, 0.0001f, 0.013f);
+            }
+            finally
+            {
+                undo();
             }
         }
     }
