@@ -70,6 +70,8 @@ public class chm_zenvano_015_S : MonoBehaviour
                 labShiGuan.chemContainer.fcs.Add(ChemCommon.all_fcs[ChemCommon.NameToIndexALLFCS(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(110376))]);
                 labShiGuan.chemContainer.fcs[1].canBeShow = false;
                 labShiGuan.chemContainer.AddYP(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(29556), 1f);
+                // The tube's water is the store its steam is drawn from.
+                fmol_H2Oqt = 1f;
                 canBeFired_S = Lab3D.GetChildGameObjectByName(gmeShiGuan, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(810)).GetComponent<CanBeFired_S>();
                 gmeShiGuan_Break = Lab3D.GetChildGameObjectByName(gmeShiGuan, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(113082));
                 gmeShiGuanShape = Lab3D.GetChildGameObjectByName(gmeShiGuan, JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(47154));

@@ -274,6 +274,30 @@ public class ExperimentsZenvano000Tests
     }
 
     [Fact]
+    public void Scene015TubeAbove100DegreesGivesOffSteam()
+    {
+        using (TestHost host = new TestHost())
+        {
+            var (scene, tube, dish, soap, lamp, flare, tip, undo) = Scene015();
+            try
+            {
+                host.Frames(1);
+
+                // Heated past boiling, the tube takes in steam from its water each frame.
+                tube.chemContainer.wendu = 101f;
+                host.Frames(10);
+                int steam = tube.chemContainer.GetYPIndex(S(26430));
+                Assert.NotEqual(-1, steam);
+                Assert.Equal(10 * Time.deltaTime * 0.002f, tube.chemContainer.yp_mol[steam], 6);
+            }
+            finally
+            {
+                undo();
+            }
+        }
+    }
+
+    [Fact]
     public void Scene041SetsUpItsLabAndHeatsTheTubeAsAlCl3Forms()
     {
         using (TestHost host = new TestHost())
