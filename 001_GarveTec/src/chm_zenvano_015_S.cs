@@ -293,7 +293,7 @@ public class chm_zenvano_015_S : MonoBehaviour
         for (int g = 0; g < labZhengFaMin.labRongQi.HRCount - 1; g++)
         {
             Vector3 localPos = ps_FeiZaoPao.transform.localPosition;
-            if (localPos.y >= labZhengFaMin.labRongQi.HRStep[g, 0] && localPos.y < labFeiZaoShui.labRongQi.HRStep[g + 1, 0])
+            if (localPos.y >= labZhengFaMin.labRongQi.HRStep[g, 0] && localPos.y < labZhengFaMin.labRongQi.HRStep[g + 1, 0])
             {
                 radius = labZhengFaMin.labRongQi.HRStep[g, 1]
                     + (localPos.y - labZhengFaMin.labRongQi.HRStep[g, 0])
@@ -341,7 +341,7 @@ public class chm_zenvano_015_S : MonoBehaviour
         for (int i = 0; i < labZhengFaMin.labRongQi.HRCount - 1; i++)
         {
             Vector3 localPos = ps_FeiZaoPao.transform.localPosition;
-            if (localPos.y >= labZhengFaMin.labRongQi.HRStep[i, 0] && localPos.y < labFeiZaoShui.labRongQi.HRStep[i + 1, 0])
+            if (localPos.y >= labZhengFaMin.labRongQi.HRStep[i, 0] && localPos.y < labZhengFaMin.labRongQi.HRStep[i + 1, 0])
             {
                 maxRadius = labZhengFaMin.labRongQi.HRStep[i, 1]
                     + (localPos.y - labZhengFaMin.labRongQi.HRStep[i, 0])

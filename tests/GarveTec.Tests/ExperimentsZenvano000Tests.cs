@@ -298,6 +298,50 @@ public class ExperimentsZenvano000Tests
     }
 
     [Fact]
+    public void Scene015FoamSpreadsAndStaysWithinTheDishByTheDishsOwnWidths()
+    {
+        using (TestHost host = new TestHost())
+        {
+            var (scene, tube, dish, soap, lamp, flare, tip, undo) = Scene015();
+            // The dish's radius grows from 0.03 at its floor to 0.05 at 0.02 high; the soap water
+            // bottle, a narrow column, has rows of its own.
+            dish.labRongQi.HRCount = 3;
+            dish.labRongQi.HRStep = new float[,] { { 0f, 0.03f }, { 0.02f, 0.05f }, { 0.04f, 0.06f } };
+            dish.labRongQi.cutPlanePosition = new Vector3(0f, 0.01f, 0f);
+            soap.labRongQi.HRCount = 3;
+            soap.labRongQi.HRStep = new float[,] { { 0f, 0.01f }, { 0.005f, 0.01f }, { 0.01f, 0.01f } };
+            // The delivery tube from the tube sends gas under the dish's water at its centre.
+            LabObject deliveryTube = Register(new LabObject(), "DaoGuan");
+            Child(deliveryTube.gmeObj, S(20242) + 0, new Vector3(0f, 0.1f, 0f));
+            ChemCommon.LogicDaoGuan sending = new ChemCommon.LogicDaoGuan { daoGuan1 = deliveryTube, send_mol1 = 0.001f, isUnderLiquid1 = true };
+            ChemCommon.logicDaoGuans.Add(sending);
+            try
+            {
+                host.Frames(1);
+                tube.linkedTos.Add(new Lab3D.LinkedTo());
+                ParticleSystem foam = dish.gmeObj.GetComponentInChildren<ParticleSystem>();
+                foam.startSize = 0.001f;
+                foam.Emit(1);
+                host.Frames(1);
+
+                // At 0.01 high the dish's radius is 0.04: the foam starts at radius 0.01 and its
+                // bubble over the centre stays.
+                Assert.True(foam.isPlaying);
+                Assert.InRange(foam.shape.radius, 0.01f, 0.011f);
+                ParticleSystem.Particle[] bubbles = new ParticleSystem.Particle[1];
+                foam.GetParticles(bubbles);
+                Assert.True(bubbles[0].remainingLifetime > 0f);
+                Assert.DoesNotContain(host.Log, l => l.Contains("chm_zenvano_015_S"));
+            }
+            finally
+            {
+                ChemCommon.logicDaoGuans.Remove(sending);
+                undo();
+            }
+        }
+    }
+
+    [Fact]
     public void Scene041SetsUpItsLabAndHeatsTheTubeAsAlCl3Forms()
     {
         using (TestHost host = new TestHost())
