@@ -338,9 +338,9 @@ public class _RS_HongLin_S : MonoBehaviour
         else
         {
             float molP2O5 = 0.0f;
-            // The fraction compares the parent's "RedPhos" moles against its total gas moles; if
-            // the parent holds no "RedPhos" entry the fraction stays 0 and the flame goes out.
-            int iP2O5Index = containerPar.chemContainer.GetYPIndex("RedPhos");
+            // The fraction compares the parent's "O2" moles against its total gas moles; if
+            // the parent holds no "O2" entry the fraction stays 0 and the flame goes out.
+            int iP2O5Index = containerPar.chemContainer.GetYPIndex("O2");
             if (iP2O5Index != -1)
             {
                 molP2O5 = containerPar.chemContainer.yp_mol[iP2O5Index];

@@ -260,6 +260,54 @@ public class ApparatusMToRTests
         }
     }
 
+    /// <summary>A red phosphorus sample 0.1 above the desk, lit: heated past 400 degrees.</summary>
+    static _RS_HongLin_S BurningRedPhosphorus(TestHost host)
+    {
+        // The material and the pouring stream come from Resources, which the stand-in does not hold.
+        Resources.Provide("Materials/_RS_HongLin_S", new Material((Shader)null));
+        Resources.Provide("71328", new GameObject("LiuShui"));
+        if (ChemCommon.allyp_symbol_to_index("RedPhos") == -1)
+            ChemCommon.all_yp.Add(new ChemYP { symbol = "RedPhos", wutai = "s" });
+        GameObject go = Sample("水蒸气", Numbered("颗粒", "液体", "气体", "粉末一", "粉末二"));
+        go.transform.position = new Vector3(0f, 0.1f, 0f);
+        _RS_HongLin_S s = go.AddComponent<_RS_HongLin_S>();
+        s.gmeIn = go.transform.Find("In").gameObject;
+        s.gmeFire_P = go.transform.Find("Fire").gameObject;
+        s.gmeFlare_P = go.transform.Find("Flare").gameObject;
+        s.gmeSmoke_P2O5 = go.transform.Find("Smoke").gameObject;
+        s.gmePointLight = go.transform.Find("Light").gameObject;
+        go.SetActive(true);
+        host.Frames(1);
+        ((LabObjectChem)Lab3D.FindLabObjectByGameObject(go)).chemContainer.wendu = 500f;
+        return s;
+    }
+
+    [Fact]
+    public void RedPhosphorusKeepsBurningInAJarOfOxygen()
+    {
+        using (var host = new TestHost())
+        try
+        {
+            NewLab();
+            LabObjectChem jar = new LabObjectChem { name = "Jar", gmeObj = new GameObject("Jar") };
+            jar.labRongQi.daoGuanAxisMax = new Vector3(0f, 0.3f, 0f);
+            jar.labRongQi.HRCount = 2;
+            jar.labRongQi.HRStep = new float[,] { { 0f, 0.05f }, { 0.3f, 0.05f } };
+            jar.chemContainer.AddYP(new ChemYP { type = 1, symbol = "O2" }, 0.02f);
+            jar.chemContainer.all_qiti_mol = 0.02f;
+            Lab3D.labObjs.Add(jar);
+            _RS_HongLin_S s = BurningRedPhosphorus(host);
+            host.Frames(2);
+            Assert.Equal(3, ((LabObjectChem)Lab3D.FindLabObjectByGameObject(s.gameObject)).chemContainer.iHeatingType);
+            Assert.True(s.gmeFire_P.GetComponent<ParticleSystem>().isPlaying);
+        }
+        finally
+        {
+            Resources.Provide("Materials/_RS_HongLin_S", null);
+            Resources.Provide("71328", null);
+        }
+    }
+
     [Fact]
     public void SulphurSampleBuildsItsCupAtFullSize()
     {
