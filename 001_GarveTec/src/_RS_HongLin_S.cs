@@ -391,6 +391,10 @@ public class _RS_HongLin_S : MonoBehaviour
                 em.enabled = true;
                 em.type = ParticleSystemEmissionType.Time;
                 em.rate = new ParticleSystem.MinMaxCurve(30);
+                if (!psSmoke_P2O5.isPlaying)
+                {
+                    psSmoke_P2O5.Play();
+                }
             }
             else
             {

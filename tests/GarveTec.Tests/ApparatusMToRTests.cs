@@ -309,6 +309,25 @@ public class ApparatusMToRTests
     }
 
     [Fact]
+    public void RedPhosphorusBurningInOpenAirGivesSmoke()
+    {
+        using (var host = new TestHost())
+        try
+        {
+            NewLab();
+            _RS_HongLin_S s = BurningRedPhosphorus(host);
+            host.Frames(2);
+            Assert.True(s.gmeFire_P.GetComponent<ParticleSystem>().isPlaying);
+            Assert.True(s.gmeSmoke_P2O5.GetComponent<ParticleSystem>().isPlaying);
+        }
+        finally
+        {
+            Resources.Provide("Materials/_RS_HongLin_S", null);
+            Resources.Provide("71328", null);
+        }
+    }
+
+    [Fact]
     public void SulphurSampleBuildsItsCupAtFullSize()
     {
         using (var host = new TestHost())
