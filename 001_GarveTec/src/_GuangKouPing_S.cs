@@ -188,11 +188,11 @@ public class _GuangKouPing_S : MonoBehaviour
         linkBy.linkNameSW = "LinkByCenter";
         // Only one object may link at the centre point at a time.
         linkBy.maxLinkCount = 1;
-        if (mlType == "UnknownMl3")
+        if (mlType == "UnknownMl3" || mlType == "UnknownMl4")
         {
             linkBy.linkType = "0,0,0,0,1,0";
             // The link range is a box around LinkByCenter. It reaches lower than it reaches
-            // higher, and it grows with the size class.
+            // higher, and it grows with the size class; the two largest share one.
             linkBy.rangeMin.x = -0.04f;
             linkBy.rangeMax.x = 0.04f;
             linkBy.rangeMin.y = -0.12f;

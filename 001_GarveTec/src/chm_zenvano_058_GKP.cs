@@ -181,9 +181,8 @@ public class chm_zenvano_058_GKP : MonoBehaviour
         Lab3D.LinkByProperty lk = new Lab3D.LinkByProperty();
         lk.linkNameSW = "parentCenter";
         lk.maxLinkCount = 1;
-        // Only the 1020, 250 and 100 variants set a link type and range here. The 2000 variant
-        // adds the link with its default values.
-        if (mlType == "1020")
+        // Each variant sets a link type and range here; the 2000 variant shares the 1020 one.
+        if (mlType == "1020" || mlType == "2000")
         {
             lk.linkType = "Xuan_Yu_Ta_Jia";
             lk.rangeMin = new Vector3(-0.04f, -0.12f, -0.04f);

@@ -351,6 +351,31 @@ public class ApparatusAToLTests
     }
 
     [Fact]
+    public void LargestWideMouthBottleTakesWhatTheNextSizeTakes()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            // The 2000 ml bottle of each script, and a part 0.05 below its centre of the 1020 ml link type.
+            foreach (var (name, body, linkType) in new[] { ("1000 mL 平底烧瓶(Clone)", "Body", "0,0,0,0,1,0"), ("zenvano_060_GKP", "容器", "Xuan_Yu_Ta_Jia") })
+            {
+                GameObject bottle = new GameObject(name);
+                bottle.SetActive(false);
+                bottle.AddComponent<Rigidbody>().mass = 0.3f;
+                Child(bottle, body).transform.localScale = new Vector3(0.95f, 0.95f, 0.95f);
+                if (body == "Body") bottle.AddComponent<_GuangKouPing_S>(); else bottle.AddComponent<chm_zenvano_058_GKP>();
+                bottle.SetActive(true);
+                LabObject part = Support("Part" + body);
+                Lab3D.LinkToProperty to = new Lab3D.LinkToProperty { linkType = linkType, position = new Vector3(0f, -0.05f, 0f) };
+                part.linkToPropertys.Add(to);
+                Lab3D.AddLinkTos(part);
+                Assert.Single(part.linkedTos);
+                Lab3D.labObjs.Clear();
+            }
+        }
+    }
+
+    [Fact]
     public void ScissorsDroppedOverAStripCutIt()
     {
         using (var host = new TestHost())
