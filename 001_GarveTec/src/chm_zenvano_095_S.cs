@@ -150,12 +150,9 @@ public class chm_zenvano_095_S : MonoBehaviour
             if (showedTime == false)
             {
                 gmeMiaoBiao.SetActive(true);
+                showedTime = true;
             }
         }
-
-        // Set every frame that gets this far, so the stopwatch is only switched on if canFuShi is
-        // already true on the first such frame.
-        showedTime = true;
 
         float fWater2 = labShiGuan.labRongQi.cutPlanePosition.y - water.transform.position.y +0.003f;//加一点点液体去修正位置
         // Converts a world-space height into a local Y scale for the water mesh from the ShapesV

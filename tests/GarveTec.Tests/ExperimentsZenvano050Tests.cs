@@ -381,6 +381,54 @@ public class ExperimentsZenvano050Tests
         }
     }
 
+    // Scene 095 for a student as its scene holds it: the beaker, the tube, the measuring cylinder
+    // with two links in and its hand, the delivery tube with its water column, the nail, the rust
+    // effect and the stopwatch, hidden until the nail corrodes.
+    [Fact]
+    public void Scene095ShowsTheStopwatchOnceTheNailCorrodesAfterTheFirstFrame()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init1();
+            var yps = new[] { new ChemYP { symbol = "NH3(l)", fenziliang = 17f, midu = 1f, wutai = "l" }, new ChemYP { symbol = "H2O(l)", fenziliang = 18f, midu = 1f, wutai = "l" } };
+            ChemCommon.all_yp.AddRange(yps);
+            Lab3D.ifStudentJXZL = true;
+            try
+            {
+                new GameObject("SceneCamera_PY", typeof(Camera));
+                Tip();
+                var scene = Spawn<chm_zenvano_095_S>();
+                scene.gmeShaoBei = Register(new LabObjectChem(), "ShaoBei").gmeObj;
+                scene.gmeShiGuan = Register(new LabObjectChem(), "ShiGuan").gmeObj;
+                LabObjectChem cylinder = Register(new LabObjectChem(), "JuZhiShiGuan");
+                Child(cylinder.gmeObj, "GmeShou");
+                cylinder.linkedBys.Add(new Lab3D.LinkedBy());
+                cylinder.linkedBys.Add(new Lab3D.LinkedBy());
+                scene.gmeJuZhiShiGuan = cylinder.gmeObj;
+                scene.gmeDaoGuan = Register(new LabObjectChem(), "DaoGuan").gmeObj;
+                Child(scene.gmeDaoGuan, "Water");
+                Child(scene.gmeDaoGuan, "ShapesV");
+                scene.gmeTieDing = new GameObject("TieDing", typeof(chm_zenvano_086_TieDing));
+                scene.particlesTieXiu = new[] { new GameObject("TieXiu", typeof(ParticleSystem)).GetComponent<ParticleSystem>() };
+                scene.gmeMiaoBiao = new GameObject("MiaoBiao");
+                scene.gmeMiaoBiao.SetActive(false);
+                host.Frames(1);
+                Assert.False(scene.gmeMiaoBiao.activeSelf);
+
+                // The nail sinks below the surface a frame later: the stopwatch comes up.
+                scene.gmeTieDing.GetComponent<chm_zenvano_086_TieDing>().canFuShi = true;
+                host.Frames(1);
+                Assert.True(scene.gmeMiaoBiao.activeSelf);
+                Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("chm_zenvano_095_S."));
+            }
+            finally
+            {
+                Lab3D.ifStudentJXZL = false;
+                ChemCommon.all_yp.RemoveAll(yp => System.Array.IndexOf(yps, yp) >= 0);
+            }
+        }
+    }
+
     [Fact]
     public void Scenes084And082CamerasStartAtTheirScenesOwnView()
     {
