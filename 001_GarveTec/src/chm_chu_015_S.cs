@@ -21,18 +21,6 @@ public class chm_chu_015_S : MonoBehaviour {
         Lab3D.titleNamePY = "实验2－6：电解法制氯气练习";
         Lab3D.currentSceneTitleName = "实验2－6 电解法制氯气练习";
         Lab3D.currentSceneNotesName = "实验2－6_电解法制氯气练习";
-        foreach (var labObject in Lab3D.labObjs)
-        {
-            LabObjectChem labObjChem = labObject as LabObjectChem;
-            if (labObject.gmeObj == gmeJiQiPingO2)
-            {
-                // Cleared first, so the bottle ends with only this Cl2 amount.
-                labObjChem.chemContainer.ClearYP();
-                // The amount is divided by Lab3D.standardV.
-                labObjChem.chemContainer.AddYP("Cl2", 0.29166666f/Lab3D.standardV*0.9317755f) ;
-                labObjChem.isMenuEnable = false;
-            }
-        }
     }
 	
 	// Update is called once per frame
@@ -40,7 +28,18 @@ public class chm_chu_015_S : MonoBehaviour {
 	void Update () {
         if (isFirstUpdate)
         {
-            
+            foreach (var labObject in Lab3D.labObjs)
+            {
+                LabObjectChem labObjChem = labObject as LabObjectChem;
+                if (labObject.gmeObj == gmeJiQiPingO2)
+                {
+                    // Cleared first, so the bottle ends with only this Cl2 amount.
+                    labObjChem.chemContainer.ClearYP();
+                    // The amount is divided by Lab3D.standardV.
+                    labObjChem.chemContainer.AddYP("Cl2", 0.29166666f/Lab3D.standardV*0.9317755f) ;
+                    labObjChem.isMenuEnable = false;
+                }
+            }
             isFirstUpdate = false;
         }
 	}

@@ -797,6 +797,33 @@ public class ExperimentsChuTests
         }
     }
 
+    /// <summary>A jar's own behaviour that gives it its default contents in its Start.</summary>
+    public sealed class JarDefaultContents : MonoBehaviour
+    {
+        public LabObjectChem lab;
+        void Start() { lab.chemContainer.AddYP("H2", 1.3f); }
+    }
+
+    [Fact]
+    public void Scene015ChlorineJarHoldsOnlyItsChlorineWhenTheJarStartsAfterTheSceneScript()
+    {
+        using (var host = new TestHost())
+        using (new Table("g", 71f, "Cl2", "H2"))
+        {
+            Lab3D.Init1();
+            new GameObject("camrea", typeof(Camera));
+            var sceneGo = new GameObject("chm_chu_015");
+            sceneGo.SetActive(false);
+            var scene = sceneGo.AddComponent<chm_chu_015_S>();
+            LabObjectChem jar = Vessel("JiQiPingCl2", out scene.gmeJiQiPingO2);
+            sceneGo.SetActive(true);
+            new GameObject("JiQiPingDefaults").AddComponent<JarDefaultContents>().lab = jar;
+            host.Frames(1);
+            Assert.Equal(0.29166666f / 22.4f * 0.9317755f, Mol(jar, "Cl2"), 6);
+            Assert.Equal(-1, jar.chemContainer.GetYPIndex("H2"));
+        }
+    }
+
     [Fact]
     public void Scene046CopperTestBottleStartsWithCopperSulfateSolution()
     {
