@@ -6,7 +6,7 @@ public class chm_chu_005_S : MonoBehaviour
     public GameObject gmeJiQiPingO2;
     public GameObject gmeJiQiPingCO2;
 
-    bool isFirstUpdate;
+    bool isFirstUpdate = true;
 
 
     // Start is called before the first frame update
@@ -28,29 +28,6 @@ public class chm_chu_005_S : MonoBehaviour
         Lab3D.currentSceneNotesName = "chm_chu_005_S";
 
         Lab3D.titleNamePY = "实验03 验证CO2是否收集满";
-        foreach (var item in Lab3D.labObjs)
-        {
-
-            //集气瓶中有氧气
-            if (item.gmeObj == gmeJiQiPingO2)
-            {
-                LabObjectChem jpo2;
-                jpo2 = item as LabObjectChem;
-                // Each jar is emptied first, so it holds only the one gas added next.
-                jpo2.chemContainer.ClearYP();
-                // Both jars get the same amount, 0.29166666 / Lab3D.standardV * 0.9317755 mol, so
-                // they differ only in which gas they hold.
-                jpo2.chemContainer.AddYP("O2", 0.29166666f / Lab3D.standardV * 0.9317755f);
-            }
-            //集气瓶有二氧化碳
-            if (item.gmeObj == gmeJiQiPingCO2)
-            {
-                LabObjectChem jpco2;
-                jpco2 = item as LabObjectChem;
-                jpco2.chemContainer.ClearYP();
-                jpco2.chemContainer.AddYP("CO2", 0.29166666f / Lab3D.standardV * 0.9317755f);
-            }
-        }
     }
 
     // Update is called once per frame
@@ -58,6 +35,29 @@ public class chm_chu_005_S : MonoBehaviour
     {
         if (isFirstUpdate)
         {
+            foreach (var item in Lab3D.labObjs)
+            {
+
+                //集气瓶中有氧气
+                if (item.gmeObj == gmeJiQiPingO2)
+                {
+                    LabObjectChem jpo2;
+                    jpo2 = item as LabObjectChem;
+                    // Each jar is emptied first, so it holds only the one gas added next.
+                    jpo2.chemContainer.ClearYP();
+                    // Both jars get the same amount, 0.29166666 / Lab3D.standardV * 0.9317755 mol, so
+                    // they differ only in which gas they hold.
+                    jpo2.chemContainer.AddYP("O2", 0.29166666f / Lab3D.standardV * 0.9317755f);
+                }
+                //集气瓶有二氧化碳
+                if (item.gmeObj == gmeJiQiPingCO2)
+                {
+                    LabObjectChem jpco2;
+                    jpco2 = item as LabObjectChem;
+                    jpco2.chemContainer.ClearYP();
+                    jpco2.chemContainer.AddYP("CO2", 0.29166666f / Lab3D.standardV * 0.9317755f);
+                }
+            }
             isFirstUpdate = false;
         }
     }

@@ -805,7 +805,7 @@ public class ExperimentsChuTests
     }
 
     [Fact]
-    public void Scene015ChlorineJarHoldsOnlyItsChlorineWhenTheJarStartsAfterTheSceneScript()
+    public void Scenes015And005GasJarsHoldOnlyTheirGasWhenTheJarsStartAfterTheSceneScripts()
     {
         using (var host = new TestHost())
         using (new Table("g", 71f, "Cl2", "H2"))
@@ -821,6 +821,25 @@ public class ExperimentsChuTests
             host.Frames(1);
             Assert.Equal(0.29166666f / 22.4f * 0.9317755f, Mol(jar, "Cl2"), 6);
             Assert.Equal(-1, jar.chemContainer.GetYPIndex("H2"));
+        }
+        using (var host = new TestHost())
+        using (new Table("g", 32f, "O2", "CO2", "H2"))
+        {
+            Lab3D.Init1();
+            new GameObject("Main Camera", typeof(Camera));
+            var sceneGo = new GameObject("chm_chu_005");
+            sceneGo.SetActive(false);
+            var scene = sceneGo.AddComponent<chm_chu_005_S>();
+            LabObjectChem o2 = Vessel("JiQiPingO2", out scene.gmeJiQiPingO2);
+            LabObjectChem co2 = Vessel("JiQiPingCO2", out scene.gmeJiQiPingCO2);
+            sceneGo.SetActive(true);
+            new GameObject("JiQiPingO2Defaults").AddComponent<JarDefaultContents>().lab = o2;
+            new GameObject("JiQiPingCO2Defaults").AddComponent<JarDefaultContents>().lab = co2;
+            host.Frames(1);
+            Assert.Equal(0.29166666f / 22.4f * 0.9317755f, Mol(o2, "O2"), 6);
+            Assert.Equal(0.29166666f / 22.4f * 0.9317755f, Mol(co2, "CO2"), 6);
+            Assert.Equal(-1, o2.chemContainer.GetYPIndex("H2"));
+            Assert.Equal(-1, co2.chemContainer.GetYPIndex("H2"));
         }
     }
 
