@@ -36,6 +36,7 @@ public class chm_chu_081_S : MonoBehaviour
     public GameObject gmeMessage;
     private Text txtMessage;
     private bool haveAnChou;
+    private bool isAddNH3H2O;
 
     // Use this for initialization
     void Start ()
@@ -137,13 +138,16 @@ public class chm_chu_081_S : MonoBehaviour
         float molNH3;
         float molNH4CL;
 
-        // While water is on the iron plate, NH3·H2O is added every frame at one third of the
-        // water's moles. For example, 0.3 mol H2O adds 0.1 mol per frame, so the amount keeps
-        // growing for as long as the water stays.
+        // Once water is on the iron plate, NH3·H2O is added once at one third of the water's
+        // moles. For example, 0.3 mol H2O adds 0.1 mol, however long the water stays.
         if (labTiePian.chemContainer.GetYPIndex("H2O") != -1)
         {
             molH2O = labTiePian.chemContainer.yp_mol[labTiePian.chemContainer.GetYPIndex("H2O")];
-            labTiePian.chemContainer.AddYP("NH3·H2O", molH2O / 3f);
+            if (!isAddNH3H2O)
+            {
+                labTiePian.chemContainer.AddYP("NH3·H2O", molH2O / 3f);
+                isAddNH3H2O = true;
+            }
             if (labTiePian.chemContainer.yp_mol[labTiePian.chemContainer.GetYPIndex("NH3")] > 0f)
             {
                 haveAnChou = true;
@@ -234,8 +238,10 @@ public class chm_chu_081_S : MonoBehaviour
         {
             smokeNH4Cl.SetActive(false);
         }
-        // Clears the flag so the hint hides on the next frame.
+        // Clears the flags so the hint hides on the next frame and water put on the plate again
+        // brings its ammonia water again.
         haveAnChou = false;
+        isAddNH3H2O = false;
     }
 
     /// <summary>

@@ -37,35 +37,43 @@ public class ExperimentsChuTests
         }
     }
 
+    // Scene 081 as its scene holds it: the eight reagent bottles, the beaker, the dish, the iron
+    // plate with its smoke and ammonia effects, the message and the camera.
+    static LabObjectChem Scene081(out GameObject smoke)
+    {
+        Lab3D.Init1();
+        foreach (string s in new[] { "NH4HCO3", "NH4Cl", "(NH4)2SO4", "KCl", "K2SO4", "Ca[PO4] F", "Ca(H2PO4)2", "Ca(OH)2", "水", "NH3", "NH4OH" })
+            ChemCommon.all_yp.Add(new ChemYP { symbol = s, wutai = "s", fenziliang = 100f, midu = 1f });
+        new GameObject("Main Camera", typeof(Camera));
+        var sceneGo = new GameObject("chm_chu_081");
+        sceneGo.SetActive(false);
+        var scene = sceneGo.AddComponent<chm_chu_081_S>();
+        Vessel("NH4HCO3", out scene.gmeGuangKouPingNH4HCO3);
+        Vessel("NH4CL", out scene.gmeGuangKouPingNH4CL);
+        Vessel("NH42SO4", out scene.gmeGuangKouPingNH42SO4);
+        Vessel("KCl", out scene.gmeGuangKouPingKCl);
+        Vessel("K2SO4", out scene.gmeGuangKouPingK2SO4);
+        Vessel("Ca10PO46F2", out scene.gmeGuangKouPingCa10PO46F2);
+        Vessel("CaH2PO42", out scene.gmeGuangKouPingCaH2PO42);
+        Vessel("CaOH2", out scene.gmeGuangKouPing60mlCaOH2);
+        Vessel("ShaoBei", out scene.gmeShaoBei);
+        Vessel("YanBo", out scene.gmeYanBo);
+        LabObjectChem plate = Vessel("TiePian", out scene.gmeTiePian);
+        smoke = new GameObject("氯化铵", typeof(ParticleSystem));
+        smoke.transform.SetParent(scene.gmeTiePian.transform);
+        new GameObject("氨", typeof(ParticleSystem)).transform.SetParent(scene.gmeTiePian.transform);
+        scene.gmeMessage = new GameObject("Message");
+        new GameObject("txtMessage", typeof(Text)).transform.SetParent(scene.gmeMessage.transform);
+        sceneGo.SetActive(true);
+        return plate;
+    }
+
     [Fact]
     public void Scene081PlateShowsTheWhiteSmokeOnlyOnceAmmoniumChlorideForms()
     {
         using (var host = new TestHost())
         {
-            Lab3D.Init1();
-            foreach (string s in new[] { "NH4HCO3", "NH4Cl", "(NH4)2SO4", "KCl", "K2SO4", "Ca[PO4] F", "Ca(H2PO4)2", "Ca(OH)2", "水", "NH3", "NH4OH" })
-                ChemCommon.all_yp.Add(new ChemYP { symbol = s, wutai = "s", fenziliang = 100f, midu = 1f });
-            new GameObject("Main Camera", typeof(Camera));
-            var sceneGo = new GameObject("chm_chu_081");
-            sceneGo.SetActive(false);
-            var scene = sceneGo.AddComponent<chm_chu_081_S>();
-            Vessel("NH4HCO3", out scene.gmeGuangKouPingNH4HCO3);
-            Vessel("NH4CL", out scene.gmeGuangKouPingNH4CL);
-            Vessel("NH42SO4", out scene.gmeGuangKouPingNH42SO4);
-            Vessel("KCl", out scene.gmeGuangKouPingKCl);
-            Vessel("K2SO4", out scene.gmeGuangKouPingK2SO4);
-            Vessel("Ca10PO46F2", out scene.gmeGuangKouPingCa10PO46F2);
-            Vessel("CaH2PO42", out scene.gmeGuangKouPingCaH2PO42);
-            Vessel("CaOH2", out scene.gmeGuangKouPing60mlCaOH2);
-            Vessel("ShaoBei", out scene.gmeShaoBei);
-            Vessel("YanBo", out scene.gmeYanBo);
-            LabObjectChem plate = Vessel("TiePian", out scene.gmeTiePian);
-            var smoke = new GameObject("氯化铵", typeof(ParticleSystem));
-            smoke.transform.SetParent(scene.gmeTiePian.transform);
-            new GameObject("氨", typeof(ParticleSystem)).transform.SetParent(scene.gmeTiePian.transform);
-            scene.gmeMessage = new GameObject("Message");
-            new GameObject("txtMessage", typeof(Text)).transform.SetParent(scene.gmeMessage.transform);
-            sceneGo.SetActive(true);
+            LabObjectChem plate = Scene081(out GameObject smoke);
             host.Frames(1);
 
             // Ammonia and ammonia water on the plate, no ammonium chloride yet: no smoke.
@@ -78,6 +86,21 @@ public class ExperimentsChuTests
             plate.chemContainer.AddYP("NH4Cl", 0.001f);
             host.Frames(1);
             Assert.True(smoke.activeSelf && smoke.GetComponent<ParticleSystem>().isPlaying);
+        }
+    }
+
+    [Fact]
+    public void Scene081PlateTakesItsAmmoniaWaterOnceWhileTheWaterStays()
+    {
+        using (var host = new TestHost())
+        using (new Table("l", 18f, "H2O", "NH3·H2O"))
+        {
+            LabObjectChem plate = Scene081(out _);
+            host.Frames(1);
+            plate.chemContainer.AddYP("NH3", 0.002f);
+            plate.chemContainer.AddYP("H2O", 0.3f);
+            host.Frames(5);
+            Assert.Equal(0.1f, Mol(plate, "NH3·H2O"), 5);
         }
     }
 
