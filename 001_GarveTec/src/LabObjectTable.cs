@@ -160,6 +160,7 @@ public class LabObjectTable : LabObject
         bw.Write(ColXuHaoFont.g);
         bw.Write(ColXuHaoFont.b);
         bw.Write(ColXuHaoFont.a);
+        bw.Write(isDrawLine);
 
         bw.Write(anchoredPosition.x);
         bw.Write(anchoredPosition.y);
@@ -274,6 +275,7 @@ public class LabObjectTable : LabObject
         tempb = br.ReadSingle();
         tempa = br.ReadSingle();
         ColXuHaoFont = new Color(tempr, tempg, tempb, tempa);
+        isDrawLine = br.ReadBoolean();
 
         float tempx = br.ReadSingle();
         float tempy = br.ReadSingle();

@@ -405,4 +405,25 @@ public class CoreTests
             Assert.Equal(new[] { Color.red }, table.colorDates.ToArray());
         }
     }
+
+    [Fact]
+    public void TableWithGridLinesSavedAndLoadedKeepsThemAndItsPlace()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            LabObjectTable table = (LabObjectTable)Make(new LabObjectTable(), "Table1", Vector3.zero);
+            table.strType = Lab3D.ObjectTypes[7];
+            table.isDrawLine = true;
+            table.anchoredPosition = new Vector2(12f, -34f);
+            MemoryStream stream = new MemoryStream();
+            table.Save(new BinaryWriter(stream));
+            stream.Position = 0;
+            LabObjectTable loaded = new LabObjectTable();
+            loaded.Load(new BinaryReader(stream));
+
+            Assert.True(loaded.isDrawLine);
+            Assert.Equal(new Vector2(12f, -34f), loaded.anchoredPosition);
+        }
+    }
 }
