@@ -53,6 +53,7 @@ public class LabObjectTable : LabObject
         labObject.ColXuHaoBG.b, labObject.ColXuHaoBG.a);
         ColXuHaoFont = new Color(labObject.ColXuHaoFont.r, labObject.ColXuHaoFont.g,
         labObject.ColXuHaoFont.b, labObject.ColXuHaoFont.a);
+        isDrawLine = labObject.isDrawLine;
 
         anchoredPosition = new Vector2(labObject.anchoredPosition.x, labObject.anchoredPosition.y);
         // Columns are emptied here but rebuilt only after the flat lists, at the end of the

@@ -407,7 +407,7 @@ public class CoreTests
     }
 
     [Fact]
-    public void TableWithGridLinesSavedAndLoadedKeepsThemAndItsPlace()
+    public void TableWithGridLinesSavedLoadedOrCopiedKeepsThemAndItsPlace()
     {
         using (var host = new TestHost())
         {
@@ -424,6 +424,9 @@ public class CoreTests
 
             Assert.True(loaded.isDrawLine);
             Assert.Equal(new Vector2(12f, -34f), loaded.anchoredPosition);
+            LabObjectTable copy = new LabObjectTable();
+            copy.Copy(table);
+            Assert.True(copy.isDrawLine);
         }
     }
 }
