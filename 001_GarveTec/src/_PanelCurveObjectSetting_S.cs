@@ -76,10 +76,12 @@ public class _PanelCurveObjectSetting_S : MonoBehaviour {
     else if (labObjCurve.strShowWhere == "IgnoreObjsDropdownListVR")
       dropdownListShow.value = 4;
 
-    // The list holds the same Curve entries as labObjCurve.curves, so Modify changes fields on
-    // those entries before OK is pressed.
+    // The list holds copies of the Curve entries (sharing their recorded points), so Modify
+    // changes labObjCurve only when OK hands the copies over, and Cancel leaves it as it was.
     for (int i = 0; i < labObjCurve.curves.Count; i++) //复制要编辑的曲线数据（对副本进行编辑影响原对象）
-      curves.Add(labObjCurve.curves[i]);
+      curves.Add(new LabObjectCurve.Curve { strShowName = labObjCurve.curves[i].strShowName, strDataSourceType = labObjCurve.curves[i].strDataSourceType,
+        strNameX = labObjCurve.curves[i].strNameX, strNameY = labObjCurve.curves[i].strNameY, strDrawType = labObjCurve.curves[i].strDrawType,
+        colFront = labObjCurve.curves[i].colFront, isShow = labObjCurve.curves[i].isShow, curveDatas = labObjCurve.curves[i].curveDatas });
 
     // Destroy is deferred to the end of the frame, so childCount and GetChild stay stable while
     // this loop runs.

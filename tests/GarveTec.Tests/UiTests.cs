@@ -623,6 +623,30 @@ public class UiTests : System.IDisposable
     }
 
     [Fact]
+    public void CurveSettingDialogCancelledAfterAModifyLeavesTheCurveAsItWas()
+    {
+        Child(Prefab("Prefabs/PanelCurveObjectSettingLine", "Line", typeof(RectTransform), typeof(Image), typeof(_PanelCurveObjectSettingLine_S)), "Text", typeof(RectTransform), typeof(Text));
+        _PanelCurveObject_S panel = CurvePanel();
+        LabObjectCurve.Curve curve = new LabObjectCurve.Curve { strShowName = "温度", strDataSourceType = "数表2D", strDrawType = "Line", colFront = Color.red, isShow = true };
+        panel.labObjCurve.curves.Add(curve);
+        _PanelCurveObjectSetting_S dialog = new GameObject("objCSetting_", typeof(RectTransform)).AddComponent<_PanelCurveObjectSetting_S>();
+        Wire(dialog);
+        dialog.curves = new List<LabObjectCurve.Curve>();
+        dialog.labObjCurve = panel.labObjCurve;
+        dialog.gmePanelCurveObject = panel.gameObject;
+        host.Frames(1);
+
+        // The first curve is selected; it is renamed and recoloured, then the dialog is cancelled.
+        dialog.inputFieldOneName.text = "时间";
+        dialog.imageDrawColor.color = Color.blue;
+        dialog.OnButtonModifyClick();
+        dialog.OnButtonCancelClick();
+        Assert.Same(curve, Assert.Single(panel.labObjCurve.curves));
+        Assert.Equal("温度", curve.strShowName);
+        Assert.Equal(Color.red, curve.colFront);
+    }
+
+    [Fact]
     public void BlackboardAndNotesShowTheSectionsOfTheLabNotes()
     {
         // The lab's notes text as the program ships it: each section between its two markers, the
