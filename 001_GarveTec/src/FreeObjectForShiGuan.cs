@@ -29,7 +29,7 @@ public class FreeObjectForShiGuan : MonoBehaviour
     {
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "RQDeng1-250DMYPSQiPaoTypeA");
         gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "RQDeng1-250DMYSolidMesh");
-        gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "RQDeng1-250DMYPSQiPaoTypeA");
+        gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "RQDeng1-250DMYSolidMeshFenMo");
         // Looks up children MYSolidKeli0 through MYSolidKeli9, one per slot of gmeSolidMeshKeLi.
         gmeSolidMeshKeLi = new GameObject[10];
         int num = 0;

@@ -523,6 +523,36 @@ public class ApparatusOtherTests
     }
 
     [Fact]
+    public void FreeTestTubeDrawsItsPowderInItsPowderMeshAndLeavesItsBubblesInPlace()
+    {
+        using (var host = new TestHost())
+        {
+            Lab3D.Init();
+            GameObject tube = new GameObject("ShiGuan");
+            tube.SetActive(false);
+            FreeObjectForShiGuan s = tube.AddComponent<FreeObjectForShiGuan>();
+            GameObject bubbles = Child(tube, "RQDeng1-250DMYPSQiPaoTypeA", new Vector3(0f, 0.001f, 0f));
+            bubbles.AddComponent<ParticleSystem>();
+            GameObject powder = Child(tube, "RQDeng1-250DMYSolidMeshFenMo");
+            foreach (GameObject mesh in new[] { powder }.Concat(Enumerable.Range(0, 10).Select(i => Child(tube, "MYSolidKeli" + i))))
+            {
+                mesh.AddComponent<MeshFilter>();
+                mesh.AddComponent<MeshRenderer>();
+            }
+            tube.SetActive(true);
+            host.Frames(1);
+
+            // Copper oxide settles in the tube as a precipitate, as a free vessel holds its solids.
+            s.labObj.chemContainer.AddYP(new ChemYP { symbol = "CuO", wutai = S(24120), i_wutai = ChemCommon.WUTAI_GUTI, fenziliang = 80f, midu = 6f }, 0.01f);
+            s.labObj.chemContainer.iType[0] = 1;
+            LabRongQi.UpdateChemContainer(s.labObj.chemContainer);
+            host.Frames(1);
+            Assert.NotEmpty(powder.GetComponent<MeshFilter>().mesh.vertices);
+            Assert.Equal(new Vector3(0f, 0.001f, 0f), bubbles.transform.localPosition);
+        }
+    }
+
+    [Fact]
     public void BallAndLeafOfScene047KeepBurningInAJarOfAir()
     {
         using (var host = new TestHost())
