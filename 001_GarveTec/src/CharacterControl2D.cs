@@ -9,6 +9,8 @@ public class CharacterControl2D : MonoBehaviour
 
 	private Rigidbody rigidbody;
 
+	private bool isJump;
+
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void Awake()
 	{
@@ -16,13 +18,21 @@ public class CharacterControl2D : MonoBehaviour
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
+	private void Update()
+	{
+		// A press is seen once, in its frame, and kept until the next physics step takes it.
+		isJump |= Input.GetButtonDown(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(3826));
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void FixedUpdate()
 	{
 		// Applied each physics step, so held input keeps accelerating the body sideways.
 		rigidbody.AddForce(new Vector3(Input.GetAxis(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(3802)) * speed, 0f, 0f));
-		if (Input.GetButtonDown(JLSGUbWRWlHBPFk832.sIUofD4GjFdvBpIyHZ.AiVF0Wc6T(3826)))
+		if (isJump)
 		{
-			// VelocityChange ignores mass: each press adds jumpPower to upward velocity.
+			isJump = false;
+			// VelocityChange ignores mass: each jump adds jumpPower to upward velocity.
 			rigidbody.AddForce(Vector3.up * jumpPower, ForceMode.VelocityChange);
 		}
 	}
