@@ -101,10 +101,8 @@ public class _BottlePinGai_S : MonoBehaviour
     {
         if (this.gameObject.transform.position.y < 0.04f)
         {
-            // With a zero angle step, only the length of the Euler vector changes, moving toward
-            // the target's length by up to 10 per frame; its direction stays the same.
-            Vector3 vec3 = Vector3.RotateTowards(this.gameObject.transform.eulerAngles, new Vector3(0, 0, 180), 0, 10);
-            this.gameObject.transform.eulerAngles = vec3;
+            // The rotation turns toward 180 on z by up to 10 degrees per frame.
+            this.gameObject.transform.rotation = Quaternion.RotateTowards(this.gameObject.transform.rotation, Quaternion.Euler(0, 0, 180), 10);
 
             // Until z passes 179, the cap is held at height 0.04 so it can finish flipping above
             // the table.
@@ -113,8 +111,7 @@ public class _BottlePinGai_S : MonoBehaviour
         }
         else
         {
-            Vector3 vec3 = Vector3.RotateTowards(this.gameObject.transform.eulerAngles, new Vector3(0, 0, 0), 0, 10);
-            this.gameObject.transform.eulerAngles = vec3;
+            this.gameObject.transform.rotation = Quaternion.RotateTowards(this.gameObject.transform.rotation, Quaternion.Euler(0, 0, 0), 10);
         }
 
         // While the cap is held by the mouse, it floats with no gravity and zero velocity, so

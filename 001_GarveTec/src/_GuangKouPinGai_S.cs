@@ -188,11 +188,9 @@ public class _GuangKouPinGai_S : MonoBehaviour
         // world height alone picks the target orientation.
         if (position.y <= 0.04f)
         {
-            // RotateTowards with a zero angle step only moves the vector's length, by up to 10
-            // toward the target. The result is then written back as Euler angles, so the turn
-            // toward (0,0,180) happens gradually over frames rather than in one snap.
-            Vector3 eulerAngles = Vector3.RotateTowards(gameObject.transform.eulerAngles, new Vector3(0, 0, 180), 0f, 10f);
-            gameObject.transform.eulerAngles = eulerAngles;
+            // The rotation turns toward (0,0,180) by up to 10 degrees a frame, so the turn
+            // happens gradually over frames rather than in one snap.
+            gameObject.transform.rotation = Quaternion.RotateTowards(gameObject.transform.rotation, Quaternion.Euler(0, 0, 180), 10f);
             Vector3 tempE = gameObject.transform.eulerAngles;
             // Until the z angle reaches 179 the cover is still turning, so it is made a trigger
             // and held at height 0.04. That keeps it from colliding with the surface and being
@@ -205,8 +203,7 @@ public class _GuangKouPinGai_S : MonoBehaviour
         }
         else
         {
-            Vector3 eulerAngles = Vector3.RotateTowards(gameObject.transform.eulerAngles, new Vector3(0, 0, 0), 0f, 10f);
-            gameObject.transform.eulerAngles = eulerAngles;
+            gameObject.transform.rotation = Quaternion.RotateTowards(gameObject.transform.rotation, Quaternion.Euler(0, 0, 0), 10f);
         }
 
         // This runs when the cover is on the named layer and the mouse state is 1. Gravity is

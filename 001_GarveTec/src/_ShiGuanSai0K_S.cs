@@ -127,18 +127,15 @@ public class _ShiGuanSai0K_S : MonoBehaviour
 
         {
             Vector3 vec3Position = gameObject.transform.position;
-            // Below a height of 0.04 the stopper is flipped to 180 degrees about Z, otherwise set
-            // upright; RotateTowards with a zero angle step and 10 magnitude step moves the Euler
-            // vector straight to the target.
+            // Below a height of 0.04 the stopper is turned toward 180 degrees about Z, otherwise
+            // toward upright, by at most 10 degrees per frame.
             if (vec3Position.y < 0.04f)
             {
-                Vector3 vec3E0 = Vector3.RotateTowards(gameObject.transform.eulerAngles, new Vector3(0.0f, 0.0f, 180.0f), 0.0f, 10.0f);
-                gameObject.transform.eulerAngles = vec3E0;
+                gameObject.transform.rotation = Quaternion.RotateTowards(gameObject.transform.rotation, Quaternion.Euler(0.0f, 0.0f, 180.0f), 10.0f);
             }
             else
             {
-                Vector3 vec3E0 = Vector3.RotateTowards(gameObject.transform.eulerAngles, new Vector3(0.0f, 0.0f, 0.0f), 0.0f, 10.0f);
-                gameObject.transform.eulerAngles = vec3E0;
+                gameObject.transform.rotation = Quaternion.RotateTowards(gameObject.transform.rotation, Quaternion.Euler(0.0f, 0.0f, 0.0f), 10.0f);
             }
         }
 

@@ -181,7 +181,7 @@ public class _XiKouPingGai_S : MonoBehaviour
         {
             // A cap below 0.05 in world height is steered toward a 180 degree roll about z; above
             // that height it is steered back to zero roll.
-            gameObject.transform.eulerAngles = Vector3.RotateTowards(gameObject.transform.eulerAngles, new Vector3(0, 0, 180), 0, 10);
+            gameObject.transform.rotation = Quaternion.RotateTowards(gameObject.transform.rotation, Quaternion.Euler(0, 0, 180), 10);
 
             Vector3 temp_v3_p2 = gameObject.transform.eulerAngles;
             // While the z angle is still under 179 degrees, the cap is held at a height of 0.04 so
@@ -193,7 +193,7 @@ public class _XiKouPingGai_S : MonoBehaviour
         }
         else
         {
-            gameObject.transform.eulerAngles = Vector3.RotateTowards(gameObject.transform.eulerAngles, new Vector3(0, 0, 0), 0, 10);
+            gameObject.transform.rotation = Quaternion.RotateTowards(gameObject.transform.rotation, Quaternion.Euler(0, 0, 0), 10);
         }
 
         //软装-刚体

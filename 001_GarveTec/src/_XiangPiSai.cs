@@ -190,11 +190,9 @@ public class _XiangPiSai : MonoBehaviour
         Vector3 position = this.gameObject.transform.position;
         if (position.y < 0.04f)
         {
-            // RotateTowards with a zero angle step never turns the vector. It only moves the
-            // vector's length toward the target's, by at most 10 per call.
-            Vector3 turned = Vector3.RotateTowards(this.gameObject.transform.eulerAngles,
-                new Vector3(0, 0, 180), 0, 10);
-            this.gameObject.transform.eulerAngles = turned;
+            // The rotation turns toward upside down (180 on z) by at most 10 degrees per call.
+            this.gameObject.transform.rotation = Quaternion.RotateTowards(this.gameObject.transform.rotation,
+                Quaternion.Euler(0, 0, 180), 10);
 
             Vector3 eulerAngles = this.gameObject.transform.eulerAngles;
             // Below 0.04 and not yet turned to about 180 on z, the height is clamped to 0.04 so
@@ -206,9 +204,8 @@ public class _XiangPiSai : MonoBehaviour
         }
         else
         {
-            Vector3 upright = Vector3.RotateTowards(this.gameObject.transform.eulerAngles,
-                new Vector3(0, 0, 0), 0, 10);
-            this.gameObject.transform.eulerAngles = upright;
+            this.gameObject.transform.rotation = Quaternion.RotateTowards(this.gameObject.transform.rotation,
+                Quaternion.Euler(0, 0, 0), 10);
         }
 
         // While hidden and mouseState is 1, the body floats in place: no gravity, asleep and zero

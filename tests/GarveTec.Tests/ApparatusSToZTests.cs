@@ -533,4 +533,26 @@ public class ApparatusSToZTests
             Assert.DoesNotContain(host.Log, l => l.Contains("Unknown mlType"));
         }
     }
+    [Fact]
+    public void OpticalPartLiftedWithABackwardTiltStandsUpTheShortWay()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            Lab3D.labScene.desktopMax = new Vector3(1f, 0.1f, 0.5f);   // room above the desk to lift it
+            // A screw part as its prefab holds it, held up above 0.04 and tipped 10 degrees back on z.
+            GameObject go = new GameObject("降低");
+            go.SetActive(false);
+            go.AddComponent<Rigidbody>();
+            Child(go, "光学导轨").AddComponent<MeshRenderer>();
+            go.transform.position = new Vector3(0f, 0.06f, 0f);
+            go.transform.eulerAngles = new Vector3(0f, 0f, 350f);
+            go.AddComponent<_XiangPiSai>();
+            go.SetActive(true);
+            host.Frames(1);
+            // It turns back the 10 degrees to upright, not round the other way.
+            Assert.Equal(0f, Quaternion.Angle(go.transform.rotation, Quaternion.identity), 2);
+            Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("_XiangPiSai."));
+        }
+    }
 }
