@@ -22,7 +22,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
     private float fWater;
     private bool _InDianDi;
     private float fDianDiTime;
-    private float fDianDiStep;
+    private float fDianDiStep = 2;
     private float startTime;
     private GameObject GmeTmpYiqi;
     private GameObject Tishi;

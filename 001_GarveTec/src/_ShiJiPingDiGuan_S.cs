@@ -25,7 +25,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour
     //点滴
     private bool _InDianDi;
     private float fDianDiTime;
-    private float fDianDiStep;
+    private float fDianDiStep = 2;
     //动作
     private float startTime;
     private GameObject GmeTmpYiqi, Tishi, Canvas, jiaoTou;
