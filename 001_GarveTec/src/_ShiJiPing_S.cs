@@ -28,18 +28,16 @@ public class _ShiJiPing_S : MonoBehaviour {
 		// removed along with their records. The loader supplies its own copies, so this avoids
 		// duplicates.
 		if (Lab3D.isLoading) {
-			foreach (Transform child in base.transform) {
+			// The children are walked from the last, so removing one does not skip the next.
+			for (int i = base.transform.childCount - 1; i >= 0; i--) {
+				Transform child = base.transform.GetChild (i);
 				if (child.gameObject.name.IndexOf ("Link~") != -1) {
 					Lab3D.labObjs.Remove (Lab3D.FindLabObjectByGameObject (child.gameObject));
 					DestroyImmediate (child.gameObject);
-					// The loop stops after the first match, because the collection is changed
-					// while it is being walked.
-					break;
 				}
 				else if (child.gameObject.name.IndexOf ("MENU~") != -1) {
 					Lab3D.labObjs.Remove (Lab3D.FindLabObjectByGameObject (child.gameObject));
 					DestroyImmediate (child.gameObject);
-					break;
 				}
 			}
 		}

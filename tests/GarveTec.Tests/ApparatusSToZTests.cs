@@ -555,4 +555,29 @@ public class ApparatusSToZTests
             Assert.DoesNotContain(host.Log, l => l.Contains("Exception") && l.Contains("_XiangPiSai."));
         }
     }
+
+    [Fact]
+    public void ReactionBottleLoadedFromASavedLabDropsBothItsLinkAndMenuChildren()
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            Resources.Provide("71328", Mesh(new GameObject("LiuShui")));   // the pouring stream
+            Lab3D.isLoading = true;
+            try
+            {
+                // The prefab also holds its own Link and MENU children, each a lab object; the loader brings their saved copies.
+                _ShiJiPing_S bottle = Prefab<_ShiJiPing_S>("MelveTec farm/Laboratory/Prefab/全自动模拟反应容器", Vector3.zero, (b, s) =>
+                {
+                    foreach (string name in new[] { "Link~1", "MENU~1" })
+                        Lab3D.labObjs.Add(new LabObject { name = name, gmeObj = Child(b.gameObject, name) });
+                }, "XpSJP_Solid_Keli",
+                    "Xp_Body", "PS_QiPaoA", "PS_QiPaoB", "PS_FennerelDianA", "PS_FennerelDianB", "LinkByCenter", "Xp_SJP_Liquid", "Xp_SJP_Gas", "Xp_SJP_Solid", "Xp_SJP_SolidFenMo");
+                Assert.Null(bottle.transform.Find("Link~1"));
+                Assert.Null(bottle.transform.Find("MENU~1"));
+                Assert.DoesNotContain(Lab3D.labObjs, o => o.name == "Link~1" || o.name == "MENU~1");
+            }
+            finally { Lab3D.isLoading = false; }
+        }
+    }
 }
