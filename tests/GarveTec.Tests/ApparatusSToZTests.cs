@@ -580,4 +580,18 @@ public class ApparatusSToZTests
             finally { Lab3D.isLoading = false; }
         }
     }
+
+    [Theory]
+    [InlineData("水")]
+    public void ReagentBottleNamesItsOwnPrefabSoASavedLabBringsBackTheSameReagent(string reagent)
+    {
+        using (var host = new TestHost())
+        {
+            NewLab();
+            _ShiJiPing_S bottle = Prefab<_ShiJiPing_S>("MelveTec farm/Laboratory/Prefab/全自动模拟反应容器 · " + reagent + "/Boliping", Vector3.zero, null, "XpSJP_Solid_Keli",
+                "Xp_Body", "PS_QiPaoA", "PS_QiPaoB", "PS_FennerelDianA", "PS_FennerelDianB", "LinkByCenter", "Xp_SJP_Liquid", "Xp_SJP_Gas", "Xp_SJP_Solid", "Xp_SJP_SolidFenMo");
+            LabObject lab = Lab3D.FindLabObjectByGameObject(bottle.gameObject);
+            Assert.StartsWith("FenvoLio/全自动模拟反应容器 · " + reagent + "/", lab.prefabName);
+        }
+    }
 }
