@@ -153,7 +153,7 @@ public class _ShiJiPing_S : MonoBehaviour {
 			this.halfR = 0.03f;
 			break;
 		case "ML_TYPE_6":
-			this.labObj.prefabName = "FenvoLio/全自动模拟反应容器 · 水/Laboratory/chemistry/ObjectPrefabs/7、模拟反应装置/Prefabs/BoliPing_QA_40ML_20ML";
+			this.labObj.prefabName = "FenvoLio/全自动模拟反应容器 · 过氧化氢/Laboratory/chemistry/ObjectPrefabs/7、模拟反应装置/Prefabs/BoliPing_QA_40ML_8ML_v2";
 	        this.labObj.type = "cr_QZDMNFYZ_S_s";
 			this.halfR = 0.04f;
 			break;

@@ -583,6 +583,7 @@ public class ApparatusSToZTests
 
     [Theory]
     [InlineData("水")]
+    [InlineData("过氧化氢")]
     public void ReagentBottleNamesItsOwnPrefabSoASavedLabBringsBackTheSameReagent(string reagent)
     {
         using (var host = new TestHost())
