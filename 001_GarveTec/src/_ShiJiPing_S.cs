@@ -133,7 +133,7 @@ public class _ShiJiPing_S : MonoBehaviour {
 			this.halfR = 0.02f;
 			break;
 		case "ML_TYPE_2":
-			this.labObj.prefabName = "PREFAB_NAME_2";
+			this.labObj.prefabName = "FenvoLio/全自动模拟反应容器 · 硝酸/Laboratory/chemistry/ObjectPrefabs/7、模拟反应装置/Prefabs/BoliPing_QA_40ML_5ML";
 			this.labObj.type = "TYPE_2";
 			this.halfR = 0.02f;
 			break;

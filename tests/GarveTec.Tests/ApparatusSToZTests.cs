@@ -584,6 +584,7 @@ public class ApparatusSToZTests
     [Theory]
     [InlineData("水")]
     [InlineData("过氧化氢")]
+    [InlineData("硝酸")]
     public void ReagentBottleNamesItsOwnPrefabSoASavedLabBringsBackTheSameReagent(string reagent)
     {
         using (var host = new TestHost())
